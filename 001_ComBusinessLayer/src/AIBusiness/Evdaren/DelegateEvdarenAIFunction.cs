@@ -1,0 +1,13 @@
+using Aibot.Bean.Common.Protobuf;
+using Models.RequestModels.AI;
+using SerialPortObserver;
+
+namespace ComBusinessLayer.AIBusiness.Evdaren
+{
+	/// <summary>
+	/// EvdaRenAI-GRPC连接服务状态
+	/// </summary>
+	public delegate void DelegateEvdaRenAIGrpcConnectedFunc();
+
+
+}

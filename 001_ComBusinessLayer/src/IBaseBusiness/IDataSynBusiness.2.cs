@@ -1,0 +1,9 @@
+using Models.DtoModels;
+
+namespace ComBusinessLayer.IBaseBusiness
+{
+    public interface IDataSynBusiness
+    {
+        BusinessResult SynTableData<T>(string tablename);
+    }
+}

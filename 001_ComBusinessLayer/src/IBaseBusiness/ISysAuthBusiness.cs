@@ -1,0 +1,24 @@
+/*
+ * Provides permission lookups: the authorisation DTO for one menu id under one role id, and the
+ * menu DTO for a menu id.
+ */
+using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.BaseBusiness;
+using DBCA.DBUtility;
+using System.Data.SQLite;
+using SeviceLayer.IUtility;
+using SeviceLayer.Utility;
+using Models.DtoModels;
+using Models.DBModels;
+using ComBusinessLayer.ClientWebApi;
+using ComBusinessLayer.CommonMethod;
+using ComBusinessLayer.AutoMapperConfig;
+
+namespace ComBusinessLayer.IBaseBusiness
+{
+    public interface ISysAuthBusiness
+    {
+        sys_authDto GetSysAuth(string menuid, string roleid);
+        sys_menuDto GetMenuDto(string menuid);
+    }
+}

@@ -1,0 +1,15 @@
+/*
+ * Returns the machine list as sys_machineDto objects.
+ */
+using ComBusinessLayer.AutoMapperConfig;
+using Models.DtoModels;
+using System.Collections.Generic;
+using System.Data.SQLite;
+
+namespace ComBusinessLayer.IBaseBusiness
+{
+    public interface ISysMachineBusiness
+    {
+        List<sys_machineDto> QueryMachineList();
+    }
+}

@@ -1,0 +1,37 @@
+/*
+ * Provides read-only table lookups returning DTOs: table types, tables and areas, plus single
+ * tables found by id or by code.
+ */
+using System.Collections.Generic;
+using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.BaseBusiness;
+using DBCA.DBUtility;
+using System.Data.SQLite;
+using SeviceLayer.IUtility;
+using SeviceLayer.Utility;
+using Models.DtoModels;
+using Models.DBModels;
+using ComBusinessLayer.ClientWebApi;
+using ComBusinessLayer.CommonMethod;
+using ComBusinessLayer.AutoMapperConfig;
+namespace ComBusinessLayer.IBaseBusiness
+{
+    public interface ITableBusiness
+    {
+        List<t_table_typeDto> QueryTableTypeList();
+        List<t_table_infoDto> QueryTableList();
+        t_table_infoDto QueryTable(string _tableid);
+        t_table_infoDto QueryTableByCode(string tablecode);
+        /// <summary>
+        /// The filter goes in as a single condition string.
+        /// </summary>
+        List<t_table_infoDto> QueryTableListByCondition(string condition);
+        t_table_typeDto QueryTableType(string typeid);
+        List<t_table_areaDto> QueryTableAreaList();
+        /// <summary>
+        /// QueryTableAreaList above returns areas only; this one, going by its name, also returns
+        /// fast-food areas.
+        /// </summary>
+        List<t_table_areaDto> QueryTableAndFastFoodAreaList();
+    }
+}

@@ -1,0 +1,27 @@
+/*
+ * Runs maintenance jobs: uploading database logs and log files, each returning an int, deleting
+ * old log files and history packages, and backing up the database.
+ */
+using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.BaseBusiness;
+using DBCA.DBUtility;
+using System.Data.SQLite;
+using SeviceLayer.IUtility;
+using SeviceLayer.Utility;
+using Models.DtoModels;
+using Models.DBModels;
+using ComBusinessLayer.ClientWebApi;
+using ComBusinessLayer.AutoMapperConfig;
+
+namespace ComBusinessLayer.IBaseBusiness
+{
+    public interface IUpLogBusiness
+    {
+        int UpLoadDBLogALL();
+        int UpLoadLogFile();
+        void AutoDeleteLogFile();
+        void BackupDB();
+
+        void AutoDeleteHistoryPackage();
+    }
+}

@@ -1,0 +1,25 @@
+/*
+ * Reads and updates the kitchen display basic settings as one t_bi_kds_basic_settingDto, and the
+ * update reports success as a bool.
+ */
+using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.BaseBusiness;
+using DBCA.DBUtility;
+using System.Data.SQLite;
+using SeviceLayer.IUtility;
+using SeviceLayer.Utility;
+using Models.DtoModels;
+using Models.DBModels;
+using ComBusinessLayer.ClientWebApi;
+using ComBusinessLayer.CommonMethod;
+using ComBusinessLayer.AutoMapperConfig;
+namespace ComBusinessLayer.IBaseBusiness.KDSBusiness
+{
+    public interface IKDSBasicSettingBusiness
+    {
+        Models.DtoModels.KDSModels.t_bi_kds_basic_settingDto GetBasicSetting();
+
+        bool UpdateBasicSetting(Models.DtoModels.KDSModels.t_bi_kds_basic_settingDto basicSettingDto);
+
+    }
+}

@@ -1,0 +1,12 @@
+using Models.DBModels;
+using Models.DtoModels;
+using Models.ReportModels;
+using Models.SetModels;
+
+namespace ComBusinessLayer.IWebApiBusiness
+{
+    public interface IApiMachinelistBusiness
+    {
+        BusinessResult GetMachineList();
+    }
+}

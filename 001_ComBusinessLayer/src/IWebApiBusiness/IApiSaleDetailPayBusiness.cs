@@ -1,0 +1,9 @@
+using Models.DtoModels;
+
+namespace ComBusinessLayer.IWebApiBusiness
+{
+    public interface IApiSaleDetailPayBusiness
+    {
+        BusinessResult GetSalePayFornowList(string saleid);
+    }
+}

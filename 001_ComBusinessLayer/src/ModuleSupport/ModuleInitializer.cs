@@ -1,0 +1,11 @@
+namespace ModuleSupport
+{
+    internal class ModuleInitializer
+    {
+        internal static void Initialize()
+        {
+
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+namespace ComBusinessLayer.WebApiBusiness
+{
+    public enum FileExistsAction
+    {
+        Overwrite,
+        Append,
+        Cancel
+    }
+}

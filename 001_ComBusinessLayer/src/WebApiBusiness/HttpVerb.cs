@@ -1,0 +1,9 @@
+namespace ComBusinessLayer.WebApiBusiness
+{
+    public enum HttpVerb
+    {
+        GET,
+        POST,
+        HEAD
+    }
+}

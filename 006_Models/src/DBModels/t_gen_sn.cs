@@ -1,0 +1,22 @@
+/*
+ * Stores an integer value under spid, sid, a date and a type string of at most 20 characters.
+ */
+using System;
+
+namespace Models.DBModels
+{
+    [Model.Attributes.LastUpdateDateTime("2024-04-17 11:33:00")]
+    public class t_gen_sn
+    {
+        public int spid { get; set; }
+        public int sid { get; set; }
+        public DateTime sndate { get; set; }
+        public int value { get; set; }
+        [System.ComponentModel.DataAnnotations.MaxLength(20)]
+        public string type { get; set; }
+        /// <summary>
+        /// New instances start with status 1 unless the caller assigns another value.
+        /// </summary>
+        public int status { set; get; } = 1;
+    }
+}

@@ -1,0 +1,33 @@
+/*
+ * Lists the payment providers that can be chosen, each under a fixed number; Nothing is 0, so an
+ * unset value means that no provider is chosen.
+ */
+using System.ComponentModel.DataAnnotations;
+
+namespace Models.PayModels
+{
+    public enum EnumPaymentPlatForm
+    {
+        Nothing = 0,
+        /// <summary>
+        /// 收钱吧
+        /// </summary>
+        ShouQianBa = 1,
+        /// <summary>
+        /// 乐刷
+        /// </summary>
+        LeShua = 2,
+        /// <summary>
+        /// 网商银行
+        /// </summary>
+        LANVOVEXPay = 3,
+        /// <summary>
+        /// 北银
+        /// </summary>
+        BYPay = 4,
+        /// <summary>
+        /// 工行聚宝分
+        /// </summary>
+        ICBCJJXF = 5,
+    }
+}

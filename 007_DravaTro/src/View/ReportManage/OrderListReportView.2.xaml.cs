@@ -1,0 +1,61 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Navigation;
+using DravaTro.ViewModel.RepostManage;
+using ComBusinessLayer.ServiceHelper;
+using DravaTro.ViewModelHelper;
+using StyleCommon.BaseControls;
+
+namespace DravaTro.View.ReportManage
+{
+    /// <summary>
+    /// Interaction logic for OrderListReportView.xaml
+    /// </summary>
+    public partial class OrderListReportView : BaseUserControl
+    {
+        OrderListReportViewModel vm;
+        public OrderListReportView()
+        {
+            InitializeComponent();
+        }
+
+        public void Init(Window window)
+        {
+            this.DataContext = vm = new OrderListReportViewModel(GoBack);
+            vm.OwnerWindow = window;
+        }
+
+        public void GoBack()
+        {
+            NavigationService.GetNavigationService(this).GoBack();
+        }
+
+        /// <summary>
+        /// 导出Excel
+        /// </summary>
+        private void Btnexport_Click(object sender, RoutedEventArgs e)
+        {
+            if (datagrid.Items.Count == 0)
+                return;
+            //权限检验
+            if (!UserAuthManageHelper.CheckMenuAuth("FWDC", this.vm.OwnerWindow))
+                return;
+
+            ExcelHelper.ExportToExcel(datagrid);
+        }
+
+        private void OrderListReportView_OnLoaded(object sender, RoutedEventArgs e)
+        {
+            vm.Init(datagrid.ActualHeight);
+        }
+
+        /// <summary>
+        /// 重置
+        /// </summary>
+        private void Btnreset_Click(object sender, RoutedEventArgs e)
+        {
+            this.starttime.Reset();
+            this.endtime.Reset();
+        }
+    }
+}

@@ -6,6 +6,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Linq.Expressions;
 using System.ComponentModel;  
 using System.Runtime.CompilerServices;
 
@@ -63,6 +64,11 @@ namespace Models
             {
                 this.propertyChangedEventHandler(this, new PropertyChangedEventArgs(propertyName));
             }
+        }
+
+        public void RaisePropertyChanged<T>(Expression<Func<T>> propertyExpression)
+        {
+            RaisePropertyChanged(((MemberExpression)propertyExpression.Body).Member.Name);
         }
 
         public bool SetPropertyValue<T>(ref T storage, T value, [CallerMemberName] string propertyName = "")

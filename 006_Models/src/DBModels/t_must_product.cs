@@ -6,7 +6,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Models.DBModels
 {
-    public class t_must_product : DBModels.BaseModel
+    public class t_must_product : BaseModel
     {
         public string specid { set; get; }
         public string productid { set; get; }

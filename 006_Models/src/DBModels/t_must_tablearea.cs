@@ -4,7 +4,7 @@
  */
 namespace Models.DBModels
 {
-    public class t_must_tablearea : DBModels.BaseModel
+    public class t_must_tablearea : BaseModel
     {
         public string areaid { set; get; }
 

@@ -7,7 +7,6 @@ using Model.Attributes;
 using Model.Attributes;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using static Models.Utils;
 namespace Models.DBModels
 {
     public class t_print_product : BaseModel

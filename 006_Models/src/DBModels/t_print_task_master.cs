@@ -10,7 +10,6 @@ using Model.Attributes;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using static Models.Utils;
 namespace Models.DBModels
 {
     [LastUpdateDateTime("2024-06-29 10:20:00")]

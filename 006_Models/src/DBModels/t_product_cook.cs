@@ -10,7 +10,6 @@ using Model.Attributes;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using static Models.Utils;
 namespace Models.DBModels
 {
     [LastUpdateDateTime("2024-04-20 16:30:00")]

@@ -8,7 +8,6 @@
  * composite index declarations.
  */
 using Model.Attributes;
-using Model.Data.DBOperater;
 using Models.Attributes;
 using System;
 using System.ComponentModel.DataAnnotations;

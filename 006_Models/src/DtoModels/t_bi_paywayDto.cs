@@ -8,7 +8,6 @@
  */
 namespace Models.DtoModels
 {
-	using Models.Base;
 
 	using Models;
 

@@ -13,8 +13,6 @@ namespace Models.DtoModels
 	using System;
 	using System.Collections.Generic;
 	using System.ComponentModel.DataAnnotations.Schema;
-	using Dapper.Contrib.Extensions;
-	using Unity;
 	using System.ComponentModel.DataAnnotations;
 	using System.Windows;
 	

@@ -9,7 +9,6 @@
  * while openMinutes and totalretailamt are worked out on read from billdate and from three
  * amounts.
  */
-using Models.Interfaces;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

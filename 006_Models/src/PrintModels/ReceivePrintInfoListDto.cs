@@ -4,7 +4,6 @@
  * Models.PrintModels namespace alongside it.
  */
 using Models;
-using Models.MahcineModels;
 using System.Collections.Generic;
 
 namespace Models.PrintModels

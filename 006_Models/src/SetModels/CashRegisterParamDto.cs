@@ -8,7 +8,6 @@
  * view therefore sees the state that follows from the last assigned flag, not from the defaults.
  */
 using System.Windows;
-using Models.AdvModels;
 
 namespace Models.SetModels
 {

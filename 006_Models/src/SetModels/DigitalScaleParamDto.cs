@@ -5,7 +5,6 @@
  * name. No setter validates or converts its value, and no property depends on another, so they can
  * be assigned in any order.
  */
-using Models.AdvModels;
 
 namespace Models.SetModels
 {

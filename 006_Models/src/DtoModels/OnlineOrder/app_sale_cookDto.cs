@@ -4,7 +4,6 @@
  * value and never calls RaisePropertyChanged, so bound views do not see later changes to these
  * properties.
  */
-using Models.DtoModels.Common;
 
 namespace Models.DtoModels.OnlineOrder
 {

@@ -6,7 +6,6 @@
  * starts out as the whole of the day the object is created.
  */
 using System;
-using Models.DtoModels.Common;
 
 namespace Models.DtoModels.ScanOrder
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Models.DtoModels.Common;
 using Models.DtoModels.OnlineOrder;
 
 namespace Models.DtoModels.ScanOrder

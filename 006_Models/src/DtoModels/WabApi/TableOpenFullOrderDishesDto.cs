@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Models.DtoModels.Common;
 
 namespace Models.DtoModels.WabApi
 {

@@ -3,7 +3,6 @@
  * it, and a list to detach from it.
  */
 using System.Collections.Generic;
-using Models.DtoModels.Common;
 
 namespace Models.DtoModels.WabApi
 {

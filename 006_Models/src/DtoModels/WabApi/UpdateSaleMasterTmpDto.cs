@@ -6,7 +6,6 @@
  * with the detail lines to print for it.
  */
 using System.Collections.Generic;
-using Models.DtoModels.Common;
 
 namespace Models.DtoModels.WabApi
 {

@@ -1,0 +1,23 @@
+using System;
+
+namespace Models.Attributes
+{
+    /// <summary>
+    /// 索引：属性名为索引名，IndexColumn为索引列
+    /// </summary>
+    public class IndexAttribute : Attribute
+    {
+        private string[] _indexColumn;
+
+        public string[] IndexColumn
+        {
+            get { return _indexColumn; }
+            set { _indexColumn = value; }
+        }
+
+        public IndexAttribute(params string[] indexColumn)
+        {
+            IndexColumn = indexColumn;
+        }
+    }
+}

@@ -22,5 +22,17 @@ namespace Models.PrintModels
         /// 行3
         /// </summary>
         public string lineinfo3 { get { return _lineinfo3; } set { _lineinfo3 = value; this.RaisePropertyChanged(() => this.lineinfo3); } }
+
+        private System.Windows.Visibility _PrinterListVisibility = System.Windows.Visibility.Collapsed;
+        /// <summary>
+        /// 打印机列表是否显示
+        /// </summary>
+        public System.Windows.Visibility PrinterListVisibility { get { return _PrinterListVisibility; } set { _PrinterListVisibility = value; this.RaisePropertyChanged(() => this.PrinterListVisibility); } }
+
+        private System.Windows.Visibility _PrinterListAddVisibility = System.Windows.Visibility.Collapsed;
+        /// <summary>
+        /// 打印机添加按钮行
+        /// </summary>
+        public System.Windows.Visibility PrinterListAddVisibility { get { return _PrinterListAddVisibility; } set { _PrinterListAddVisibility = value; this.RaisePropertyChanged(() => this.PrinterListAddVisibility); } }
     }
 }

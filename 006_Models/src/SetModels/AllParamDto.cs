@@ -26,5 +26,10 @@ namespace Models.SetModels
         /// AI参数
         /// </summary>
         public AIPosParamDto aiPosParam { get; set; }
+
+        /// <summary>
+        /// 扫码点餐参数
+        /// </summary>
+        public ScanParamDto scanParamDto { get; set; }
     }
 }

@@ -90,5 +90,18 @@ namespace Models.ClientModels
                 RaisePropertyChanged("VipCardBalance");
             }
         }
+        /// <summary>
+        /// 结算提示
+        /// </summary>
+        public string SettleTips
+        {
+            get => _SettleTips;
+            set
+            {
+                _SettleTips = value;
+                RaisePropertyChanged("SettleTips");
+            }
+        }
+        private string _SettleTips = "";
     }
 }

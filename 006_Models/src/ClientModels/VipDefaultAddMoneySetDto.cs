@@ -11,5 +11,6 @@ namespace Models.ClientModels
         public string ruleid { get; set; }
         public decimal givemoney { get; set; }
         public decimal givepoint { get; set; }
+        public string favstr { get; set; }
     }
 }

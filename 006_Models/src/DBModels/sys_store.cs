@@ -75,5 +75,11 @@ namespace Models.DBModels
         public DateTime clearalltime { get; set; }
         public int storemodel { get; set; }
         public int vipflag { get; set; }
+        /// <summary>
+        /// 单据查询模式 0-普通模式(默认) 1-按制单时间 2-按操作时间
+        /// </summary>
+        public int queryflag { get; set; }
+        public DateTime? querystarttime { get; set; }
+        public DateTime? queryendtime { get; set; }
     }
 }

@@ -17,6 +17,15 @@ namespace Models.DtoModels
     public class sys_version_Model : NotificationObject
     {
 
+        /// <summary>
+        /// 收费版
+        /// </summary>
+        public const string TYPE_PAY = "pay";
+        /// <summary>
+        /// 测试版
+        /// </summary>
+        public const string TYPE_PROBE = "probe";
+
         #region Model
         /// <summary>
         /// The private fields hold all the state. Because the class is marked [Serializable],

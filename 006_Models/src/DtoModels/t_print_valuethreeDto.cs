@@ -109,5 +109,42 @@ namespace Models.DtoModels
         /// 优惠合计
         /// </summary>
         public string sumfavour { get; set; }
+        /// <summary>
+        /// 原价合计
+        /// </summary>
+        public string rramt { get; set; }
+        public string zdyt1 { get; set; }
+        public string zdyt2 { get; set; }
+        public string zdyt3 { get; set; }
+        public string zdyt4 { get; set; }
+        public string zdyt5 { get; set; }
+        public string zdyt6 { get; set; }
+        public string zdyt7 { get; set; }
+        public string zdyt8 { get; set; }
+        public string zdyt9 { get; set; }
+        /// <summary>
+        /// 会员信息
+        /// </summary>
+        public string vipinfo { get; set; }
+        /// <summary>
+        /// 会员名称
+        /// </summary>
+        public string vipname { get; set; }
+        /// <summary>
+        /// 会员卡号
+        /// </summary>
+        public string vipno { get; set; }
+        /// <summary>
+        /// 会员余额
+        /// </summary>
+        public string nowmoney { get; set; }
+        /// <summary>
+        /// 单号
+        /// </summary>
+        public string billno { get; set; }
+        /// <summary>
+        /// 营业员
+        /// </summary>
+        public string salename { get; set; }
     }
 }

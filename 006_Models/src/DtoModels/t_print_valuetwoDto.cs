@@ -50,5 +50,29 @@ namespace Models.DtoModels
         /// </summary>
         public string qty { get; set; }
 
+        /// <summary>
+        /// 原价
+        /// </summary>
+        public string rrprice { get; set; }
+        /// <summary>
+        /// 售价
+        /// </summary>
+        public string sellprice { get; set; }
+        /// <summary>
+        /// 备注
+        /// </summary>
+        public string remark { get; set; }
+        /// <summary>
+        /// 单位
+        /// </summary>
+        public string unit { get; set; }
+        /// <summary>
+        /// 序号
+        /// </summary>
+        public string index { get; set; }
+        /// <summary>
+        /// 商品类别名称
+        /// </summary>
+        public string protypename { get; set; }
     }
 }

@@ -1104,6 +1104,22 @@ namespace Models.DtoModels
         /// 逐单打印退菜单打印标识
         /// </summary>
         public int prnretflag { get { return _prnretflag; } set { _prnretflag = value; } }
+        /// <summary>
+        /// 最后单据类型
+        /// </summary>
+        public int lastbilltype { get; set; } = 1;
+        /// <summary>
+        /// 预结单打印标识
+        /// </summary>
+        public int prnpreflag { get; set; }
+        /// <summary>
+        /// 线上渠道编码
+        /// </summary>
+        public string onlinecode { get; set; }
+        /// <summary>
+        /// 已抵扣金额（团购券）
+        /// </summary>
+        public decimal hasdecamt { get; set; }
 
         #endregion
     }

@@ -1,0 +1,332 @@
+#!/usr/bin/env python3
+"""Stand-in for the head office's cloud web API (Constants.SERVER_URL), for runs and tests only.
+
+The real head-office server commands the stores' machines and can't be had here. This plain HTTP
+server listens on 127.0.0.1 (port: --port, default 18081) and answers the paths that
+001_ComBusinessLayer/src/WebApiBusiness calls, in the reply shapes that code reads. Its data comes
+from seed.json beside it and from what the requests write: a login checks the seeded users, the
+table download pages through the seeded tables, an uploaded order is kept and can be read back
+through the order and report queries, members can be added and queried. Payment checks reached
+through the head office (DouYin coupons) never pass: they answer not verified / unpaid.
+Any other path gets a plain success reply; what it posts is kept under that path and returned as
+its data on the next call. Nothing is written to disk.
+
+Run:  python3 stubs/HeadOffice/headoffice.py --port 18081 [--seed stubs/HeadOffice/seed.json]
+Point the program at it with the appSettings TestURL=http://127.0.0.1:18081/ (see Program.Main).
+"""
+import argparse
+import email.parser
+import json
+import os
+import random
+import threading
+import time
+import uuid
+from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
+from urllib.parse import parse_qsl, urlsplit
+
+LOCK = threading.Lock()
+DATA = {}          # seed.json, then changed by the requests
+KEPT = {}          # path -> list of parameter sets posted to a path without its own handler
+ORDERS = []        # uploaded UploadSaleBillDto objects
+SMS = {}           # mobile -> last code sent
+
+
+def ok(**fields):
+    """Success envelope: the fields that the client's isSuccess and error readers look at."""
+    reply = dict(DATA["reply"]["ok"])
+    reply.update(fields)
+    return reply
+
+
+def fail(message, **fields):
+    reply = dict(DATA["reply"]["fail"])
+    for key in DATA["reply"]["message_keys"]:
+        reply[key] = message
+    reply.update(fields)
+    return reply
+
+
+def now():
+    return time.strftime("%Y-%m-%d %H:%M:%S")
+
+
+def page_of(rows, p):
+    size = int(p.get("pagesize") or p.get("pageSize") or p.get("rows") or 20)
+    page = int(p.get("currentpage") or p.get("page") or p.get("pageIndex") or 1)
+    pages = max(1, (len(rows) + size - 1) // size)
+    return rows[(page - 1) * size: page * size], pages, len(rows)
+
+
+def find_store(account):
+    for s in DATA["tables"]["sys_store"]:
+        if account in (s.get("account"), s.get("code")):
+            return s
+    return None
+
+
+def find_user(code=None, mobile=None, userid=None, spid=None):
+    for u in DATA["tables"]["sys_user"]:
+        if spid is not None and u.get("spid") != spid:
+            continue
+        if (code and u.get("code") == code) or (mobile and u.get("mobile") == mobile) \
+                or (userid and u.get("userid") == userid):
+            return u
+    return None
+
+
+# ---- login (LoginBusiness) -------------------------------------------------------------------
+
+def login_reply(user, store):
+    stoken = uuid.uuid4().hex
+    DATA.setdefault("sessions", {})[stoken] = user["userid"]
+    machine = DATA["machine"]
+    params = [dict(p, sid=store["sid"], spid=store["spid"]) for p in DATA["login_parameters"]]
+    user_obj = dict(user, store=store)
+    data = {"stoken": stoken, "user": user_obj, "product": machine, "syscode": machine["syscode"],
+            "data": params, "str": "", "ver": []}
+    return ok(sid=store["sid"], spid=store["spid"], time=now(), data=data, user=user_obj,
+              windowstore=store, odata=DATA["odata"], cdata={})
+
+
+def user_login(p):
+    store = find_store(p.get("account", ""))
+    user = store and find_user(code=p.get("appid"), spid=store["spid"])
+    if not user or user.get("pwd") != p.get("appkey"):
+        return fail(DATA["texts"]["wrong_password"])
+    if str(user.get("stopflag", 0)) not in ("0", "", "None"):
+        return fail(DATA["texts"]["user_stopped"])
+    return login_reply(user, store)
+
+
+def user_mobilelogin(p):
+    user = find_user(mobile=p.get("mobile"), userid=p.get("userid") or None)
+    if not user or user.get("pwd") != p.get("pwd"):
+        return fail(DATA["texts"]["wrong_password"])
+    store = next(s for s in DATA["tables"]["sys_store"] if s["spid"] == user["spid"])
+    return login_reply(user, store)
+
+
+def user_merchantlist(p):
+    if p.get("mobile"):
+        users = [u for u in DATA["tables"]["sys_user"] if u.get("mobile") == p["mobile"]]
+    else:
+        store = find_store(p.get("account", ""))
+        users = [u for u in DATA["tables"]["sys_user"]
+                 if store and u["spid"] == store["spid"] and u.get("code") == p.get("code")]
+    users = [u for u in users if u.get("pwd") == p.get("pwd")]
+    if not users:
+        return fail(DATA["texts"]["wrong_password"])
+    merchants = []
+    for u in users:
+        s = next(s for s in DATA["tables"]["sys_store"] if s["spid"] == u["spid"])
+        merchants.append({"spid": s["spid"], "sid": s["sid"], "code": s["code"], "name": s["name"],
+                          "dacity": s.get("dacity"), "linkman": s.get("linkman"), "userid": u["userid"],
+                          "account": s["account"], "displayname": s["name"]})
+    return ok(Data=merchants)
+
+
+def user_getmsgcode(p):
+    code = "%06d" % random.randint(0, 999999)
+    SMS[p.get("mobile", "")] = code
+    print("sms code for %s: %s" % (p.get("mobile"), code), flush=True)
+    return ok(Data="")
+
+
+def user_authmsgcode(p):
+    if not p.get("code") or SMS.get(p.get("mobile", "")) != p.get("code"):
+        return fail(DATA["texts"]["wrong_sms_code"])
+    user = find_user(mobile=p.get("mobile"))
+    if user is None:
+        return fail(DATA["texts"]["no_user"])
+    user["pwd"] = p.get("newpwd")
+    del SMS[p["mobile"]]
+    return ok(Data="")
+
+
+def user_updateuserpwd(p):
+    user = find_user(userid=p.get("userid"))
+    if user is None or user.get("pwd") != p.get("pwd"):
+        return fail(DATA["texts"]["wrong_password"])
+    if p.get("newpwd") != p.get("newpwd2"):
+        return fail(DATA["texts"]["pwd_mismatch"])
+    user["pwd"] = p["newpwd"]
+    return ok()
+
+
+# ---- data download (UpdateDataBusiness) ------------------------------------------------------
+
+def table_down(p):
+    rows = DATA["tables"].get(p.get("tablename", ""), [])
+    page = int(p.get("page") or 1)
+    return ok(pageItem=rows[(page - 1) * 5000: page * 5000], total=len(rows))
+
+
+# ---- order upload and read-back (UpSaleOrderBusiness, ApiOrderBusiness) ----------------------
+
+def keep_datas(p, kept):
+    items = json.loads(p.get("datas") or "[]")
+    answers = []
+    for item in items:
+        kept.append(item)
+        answers.append(ok(sflowid=item.get("id") if isinstance(item, dict) else item))
+    return ok(obj=answers)
+
+
+def upload_sale(p):
+    return keep_datas(p, ORDERS)
+
+
+def order_masters():
+    return [m for o in ORDERS for m in (o.get("t_sale_master") or [])]
+
+
+def order_list(p):
+    rows = order_masters()
+    if p.get("billno"):
+        rows = [m for m in rows if p["billno"] in str(m.get("billno", ""))]
+    part, pages, total = page_of(rows, p)
+    return ok(RetData={"list": part, "pages": pages, "total": total})
+
+
+def order_detail(p):
+    for o in ORDERS:
+        for m in o.get("t_sale_master") or []:
+            if str(m.get("saleid")) == p.get("saleid"):
+                info = {"tableid": m.get("tableid"), "remark": m.get("memo"), "personnum": m.get("personnum") or 0}
+                return ok(RetData={"prolist": o.get("t_sale_detail") or [], "paylist": o.get("t_sale_payway") or [],
+                                   "cooklist": o.get("t_sale_cook") or [], "orderinfo": info})
+    return fail(DATA["texts"]["no_order"])
+
+
+# ---- members (ApiMemberBusiness) -------------------------------------------------------------
+
+def member_match(v, p):
+    cond = p.get("cond") or ""
+    if cond and cond not in [str(v.get(k) or "") for k in ("vipid", "mobile", "vipname", "rfcardid", "jscardid")]:
+        return False
+    if p.get("typeid") and str(v.get("typeid")) != p["typeid"]:
+        return False
+    if p.get("cardstatus") and str(v.get("cardstatus")) != p["cardstatus"]:
+        return False
+    return True
+
+
+def member_list(p):
+    return ok(data={"vipList": [v for v in DATA["members"] if member_match(v, p)]})
+
+
+def member_info(p):
+    return ok(data={"vipList": [v for v in DATA["members"] if v.get("vipid") == p.get("vipid")]})
+
+
+# ---- reports (ApiReportBusiness) -------------------------------------------------------------
+
+def report(name):
+    def handler(p):
+        rows = list(DATA["reports"].get(name, []))
+        if name == "queryPageProductSaleItemDetailMgrNew":
+            rows += [d for o in ORDERS for d in (o.get("t_sale_detail") or [])]
+        part, pages, total = page_of(rows, p)
+        return ok(body={"menus": part, "pages": pages, "total": total})
+    return handler
+
+
+# ---- payments reached through the head office: never pass ------------------------------------
+
+def not_paid(p):
+    return fail(DATA["texts"]["not_paid"])
+
+
+ROUTES = {
+    "api/user/login": user_login,
+    "api/user/mobilelogin": user_mobilelogin,
+    "api/user/merchantlist": user_merchantlist,
+    "api/user/getmsgcode": user_getmsgcode,
+    "api/user/authmsgcode": user_authmsgcode,
+    "api/user/updateuserpwd": user_updateuserpwd,
+    "seldadexfood/c_table/gettabledowncount": table_down,
+    "seldadexfood/online": lambda p: ok(data=""),
+    "seldadexfood/gettimestamp": lambda p: ok(timestamp=now()),
+    "api/appordermanage/getorderpagelist": order_list,
+    "api/appordermanage/getorderdetail": order_detail,
+    "api/apimember/getlist": member_list,
+    "api/apimember/getmemberinfo": member_info,
+    "api/send/query": not_paid,
+    "api/send/verify": not_paid,
+    "api/send/unverify": not_paid,
+    "api/dypecheck/query": not_paid,
+    "api/dypecheck/verify": not_paid,
+    "api/dypecheck/unverify": not_paid,
+}
+LAST_SEGMENT = {"uploadsaleinfo_ns": upload_sale}
+
+
+def route(path, params):
+    key = "/".join(s for s in path.split("/") if s).lower()
+    handler = ROUTES.get(key) or LAST_SEGMENT.get(key.rsplit("/", 1)[-1])
+    for name in DATA["reports"]:
+        if handler is None and key.endswith(name.lower()):
+            handler = report(name)
+    if handler is not None:
+        return handler(params)
+    kept = KEPT.setdefault(key, [])
+    if "datas" in params:
+        return keep_datas(params, kept)
+    if any(k not in DATA["client_fields"] for k in params):
+        kept.append({k: v for k, v in params.items() if k not in DATA["client_fields"]})
+    return ok(data=kept, Data=kept)
+
+
+class Handler(BaseHTTPRequestHandler):
+    protocol_version = "HTTP/1.1"
+
+    def params(self):
+        url = urlsplit(self.path)
+        p = dict(parse_qsl(url.query, keep_blank_values=True))
+        length = int(self.headers.get("Content-Length") or 0)
+        body = self.rfile.read(length) if length else b""
+        ctype = self.headers.get("Content-Type", "")
+        if ctype.startswith("multipart/form-data"):
+            msg = email.parser.BytesParser().parsebytes(b"Content-Type: " + ctype.encode() + b"\r\n\r\n" + body)
+            for part in msg.get_payload():
+                p[part.get_param("name", header="content-disposition")] = part.get_payload(decode=True).decode("utf-8")
+        elif body.strip().startswith(b"{"):
+            p.update({k: v if isinstance(v, str) else json.dumps(v) for k, v in json.loads(body).items()})
+        elif body:
+            p.update(parse_qsl(body.decode("utf-8"), keep_blank_values=True))
+        return url.path, p
+
+    def answer(self):
+        path, p = self.params()
+        with LOCK:
+            reply = route(path, p)
+        out = json.dumps(reply, ensure_ascii=False).encode("utf-8")
+        self.send_response(200)
+        self.send_header("Content-Type", "application/json; charset=utf-8")
+        self.send_header("Content-Length", str(len(out)))
+        self.end_headers()
+        self.wfile.write(out)
+
+    do_GET = answer
+    do_POST = answer
+
+    def log_message(self, fmt, *args):
+        print("%s %s" % (self.command, self.path), flush=True)
+
+
+def main():
+    here = os.path.dirname(os.path.abspath(__file__))
+    ap = argparse.ArgumentParser(description="head-office web API stand-in")
+    ap.add_argument("--port", type=int, default=int(os.environ.get("HEADOFFICE_PORT", "18081")))
+    ap.add_argument("--seed", default=os.path.join(here, "seed.json"))
+    args = ap.parse_args()
+    with open(args.seed, encoding="utf-8") as f:
+        DATA.update(json.load(f))
+    server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
+    print("head-office stand-in on http://127.0.0.1:%d/" % args.port, flush=True)
+    server.serve_forever()
+
+
+if __name__ == "__main__":
+    main()

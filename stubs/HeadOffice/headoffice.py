@@ -164,17 +164,19 @@ def table_down(p):
 
 # ---- order upload and read-back (UpSaleOrderBusiness, ApiOrderBusiness) ----------------------
 
-def keep_datas(p, kept):
+def keep_datas(p, kept, flow_id=lambda item: item.get("id") if isinstance(item, dict) else item):
+    """Keeps each posted item and answers one result per item; sflowid names the item."""
     items = json.loads(p.get("datas") or "[]")
     answers = []
     for item in items:
         kept.append(item)
-        answers.append(ok(sflowid=item.get("id") if isinstance(item, dict) else item))
+        answers.append(ok(sflowid=flow_id(item)))
     return ok(obj=answers)
 
 
 def upload_sale(p):
-    return keep_datas(p, ORDERS)
+    # an order is named by its sale id, which the client marks as uploaded
+    return keep_datas(p, ORDERS, lambda o: (o.get("t_sale_master") or [{}])[0].get("saleid"))
 
 
 def order_masters():
@@ -222,11 +224,35 @@ def member_info(p):
 
 # ---- reports (ApiReportBusiness) -------------------------------------------------------------
 
+def sale_detail_rows(p):
+    """Product sale detail report: one row per line of the uploaded orders, within the dates asked."""
+    rows = []
+    for o in ORDERS:
+        for m in o.get("t_sale_master") or []:
+            day = str(m.get("billdate") or "")[:10]
+            if p.get("startdate") and day < p["startdate"] or p.get("enddate") and day > p["enddate"]:
+                continue
+            for d in o.get("t_sale_detail") or []:
+                if p.get("productname") and p["productname"] not in str(d.get("productname") or ""):
+                    continue
+                if p.get("typeid") and p["typeid"] != d.get("typeid"):
+                    continue
+                sellamt = float(d.get("qty") or 0) * float(d.get("sellprice") or 0)
+                row = {k: d.get(k) for k in ("spid", "sid", "productid", "productcode", "productno", "productname",
+                                             "typeid", "typename", "unit", "spec", "specname", "qty", "sellprice",
+                                             "discount", "rramt", "salesid", "salesname", "remark")}
+                row.update(billdate=m.get("billdate"), cashid=m.get("cashid"), cashname=m.get("cashname"),
+                           tablename=m.get("tablename"), sellamt=sellamt,
+                           dscamt=sellamt - float(d.get("rramt") or 0))
+                rows.append({k: v for k, v in row.items() if v is not None})
+    return rows
+
+
 def report(name):
     def handler(p):
         rows = list(DATA["reports"].get(name, []))
         if name == "queryPageProductSaleItemDetailMgrNew":
-            rows += [d for o in ORDERS for d in (o.get("t_sale_detail") or [])]
+            rows += sale_detail_rows(p)
         part, pages, total = page_of(rows, p)
         return ok(body={"menus": part, "pages": pages, "total": total})
     return handler

@@ -24,7 +24,7 @@ namespace ComBusinessLayer.IWebApiBusiness
         /// <summary>
         /// 取消预定
         /// </summary>
-        BusinessResult CancelReserve(string billid);
+        BusinessResult CancelReserve(ResevreModelDto resevreModelDto);
 
         /// <summary>
         /// 预定开房

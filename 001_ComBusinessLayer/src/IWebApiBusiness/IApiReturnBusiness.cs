@@ -8,6 +8,6 @@ namespace ComBusinessLayer.IWebApiBusiness
         /// <summary>
         /// 退款
         /// </summary>
-        object[] ReturnMoney(List<t_sale_paywayDto> salePaywaylist, string billno);
+        object[] ReturnMoney(List<t_sale_paywayDto> salePaywaylist, string billno, bool ispartreturn = false, string rfbillno = "");
     }
 }

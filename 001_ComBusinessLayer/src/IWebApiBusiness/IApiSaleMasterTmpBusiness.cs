@@ -50,7 +50,12 @@ namespace ComBusinessLayer.IWebApiBusiness
         /// <summary>
         /// 更新masterTmp
         /// </summary>
-        BusinessResult upSaleMasterTmp(tableMasterTmpDto tableMaster, List<t_sale_detail_tmpDto> detailList, bool showloading = true);
+        BusinessResult UploadSaleMasterTmp(tableMasterTmpDto tableMaster, List<t_sale_detail_tmpDto> detailList, bool showloading = true);
+
+        /// <summary>
+        /// 转菜（出桌到入桌）
+        /// </summary>
+        BusinessResult ChangeProduct(tableMasterTmpDto outTable, tableMasterTmpDto inTable, List<t_sale_detail_tmpDto> list);
         /// <summary>
         /// 更新masterTmp
         /// masterTmpDto：主账单状态

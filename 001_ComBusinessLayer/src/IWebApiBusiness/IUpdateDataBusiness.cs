@@ -37,7 +37,7 @@ namespace ComBusinessLayer.IWebApiBusiness
         /// </summary>
         bool IsHttpOnline();
 
-        BusunessResult CheckHttpOnline();
+        BusunessResult CheckHttpOnline(bool showLoading = true);
 
 
         BusunessResult GetSystemDateTime();

@@ -6,7 +6,6 @@
  * ReturnDepositBySalePayway builds such a slip from an order's payment line first. Every server
  * call catches exceptions and returns them as the message of a BusinessResult instead of throwing.
  */
-using Models.Base;
 using Models.DtoModels;
 using Models.ReportModels;
 using Newtonsoft.Json;

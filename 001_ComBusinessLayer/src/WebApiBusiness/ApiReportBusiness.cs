@@ -18,15 +18,9 @@ using System.Collections.ObjectModel;
 using SeviceLayer;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.CacheBusiness;
 using Models.ReportCenterModels;
-using ComBusinessLayer.DBSync;
 using System.Net.Http;
-using ComBusinessLayer.XmlParms;
-using GManage.CenterService.Auth;
 using Google.Protobuf;
-using CyraTroAiFoodPb;
-using MemberCnter.Auth;
 
 namespace ComBusinessLayer.WebApiBusiness
 {

@@ -12,8 +12,7 @@ using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using Dapper;
 using Models.ClientModels;
-using Models.ModelEntity;
-using Models.ModelSyncRabbit;
+using Models.DBModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SeviceLayer;
@@ -43,7 +42,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public string GetRabbitServerStatusFlag()
         {
-            S_c_param paramStatus = paramBusiness.GetParameter(0, Constants.RabbitServerStatusFlag);
+            t_bi_parameter paramStatus = paramBusiness.GetParameter(0, Constants.RabbitServerStatusFlag);
 
             return paramStatus.value;
         }
@@ -54,7 +53,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public string GetRabbitReceiveDate()
         {
-            S_c_param paramStatus = paramBusiness.GetParameter(0, Constants.RabbitReceiveDate);
+            t_bi_parameter paramStatus = paramBusiness.GetParameter(0, Constants.RabbitReceiveDate);
 
             return paramStatus.value;
         }

@@ -258,6 +258,79 @@ def report(name):
     return handler
 
 
+# ---- goods lending (LeaveBusiness) ----------------------------------------------------------
+
+LEAVES = []        # saved lendings (LeaveInfoDto) with their flow rows
+
+
+def product_name(productid):
+    return next((r.get("name") for r in DATA["tables"]["t_bi_product"] if r.get("productid") == productid), productid)
+
+
+def leave_billno(p):
+    return ok(data="LY%s%04d" % (time.strftime("%Y%m%d"), len(LEAVES) + 1))
+
+
+def leave_save(p):
+    leave = json.loads(p.get("leave") or "{}")
+    if not leave.get("billno"):
+        return fail(DATA["texts"]["no_order"])
+    kept = next((l for l in LEAVES if l["billno"] == leave["billno"]), None)
+    if kept is None:
+        kept = dict(leave, createtime=now(), flow=[])
+        LEAVES.append(kept)
+    kept["opertype"] = int(p.get("opertype") or 0)
+    for pro in leave.get("prolist") or []:
+        kept["flow"].append({"billno": kept["billno"], "createtime": now(), "salename": leave.get("salename"),
+                             "mobile": kept.get("mobile"), "name": kept.get("name"), "memo": leave.get("remark"),
+                             "productid": pro.get("productid"), "productname": product_name(pro.get("productid")),
+                             "qty": pro.get("qty") or 0, "decqty": pro.get("decqty") or 0, "opertype": kept["opertype"]})
+    lines = []
+    for pro in leave.get("prolist") or []:
+        lent = sum(float(f["qty"]) for f in kept["flow"] if f["productid"] == pro.get("productid"))
+        lines.append(dict(pro, orderqty=lent))
+    return ok(data=lines)
+
+
+def leave_match(l, p):
+    if p.get("billno") and p["billno"] != l["billno"]:
+        return False
+    if p.get("opertype") and str(l.get("opertype")) != p["opertype"]:
+        return False
+    if p.get("cond") and p["cond"] not in [str(l.get(k) or "") for k in ("billno", "name", "mobile", "salename")]:
+        return False
+    day = l["createtime"][:10]
+    return not (p.get("starttime") and day < p["starttime"][:10] or p.get("endtime") and day > p["endtime"][:10])
+
+
+def leave_list(p):
+    rows = [{k: v for k, v in l.items() if k != "flow"} for l in LEAVES if leave_match(l, p)]
+    part, pages, total = page_of(rows, p)
+    return ok(data={"list": part, "pages": pages, "total": total})
+
+
+def leave_detail(p):
+    for l in LEAVES:
+        if l["billno"] == p.get("billno"):
+            items = [{"productid": f["productid"], "productname": f["productname"], "qty": f["qty"], "decqty": f["decqty"]}
+                     for f in l["flow"]]
+            info = {k: l.get(k) for k in ("billno", "createtime", "salename", "saleid", "name", "mobile", "memo", "validate")}
+            info["detailList"] = {"count": len(items), "list": items}
+            return ok(data={k: v for k, v in info.items() if v is not None})
+    return fail(DATA["texts"]["no_order"])
+
+
+def leave_flow(p):
+    rows = [f for l in LEAVES for f in l["flow"]
+            if (not p.get("billno") or f["billno"] == p["billno"])
+            and (not p.get("cond") or p["cond"] in (str(f.get("name")) + str(f.get("productname")) + f["billno"]))]
+    if p.get("ispage") == "1":
+        rows, pages, total = page_of(rows, p)
+    else:
+        pages, total = 1, len(rows)
+    return ok(data={"list": rows, "pages": pages, "total": total})
+
+
 # ---- payments reached through the head office: never pass ------------------------------------
 
 def not_paid(p):
@@ -278,6 +351,11 @@ ROUTES = {
     "api/appordermanage/getorderdetail": order_detail,
     "api/apimember/getlist": member_list,
     "api/apimember/getmemberinfo": member_info,
+    "api/leave/getleavebillno": leave_billno,
+    "api/leave/saveleave": leave_save,
+    "api/leave/getleavelist": leave_list,
+    "api/leave/getleavedetailinfo": leave_detail,
+    "api/leave/getleaveflowlist": leave_flow,
     "api/send/query": not_paid,
     "api/send/verify": not_paid,
     "api/send/unverify": not_paid,

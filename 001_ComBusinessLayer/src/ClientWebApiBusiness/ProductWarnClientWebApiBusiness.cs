@@ -29,7 +29,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 // so the host must read that key and parse it back.
                 postDictionary.Add("warnlistparam", Newtonsoft.Json.JsonConvert.SerializeObject(warnfindListParam));
                 string result = "";
-                string url = HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/searchProductWarnDetail";
+                string url = HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/GetProductWarnList";
                 // The isloading flag only picks between the two request calls. Both get the same
                 // URL, form data and final argument 10. The loading variant also takes a caption
                 // string.
@@ -73,7 +73,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 // field even then.
                 postDictionary.Add("productwarnlist", Newtonsoft.Json.JsonConvert.SerializeObject(productwarnlist));
                 string result = "";
-                result = HostOwinSynBusiness.OwinHttpRequest(HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/replace", postDictionary, 10);
+                result = HostOwinSynBusiness.OwinHttpRequest(HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/ReplaceProductWarnList", postDictionary, 10);
                 if (string.IsNullOrWhiteSpace(result))
                 {
                     return new BusinessResult(false, "更新预警商品信息接口返回值为空");
@@ -102,7 +102,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 // Same form key and encoding as the replace call; only the endpoint path differs.
                 postDictionary.Add("productwarnlist", Newtonsoft.Json.JsonConvert.SerializeObject(productwarnlist));
                 string result = "";
-                result = HostOwinSynBusiness.OwinHttpRequest(HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/delete", postDictionary, 10);
+                result = HostOwinSynBusiness.OwinHttpRequest(HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/DeleteProductWarnList", postDictionary, 10);
                 if (string.IsNullOrWhiteSpace(result))
                 {
                     return new BusinessResult(false, "返回值为空");

@@ -31,11 +31,11 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 if (string.IsNullOrWhiteSpace(hosturl))
                 {
                    
-                    url = HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/hostsynctime";
+                    url = HostBusiness.HostCommBusiness.LocalHostServerURL + "api/host/GetHostSyncTime";
                 }
                 else
                 {
-                    url = hosturl + "api/productwarn/hostsynctime";
+                    url = hosturl + "api/host/GetHostSyncTime";
                 }
                 result = HostOwinSynBusiness.OwinHttpRequest(url, postDictionary, 10);
                 if (string.IsNullOrWhiteSpace(result))
@@ -69,7 +69,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
             Dictionary<string, string> postDictionary = new Dictionary<string, string>();
             string result = "";
             // The final argument is 30 here, against 10 in the other calls.
-            result = HostOwinSynBusiness.OwinHttpRequest(HostBusiness.HostCommBusiness.LocalHostServerURL + "api/productwarn/uploadlogfile", postDictionary, 30);
+            result = HostOwinSynBusiness.OwinHttpRequest(HostBusiness.HostCommBusiness.LocalHostServerURL + "api/log/UploadLog", postDictionary, 30);
             if (string.IsNullOrWhiteSpace(result))
             {
                 return new BusinessResult(false, "返回值为空");

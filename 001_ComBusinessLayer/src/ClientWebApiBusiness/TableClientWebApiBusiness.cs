@@ -39,8 +39,8 @@ namespace ComBusinessLayer.ClientWebApiBusiness
             try
             {
                 // The dictionary keys come from nameof, so renaming a parameter such as page or
-                // pagesize silently changes the key the host service receives. The same holds in
-                // every method below.
+                // pagesize silently changes the key the host service receives. Methods below whose
+                // host action reads another key send that key by name.
                 Dictionary<string, string> sArray = new Dictionary<string, string>();
                 sArray.Add(nameof(areaid),areaid);
                 sArray.Add(nameof(page), page.ToString());
@@ -220,7 +220,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     flag = flag,
                     tableMasterTmpDto = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster),JsonConvert.SerializeObject(parmDto));
+                sArray.Add("master", JsonConvert.SerializeObject(parmDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindTableLock;
                 if(showloading)
@@ -322,7 +322,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     detailList = detailList,
                     tableMaster = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster), JsonConvert.SerializeObject(parmDto));
+                sArray.Add("parm", JsonConvert.SerializeObject(parmDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindUpdateTableMaster;
                 if(showloading)
@@ -370,7 +370,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     detailList = detailList,
                     tableMaster = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster), JsonConvert.SerializeObject(parmDto));
+                sArray.Add("parm", JsonConvert.SerializeObject(parmDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindKuiCanPrintTmp;
                 if(showloading)
@@ -493,7 +493,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
             try
             {
                 Dictionary<string, string> sArray = new Dictionary<string, string>();
-                sArray.Add(nameof(saleid), saleid);
+                sArray.Add("master", saleid);
                 string resp = "";
                 string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindGetSalePayFornowList;
                 if (showLoading)
@@ -550,7 +550,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     fornowid = fornowid,
                     paywaylist = paywaylist,
                 };
-                sArray.Add(nameof(master), JsonConvert.SerializeObject(insertPayaw));
+                sArray.Add("parm", JsonConvert.SerializeObject(insertPayaw));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindInsertPayawyFornow;
                 if(showloading)
@@ -656,7 +656,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 };
                 // The form key is masterTmpDto, the parameter name, not the wrapper's type name.
                 // The host reads the whole UpdateSaleMasterTmpDto from this single value.
-                sArray.Add(nameof(masterTmpDto), JsonConvert.SerializeObject(updMasterTmp));
+                sArray.Add("parm", JsonConvert.SerializeObject(updMasterTmp));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.Findupdatesalemastertmp;
                 if(showloading)
@@ -702,7 +702,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     masterTmpDto = masterTmpDto,
                     inTableDto = inTableDto
                 };
-                sArray.Add(nameof(masterTmpDto), JsonConvert.SerializeObject(updMasterTmp));
+                sArray.Add("parm", JsonConvert.SerializeObject(updMasterTmp));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindTableChange;
                 if(showloading)
@@ -747,7 +747,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 {
                     masterTmpDto = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster), JsonConvert.SerializeObject(updMasterTmp));
+                sArray.Add("parm", JsonConvert.SerializeObject(updMasterTmp));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindTableCleanupClick;
                 if(showloading)
@@ -791,7 +791,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 {
                     masterTmpDto = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster), JsonConvert.SerializeObject(updMasterTmp));
+                sArray.Add("parm", JsonConvert.SerializeObject(updMasterTmp));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindTableToBePrePaid;
                 if(showloading)
@@ -843,7 +843,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 };
                 // The form key is dicList, even though the value also carries detailList and
                 // prnDataTmpDtolist inside the same UpSaleMasterTmpParmDto.
-                sArray.Add(nameof(dicList), JsonConvert.SerializeObject(tmpDto));
+                sArray.Add("parm", JsonConvert.SerializeObject(tmpDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindUpUnionSaleMasterTmp;
                 if(showloading)
@@ -891,7 +891,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     flag = flag,
                     tableMasterTmpDto = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster), JsonConvert.SerializeObject(parmDto));
+                sArray.Add("master", JsonConvert.SerializeObject(parmDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindtableLockByUnion;
                 if(showloading)
@@ -944,7 +944,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     pagesize = pagesize,
                     tableid = masterTable.tableid
                 };
-                sArray.Add(nameof(dto), JsonConvert.SerializeObject(dto));
+                sArray.Add("parm", JsonConvert.SerializeObject(dto));
 
                 string resp = "";
                 string url = HostCommBusiness.LocalHostServerURL + UrlConfig.GetCanUnionTables;
@@ -1001,7 +1001,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     unionList = unionList,
                     cancelList = cancelList
                 };
-                sArray.Add(nameof(dto), JsonConvert.SerializeObject(dto));
+                sArray.Add("parm", JsonConvert.SerializeObject(dto));
 
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.TableUnion;
@@ -1043,7 +1043,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
             {
                 Dictionary<string, string> sArray = new Dictionary<string, string>();
 
-                sArray.Add(nameof(table), JsonConvert.SerializeObject(table));
+                sArray.Add("master", JsonConvert.SerializeObject(table));
 
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.TableDaTai;
@@ -1093,7 +1093,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 // Newtonsoft writes an enum as its numeric value unless a string enum converter is
                 // configured, so the host has to map that number back to the same EnumTableStatus
                 // member.
-                sArray.Add(nameof(dt), JsonConvert.SerializeObject(dt));
+                sArray.Add("parm", JsonConvert.SerializeObject(dt));
 
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.TableOpenFullOrderDishes;
@@ -1144,7 +1144,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     pagesize = pagesize,
                     tableid = masterTable.tableid
                 };
-                sArray.Add(nameof(dto), JsonConvert.SerializeObject(dto));
+                sArray.Add("parm", JsonConvert.SerializeObject(dto));
 
                 string resp = "";
                 string url = HostCommBusiness.LocalHostServerURL + UrlConfig.GetCanAddTables;
@@ -1193,7 +1193,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     detailList = detailList,
                     unionFlag = unionFlag
                 };
-                sArray.Add(nameof(dto), JsonConvert.SerializeObject(dto));
+                sArray.Add("parm", JsonConvert.SerializeObject(dto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindSaveProduct;
                 if(showloading)
@@ -1284,7 +1284,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
             try
             {
                 Dictionary<string, string> sArray = new Dictionary<string, string>();
-                sArray.Add(nameof(saleid), saleid);
+                sArray.Add("master", saleid);
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindSaleDetailTmpList;
                 if(showLoading)
@@ -1334,7 +1334,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     master = master,
                     fornowid=fornowid,
                 };
-                sArray.Add(nameof(master), JsonConvert.SerializeObject(insertPayaw));
+                sArray.Add("parm", JsonConvert.SerializeObject(insertPayaw));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindReturnFornow;
                 if(showLoading)
@@ -1379,7 +1379,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 {
                     upSaleMasterTmpParmDtos = tableDtos,                     
                 };
-                sArray.Add(nameof(tableDtos), JsonConvert.SerializeObject(updDto));
+                sArray.Add("requestdata", JsonConvert.SerializeObject(updDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.BatchUpdateSaleTmpData;
                 if(showloading)
@@ -1426,7 +1426,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                     detailList = detailList,
                     tableMaster = tableMaster,
                 };
-                sArray.Add(nameof(tableMaster), JsonConvert.SerializeObject(parmDto));
+                sArray.Add("parm", JsonConvert.SerializeObject(parmDto));
                 string resp = "";
                  string url = HostCommBusiness.LocalHostServerURL + UrlConfig.FindDeleteReturnList;
 

@@ -29,6 +29,14 @@ namespace BelvaVo
                     {
                         return new BusinessResult(false, "该端口已被占用");
                     }
+                    else if (exOut.InnerException.InnerException.Message.Contains("AddressAccessDenied"))
+                    {
+                        return new BusinessResult(false, "信任站点未配置,请重试");
+                    }
+                    else if (exOut.InnerException.InnerException.Message.Contains("Only one usage of each socket address (protocol/network address/port) is normally permitted"))
+                    {
+                        return new BusinessResult(false, "服务已经在运行");
+                    }
                     else
                     {
                         return new BusinessResult(false, exOut.InnerException.InnerException.Message);
@@ -40,6 +48,14 @@ namespace BelvaVo
                     if (exOut.InnerException.Message.Contains("只允许使用一次指定的端口地址"))//只允许使用一次指定的端口地址
                     {
                         return new BusinessResult(false, "该端口已被占用");
+                    }
+                    else if (exOut.InnerException.Message.Contains("AddressAccessDenied"))
+                    {
+                        return new BusinessResult(false, "请重新选择您要启动服务的域名或用管理员启动工具重试.");
+                    }
+                    else if (exOut.InnerException.Message.Contains("Only one usage of each socket address (protocol/network address/port) is normally permitted"))
+                    {
+                        return new BusinessResult(false, "服务已经在运行");
                     }
                     else
                     {

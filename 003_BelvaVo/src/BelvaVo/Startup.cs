@@ -35,6 +35,7 @@ namespace BelvaVo
             config.MapHttpAttributeRoutes();
             appBuilder.Use<ValidationMiddleware>();
             appBuilder.UseWebApi(config);
+            appBuilder.MapSignalR(SeviceLayer.RFIdconfig.AppSignalRHost, new Microsoft.AspNet.SignalR.HubConfiguration { EnableDetailedErrors = true, EnableJSONP = true, EnableJavaScriptProxies = true });
         }
 
         private static string GetXmlCommentsPath()

@@ -104,7 +104,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableDetailTmpBussiness.GetDetailList(parm, false);
                 if (parm != null)
                 {
@@ -134,7 +134,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableMasterTmpBussiness.GetLockStatus(parm);
                 return Json(result, _settings);
             }
@@ -178,7 +178,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 parm.billtype = parm.tmp.billtype;
                 if (requestData["machno"] != null)
                 {
@@ -253,7 +253,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableMasterTmpBussiness.TableClear(parm, true);
                 return Json(result, _settings);
             }
@@ -276,7 +276,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableMasterTmpBussiness.TableCancel(parm,true);
                 return Json(result, _settings);
             }
@@ -341,7 +341,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableDetailBusiness.GetUnionALLDetailList(parm);
                 return Json(result, _settings);
             }
@@ -678,11 +678,11 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 bool refundflag=false;
-                if (requestData["refundflag"] != null)
+                if (requestData["unionFlag"] != null)
                 {
-                    refundflag = requestData["refundflag"].ToString()== ((int)BillTempTypeEnum.Refund).ToString();
+                    refundflag = requestData["unionFlag"].ToString() == Boolean.TrueString;
                 }
                 BusinessResult result = tableDetailBusiness.GetSaveProductList(parm, refundflag,false);
                 if (parm != null)

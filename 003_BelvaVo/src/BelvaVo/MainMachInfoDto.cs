@@ -1,0 +1,15 @@
+/*
+ * Body keys of the host's api/productwarn actions (ProductWarnController): the key under which
+ * ProductWarnClientWebApiBusiness posts its warning-list query. Missing from the first commit;
+ * written from its callers.
+ */
+namespace BelvaVo.Filter
+{
+    public class MainMachInfoDto
+    {
+        public static class MainMachInfoDtoTag
+        {
+            public const string MainMachInfo = "warnlistparam";
+        }
+    }
+}

@@ -1,0 +1,11 @@
+/*
+ * The path under which the LAN API serves SignalR (TestHub). Missing from the first commit;
+ * written from its one caller, the MapSignalR line of Startup.
+ */
+namespace SeviceLayer
+{
+    public static class RFIdconfig
+    {
+        public static string AppSignalRHost = "/signalr";
+    }
+}

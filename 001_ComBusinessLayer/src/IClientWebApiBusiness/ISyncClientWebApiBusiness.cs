@@ -2,10 +2,8 @@
  * Provides host sync calls: fetching the host time, where hosturl defaults to empty, and uploading
  * the log.
  */
-using SeviceLayer.IUtility;
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 
 namespace ComBusinessLayer.IClientWebApiBusiness

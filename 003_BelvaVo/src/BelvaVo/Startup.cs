@@ -32,6 +32,9 @@ namespace BelvaVo
                      })
                      .EnableSwaggerUi();
             config.Formatters.JsonFormatter.SupportedMediaTypes.Add(new System.Net.Http.Headers.MediaTypeHeaderValue("text/html"));
+            // 只在本程序集内查找控制器：其他程序集里引用WPF类型的类在Mono下无法加载
+            config.Services.Replace(typeof(System.Web.Http.Dispatcher.IHttpControllerTypeResolver), new System.Web.Http.Dispatcher.DefaultHttpControllerTypeResolver(
+                t => t != null && t.Assembly == typeof(Startup).Assembly && t.IsClass && t.IsVisible && !t.IsAbstract && typeof(System.Web.Http.Controllers.IHttpController).IsAssignableFrom(t)));
             config.MapHttpAttributeRoutes();
             appBuilder.Use<ValidationMiddleware>();
             appBuilder.UseWebApi(config);

@@ -5,26 +5,14 @@
  */
 using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IClientWebApiBusiness;
-using ComBusinessLayer.Ad712tElecScale;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.ClientWebApiBusiness;
-using ComBusinessLayer.Contracts;
-using ComBusinessLayer.Filters;
-using ComBusinessLayer.IBusiness;
 using ComBusinessLayer.IWebApiBusiness;
-using ComBusinessLayer.Memento;
 using ComBusinessLayer.ServiceHelper;
 using ComBusinessLayer.WebApiBusiness;
 using Models.DtoModels;
-using Models.ModelsEx;
-using Models.ModelsSystem;
 using Newtonsoft.Json;
 using SeviceLayer;
-using SeviceLayer.Message;
-using SeviceLayer.PlayFood;
-using SeviceLayer.ProcessMsg;
-using SeviceLayer.PrintPage;
-using SeviceLayer.SaleOrder;
 using System;
 using System.Collections.Generic;
 using System.Speech.Synthesis;

@@ -6,19 +6,13 @@
  * warnings through the API only when the system parameters report the device online.
  */
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.Contracts;
-using ComBusinessLayer.IBusiness;
 using ComBusinessLayer.IClientWebApiBusiness;
 using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IWebApiBusiness;
-using ComBusinessLayer.Memento;
-using ComBusinessLayer.ModelsDb;
 using ComBusinessLayer.ServiceHelper;
 using ComBusinessLayer.WebApiBusiness;
 using ComBusinessLayer.ClientWebApiBusiness;
 using Models.DtoModels;
-using Models.ModelsEx;
-using Models.ModelsSystem;
 using Models.ProductWarnModels;
 using SeviceLayer;
 using System;

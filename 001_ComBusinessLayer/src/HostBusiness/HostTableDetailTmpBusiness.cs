@@ -7,20 +7,14 @@
  * id, is served only on the main machine.
  */
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.Contracts;
-using ComBusinessLayer.IBusiness;
 using ComBusinessLayer.IClientWebApiBusiness;
 using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IWebApiBusiness;
-using ComBusinessLayer.Memento;
-using ComBusinessLayer.ModelsDb;
 using ComBusinessLayer.ServiceHelper;
 using ComBusinessLayer.WebApiBusiness;
 using ComBusinessLayer.ClientWebApiBusiness;
 using Microsoft.Win32;
 using Models.DtoModels;
-using Models.ModelsEx;
-using Models.ModelsSystem;
 using SeviceLayer;
 using System;
 using System.Windows.Controls;

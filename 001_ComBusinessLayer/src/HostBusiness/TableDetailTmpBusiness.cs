@@ -4,8 +4,6 @@
  */
 using Models.DBModels;
 using Models.DtoModels;
-using Models.SendModels;
-using Models.EnumModels;
 using Models;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.BaseBusiness;

@@ -3,8 +3,6 @@
  * comes back as a BusinessResult.
  */
 using DBCA.DBUtility;
-using SeviceLayer.Utility;
-using SeviceLayer.IUtility;
 using Models.DtoModels;
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;

@@ -2,12 +2,9 @@
  * Records a print log for a table master and its detail lines. isloading defaults to false.
  */
 using System.Collections.Generic;
-using SeviceLayer.IUtility;
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;
-using SeviceLayer.Utility;
 using Models.DtoModels;
-using ComBusinessLayer.AutoMapperConfig;
 
 namespace ComBusinessLayer.IClientWebApiBusiness
 {

@@ -3,10 +3,8 @@
  * and warning detail lines are replaced or deleted as a list. Each call returns a BusinessResult.
  */
 using System.Collections.Generic;
-using SeviceLayer.IUtility;
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.ProductWarnModels;
 

@@ -6,7 +6,6 @@ using ComBusinessLayer.BaseBusiness;
 using Models.global;
 
 using SeviceLayer;
-using SeviceLayer.DTO;
 using Models.DtoModels;
 using Swashbuckle.Swagger.Annotations;
 using System;

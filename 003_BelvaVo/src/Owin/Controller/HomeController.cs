@@ -9,10 +9,7 @@ using System.Web.Http;
 using SeviceLayer;
 using ComBusinessLayer.HostBusiness;
 using ComBusinessLayer;
-using ComBusinessLayer.Common;
 using Newtonsoft.Json.Linq;
-using Models.EntityModels;
-using Models.DtoModels.CmdDtoModels;
 
 namespace Owin.Controller
 {

@@ -15,8 +15,6 @@ using Newtonsoft.Json;
 using SeviceLayer;
 using System;
 using System.Collections.Generic;
-using System.Speech.Synthesis;
-using System.Windows;
 
 namespace ComBusinessLayer.HostBusiness
 {

@@ -14,7 +14,6 @@ using Models.DtoModels;
 using Models.DtoModels.WabApi;
 using AutoMapper;
 using GalaSoft.MvvmLight.Messaging;
-using YuTooAiFoodPb;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using ComBusinessLayer.IHostBusiness;

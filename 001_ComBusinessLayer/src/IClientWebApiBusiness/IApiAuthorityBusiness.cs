@@ -2,7 +2,6 @@
  * Provides one permission check over a card, a time string, a menu id and an amount. Its answer
  * comes back as a BusinessResult.
  */
-using DBCA.DBUtility;
 using Models.DtoModels;
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;

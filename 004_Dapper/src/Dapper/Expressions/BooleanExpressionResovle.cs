@@ -26,7 +26,7 @@ namespace Dapper.Expressions
         /// </summary>
         private bool _used = false;
 
-        private readonly string Parameterprefix = "P_";
+        private readonly string Parameterprefix = "@";
 
         /// <summary>
         /// The second constructor replaces this with a caller's dictionary, so several resolvers
@@ -50,7 +50,7 @@ namespace Dapper.Expressions
         /// <param name="expression">表达式</param>
         public BooleanExpressionResovle(Expression expression, Dictionary<string, object> parameters) : base(expression)
         {
-            Parameterprefix = "P_";
+            Parameterprefix = "@";
             _parameters = new Dictionary<string, object>();
             _parameters = parameters;
 

@@ -1093,7 +1093,7 @@ namespace SeviceLayer.DbService
                     builder.Append(",");
                 }
             }
-            return string.Format(sql, tableName, builder.ToString());
+            return string.Format(sql, tableName, builder.ToString().TrimEnd(','));
         }
 
         ///<summary>

@@ -48,7 +48,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         /// </summary>
         private static readonly PublicReply params_unavilable_default_res = new PublicReply
         {
-            Code = EvdaRen.ZalvaVel.StatusCode.ParamsUnavailable,
+            Code = EvdaRen.ZalvaVel.StatusCode.ErrParams,
             Msg = "params unavailable",
         };
 
@@ -146,10 +146,10 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
 
                 vendorKey = vendorKey.Trim();
                 // The key must be exactly 32 characters after trimming: a 34-character value with
-                // one space at each end passes, while 31 characters fails with ParamsUnavailable.
+                // one space at each end passes, while 31 characters fails with ErrParams.
                 if (string.IsNullOrEmpty(vendorKey) || vendorKey.Length != 32)
                 {
-                    return new PublicReply { Code = EvdaRen.ZalvaVel.StatusCode.ParamsUnavailable, Msg = "VendorKey is error." };
+                    return new PublicReply { Code = EvdaRen.ZalvaVel.StatusCode.ErrParams, Msg = "VendorKey is error." };
                 }
 
                 // Handlers are set before Connect so a connection made during Connect can already
@@ -249,7 +249,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         {
             try
             {
-                // This overload takes a ready-made request and rejects null with ParamsUnavailable
+                // This overload takes a ready-made request and rejects null with ErrParams
                 // before contacting the engine.
                 if (null == activateRequest)
                 {
@@ -338,8 +338,8 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                         catch (RpcException ex)
                         {
                             // Call failures raised by MoveNext land here; the status detail is
-                            // logged unless the status test against Ok passes.
-                            if (!ex.StatusCode.Equals(EvdaRen.ZalvaVel.StatusCode.Ok))
+                            // logged unless the status test against ErrUnknown passes.
+                            if (!ex.StatusCode.Equals(EvdaRen.ZalvaVel.StatusCode.ErrUnknown))
                             {
                                 SeviceLayer.Log4NetService.NotesToFile(ex.Status.Detail);
                             }
@@ -375,8 +375,8 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             catch (Exception ex)
             {
                 // A failure while starting the listener, such as when opening the stream, comes
-                // back with StatusCode.Ok and the exception text.
-                return new PublicReply { Code = EvdaRen.ZalvaVel.StatusCode.Ok, Msg = ex.Message };
+                // back with StatusCode.ErrUnknown and the exception text.
+                return new PublicReply { Code = EvdaRen.ZalvaVel.StatusCode.ErrUnknown, Msg = ex.Message };
             }
             finally
             { mutex_listenAiMatchResult.ReleaseMutex(); }
@@ -453,12 +453,12 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             }
             catch (Exception ex)
             {
-                // This catch uses StatusCode.Ok, with the exception text in Msg.
+                // This catch uses StatusCode.ErrUnknown, with the exception text in Msg.
                 return new LearnDataExportReply
                 {
                     Status = new PublicReply
                     {
-                        Code = EvdaRen.ZalvaVel.StatusCode.Ok,
+                        Code = EvdaRen.ZalvaVel.StatusCode.ErrUnknown,
                         Msg = ex.Message,
                     },
                 };
@@ -508,8 +508,8 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             }
             catch (Exception ex)
             {
-                // Failures here also report StatusCode.Ok, with the exception text in Msg.
-                return new PublicReply { Code = EvdaRen.ZalvaVel.StatusCode.Ok, Msg = ex.Message };
+                // Failures here also report StatusCode.ErrUnknown, with the exception text in Msg.
+                return new PublicReply { Code = EvdaRen.ZalvaVel.StatusCode.ErrUnknown, Msg = ex.Message };
             }
         }
 
@@ -575,7 +575,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         {
             try
             {
-                // A null request is rejected with ParamsUnavailable before any client lookup.
+                // A null request is rejected with ErrParams before any client lookup.
                 if (null == openCameraRequest)
                 {
                     return params_unavilable_default_res;
@@ -740,10 +740,10 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                     return device_unavilable_default_res;
                 }
 
-                // Mode 1 selects Invalid; any other value, such as 0, 2 or -1, selects Normal.
+                // Mode 1 selects Start; any other value, such as 0, 2 or -1, selects Stop.
                 var request = new AiMatchControlParams
                 {
-                    Mode = mode == 1 ? AiMatchControlMode.Invalid : AiMatchControlMode.Normal,
+                    Mode = mode == 1 ? AiMatchControlMode.Start : AiMatchControlMode.Stop,
                 };
                 return client.AiMatchControl(request);
             }

@@ -1,6 +1,3 @@
-using Aibot.Bean.Common.Protobuf;
-using Models.RequestModels.AI;
-using SerialPortObserver;
 
 namespace ComBusinessLayer.AIBusiness.Evdaren
 {

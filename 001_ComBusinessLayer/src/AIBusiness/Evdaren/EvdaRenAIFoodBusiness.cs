@@ -50,13 +50,13 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 return new BusinessResult(false, "AI文件不存在");
             }
             // This callback is handed to aiGrpc.Run. It checks activation again and subscribes the
-            // match handler only when the state is e_ok, so an unactivated service can connect but
+            // match handler only when the state is Success, so an unactivated service can connect but
             // no match results are subscribed.
             DelegateEvdaRenAIGrpcConnectedFunc delegateEvdaRenAIGrpcConnectedFunc = new DelegateEvdaRenAIGrpcConnectedFunc(() =>
             {
                 //检测激活状态
                 var checkActiveReply = aiGrpc.GetActivateState();
-                if (checkActiveReply.Code == StatusCode.e_ok)
+                if (checkActiveReply.Code == StatusCode.Success)
                 {
                     aiGrpc.ListenAiMatchResult(delegateAIFoodFunc.showEvdaRenMatchReplyFunc);
                     Log4NetService.NotesToFile("订阅函数启动成功");
@@ -66,12 +66,12 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                     Log4NetService.NotesToFile("激活状态检测失败，不启动订阅函数");
                 }
             });
-            var sdkResult = aiGrpc.Run(path, ip, delegateEvdaRenAIGrpcConnectedFunc);
-            if (sdkResult.Code != StatusCode.e_ok)
+            var sdkResult = aiGrpc.Run(sdkName, sdkKey, delegateEvdaRenAIGrpcConnectedFunc);
+            if (sdkResult.Code != StatusCode.Success)
             {
                 return new BusinessResult(false, sdkResult.Msg);
             }
-            // Reached only after aiGrpc.Run reports e_ok, so after a failed start sdkRunning stays
+            // Reached only after aiGrpc.Run reports Success, so after a failed start sdkRunning stays
             // false and the next Active call tries Run again.
             sdkRunning = true;
             return new BusinessResult(true, "连接成功");
@@ -112,16 +112,16 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             }
             //检测激活状态
             var checkActiveReply = aiGrpc.GetActivateState();
-            // Activation goes ahead when the state check returns e_ok or the numeric code 1500;
+            // Activation goes ahead when the state check returns Success or the numeric code 1500;
             // any other code aborts with the service's message.
-            if (checkActiveReply.Code != StatusCode.e_ok && (int)checkActiveReply.Code != 1500)
+            if (checkActiveReply.Code != StatusCode.Success && (int)checkActiveReply.Code != 1500)
             {
                 return new BusinessResult(false, checkActiveReply.Msg);
             }
             //激活
             var activeReply = aiGrpc.Activate(cdKey, deviceCode, linkman, linkmobile);
             Log4NetService.NotesToFile("AI激活返回值：" + JsonConvert.SerializeObject(activeReply));
-            if (activeReply.Code != StatusCode.e_ok)
+            if (activeReply.Code != StatusCode.Success)
             {
                 return new BusinessResult(false, activeReply.Msg);
             }
@@ -133,7 +133,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         /// <returns></returns>
         public BusinessResult GetDeviceInfo(ref AISDKInfo sdkInfo)
         {
-            // Only sdkInfo.cdkey is filled, and only on an e_ok status; the caller's other fields
+            // Only sdkInfo.cdkey is filled, and only on an Success status; the caller's other fields
             // are left as they were.
             var getDeviceInfoReply = aiGrpc.GetDeviceInfo();
             Log4NetService.NotesToFile("GetDeviceInfo返回值：" + JsonConvert.SerializeObject(getDeviceInfoReply));
@@ -143,7 +143,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             {
                 return new BusinessResult(false, "GetDeviceInfo返回失败，返回空");
             }
-            else if (getDeviceInfoReply.Status.Code != StatusCode.e_ok)
+            else if (getDeviceInfoReply.Status.Code != StatusCode.Success)
             {
                 return new BusinessResult(false, "GetDeviceInfo返回失败." + getDeviceInfoReply.Status.Msg);
 
@@ -159,14 +159,14 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         public BusinessResult GetVersion(ref AISDKInfo sdkInfo)
         {
             // Like GetDeviceInfo, this fills only sdkInfo.sdkversion, and only after a non-null
-            // reply with an e_ok status.
+            // reply with an Success status.
             var getVersionReply = aiGrpc.GetVersion();
             Log4NetService.NotesToFile("GetVersion返回值：" + JsonConvert.SerializeObject(getVersionReply));
             if (getVersionReply == null || getVersionReply.Status == null)
             {
                 return new BusinessResult(false, "getVersionReply返回失败，返回空");
             }
-            else if (getVersionReply.Status.Code != StatusCode.e_ok)
+            else if (getVersionReply.Status.Code != StatusCode.Success)
             {
                 return new BusinessResult(false, "getVersionReply返回失败." + getVersionReply.Status.Msg);
 
@@ -180,7 +180,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         /// <returns></returns>
         public BusinessResult GetActivateState()
         {
-            // The service message is returned for both outcomes. Only e_ok counts as success, so
+            // The service message is returned for both outcomes. Only Success counts as success, so
             // the 1500 code that Active accepts is reported as a failure here.
             var activeReply = aiGrpc.GetActivateState();
             Log4NetService.NotesToFile("GetActivateState返回值：" + JsonConvert.SerializeObject(activeReply));
@@ -188,7 +188,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             {
                 return new BusinessResult(false, string.Format("SDK激活失败，返回数据为空"));
             }
-            else if (activeReply.Code == StatusCode.e_ok)
+            else if (activeReply.Code == StatusCode.Success)
             {
                 return new BusinessResult(true, activeReply.Msg);
             }
@@ -230,7 +230,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 TargetID = food.TargetID,
             });
             Log4NetService.NotesToFile("AiMarkStudy返回值：" + JsonConvert.SerializeObject(reply));
-            if (reply.Code == StatusCode.e_ok)
+            if (reply.Code == StatusCode.Success)
             {
                 return new BusinessResult(true, "学习成功." + reply.Msg);
             }
@@ -247,7 +247,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             // in both cases.
             var reply = aiGrpc.LearnDataFlush();
             Log4NetService.NotesToFile("LearnDataFlush返回值：" + JsonConvert.SerializeObject(reply));
-            if (reply.Code == StatusCode.e_ok)
+            if (reply.Code == StatusCode.Success)
             {
                 return new BusinessResult(true, "保存成功." + reply.Msg);
             }
@@ -256,7 +256,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
 
         public void Exit()
         {
-            // Flushing and uploading happen only while AI is active, but mylog.PosGCExit below
+            // Flushing and uploading happen only while AI is active, but mylog.Destory below
             // always runs.
             if (AIFoodBusiness.IsActive)
             {
@@ -275,7 +275,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                     wait.ShowDialog();
                 }
             }
-            mylog.PosGCExit();
+            mylog.Destory();
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             {
                 return new BusinessResult(false, string.Format("返回失败"));
             }
-            else if (reply.Status.Code != StatusCode.e_ok)
+            else if (reply.Status.Code != StatusCode.Success)
             {
                 return new BusinessResult(false, string.Format("返回失败." + reply.Status.Msg));
             }
@@ -326,7 +326,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             // while on failure it is appended to the error text.
             var data = aiGrpc.AiMatchControl(mode);
             Log4NetService.NotesToFile("AiMatchControl返回值：" + JsonConvert.SerializeObject(data));
-            if (data.Code == StatusCode.e_ok)
+            if (data.Code == StatusCode.Success)
             {
                 return new BusinessResult(true, data.Msg ?? "");
             }
@@ -450,9 +450,9 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 {
                     value = ByteString.FromStream(stream);
                 }
-                // Imported in eOverwrite mode; each file in the loop of DownLoadStudyData is sent
+                // Imported in AllImport mode; each file in the loop of DownLoadStudyData is sent
                 // in turn.
-                aiGrpc.StudyDataImport(new LearnDataImportParams() { Mode = LearnDataImportMode.eOverwrite, Data = value });
+                aiGrpc.StudyDataImport(new LearnDataImportParams() { Mode = LearnDataImportMode.AllImport, Data = value });
             }
             catch (Exception ex)
             {
@@ -495,14 +495,14 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 Directory.CreateDirectory(baseDir);
                 //创建临时文件
                 string uploadFileName = baseDir + store.account + "_" + store.code + "_" + deviceNo + "_YYAI_V1.dat";
-                // Requested with eDefault mode and a LastExportTime of 0.
+                // Requested with AllExport mode and a LastExportTime of 0.
                 var reply = aiGrpc.StudyDataExportReply(new LearnDataExportParams()
                 {
-                    Mode = LearnDataExporMode.eDefault,
+                    Mode = LearnDataExporMode.AllExport,
                     LastExportTime = 0
                 });
                 // A non-ok status falls through to the -1 return without any log entry.
-                if (reply.Status.Code == StatusCode.e_ok)
+                if (reply.Status.Code == StatusCode.Success)
                 {
                     using (Stream stream = File.Open(uploadFileName, FileMode.Create))
                     {
@@ -579,11 +579,11 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         /// <returns></returns>
         public BusinessResult DeleteStudyData(t_bi_productDto productDto)
         {
-            // Only e_ok counts as success; the other codes listed above come back only through the
+            // Only Success counts as success; the other codes listed above come back only through the
             // message, with null turned into an empty string.
             var reply = aiGrpc.PluDataDelete(productDto);
             Log4NetService.NotesToFile("删除单个商品学习数据" + productDto.barcode + ":" + JsonConvert.SerializeObject(reply));
-            if (reply.Code == StatusCode.e_ok)
+            if (reply.Code == StatusCode.Success)
             {
                 return new BusinessResult(true, reply.Msg ?? "");
             }
@@ -598,10 +598,10 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         public BusinessResult ClearALLStudyData()
         {
             // Removes all learned data in the service in one call, and the result follows the same
-            // e_ok rule as DeleteStudyData.
+            // Success rule as DeleteStudyData.
             var reply = aiGrpc.StudyDataClear();
             Log4NetService.NotesToFile("清空所有学习数据:" + JsonConvert.SerializeObject(reply));
-            if (reply.Code == StatusCode.e_ok)
+            if (reply.Code == StatusCode.Success)
             {
                 return new BusinessResult(true, reply.Msg ?? "");
             }
@@ -609,14 +609,15 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         }
 
         /// <summary>
-        /// Local gRPC endpoint and service name passed to aiGrpc.Run.
+        /// Vendor code and 32-character vendor key passed to aiGrpc.Run, from the AIVendorCode and
+        /// AIVendorKey settings.
         /// </summary>
-        string ip = "127.0.0.1:9008";
-        string path = "AIFood";
+        string sdkName = System.Configuration.ConfigurationManager.AppSettings["AIVendorCode"] ?? "";
+        string sdkKey = System.Configuration.ConfigurationManager.AppSettings["AIVendorKey"] ?? "";
         /// <summary>
-        /// Run checks this path for existence before it starts the service.
+        /// Run checks that the program OpenApiQuery starts exists before it starts the service.
         /// </summary>
-        string FilePath = AppDomain.CurrentDomain.BaseDirectory + @"\AIFood.exe";
+        string FilePath = LocalBo.OpenApiQuery.ProgramFile(AppDomain.CurrentDomain.BaseDirectory);
         /// <summary>
         /// Download target for shared learning files; it is deleted and recreated by each
         /// DownStudyFile call.
@@ -624,9 +625,9 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         string StudyDir = AppDomain.CurrentDomain.BaseDirectory + "StudyDataDown/";
         string dllpath = AppDomain.CurrentDomain.BaseDirectory;
         /// <summary>
-        /// Used only by Exit, which calls PosGCExit after any save and upload.
+        /// Used only by Exit, which calls Destory after any save and upload to end the program.
         /// </summary>
-        Log.AIPOS.AIPOSNetLog mylog = new Log.AIPOS.AIPOSNetLog();
+        LocalBo.OpenApiQuery mylog = new LocalBo.OpenApiQuery();
         /// <summary>
         /// 创建 访问DLL的对象
         /// </summary>

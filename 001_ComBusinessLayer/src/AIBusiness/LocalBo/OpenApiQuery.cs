@@ -74,14 +74,24 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
         private volatile bool _isClose = true;
 
         /// <summary>
+        /// 程序文件: the program that the AIFoodProgram setting names, else
+        /// ThirdParty\LaseEvdaren\LaseEvdaren-V3.6.exe under the program root.
+        /// </summary>
+        internal static string ProgramFile(string programRoot)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings["AIFoodProgram"]
+                ?? System.IO.Path.Combine(programRoot, "ThirdParty", "LaseEvdaren", "LaseEvdaren-V3.6.exe");
+        }
+
+        /// <summary>
         /// 结束进程
         /// </summary>
         private void KillProcess()
         {
             try
             {
-                //找出LaseEvdaren-V3.6.exe的进程并杀死
-                var exename = "LaseEvdaren-V3.6.exe";
+                //找出所启动程序（LaseEvdaren-V3.6.exe）的进程并杀死
+                var exename = System.IO.Path.GetFileName(ProgramFile(this._programRoot));
                 // GetProcessesByName expects a name without its extension, so the text from the
                 // last dot onward is removed; dot > 0 leaves a name that only starts with a dot
                 // unchanged.
@@ -204,7 +214,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 // variables to take effect; the working directory is the program root.
                 ProcessStartInfo startInfo = new ProcessStartInfo
                 {
-                    FileName = this._programRoot + "\\ThirdParty\\LaseEvdaren\\LaseEvdaren-V3.6.exe",
+                    FileName = ProgramFile(this._programRoot),
                     Arguments = arguments,
                     UseShellExecute = false,//是否使用操作系统shell启动
                     CreateNoWindow = true,//不显示Exe窗口

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Models.DtoModels;
 using Models.ClientModels;
-using static Models.ClientModels.TakeOutOptions;
 using Newtonsoft.Json.Linq;
 using Models.DBModels;
 

@@ -729,5 +729,24 @@ namespace StyleCommon.CommControls.CMessageBox
             }));
             return Xmsgbox.Result;
         }
-	}
+
+        /// <summary>
+        /// The forms the program's views call with an icon: the same boxes as Show(text) and
+        /// ShowOK; the icon itself is not drawn.
+        /// </summary>
+        public static CMessageBoxResult Show(string cmessageBoxText, CMessageBoxIcon icon)
+        {
+            return Show(cmessageBoxText);
+        }
+
+        public static CMessageBoxResult ShowOK(string cmessageBoxText, string caption, CMessageBoxIcon icon)
+        {
+            return ShowOK(cmessageBoxText, caption);
+        }
+
+        public static CMessageBoxResult ShowOK(string cmessageBoxText, CMessageBoxIcon icon, int seconds)
+        {
+            return ShowOK(cmessageBoxText, "", seconds);
+        }
+    }
 }

@@ -6,7 +6,6 @@ using ComBusinessLayer.BaseBusiness;
 using Models.global;
 
 using SeviceLayer;
-using SeviceLayer.DTO;
 using Models.DtoModels;
 using Swashbuckle.Swagger.Annotations;
 using System;
@@ -104,7 +103,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableDetailTmpBussiness.GetDetailList(parm, false);
                 if (parm != null)
                 {
@@ -134,7 +133,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableMasterTmpBussiness.GetLockStatus(parm);
                 return Json(result, _settings);
             }
@@ -178,7 +177,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 parm.billtype = parm.tmp.billtype;
                 if (requestData["machno"] != null)
                 {
@@ -253,7 +252,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableMasterTmpBussiness.TableClear(parm, true);
                 return Json(result, _settings);
             }
@@ -276,7 +275,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableMasterTmpBussiness.TableCancel(parm,true);
                 return Json(result, _settings);
             }
@@ -341,7 +340,7 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 BusinessResult result = tableDetailBusiness.GetUnionALLDetailList(parm);
                 return Json(result, _settings);
             }
@@ -678,11 +677,11 @@ namespace BelvaVo.Controller
         {
             try
             {
-                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["masterid"].ToString());
+                tableMasterTmpDto parm = JsonConvert.DeserializeObject<tableMasterTmpDto>(requestData["tableMasterTmpDto"].ToString());
                 bool refundflag=false;
-                if (requestData["refundflag"] != null)
+                if (requestData["unionFlag"] != null)
                 {
-                    refundflag = requestData["refundflag"].ToString()== ((int)BillTempTypeEnum.Refund).ToString();
+                    refundflag = requestData["unionFlag"].ToString() == Boolean.TrueString;
                 }
                 BusinessResult result = tableDetailBusiness.GetSaveProductList(parm, refundflag,false);
                 if (parm != null)

@@ -307,9 +307,9 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 Dictionary<string, string> parameter = new Dictionary<string, string>();
                 parameter.Add("tableid", tableMaster.newtableid);
-                // The status value comes from TableStatusEnum, and its ToString result is what the
+                // The status value comes from EnumTableStatus, and its ToString result is what the
                 // server receives.
-                parameter.Add("status", TableStatusEnum.未开台.ToString());
+                parameter.Add("status", EnumTableStatus.Free.ToString());
                 string httpResult = "";
                 if (showloading)
                 {
@@ -1000,12 +1000,12 @@ namespace ComBusinessLayer.WebApiBusiness
         }
 
         /// <summary>
-        /// Sets the table's master record to the TableStatusEnum value named 待清台 through
+        /// Sets the table's master record to the EnumTableStatus value ToBeCleared (待清台) through
         /// updateMasterTmpStatus, so the same musttableid and local flag rules apply.
         /// </summary>
         public BusinessResult TableToBeClear(tableMasterTmpDto tableMaster, bool showloading = true)
         {
-            return updateMasterTmpStatus(tableMaster, (int)TableStatusEnum.待清台, showloading);
+            return updateMasterTmpStatus(tableMaster, (int)EnumTableStatus.ToBeCleared, showloading);
         }
 
         /// <summary>
@@ -1013,7 +1013,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// </summary>
         public BusinessResult TableToBePrePaid(tableMasterTmpDto tableMaster, bool showloading = true)
         {
-            return updateMasterTmpStatus(tableMaster, (int)TableStatusEnum.待付款, showloading);
+            return updateMasterTmpStatus(tableMaster, (int)EnumTableStatus.ToBePay, showloading);
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 var photoDicList = new List<Dictionary<string, object>>()
                 {
                    new Dictionary<string, object>{
-                     {"ENUM_TYPE",nameof(foodnet.Send_Data_Type.t_sale_take)},
+                     {"ENUM_TYPE",nameof(Models.DBModels.t_sale_take)},
                      {"jsonData",list}
                     }
                 };

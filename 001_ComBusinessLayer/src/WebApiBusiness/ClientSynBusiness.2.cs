@@ -387,6 +387,11 @@ namespace ComBusinessLayer.WebApiBusiness
         /// </summary>
         public static JsonSerializerSettings JsonSeriSetting = null;
 
+        /// <summary>
+        /// 日志前缀：调用方（ApiReasonBusiness）记录异常时写在异常文本之前
+        /// </summary>
+        public static string RealName = "ClientSynBusiness:";
+
         public static BusunessResult QuerySynResult(string id)
         {
             bool errFlag = false;

@@ -106,8 +106,8 @@ namespace ComBusinessLayer.WebApiBusiness
             // matches none of their checks leaves the result empty rather than passing through.
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.LeShua:
+                case EnumPaymentPlatForm.BYPay:
                     if (payway == Constants.PAY_ALIPAY)
                     {
                         strPayWay = LeshuaBusiness.PAY_TYPE_ALIPAY;
@@ -127,7 +127,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     break;
                 // PAY_DCPAY has no mapping here, so for ShQNPayment it yields the empty string,
                 // like any other unlisted method.
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     if (payway == Constants.PAY_ALIPAY)
                     {
                         strPayWay = ShowQianBaBusiness.PAY_TYPE_ALIPAY;
@@ -161,13 +161,13 @@ namespace ComBusinessLayer.WebApiBusiness
             // LeShuaPayment and BYBPayment look the payment up by client_sn only and ignore sn.
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.PayQuery(client_sn);
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     return ShowQianBaBusiness.Query(sn, client_sn);
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     return LANVOVEXPayBusiness.Query(sn, client_sn);
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.PayQuery(client_sn);
                 default:
                     return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -189,13 +189,13 @@ namespace ComBusinessLayer.WebApiBusiness
             payway = ConvertPayWay(payway);
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.PayQrcode(client_sn, total_amount, payway);
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     return ShowQianBaBusiness.Precreate(client_sn, total_amount, subject, payway);
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     return new PaymentResult { Success = false, Message = "迈联无此接口方法" };
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.PayQrcode(client_sn, total_amount, payway);
                 default:
                     return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -234,15 +234,15 @@ namespace ComBusinessLayer.WebApiBusiness
             var total_amount = _total_amount.ToString();
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.PayBarcode(client_sn, total_amount, dynamic_id, payway, detailList);
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     return ShowQianBaBusiness.Pay(client_sn, total_amount, dynamic_id, subject, payway);
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     // LANVOVEXPayment ignores payway and subject, ShQNPayment ignores detailList, and
                     // LeShuaPayment and BYBPayment ignore subject.
                     return LANVOVEXPayBusiness.Pay(client_sn, total_amount, dynamic_id, detailList);
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.PayBarcode(client_sn, total_amount, dynamic_id, payway, detailList);
                 default:
                     return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -270,20 +270,20 @@ namespace ComBusinessLayer.WebApiBusiness
                 var type = int.Parse(paytype);
                 switch ((EnumPaymentPlatForm)type)
                 {
-                    case EnumPaymentPlatForm.LeShuaPayment:
+                    case EnumPaymentPlatForm.LeShua:
                         return LeshuaBusiness.Refund(client_sn, sn, refund_amount, terminalsn);
-                    case EnumPaymentPlatForm.ShQNPayment:
+                    case EnumPaymentPlatForm.ShouQianBa:
                         // For ShQNPayment the second argument is the current local time to the
                         // minute, twelve digits, so two refunds of one sn within the same minute
                         // pass the same value. client_sn and terminalsn are not sent.
                         string returnTime = DateTime.Now.ToString("yyyyMMddHHmm");
                         return ShowQianBaBusiness.Refund(sn, returnTime, refund_amount);
-                    case EnumPaymentPlatForm.LANVOVEXPayment:
+                    case EnumPaymentPlatForm.LANVOVEXPay:
                         // Only a paycode exactly equal to "WX_NATIVE" sends 3; any other value,
                         // null included, sends 1.
                         var _paytype = paycode == "WX_NATIVE" ? 3 : 1;
                         return LANVOVEXPayBusiness.Refund(sn, refund_amount, _paytype, original_total_fee);
-                    case EnumPaymentPlatForm.BYBPayment:
+                    case EnumPaymentPlatForm.BYPay:
                         return BYPayBusiness.Refund(client_sn, sn, refund_amount, original_total_fee);
                     default:
                         return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -293,15 +293,15 @@ namespace ComBusinessLayer.WebApiBusiness
             // the same per-provider calls as the branch above.
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.Refund(client_sn, sn, refund_amount, terminalsn);
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     string returnTime = DateTime.Now.ToString("yyyyMMddHHmm");
                     return ShowQianBaBusiness.Refund(sn, returnTime, refund_amount);
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     var _paytype = paycode == "WX_NATIVE" ? 3 : 1;
                     return LANVOVEXPayBusiness.Refund(sn, refund_amount, _paytype, original_total_fee);
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.Refund(client_sn, sn, refund_amount, original_total_fee);
                 default:
                     return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -320,13 +320,13 @@ namespace ComBusinessLayer.WebApiBusiness
             // settings return fixed failures without calling a provider.
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.RefundQuery(paymentno, orderno, queryResult);
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     return new PaymentResult { Success = false, Message = "收钱吧无此退款查询方法" };
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     return new PaymentResult { Success = false, Message = "迈联没有此接口" };
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.RefundQuery(paymentno, orderno, queryResult);
                 default:
                     return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -345,13 +345,13 @@ namespace ComBusinessLayer.WebApiBusiness
             // always reports failure with an empty Message.
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.CloseOrder(client_sn);
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     return ShowQianBaBusiness.Cancel(sn, client_sn);
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     return new PaymentResult() { Success = false, Message = "" };
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.CloseOrder(client_sn);
                 default:
                     return new PaymentResult() { Success = false, Message = ConstantMessages.PayFlatError };
@@ -369,13 +369,13 @@ namespace ComBusinessLayer.WebApiBusiness
             // as client_sn.
             switch (CommBusiness.PaymentPlat)
             {
-                case EnumPaymentPlatForm.LeShuaPayment:
+                case EnumPaymentPlatForm.LeShua:
                     return LeshuaBusiness.GetClientSNNew();
-                case EnumPaymentPlatForm.ShQNPayment:
+                case EnumPaymentPlatForm.ShouQianBa:
                     return ShowQianBaBusiness.GetClientSNNew();
-                case EnumPaymentPlatForm.LANVOVEXPayment:
+                case EnumPaymentPlatForm.LANVOVEXPay:
                     return LANVOVEXPayBusiness.GetClientSNNew();
-                case EnumPaymentPlatForm.BYBPayment:
+                case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.GetClientSNNew();
 
                 default:

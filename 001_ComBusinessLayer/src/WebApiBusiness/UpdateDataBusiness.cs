@@ -222,7 +222,7 @@ namespace ComBusinessLayer.WebApiBusiness
             // Reads at most one row only to learn the table's column names. Properties of T that
             // have no matching column are skipped when the insert is built.
             string sql = string.Format("SELECT * FROM {0} LIMIT 0, 1", tablename);
-            DataTable DT = DbService.DbHelper.DbContext.QueryDataTable(sql, null);
+            DataTable DT = DbHelper.DbContext.QueryDataTable(sql, null);
             // A result with no columns stops the update and returns false before any row is
             // written.
             if (DT == null || DT.Columns.Count <= 0)
@@ -300,7 +300,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     // REPLACE deletes any existing row that conflicts on a unique key before
                     // inserting the new one.
                     _params = string.Format("REPLACE INTO {0} ({1}) VALUES ({2})", tablename, _fieldsname, _valuesname);
-                    var countP = DbService.DbHelper.DbContext.ExecuteBool(_params, parameters);
+                    var countP = DbHelper.DbContext.ExecuteBool(_params, parameters);
                     if (!countP)
                     {
                         // A failed batch returns false at once; batches already written stay in
@@ -328,13 +328,13 @@ namespace ComBusinessLayer.WebApiBusiness
 
             // The ServerAction app setting, when present, takes the place of Constants.SERVER_URL
             // as the host to test.
-            if (BelvaVo.AppSettings["ServerAction"] == null)
+            if (ConfigurationManager.AppSettings["ServerAction"] == null)
             {
                 _url = Constants.SERVER_URL;
             }
             else
             {
-                _url = BelvaVo.AppSettings["ServerAction"].ToString();
+                _url = ConfigurationManager.AppSettings["ServerAction"].ToString();
             }
 
 

@@ -25,7 +25,7 @@ namespace ComBusinessLayer.IWebApiBusiness.IPayBusiness
         /// <summary>
         /// 退款
         /// </summary>
-        PaymentResult Refund(string sn, string client_sn, string refund_amount, string paycode,string original_total_fee);
+        PaymentResult Refund(string sn, string client_sn, string refund_amount, string paycode, string original_total_fee, string terminalsn, string paytype);
         /// <summary>
         /// 退款查询
         /// </summary>

@@ -50,7 +50,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 MachNo = machNo;
 
                 IParamBusiness paramBusiness = new ParamBusiness();
-                t_bi_parameter param = paramBusiness.GetParameter(0, Constants.RabbitMQServerIP, "");
+                t_bi_parameter param = paramBusiness.GetParameter(0, ComBusinessLayer.BaseBusiness.Constants.RabbitMQServerIP, "");
                 string server = param?.value;
                 if (string.IsNullOrWhiteSpace(server))
                 {

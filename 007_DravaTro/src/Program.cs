@@ -41,8 +41,8 @@ namespace DravaTro
                 ViewModelHelper.MapperProfile.InitMapperConfig();//初始化自动映射
 
                 #region 组装测试连接地址
-                string test = BelvaVo.AppSettings["TestURL"];
-                string test2 = BelvaVo.AppSettings["TakeOutURI"];
+                string test = ConfigurationManager.AppSettings["TestURL"];
+                string test2 = ConfigurationManager.AppSettings["TakeOutURI"];
                 // Only a non-blank TestURL switches to test mode; TakeOutURI is copied as read, so
                 // it is null when that key is absent.
                 if (!string.IsNullOrWhiteSpace(test))

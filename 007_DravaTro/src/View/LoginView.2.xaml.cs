@@ -204,7 +204,7 @@ namespace DravaTro.View {
                 // A forced update (forceupdate == 1) skips the saved skip setting and always shows
                 // the dialog.
                 if (version.forceupdate != 1) {
-                    var lastUpdateTime = SettingsHelper.ReadSetting("jumpUpdateDialogDate");
+                    var lastUpdateTime = SettingsHelper.ReadSetting("NewVersionUpdateCueDspantime");
                     try {
                         // The setting holds either a marker or a date. Empty or the first marker
                         // falls through to the dialog, the second marker suppresses it

@@ -9,7 +9,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using Lierda.WPFHelper.WPFWindow;
 using Models;
 using System;
 using System.Windows;

@@ -49,7 +49,7 @@ namespace DravaTro.ViewModel
                     int ver = 0;
                     // A missing, blank or non-integer Version setting leaves ver at 0; "30" gives
                     // 30, but "3.0" fails to parse and also gives 0.
-                    string versin = BelvaVo.AppSettings["Version"];
+                    string versin = ConfigurationManager.AppSettings["Version"];
                     if (!string.IsNullOrWhiteSpace(versin))
                     {
                         int.TryParse(versin, out ver);

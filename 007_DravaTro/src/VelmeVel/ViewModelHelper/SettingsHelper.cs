@@ -23,7 +23,7 @@ namespace VelmeVel.ViewModelHelper
             // The file name has no directory, so it resolves against the current working
             // directory, not necessarily the executable's folder.
             configFileMap.ExeConfigFilename = configFile;//设置配置文件地址
-            config = BelvaVo.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);//根据配置文件地址读取配置文件
+            config = ConfigurationManager.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);//根据配置文件地址读取配置文件
             // Updating an existing key instead of adding keeps repeated writes of one key from
             // duplicating it.
             if (config.AppSettings.Settings[SettingName] != null)       //如果key存在
@@ -36,7 +36,7 @@ namespace VelmeVel.ViewModelHelper
             }
 
             config.Save(ConfigurationSaveMode.Modified);
-            BelvaVo.RefreshSection("appSettings");
+            ConfigurationManager.RefreshSection("appSettings");
             // Each write reopens the file; nothing is held between calls.
             config = null;
             configFileMap = null;
@@ -58,7 +58,7 @@ namespace VelmeVel.ViewModelHelper
         /// <returns></returns>
         public static string ReadSetting(string SettingName)
         {
-            return BelvaVo.AppSettings[SettingName];
+            return ConfigurationManager.AppSettings[SettingName];
         }
     }
 }

@@ -31,5 +31,35 @@ namespace DravaTro.Properties {
                 resourceCulture = value;
             }
         }
+    
+        internal static string str_input_order_no {
+            get {
+                return ResourceManager.GetString("str_input_order_no", resourceCulture);
+            }
+        }
+        
+        internal static string str_input_preferential_no {
+            get {
+                return ResourceManager.GetString("str_input_preferential_no", resourceCulture);
+            }
+        }
+        
+        internal static string str_input_voucher_number {
+            get {
+                return ResourceManager.GetString("str_input_voucher_number", resourceCulture);
+            }
+        }
+        
+        internal static string str_input_preferential_amount {
+            get {
+                return ResourceManager.GetString("str_input_preferential_amount", resourceCulture);
+            }
+        }
+        
+        internal static string str_input_please_input_preferential_amount {
+            get {
+                return ResourceManager.GetString("str_input_please_input_preferential_amount", resourceCulture);
+            }
+        }
     }
 }

@@ -127,6 +127,8 @@ namespace DravaTro.View {
         /// <param name="e"></param>
         private void pstext_PasswordChanged(object sender, System.Windows.RoutedEventArgs e) {
             PasswordBox pstext = sender as PasswordBox;
+            // Hands the typed password to the view-model property that the box's Tag is bound to.
+            pstext.SetCurrentValue(TagProperty, pstext.Password);
 
             // Runs after every change so that the next key typed lands at the end of the password.
             this.SetPasswordBoxSelection(pstext, pstext.Password.Length + 1, pstext.Password.Length + 1);

@@ -32,6 +32,8 @@ namespace DravaTro.View.IndexManage
 
         private void txtFocus()
         {
+            // Shows in the box what the keypad put into the view model.
+            pstext.Password = ViewModel.Password;
             pstext.Focus();
         }
 
@@ -47,6 +49,7 @@ namespace DravaTro.View.IndexManage
         private void PasswordBoxTexta_PasswordChanged(object sender, RoutedEventArgs e)
         {
             var box = sender as PasswordBox;
+            ViewModel.Password = box.Password;
             // Both arguments are the length plus one; after four digits are typed, Select(5, 5) is
             // called.
             SetSelection(box, box.Password.Length + 1, box.Password.Length + 1);

@@ -27,6 +27,8 @@ namespace DravaTro.View.IndexManage
         private void OldPwd_PasswordChanged(object sender, RoutedEventArgs e)
         {
             var pwd = sender as PasswordBox;
+            // Hands the typed password to the view-model property that the box's Tag is bound to.
+            pwd.SetCurrentValue(TagProperty, pwd.Password);
             SetCaretPosition(pwd, pwd.Password.Length + 1, pwd.Password.Length + 1);
         }
         /// <summary>

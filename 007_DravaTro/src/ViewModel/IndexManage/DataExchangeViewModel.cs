@@ -147,17 +147,17 @@ namespace DravaTro.ViewModel.IndexManage
             //1.当切换到餐厅版后（软硬件切换情况）,首先跳转到对应桌台管理页面
             if (CommBusiness.systemParam.StoreInfo.miniverflag == 2)
             {
-                Program.MainViewModel.ActionMenuCommand("TableIndexView");
+                Program.MainViewModel.ActionMenuCommand("TableManageView");
             }
             //2.当切换到触摸屏后（换肤打印机有端口号的、软硬件切换情况）,首先跳转到对应页面
             else if (CommBusiness.aiPosParam.OpenFlag == "1")
             {
-                Program.MainViewModel.ActionMenuCommand("TouchIndexView");
+                Program.MainViewModel.ActionMenuCommand("btn_aipos");
             }
             //3.当切换到普通版后（换肤情况、软硬件切换等情况）,首先跳转到对应页面
             else
             {
-                Program.MainViewModel.ActionMenuCommand("DiningIndexView");
+                Program.MainViewModel.ActionMenuCommand("btn_pos");
             }
         }
 
@@ -171,17 +171,17 @@ namespace DravaTro.ViewModel.IndexManage
             //1.当切换到餐厅版后（软硬件切换情况）,首先跳转到对应桌台管理页面
             if (CommBusiness.systemParam.StoreInfo.miniverflag == 2)
             {
-                Program.MainViewModel.ActionMenuCommand("TableIndexView");
+                Program.MainViewModel.ActionMenuCommand("TableManageView");
             }
             //2.当切换到触摸屏后（换肤打印机有端口号的、软硬件切换情况）,首先跳转到对应页面
             else if (CommBusiness.aiPosParam.OpenFlag == "1")
             {
-                Program.MainViewModel.ActionMenuCommand("TouchIndexView");
+                Program.MainViewModel.ActionMenuCommand("btn_aipos");
             }
             //3.当切换到普通版后（换肤情况、软硬件切换等情况）,首先跳转到对应页面
             else
             {
-                Program.MainViewModel.ActionMenuCommand("DiningIndexView");
+                Program.MainViewModel.ActionMenuCommand("btn_pos");
             }
             //更新同步数据时间
             this.LastSyncDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm");
@@ -199,17 +199,17 @@ namespace DravaTro.ViewModel.IndexManage
             //1.当切换到餐厅版后（软硬件切换情况）,首先跳转到对应桌台管理页面
             if (CommBusiness.systemParam.StoreInfo.miniverflag == 2)
             {
-                Program.MainViewModel.ActionMenuCommand("TableIndexView");
+                Program.MainViewModel.ActionMenuCommand("TableManageView");
             }
             //2.当切换到触摸屏后（换肤打印机有端口号的、软硬件切换情况）,首先跳转到对应页面
             else if (CommBusiness.aiPosParam.OpenFlag == "1")
             {
-                Program.MainViewModel.ActionMenuCommand("TouchIndexView");
+                Program.MainViewModel.ActionMenuCommand("btn_aipos");
             }
             //3.当切换到普通版后（换肤情况、软硬件切换等情况）,首先跳转到对应页面
             else
             {
-                Program.MainViewModel.ActionMenuCommand("DiningIndexView");
+                Program.MainViewModel.ActionMenuCommand("btn_pos");
             }
             //更新同步数据时间
             this.LastSyncDateTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm");

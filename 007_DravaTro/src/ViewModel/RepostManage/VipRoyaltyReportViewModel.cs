@@ -179,7 +179,7 @@ namespace DravaTro.ViewModel.RepostManage
             StoreList.Insert(0, new sys_store { id = -1, name = "所有门店" });
             UserList = BaseHelper.ToObservableCollection(userBusiness.QueryUserList());
             UserList.Insert(0, new sys_user { userid = "", name = "所有用户" });
-            QueryOrderParameter.saleid = CommBusiness.systemParam.SysUserModel.userid;
+            QueryOrderParameter.salesid = CommBusiness.systemParam.SysUserModel.userid;
             QueryOrderParameter.bsid = CommBusiness.systemParam.StoreInfo.id;
 
             VipTypeList = BaseHelper.ToObservableCollection(memberBiz.QueryVipTypeList());

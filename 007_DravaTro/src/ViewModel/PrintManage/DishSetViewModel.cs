@@ -291,7 +291,7 @@ namespace DravaTro.ViewModel.PrintManage
 
                 // New setups default to every area ("0") and category mode ("0") with all
                 // categories ("0"); other statuses with no setup get an empty DTO.
-                if (operstatu == EnumOperateStatus.AddNew)
+                if (operstatu == EnumOperateStatus.Add)
                 {
                     CurrPrintSign.areaids = "0";
                     // This areaname is replaced below, since areaids "0" is non-blank and the loop
@@ -359,7 +359,7 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void SelectArea()
         {
-            PrinterSelectAreaView mPrinterSelectAreaView = new PrinterSelectAreaView(EnumOperateStatus.Edit, CurrPrintSign);
+            PrinterSelectAreaView mPrinterSelectAreaView = new PrinterSelectAreaView(EnumOperateStatus.Modi, CurrPrintSign);
             PrinterSelectAreaViewModel mPrinterSelectAreaViewModel = (PrinterSelectAreaViewModel)mPrinterSelectAreaView.DataContext;
             bool? flag = mPrinterSelectAreaView.ShowDialog(OwnerWindow);
             if (flag == false)
@@ -408,7 +408,7 @@ namespace DravaTro.ViewModel.PrintManage
         {
             if (CurrPrintSign.printdish == "a")
             {
-                PrinterSelectProductView mPrinterSelectProductView = new PrinterSelectProductView(EnumOperateStatus.AddNew, CurrPrintSign);
+                PrinterSelectProductView mPrinterSelectProductView = new PrinterSelectProductView(EnumOperateStatus.Add, CurrPrintSign);
                 PrinterSelectProductViewModel mPrinterSelectProductViewModel = (PrinterSelectProductViewModel)mPrinterSelectProductView.DataContext;
                 bool? flag = mPrinterSelectProductView.ShowDialog(OwnerWindow);
                 if (flag == false)
@@ -436,7 +436,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
             else if (CurrPrintSign.printdish == "0")
             {
-                PrinterSelectTypeView mPrinterSelectTypeView = new PrinterSelectTypeView(EnumOperateStatus.AddNew, CurrPrintSign);
+                PrinterSelectTypeView mPrinterSelectTypeView = new PrinterSelectTypeView(EnumOperateStatus.Add, CurrPrintSign);
                 PrinterSelectTypeViewModel mPrinterSelectTypeViewModel = (PrinterSelectTypeViewModel)mPrinterSelectTypeView.DataContext;
                 bool? flag = mPrinterSelectTypeView.ShowDialog(OwnerWindow);
                 if (flag == false)

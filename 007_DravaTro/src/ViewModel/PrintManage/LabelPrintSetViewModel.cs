@@ -215,7 +215,7 @@ namespace DravaTro.ViewModel.PrintManage
 			else
 			{
 				CurrPrintSign = new Print_SignDto();
-				if (operstatu == EnumOperateStatus.新增)
+				if (operstatu == EnumOperateStatus.Add)
 				{
 					CurrPrintSign.areaids = "";
 					CurrPrintSign.areaname = "";
@@ -274,7 +274,7 @@ namespace DravaTro.ViewModel.PrintManage
 
 		private void SelectArea()
 		{
-			PrinterSelectAreaView printerSelectAreaView = new PrinterSelectAreaView(EnumOperateStatus.查看, CurrPrintSign);
+			PrinterSelectAreaView printerSelectAreaView = new PrinterSelectAreaView(EnumOperateStatus.Modi, CurrPrintSign);
 			PrinterSelectAreaViewModel printerSelectAreaViewModel = (PrinterSelectAreaViewModel)printerSelectAreaView.DataContext;
 			// Only an explicit false counts as cancel; a null dialog result is handled like OK.
 			bool? dialogResult = printerSelectAreaView.ShowDialog(OwnerWindow);
@@ -311,7 +311,7 @@ namespace DravaTro.ViewModel.PrintManage
 			// IDs when it is "kit"; any other printdish value makes this command do nothing.
 			if (CurrPrintSign.printdish == "pos")
 			{
-				PrinterSelectProductView printerSelectProductView = new PrinterSelectProductView(EnumOperateStatus.新增, CurrPrintSign);
+				PrinterSelectProductView printerSelectProductView = new PrinterSelectProductView(EnumOperateStatus.Add, CurrPrintSign);
 				PrinterSelectProductViewModel printerSelectProductViewModel = (PrinterSelectProductViewModel)printerSelectProductView.DataContext;
 				bool? dialogResult = printerSelectProductView.ShowDialog(OwnerWindow);
 				if (!(dialogResult == false))
@@ -337,7 +337,7 @@ namespace DravaTro.ViewModel.PrintManage
 				{
 					return;
 				}
-				PrinterSelectTypeView printerSelectTypeView = new PrinterSelectTypeView(EnumOperateStatus.新增, CurrPrintSign);
+				PrinterSelectTypeView printerSelectTypeView = new PrinterSelectTypeView(EnumOperateStatus.Add, CurrPrintSign);
 				PrinterSelectTypeViewModel printerSelectTypeViewModel = (PrinterSelectTypeViewModel)printerSelectTypeView.DataContext;
 				bool? dialogResult = printerSelectTypeView.ShowDialog(OwnerWindow);
 				if (!(dialogResult == false))

@@ -182,7 +182,7 @@ namespace DravaTro.ViewModel.PrintManage
         {
             // The area picker receives the same CurrPrintSign reference that the OK and delete
             // handlers later send.
-            bool? dialogresult = new PrinterSelectAreaView(EnumOperateStatus.Update, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
+            bool? dialogresult = new PrinterSelectAreaView(EnumOperateStatus.Modi, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
             if (dialogresult == false)
             {
                 return;
@@ -216,7 +216,7 @@ namespace DravaTro.ViewModel.PrintManage
             // list, both given CurrPrintSign. Any other value opens nothing.
             if (DishType==1)
             {
-                 dialogresult = new PrinterSelectProductView(EnumOperateStatus.View, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
+                 dialogresult = new PrinterSelectProductView(EnumOperateStatus.Add, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
                 if (dialogresult == false)
                 {
                     return;
@@ -224,7 +224,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
             else if (DishType==2)
             {
-                dialogresult = new PrinterSelectTypeView(EnumOperateStatus.View, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
+                dialogresult = new PrinterSelectTypeView(EnumOperateStatus.Add, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
                 if (dialogresult == false)
                 {
                     return;

@@ -60,7 +60,7 @@ namespace DravaTro.ViewModel.PrintManage
             // is passed. Otherwise the passed object itself becomes CurrPrinter, so the save
             // writes its ids onto the caller's instance. With a non-NEW status and a null
             // tmpPrinter, CurrPrinter stays null.
-            if (operstatu == EnumOperateStatus.NEW)
+            if (operstatu == EnumOperateStatus.Add)
             {
                 CurrPrinter = new Printer_SignDto();
                 CurrPrinter.name = "";

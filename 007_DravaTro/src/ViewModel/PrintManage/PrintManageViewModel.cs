@@ -2258,7 +2258,7 @@ namespace DravaTro.ViewModel.PrintManage
                     }
                     // An explicit false from the dialog skips the reload; any other result reloads
                     // everything.
-                    bool? resultpay = new PayPrintSetView(EnumOperateStatus.Edit, CurrPayPrintSign).ShowDialog(OwnerWindow);
+                    bool? resultpay = new PayPrintSetView(EnumOperateStatus.Modi, CurrPayPrintSign).ShowDialog(OwnerWindow);
                     if (resultpay == false)
                     {
                         return;
@@ -2279,7 +2279,7 @@ namespace DravaTro.ViewModel.PrintManage
                     {
                         CurrPrintSign = (Print_SignDto)t;
                     }
-                    bool? result = new DishSetView(EnumOperateStatus.Edit, CurrPrintSign).ShowDialog(OwnerWindow);
+                    bool? result = new DishSetView(EnumOperateStatus.Modi, CurrPrintSign).ShowDialog(OwnerWindow);
                     if (result == false)
                     {
                         return;
@@ -2296,7 +2296,7 @@ namespace DravaTro.ViewModel.PrintManage
                         CurrLabelPrintSign = (Print_SignDto)t;
                     }
                     // Label tags are edited through LabelPrintSetView; a non-false result reloads.
-                    bool? resultlable = new LabelPrintSetView(EnumOperateStatus.Edit, CurrLabelPrintSign).ShowDialog(OwnerWindow);
+                    bool? resultlable = new LabelPrintSetView(EnumOperateStatus.Modi, CurrLabelPrintSign).ShowDialog(OwnerWindow);
                     if (resultlable == false)
                     {
                         return;
@@ -2608,7 +2608,7 @@ namespace DravaTro.ViewModel.PrintManage
             {
                 CurrPrinter = t;
                 // Any result other than an explicit false reloads all lists.
-                bool? result = new PrinterSetNewView(EnumOperateStatus.Edit, CurrPrinter, flag).ShowDialog(OwnerWindow);
+                bool? result = new PrinterSetNewView(EnumOperateStatus.Modi, CurrPrinter, flag).ShowDialog(OwnerWindow);
                 if (result != false)
                 {
                     InitDataAsync();

@@ -219,7 +219,7 @@ namespace DravaTro.ViewModel.PrintManage
 
             // In add mode a fresh printer with an empty name is used even if tmpPrinter was
             // passed; in any other mode tmpPrinter is used only when it is not null.
-            if (operstatu == EnumOperateStatus.新增)
+            if (operstatu == EnumOperateStatus.Add)
             {
                 CurrPrinter = new Printer_SignDto();
                 CurrPrinter.name = "";

@@ -402,7 +402,7 @@ namespace DravaTro.ViewModel.PrintManage
             // In add mode the form starts from a new DTO with an empty name. Whatever printflag
             // and width Printer_SignDto starts with then go through the same mapping as an edited
             // printer.
-            if (operstatu == EnumOperateStatus.ISADD)
+            if (operstatu == EnumOperateStatus.Add)
             {
                 CurrPrinter = new Printer_SignDto();
                 CurrPrinter.name = "";
@@ -795,7 +795,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
             // The status fixed at construction picks the call. Both calls receive the whole
             // CurrPrinter object, including the pc display fields set earlier.
-            if (_OperStatus == EnumOperateStatus.ISADD)
+            if (_OperStatus == EnumOperateStatus.Add)
             {
                 // The result carries Success and Message. On failure, the service's Message is
                 // appended to the failure text so the user sees the reason.

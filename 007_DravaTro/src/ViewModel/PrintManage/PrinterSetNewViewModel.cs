@@ -662,7 +662,7 @@ namespace DravaTro.ViewModel.PrintManage
             PrintType = printertype;
             // In add mode SelPrinter is still used below for SignName and PrintGetDetail, while
             // CurrPrinter is a fresh object.
-            if (operstatu == EnumOperateStatus.添加)
+            if (operstatu == EnumOperateStatus.Add)
             {
                 // Only name is initialised here; every other field keeps Printer_SignDto's own
                 // initial value.
@@ -1520,7 +1520,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
             // Chooses the service call from the constructor's operation status: add mode calls
             // PrintbindPrint, and any other status calls ModiprintSet.
-            if (clOperStatus == EnumOperateStatus.添加)
+            if (clOperStatus == EnumOperateStatus.Add)
             {
                 result = iPrinterBusiness.PrintbindPrint(CurrPrinter);
             }
@@ -1621,7 +1621,7 @@ namespace DravaTro.ViewModel.PrintManage
                 // the new code comes back on result.Data and is passed on to BindPrintSign.
                 if (string.IsNullOrWhiteSpace(CurrPrinter.code))
                 {
-                    result = SavePrinter(EnumOperateStatus.添加);
+                    result = SavePrinter(EnumOperateStatus.Add);
                     if (result.Success)
                     {
                         // If Data is null the code stays empty, and BindPrintSign leaves
@@ -1633,7 +1633,7 @@ namespace DravaTro.ViewModel.PrintManage
                             code = ((Printer_SignDto)result.Data).code;
                             CurrPrinter.code = code;
                         }
-                        result = BindPrintSign(EnumOperateStatus.添加, code);
+                        result = BindPrintSign(EnumOperateStatus.Add, code);
                         if (result.Success)
                         {
                             CMessageBox.ShowOK("绑定打印机成功", "");
@@ -1652,10 +1652,10 @@ namespace DravaTro.ViewModel.PrintManage
                 {
                     // A printer that already has a code is updated, and then its dish ids are
                     // rewritten.
-                    result = SavePrinter(EnumOperateStatus.修改);
+                    result = SavePrinter(EnumOperateStatus.Modi);
                     if (result.Success)
                     {
-                        result = BindPrintSign(EnumOperateStatus.修改);
+                        result = BindPrintSign(EnumOperateStatus.Modi);
                         if (result.Success)
                         {
                             CMessageBox.ShowOK("绑定打印机成功", "");

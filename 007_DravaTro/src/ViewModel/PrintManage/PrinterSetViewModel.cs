@@ -296,7 +296,7 @@ namespace DravaTro.ViewModel.PrintManage
             // Update mode only: shows the modify controls and loads the assignment rows for the
             // record passed in. In add mode the list stays empty until EditPrintSignCommandMethod
             // reloads it.
-            if (operstatu == EnumOperateStatus.UPT)
+            if (operstatu == EnumOperateStatus.Modi)
             {
                 ModiVisibility = Visibility.Visible;
                 initPrintSignList(tmpPrinter);
@@ -873,7 +873,7 @@ namespace DravaTro.ViewModel.PrintManage
             // record; otherwise it opens in UPT mode on the current record.
             if (string.IsNullOrWhiteSpace(CurrPrinter.code))
             {
-                View.PrintManage.PrinterEditView PrinteradddView = new View.PrintManage.PrinterEditView(EnumOperateStatus.ADD, null,printtypes);//设置操作选项
+                View.PrintManage.PrinterEditView PrinteradddView = new View.PrintManage.PrinterEditView(EnumOperateStatus.Add, null,printtypes);//设置操作选项
                 bool? res = PrinteradddView.ShowDialog(OwnerWindow);
                 // Only an explicit false cancels; a null dialog result goes on to read the
                 // editor's record.
@@ -891,7 +891,7 @@ namespace DravaTro.ViewModel.PrintManage
             {
                 if (CurrPrinter != null)
                 {
-                    View.PrintManage.PrinterEditView PrinteruptView = new View.PrintManage.PrinterEditView(EnumOperateStatus.UPT, CurrPrinter,printtypes);//设置操作选项
+                    View.PrintManage.PrinterEditView PrinteruptView = new View.PrintManage.PrinterEditView(EnumOperateStatus.Modi, CurrPrinter,printtypes);//设置操作选项
                     bool? res = PrinteruptView.ShowDialog(OwnerWindow);
                     if (res == false)
                     {
@@ -922,7 +922,7 @@ namespace DravaTro.ViewModel.PrintManage
                 // in UPT mode, and both pass the current record.
                 if (string.IsNullOrWhiteSpace(CurrPrinter.code))
                 {
-                    View.PrintManage.PrintSignView PrintadddView = new View.PrintManage.PrintSignView(EnumOperateStatus.ADD, CurrPrinter,printtypes);//设置操作选项
+                    View.PrintManage.PrintSignView PrintadddView = new View.PrintManage.PrintSignView(EnumOperateStatus.Add, CurrPrinter,printtypes);//设置操作选项
                     bool? res = PrintadddView.ShowDialog(OwnerWindow);
                     if (res == false)
                     {
@@ -935,7 +935,7 @@ namespace DravaTro.ViewModel.PrintManage
                 }
                 else
                 {
-                    View.PrintManage.PrintSignView PrintuptView = new View.PrintManage.PrintSignView(EnumOperateStatus.UPT, CurrPrinter,printtypes);//设置操作选项
+                    View.PrintManage.PrintSignView PrintuptView = new View.PrintManage.PrintSignView(EnumOperateStatus.Modi, CurrPrinter,printtypes);//设置操作选项
                     bool? res = PrintuptView.ShowDialog(OwnerWindow);
                     if (res == false)
                     {
@@ -952,7 +952,7 @@ namespace DravaTro.ViewModel.PrintManage
                 // code.
                 if (string.IsNullOrWhiteSpace(CurrPrinter.code))
                 {
-                    View.PrintManage.PrintLabelSignView PrintadddView = new View.PrintManage.PrintLabelSignView(EnumOperateStatus.ADD, CurrPrinter, printtypes);//设置操作选项
+                    View.PrintManage.PrintLabelSignView PrintadddView = new View.PrintManage.PrintLabelSignView(EnumOperateStatus.Add, CurrPrinter, printtypes);//设置操作选项
                     bool? res = PrintadddView.ShowDialog(OwnerWindow);
                     if (res == false)
                     {
@@ -965,7 +965,7 @@ namespace DravaTro.ViewModel.PrintManage
                 }
                 else
                 {
-                    View.PrintManage.PrintLabelSignView PrintuptView = new View.PrintManage.PrintLabelSignView(EnumOperateStatus.UPT, CurrPrinter, printtypes);//设置操作选项
+                    View.PrintManage.PrintLabelSignView PrintuptView = new View.PrintManage.PrintLabelSignView(EnumOperateStatus.Modi, CurrPrinter, printtypes);//设置操作选项
                     bool? res = PrintuptView.ShowDialog(OwnerWindow);
                     if (res == false)
                     {

@@ -10,7 +10,6 @@ using AutoMapper;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using Models;
-using Models.CommModels;
 using Models.DBModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

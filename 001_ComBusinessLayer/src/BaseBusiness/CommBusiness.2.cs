@@ -14,7 +14,6 @@ using Dapper;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using ComBusinessLayer.WebApiBusiness;
-using DataValidationLayer;
 using Models.DBModels;
 using Models.DeviceModels;
 using Models.DtoModels;
@@ -27,11 +26,7 @@ using SeviceLayer;
 using SeviceLayer.DbService;
 using SeviceLayer.ServiceHelper;
 using Microsoft.Win32;
-using Models.Constants;
-using BillMakeUpBusniess;
 using ComBusinessLayer.IWebApiBusiness;
-using HwUniqueID;
-using BillPrintLayer.PrintBusiness;
 using System.Runtime.InteropServices;
 using ComBusinessLayer.BaseBusiness.DevBusiness;
 
@@ -1006,9 +1001,9 @@ namespace ComBusinessLayer.BaseBusiness
 
         public static string GetConfigValue(string key)
         {
-            if (BelvaVo.AppSettings[key] != null)
+            if (ConfigurationManager.AppSettings[key] != null)
             {
-                return BelvaVo.AppSettings[key];
+                return ConfigurationManager.AppSettings[key];
             }
             return "";
         }
@@ -1019,15 +1014,15 @@ namespace ComBusinessLayer.BaseBusiness
         /// <param name="value"></param>
         public static void AccountSetConfig(string key, string value)
         {
-            Configuration config = BelvaVo.OpenExeConfiguration(ConfigurationUserLevel.None);
+            Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 
-            if (BelvaVo.AppSettings[key] == null)
+            if (ConfigurationManager.AppSettings[key] == null)
                 config.AppSettings.Settings.Add(key, value);
             else
                 config.AppSettings.Settings[key].Value = value;
 
             config.Save(ConfigurationSaveMode.Modified);
-            BelvaVo.RefreshSection("appSettings");
+            ConfigurationManager.RefreshSection("appSettings");
         }
 
         /// <summary>

@@ -1339,9 +1339,9 @@ namespace ComBusinessLayer.BaseBusiness
 		/// </summary>
 		public static string GetConfigValue(string key)
 		{
-			if (BelvaVo.AppSettings[key] != null)
+			if (ConfigurationManager.AppSettings[key] != null)
 			{
-				return BelvaVo.AppSettings[key];
+				return ConfigurationManager.AppSettings[key];
 			}
 			return "";
 		}
@@ -1353,8 +1353,8 @@ namespace ComBusinessLayer.BaseBusiness
 		/// </summary>
 		public static void AccountSetConfig(string key, string value)
 		{
-			Configuration configuration = BelvaVo.OpenExeConfiguration(ConfigurationUserLevel.None);
-			if (BelvaVo.AppSettings[key] == null)
+			Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+			if (ConfigurationManager.AppSettings[key] == null)
 			{
 				configuration.AppSettings.Settings.Add(key, value);
 			}
@@ -1363,7 +1363,7 @@ namespace ComBusinessLayer.BaseBusiness
 				configuration.AppSettings.Settings[key].Value = value;
 			}
 			configuration.Save(ConfigurationSaveMode.Modified);
-			BelvaVo.RefreshSection(x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(-206516125 ^ -206543517));
+			ConfigurationManager.RefreshSection(x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(-206516125 ^ -206543517));
 		}
 
 		/// <summary>

@@ -7,13 +7,8 @@
  * only state is the growing list and one running amount shared by the detail tables.
  */
 using ComBusinessLayer.IBaseBusiness;
-using ComRepository;
-using DalRepository.DeskDal;
-using DalRepository.GroupDal;
-using DalRepository.PrivilegeDal;
 using Models;
 using Models.DtoModels;
-using Models.ZwmModels;
 using Newtonsoft.Json;
 using SeviceLayer;
 using System;

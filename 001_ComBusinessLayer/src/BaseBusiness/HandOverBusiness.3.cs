@@ -9,7 +9,6 @@
  */
 using AutoMapper;
 using ComBusinessLayer.IBaseBusiness;
-using ComBusinessLayer.SqliteDataService;
 using Models.DtoModels;
 using Newtonsoft.Json;
 using System.Collections.Generic;

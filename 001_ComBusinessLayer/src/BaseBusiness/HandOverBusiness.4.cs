@@ -7,26 +7,15 @@
  * SaleTotalTypePrint system parameter, which switches the gift section to rows grouped under
  * category headings.
  */
-using AliOss;
 using AutoMapper;
 using ComBusinessLayer.IBaseBusiness;
-using ComModels;
-using ComRepository;
-using ComSevice;
 using Models;
 using Models.ClientModels;
 using Models.DtoModels;
-using Models.ExternalModels;
-using Models.QueryModels;
 using Models.ReportModels;
-using Models.ReportModelsV2;
 using Newtonsoft.Json;
-using SeviceLayer.DataWarehouse;
-using SeviceLayer.IotClientWebReference;
-using SeviceLayer.WebReference;
 using System.Linq;
 using System.Collections.Generic;
-using Models.Utilities;
 using System.Speech.Synthesis;
 
 namespace ComBusinessLayer.BaseBusiness

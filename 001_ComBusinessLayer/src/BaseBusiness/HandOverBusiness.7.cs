@@ -1,7 +1,6 @@
 using ComBusinessLayer.IBaseBusiness;
 using Models.DtoModels;
 using Models.ClientModels;
-using Models.Enum;
 using SeviceLayer;
 
 namespace ComBusinessLayer.BaseBusiness

@@ -13,22 +13,13 @@ using System.Security.Cryptography;
 
 using Models;
 using ComBusinessLayer.IBaseBusiness;
-using ComBusinessLayer.LocalService;
-using ComBusinessLayer.ServcesBusiness;
-using ComBusinessLayer.AISolutionBusiness;
 
 using AutoMapper;
 using Models.Common;
 using Models.DtoModels;
-using Models.CloudModels;
 using Models.ClientModels;
-using Models.JsonSerialize;
 
 using SeviceLayer;
-using SeviceLayer.LocalService;
-using SeviceLayer.BaseService;
-using SeviceLayer.BaseDBModel;
-using SeviceLayer.AutoMapperConfiguration;
 
 
 

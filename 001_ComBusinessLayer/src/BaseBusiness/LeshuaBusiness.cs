@@ -15,7 +15,6 @@ using ComBusinessLayer.WebApiBusiness;
 using Models;
 using Models.DBModels;
 using Models.DtoModels;
-using Models.HttpModels;
 using Models.PayModels;
 using Newtonsoft.Json;
 using SeviceLayer;

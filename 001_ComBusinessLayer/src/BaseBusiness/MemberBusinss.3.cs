@@ -12,7 +12,6 @@ using SeviceLayer.DbService;
 using ComBusinessLayer.IBaseBusiness;
 using Dapper.Extensions;
 using System.Data.SqlClient;
-using SeviceLayer.Common;
 
 namespace ComBusinessLayer.BaseBusiness
 {

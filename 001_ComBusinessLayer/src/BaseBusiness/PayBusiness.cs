@@ -12,7 +12,6 @@
  */
 using Models.DBModels;
 using Models.DtoModels;
-using Models.Enum;
 using Models.PayModels;
 using SeviceLayer.DbService;
 using System;
@@ -21,13 +20,9 @@ using System.Diagnostics;
 using System.Linq;
 using System.Collections.ObjectModel;
 using ComBusinessLayer.IBaseBusiness;
-using SeviceLayer.HostService;
 using ComBusinessLayer.HostBusiness;
 using Dapper;
-using Models.PcClientModels;
-using SeviceLayer.NetWork;
 using System.Data;
-using ComBusinessLayer.HttpBusiness;
 using System.Net.Http;
 using Newtonsoft.Json;
 using SeviceLayer;

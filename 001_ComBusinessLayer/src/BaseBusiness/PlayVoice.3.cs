@@ -7,8 +7,6 @@ using System.Security.Cryptography.X509Certificates;
 using Models.DtoModels;
 using System.Windows.Forms;
 using System.Windows.Media;
-using SeviceLayer.VelbeTor;
-using SeviceLayer.BaseMethods;
 using Models;
 using System.Windows.Documents;
 using System.Speech.Synthesis;

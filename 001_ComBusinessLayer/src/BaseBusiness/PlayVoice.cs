@@ -9,9 +9,6 @@
  * playback thread reads and appends to, and playback errors are mostly logged or swallowed rather
  * than thrown.
  */
-using Common;
-using Commons;
-using DataAccessLayer.Dal;
 using Models.DtoModels;
 using SeviceLayer;
 using SeviceLayer.ServiceHelper;

@@ -14,8 +14,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ComBusinessLayer.IBaseBusiness;
 using Models;
-using Models.InputModels;
-using Models.ViewModels;
 using Models.DtoModels;
 namespace ComBusinessLayer.BaseBusiness
 {

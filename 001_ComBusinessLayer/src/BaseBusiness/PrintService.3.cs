@@ -9,7 +9,6 @@
  * PrinterALLList and SuccessLogList are shared with those threads, and ReturnList drains the
  * member SendList under a lock.
  */
-using Models.BaseModels;
 using Models.DtoModels;
 using SeviceLayer;
 using System;
@@ -24,10 +23,7 @@ using System.Drawing.Printing;
 using System.Text;
 using System.Threading;
 using System.Windows.Documents;
-using ComBusinessLayer.Html;
-using SeviceLayer.WangPOSPosterService;
 using System.Windows.Threading;
-using Models.TempModels;
 using System.Speech;
 
 namespace ComBusinessLayer.BaseBusiness

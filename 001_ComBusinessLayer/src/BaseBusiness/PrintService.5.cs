@@ -17,7 +17,6 @@ using AutoMapper;
 using Models.DtoModels;
 using Models.PrintModels;
 using Models;
-using CommBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using System.Threading;
 

@@ -13,12 +13,10 @@ using System.Linq;
 using System.Windows;
 using Models.DtoModels;
 using Models.PrintModels;
-using Models.ViewModels;
 using ComBusinessLayer.BaseBusiness;
 using Models;
 using ComBusinessLayer.IBaseBusiness;
 using GalaSoft.MvvmLight.Messaging;
-using Google.Protobuf.Collections;
 
 namespace ComBusinessLayer.BaseBusiness
 {

@@ -8,14 +8,11 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using ComBusinessLayer.IBaseBusiness;
-using ComService;
-using Models.DrmModels;
 using Models.DtoModels;
 using Models.PrintModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SeviceLayer;
-using cPrinter;
 
 namespace ComBusinessLayer.BaseBusiness
 {

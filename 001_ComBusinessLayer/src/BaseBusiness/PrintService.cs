@@ -5,15 +5,7 @@
  */
 using AutoMapper;
 using ComBusinessLayer.IBaseBusiness;
-using ComClassLibrary;
-using ComClassLibrary.BaseComponent;
-using ComClassLibrary.CallBack;
-using ComClassLibrary.ManageData;
-using ComClassLibrary.OtherHelper;
-using ComClassLibrary.RAMDataList;
 using Models.DtoModels;
-using Models.MapperProfile;
-using Models.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,8 +7,6 @@
  * returned result never reflects how the printing went.
  */
 using Models.DtoModels;
-using Models.EnumModels;
-using Models.Printer;
 using Models.PrintModels;
 using SeviceLayer;
 using System;

@@ -8,7 +8,6 @@
  * built by concatenation, so every string value passes through EscapeSqlText first. Most queries
  * are scoped to the current store id taken from CommBusiness.
  */
-using Models.BaseModels;
 using Models.DtoModels;
 using Models.PayModels;
 using Models.PrintModels;

@@ -8,11 +8,7 @@
  * total, then a printing pass that numbers labels as "sequence#total". The sequence keeps running
  * across both sets, while the totals are recounted for each set.
  */
-using Models.CommonModels;
 using Models.DtoModels;
-using Models.EnumConfig;
-using Models.PrnModels;
-using ObjectPrinting;
 using SeviceLayer;
 using System;
 using System.Collections.Generic;
@@ -21,7 +17,6 @@ using System.Linq;
 using System.Windows.Controls;
 
 using System.Windows;
-using Models.Constant;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
 using System.Speech.Synthesis;

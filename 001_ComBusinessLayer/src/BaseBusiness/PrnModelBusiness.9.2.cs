@@ -6,7 +6,6 @@
  * text. The printed widths depend on whether LisLeftMoren equals "1". Both read the shared fields
  * LisLeftMoren, ProductShortLen, ProductLen and SpecLen.
  */
-using CommonTools;
 using Models;
 using Models.DtoModels;
 using System.Windows.Forms;

@@ -26,7 +26,6 @@ using System.Speech.Synthesis;
 using SeviceLayer;
 using ComBusinessLayer.IBaseBusiness;
 using Models.DtoModels;
-using Models.Meth.ModelExtended;
 using Models.PrintModels;
 using Models;
 using System.Windows.Documents;

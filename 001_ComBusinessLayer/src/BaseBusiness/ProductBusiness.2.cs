@@ -7,7 +7,6 @@ using ComBusinessLayer.IBaseBusiness;
 using Models.DBModels;
 using Models.DtoModels;
 using SeviceLayer.DbService;
-using Utils;
 using System.Diagnostics;
 using SeviceLayer;
 using System.Data.SQLite;

@@ -1,12 +1,10 @@
 using ComBusinessLayer.IBaseBusiness;
 using Dapper;
-using Models.BaseModels;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.MealOrder;
 using SeviceLayer;
 using SeviceLayer.DbService;
-using SeviceLayer.JsonService;
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -640,7 +638,7 @@ namespace ComBusinessLayer.BaseBusiness
             string sql = @"select * from t_bi_type where status=1 and stopflag=1 and pcshowflag=1 and level=1 and ("
                 + string.Format(@" typeid in(select typeid1 from t_bi_type where status=1 and stopflag=1 and pcshowflag=1 and level=1 and typeid in(select typeid1 from  t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and spid={0}) and spid={0})", CommBusiness.GetSPID()) //有菜的
                 + string.Format(@" or typeid in(select typeid1 from t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and spid={0}) ", CommBusiness.GetSPID()); //有菜的
-            string showtype = BelvaVo.AppSettings[SystemParamConstants.SHOW_TYPE];
+            string showtype = ConfigurationManager.AppSettings[SystemParamConstants.SHOW_TYPE];
             if (!string.IsNullOrWhiteSpace(showtype))
             {
                 string[] showtypearr = showtype.Split(',');

@@ -5,7 +5,6 @@ using System.Linq;
 using ComBusinessLayer.IBaseBusiness;
 using Models.DtoModels;
 using Models.ProductWarnModels;
-using Models.ProductModels;
 using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.HostBusiness;

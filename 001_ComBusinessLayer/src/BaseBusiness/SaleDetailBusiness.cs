@@ -17,7 +17,6 @@ using Dapper;
 using ComBusinessLayer.IBaseBusiness;
 using Models.DtoModels;
 using SeviceLayer;
-using SeviceLayer.Api;
 using SeviceLayer.DbService;
 
 namespace ComBusinessLayer.BaseBusiness

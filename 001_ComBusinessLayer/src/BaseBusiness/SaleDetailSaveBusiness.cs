@@ -12,7 +12,6 @@ using Models.DtoModels;
 using Models.DtoModels.WabApi;
 using SeviceLayer;
 using SeviceLayer.DbService;
-using SeviceLayer.NetService;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -11,7 +11,6 @@
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.WabApi;
-using Models.ExtendModel;
 using SeviceLayer;
 using SeviceLayer.DbService;
 using SeviceLayer.ServiceHelper;

@@ -19,7 +19,6 @@ using Models.DtoModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SeviceLayer.DbService;
-using SeviceLayer.FileService;
 using System;
 using System.Collections.Generic;
 using System.Linq;

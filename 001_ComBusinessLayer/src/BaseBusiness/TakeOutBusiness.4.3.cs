@@ -6,7 +6,6 @@ using Models.DtoModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SeviceLayer;
-using SeviceLayer.BeanCopyService;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -9,19 +9,14 @@
  * result.
  */
 using ComBusinessLayer.WebApiBusiness;
-using ComBusinessLayer.WindowsServices;
-using FLPdbUtils;
 using Models;
 using Models.ClientModels;
-using Models.DAOModels;
 using Models.DtoModels;
-using Models.SerVDtoModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using SeviceLayer;
 using System;
-using YuTooAiFoodPb;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;

@@ -12,12 +12,10 @@
 using Microsoft.Win32;
 using Models.ClientModels;
 using Models.DBModels;
-using Models.DTOModels;
 using Models.DtoModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SeviceLayer.DbService;
-using SeviceLayer.XmlService;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -22,7 +22,6 @@ using System.Net.Http.Headers;
 using System.IO;
 using SeviceLayer;
 using Models;
-using Models.CustomModel;
 using Newtonsoft.Json;
 using System.Threading;
 using System.Windows;

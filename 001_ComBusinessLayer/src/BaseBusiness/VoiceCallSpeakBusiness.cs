@@ -9,7 +9,6 @@
  * announcement and its repeats are done.
  */
 using SeviceLayer;
-using sFZHoXAlGc9DaFUNueWp;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Models.DBModels;
 using Models.DtoModels;
-using Models.RequestModels;
-using Models.ResponeModels;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

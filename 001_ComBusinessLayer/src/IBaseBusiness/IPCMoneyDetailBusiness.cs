@@ -1,7 +1,6 @@
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;
 using Models.DtoModels;
-using Models.ResponeModels;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.ReportModels;
-using Models.ResponeModels;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

@@ -7,23 +7,11 @@
 using System.Collections.Generic;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.BaseBusiness;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
-using ComBusinessLayer.CacheBusiness;
-using Models.DtoModels.HostWebApi;
-using Models.ClientModels.CacheModel;
 using Models.DtoModels.OnlineOrder;
 using Models.DtoModels.MealOrder;
-using Models.DtoModels.ClientWebApi;
-using Models.DtoModels.CacheModels;
-using ComBusinessLayer.AutoMapperConfig;
-using Models.Enums;
 using Models.ProductWarnModels;
 namespace ComBusinessLayer.IBaseBusiness
 {

@@ -6,17 +6,11 @@
  */
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
 using ComBusinessLayer.BaseBusiness;
 using AutoMapper;
-using ComBusinessLayer.AutoMapperConfig;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

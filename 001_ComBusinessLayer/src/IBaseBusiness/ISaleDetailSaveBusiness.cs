@@ -1,7 +1,6 @@
 /*
  * Fetches a table's saved product list, with a union flag and an optional loading indicator.
  */
-using DBCA.DBUtility;
 using System.Data.SQLite;
 using Models.DtoModels;
 

@@ -7,16 +7,10 @@
  * a BusinessResult.
  */
 using System.Collections.Generic;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.AutoMapperConfig;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

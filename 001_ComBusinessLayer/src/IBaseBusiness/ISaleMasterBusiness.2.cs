@@ -1,6 +1,5 @@
 using Models.DBModels;
 using Models.DtoModels;
-using SeviceLayer.HttpHelper.ErrHandle;
 using System.Collections.Generic;
 using Models.ClientModels;
 

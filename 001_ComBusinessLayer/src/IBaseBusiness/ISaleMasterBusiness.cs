@@ -6,16 +6,10 @@
  * one string, while GetUpLoadSaleInfo takes an auto flag.
  */
 using System.Collections.Generic;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
 using Models.ClientModels;
-using ComBusinessLayer.AutoMapperConfig;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

@@ -9,20 +9,12 @@
  */
 using System;
 using System.Collections.Generic;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
 using ComBusinessLayer.BaseBusiness;
 using AutoMapper;
-using ComBusinessLayer.AutoMapperConfig;
-using Models.Enums;
 using Models.DtoModels.WabApi;
-using Models.DBModels.CmdModels.DBCmdModel;
 
 namespace ComBusinessLayer.IBaseBusiness
 {

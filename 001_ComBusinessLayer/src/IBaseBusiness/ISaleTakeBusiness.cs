@@ -4,14 +4,9 @@
  * also calls for the fast-food maximum and for setting a master's take code.
  */
 using System.Collections.Generic;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
 using ComBusinessLayer.BaseBusiness;
 
 namespace ComBusinessLayer.IBaseBusiness

@@ -7,25 +7,13 @@
  * takes a day count.
  */
 using System;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DtoModels.OnlineOrder;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
-using WabMain.ComFuncImpl;
 using Newtonsoft.Json.Linq;
-using Models.Enums;
 using Models.DtoModels.ScanOrder;
 using System.Data.SqlClient;
-using ComBusinessLayer.EventServcie;
-using Models.DtoModels.ClientWebApi;
-using WabMain;
-using Models.DtoModels.IGatherApi;
-using ComBusinessLayer.AutoMapperConfig;
 namespace ComBusinessLayer.IBaseBusiness
 {
     public interface IScanCodeOrderBusiness

@@ -1,7 +1,6 @@
 /*
  * Returns the machine list as sys_machineDto objects.
  */
-using ComBusinessLayer.AutoMapperConfig;
 using Models.DtoModels;
 using System.Collections.Generic;
 using System.Data.SQLite;

@@ -5,15 +5,9 @@
 using System.Collections.Generic;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.BaseBusiness;
-using DBCA.DBUtility;
 using System.Data.SQLite;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using Models.DtoModels;
 using Models.DBModels;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
-using ComBusinessLayer.AutoMapperConfig;
 namespace ComBusinessLayer.IBaseBusiness
 {
     public interface ITableBusiness

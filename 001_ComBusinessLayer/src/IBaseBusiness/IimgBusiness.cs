@@ -5,18 +5,11 @@
  */
 using System;
 using System.Collections.Generic;
-using DBCA.DBUtility;
-using DBCA.DBUtility.SqlBuilder;
 using System.Web;
-using SeviceLayer.Utility;
-using SeviceLayer.IUtility;
-using CommonApiLayer;
 using System.Drawing;
 using System.Drawing.Imaging;
-using ComBusinessLayer.ClientWebApi;
 using Models.DBModels;
 using Models.DtoModels;
-using ComBusinessLayer.AutoMapperConfig;
 using Enum = Models.Enums;
 using System.Windows;
 using System.Windows.Documents;

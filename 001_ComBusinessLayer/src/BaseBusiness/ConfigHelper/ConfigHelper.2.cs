@@ -27,7 +27,7 @@ namespace ComBusinessLayer.BaseBusiness.ConfigHelper
                 // as gives null when the section is missing or is not a NameValueCollection. The
                 // indexer then throws, and the catch turns that into string.Empty. A missing key
                 // also gives "", so callers only ever receive a string.
-                NameValueCollection nameValueCollection = BelvaVo.GetSection(section) as NameValueCollection;
+                NameValueCollection nameValueCollection = ConfigurationManager.GetSection(section) as NameValueCollection;
                 if (nameValueCollection[key] == null)
                 {
                     result = "";

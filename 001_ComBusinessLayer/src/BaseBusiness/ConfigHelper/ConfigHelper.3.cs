@@ -16,7 +16,7 @@ namespace ComBusinessLayer.BaseBusiness.ConfigHelper
         {
             try
             {
-                NameValueCollection settings = BelvaVo.GetSection(section) as NameValueCollection;
+                NameValueCollection settings = ConfigurationManager.GetSection(section) as NameValueCollection;
                 if (settings[key] == null)
                 {
                     return "";

@@ -14,7 +14,7 @@ namespace ComBusinessLayer.BaseBusiness.ConfigHelper
         {
             try
             {
-                NameValueCollection config = BelvaVo.GetSection(section) as NameValueCollection;
+                NameValueCollection config = ConfigurationManager.GetSection(section) as NameValueCollection;
                 // A missing section makes config null, so this indexer throws and the catch
                 // returns empty.
                 if (config[key] == null)

@@ -7,13 +7,9 @@
  * initialisation command and wired to WeightSerialPort_DataReceived. Socket and other port types
  * never connect, and any exception is logged and returned as false.
  */
-using ComModels;
-using Models.BaseDto;
 using Models.SetModels;
 using Newtonsoft.Json;
 using SeviceLayer;
-using SeviceLayer.CommonService;
-using SeviceLayer.Entity;
 using SeviceLayer.ServiceHelper;
 using System;
 using System.IO.Ports;

@@ -16,7 +16,6 @@ using System.Management;
 using System.Text;
 using System.Net.Sockets;
 using SeviceLayer.ServiceHelper;
-using SeviceLayer.PublicService;
 using Models.DeviceModels;
 using SeviceLayer;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;

@@ -6,10 +6,8 @@
  * and marks the weight as stable when a reading equals the one before it. Separately, GetBalCMD
  * picks the poll command to send, based on the device type.
  */
-using Models.DbModels;
 using Models.DeviceModels;
 using Models.SetModels;
-using ComBusinessLayer.Flurl.Http;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -18,8 +16,6 @@ using System.Security.Policy;
 using System.Text;
 
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
-using ComBusinessLayer.BaseBusiness.FrmBusiness;
-using ComBusinessLayer.IBaseBusiness.IFixBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using SeviceLayer;
 

@@ -9,7 +9,6 @@
  */
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using Models.DeviceModels;
-using Models.EnumType;
 
 
 using Models.SetModels;
@@ -22,8 +21,6 @@ using System.Text;
 
 using System.Windows;
 using System.Windows.Threading;
-using static Common.CommonDocking;
-using static PriroVoDeviceDLL.PriroVoDeviceDLLEntry;
 
 
 namespace ComBusinessLayer.BaseBusiness.DevBusiness

@@ -14,7 +14,6 @@ using System.Text;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using Models.SetModels;
 using Newtonsoft.Json;
-using SeviceLayer.ServiceHelper.DingJianOS2New;
 
 namespace ComBusinessLayer.BaseBusiness.DevBusiness
 {

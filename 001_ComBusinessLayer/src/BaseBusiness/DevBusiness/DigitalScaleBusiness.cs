@@ -17,23 +17,17 @@ using Microsoft.Win32;
 
 using Models;
 
-using Models.BasicModels;
 
-using Models.ModelDto;
 
 using Models.SetModels;
 
-using ModelsLayer.ModelDto;
 
 using Newtonsoft.Json;
 
 using SeviceLayer.ServiceHelper;
 
-using SeviceLayer.ServiceHelper.DingJianOS2;
 
-using SeviceLayer.ServiceHelper.DingJianOS2New;
 
-using SeviceLayer.ServiceHelper.MyDevice;
 
 using System;
 

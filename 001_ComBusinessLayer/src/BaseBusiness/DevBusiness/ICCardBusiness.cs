@@ -14,7 +14,6 @@ using SeviceLayer;
 using System;
 using System.Text;
 using System.Threading;
-using Models.DbModels;
 using ComBusinessLayer.BaseBusiness;
 
 namespace ComBusinessLayer.BaseBusiness.DevBusiness

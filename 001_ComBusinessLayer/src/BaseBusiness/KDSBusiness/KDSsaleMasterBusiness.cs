@@ -9,7 +9,6 @@ using Dapper;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.KDSModels;
-using Models.DtoModels.SaleModels;
 using SeviceLayer;
 using SeviceLayer.DbService;
 using System;

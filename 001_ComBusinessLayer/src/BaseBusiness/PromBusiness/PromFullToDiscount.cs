@@ -1,7 +1,6 @@
 using ComBusinessLayer.IBaseBusiness;
 using Models.DtoModels;
 using Newtonsoft.Json;
-using SeviceLayer.IBaseService.ODSService;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using Models.DtoModels;
-using SeviceLayer.BaseService.SingleToneMangerService;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,19 +1,13 @@
 using Dapper;
 using Models;
 using Models.DtoModels;
-using Models.Entity;
-using Models.ViewModels;
-using Repository;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using ComBusinessLayer.IBaseBusiness;
-using Models.DtoConvert;
 using System.Data;
 using System.Data.SQLite;
 using ICSharpCode.SharpZipLib.BZip2;
-using ServiceStack.Text;
-using ComBusinessLayer.FormServices;
 using System.Windows;
 using SeviceLayer;
 

@@ -2,7 +2,6 @@
  * Provides one parameterless call, returning nothing, for the cash drawer.
  */
 using System.Windows.Threading;
-using ComBusinessLayer.AutoMapperConfig;
 using Models.ClientModels;
 using Models.DBModels;
 using Models.DtoModels;

@@ -4,20 +4,15 @@
  * as plain getters. Device init and close come in manual and Auto forms, and both drawer-opening
  * calls return int codes.
  */
-using ComBusinessLayer.AutoMapperConfig;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
-using DBCA.DBUtility;
 using Models.ClientModels;
 using Models.DBModels;
 using Models.DeviceModels;
 using Models.DtoModels;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using System.Data.Common;
 using System.IO.Ports;
 using System.Net.Http;
-using WabMain.ComFuncImpl;
 
 namespace ComBusinessLayer.IBaseBusiness.IDevBusiness
 {

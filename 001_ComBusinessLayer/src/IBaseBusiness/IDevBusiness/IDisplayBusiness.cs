@@ -5,17 +5,8 @@
 using ComBusinessLayer.IBaseBusiness;
 using Models.DBModels;
 using Models.DtoModels;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
-using DBCA.DBUtility;
-using WabMain.ComFuncImpl;
-using WabMain.CustomControl.SysMessageBox;
-using ComBusinessLayer.AutoMapperConfig;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.ClientWebApi;
-using ComBusinessLayer.CommonMethod;
 using Models.ClientModels;
-using WabMain.ViewModel;
 
 namespace ComBusinessLayer.IBaseBusiness.IDevBusiness
 {

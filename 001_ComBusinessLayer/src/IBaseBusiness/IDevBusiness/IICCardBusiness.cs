@@ -2,17 +2,12 @@
  * Handles IC cards. Reading returns a string, writing takes a member number and returns a bool,
  * and clearing returns a bool. NKSRead_Card returns a BusunessResult.
  */
-using ComBusinessLayer.AutoMapperConfig;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
-using DBCA.DBUtility;
 using Models.ClientModels;
 using Models.DBModels;
-using SeviceLayer.IUtility;
-using SeviceLayer.Utility;
 using System.Data.Common;
 using System.Net.Http;
-using WabMain.ComFuncImpl;
 
 namespace ComBusinessLayer.IBaseBusiness.IDevBusiness
 {

@@ -56,7 +56,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // Filters on CommBusiness.SPID alone, not SID, and keeps only methods with fuseflag 1
             // that are not stopped and have Valid status.
-            var query = DbService.DbHelper.DbContext.From<t_bi_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_bi_payway>();
             List<t_bi_payway> dblist = query.Where(a => a.spid == CommBusiness.SPID && a.fuseflag == 1
                                            && a.stopflag == 0 && a.status == (int)Status.Valid).Select().ToList();
             if (dblist != null)
@@ -81,7 +81,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // Unlike the catalogue query, these rows are scoped by SPID, SID and saleid together,
             // and no ordering is applied.
-            var query = DbService.DbHelper.DbContext.From<t_sale_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_payway>();
             List<t_sale_payway> dblist = query.Where(a => a.spid == CommBusiness.SPID && a.sid == CommBusiness.SID 
                                                     && a.saleid == saleid).Select().ToList();
             if (dblist != null)
@@ -465,7 +465,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // Uses the shared connection from DbHelper rather than opening a new one, and this
                 // method does not dispose it.
-                SQLiteConnection conn = DbService.DbHelper.getConnection();
+                SQLiteConnection conn = SeviceLayer.DbService.DbHelper.getConnection();
                 using (SQLiteCommand cmd = new SQLiteCommand(conn))
                 {
                     using (var tran = conn.BeginTransaction())
@@ -572,7 +572,7 @@ namespace ComBusinessLayer.BaseBusiness
             // Matches on payid among Valid rows of the store group only, with no stopflag or
             // fuseflag filter, so stopped methods are still found. What happens when nothing
             // matches depends on the ORM's Single.
-            var query = DbService.DbHelper.DbContext.From<t_bi_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_bi_payway>();
             return DtoMapper.Convert<t_bi_payway, t_bi_paywayDto>(query.Where(a => a.spid == CommBusiness.SPID &&
                         a.payid == payid && a.status == (int)Status.Valid).Single());
         }
@@ -582,7 +582,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_bi_paywayDto> QueryMemberAddMoneyPaywayList()
         {
-            var query = DbService.DbHelper.DbContext.From<t_bi_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_bi_payway>();
             // Same shape as QueryPaywayList, but selects methods marked for member top-ups
             // (rechargeflag 1) instead of fuseflag.
             List<t_bi_payway> dblist = query.Where(a => a.spid == CommBusiness.SPID && a.rechargeflag == 1
@@ -605,7 +605,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_bi_paywayDto> QueryDepositPaywayList()
         {
-            var query = DbService.DbHelper.DbContext.From<t_bi_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_bi_payway>();
             // Selects methods flagged for deposits (depositflag 1), sorted by isort.
             List<t_bi_payway> dblist = query.Where(a => a.spid == CommBusiness.SPID && a.depositflag == 1
                                            && a.stopflag == 0 && a.status == (int)Status.Valid).Select().ToList();
@@ -626,7 +626,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_sale_payway> GetSalePaywayList(string saleid)
         {
-            var query = DbService.DbHelper.DbContext.From<t_sale_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_payway>();
             // Returns the raw database entities rather than DTOs, unlike QuerySalePaywayList,
             // which uses the same filter.
             var dblist = query.Where(a => a.spid == CommBusiness.SPID && a.sid == CommBusiness.SID && a.saleid == saleid).Select().ToList();
@@ -645,7 +645,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_takeout_flow> GetSaleTakeOutFlowList(string saleid)
         {
-            var query = DbService.DbHelper.DbContext.From<t_takeout_flow>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_takeout_flow>();
             // Same SPID, SID and saleid filter, applied to the takeout flow table.
             var dblist = query.Where(a => a.spid == CommBusiness.SPID && a.sid == CommBusiness.SID && a.saleid == saleid).Select().ToList();
 
@@ -770,7 +770,7 @@ namespace ComBusinessLayer.BaseBusiness
             DbContextBuilder dbContextBuilder = new DbContextBuilder();
             // A new connection per call keeps this transaction apart from the shared DbHelper
             // connection. The using block disposes it.
-            dbContextBuilder.Connection = new SQLiteConnection(DbService.DbHelper.getconStr());
+            dbContextBuilder.Connection = new SQLiteConnection(SeviceLayer.DbService.DbHelper.getconStr());
             dbContextBuilder.DbContextType = DbContextType.SQLite;
             using (var dbContext = new DbContext(dbContextBuilder))
             {
@@ -875,6 +875,41 @@ namespace ComBusinessLayer.BaseBusiness
 
         #endregion
 
+        /// <summary>
+        /// 清除暂存单: in one transaction removes the tab's payment records for this ticket and
+        /// frees the detail rows that InsertPayawyFornow tagged with fornowid.
+        /// </summary>
+        public BusinessResult ReturnFornow(t_sale_master_tmpDto master, string fornowid, bool reAutoFlag = false)
+        {
+            string msg = "";
+            DbContextBuilder dbContextBuilder = new DbContextBuilder();
+            dbContextBuilder.Connection = new SQLiteConnection(SeviceLayer.DbService.DbHelper.getconStr());
+            dbContextBuilder.DbContextType = DbContextType.SQLite;
+            using (var dbContext = new DbContext(dbContextBuilder))
+            {
+                try
+                {
+                    dbContext.Open();
+                    dbContext.BeginTransaction();
+                    dbContext.From<t_sale_payway_fornow>().Where(a => a.spid == master.spid && a.sid == master.sid && a.saleid == master.saleid && a.fornowid == fornowid).Delete();
+                    dbContext.From<t_sale_detail_tmp>()
+                        .Set(a => a.fornowid, "", true)
+                        .Where(a => a.spid == master.spid && a.sid == master.sid && a.saleid == master.saleid && a.fornowid == fornowid).Update();
+                    dbContext.CommitTransaction();
+                    msg = String.Format("桌号：{0}，挂账单号：{1}，挂账ID：{2}，清除暂存单", master.tablecode, master.saleid, fornowid);
+                    Log4NetService.NotesToFile(msg);
+                    return new BusinessResult(true, msg);
+                }
+                catch (Exception ex)
+                {
+                    dbContext.RollbackTransaction();
+                    msg = "支付表，桌号" + master.tablecode + ex.Message;
+                    Log4NetService.NotesToFile("支付表" + master.tablecode + "清除暂存单失败" + ex.ToString());
+                    return new BusinessResult(false, msg);
+                }
+            }
+        }
+
         #region 线上挂账反结账
         /// <summary>
         /// 获取线上支付方式
@@ -889,7 +924,7 @@ a.spid = d.spid AND a.sid = d.sid AND a.saleid = d.saleid WHERE a.spid = {0} AND
             // Returns every open-tab payment row of this store whose tab master has upflag 0,
             // whatever the payment row's own upflag is. SPID and SID are formatted straight into
             // the SQL text.
-            return DbService.DbHelper.ExecuteList<t_sale_payway_fornowDto>(sql);
+            return SeviceLayer.DbService.DbHelper.ExecuteList<t_sale_payway_fornowDto>(sql);
         }
 
         /// <summary>
@@ -908,7 +943,7 @@ a.spid = d.spid AND a.sid = d.sid AND a.saleid = d.saleid WHERE a.spid = {0} AND
                 idArr[i] = tempInt.ToString();
             }
             string sql = string.Format(@"UPDATE sale_payway_fornow SET upflag = 1 WHERE id IN ({0})", string.Join(",", idArr));
-            return DbService.DbHelper.ExecuteSql(sql);
+            return SeviceLayer.DbService.DbHelper.ExecuteSql(sql);
         }
 
         /// <summary>
@@ -939,7 +974,7 @@ a.spid = d.spid AND a.sid = d.sid AND a.saleid = d.saleid WHERE a.spid = {0} AND
             }
 
             DbContextBuilder dbContextBuilder = new DbContextBuilder();
-            dbContextBuilder.Connection = new SQLiteConnection(DbService.DbHelper.getconStr());
+            dbContextBuilder.Connection = new SQLiteConnection(SeviceLayer.DbService.DbHelper.getconStr());
             dbContextBuilder.DbContextType = DbContextType.SQLite;
             using (var dbContext = new DbContext(dbContextBuilder))
             {
@@ -1013,7 +1048,7 @@ a.spid = d.spid AND a.sid = d.sid AND a.saleid = d.saleid WHERE a.spid = {0} AND
         /// <returns></returns>
         public List<t_sale_payway_fornowDto> GetSalePaywayFornowList(string saleid)
         {
-            var query = DbService.DbHelper.DbContext.From<t_sale_payway_fornow>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_payway_fornow>();
             // Returns the open-tab payment rows of one ticket in this store as DTOs, in query
             // order.
             List<t_sale_payway_fornow> dblist = query.Where(a => a.spid == CommBusiness.SPID && a.sid == CommBusiness.SID
@@ -1176,7 +1211,7 @@ a.spid = d.spid AND a.sid = d.sid AND a.saleid = d.saleid WHERE a.spid = {0} AND
         /// <returns></returns>
         public List<t_bi_paywayDto> QueryGeneralPaywayList()
         {
-            var query = DbService.DbHelper.DbContext.From<t_bi_payway>();
+            var query = SeviceLayer.DbService.DbHelper.DbContext.From<t_bi_payway>();
             // Uses the same base filter as QueryPaywayList, then narrows it to the methods shown
             // on the ordinary payment screen.
             List<t_bi_payway> dblist = query.Where(a => a.spid == CommBusiness.SPID && a.fuseflag == 1

@@ -450,7 +450,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // Reads the cooking rows for one sale, limited to the current SPID and SID. The result
             // is mapped to DTOs, and null is returned only when the query result itself is null.
-            var retModel = DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
+            var retModel = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
               .Where(x => x.spid == CommBusiness.SPID
                            && x.sid == CommBusiness.SID && x.saleid == saleid).ToList();
             if (retModel != null)

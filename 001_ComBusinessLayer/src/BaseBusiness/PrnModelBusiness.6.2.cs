@@ -37,7 +37,7 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_print_logDto> modelList = new List<t_print_logDto>();
             try
             {
-                List<t_print_logDto> modellist = DbService.DbHelper.ExecuteList<t_print_logDto>("select * from t_print_log where sid=" + sid + " and printerID='" + printerID.ToString().Replace("'", "''") + "'");
+                List<t_print_logDto> modellist = SeviceLayer.DbService.DbHelper.ExecuteList<t_print_logDto>("select * from t_print_log where sid=" + sid + " and printerID='" + printerID.ToString().Replace("'", "''") + "'");
                 if (modellist != null)
                 {
                     modelList = modellist;
@@ -56,7 +56,7 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_print_logDto> modelList = new List<t_print_logDto>();
             try
             {
-                List<t_print_logDto> modellist = DbService.DbHelper.ExecuteList<t_print_logDto>("select * from t_print_log where sid=" + sid + " and masteronlyid='" + masteronlyid.ToString().Replace("'", "''") + "'");
+                List<t_print_logDto> modellist = SeviceLayer.DbService.DbHelper.ExecuteList<t_print_logDto>("select * from t_print_log where sid=" + sid + " and masteronlyid='" + masteronlyid.ToString().Replace("'", "''") + "'");
                 if (modellist != null)
                 {
                     modelList = modellist;
@@ -74,7 +74,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             Dictionary<string, string> dicPrinter = new Dictionary<string, string>();
             dicPrinter.Add("LPT1", "打印机(LPT1)");
-            List<t_cloudprinter_setDto> modelList = DbService.DbHelper.ExecuteList<t_cloudprinter_setDto>("select * from t_cloudprinter_set where sid= " + CommBusiness.GetSID());
+            List<t_cloudprinter_setDto> modelList = SeviceLayer.DbService.DbHelper.ExecuteList<t_cloudprinter_setDto>("select * from t_cloudprinter_set where sid= " + CommBusiness.GetSID());
             if (modelList != null && modelList.Count() > 0)
             {
                 foreach (t_cloudprinter_setDto item in modelList)
@@ -119,7 +119,7 @@ namespace ComBusinessLayer.BaseBusiness
                 countsql = countsql + string.Format(" and ({0})", sqrystr);
             }
             sql = sql + " order by sourcetime limit " + pagesize.ToString() + " OFFSET " + ((page - 1) * pagesize).ToString() + "";
-            List<t_print_logDto> modelList = DbService.DbHelper.DbContext.Query<t_print_logDto>(sql).ToList();
+            List<t_print_logDto> modelList = SeviceLayer.DbService.DbHelper.DbContext.Query<t_print_logDto>(sql).ToList();
             ObservableCollection<t_print_logDto> oblist = new ObservableCollection<t_print_logDto>();
             if (modelList != null)
             {
@@ -130,7 +130,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             if (page == 1 && pagesize > 0)
             {
-                totalcount = DbService.DbHelper.DbContext.ExecuteScalar<int>(countsql);
+                totalcount = SeviceLayer.DbService.DbHelper.DbContext.ExecuteScalar<int>(countsql);
                 totalpage = totalcount / pagesize + ((totalcount % pagesize) > 0 ? 1 : 0);
             }
             return new BusinessResult(true, "", new object[] { totalcount, totalpage, oblist });
@@ -150,7 +150,7 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     sql = "select * from t_print_log ";
                 }
-                List<t_print_logDto> modellist = DbService.DbHelper.ExecuteList<t_print_logDto>(sql);
+                List<t_print_logDto> modellist = SeviceLayer.DbService.DbHelper.ExecuteList<t_print_logDto>(sql);
                 if (modellist != null)
                 {
                     modelList = modellist;
@@ -170,7 +170,7 @@ namespace ComBusinessLayer.BaseBusiness
                 try
                 {
 
-                    List<t_printer_kitchen_setDto> modellist = DbService.DbHelper.ExecuteList<t_printer_kitchen_setDto>(string.Format("select * from t_printer_kitchen_set where spid={0} and sid={1} and printtype=1 and state= 1 ", CommBusiness.GetSPID(), CommBusiness.GetSID()));
+                    List<t_printer_kitchen_setDto> modellist = SeviceLayer.DbService.DbHelper.ExecuteList<t_printer_kitchen_setDto>(string.Format("select * from t_printer_kitchen_set where spid={0} and sid={1} and printtype=1 and state= 1 ", CommBusiness.GetSPID(), CommBusiness.GetSID()));
                 
                     if (modellist != null)
                     {
@@ -191,7 +191,7 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_printer_kitchen_setDto> porinKitchenList = new List<t_printer_kitchen_setDto>();
             try
             {
-                List<t_printer_kitchen_setDto> modellist = DbService.DbHelper.ExecuteList<t_printer_kitchen_setDto>(string.Format("select * from t_printer_kitchen_set where spid={0} and sid={1} and printtype=0 and state= 1 and machno='{2}'", CommBusiness.GetSPID(), CommBusiness.GetSID(), CommBusiness.MachNo));
+                List<t_printer_kitchen_setDto> modellist = SeviceLayer.DbService.DbHelper.ExecuteList<t_printer_kitchen_setDto>(string.Format("select * from t_printer_kitchen_set where spid={0} and sid={1} and printtype=0 and state= 1 and machno='{2}'", CommBusiness.GetSPID(), CommBusiness.GetSID(), CommBusiness.MachNo));
                 if (modellist != null)
                 {
                     porinKitchenList = modellist;
@@ -215,7 +215,7 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_printer_kitchen_setDto> porinKitchenList = new List<t_printer_kitchen_setDto>();
             try
             {
-                List<t_printer_kitchen_setDto> modellist = DbService.DbHelper.ExecuteList<t_printer_kitchen_setDto>(string.Format("select * from t_printer_kitchen_set where spid={0} and sid={1} and printtype=2 and state= 1", CommBusiness.GetSPID(), CommBusiness.GetSID()));
+                List<t_printer_kitchen_setDto> modellist = SeviceLayer.DbService.DbHelper.ExecuteList<t_printer_kitchen_setDto>(string.Format("select * from t_printer_kitchen_set where spid={0} and sid={1} and printtype=2 and state= 1", CommBusiness.GetSPID(), CommBusiness.GetSID()));
                 if (modellist != null)
                 {
                     porinKitchenList = modellist;
@@ -238,7 +238,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             try
             {
-                DbService.DbHelper.ExecuteSql("update t_print_log set istimeout=1 where id=" + id + "");
+                SeviceLayer.DbService.DbHelper.ExecuteSql("update t_print_log set istimeout=1 where id=" + id + "");
             }
             catch (Exception ex)
             {
@@ -259,7 +259,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     ids += item.id.ToString();
                 }
-                DbService.DbHelper.ExecuteSql(string.Format("update t_print_log set istimeout=1 where id in({0})", ids));
+                SeviceLayer.DbService.DbHelper.ExecuteSql(string.Format("update t_print_log set istimeout=1 where id in({0})", ids));
             }
             catch (Exception ex)
             {
@@ -361,7 +361,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public List<t_sale_cook_tmpDto> QuerySaleCookList(string saleid)
         {
-            IEnumerable<t_sale_cook_tmp> tb_saleCook_tmpModel=DbService.DbHelper.DbContext.From<t_sale_cook_tmp>().Where(x => x.spid == CommBusiness.SPID && x.sid == CommBusiness.SID && x.saleid == saleid).Select();
+            IEnumerable<t_sale_cook_tmp> tb_saleCook_tmpModel=SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_cook_tmp>().Where(x => x.spid == CommBusiness.SPID && x.sid == CommBusiness.SID && x.saleid == saleid).Select();
             if (tb_saleCook_tmpModel!=null)
             {
                 return DtoMapper.Convert<List<t_sale_cook_tmp>, List<t_sale_cook_tmpDto>>(tb_saleCook_tmpModel.ToList());

@@ -494,7 +494,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public List<t_sale_detail_tmpDto> QuerySaleDetailList(string saleid)
         {
-            var list = DbService.DbHelper.DbContext.From<t_sale_detail_tmp>().Where(i => i.spid == CommBusiness.SPID && i.sid == CommBusiness.SID && i.saleid == saleid).Select().ToList();
+            var list = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_detail_tmp>().Where(i => i.spid == CommBusiness.SPID && i.sid == CommBusiness.SID && i.saleid == saleid).Select().ToList();
             if (list != null)
             {
                 list = list.GroupBy(i => i.combid)
@@ -509,7 +509,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public List<t_sale_cook_tmpDto> QuerySaleCookList(string saleid, string onlyid)
         {
-            var list = DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
+            var list = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
                 .Where(i => i.spid == CommBusiness.SPID && i.sid == CommBusiness.SID && i.saleid == saleid && i.onlyid == onlyid)
                 .Select().ToList();
             if (list != null)
@@ -522,7 +522,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public List<t_sale_cook_tmpDto> QuerySaleCookList(string saleid)
         {
-            var list = DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
+            var list = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
                 .Where(i => i.spid == CommBusiness.SPID && i.sid == CommBusiness.SID && i.saleid == saleid)
                 .Select().ToList();
             if (list != null)
@@ -541,7 +541,7 @@ namespace ComBusinessLayer.BaseBusiness
             string sql = @"SELECT saleid from t_sale_master_tmp WHERE unitableid = @unitableid and spid = @spid
                                     and sid = @sid ; ";
 
-            var list = DbService.DbHelper.DbContext.Query<t_sale_detail_tmpDto>(sql, new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), unitableid = unitableid }).ToList();
+            var list = SeviceLayer.DbService.DbHelper.DbContext.Query<t_sale_detail_tmpDto>(sql, new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), unitableid = unitableid }).ToList();
 
             return list;
         }
@@ -551,7 +551,7 @@ namespace ComBusinessLayer.BaseBusiness
             string sql = @"SELECT saleid from t_sale_master_tmp WHERE unitableid = @unitableid and spid = @spid 
                                     and sid = @sid;";
 
-            var list = DbService.DbHelper.DbContext.Query<t_sale_cook_tmpDto>(sql, new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), unitableid = unitableid }).ToList();
+            var list = SeviceLayer.DbService.DbHelper.DbContext.Query<t_sale_cook_tmpDto>(sql, new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), unitableid = unitableid }).ToList();
 
             return list;
         }
@@ -585,7 +585,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public BusinessResult QuerySaleDetailListByTableId(string tableid)
         {
-            t_sale_master_tmp masterDto = DbService.DbHelper.DbContext.From<t_sale_master_tmp>()
+            t_sale_master_tmp masterDto = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_master_tmp>()
                 .Where(i => i.spid == CommBusiness.SPID
                 && i.sid == CommBusiness.SID
                 && i.tableid == tableid)
@@ -596,13 +596,13 @@ namespace ComBusinessLayer.BaseBusiness
                 return new BusinessResult(true, "");
             }
             var master =  DtoMapper.Convert<t_sale_master_tmp, t_sale_master_tmpDto>(masterDto);
-            List<t_sale_detail_tmp>  detailList = DbService.DbHelper.DbContext.From<t_sale_detail_tmp>()
+            List<t_sale_detail_tmp>  detailList = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_detail_tmp>()
                 .Where(i => i.spid == CommBusiness.SPID
                 && i.sid == CommBusiness.SID
                 && i.saleid == master.saleid)
                 .Select().ToList();
 
-            List<t_sale_cook_tmp> cookList = DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
+            List<t_sale_cook_tmp> cookList = SeviceLayer.DbService.DbHelper.DbContext.From<t_sale_cook_tmp>()
                 .Where(i => i.spid == CommBusiness.SPID
                 && i.sid == CommBusiness.SID
                 && i.saleid == master.saleid)

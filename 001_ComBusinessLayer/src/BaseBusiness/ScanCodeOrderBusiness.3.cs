@@ -556,7 +556,7 @@ namespace ComBusinessLayer.BaseBusiness
         public int getLocalBillCount(string billno)
         {
             string safeBillno = (billno ?? string.Empty).Replace("'", "''");
-            object ret = DbService.DbHelper.ExecuteScalar(@"select COUNT(id) from sale_master where sid='" + CommBusiness.GetSID() + "' and mallbillid='" + safeBillno + "' and orderstatus=2");
+            object ret = SeviceLayer.DbService.DbHelper.ExecuteScalar(@"select COUNT(id) from sale_master where sid='" + CommBusiness.GetSID() + "' and mallbillid='" + safeBillno + "' and orderstatus=2");
             if (ret != null)
             {
                 return Convert.ToInt32(ret);

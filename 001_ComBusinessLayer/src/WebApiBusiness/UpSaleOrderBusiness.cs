@@ -69,8 +69,8 @@ namespace ComBusinessLayer.WebApiBusiness
 
         /// <summary>
         /// Uploads pending sales bills and records the outcome per bill from the server's "obj"
-        /// array. For example, a reply of A ok, B failed, C ok gives "A,C" to
-        /// UpdateSaleMasterUpFlag and "B" to UpdateSaleMasterUpLoadNums.
+        /// array. For example, a reply of A ok, B failed, C ok gives "A','C" to
+        /// UpdateSaleMasterUpFlag and "B" to UpdateSaleMasterUpLoadNums, which put the list in in('...').
         /// </summary>
         public static void UpLoadSaleInfo(bool auto = true)
         {
@@ -129,12 +129,12 @@ namespace ComBusinessLayer.WebApiBusiness
                                 JObject objec = (JObject)token;
                                 if (ClientSynBusiness.isSuccess(objec))
                                 {
-                                    upFlagIds += (upFlagIds.Length == 0 ? "" : ",") + objec["sflowid"].ToString();
+                                    upFlagIds += (upFlagIds.Length == 0 ? "" : "','") + objec["sflowid"].ToString();
                                 }
                                 else
                                 {
                                     //失败数据次数更改
-                                    upFlagsIds += (upFlagsIds.Length == 0 ? "" : ";") + objec["sflowid"].ToString();
+                                    upFlagsIds += (upFlagsIds.Length == 0 ? "" : "','") + objec["sflowid"].ToString();
                                 }
                             }
                         }
@@ -216,12 +216,12 @@ namespace ComBusinessLayer.WebApiBusiness
                                 JObject objec = (JObject)token;
                                 if (ClientSynBusiness.isSuccess(objec))
                                 {
-                                    upFlagIds += (upFlagIds.Length == 0 ? "" : ",") + objec["sflowid"].ToString();
+                                    upFlagIds += (upFlagIds.Length == 0 ? "" : "','") + objec["sflowid"].ToString();
                                 }
                                 else
                                 {
                                     //失败数据次数更改
-                                    upFlagsIds += (upFlagsIds.Length == 0 ? "" : ";") + objec["sflowid"].ToString();
+                                    upFlagsIds += (upFlagsIds.Length == 0 ? "" : "','") + objec["sflowid"].ToString();
                                 }
                             }
                         }

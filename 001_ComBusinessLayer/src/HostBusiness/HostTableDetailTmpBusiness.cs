@@ -17,7 +17,6 @@ using Microsoft.Win32;
 using Models.DtoModels;
 using SeviceLayer;
 using System;
-using System.Windows.Controls;
 
 namespace ComBusinessLayer.HostBusiness
 {

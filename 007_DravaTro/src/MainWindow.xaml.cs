@@ -1,6 +1,4 @@
-using Models.BaseModels;
 using Models.DtoModels;
-using Models.ViewFrams;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,7 +16,6 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using SeviceLayer;
 using System.Collections.ObjectModel;
-using static DravaTro.MainWindow;
 using StyleCommon.BaseControls;
 using StyleCommon.CommControls;
 using DravaTro.ViewModel;

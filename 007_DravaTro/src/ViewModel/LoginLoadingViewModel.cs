@@ -15,8 +15,6 @@ using System.Data;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
-using DravaTro.Common;
-using DravaTro.Model;
 using Models.DBModels;
 using Models.DtoModels;
 using ComBusinessLayer.BaseBusiness;

@@ -8,7 +8,6 @@
 using ComBusinessLayer.BaseBusiness;
 using Models.ClientModels;
 using Models.DtoModels;
-using Models.ObserverModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -16,7 +16,6 @@ using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using Models.ClientModels;
 using Models.DtoModels;
-using Models.ObserverModels;
 using Models.PayModels;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;

@@ -6,29 +6,13 @@
  * opens and is then reused to apply what the cashier kept. Both methods return -1 when nothing
  * applies or the dialog is cancelled, and 1 otherwise.
  */
-using DravaTro.Common;
-using DravaTro.Common.DbBusiness;
-using DravaTro.MVVM.ViewModel;
 using DravaTro.View.PayManage;
-using DravaTro.View.SaleManage;
 using ComBusinessLayer.BaseBusiness.PromBusiness;
 using ComBusinessLayer.BaseBusiness.StorageBusiness;
-using Lierda.WPFHelper.Controls;
-using Lierda.WPFHelper.WindowBase;
 using Models;
-using Models.ConfigModels;
 using Models.DtoModels;
-using Models.EntityModels;
-using Models.ModelExtend.SaleManage;
 using SeviceLayer.ApiHelper;
 using StyleCommon;
-using StyleCommon.Helper;
-using StyleCommon.ViewModel.BaseModel;
-using StyleCommon.ViewModel.BillViewModel;
-using StyleCommon.ViewModel.CleanListModel;
-using StyleCommon.ViewModel.OrderModel;
-using StyleCommon.ViewModel.ProductModel;
-using StyleCommon.ViewModel.SaleModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,9 +3,7 @@
  * close actions. It also passes the window itself in as owner so the view model can parent its own
  * dialogs.
  */
-using DravaTro.Enums;
 using DravaTro.ViewModel.IndexManage;
-using DravaTro.Enums.IndexManage;
 using Models.DtoModels;
 using StyleCommon.BaseControls;
 using System;

@@ -10,7 +10,6 @@ using SeviceLayer;
 using ComBusinessLayer.StockBusiness;
 using Models.DtoModels;
 using DravaTro.ViewModel.IndexManage;
-using DravaTro.ViewModel.Employee;
 using ComBusinessLayer.BaseBusiness;
 using DravaTro.ViewModel;
 using ComBusinessLayer.CustomBusiness;

@@ -12,7 +12,6 @@ using ComBusinessLayer.LeftMenu;
 using DravaTro.ViewModel.IndexManage;
 using StyleCommon.BaseControls;
 using ComBusinessLayer.MenuBusiness;
-using DravaTro.ViewModel.LeftMenu;
 using StyleCommon.CommControls.CMessageBox;
 using DravaTro.ViewModel;
 using SeviceLayer;

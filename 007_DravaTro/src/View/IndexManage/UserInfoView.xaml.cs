@@ -5,7 +5,6 @@
  */
 using System.Windows;
 using System.Windows.Controls;
-using DravaTro.ViewModel.Employee;
 using DravaTro.ViewModel.IndexManage;
 using StyleCommon.BaseControls;
 using ComBusinessLayer.BaseBusiness;

@@ -15,7 +15,6 @@ using Google.Protobuf;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.AIModels;
-using Models.DtoModels.CommonModels;
 using Newtonsoft.Json;
 using SeviceLayer;
 using System;
@@ -24,7 +23,6 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Web;
-using SeviceLayer.Log;
 using EvdaRen.ZalvaVel;
 
 namespace ComBusinessLayer.AIBusiness.Evdaren

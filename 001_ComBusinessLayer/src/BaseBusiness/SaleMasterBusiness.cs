@@ -14,6 +14,7 @@ using Models.ClientModels;
 using Models.DBModels;
 using Models.DtoModels;
 using Newtonsoft.Json;
+using SeviceLayer;
 using SeviceLayer.DbService;
 using System;
 using System.Collections.Generic;

@@ -10,7 +10,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Models.DBModels;
 using Models.DtoModels;
-using Enum = Models.Enums;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Controls;

@@ -64,7 +64,6 @@ namespace Microsoft.Office.Interop.Excel
     [ComImport]
     [Guid("00020846-0000-0000-C000-000000000046")]
     [TypeIdentifier]
-    [DefaultMember("_Default")]
     public interface Range
     {
         [DispId(0)]

@@ -288,20 +288,20 @@ namespace ComBusinessLayer.HostBusiness
             tableMaster.tmp.upflag = (int)EnumYesOrNo.不上传;
 
             //如果状态为1，代表之前的餐桌状态为预留，并且正在点餐的状态（存在点餐的菜）改为餐台为用餐中的状态。
-            if (tableMaster.tmp.tablestatus == EnumTableStatus.预留 && detailList.Count > 0)
+            if (tableMaster.tmp.tablestatus == EnumTableStatus.ToBeOrder && detailList.Count > 0)
             {
                 // Example: a table in 预留 saved with two detail lines becomes 点菜中, while an empty
                 // list leaves it in 预留.
-                tableMaster.tmp.tablestatus = EnumTableStatus.点菜中;
+                tableMaster.tmp.tablestatus = EnumTableStatus.ToBePay;
             }
 
             //如果状态为2，则代表该桌是点餐中的状态，如果之前的状态是结束后点菜的状态
             //将餐台状态改为结束后点菜的状态
-            else if (tableMaster.tmp.tablestatus == EnumTableStatus.点菜中 && baseSaleMaster.tablestatus == EnumTableStatus.结束后点餐)
+            else if (tableMaster.tmp.tablestatus == EnumTableStatus.ToBePay && baseSaleMaster.tablestatus == EnumTableStatus.PrePaid)
             {
                 // When the caller sends 点菜中 but the stored sale master is 结束后点餐, the stored status
                 // is kept, so adding dishes after finishing does not move the table back to 点菜中.
-                tableMaster.tmp.tablestatus = EnumTableStatus.结束后点餐;
+                tableMaster.tmp.tablestatus = EnumTableStatus.PrePaid;
             }
 
             // The table is marked hung if at least one line is hung and not yet called. For

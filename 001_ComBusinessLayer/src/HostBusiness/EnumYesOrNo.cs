@@ -1,0 +1,11 @@
+/*
+ * A table master's upflag as TableMasterTmpBusiness sets it on saving: 0, not uploaded yet.
+ * Missing from the first commit; written from its caller.
+ */
+namespace ComBusinessLayer.HostBusiness
+{
+    public enum EnumYesOrNo
+    {
+        不上传 = 0
+    }
+}

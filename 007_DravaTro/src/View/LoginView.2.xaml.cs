@@ -127,6 +127,8 @@ namespace DravaTro.View {
         /// <param name="e"></param>
         private void pstext_PasswordChanged(object sender, System.Windows.RoutedEventArgs e) {
             PasswordBox pstext = sender as PasswordBox;
+            // Hands the typed password to the view-model property that the box's Tag is bound to.
+            pstext.SetCurrentValue(TagProperty, pstext.Password);
 
             // Runs after every change so that the next key typed lands at the end of the password.
             this.SetPasswordBoxSelection(pstext, pstext.Password.Length + 1, pstext.Password.Length + 1);
@@ -204,7 +206,7 @@ namespace DravaTro.View {
                 // A forced update (forceupdate == 1) skips the saved skip setting and always shows
                 // the dialog.
                 if (version.forceupdate != 1) {
-                    var lastUpdateTime = SettingsHelper.ReadSetting("jumpUpdateDialogDate");
+                    var lastUpdateTime = SettingsHelper.ReadSetting("NewVersionUpdateCueDspantime");
                     try {
                         // The setting holds either a marker or a date. Empty or the first marker
                         // falls through to the dialog, the second marker suppresses it

@@ -383,7 +383,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             // 下载数据学习文件
             string findFileName = CommBusiness.systemParam.StoreInfo.account.Trim() + "_" + CommBusiness.systemParam.StoreInfo.code + "_";
             string ftpPath = "/StudyData/" + CommBusiness.systemParam.StoreInfo.account.Trim();
-            FTPService ftpService = new FTPService(Constants.UpLoadIPAddress, Constants.UpLoadUser, Constants.UpLoadPwd);
+            FTPService ftpService = new FTPService(Constants.UpLoadFtpServerURI, Constants.UpLoadUser, Constants.UpLoadPwd);
             var array = ftpService.GetFileList(ftpPath);
             // A null listing means the remote directory could not be read; an empty listing still
             // returns 1.
@@ -536,7 +536,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         {
             FileInfo fileInfo = new FileInfo(file);
             string ftpPath = "/StudyData/" + CommBusiness.systemParam.StoreInfo.account.Trim();
-            FTPService ftpService = new FTPService(Constants.UpLoadIPAddress, Constants.UpLoadUser, Constants.UpLoadPwd);
+            FTPService ftpService = new FTPService(Constants.UpLoadFtpServerURI, Constants.UpLoadUser, Constants.UpLoadPwd);
             try
             {
                 // Exceptions from MakeDir are swallowed, so a directory that already exists does

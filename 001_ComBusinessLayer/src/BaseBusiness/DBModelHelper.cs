@@ -1,6 +1,6 @@
 /*
- * Brings the database schema in line with the model classes loaded by reflection from
- * tableModels.dll. CheckModelUpdate drives the whole pass: it makes sure the t_tableupdate_state
+ * Brings the database schema in line with the table model classes (namespace Models.DBModels of
+ * the Models assembly). CheckModelUpdate drives the whole pass: it makes sure the t_tableupdate_state
  * bookkeeping table exists, then handles each model type in turn. A missing table is created
  * through CreateTable and BuildCreateTableSyntax. When a type's LastUpdateDateTime attribute is
  * later than the stored date, columns are added (AddColumn), altered (UpdateColumn) or the table
@@ -46,11 +46,11 @@ namespace ComBusinessLayer.BaseBusiness
             try
             {
                 //读取Table。Model数据模型
-                Assembly assembly = Assembly.LoadFrom("tableModels.dll");
+                Assembly assembly = typeof(Models.DBModels.t_sale_master_tmp).Assembly;
                 Type[] types = assembly.GetTypes();
                 // Only this type's Name is used, to check for and create the table that stores
                 // each table's last applied schema date.
-                Type selfType = Assembly.LoadFrom("tableModels.dll").GetType("Table.Model.t_tableupdate_state");
+                Type selfType = typeof(t_tableupdate_state);
                 // Stays null when the state table is created during this run. The check further
                 // down then skips every update comparison, so on that run tables are only created.
                 List<t_tableupdate_state> tableupdate_StateLst = null;
@@ -69,9 +69,9 @@ namespace ComBusinessLayer.BaseBusiness
                 //获取所有的Model
                 for (int i = 0; i < types.Length; i++)
                 {
-                    // Only types whose namespace is exactly "tableModels.Model" are handled; every
+                    // Only types whose namespace is exactly "Models.DBModels" are handled; every
                     // other type in the assembly is ignored.
-                    if (types[i].Namespace != "tableModels.Model")
+                    if (types[i].Namespace != "Models.DBModels")
                         continue;
                     // A table that does not exist yet is created with the model's current schema
                     // plus a baseline state row, then skipped, since there is nothing to migrate.
@@ -346,7 +346,7 @@ namespace ComBusinessLayer.BaseBusiness
                         // With Identity the key is BIGINT IDENTITY(1,1); otherwise it is always
                         // VARCHAR(50), whatever the property's type.
                         if(pInfo.GetCustomAttributes(typeof(Model.Attributes.IdentityAttribute), true).FirstOrDefault() != null)
-                            syntax.Append(" BIGINT IDENTITY(1,1) NOT NULL PRIMARY KEY");
+                            syntax.Append(DbHelper.DbContext.DbContextType == DbContextType.Sqlite ? " INTEGER PRIMARY KEY AUTOINCREMENT" : " BIGINT IDENTITY(1,1) NOT NULL PRIMARY KEY");
                         else
                             syntax.Append(" VARCHAR(50) NOT NULL PRIMARY KEY");
                         // Every column ends in a comma; the final one is cut off when the string
@@ -437,8 +437,8 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public bool IsExistsTable(string TableName)
         {
-            // A count above zero means the table exists. Any engine other than SQL Server or MySQL
-            // always reports false.
+            // A count above zero means the table exists. Any engine other than SQL Server, MySQL or
+            // SQLite always reports false.
             if (DbHelper.DbContext.DbContextType == DbContextType.MSSQL)
             {
                 string Syntax = "select count(1) from sys.Tables where name='" + TableName + "'";
@@ -450,6 +450,8 @@ namespace ComBusinessLayer.BaseBusiness
                 string Syntax = "select count(1) from information_schema.tables where table_schema=database() and table_name=concat('" + TableName + "')";
                 return DbHelper.DbContext.ExecuteScalar<int>(Syntax, null, null, null, true) > 0;
             }
+            else if (DbHelper.DbContext.DbContextType == DbContextType.Sqlite)
+                return DbHelper.TableExist(TableName);
             else
                 return false;
 
@@ -476,6 +478,8 @@ namespace ComBusinessLayer.BaseBusiness
                 string Syntax = " select a.COLUMN_NAME as name,a.COLUMN_TYPE as typelength from information_schema.COLUMNS a where a.table_schema = database() and a.table_name = concat('" + TableName + "')";
                 return DbHelper.DbContext.Query<TableColumnList>(Syntax).ToList();
             }
+            else if (DbHelper.DbContext.DbContextType == DbContextType.Sqlite)
+                return DbHelper.DbContext.Query<TableColumnList>("PRAGMA table_info(" + TableName + ")").ToList();
             else
                 return null;
         }

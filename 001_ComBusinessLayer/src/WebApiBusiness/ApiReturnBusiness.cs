@@ -99,7 +99,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     }
                 }
                 //会员退款
-                else if (m.payid == Constants.PAY_Member)
+                else if (m.payid == Constants.PAY_VIP)
                 {
                     var minfo = memberapi.GetMemberInfo(m.vipid);
                     decimal nowmoney = 0;

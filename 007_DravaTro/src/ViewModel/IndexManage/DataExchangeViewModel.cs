@@ -227,7 +227,7 @@ namespace DravaTro.ViewModel.IndexManage
             // timestamp stays unchanged.
             if (!CommBusiness.systemParam.IsOnline)
             {
-                CMessageBox.Show(Constants.OfflineExecutionWaning, MessageBoxType.Warning, "");
+                CMessageBox.Show(Constants.OfflineExecutionWaning, CMessageBoxIcon.Warning, "");
                 return;
             }
             CommViewModel.ShowLoading(UploadLog, "正在上传日志，请稍后...");
@@ -241,7 +241,7 @@ namespace DravaTro.ViewModel.IndexManage
             }
             else
             {
-                CMessageBox.Show("本地无新日志。", MessageBoxType.Warning, "");
+                CMessageBox.Show("本地无新日志。", CMessageBoxIcon.Warning, "");
             }
             // Runs on a thread-pool task whatever the count was. Its failure is only written to
             // the log file and never shown to the user.

@@ -8,7 +8,6 @@
  */
 using DravaTro.View.PayManage;
 using ComBusinessLayer.BaseBusiness.PromBusiness;
-using ComBusinessLayer.BaseBusiness.StorageBusiness;
 using Models;
 using Models.DtoModels;
 using SeviceLayer.ApiHelper;

@@ -9,7 +9,6 @@
  * saleid to build a combined bill.
  */
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BaseBusiness.TimerTask;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;

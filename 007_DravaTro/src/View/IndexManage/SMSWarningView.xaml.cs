@@ -4,7 +4,6 @@
  * has loaded and again whenever the view model calls its focus callback.
  */
 using DravaTro.ViewModel.IndexManage;
-using ComBusinessLayer.CustomBusiness;
 using Models.DtoModels;
 using SeviceLayer;
 using StyleCommon.BaseControls;

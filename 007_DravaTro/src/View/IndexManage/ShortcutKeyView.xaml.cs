@@ -5,14 +5,11 @@
  */
 using System.Windows;
 using System.Windows.Controls;
-using ComBusinessLayer.EmployeeBusiness;
 using SeviceLayer;
-using ComBusinessLayer.StockBusiness;
 using Models.DtoModels;
 using DravaTro.ViewModel.IndexManage;
 using ComBusinessLayer.BaseBusiness;
 using DravaTro.ViewModel;
-using ComBusinessLayer.CustomBusiness;
 using StyleCommon.BaseControls;
 
 namespace DravaTro.View.IndexManage

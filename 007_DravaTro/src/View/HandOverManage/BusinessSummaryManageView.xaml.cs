@@ -22,7 +22,6 @@ using Microsoft.Win32;
 using Models.PrintModels;
 using Models.QueryModels;
 using Models.DtoModels;
-using CyraTroAiFoodPb;
 using StyleCommon.CommControls;
 using ComBusinessLayer.HandOverManage;
 

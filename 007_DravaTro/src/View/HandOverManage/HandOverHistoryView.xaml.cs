@@ -16,18 +16,15 @@ using System.Windows.Media;
 using StyleCommon.BaseControls;
 using DravaTro.ViewModel.HandOverManage;
 using Models.DtoModels;
-using Lierda.WPFHelper;
 using StyleCommon;
 using Models.QueryModels;
 using Models.PrintModels;
 using ComBusinessLayer.Common;
-using CyraTroAiFoodPb;
 using StyleCommon.CommControls;
 using ComBusinessLayer.HandOverManage;
 using ComBusinessLayer.PosManage;
 using Microsoft.Win32;
 using Google.Protobuf;
-using CyraTroAiFoodPb.PosManage;
 
 namespace DravaTro.View.HandOverManage
 {

@@ -23,7 +23,6 @@ using Microsoft.Win32;
 using Models.PrintModels;
 using Models.QueryModels;
 using Models.DtoModels;
-using CyraTroAiFoodPb;
 using StyleCommon.CommControls;
 
 namespace DravaTro.View.HandOverManage

@@ -9,7 +9,6 @@ using StyleCommon.BaseControls;
 using Models.DtoModels;
 using DravaTro.ViewModel.HandOverManage;
 using StyleCommon;
-using Lierda.WPFHelper;
 
 namespace DravaTro.View.HandOverManage
 {

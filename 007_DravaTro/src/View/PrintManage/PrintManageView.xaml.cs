@@ -5,7 +5,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using StyleCommon.BaseControls;
-using Lierda.WPFHelper;
 using DravaTro.ViewModel.PrintManage;
 
 namespace DravaTro.View.PrintManage

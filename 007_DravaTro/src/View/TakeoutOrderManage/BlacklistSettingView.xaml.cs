@@ -9,7 +9,6 @@ using DravaTro.ViewModel;
 using DravaTro.ViewModel.TakeoutOrderManage;
 using Models.DtoModels;
 using Newtonsoft.Json;
-using RequestBussiness;
 using SeviceLayer;
 using StyleCommon.Attributes;
 using StyleCommon.CommControls;

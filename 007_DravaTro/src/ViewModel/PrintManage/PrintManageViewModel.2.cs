@@ -1859,7 +1859,7 @@ namespace DravaTro.ViewModel.PrintManage
             if (printer != null)
             {
                 this.CurrPrinter = printer;
-                var wfrom = new PrinterSetNewView(EnumOperateStatus.Mod, this.CurrPrinter, printerPrintFlag).ShowDialog(this.OwnerWindow);
+                var wfrom = new PrinterSetNewView(EnumOperateStatus.Modi, this.CurrPrinter, printerPrintFlag).ShowDialog(this.OwnerWindow);
                 if (wfrom != false)
                 {
                     this.LodingDataAsync(false);
@@ -2017,7 +2017,7 @@ namespace DravaTro.ViewModel.PrintManage
                         this.CurrPayPrintSign = printer;
                     }
 
-                    var wlfrom = new PayPrintSetView(EnumOperateStatus.Mod, this.CurrPayPrintSign).ShowDialog(this.OwnerWindow);
+                    var wlfrom = new PayPrintSetView(EnumOperateStatus.Modi, this.CurrPayPrintSign).ShowDialog(this.OwnerWindow);
                     if (wlfrom != false)
                     {
                         this.LodingDataAsync(false);
@@ -2038,7 +2038,7 @@ namespace DravaTro.ViewModel.PrintManage
                         this.CurrPrintSign = printer;
                     }
 
-                    var wfrom = new DishSetView(EnumOperateStatus.Mod, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
+                    var wfrom = new DishSetView(EnumOperateStatus.Modi, this.CurrPrintSign).ShowDialog(this.OwnerWindow);
                     if (wfrom != false)
                     {
                         this.LodingDataAsync(false);
@@ -2052,7 +2052,7 @@ namespace DravaTro.ViewModel.PrintManage
                         this.CurrLabelPrintSign = printer;
                     }
 
-                    var labelfrom = new LabelPrintSetView(EnumOperateStatus.Mod, this.CurrLabelPrintSign).ShowDialog(this.OwnerWindow);
+                    var labelfrom = new LabelPrintSetView(EnumOperateStatus.Modi, this.CurrLabelPrintSign).ShowDialog(this.OwnerWindow);
                     if (labelfrom != false)
                     {
                         this.LodingDataAsync(false);

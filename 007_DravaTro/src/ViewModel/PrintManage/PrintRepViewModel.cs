@@ -12,7 +12,6 @@ using Models;
 using Newtonsoft.Json;
 using System.Printing;
 using System.Windows.Input;
-using YuTooAiFoodPb;
 
 namespace DravaTro.ViewModel.PrintManage
 {

@@ -22,6 +22,8 @@ namespace DravaTro.View.MemberManage
             vm._OkcloseAction = base.BaseOkClose;
             vm._closeAction = this.Close;
             this.Loaded += MemberInputPWDView_Loaded;
+            // A password box has no bindable text, so the typed password is handed on here.
+            this.txtInput.PasswordChanged += (s, e) => vm.InputPWD = this.txtInput.Password;
         }
 
         /// <summary>

@@ -37,7 +37,7 @@ namespace DravaTro.Tests.SeviceLayer
         {
             using (var folder = new ProgramFolderCopy())
             {
-                Assert.Equal("微信|1|1", folder.Create<DbProbe>().DbQueryRoundTrip("P02"));
+                Assert.Equal("微信|1|1|True", folder.Create<DbProbe>().DbQueryRoundTrip("P02"));
             }
         }
 

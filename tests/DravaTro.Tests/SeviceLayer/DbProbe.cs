@@ -44,7 +44,8 @@ namespace DravaTro.Tests.SeviceLayer
             db.From<t_bi_payway_store>().Set(p => p.stopflag, 1).Where(p => p.payid == payid).Update();
             var row = db.From<t_bi_payway_store>().Where(p => p.sid == 2 && p.payid == payid).Single();
             var count = db.From<t_bi_payway_store>().Where(p => p.stopflag == 0).Count();
-            return row.name + "|" + row.stopflag + "|" + count;
+            var exists = db.From<t_bi_payway_store>().Exists(p => p.payid == payid) && !db.From<t_bi_payway_store>().Exists(p => p.payid == "P09");
+            return row.name + "|" + row.stopflag + "|" + count + "|" + exists;
         }
 
         /// <summary>Inserts one row in a transaction and rolls it back; gives the rows left.</summary>

@@ -19,7 +19,7 @@ namespace DravaTro.View.MemberManage
     public partial class MemberReadView
     {
         MemberReadViewModel vm;
-        public MemberReadView(EnumMemberReadType type = EnumMemberReadType.扫描会员卡取会员信息)
+        public MemberReadView(EnumMemberReadType type = EnumMemberReadType.Default)
         {
             InitializeComponent();
             DataContext = vm = new MemberReadViewModel(type);

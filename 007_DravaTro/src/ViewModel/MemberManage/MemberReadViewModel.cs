@@ -140,18 +140,18 @@ namespace DravaTro.ViewModel.MemberManage
         /// <summary>
         /// 区分是快捷方式还是菜单项进来
         /// </summary>
-        EnumMemberReadType _type = EnumMemberReadType.会员查询;
+        EnumMemberReadType _type = EnumMemberReadType.Default;
         /// <summary>
         /// 会员查询
         /// </summary>
         /// <param name="type"></param>
-        public MemberReadViewModel(EnumMemberReadType type = EnumMemberReadType.会员查询)
+        public MemberReadViewModel(EnumMemberReadType type = EnumMemberReadType.Default)
         {
             this._type = type;
 
-            // In 集港查询 mode the watermark changes and ActionQueryMethod calls QueryMemberJKOneCard
+            // In JKOneCard mode the watermark changes and ActionQueryMethod calls QueryMemberJKOneCard
             // instead of QueryMember.
-            if (_type == EnumMemberReadType.集港查询)
+            if (_type == EnumMemberReadType.JKOneCard)
             {
                 WinTitle = "集港查询";
                 WaterMarkText = "输入集港卡号后按回车键";
@@ -220,7 +220,7 @@ namespace DravaTro.ViewModel.MemberManage
                 return;
             }
             this.InputCode = this.InputCode.Trim();
-            if (_type == EnumMemberReadType.集港查询)
+            if (_type == EnumMemberReadType.JKOneCard)
             {
                 this.Member = MemberManageHelper.QueryMemberJKOneCard(this.InputCode, this.OwnerWindow);
             }

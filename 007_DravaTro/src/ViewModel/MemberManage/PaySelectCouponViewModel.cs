@@ -1,9 +1,9 @@
 /*
- * Runs the member coupon dialog at checkout. In ChargePrestore mode it also works out the
+ * Runs the member coupon dialog at checkout. In MemberPay mode it also works out the
  * stored-value amount still to collect. The constructor loads the member's offers once from the
  * web API into VipFavList and subtracts the quantities this sale's payment lines already use; it
  * then shows page 1. Paging only re-slices VipFavList into BindVipFavList. Selection and quantity
- * commands mutate the shared VipFavourableDto objects, and in ChargePrestore mode each change
+ * commands mutate the shared VipFavourableDto objects, and in MemberPay mode each change
  * re-runs CalcPayAmt against maxPayAmt. Ok validates the selection and the amount, fills PayAmt,
  * salecapitalmoney and sendcapitalmoney, and closes the dialog.
  */
@@ -50,9 +50,9 @@ namespace DravaTro.ViewModel.MemberManage
             this.salePayList = pl;
             loadVipPayList();
             loadFavListPage(1);
-            // Only ChargePrestore sets maxPayAmt and the initial PayAmtText; in SelectCoupon mode
+            // Only MemberPay sets maxPayAmt and the initial PayAmtText; in SelectCoupon mode
             // both keep their defaults.
-            if(enumType == EnumPaySelectCouponType.ChargePrestore)
+            if(enumType == EnumPaySelectCouponType.MemberPay)
             {
                 FormatMaxPayAmt();
             }
@@ -125,9 +125,9 @@ namespace DravaTro.ViewModel.MemberManage
             if (SelectVipFav.IsSelected && SelectVipFav.qty==0 && SelectVipFav.count > 0)
             {
                 flag = true;
-                if (enumPaySelectCouponType == EnumPaySelectCouponType.ChargePrestore)
+                if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
                 {
-                    // In ChargePrestore mode the check runs on a clone; if it fails, the method
+                    // In MemberPay mode the check runs on a clone; if it fails, the method
                     // returns before qty is set to 1.
                     if(ValidVipFavAmt(SelectVipFav.DeepClone())<0)
                     {
@@ -141,7 +141,7 @@ namespace DravaTro.ViewModel.MemberManage
             if (SelectVipFav.qty > 0) {
                 SelectVipFav.IsSelected = true;
             }
-            if (enumPaySelectCouponType == EnumPaySelectCouponType.ChargePrestore)
+            if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
             {
                 CalcPayAmt();
             }
@@ -451,7 +451,7 @@ namespace DravaTro.ViewModel.MemberManage
             }
         }
         /// <summary>
-        /// Chooses between plain coupon selection and ChargePrestore, which adds amount calculation
+        /// Chooses between plain coupon selection and MemberPay, which adds amount calculation
         /// and limit checks.
         /// </summary>
         private EnumPaySelectCouponType enumPaySelectCouponType = EnumPaySelectCouponType.SelectCoupon;
@@ -531,7 +531,7 @@ namespace DravaTro.ViewModel.MemberManage
                 }
                 SelectVipFav.IsSelected =  SelectVipFav.qty <= 0 ? false : true;
             }
-            if (enumPaySelectCouponType == EnumPaySelectCouponType.ChargePrestore)
+            if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
             {
                 CalcPayAmt();
             }
@@ -563,7 +563,7 @@ namespace DravaTro.ViewModel.MemberManage
                 if (SelectVipFav.qty < SelectVipFav.count)
                 {
                     SelectVipFav.IsSelected = true;
-                    if (enumPaySelectCouponType == EnumPaySelectCouponType.ChargePrestore)
+                    if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
                     {
                         // On a failed check the method returns without incrementing; CalcPayAmt
                         // has already run inside ValidVipFavAmt.
@@ -579,7 +579,7 @@ namespace DravaTro.ViewModel.MemberManage
                     SelectVipFav.qty++;
                 }
             }
-            if (enumPaySelectCouponType == EnumPaySelectCouponType.ChargePrestore)
+            if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
             {
                 CalcPayAmt();
             }
@@ -594,7 +594,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void Ok()
         {
-            // Only SelectCoupon mode requires at least one selection; ChargePrestore may confirm
+            // Only SelectCoupon mode requires at least one selection; MemberPay may confirm
             // with none.
             var list=  VipFavList.ToList().FindAll(c => c.IsSelected);
             if (enumPaySelectCouponType == EnumPaySelectCouponType.SelectCoupon)
@@ -613,7 +613,7 @@ namespace DravaTro.ViewModel.MemberManage
                 CMessageBox.Show("不能全部是赠券,请选择收款", MessageType.Error);
                 return;
             }
-            if (enumPaySelectCouponType == EnumPaySelectCouponType.ChargePrestore)
+            if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
             {
                 foreach (var c in list)
                 {

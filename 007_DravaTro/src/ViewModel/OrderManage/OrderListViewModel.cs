@@ -1229,7 +1229,7 @@ namespace DravaTro.ViewModel.OrderManage
                     CMessageBox.ShowOK("退账成功");
 
                     //保存LOG
-                    var _orderlog = m_OrderLogBusiness.NewReturnOrderLog(EnumOrderLogType.ALLRevoke, MasterTmp, detailTmps.ToList(), saveMaster.pays);
+                    var _orderlog = m_OrderLogBusiness.NewReturnOrderLog(EnumOrderLogType.AllReturnOrder, MasterTmp, detailTmps.ToList(), saveMaster.pays);
                     UpSaleOrderBusiness.UpOrderLog(new List<t_order_logDto>() { _orderlog });
                 }
 
@@ -1458,7 +1458,7 @@ namespace DravaTro.ViewModel.OrderManage
                     }
 
                     //保存LOG
-                    var _orderlog = m_OrderLogBusiness.NewReturnOrderLog(EnumOrderLogType.PartRevoke, saveMaster, returnDetails.ToList(), newpayways);
+                    var _orderlog = m_OrderLogBusiness.NewReturnOrderLog(EnumOrderLogType.PartialReturnOrder, saveMaster, returnDetails.ToList(), newpayways);
                     // The PartRevoke log entry is uploaded before the method reports success.
                     UpSaleOrderBusiness.UpOrderLog(new List<t_order_logDto>() { _orderlog });
                     return true;
@@ -1756,7 +1756,7 @@ namespace DravaTro.ViewModel.OrderManage
             //金额计算
             var master = m_SaleMasterTmpBusiness.GetSaleMasterTmpDtoByTableID(curMaster.tmp.tableid);
             //已经开台了
-            if (master != null && master.tablestatus != EnumTableStatus.Valid)
+            if (master != null && master.tablestatus != EnumTableStatus.Free)
             {
                 // A table that already has a master record whose status isn't Valid is refused
                 // before anything is saved.
@@ -1767,7 +1767,7 @@ namespace DravaTro.ViewModel.OrderManage
             m_SaleMasterTmpBusiness.MasterCalc(CurrentTable, list, false);
             // Opens the table with Favor status and all rows; on failure the service message is
             // logged and returned with a prefix.
-            BusinessResult ret = m_HostTableMasterTmpBusiness.TableOpeFullOrderDishes(curMaster, list, EnumTableStatus.Favor, true);
+            BusinessResult ret = m_HostTableMasterTmpBusiness.TableOpeFullOrderDishes(curMaster, list, EnumTableStatus.ToBePay, true);
             if (!ret.Success)
             {
                 Log4NetService.NotesToFile("在反结账服务调用TableOpeFavOrderDishes(开台)出错，桌位：" + curMaster.tmp.tablename + "描述：" + ret.Message);

@@ -1182,10 +1182,10 @@ namespace DravaTro.ViewModel.PrintManage
                             tt.printnums = reqTicket.PrnTicketNums;
                             tt.dishid = "";
 
-                            // Only EnumPrinterStatus.Success counts as a pass; every other status
+                            // Only EnumPrinterStatus.Normal counts as a pass; every other status
                             // shows the failure box.
                             if (iPrnModelBll.AllPrnContent(prnTicketInfoList, tt, reqTicket, 1, 0, true)
-                                == EnumPrinterStatus.Success)
+                                == EnumPrinterStatus.Normal)
                             {
                                 CMessageBox.ShowOK("打印机测试成功", "");
                             }
@@ -1249,7 +1249,7 @@ namespace DravaTro.ViewModel.PrintManage
                             tt.printnums = reqTicket.PrnTicketNums;
                             tt.dishid = "";
                             if (iPrnModelBll.AllPrnContent(prnTicketInfoList, tt, reqTicket, 1, 0, true)
-                                == EnumPrinterStatus.Success)
+                                == EnumPrinterStatus.Normal)
                             {
                                 CMessageBox.ShowOK("标签机测试成功", "");
                             }

@@ -741,9 +741,9 @@ namespace DravaTro.ViewModel.PrintManage
                         prinparam.reprintnums = 0;
                         prinparam.printnums = mode.PrnTicketNums;
                         prinparam.dishid = "";
-                        // Only an EnumPrinterStatus.Success result shows the success box; every
+                        // Only an EnumPrinterStatus.Normal result shows the success box; every
                         // other status shows the failure message.
-                        if (prnmodelbus.AllPrnContent(prn4CPContentList, prinparam, mode, 1, 0, true) == EnumPrinterStatus.Success)
+                        if (prnmodelbus.AllPrnContent(prn4CPContentList, prinparam, mode, 1, 0, true) == EnumPrinterStatus.Normal)
                         {
                             CMessageBox.ShowOK("打印完成。", "", 3);
                         }

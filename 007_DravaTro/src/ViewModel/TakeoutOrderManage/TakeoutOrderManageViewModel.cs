@@ -1264,7 +1264,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             if (masterTable != null)
             {
                 //如果是空桌才弹窗提示继续
-                if (masterTable.tablestatus == Models.DtoModels.EnumTableStatus.Empty)
+                if (masterTable.tablestatus == Models.DtoModels.EnumTableStatus.Free)
                 {
                     if (CMessageBox.Show("已存在"
                         + masterTable.tableid

@@ -1202,7 +1202,7 @@ namespace DravaTro.ViewModel.HandOverManage
             }
 
             // Only an explicit Yes continues; any other answer returns without changing anything.
-            if (CMessageBox.Show(ConstantMessages.ConfirmBillWaning, ConstantMessages.ConfirmButtonContent, CMessageBoxButton.Yes_No)
+            if (CMessageBox.Show(ConstantMessages.ConfirmBillWaning, ConstantMessages.ConfirmButtonContent, CMessageBoxButton.YesNO)
                 != CMessageBoxResult.Yes)
             {
                 return;

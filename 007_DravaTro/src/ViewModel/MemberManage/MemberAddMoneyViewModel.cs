@@ -423,7 +423,7 @@ namespace DravaTro.ViewModel.MemberManage
                             return;
                         }
 
-                        if (CMessageBox.Show(Lan("AddMoneyWarn3"), CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+                        if (CMessageBox.Show(Lan("AddMoneyWarn3"), CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                         {
                             return;
                         }
@@ -433,7 +433,7 @@ namespace DravaTro.ViewModel.MemberManage
                     // with the pay and bonus amounts.
                     if (PayAmt == 0 && giveAmt != decimal.Zero)
                     {
-                        if (CMessageBox.Show(string.Format(Lan("MemberGiveMachninMsg"), PayAmt, giveAmt), CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+                        if (CMessageBox.Show(string.Format(Lan("MemberGiveMachninMsg"), PayAmt, giveAmt), CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                         {
                             return;
                         }

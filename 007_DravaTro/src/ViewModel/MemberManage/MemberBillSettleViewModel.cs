@@ -658,7 +658,7 @@ namespace DravaTro.ViewModel.MemberManage
             {
                 // A zero amount needs the operator's confirmation and skips the payment call; only
                 // the settlement is submitted.
-                if (CMessageBox.Show("本次付款金额为0元，是否继续！", CMessageBoxButton.YesNo) != CMessageBoxResult.OK)
+                if (CMessageBox.Show("本次付款金额为0元，是否继续！", CMessageBoxButton.YesNO) != CMessageBoxResult.OK)
                 {
                     return;
                 }

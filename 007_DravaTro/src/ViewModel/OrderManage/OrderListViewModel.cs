@@ -720,14 +720,14 @@ namespace DravaTro.ViewModel.OrderManage
                 }
 
 
-                if (CMessageBox.Show("该订单在抖音已" + text + "核销，本地同步反结账将即时上传订单数据至抖音，是否继续？", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("该订单在抖音已" + text + "核销，本地同步反结账将即时上传订单数据至抖音，是否继续？", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                 {
                     return;
                 }
             }
 
             // A second confirmation: anything but Yes stops before any change is made.
-            if (CMessageBox.Show("如需修改订单并重新结账，请先反结账【继续】，进入反结账后订单自动挂起，自动跳转桌台页面，如只需修改账号反结账，则【取消】", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+            if (CMessageBox.Show("如需修改订单并重新结账，请先反结账【继续】，进入反结账后订单自动挂起，自动跳转桌台页面，如只需修改账号反结账，则【取消】", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
             {
                 return;
             }
@@ -821,7 +821,7 @@ namespace DravaTro.ViewModel.OrderManage
                 {
                     text = "快手";
                 }
-                if (CMessageBox.Show("该订单在抖音已" + text + "核销，本地退款将同步退款表，是否继续？", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("该订单在抖音已" + text + "核销，本地退款将同步退款表，是否继续？", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                 {
                     return;
                 }

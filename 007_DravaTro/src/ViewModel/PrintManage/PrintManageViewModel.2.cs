@@ -1434,7 +1434,7 @@ namespace DravaTro.ViewModel.PrintManage
 
             if (this.CurrPrinter != null)
             {
-                if (CMessageBox.Show(CStrings.DelConfirmation, CStrings.Tips, CMessageBoxButton.OKandCancel) == CMessageBoxResult.OK)
+                if (CMessageBox.Show(CStrings.DelConfirmation, CStrings.Tips, CMessageBoxButton.OKCancel) == CMessageBoxResult.OK)
                 {
                     var br = this.apiPrintBusiness.DelprintSet(this.CurrPrinter);
                     if (br.Success)
@@ -1914,7 +1914,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
 
             //询问是否执行删除操作
-            if (CMessageBox.Show(CStrings.DelPrintChannel, string.Empty, CMessageBoxButton.OKandCancel) == CMessageBoxResult.Cancel)
+            if (CMessageBox.Show(CStrings.DelPrintChannel, string.Empty, CMessageBoxButton.OKCancel) == CMessageBoxResult.Cancel)
             {
                 return;
             }
@@ -2082,7 +2082,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
 
             //询问是否执行补打操作
-            if (CMessageBox.Show(CStrings.PrintTaskConfirmation, CStrings.Tips, CMessageBoxButton.OKandCancel) != CMessageBoxResult.OK)
+            if (CMessageBox.Show(CStrings.PrintTaskConfirmation, CStrings.Tips, CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
             {
                 return;
             }

@@ -1270,7 +1270,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
                         + masterTable.tableid
                         + " 桌台状态 只有在【空桌】才会覆盖当前桌台\n是否继续清理主单？"
                         , "提示"
-                        , CMessageBoxButton.YesNo)
+                        , CMessageBoxButton.YesNO)
                         == CMessageBoxResult.Yes)
                     {
                         // The attempt to clear the master bill is logged before TableClear runs,
@@ -1571,7 +1571,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
                 return;
             }
 
-            if (CMessageBox.Show("确定要忽略该订单号" + this.SelectOrder.orderview + "吗？", "确定", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+            if (CMessageBox.Show("确定要忽略该订单号" + this.SelectOrder.orderview + "吗？", "确定", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
             {
                 return;
             }

@@ -255,6 +255,38 @@ namespace ComBusinessLayer.BaseBusiness
         }
 
         /// <summary>
+        /// 保存参数到数据库中: the inverse of LoadParameter, one SYS_PARAMETER row per property of the
+        /// DTO for the current SID, its code the property name.
+        /// </summary>
+        public void SaveParameter(SyetemParamDto CurrSystemParam)
+        {
+            var list = new List<t_bi_parameter>();
+            foreach (var prop in CurrSystemParam.GetType().GetProperties())
+            {
+                if (!prop.CanRead || prop.GetIndexParameters().Length > 0)
+                {
+                    continue;
+                }
+                var value = prop.GetValue(CurrSystemParam, null);
+                list.Add(new t_bi_parameter(CommBusiness.SID, CommBusiness.SPID, prop.Name, value?.ToString(), Constants.SYS_PARAMETER));
+            }
+            UpdateParameter(list);
+        }
+
+        /// <summary>
+        /// 初始化系统参数值: takes the store and user of the login as the current ones and loads the
+        /// store's system parameters.
+        /// </summary>
+        public void InitParameter(sys_store store, sys_user user)
+        {
+            CommBusiness.systemParam.StoreInfo = store;
+            CommBusiness.systemParam.SysUserModel = user;
+            CommBusiness.SID = store.id;
+            CommBusiness.SPID = store.spid;
+            LoadParameter(CommBusiness.mSystemParam);
+        }
+
+        /// <summary>
         /// 获取优惠折扣数据
         /// </summary>
         /// <param name="wholeDiscount">是否是整单折扣</param>

@@ -19,6 +19,14 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             LoadProm();
         }
 
+        public PromProductDiscount(t_vip_infoDto member)
+        {
+            PromBillType = 2;
+            Member = member;
+            //下载促销相关数据
+            LoadProm();
+        }
+
         /// <summary>
         /// 获取促销
         /// </summary>

@@ -20,6 +20,14 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             LoadProm();
         }
 
+        public PromSpecPrice(t_vip_infoDto member)
+        {
+            PromBillType = 3;
+            Member = member;
+            //下载促销相关数据
+            LoadProm();
+        }
+
         /// <summary>
         /// 获取促销
         /// </summary>

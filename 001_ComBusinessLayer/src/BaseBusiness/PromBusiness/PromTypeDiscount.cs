@@ -19,6 +19,14 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             LoadProm();
         }
 
+        public PromTypeDiscount(t_vip_infoDto member)
+        {
+            PromBillType = 1;
+            Member = member;
+            //下载促销相关数据
+            LoadProm();
+        }
+
         /// <summary>
         /// 获取促销
         /// </summary>

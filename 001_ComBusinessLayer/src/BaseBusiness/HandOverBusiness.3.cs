@@ -13,6 +13,7 @@ using Models.DtoModels;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
+using SeviceLayer;
 
 namespace ComBusinessLayer.BaseBusiness
 {

@@ -17,6 +17,7 @@ using Newtonsoft.Json;
 using System.Linq;
 using System.Collections.Generic;
 using System.Speech.Synthesis;
+using SeviceLayer;
 
 namespace ComBusinessLayer.BaseBusiness
 {

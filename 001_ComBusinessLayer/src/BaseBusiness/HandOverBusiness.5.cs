@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using SeviceLayer;
 
 namespace ComBusinessLayer.BaseBusiness
 {

@@ -21,7 +21,7 @@ namespace ComBusinessLayer.BaseBusiness
     /// Holds no fields, so each call builds its output only from the given info and the global
     /// CommBusiness.systemParam.
     /// </summary>
-    public class HandOverBusiness : IHandOverBusiness
+    public partial class HandOverBusiness : IHandOverBusiness
     {
         /// <summary>
         /// Requires info, info.title and info.sumdata to be non-null, because they are dereferenced

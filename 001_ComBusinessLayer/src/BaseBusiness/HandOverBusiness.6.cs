@@ -296,5 +296,132 @@ namespace ComBusinessLayer.BaseBusiness
             return depositremamt;
         }
         
+        /// <summary>
+        /// 保存交班单
+        /// </summary>
+        /// <param name="jkdDto"></param>
+        /// <param name="jkdDetails"></param>
+        /// <param name="reAutoFlag"></param>
+        /// <returns></returns>
+        public BusinessResult SaveHandOver(t_sale_jkdDto jkdDto, List<t_sale_jkd_detailDto> jkdDetails, bool reAutoFlag = false)
+        {
+            string error = "";
+            t_sale_jkd sjkd;
+            List<t_sale_jkd_detail> sjkdDetails;
+            Stopwatch stopwatch = new Stopwatch();
+            stopwatch.Start();//  开始监视代码运行时间 
+            sjkd = DtoMapper.Convert<t_sale_jkdDto, t_sale_jkd>(jkdDto);
+            sjkdDetails = DtoMapper.Convert<List<t_sale_jkd_detailDto>, List<t_sale_jkd_detail>>(jkdDetails);
+            using (DbContext context = new DbContext(new DbContextBuilder()
+            {
+                Connection = new SQLiteConnection(DbHelper.getconStr()),
+                DbContextType = DbContextType.SQLite
+            }))
+            {
+                try
+                {
+                    context.Open();
+                    context.BeginTransaction();
+                    if (context.From<t_sale_jkd>().Exists(c => c.spid == sjkd.spid
+                      && c.sid == sjkd.sid && c.flowid == sjkd.flowid
+                      ))
+                    {
+                        if (context.From<t_sale_jkd>().Where(c => c.spid == sjkd.spid
+                        && c.sid == sjkd.sid && c.flowid == sjkd.flowid
+                        , true).Delete() <= 0)
+                        {
+                            context.RollbackTransaction();
+                            error = "交班主表删除委流水号" + jkdDto.flowid + "原数据失败,保存交班单数据失败";
+                            Log4NetService.NotesToFile(error);
+                            return new BusinessResult(false, error);
+                        }
+                    }
+                    if (context.From<t_sale_jkd>().Insert(sjkd) <= 0)
+                    {
+                        context.RollbackTransaction();
+                        error = "交班主表新增流水号" + jkdDto.flowid + "新数据失败,保存交班单数据失败";
+                        Log4NetService.NotesToFile(error);
+                        return new BusinessResult(false, error);
+                    }
+                    if (context.From<t_sale_jkd_detail>().Exists(c => c.spid == sjkd.spid
+                         && c.sid == sjkd.sid && c.flowid == sjkd.flowid
+                         ))
+                    {
+                        if (context.From<t_sale_jkd_detail>().Where(c => c.spid == sjkd.spid
+                        && c.sid == sjkd.sid && c.flowid == sjkd.flowid
+                        , true).Delete() <= 0)
+                        {
+                            context.RollbackTransaction();
+                            error = "交班明细表删除委流水号" + jkdDto.flowid + "原数据失败,保存交班单数据失败";
+                            Log4NetService.NotesToFile(error);
+                            return new BusinessResult(false, error);
+                        }
+                    }
+                    if (sjkdDetails.Count > 0)
+                    {
+                        if (context.From<t_sale_jkd_detail>().Insert(sjkdDetails) != sjkdDetails.Count)
+                        {
+                            context.RollbackTransaction();
+                            error = "交班单明细新增流水号" + jkdDto.flowid + "新数据失败,保存交班单数据失败";
+                            Log4NetService.NotesToFile(error);
+                            return new BusinessResult(false, error);
+                        }
+                    }
+
+                    context.CommitTransaction();
+                    stopwatch.Stop();
+                    error = $@"成功:交班流水号{jkdDto.flowno},{jkdDto.flowid},记录,执行时间:{stopwatch.ElapsedMilliseconds}ms";
+                    Log4NetService.NotesToFile(error);
+                    return new BusinessResult(true, error);
+                }
+                catch (Exception ex)
+                {
+                    context.RollbackTransaction();
+                    if (ex is SQLiteException || ex.Message.Contains("database is locked"))
+                    {
+                        if (!reAutoFlag)
+                        {
+                            int i = 1;
+                            for (; i <= 5; i++)
+                            {
+                                Thread.Sleep(1000);
+                                Log4NetService.NotesToFile($@"保存交班数据已重试{jkdDto.flowid}第{i}次,");
+                                if (SaveHandOver(jkdDto, jkdDetails, true).Success)
+                                {
+                                    break;
+                                }
+                            }
+                            if (i > 5)
+                            {
+                                error = "交班单数据写入失败:流水号" + jkdDto.flowid + ex.Message;
+                                Log4NetService.NotesToFile("交班单数据,相同单据重试写入失败流水号:" + jkdDto.flowid + ex.ToString());
+                                return new BusinessResult(false, error);
+                            }
+                            return new BusinessResult(true, error);
+                        }
+                    }
+                    error = "交班单数据写入失败:流水号" + jkdDto.flowid + ex.Message;
+                    Log4NetService.NotesToFile("交班单数据写入失败:流水号" + jkdDto.flowid + ex.ToString());
+                    return new BusinessResult(false, error);
+                }
+
+            }
+
+        }
+        /// <summary>
+        /// 查询上报数据(交班单数据)
+        /// </summary>
+        /// <returns></returns>
+        public List<t_sale_jkdDto> GetUpLoadHandOver()
+        {
+            var list = DbHelper.DbContext.From<t_sale_jkd>().Where(c => c.spid == CommBusiness.SPID && c.sid == CommBusiness.SID
+                       && c.status == 1
+                        && c.upflag == 0, true).Select()?.ToList();
+            if (list != null)
+            {
+                return DtoMapper.Convert<List<t_sale_jkd>, List<t_sale_jkdDto>>(list);
+            }
+            return null;
+        }
     }
 }

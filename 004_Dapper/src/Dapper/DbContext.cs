@@ -107,9 +107,13 @@ namespace Dapper
             return ExecuteList(sql, paramList, commandTimeout, commandType);
         }
 
+        /// <summary>
+        /// A scalar is a read, so it takes no transaction of its own whatever isTransaction says;
+        /// it joins the open one, if any.
+        /// </summary>
         public T ExecuteScalar<T>(string sql, object param = null, int? commandTimeout = null, CommandType? commandType = null, bool isTransaction = false)
         {
-            return InTransaction(isTransaction, () => Connection.ExecuteScalar<T>(sql, param, _transaction, commandTimeout, commandType));
+            return Connection.ExecuteScalar<T>(sql, param, _transaction, commandTimeout, commandType);
         }
 
         public Task<T> ExecuteScalarAsync<T>(string sql, object param = null, int? commandTimeout = null, CommandType? commandType = null)

@@ -11,6 +11,7 @@
 using AutoMapper;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.WebApiBusiness;
 using Google.Protobuf;
 using Models.DBModels;
 using Models.DtoModels;

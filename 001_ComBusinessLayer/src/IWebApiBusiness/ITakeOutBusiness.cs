@@ -70,7 +70,7 @@ namespace ComBusinessLayer.IWebApiBusiness
 
         int getLocalBillCount(string billno, int billtype);
 
-        bool SaveBill(t_takeout_order_master_ModelDto orderMaster,t_bi_paywayDto CODPayModel=null);
+        bool SaveBill(t_takeout_order_master_ModelDto orderMaster,t_bi_paywayDto CODPayModel=null, DateTime? ordertime = null);
 
 
 

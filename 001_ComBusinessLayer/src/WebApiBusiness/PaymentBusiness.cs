@@ -102,7 +102,7 @@ namespace ComBusinessLayer.WebApiBusiness
         public string ConvertPayWay(string payway)
         {
             string strPayWay = "";
-            // LeShuaPayment and BYBPayment both use the LeshuaBusiness codes. A pay method that
+            // LeShua and BYPay both use the LeshuaBusiness codes. A pay method that
             // matches none of their checks leaves the result empty rather than passing through.
             switch (CommBusiness.PaymentPlat)
             {
@@ -125,7 +125,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         strPayWay = LeshuaBusiness.PAY_TYPE_DC;
                     }
                     break;
-                // PAY_DCPAY has no mapping here, so for ShQNPayment it yields the empty string,
+                // PAY_DCPAY has no mapping here, so for ShouQianBa it yields the empty string,
                 // like any other unlisted method.
                 case EnumPaymentPlatForm.ShouQianBa:
                     if (payway == Constants.PAY_ALIPAY)
@@ -141,7 +141,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         strPayWay = ShowQianBaBusiness.PAY_TYPE_UNIONPAY;
                     }
                     break;
-                // LANVOVEXPayment and any other setting get the on-screen value unchanged.
+                // LANVOVEXPay and any other setting get the on-screen value unchanged.
                 default:
                     strPayWay = payway;
                     break;
@@ -158,7 +158,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns>Success=true表示成功</returns>
         public PaymentResult Query(string sn, string client_sn)
         {
-            // LeShuaPayment and BYBPayment look the payment up by client_sn only and ignore sn.
+            // LeShua and BYPay look the payment up by client_sn only and ignore sn.
             switch (CommBusiness.PaymentPlat)
             {
                 case EnumPaymentPlatForm.LeShua:
@@ -239,8 +239,8 @@ namespace ComBusinessLayer.WebApiBusiness
                 case EnumPaymentPlatForm.ShouQianBa:
                     return ShowQianBaBusiness.Pay(client_sn, total_amount, dynamic_id, subject, payway);
                 case EnumPaymentPlatForm.LANVOVEXPay:
-                    // LANVOVEXPayment ignores payway and subject, ShQNPayment ignores detailList, and
-                    // LeShuaPayment and BYBPayment ignore subject.
+                    // LANVOVEXPay ignores payway and subject, ShouQianBa ignores detailList, and
+                    // LeShua and BYPay ignore subject.
                     return LANVOVEXPayBusiness.Pay(client_sn, total_amount, dynamic_id, detailList);
                 case EnumPaymentPlatForm.BYPay:
                     return BYPayBusiness.PayBarcode(client_sn, total_amount, dynamic_id, payway, detailList);
@@ -273,7 +273,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     case EnumPaymentPlatForm.LeShua:
                         return LeshuaBusiness.Refund(client_sn, sn, refund_amount, terminalsn);
                     case EnumPaymentPlatForm.ShouQianBa:
-                        // For ShQNPayment the second argument is the current local time to the
+                        // For ShouQianBa the second argument is the current local time to the
                         // minute, twelve digits, so two refunds of one sn within the same minute
                         // pass the same value. client_sn and terminalsn are not sent.
                         string returnTime = DateTime.Now.ToString("yyyyMMddHHmm");
@@ -316,7 +316,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public PaymentResult RefundQuery(string paymentno, string orderno, PaymentResult queryResult)
         {
-            // queryResult is handed unchanged to LeShuaPayment and BYBPayment, while the other two
+            // queryResult is handed unchanged to LeShua and BYPay, while the other two
             // settings return fixed failures without calling a provider.
             switch (CommBusiness.PaymentPlat)
             {
@@ -341,7 +341,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public PaymentResult Cancel(string sn, string client_sn)
         {
-            // LeShuaPayment and BYBPayment close the order by client_sn alone, and LANVOVEXPayment
+            // LeShua and BYPay close the order by client_sn alone, and LANVOVEXPay
             // always reports failure with an empty Message.
             switch (CommBusiness.PaymentPlat)
             {

@@ -10,7 +10,6 @@ using DravaTro.View.PayManage;
 using ComBusinessLayer.BaseBusiness.PromBusiness;
 using Models;
 using Models.DtoModels;
-using SeviceLayer.ApiHelper;
 using StyleCommon;
 using System;
 using System.Collections.Generic;

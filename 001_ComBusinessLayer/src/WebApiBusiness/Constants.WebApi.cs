@@ -36,6 +36,7 @@ namespace ComBusinessLayer.BaseBusiness
         public static string Success = "Success";
         public static string Failed = "Failed";
         public static string ErrorMsg = "ErrorMsg";
+        public static string SERVICE_SUCCESS = "true";         //登录返回的 success
         public static string ClientSysFileError = "SErrorSKey";   //会话密钥失效
         public static string LoadUpDate = "SKeyToExpire";          //通知刷新会话密钥
         public static string FALSE_STRING = "0";

@@ -1,0 +1,73 @@
+// Test helper: UpdateProgram taking the store's queue on the broker, run inside a
+// ProgramFolderCopy (its own linelaberConfig.db and statics); each call returns plain values.
+using ComBusinessLayer.BaseBusiness;
+using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.WebApiBusiness;
+using Models.DBModels;
+using Models.DtoModels;
+using Models.DtoModels.OnlineOrder;
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+
+namespace DravaTro.Tests.Queue
+{
+    public class QueueProbe : MarshalByRefObject
+    {
+        string[] printed;
+
+        /// <summary>What the login and the main window do: store the broker's address, then RabbitUpdate(true).</summary>
+        public void Start(string brokerHost, string account, string store)
+        {
+            new DBModelHelper().CheckModelUpdate();
+            CommBusiness.systemParam = new SystemParam { IsOnline = false, StoreInfo = new sys_store { id = 1, spid = 1, account = account, code = store } };
+            new ParamBusiness().UpdateParameter(new t_bi_parameter(0, 0, Constants.RabbitMQServerIP, brokerHost, ""));
+            MsgBusiness.PrintTicketAction = forms => printed = forms == null ? new string[0] : forms.Select(f => f.print.code).ToArray();
+            UpdateProgram.Start(1, account, store, "01", 0);
+        }
+
+        public void Stop()
+        {
+            UpdateProgram.Exit();
+        }
+
+        static bool WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++)
+            {
+                Thread.Sleep(100);
+            }
+            return done();
+        }
+
+        /// <summary>The sync-time parameter once it holds the value, or what it holds after 10 s.</summary>
+        public string SyncTimeParameter(string expected)
+        {
+            IParamBusiness paramBusiness = new ParamBusiness();
+            WaitFor(() => paramBusiness.GetParameter(0, "RequestSynDataTime", "")?.value == expected);
+            return paramBusiness.GetParameter(0, "RequestSynDataTime", "")?.value;
+        }
+
+        public string[] PrintedTickets()
+        {
+            WaitFor(() => printed != null);
+            return printed;
+        }
+
+        public void TakeMallOrdersHere()
+        {
+            CommBusiness.MachGetMallOrder = CommBusiness.MachGetMallOrder_PCCashRegister;
+        }
+
+        /// <summary>Sale ids of the online orders waiting to be saved, once there is one.</summary>
+        public string[] OnlineOrders()
+        {
+            IList orders = (IList)CommBusiness.scanCodeOrderBusiness.GetType()
+                .GetField("scanOrderList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CommBusiness.scanCodeOrderBusiness);
+            WaitFor(() => orders.Count > 0);
+            return orders.Cast<app_sale_masterDto>().Select(o => o.saleid).ToArray();
+        }
+    }
+}

@@ -1,0 +1,66 @@
+// Compiled once 001's BaseBusiness and WebApiBusiness folders are in the build (the two wait on
+// each other): then drop this #if and its #endif.
+#if WEBAPI_IN_BUILD
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using ComBusinessLayer.BaseBusiness;
+using Xunit;
+
+namespace DravaTro.Tests.WebApi
+{
+    /// <summary>
+    /// Starts the head-office stand-in (stubs/HeadOffice/headoffice.py) on a free port of 127.0.0.1,
+    /// points Constants.SERVER_URL at it and builds the local database, as Program.Main does with
+    /// the TestURL setting.
+    /// </summary>
+    public class HeadOfficeFixture : IDisposable
+    {
+        readonly Process _server;
+        public readonly string Url;
+
+        public HeadOfficeFixture()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "stubs", "HeadOffice", "headoffice.py")))
+                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            int port = FreePort();
+            _server = Process.Start(new ProcessStartInfo("python3",
+                $"\"{Path.Combine(root, "stubs", "HeadOffice", "headoffice.py")}\" --port {port}")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            _server.OutputDataReceived += (s, e) => { };
+            _server.BeginOutputReadLine();
+            for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(100);
+            Url = "http://127.0.0.1:" + port + "/";
+            Constants.SERVER_URL = Url;
+            new DBModelHelper().CheckModelUpdate();
+        }
+
+        public static int FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        static bool Listening(int port)
+        {
+            try { using (var c = new TcpClient()) { c.Connect(IPAddress.Loopback, port); return true; } }
+            catch (SocketException) { return false; }
+        }
+
+        public void Dispose()
+        {
+            if (!_server.HasExited) _server.Kill();
+        }
+    }
+
+    [CollectionDefinition("HeadOffice")]
+    public class HeadOfficeCollection : ICollectionFixture<HeadOfficeFixture> { }
+}
+#endif

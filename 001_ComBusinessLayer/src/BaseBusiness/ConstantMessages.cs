@@ -13,7 +13,9 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public static class ConstantMessages
     {
-        public static string OfflineExecutionWaning = "断网无法执行!";    
+        public static string OfflineExecutionWaning = "断网无法执行!";
+        public static string LANVOVEXPayNoConfig = "LANVOVEXPayNoConfig";  //nothing in the tree tells these two texts: their own names
+        public static string RefundSuccessfullyAndPayAccount = "RefundSuccessfullyAndPayAccount";    
         /// <summary>
         /// Each table warning refuses an action in one table state: free, not awaiting clearing
         /// (only for the clear action), awaiting clearing, or bill already requested.

@@ -11,7 +11,7 @@ namespace ComBusinessLayer.BaseBusiness
     /// Declared static, so it has no instances and its field initializers run once, before the type
     /// is first used.
     /// </summary>
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>
         /// Each HTTP base address ends with a slash, so a relative path can be appended directly.

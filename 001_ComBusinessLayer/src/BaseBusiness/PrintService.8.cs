@@ -29,7 +29,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 		private ITableBusiness tableBusiness = new TableBusiness();
 
-		public void SavePrintLog(tableMasterTmpDto master, List<t_sale_detail_tmpDto> detaillist)
+		public void SavePrintLog(tableMasterTmpDto master, List<t_sale_detail_tmpDto> detaillist, bool bhascloudprn = false)
 		{
 			var printerkitchenlist = new List<t_printer_kitchen_setDto>();
 			printerkitchenlist = PrnModelBusiness.GetPrinterKitchenList();
@@ -501,7 +501,7 @@ namespace ComBusinessLayer.BaseBusiness
 		}
 
 		public EnumPrinterStatus PrintHandle(List<PrnTicketInfo> prninfolist, t_printer_kitchen_setDto printerinfo,
-			int prnrepflag)
+			int prnrepflag, int printnums = 1, int prndishflag = 0, int prnretdishflag = 1, bool prnaddflag = false, bool reprintflag = false)
 		{
 			if (prninfolist == null || prninfolist.Count <= 0) return EnumPrinterStatus.Normal;
 
@@ -586,7 +586,7 @@ namespace ComBusinessLayer.BaseBusiness
 			return strText.ToString();
 		}
 
-		public List<PrnTicketInfo> MakeCDDTicket(List<t_print_logDto> printloglist, int ipagewidth)
+		public List<PrnTicketInfo> MakeCDDTicket(List<t_print_logDto> printloglist, int ipagewidth, t_printer_kitchen_setDto printer = null, PrinterParam tmpPrinterParam = null, bool reprintflag = false)
 		{
 			var prnSendnfoList = new List<PrnTicketInfo>();
 

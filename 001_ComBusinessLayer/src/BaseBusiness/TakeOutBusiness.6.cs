@@ -32,7 +32,6 @@ using ComBusinessLayer.WebApiBusiness;
 using AutoMapper;
 using ComBusinessLayer.IBaseBusiness;
 using System.Speech.Synthesis;
-using static SeviceLayer.NetWorkAccess;
 using System.Web;
 using ICSharpCode.SharpZipLib.Zip;
 using System.Net.Http.Headers;

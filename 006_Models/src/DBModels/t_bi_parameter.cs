@@ -64,7 +64,7 @@ namespace Models.DBModels
         /// code "A", value "B" and type "3", while operid, memo and baktype stay empty and both
         /// times hold the construction moment.
         /// </summary>
-        public t_bi_parameter(int sid, int spid, string code, string value, string type)
+        public t_bi_parameter(int sid, int spid, string code, string value, string type = "")
         {
             this.sid = sid;
             this.spid = spid;

@@ -29,5 +29,15 @@ namespace Models.PayModels
         /// 工行聚宝分
         /// </summary>
         ICBCJJXF = 5,
+        /// <summary>
+        /// None is the name CommBusiness gives Nothing; the others are the platforms it and the
+        /// pay classes switch on, numbered after the ones above.
+        /// </summary>
+        None = Nothing,
+        AliPay = 6,
+        WeixinPay = 7,
+        LanDiPay = 8,
+        YiZhengPayment = 9,
+        xft = 10,
     }
 }

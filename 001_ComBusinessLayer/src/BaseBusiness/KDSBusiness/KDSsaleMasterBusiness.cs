@@ -85,5 +85,13 @@ namespace ComBusinessLayer.BaseBusiness.KDSBusiness
                 }
             }
         }
+
+        public bool UpdateKDSProductionState(string prodcutid, int qty, int currentstate, int newstate)
+        {
+            string sql = "update t_bi_kds_sale_detail set lastproductionstate=productionstate,productionstate=@newstate where productid=@productid and qty=@qty and productionstate=@currentstate";
+            return DbHelper.ExecuteSql(sql, new System.Data.SQLite.SQLiteParameter[] {
+                new System.Data.SQLite.SQLiteParameter("@newstate", newstate), new System.Data.SQLite.SQLiteParameter("@productid", prodcutid),
+                new System.Data.SQLite.SQLiteParameter("@qty", qty), new System.Data.SQLite.SQLiteParameter("@currentstate", currentstate) });
+        }
     }
 }

@@ -1,0 +1,45 @@
+/*
+ * String codes that CommBusiness compares and looks up under names no file declares: the keys of the
+ * cloud server's registration reply (SetRegistByInfo), the yes/no flag values of the parameters
+ * ("1"/"0", as ParameterManager defaults them), the bill number mode of SyetemParamDto.SaleBillNoCase
+ * ("1" = the register makes the number, as the settings screen lists it), the sync marker of a
+ * pay plug-in name and the default return-dish print flag. Keys with nothing to tell their value
+ * are their own names.
+ */
+namespace ComBusinessLayer.BaseBusiness
+{
+    public static class EumCloudServerResponse
+    {
+        public const string PayPlugIns = "PayPlugIns";
+        public const string PayPlugIn_Tasksskills = "PayPlugIn_Tasksskills";
+        public const string PayPlugIn_Signature = "PayPlugIn_Signature";
+        public const string PayPlugIn_Setup = "PayPlugIn_Setup";
+        public const string LePosPayURL1 = "LePosPayURL1";
+        public const string LePosPayURL2 = "LePosPayURL2";
+        public const string LePosPayURL3 = "LePosPayURL3";
+        public const string PreventComgetdata = "PreventComgetdata";
+        public const string StopWXPayReg = "StopWXPayReg";
+        public const string UseHookExByReg = "UseHookExByReg";
+    }
+
+    public static class EumPayPlugInFlag
+    {
+        public const string tongbu = "tongbu";
+    }
+
+    public static class EumTrueOrFalse
+    {
+        public const string True = "1";
+        public const string False = "0";
+    }
+
+    public static class EumSaleBillNoCase
+    {
+        public const string GenerateFinish = "1";
+    }
+
+    public static class ReturnDishPrintType
+    {
+        public const string PartReturnDishPrint = "1";
+    }
+}

@@ -2003,7 +2003,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // With no user given, the logged-in user is converted and checked, which needs
                 // systemParam loaded. The comparison is case-sensitive.
-                user = Models.Converter.DtoMapper.Convert<Models.DBModels.sys_user, sys_userDto>(systemParam.SysUserModel);
+                user = DtoMapper.Convert<Models.DBModels.sys_user, sys_userDto>(systemParam.SysUserModel);
             }
             if (user.code.Equals(Models.Common.DeviceConsts.SuperSA))
             {

@@ -39,7 +39,7 @@ namespace Models.DtoModels
             Data = data;
             Data2 = data2;
         }
-        public BusinessResult(bool success, string message, object[] array)
+        public BusinessResult(bool success, string message, params object[] array)
         {
             Success = success;
             Message = message;

@@ -261,6 +261,9 @@ namespace ComBusinessLayer.BaseBusiness
 
         public static string ReturnDishPrintFlag = ReturnDishPrintType.PartReturnDishPrint;
 
+        //打印金额的小数位数（PrnModelBusiness 的金额格式）
+        public static int iPrintDotCnt = 2;
+
         //全部退菜时打印退菜小票
         public static bool AllReturnDishPrintFlag = false;
 
@@ -2272,6 +2275,16 @@ namespace ComBusinessLayer.BaseBusiness
             string latestNo = CommBusiness.GetMachNo() + BillNo.ToString();
             Log4NetService.NotesToFile(string.Format("开台单号:{0},开台时间:{1}", latestNo, calcDate));
             return latestNo;
+        }
+
+        /// <summary>
+        /// The states LeshuaBusiness sets on PaymentResult.LeShuaOrderStatus; 0, the field's start, is none of them.
+        /// </summary>
+        public enum LeShuaOrderStatusEnum
+        {
+            支付成功 = 1,
+            验签不过 = 2,
+            支付查询异常 = 3
         }
     }
 }

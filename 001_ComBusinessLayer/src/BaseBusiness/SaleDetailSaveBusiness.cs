@@ -102,7 +102,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             var query = DbHelper.DbContext.From<t_sale_detail_save>()
                 .Where(c => c.spid == CommBusiness.SPID && c.sid == CommBusiness.SID && c.saleid == saleid && c.unionflag == unionFlag)
-                .Select<t_sale_detail_save>()
+                .Select()
                 ?.ToList();
             if (query == null) return null;
             // Keeps lines of one combid together, with groups in first-seen order and higher
@@ -119,7 +119,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             var query = DbHelper.DbContext.From<t_sale_cook_save>()
                 .Where(c => c.spid == CommBusiness.SPID && c.sid == CommBusiness.SID && c.saleid == saleid && c.unionflag == unionFlag)
-                .Select<t_sale_cook_save>()
+                .Select()
                 ?.ToList();
             // Returns null rather than an empty list when the query yields null.
             return query != null ? DtoMapper.Convert<List<t_sale_cook_save>, List<t_sale_cook_tmpDto>>(query) : null;

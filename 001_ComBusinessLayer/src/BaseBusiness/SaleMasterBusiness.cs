@@ -473,7 +473,7 @@ namespace ComBusinessLayer.BaseBusiness
                         CommBusiness.GenBillNo();
                     }
 
-                    Log4NetService.NotesToFile("保存成功，单号=" + salemaster.billno + "，类型=" + remark + "，重新获取的单号=" + CommBusiness.GetBillNo());
+                    Log4NetService.NotesToFile("保存成功，单号=" + salemaster.billno + "，类型=" + remark + "，重新获取的单号=" + CommBusiness.GenBillNo());
 
                     return true;
                 }

@@ -12,6 +12,12 @@ namespace SeviceLayer
 {
     public static class StringExtensions
     {
+        // string.Format as an extension of the format text (GenSNBusiness builds its query and log with it)
+        public static string FormatStr(this string format, params object[] args)
+        {
+            return string.Format(format, args);
+        }
+
         public static string SubStringByCharLeft(this string str, int len, string fill = " ")
         {
             var text = Cut(str, len, false);

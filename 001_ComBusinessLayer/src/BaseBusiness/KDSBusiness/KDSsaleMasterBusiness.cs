@@ -56,7 +56,7 @@ namespace ComBusinessLayer.BaseBusiness.KDSBusiness
             string dbStr = DbHelper.getconStr();
             var dbuilder = new DbContextBuilder();
             dbuilder.Connection = new System.Data.SQLite.SQLiteConnection(dbStr);
-            dbuilder.DbContextType = DbContextType.Static;
+            dbuilder.DbContextType = DbContextType.Sqlite;
 
             using (var dbContext = new DbContext(dbuilder))
             {

@@ -9,6 +9,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Models.DtoModels;
+using SeviceLayer;
 
 namespace ComBusinessLayer.BaseBusiness.PromBusiness
 {

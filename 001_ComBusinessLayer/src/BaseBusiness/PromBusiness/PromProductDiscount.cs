@@ -1,4 +1,5 @@
 using Models.DtoModels;
+using SeviceLayer;
 using System;
 using System.Linq;
 

@@ -56,7 +56,7 @@ namespace ComBusinessLayer.BaseBusiness.KDSBusiness
             string dbStr = DbHelper.getconStr();
             var dbuilder = new DbContextBuilder();
             dbuilder.Connection = new System.Data.SQLite.SQLiteConnection(dbStr);
-            dbuilder.DbContextType = DbContextType.Static;
+            dbuilder.DbContextType = DbContextType.Sqlite;
 
             using (var dbContext = new DbContext(dbuilder))
             {
@@ -84,6 +84,14 @@ namespace ComBusinessLayer.BaseBusiness.KDSBusiness
                     return false;
                 }
             }
+        }
+
+        public bool UpdateKDSProductionState(string prodcutid, int qty, int currentstate, int newstate)
+        {
+            string sql = "update t_bi_kds_sale_detail set lastproductionstate=productionstate,productionstate=@newstate where productid=@productid and qty=@qty and productionstate=@currentstate";
+            return DbHelper.ExecuteSql(sql, new System.Data.SQLite.SQLiteParameter[] {
+                new System.Data.SQLite.SQLiteParameter("@newstate", newstate), new System.Data.SQLite.SQLiteParameter("@productid", prodcutid),
+                new System.Data.SQLite.SQLiteParameter("@qty", qty), new System.Data.SQLite.SQLiteParameter("@currentstate", currentstate) });
         }
     }
 }

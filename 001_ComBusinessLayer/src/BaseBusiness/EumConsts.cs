@@ -42,4 +42,10 @@ namespace ComBusinessLayer.BaseBusiness
     {
         public const string PartReturnDishPrint = "1";
     }
+
+    // The appSettings key ProductBusiness reads for the product types to show (its own name).
+    public static class SystemParamConstants
+    {
+        public const string SHOW_TYPE = "SHOW_TYPE";
+    }
 }

@@ -286,7 +286,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_bi_productDto> QueryProductListByProductIds(IEnumerable<string> productid)
         {
-            return DtoMapper.Convert<t_bi_product, t_bi_productDto>(DbHelper.DbContext.From<t_bi_product>().Where(c => c.spid == CommBusiness.SPID && productid.Contains(c.productid) && c.status == 1).ToList());
+            return DtoMapper.Convert<t_bi_product, t_bi_productDto>(DbHelper.DbContext.From<t_bi_product>().Where(c => c.spid == CommBusiness.SPID && productid.Contains(c.productid) && c.status == 1).Select().ToList());
         }
 
         /// <summary>
@@ -318,11 +318,11 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_bi_product_spec> list = null;
             if (DbHelper.DbContext.From<t_bi_product_spec>().Exists(c => c.spid == CommBusiness.SPID && c.sid == CommBusiness.SID && c.productid == productid && c.status == 1))
             {
-                list = DbHelper.DbContext.From<t_bi_product_spec>().Where(c => c.spid == CommBusiness.SPID && c.sid == CommBusiness.SID && c.productid == productid && c.status == 1).ToList();
+                list = DbHelper.DbContext.From<t_bi_product_spec>().Where(c => c.spid == CommBusiness.SPID && c.sid == CommBusiness.SID && c.productid == productid && c.status == 1).Select().ToList();
             }
             else
             {
-                list = DbHelper.DbContext.From<t_bi_product_spec>().Where(c => c.spid == CommBusiness.SPID && c.productid == productid && c.status == 1).ToList();
+                list = DbHelper.DbContext.From<t_bi_product_spec>().Where(c => c.spid == CommBusiness.SPID && c.productid == productid && c.status == 1).Select().ToList();
             }
             if (list != null)
             {
@@ -337,7 +337,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_cook_groupDto> QueryCookGroup()
         {
-            List<t_cook_group> list = DbHelper.DbContext.From<t_cook_group>().Where(c => c.spid == CommBusiness.SPID && c.status == 1).ToList();
+            List<t_cook_group> list = DbHelper.DbContext.From<t_cook_group>().Where(c => c.spid == CommBusiness.SPID && c.status == 1).Select().ToList();
             if (list != null)
             {
                 return DtoMapper.Convert<List<t_cook_group>, List<t_cook_groupDto>>(list);

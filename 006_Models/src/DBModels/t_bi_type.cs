@@ -74,6 +74,11 @@ namespace Models.DBModels
         public int isort { get; set; }
 
         /// <summary>
+        /// Display order that ProductBusiness sorts the types by (its SQL orders by length(qzsort), qzsort).
+        /// </summary>
+        public string qzsort { get; set; }
+
+        /// <summary>
         /// 默认折扣率
         /// </summary>
         public decimal discount { get; set; }

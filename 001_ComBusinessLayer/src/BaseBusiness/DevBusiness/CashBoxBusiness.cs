@@ -43,7 +43,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     // A printer port type of 1, or any port name containing "USB", goes to the
                     // scale route, and the COM and printer routes below are then skipped.
-                    if (CommBusiness.sysPrnParam.PrnPortType == 1 || CommBusiness.displayCashboxParam.DrawerPort.Contains("USB"))//带有电子台秤-标签切刀
+                    if (CommBusiness.sysPrnParam.PrnPortType == "1" || CommBusiness.displayCashboxParam.DrawerPort.Contains("USB"))//带有电子台秤-标签切刀
                     {
                         OpenCashBoxFunEleTaiScale();
                     }

@@ -48,4 +48,14 @@ namespace ComBusinessLayer.BaseBusiness
     {
         public const string SHOW_TYPE = "SHOW_TYPE";
     }
+
+    // The column values and table name MemberBusinss queries by: a valid row's status (1, as the
+    // SQL beside it writes vt.status = 1), a type in use (t_vip_type.stopflag: 0 in use, 1 stopped)
+    // and the member table.
+    public static class BasicTableColum
+    {
+        public const int StatusInit = 1;
+        public const int StopFlagNotStop = 0;
+        public const string Table_VIP_INFO = "t_vip_info";
+    }
 }

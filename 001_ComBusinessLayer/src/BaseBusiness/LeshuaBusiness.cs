@@ -52,6 +52,11 @@ namespace ComBusinessLayer.BaseBusiness
         public static string notify_url = "http://paynotify.example/PayNotify/notify_url";
         public static string WeiChat = "微信";
         public static string Alipay = "支付宝";
+        // the gateway's pay_way codes, as _getPayway reads them back
+        public const string PAY_TYPE_WEIXIN = "5";
+        public const string PAY_TYPE_ALIPAY = "7";
+        public const string PAY_TYPE_DC = "17";
+        public const string PAY_TYPE_YL = "18";
         /// <summary>
         /// Lazily filled by getTerminalSN and getAppsecret. Once non-blank they are never reloaded,
         /// so a changed store setting is not seen until the process restarts.

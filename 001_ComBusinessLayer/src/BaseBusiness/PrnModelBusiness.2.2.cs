@@ -203,21 +203,21 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         private EnumPrinterStatus RePrintInfoDetail(List<PrnTicketInfo> prnTicketInfoList, PrinterParam prnParam)
         {
-            // The port object is built only when r9yjRr6CRVr is null, so the port name and baud
+            // The port object is built only when curPrnSerialPort is null, so the port name and baud
             // from that first call are kept afterwards. It is reopened on every call because the
             // finally below closes it. A bad baud string or a failed Open is swallowed here and
             // shows up as PrnError at the IsOpen test.
             try
             {
-                if (r9yjRr6CRVr == null)
+                if (curPrnSerialPort == null)
                 {
                     Log4NetService.NotesToFile2("创建串口对象" + prnParam.PrnPort + "," + prnParam.PrnPort + ",波特率=" + prnParam.PrnBaud);
-                    r9yjRr6CRVr = new System.IO.Ports.SerialPort(prnParam.PrnPort, Int32.Parse(prnParam.PrnBaud), Parity.None, 8);
+                    curPrnSerialPort = new System.IO.Ports.SerialPort(prnParam.PrnPort, Int32.Parse(prnParam.PrnBaud), Parity.None, 8);
                 }
 
-                if (!r9yjRr6CRVr.IsOpen)
+                if (!curPrnSerialPort.IsOpen)
                 {
-                    r9yjRr6CRVr.Open();
+                    curPrnSerialPort.Open();
                 }
             }
             catch
@@ -225,7 +225,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             // When the port could not be created or opened, nothing is written and PrnError is
             // returned.
-            if (r9yjRr6CRVr != null && r9yjRr6CRVr.IsOpen)
+            if (curPrnSerialPort != null && curPrnSerialPort.IsOpen)
             {
                 List<byte[]> byteList = new List<byte[]>();
                 byte[] sendData = null;
@@ -240,8 +240,8 @@ namespace ComBusinessLayer.BaseBusiness
                         byte[] nwLogo = null;
                         btLogo = PrinterCmdUtilsHelper.bmpToByte(headLogoUrl);
                         nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
-                        r9yjRr6CRVr.Write(btLogo, 0, btLogo.Length);
-                        r9yjRr6CRVr.Write(nwLogo, 0, nwLogo.Length);
+                        curPrnSerialPort.Write(btLogo, 0, btLogo.Length);
+                        curPrnSerialPort.Write(nwLogo, 0, nwLogo.Length);
                     }
                     string lineStr = "";
                     foreach (PrnTicketInfo model in prnTicketInfoList)
@@ -276,12 +276,12 @@ namespace ComBusinessLayer.BaseBusiness
                         status++;
                         byte[] DataToSend = new byte[st.Length];
                         DataToSend = System.Text.Encoding.Default.GetBytes(st);
-                        r9yjRr6CRVr.Write(DataToSend, 0, DataToSend.Length);
+                        curPrnSerialPort.Write(DataToSend, 0, DataToSend.Length);
                         if (status != result.Length)
                         {
                             byte[] line = new byte[1];
                             line[0] = 10;
-                            r9yjRr6CRVr.Write(line, 0, 1);
+                            curPrnSerialPort.Write(line, 0, 1);
                         }
                     }
 
@@ -294,8 +294,8 @@ namespace ComBusinessLayer.BaseBusiness
                         byte[] nwLogo = null;
                         btLogo = PrinterCmdUtilsHelper.bmpToByte(endLogoUrl);
                         nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
-                        r9yjRr6CRVr.Write(btLogo, 0, btLogo.Length);
-                        r9yjRr6CRVr.Write(nwLogo, 0, nwLogo.Length);
+                        curPrnSerialPort.Write(btLogo, 0, btLogo.Length);
+                        curPrnSerialPort.Write(nwLogo, 0, nwLogo.Length);
                     }
                 }
                 catch (Exception e)
@@ -307,9 +307,9 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     // Runs on success and on failure, so the port is closed at the end of every
                     // call and reopened at the start of the next.
-                    if (r9yjRr6CRVr != null)
+                    if (curPrnSerialPort != null)
                     {
-                        r9yjRr6CRVr.Close();
+                        curPrnSerialPort.Close();
                     }
                 }
                 return EnumPrinterStatus.Normal;
@@ -648,11 +648,11 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         private bool OpenPrm(string prnPortPara)
         {
-            // Stores the result of xhwjfwufC85 for this port name in VefjRj29dHc, which WritePrm,
+            // Stores the result of CreateFile for this port name in INVALID_HANDLE_VALUE, which WritePrm,
             // ReadPrm and ClosePrm all reuse. A value of -1 is reported as failure.
-            VefjRj29dHc = xhwjfwufC85(prnPortPara, 0x40000000, 0, 0, 0x00000003, 0, 0);
+            INVALID_HANDLE_VALUE = CreateFile(prnPortPara, 0x40000000, 0, 0, 0x00000003, 0, 0);
 
-            if (VefjRj29dHc != -1)
+            if (INVALID_HANDLE_VALUE != -1)
             {
                 return true;
             }
@@ -670,13 +670,13 @@ namespace ComBusinessLayer.BaseBusiness
         private bool WritePrm(byte[] prnData)
         {
             // Returns false without writing while the stored handle is -1. Otherwise it passes the
-            // whole array and a new CG0nHGj9efODGkY5WixB, and returns p9GjfuOuap5's result; the
+            // whole array and a new NativeOverlapped, and returns WriteFile's result; the
             // value written to Pos is discarded.
-            if (VefjRj29dHc != -1)
+            if (INVALID_HANDLE_VALUE != -1)
             {
-                CG0nHGj9efODGkY5WixB os = new CG0nHGj9efODGkY5WixB();
+                NativeOverlapped os = new NativeOverlapped();
                 int Pos = 0;
-                return p9GjfuOuap5(VefjRj29dHc, prnData, prnData.Length, ref Pos, ref os);
+                return WriteFile(INVALID_HANDLE_VALUE, prnData, prnData.Length, ref Pos, ref os);
             }
             else
             {
@@ -695,7 +695,7 @@ namespace ComBusinessLayer.BaseBusiness
             int len = 3;
             int Pos = 0;
             System.Byte[] rxData = new Byte[len];
-            zk6jfyGppXl(VefjRj29dHc, rxData, 3, ref Pos, 0);
+            ReadFile(INVALID_HANDLE_VALUE, rxData, 3, ref Pos, 0);
             if (rxData != null)
             {
                 foreach (byte b in rxData)
@@ -712,8 +712,8 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         private bool ClosePrm()
         {
-            // Passes the stored handle to BuJjftJt1E9 and returns its result.
-            return BuJjftJt1E9(VefjRj29dHc);
+            // Passes the stored handle to CloseHandle and returns its result.
+            return CloseHandle(INVALID_HANDLE_VALUE);
         }
         #endregion
         #endregion 网口打印

@@ -22,6 +22,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
 using System.Management;
+using System.Text;
 using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
@@ -224,6 +225,57 @@ namespace ComBusinessLayer.BaseBusiness
             return tmpPrintName;
         }
 
+
+        /// <summary>
+        /// Does nothing when the drawer port type equals "钱箱禁用". Otherwise the command is sent on a
+        /// background STA thread, so the caller is not blocked and the thread does not keep the
+        /// process alive.
+        /// </summary>
+        public void OpenDrawerCmd(string sDrawerPortType, string sPrintName, string sSendCmd)
+        {
+            if (!(sDrawerPortType == "钱箱禁用"))
+            {
+                Thread thread = new Thread(delegate ()
+                {
+                    // "0" selects the fixed 12-byte sequence below. Any other value is the
+                    // configured command string.
+                    if (sSendCmd == "0")
+                    {
+                        byte[] cmd = new byte[12]
+                        {
+                            27,
+                            112,
+                            2,
+                            60,
+                            120,
+                            27,
+                            112,
+                            3,
+                            60,
+                            120,
+                            27,
+                            117
+                        };
+                        PrinterCmdUtilsHelper.sendCmdToPrint(sPrintName, cmd, Encoding.GetEncoding("GB2312"));
+                    }
+                    else
+                    {
+                        string text = sSendCmd;
+                        // A command string containing an uppercase "X" is first run through ToHex
+                        // before StrToToHexByte turns it into bytes.
+                        if (text.IndexOf("X") != -1)
+                        {
+                            text = Models.HelperModel.BaseTextHelper.ToHex(sSendCmd);
+                        }
+                        byte[] cmd = PrinterCmdUtilsHelper.StrToToHexByte(text);
+                        PrinterCmdUtilsHelper.sendCmdToPrint(sPrintName, cmd, Encoding.GetEncoding("GB2312"));
+                    }
+                });
+                thread.SetApartmentState(ApartmentState.STA);
+                thread.IsBackground = true;
+                thread.Start();
+            }
+        }
 
         /// <summary>
         /// Opens the drawer only when the payment method's opendrawer flag is 1. It uses the

@@ -211,7 +211,7 @@ namespace ComBusinessLayer.BaseBusiness
                             // the last one winning. It also appends the row's label text aligned
                             // by its raw align code. Other printers only record size, type and
                             // strong here and get their text in the second pass.
-                            if (tmpPrinterParam != null && ((tmpPrinterParam?.PrnPortType == PrinterPortTypeEnum.SystemPrinter && tmpPrinterParam?.PrnDrvByUSB == PrnDrvByUSBEnum.IDYes) || tmpPrinterParam?.PrnPortType == PrinterPortTypeEnum.LPort))
+                            if (tmpPrinterParam != null && ((tmpPrinterParam?.PrnPortType == "USB" && tmpPrinterParam?.PrnDrvByUSB == "1") || tmpPrinterParam?.PrnPortType == "LPT1"))
                             {
                                 iBigItemLength = item.fontsize;
                                 iBigItemfonttype = item.fonttype;
@@ -398,7 +398,7 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             if (tmpPrinterParam != null)
                             {
-                                if ((tmpPrinterParam?.PrnPortType == PrinterPortTypeEnum.SystemPrinter && tmpPrinterParam?.PrnDrvByUSB == PrnDrvByUSBEnum.IDYes) || tmpPrinterParam?.PrnPortType == PrinterPortTypeEnum.LPort)
+                                if ((tmpPrinterParam?.PrnPortType == "USB" && tmpPrinterParam?.PrnDrvByUSB == "1") || tmpPrinterParam?.PrnPortType == "LPT1")
                                 {
                                     // Skips the row because the first pass has already appended
                                     // its text for this kind of printer.
@@ -642,7 +642,7 @@ namespace ComBusinessLayer.BaseBusiness
                             // CheckFieldNumberic decides two things: whether the value goes
                             // through GetSpecItem with the row's bnumberic setting, and whether a
                             // zero value is treated as empty.
-                            bool ifNumberic = CheckFieldNumberic(tpd1.field); //是否有特殊数字处理
+                            bool ifNumberic = IsSpecialConvert(tpd1.field); //是否有特殊数字处理
                             sLineText = "";
                             // The row's field names a property of oneitem. A field with no such
                             // property adds no column, so that row leaves the queue and iupdown
@@ -660,7 +660,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     if (ifNumberic)
                                     {
                                         //保留几位小数
-                                        tmp_1_1 = GetSpecItem(tpd1.bnumberic, tmp_1_1);
+                                        tmp_1_1 = AutoConvertAmount(tpd1.bnumberic, tmp_1_1);
                                     }
                                 }
                                 // Inside this block the three-part test reduces to one rule:
@@ -671,7 +671,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 if (!string.IsNullOrWhiteSpace(tmp_1_1))
                                 {
                                     //最多2位小数
-                                    if (!ifNumberic || (ifNumberic && ToDecimal2(tmp_1_1) != Convert.ToDecimal(0)) || ifNumberic == false)
+                                    if (!ifNumberic || (ifNumberic && ToDecimalDef(tmp_1_1) != Convert.ToDecimal(0)) || ifNumberic == false)
                                     {
                                         // Report type 14 has its own label rules, including a
                                         // separate preview variant.
@@ -1058,7 +1058,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         if (tpd1.parea == 2)
                                         {
                                             sLineText = "";
-                                            bool ifNumberic = CheckFieldNumberic(tpd1.field);//是否有特殊数字处理
+                                            bool ifNumberic = IsSpecialConvert(tpd1.field);//是否有特殊数字处理
                                             // The value is read from the first dish's property
                                             // named by the field. A missing property queues
                                             // nothing for this row.
@@ -1073,13 +1073,13 @@ namespace ComBusinessLayer.BaseBusiness
                                                     if (ifNumberic)
                                                     {
                                                         //保留几位小数
-                                                        tmp_1_1 = GetSpecItem(tpd1.bnumberic, tmp_1_1);
+                                                        tmp_1_1 = AutoConvertAmount(tpd1.bnumberic, tmp_1_1);
                                                     }
                                                 }
                                                 if (!string.IsNullOrWhiteSpace(tmp_1_1))
                                                 {
                                                     //最多2位小数
-                                                    if (!ifNumberic || (ifNumberic && ToDecimal2(tmp_1_1) != Convert.ToDecimal(0)) || ifNumberic == false)
+                                                    if (!ifNumberic || (ifNumberic && ToDecimalDef(tmp_1_1) != Convert.ToDecimal(0)) || ifNumberic == false)
                                                     {
                                                         // Dish type and dish name print without their label.
                                                         // Other fields print "label:value", or the value
@@ -1319,7 +1319,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                             // without the prefix is used as it stands.
                                                             PropertyInfo pi2 = (dish).GetType().GetProperty(item_2.field.Replace("2_1_1.", ""));
                                                             string tmp2_2_1 = "";
-                                                            bool ifNumberic = CheckFieldNumberic(item_2.field);
+                                                            bool ifNumberic = IsSpecialConvert(item_2.field);
                                                             if (pi2 != null)
                                                             {
                                                                 object t2_2_1 = pi2.GetValue(dish, null);
@@ -1335,12 +1335,12 @@ namespace ComBusinessLayer.BaseBusiness
                                                                     if (iRepType == 12) //外卖退菜不现实“-”号
                                                                     {
                                                                         //保留几位小数
-                                                                        tmp2_2_1 = GetSpecItem(item_2.bnumberic, tmp2_2_1);
+                                                                        tmp2_2_1 = AutoConvertAmount(item_2.bnumberic, tmp2_2_1);
                                                                     }
                                                                     else
                                                                     {
                                                                         //保留几位小数
-                                                                        tmp2_2_1 = GetSpecItem(item_2.bnumberic, tmp2_2_1);
+                                                                        tmp2_2_1 = AutoConvertAmount(item_2.bnumberic, tmp2_2_1);
                                                                     }
                                                                 }
                                                                 // A proiddishnames value prints with a leading colon
@@ -1521,7 +1521,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                             // property name.
                                                             PropertyInfo pi2 = (dish).GetType().GetProperty(item_2.field.Replace("2_1_2.", ""));
                                                             string tmp2_2_1 = "";
-                                                            bool ifNumberic = CheckFieldNumberic(item_2.field);
+                                                            bool ifNumberic = IsSpecialConvert(item_2.field);
                                                             if (pi2 != null)
                                                             {
                                                                 object t2_2_1 = pi2.GetValue(dish, null);
@@ -1534,12 +1534,12 @@ namespace ComBusinessLayer.BaseBusiness
                                                                     if (iRepType == 12)
                                                                     {
                                                                         //保留几位小数
-                                                                        tmp2_2_1 = GetSpecItem(item_2.bnumberic, tmp2_2_1);
+                                                                        tmp2_2_1 = AutoConvertAmount(item_2.bnumberic, tmp2_2_1);
                                                                     }
                                                                     else
                                                                     {
                                                                         //保留几位小数
-                                                                        tmp2_2_1 = GetSpecItem(item_2.bnumberic, tmp2_2_1);
+                                                                        tmp2_2_1 = AutoConvertAmount(item_2.bnumberic, tmp2_2_1);
                                                                     }
                                                                 }
                                                                 if (item_2.field == "proiddishnames")
@@ -1686,7 +1686,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                         // property name.
                                                         PropertyInfo pi2 = (item).GetType().GetProperty(item_2.field.Replace("2_base.", ""));
                                                         string tmp2_2_1 = "";
-                                                        bool ifNumberic = CheckFieldNumberic(item_2.field);
+                                                        bool ifNumberic = IsSpecialConvert(item_2.field);
                                                         if (pi2 != null)
                                                         {
                                                             object t2_2_1 = pi2.GetValue(item, null);
@@ -1699,12 +1699,12 @@ namespace ComBusinessLayer.BaseBusiness
                                                                 if (iRepType == 12)
                                                                 {
                                                                     //保留几位小数
-                                                                    tmp2_2_1 = GetSpecItem(item_2.bnumberic, tmp2_2_1);
+                                                                    tmp2_2_1 = AutoConvertAmount(item_2.bnumberic, tmp2_2_1);
                                                                 }
                                                                 else
                                                                 {
                                                                     //保留几位小数
-                                                                    tmp2_2_1 = GetSpecItem(item_2.bnumberic, tmp2_2_1);
+                                                                    tmp2_2_1 = AutoConvertAmount(item_2.bnumberic, tmp2_2_1);
                                                                 }
                                                             }
                                                             // Uses the same colon formatting as the grouped
@@ -1835,7 +1835,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (tpd3.parea == 3)
                         {
                             sLineText = "";
-                            bool ifNumberic = CheckFieldNumberic(tpd3.field);//是否有特殊数字处理
+                            bool ifNumberic = IsSpecialConvert(tpd3.field);//是否有特殊数字处理
                             // A field with no matching property on threeitem adds no column for
                             // that row.
                             PropertyInfo pi3 = threeitem.GetType().GetProperty(tpd3.field);
@@ -1849,7 +1849,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     if (ifNumberic)
                                     {
                                         //保留几位小数
-                                        tmp_3_1 = GetSpecItem(tpd3.bnumberic, tmp_3_1);
+                                        tmp_3_1 = AutoConvertAmount(tpd3.bnumberic, tmp_3_1);
                                     }
                                 }
                                 // The type 14 path: any field containing checkcode or byaccno
@@ -1884,7 +1884,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         // the zero test.
                                         sLineText = tmp_3_1 ;
                                     }
-                                    else if (!string.IsNullOrWhiteSpace(tmp_3_1) && ((ifNumberic && ToDecimal2(tmp_3_1) != Convert.ToDecimal(0)) || !ifNumberic))
+                                    else if (!string.IsNullOrWhiteSpace(tmp_3_1) && ((ifNumberic && ToDecimalDef(tmp_3_1) != Convert.ToDecimal(0)) || !ifNumberic))
                                     {
                                         if (!string.IsNullOrWhiteSpace(tpd3.text))
                                         {
@@ -1941,7 +1941,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                 sLineText = tmp_3_1;
                                             }
                                         }
-                                        else if ((ifNumberic && ToDecimal2(tmp_3_1) != Convert.ToDecimal(0)) || !ifNumberic)
+                                        else if ((ifNumberic && ToDecimalDef(tmp_3_1) != Convert.ToDecimal(0)) || !ifNumberic)
                                         {
                                             // Other fields print only when non-numeric or nonzero,
                                             // as "label:value", or as the bare value when the
@@ -2079,7 +2079,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (tpd4.parea == 4)
                         {
                             sLineText = "";
-                            bool ifNumberic = CheckFieldNumberic(tpd4.field);//是否有特殊数字处理
+                            bool ifNumberic = IsSpecialConvert(tpd4.field);//是否有特殊数字处理
                             // A field with no matching property on fouritem adds no column for
                             // that row.
                             PropertyInfo pi4 = fouritem.GetType().GetProperty(tpd4.field);
@@ -2093,7 +2093,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     if (ifNumberic)
                                     {
                                         //保留几位小数
-                                        tmp_4_1 = GetSpecItem(tpd4.bnumberic, tmp_4_1);
+                                        tmp_4_1 = AutoConvertAmount(tpd4.bnumberic, tmp_4_1);
                                     }
                                 }
                                 // Any field containing checkcode prints only its label, whatever
@@ -2121,7 +2121,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 else if (!string.IsNullOrWhiteSpace(tmp_4_1))
                                 {
                                     //最多2位小数
-                                    if ((ifNumberic && ToDecimal2(tmp_4_1) != Convert.ToDecimal(0)) || !ifNumberic)
+                                    if ((ifNumberic && ToDecimalDef(tmp_4_1) != Convert.ToDecimal(0)) || !ifNumberic)
                                     {
                                         // Non-numeric values and nonzero numeric values print as
                                         // "label:value", or as the bare value when the label is

@@ -413,7 +413,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             Thread th = new Thread(delegate()
             {
-                this.PrintAllTicketInfo(iTmpRepType, userprinter,HasPrnTicketInfoList,arrobj,subtype);
+                this.PrintAllTicketInfo(null, iTmpRepType, userprinter,HasPrnTicketInfoList,arrobj,subtype);
             });
             th.SetApartmentState(ApartmentState.STA);
             th.IsBackground = true;

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using ComBusinessLayer.IBaseBusiness;
-using CommPub.PubModel;
 using Models;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.Leave;
-using Models.HttpModels;
-using Models.HttpModels.Online;
 using Models.PrintModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -27,7 +24,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <param name="arrobj"></param>
         /// <param name="subtype"></param>
         /// <returns></returns>
-        public Models.DtoModels.BusinessResult PrintAllTicketInfo(int iTmpRepType, Models.DtoModels.t_printer_kitchen_setDto userprinter = null, List<Models.PrintModels.PrnTicketInfo> HasPrnTicketInfoList = null, object[] arrobj = null, int subtype = 0)
+        public Models.DtoModels.BusinessResult PrintAllTicketInfo(PrnSendModel ActPrnSendModel, int iTmpRepType, Models.DtoModels.t_printer_kitchen_setDto userprinter = null, List<Models.PrintModels.PrnTicketInfo> HasPrnTicketInfoList = null, object[] arrobj = null, int subtype = 0)
         {
             try
             {
@@ -1120,7 +1117,7 @@ namespace ComBusinessLayer.BaseBusiness
                             #endregion
                     }
 
-                    list = GetPrintModelDetailList(iTmpRepType, printcode, printname, iWidth, valueone, valuetwo, valuethree, valuefour, false);
+                    list = GetPrintModelDetailList(ActPrnSendModel, iTmpRepType, printcode, printname, iWidth, valueone, valuetwo, valuethree, valuefour, false);
 
                     AllPrnContent(list, printer, psm);
                     bool blSucc1 = true;

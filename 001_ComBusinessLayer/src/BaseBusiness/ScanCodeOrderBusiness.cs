@@ -526,7 +526,7 @@ namespace ComBusinessLayer.BaseBusiness
               (object) tableMasterTmpDto.tmp,
               (object) tmpDetailList
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
           }
           // Labels are built from a deep copy, so whatever PrintLabelInfo does to the items leaves
           // tmpDetailList unchanged for the receipt call below.
@@ -535,7 +535,7 @@ namespace ComBusinessLayer.BaseBusiness
           // products, so they get no label.
           this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, labelList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid)).ToList<t_sale_detail_tmpDto>());
           // The receipt print (type 2) also takes the payway list built at the top of this task.
-          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 2, (Action<BusinessResult>) null, (Hashtable) null, new object[3]
+          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 2, null, null, new object[3]
           {
             (object) tableMasterTmpDto.tmp,
             (object) tmpDetailList,
@@ -695,7 +695,7 @@ namespace ComBusinessLayer.BaseBusiness
           (object) tableMasterTmpDto.tmp,
           (object) saleDetail
         };
-        this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+        this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
       }
       // Orders never saved locally get no receipt reprint; the method returns quietly.
       if (!this.saleMasterBusi.IsExistRCOrder(appsaleMaster.billno))
@@ -709,7 +709,7 @@ namespace ComBusinessLayer.BaseBusiness
         (object) saleDetail,
         (object) salePaywayInfo
       };
-      BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, 2, (Action<BusinessResult>) null, (Hashtable) null, objArray1, 0);
+      BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, 2, null, null, objArray1, 0);
       if (businessResult.Success)
         return;
       Log4NetService.NotesToFile("PrintTicket message：" + businessResult.Message);
@@ -786,7 +786,7 @@ namespace ComBusinessLayer.BaseBusiness
              (object) tableMasterTmpDto.tmp,
              (object) list
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
            }
           }
           this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid)).ToList<t_sale_detail_tmpDto>());
@@ -850,7 +850,7 @@ namespace ComBusinessLayer.BaseBusiness
              (object) tableMasterTmpDto.tmp,
              (object) list
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
            }
           }
           // Labels use the same round filter and also leave out the packing and delivery-fee
@@ -1185,7 +1185,7 @@ namespace ComBusinessLayer.BaseBusiness
                 (object) dto.tmp.detailList,
                 (object) dto.payways
                };
-               BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 1, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+               BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 1, null, null, objArray, 0);
                if (businessResult.Success)
                 return;
                Log4NetService.NotesToFile("开启扫码点单自动打单 打印厨打信息不成功：" + businessResult.Message);
@@ -1227,7 +1227,7 @@ namespace ComBusinessLayer.BaseBusiness
                   (object) dto.tmp.detailList,
                   (object) dto.payways
                 };
-                BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 2, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+                BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 2, null, null, objArray, 0);
                 if (!businessResult.Success)
                   Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单 打印失败：" + businessResult.Message);
               }
@@ -1714,7 +1714,7 @@ namespace ComBusinessLayer.BaseBusiness
              (object) tablemaster.tmp,
              (object) list
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
            }
           }
           this.prnModelBusi.PrintLabelInfo(tablemaster.tmp, detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid)).ToList<t_sale_detail_tmpDto>());
@@ -1731,7 +1731,7 @@ namespace ComBusinessLayer.BaseBusiness
            (object) detailList,
            (object) paywayDtos.ToList<t_sale_paywayDto>()
           };
-          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 1, (Action<BusinessResult>) null, (Hashtable) null, objArray, 0);
+          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 1, null, null, objArray, 0);
           if (businessResult.Success)
            return;
           Log4NetService.NotesToFile("开启扫码点单自动点餐 打印厨打信息不成功：" + businessResult.Message);

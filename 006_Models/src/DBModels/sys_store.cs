@@ -81,5 +81,7 @@ namespace Models.DBModels
         public int queryflag { get; set; }
         public DateTime? querystarttime { get; set; }
         public DateTime? queryendtime { get; set; }
+        public string enterpriseid { get; set; }
+        public string remark { get; set; }
     }
 }

@@ -87,6 +87,8 @@ namespace Models.DtoModels
             }
         }
 
+        public int pagetotalamt { get; set; }
+
         #endregion
     }
 }

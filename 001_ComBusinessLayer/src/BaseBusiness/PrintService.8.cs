@@ -728,9 +728,9 @@ namespace ComBusinessLayer.BaseBusiness
 			}
 
 			prnSendnfoList =
-				PrnModelBusiness.GetPrintModelDetailList(ibillno, huamingzi, title, pageWidth, newmasterinfo,
+				PrnModelBusiness.GetPrintModelDetailList(null, ibillno, huamingzi, title, pageWidth, newmasterinfo,
 					detailinfoList,
-					conditioninfo, restuarantinfo, false);
+					conditioninfo, restuarantinfo, "", false);
 
 			return prnSendnfoList;
 		}

@@ -1254,7 +1254,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     // The type list supplies each dish type's isort for ordering.
                                     // It is queried each time the main loop reaches this point,
                                     // including for rows of other sections.
-                                    List<t_bi_typeDto> listupdif = typeBusiness.QueryAllType();
+                                    List<t_bi_typeDto> listupdif = productBusiness.QueryAllType();
                                     // All dish lines are produced at the first section-2 row. For
                                     // later rows the block is skipped, because the dish loops have
                                     // already applied every modeltwo row to each dish.

@@ -343,10 +343,10 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_print_modelDto> printlist = GetSpecPrintModel(type, printtype, printsize);
             switch (printsize)
             {
-                case ValtaBexEnum.PrintPaperSize.mm58pc: ilineword = 32; break;
-                case ValtaBexEnum.PrintPaperSize.mm80pc: ilineword = 40; break;
-                case ValtaBexEnum.PrintPaperSize.ZB1560: ilineword = 42; break;
-                case ValtaBexEnum.PrintPaperSize.mm110pc: ilineword = 60; break;
+                case "58": ilineword = 32; break;
+                case "76": ilineword = 40; break;
+                case "80": ilineword = 42; break;
+                case "112": ilineword = 60; break;
                 default: ilineword = 42; break;
             }
             if (printlist != null)
@@ -362,7 +362,7 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             foreach (PrnTicketInfo it in repitem.printcontentlist)
                             {
-                                it.sPrnFont = ValtaBexEnum.PrintFontType.underline;
+                                it.sPrnFont = "PRN.FONT.SMALL";
                                 switch (it.iHeigtTimes)//8点阵字体
                                 {
                                     case 0: it.iPrnFontNo = 9;//16点阵常规汉字，8*16=128，42排/行

@@ -655,7 +655,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                                 valueone.tablenames = resevreModel.displaytable;//桌位
                                 valueone.downpayment = resevreModel.downpayment;//定金
-                                Models.DtoModels.t_bi_paywayDto payway = paywayDal.QueryPayway(resevreModel.payid);
+                                Models.DtoModels.t_bi_paywayDto payway = payBusiness.QueryPayway(resevreModel.payid);
                                 if (payway != null)
                                 {
                                     valueone.payway = payway.name;//付款方式
@@ -723,7 +723,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     valsix = new t_print_valuetwoDto();
                                     string ProductName = "";
-                                    ProductName = dal.QueryProduct(product.productid)?.name;
+                                    ProductName = productBusiness.QueryProduct(product.productid)?.name;
                                     if (string.IsNullOrWhiteSpace(ProductName))
                                     {
                                         ProductName = "";
@@ -1117,7 +1117,7 @@ namespace ComBusinessLayer.BaseBusiness
                             #endregion
                     }
 
-                    list = GetPrintModelDetailList(ActPrnSendModel, iTmpRepType, printcode, printname, iWidth, valueone, valuetwo, valuethree, valuefour, false);
+                    list = GetPrintModelDetailList(ActPrnSendModel, iTmpRepType, printcode, printname, iWidth, valueone, valuetwo, valuethree, valuefour, "", false);
 
                     AllPrnContent(list, printer, psm);
                     bool blSucc1 = true;

@@ -61,7 +61,7 @@ namespace ComBusinessLayer.BaseBusiness
                     // with. Of these, only labelflag is read later, in the counting passes.
                     foreach (t_sale_detail_tmpDto detail in detaillist)
                     {
-                        t_bi_productDto dtoinfo = U8oUhyQ3PJG.QueryProduct(detail.productid);
+                        t_bi_productDto dtoinfo = productBusiness.QueryProduct(detail.productid);
 
                         if (dtoinfo != null)
                         {
@@ -72,7 +72,7 @@ namespace ComBusinessLayer.BaseBusiness
                 }
 
                 //桌号
-                t_table_infoDto tableinfodto = xUXUhYWSrfZ.QueryTable(salemaster.tableid);
+                t_table_infoDto tableinfodto = tableBusiness.QueryTable(salemaster.tableid);
 
                 // tableflag starts as "0". It becomes "88888888" when tableid is blank or one of
                 // the listed ids, and is otherwise taken from the table record's areaid.
@@ -315,7 +315,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                     // Each call receives the label master and a
                                                     // DeepClone of the line, made after slabelsortno has
                                                     // been set for this label.
-                                                    this.PrintAllTicketInfo(null, printertype_enum.label, tequery, null, paramlist, 0);
+                                                    this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                                 }
                                                 else
                                                 {
@@ -331,7 +331,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                         preorder = preorder + 1;
 
                                                         object[] paramlist = { salemasterLabel, detail.DeepClone() };
-                                                        this.PrintAllTicketInfo(null, printertype_enum.label, tequery, null, paramlist, 0);
+                                                        this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                                     }
 
                                                 }
@@ -344,7 +344,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                 detail.slabelsortno = preorder.ToString() + "#" + pcount.ToString();
                                                 preorder = preorder + 1;
                                                 object[] paramlist = { salemasterLabel, detail.DeepClone() };
-                                                this.PrintAllTicketInfo(null, printertype_enum.label, tequery, null, paramlist, 0);
+                                                this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                             }
                                         }
                                     }
@@ -501,7 +501,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                     preorder = preorder + 1;
 
                                                     object[] paramlist = { salemasterLabel, detail.DeepClone() };
-                                                    this.PrintAllTicketInfo(null, printertype_enum.label, tequery, null, paramlist, 0);
+                                                    this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                                 }
                                                 else
                                                 {
@@ -515,7 +515,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 
                                                         object[] paramlist = { salemasterLabel, detail.DeepClone() };
-                                                        this.PrintAllTicketInfo(null, printertype_enum.label, tequery, null, paramlist, 0);
+                                                        this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                                     }
 
                                                 }
@@ -529,7 +529,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                 preorder = preorder + 1;
 
                                                 object[] paramlist = { salemasterLabel, detail.DeepClone() };
-                                                this.PrintAllTicketInfo(null, printertype_enum.label, tequery, null, paramlist, 0);
+                                                this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                             }
                                         }
                                     }

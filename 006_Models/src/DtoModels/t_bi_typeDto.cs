@@ -80,6 +80,7 @@ namespace Models.DtoModels
         public string displaydiscount { get { return _displaydiscount; } set { decimal display; if (decimal.TryParse(value, out display)) discount = display; _displaydiscount = value; RaisePropertyChanged("displaydiscount"); } }
         public int haschildflag { get; set; }
         public int pcshowflag { get; set; } = 1;//微信点餐显示标志：1 显示  0不显示
+        public string typenameid { get; set; }
 
     }
 }

@@ -74,5 +74,9 @@ namespace Models.DtoModels
         /// 商品类别名称
         /// </summary>
         public string protypename { get; set; }
+        public string dishtypeid { get; set; }
+        public int protypesort { get; set; }
+        public string comboflag { get; set; }
+        public string combid { get; set; }
     }
 }

@@ -531,6 +531,8 @@ namespace Models.DtoModels
             get { return _tablename; }
         }
         #endregion Model
-
+        public string printtag { get; set; }
+        public string labelflag { get; set; }
+        public int unionproperty { get; set; }
     }
 }

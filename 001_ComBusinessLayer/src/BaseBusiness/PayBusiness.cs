@@ -275,8 +275,8 @@ namespace ComBusinessLayer.BaseBusiness
                 // Because && binds tighter than ||, this reads as "WM is supported and this is a
                 // WM ticket" or "WC is supported and this is a WC ticket". Tickets with
                 // tablenobyinput 1 get no fast take code.
-                if ((CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains(((int)BillTypeKind.WM).ToString()) && master.billtype == (int)BillTypeKind.WM) ||
-                    CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains(((int)BillTypeKind.WC).ToString()) && master.billtype == (int)BillTypeKind.WC)
+                if ((CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains("1") && master.billtype == 1) ||
+                    CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains("3") && master.billtype == 3)
                 {
                     ((ISaleTakeBusiness)new SaleTakeBusiness()).SetFastTakeCode(master);
                 }
@@ -362,8 +362,8 @@ namespace ComBusinessLayer.BaseBusiness
                 // This check repeats the pickup conditions without the tablenobyinput 1 exclusion.
                 // The inner test then writes a pickup record only for tickets with no table, a
                 // take code and tablenobyinput other than 2.
-                if ((CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains(((int)BillTypeKind.WM).ToString()) && master.billtype == (int)BillTypeKind.WM) ||
-                    CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains(((int)BillTypeKind.WC).ToString()) && master.billtype == (int)BillTypeKind.WC)
+                if ((CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains("1") && master.billtype == 1) ||
+                    CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains("3") && master.billtype == 3)
                 {
                     // 外带及外卖主动生成订单无柜台操作将takecode转变成tableno
                     if (String.IsNullOrWhiteSpace(master.tableid) && !String.IsNullOrWhiteSpace(master.takecode) && master.tablenobyinput != 2)

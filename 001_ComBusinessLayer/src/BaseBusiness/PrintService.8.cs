@@ -137,7 +137,7 @@ namespace ComBusinessLayer.BaseBusiness
 							                           " 菜品TYPEID：" + detail.typeid);
 							if (detail.tpdishflag == 1)
 							{
-								if (printerdef.id != detail.tpdishid && printerdef.printstyle != 0) continue;
+								if (printerdef.id.ToString() != detail.tpdishid && printerdef.printstyle != 0) continue;
 								if (detail.printflag != 1) continue;
 
 								{

@@ -248,7 +248,7 @@ namespace ComBusinessLayer.BaseBusiness
                     else
                       flag = this.HavePaidOrder(app);
                   }
-                  else if (app.paystatus == 0 && this.NoPaymentOrder(app, EnumTableStatus.COOKED) != null)
+                  else if (app.paystatus == 0 && this.NoPaymentOrder(app, EnumTableStatus.ToBePay) != null)
                     flag = true;
                   // Looks the order up again by saleid among the entries still marked 0. If
                   // GetAllScanOrderList has swapped the list in the meantime, the entry in the
@@ -437,7 +437,7 @@ namespace ComBusinessLayer.BaseBusiness
         }
       }
       // A false result stops the method before anything is printed or orderstatus is changed.
-      if (!this.saleMasterBusi.SaveOrder(saleMaster, source, paywayList1, (List<Models.DBModels.t_sale_card>) null, cookList1, 1))
+      if (!this.saleMasterBusi.SaveOrder(saleMaster, source, paywayList1, (Models.DBModels.t_takeout_flow) null, cookList1, 1))
       {
         Log4NetService.NotesToFile("HavaPaidOrder SaveNoPaymentOrder");
         return false;
@@ -465,8 +465,8 @@ namespace ComBusinessLayer.BaseBusiness
           {
             // All rows are flagged for printing and labels so the print log and ticket paths
             // include every item.
-            t_sale_detail_tmpDto.printflag = new int?(1);
-            t_sale_detail_tmpDto.labelflag = new int?(1);
+            t_sale_detail_tmpDto.printflag = 1;
+            t_sale_detail_tmpDto.labelflag = 1;
           }
         }
         if (saleMaster != null)
@@ -811,8 +811,8 @@ namespace ComBusinessLayer.BaseBusiness
         this.saleMasterTmpBusi.MasterCalc(tableMasterTmpDto, _t_sale_detail_tmpDtoList, false);
         // Both print flags are set on the master before it is saved, along with billtype 3 and the
         // meal type.
-        tableMasterTmpDto.tmp.printcpdflag = new int?(1);
-        tableMasterTmpDto.tmp.printkdflag = new int?(1);
+        tableMasterTmpDto.tmp.printcpdflag = 1;
+        tableMasterTmpDto.tmp.printkdflag = 1;
         tableMasterTmpDto.tmp.billtype = 3;
         if (appsaleMaster != null)
           tableMasterTmpDto.tmp.mealtype = appsaleMaster.mealtype;
@@ -957,7 +957,7 @@ namespace ComBusinessLayer.BaseBusiness
       // createtime becomes paytime through DateTime.Parse, which throws on text it cannot read,
       // and that ends the caller's attempt.
       if (!string.IsNullOrWhiteSpace(appsaleMaster.createtime))
-        tablemaster.tmp.paytime = new DateTime?(DateTime.Parse(appsaleMaster.createtime));
+        tablemaster.tmp.paytime = DateTime.Parse(appsaleMaster.createtime);
       foreach (app_sale_detailDto detail in appsaleMaster.detail)
       {
         t_sale_detail_tmpDto tSaleDetailTmpDto = DtoMapper.Convert<app_sale_detailDto, t_sale_detail_tmpDto>(detail);
@@ -1014,8 +1014,8 @@ namespace ComBusinessLayer.BaseBusiness
       // Every row of this order is marked for kitchen printing and labels.
       foreach (t_sale_detail_tmpDto t_sale_detail_tmpDto in detailList)
       {
-        t_sale_detail_tmpDto.printflag = new int?(1);
-        t_sale_detail_tmpDto.labelflag = new int?(1);
+        t_sale_detail_tmpDto.printflag = 1;
+        t_sale_detail_tmpDto.labelflag = 1;
       }
     }
 
@@ -1081,8 +1081,8 @@ namespace ComBusinessLayer.BaseBusiness
       try
       {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
-        dictionary.Add("sid", CommBusiness.GetSID());
-        dictionary.Add("spid", CommBusiness.GetSpId());
+        dictionary.Add("sid", CommBusiness.GetSID().ToString());
+        dictionary.Add("spid", CommBusiness.GetSPID().ToString());
         dictionary.Add("orderstatus", "1");
         // Passes 10 as the request's timeout argument.
         string requestResult = ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/isv/boh/api/app/fm/order/list", dictionary, 10);
@@ -1148,10 +1148,10 @@ namespace ComBusinessLayer.BaseBusiness
           int num;
           if (dto.tmp != null)
           {
-            // num becomes 1 only when the master's tablestatus is PAID; masters already PAID are
+            // num becomes 1 only when the master's tablestatus is PrePaid; masters already PrePaid are
             // skipped.
             EnumTableStatus? tablestatus = dto.tmp.tablestatus;
-            EnumTableStatus enumTableStatus = EnumTableStatus.PAID;
+            EnumTableStatus enumTableStatus = EnumTableStatus.PrePaid;
             num = tablestatus.GetValueOrDefault() == enumTableStatus & tablestatus.HasValue ? 1 : 0;
           }
           else
@@ -1214,7 +1214,7 @@ namespace ComBusinessLayer.BaseBusiness
               }
               // SaveOrder is called here with 2 as its last argument, where HavePaidOrder passes
               // 1. A failed save is only logged; the upload and table clearing below still run.
-              if (!this.saleMasterBusi.SaveOrder(saleMaster, source, list, (List<Models.DBModels.t_sale_card>) null, cookList, 2))
+              if (!this.saleMasterBusi.SaveOrder(saleMaster, source, list, (Models.DBModels.t_takeout_flow) null, cookList, 2))
               {
                 Log4NetService.NotesToFile(string.Format("SaveOrder SaveSanCodePaySaleMaster：billno={0},saleid={1}", (object) saleMaster.billno, (object) saleMaster.saleid));
               }
@@ -1258,8 +1258,8 @@ namespace ComBusinessLayer.BaseBusiness
       bool flag = false;
       List<tableMasterTmpDto> tableMasterTmpDtoList = new List<tableMasterTmpDto>();
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
-      dictionary.Add("sid", CommBusiness.GetSID());
-      dictionary.Add("spid", CommBusiness.GetSpId());
+      dictionary.Add("sid", CommBusiness.GetSID().ToString());
+      dictionary.Add("spid", CommBusiness.GetSPID().ToString());
       JObject jobject = (JObject) JsonConvert.DeserializeObject(ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/isv/boh/api/app/fm/order/getOrderBySanCodePay", dictionary, 0), ClientSynBusiness.JsonSeriSetting);
       if (jobject != null && jobject["returnCode"].ToString() == "200" && jobject["returnObject"] != null)
       {
@@ -1305,8 +1305,8 @@ namespace ComBusinessLayer.BaseBusiness
         dictionary.Add("endtime", endtime.ToString("yyyy-MM-dd HH:mm:ss"));
         dictionary.Add("pagenum", page.ToString());
         dictionary.Add("pagesize", pagesize.ToString());
-        dictionary.Add("sid", CommBusiness.GetSID());
-        dictionary.Add("spid", CommBusiness.GetSpId());
+        dictionary.Add("sid", CommBusiness.GetSID().ToString());
+        dictionary.Add("spid", CommBusiness.GetSPID().ToString());
         string str1 = ClientSynBusiness.ZMHttpRequestLoading(Constants.SERVER_URL + "/isv/boh/api/sync/flow/scan/order/list", dictionary, "", 0);
         if (!string.IsNullOrWhiteSpace(str1))
         {
@@ -1416,7 +1416,7 @@ namespace ComBusinessLayer.BaseBusiness
           else
             flag = this.HavePaidOrder(appsaleMaster);
         }
-        else if (appsaleMaster.paystatus == 0 && this.NoPaymentOrder(appsaleMaster, EnumTableStatus.COOKED) != null)
+        else if (appsaleMaster.paystatus == 0 && this.NoPaymentOrder(appsaleMaster, EnumTableStatus.ToBePay) != null)
           flag = true;
         // Only a cached entry still at autogenedflag 0 is updated; an entry already marked 1 or -1
         // is left as it is.
@@ -1616,9 +1616,9 @@ namespace ComBusinessLayer.BaseBusiness
         Log4NetService.NotesToFile("开启扫码点单自动点餐 桌次状态: " + tablemaster.tmp.tablename + "已清台,更新为已点菜");
         tablemaster.tmp.machno = CommBusiness.MachNo;
         string tablename = tablemaster.tmp.tablename;
-        // A newly opened table is set to NEWORDER; NoPaymentOrder instead uses the status its
+        // A newly opened table is set to ToBePay; NoPaymentOrder instead uses the status its
         // caller passes.
-        BusinessResult businessResult = this.hostTableMasterTmpBusi.TableOpeFullOrderDishes(tablemaster, detailList, EnumTableStatus.NEWORDER, true);
+        BusinessResult businessResult = this.hostTableMasterTmpBusi.TableOpeFullOrderDishes(tablemaster, detailList, EnumTableStatus.ToBePay, true);
         if (!businessResult.Success)
         {
           Log4NetService.NotesToFile("开启扫码点单自动点餐 [FornowOrder.TableOpeFullOrderDishes] " + tablemaster.tmp.tablename + " " + businessResult.Message);
@@ -1631,8 +1631,8 @@ namespace ComBusinessLayer.BaseBusiness
       }
       else
       {
-        // A table already PAID is refused before anything is saved.
-        if (tablemaster.tmp.tablestatus == EnumTableStatus.PAID)
+        // A table already PrePaid is refused before anything is saved.
+        if (tablemaster.tmp.tablestatus == EnumTableStatus.PrePaid)
         {
           Log4NetService.NotesToFile("开启扫码点单自动点餐 已清桌次不能操作");
           return false;
@@ -1646,8 +1646,8 @@ namespace ComBusinessLayer.BaseBusiness
         detailList.ForEach((Action<t_sale_detail_tmpDto>) (c => c.seq = max));
         _t_sale_detail_tmpDtoList.AddRange((IEnumerable<t_sale_detail_tmpDto>) detailList);
         this.saleMasterTmpBusi.MasterCalc(tablemaster, _t_sale_detail_tmpDtoList, false);
-        tablemaster.tmp.printcpdflag = new int?(1);
-        tablemaster.tmp.printkdflag = new int?(1);
+        tablemaster.tmp.printcpdflag = 1;
+        tablemaster.tmp.printkdflag = 1;
         tablemaster.tmp.billtype = 3;
         if (appsaleMaster != null)
           tablemaster.tmp.mealtype = appsaleMaster.mealtype;

@@ -390,7 +390,11 @@ namespace ComBusinessLayer.BaseBusiness
         /// <summary>
         /// 设置打印为空包或设置失败
         /// </summary>
-        PrnSetError = -9
+        PrnSetError = -9,
+        /// <summary>
+        /// 驱动打印时找不到打印机
+        /// </summary>
+        NO_Printer_Exist = -10
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ namespace ComBusinessLayer.BaseBusiness
         #region 串口打印
 
         /// <summary>
-        /// PrintPage handler that draws every line of s2yjfzEjaWo.PrnTicketInfoList as text,
+        /// PrintPage handler that draws every line of curPrnSendDrvInfo.PrnTicketInfoList as text,
         /// stacking lines downward from the top-left of the page. Lines with iSolid equal to 1 use
         /// bold 12-point text in a 20-unit box, and all others use regular 9-point text in a
         /// 15-unit box.
@@ -57,23 +57,23 @@ namespace ComBusinessLayer.BaseBusiness
             stringFormatDriverRight.Alignment = StringAlignment.Far;
             float YPos = 0;
             float XPos = 0;
-            // One factor scales both the line width taken from xv2jfmD0pky and the height limit
-            // taken from aayjfpDqykK.
+            // One factor scales both the line width taken from curRepWidth and the height limit
+            // taken from curRepHeight.
             float ratioPrnX = 3.25f;
             float ratioPrnY = 3.25f;
             int itYLength = 5;
             int itYHeigth = 12;
-            // Example: xv2jfmD0pky = "58" gives 58 * 3.25 = 188.5, truncated to 188, plus 30 =
+            // Example: curRepWidth = "58" gives 58 * 3.25 = 188.5, truncated to 188, plus 30 =
             // 218. A non-numeric value makes int.Parse throw out of the handler.
-            int itXWidth = (int)(int.Parse(xv2jfmD0pky) * ratioPrnX) + 30;
+            int itXWidth = (int)(int.Parse(curRepWidth) * ratioPrnX) + 30;
             String lineStr = "";
-            foreach (PrnTicketInfo model in s2yjfzEjaWo.PrnTicketInfoList)
+            foreach (PrnTicketInfo model in curPrnSendDrvInfo.PrnTicketInfoList)
             {
                 lineStr = model.sPrnLineStr.Trim();
                 // A line is drawn only while the cursor is at or above the scaled limit; for
                 // example, "80" gives 260. Later lines still advance YPos, so once the limit is
                 // passed nothing more is drawn.
-                if ((int)YPos <= (int)(int.Parse(aayjfpDqykK) * ratioPrnY))
+                if ((int)YPos <= (int)(int.Parse(curRepHeight) * ratioPrnY))
                 {
                     if (model.iSolid == 1L)
                     {
@@ -641,6 +641,34 @@ namespace ComBusinessLayer.BaseBusiness
             return EnumPrinterStatus.Normal;
         }
         #region 芯烨打印
+        /// <summary>
+        /// USB打印: the lines go to the USB port (e.g. "USB001") through OpenPrm, WritePrm and ClosePrm.
+        /// </summary>
+        private EnumPrinterStatus PrintUSBData(List<PrnTicketInfo> prnTicketInfoList, PrinterParam prnParam)
+        {
+            try
+            {
+                if (!OpenPrm(prnParam.PrnPort)) return EnumPrinterStatus.OffLine;
+                List<byte[]> byteList = new List<byte[]> { PrinterCmdUtilsHelper.init_printer() };
+                foreach (PrnTicketInfo model in prnTicketInfoList)
+                {
+                    byteList.Add(PrinterCmdUtilsHelper.fontSetTimes(model.iHeigtTimes ?? 0));
+                    byteList.Add(System.Text.Encoding.Default.GetBytes(model.sPrnLineStr + "\r\n"));
+                }
+                byteList.Add(PrinterCmdUtilsHelper.nextLine(3));
+                byteList.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
+                return WritePrm(PrinterCmdUtilsHelper.byteMerger(byteList)) ? EnumPrinterStatus.Normal : EnumPrinterStatus.PrnError;
+            }
+            catch (Exception e)
+            {
+                Log4NetService.NotesToFile("USBdriver" + e.Message);
+                return EnumPrinterStatus.PrnError;
+            }
+            finally
+            {
+                ClosePrm();
+            }
+        }
         /// <summary>
         /// 打开打印机
         /// </summary>

@@ -36,6 +36,11 @@ namespace ComBusinessLayer.BaseBusiness
    public partial class PrnModelBusiness:IPrnModelBusiness
    {
        private SerialPort curPrnSerialPort;
+       // the driver print job that DriverPrint draws, its page size, and the QR code it adds
+       private PrnSendDrvInfo curPrnSendDrvInfo;
+       private string curRepWidth, curRepHeight;
+       private string sTicketQrcodeURI = "", sTicketQrcodeText = "";
+       private PrintDocument defaultPrintDocument = new PrintDocument();
        int INVALID_HANDLE_VALUE;
        /// <summary>
        /// Win32 file APIs with handles passed as int: CreateFile opens a device or file name,
@@ -552,12 +557,12 @@ namespace ComBusinessLayer.BaseBusiness
 
         public string DefaultPrinter()
        {
-           // The printer name is read once from lypUhJXb7dR's PrinterSettings and cached in the
+           // The printer name is read once from defaultPrintDocument's PrinterSettings and cached in the
            // static CommBusiness.sCurrDefaultPrinter. Later calls return the cached name even if
            // the Windows default changes.
            if (string.IsNullOrWhiteSpace(CommBusiness.sCurrDefaultPrinter))
            {
-               CommBusiness.sCurrDefaultPrinter = lypUhJXb7dR.PrinterSettings.PrinterName;
+               CommBusiness.sCurrDefaultPrinter = defaultPrintDocument.PrinterSettings.PrinterName;
            }
            return CommBusiness.sCurrDefaultPrinter;
        }
@@ -731,8 +736,8 @@ namespace ComBusinessLayer.BaseBusiness
                                     foreach (var itc in SendPrnInfo)
                                         SendDrvLabelInfo.PrnTicketInfoList.Add(itc.DeepClone());
 
-                                    SendDrvLabelInfo.TicketQrcodeURI = QfVUhvmLKY0;
-                                    SendDrvLabelInfo.TicketQrcodeText = wZIUh5OSKXb;
+                                    SendDrvLabelInfo.TicketQrcodeURI = sTicketQrcodeURI;
+                                    SendDrvLabelInfo.TicketQrcodeText = sTicketQrcodeText;
                                     SendDrvLabelInfo.RepHeight = PrnSendParam.RepHeight;
                                     SendDrvLabelInfo.RepWidth = PrnSendParam.RepWidth;
                                     // A PrnBlodFont value of "0" sets bold; any other value clears
@@ -785,15 +790,15 @@ namespace ComBusinessLayer.BaseBusiness
                                 }
                                 else
                                 {//小票打印
-                                    // Receipts use the PrintDriverData overload that takes the
-                                    // line list directly along with QfVUhvmLKY0 and wZIUh5OSKXb.
+                                    // Receipts use RePrintDriver, which takes the
+                                    // line list directly along with sTicketQrcodeURI and sTicketQrcodeText.
                                     if (i >= (printnums - 1))
                                     {
-                                        return PrintDriverData(SendPrnInfo, PrnReceipt, QfVUhvmLKY0, wZIUh5OSKXb);
+                                        return RePrintDriver(SendPrnInfo, PrnReceipt, sTicketQrcodeURI, sTicketQrcodeText);
                                     }
                                     else
                                     {
-                                        PrintDriverData(SendPrnInfo, PrnReceipt, QfVUhvmLKY0, wZIUh5OSKXb);
+                                        RePrintDriver(SendPrnInfo, PrnReceipt, sTicketQrcodeURI, sTicketQrcodeText);
                                     }
 
                                 }
@@ -814,11 +819,11 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     if (i >= (printnums - 1))
                                     {
-                                        return PrintCOMData(SendPrnInfo, PrnReceipt);
+                                        return RePrintInfoDetail(SendPrnInfo, PrnReceipt);
                                     }
                                     else
                                     {
-                                        PrintCOMData(SendPrnInfo, PrnReceipt);
+                                        RePrintInfoDetail(SendPrnInfo, PrnReceipt);
                                     }
                                 }
                                 else if (PrnReceipt.PrnPort.Contains("LPT")) //并口
@@ -828,11 +833,11 @@ namespace ComBusinessLayer.BaseBusiness
                                     if (i >= (printnums - 1))
                                     {
 
-                                        return PrintBJData(SendPrnInfo, PrnReceipt, pms);
+                                        return RePrintInfoDetailIP(SendPrnInfo, PrnReceipt, pms);
                                     }
                                     else
                                     {
-                                        PrintBJData(SendPrnInfo, PrnReceipt, pms);
+                                        RePrintInfoDetailIP(SendPrnInfo, PrnReceipt, pms);
                                     }
                                 }
                                 else if (PrnReceipt.PrnPort.Contains("USB")) //usb
@@ -898,7 +903,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 return EnumPrinterStatus.SetInfoError;
             }
-            yQJUhgYDoy8 = PrnSendInfo.DeepClone();
+            curPrnSendDrvInfo = PrnSendInfo.DeepClone();
             PrintDocument documents = new PrintDocument();
             float width = 40;
             float height = 30;
@@ -906,8 +911,8 @@ namespace ComBusinessLayer.BaseBusiness
             // Convert.ToSingle cannot read throws to the caller's catch.
             width = Convert.ToSingle(PrnSendInfo.RepWidth) * 10;
             height = Convert.ToSingle(PrnSendInfo.RepHeight) * 10;
-            SlVUh198Hna = PrnSendInfo.RepWidth;
-            cq4UhGk7BJF = PrnSendInfo.RepHeight;
+            curRepWidth = PrnSendInfo.RepWidth;
+            curRepHeight = PrnSendInfo.RepHeight;
             MyPageSize MyPagerSize = new MyPageSize();
             string sze = "";
             // A form with the empty name sze is set up at that size on the target printer, read

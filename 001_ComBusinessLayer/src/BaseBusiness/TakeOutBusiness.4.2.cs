@@ -163,7 +163,7 @@ namespace ComBusinessLayer.BaseBusiness
                 // array is the jsonData pair.
                 string[] paraKeys = body.Keys.ToArray();
                 string[] paraValues = body.Values.ToArray();
-                string url = Constants.TakeOutURI + TakeOutConst.GetOrderInfo;
+                string url = Constants.TakeOutURI + "yTakeOut/getOrderInfo";
                 Log4NetService.NotesToFile("准备查询订单");
                 response = HttpUtils.request(url, paraKeys, paraValues, 100);
                 Log4NetService.NotesToFile("查询订单====" + response);
@@ -178,9 +178,9 @@ namespace ComBusinessLayer.BaseBusiness
                     if (ClientSynBusiness.isSuccessOne(syncObject))
                     {
                         result = true;
-                        if (syncObject[BusinessConst.Data] != null && !string.IsNullOrWhiteSpace(syncObject[BusinessConst.Data].ToString()))
+                        if (syncObject["data"] != null && !string.IsNullOrWhiteSpace(syncObject["data"].ToString()))
                         {
-                            orderMasterFromServer = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject[BusinessConst.Data].ToString(), ClientSynBusiness.JsonSeriSetting);
+                            orderMasterFromServer = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
                         }
                     }
                     else
@@ -188,7 +188,7 @@ namespace ComBusinessLayer.BaseBusiness
                         // On a failure reply the message text comes from the Msg field. If that
                         // field is missing, ToString on the null token throws, the exception is
                         // caught below, and its message is returned instead.
-                        msg = syncObject[BusinessConst.Msg].ToString();
+                        msg = syncObject["msg"].ToString();
                     }
                 }
             }
@@ -228,7 +228,7 @@ namespace ComBusinessLayer.BaseBusiness
                 };
                 string[] paraKeys = body.Keys.ToArray();
                 string[] paraValues = body.Values.ToArray();
-                string url = Constants.TakeOutURI + TakeOutConst.GetOrders;
+                string url = Constants.TakeOutURI + "yTakeOut/PollGetTakeOutList";
                 Log4NetService.NotesToFile("准备同步");
                 response = HttpUtils.request(url, paraKeys, paraValues, 100);
                 Log4NetService.NotesToFile("同步====" + response);
@@ -238,25 +238,25 @@ namespace ComBusinessLayer.BaseBusiness
                     JObject syncObject = (JObject)JsonConvert.DeserializeObject(response, ClientSynBusiness.JsonSeriSetting);
                     if (ClientSynBusiness.isSuccessOne(syncObject))
                     {
-                        if (syncObject[BusinessConst.Data] != null)
+                        if (syncObject["data"] != null)
                         {
                             // The list is cleared only when the reply is a success that carries a
                             // data field. A failure reply or an exception leaves the previous
                             // orders in place, while a success with blank data leaves the list
                             // empty.
                             lm3j5b87XqS.Clear();
-                            if (!string.IsNullOrWhiteSpace(syncObject[BusinessConst.Data].ToString()))
+                            if (!string.IsNullOrWhiteSpace(syncObject["data"].ToString()))
                             {
                                 // This assigns a new list object rather than filling the old one,
                                 // so any code still holding the old reference keeps the cleared
                                 // instance.
-                                lm3j5b87XqS = JsonConvert.DeserializeObject<List<t_takeout_order_master_ModelDto>>(syncObject[BusinessConst.Data].ToString(), ClientSynBusiness.JsonSeriSetting);
+                                lm3j5b87XqS = JsonConvert.DeserializeObject<List<t_takeout_order_master_ModelDto>>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
                             }
                         }
                     }
                     else
                     {
-                        string msg = syncObject[BusinessConst.Msg].ToString();
+                        string msg = syncObject["msg"].ToString();
                     }
 
                 }
@@ -291,7 +291,7 @@ namespace ComBusinessLayer.BaseBusiness
                 };
                 string[] paraKeys = body.Keys.ToArray();
                 string[] paraValues = body.Values.ToArray();
-                string url = Constants.TakeOutURI + TakeOutConst.ConfirmOrder;
+                string url = Constants.TakeOutURI + "yTakeOut/confirmOrder";
                 Log4NetService.NotesToFile("准备确认订单");
                 response = HttpUtils.request(url, paraKeys, paraValues, 100);
                 Log4NetService.NotesToFile("确认订单====" + response);
@@ -302,9 +302,9 @@ namespace ComBusinessLayer.BaseBusiness
                     if (ClientSynBusiness.isSuccessOne(syncObject))
                     {
                         result = true;
-                        if (syncObject[BusinessConst.Data] != null)
+                        if (syncObject["data"] != null)
                         {
-                            if (!string.IsNullOrWhiteSpace(syncObject[BusinessConst.Data].ToString()))
+                            if (!string.IsNullOrWhiteSpace(syncObject["data"].ToString()))
                             {
                                 // Only IsSelected carries over from the caller's object; every
                                 // other field is taken from the server's reply. Assigning to
@@ -312,7 +312,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 // is untouched and the new object is reached only through the
                                 // result's Data.
                                 bool selectFlag = orderMaster.IsSelected;
-                                orderMaster = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject[BusinessConst.Data].ToString(), ClientSynBusiness.JsonSeriSetting);
+                                orderMaster = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
                                 orderMaster.IsSelected = selectFlag;
                                 Log4NetService.NotesToFile("确认订单成功" + orderMaster.orderview + "订单状态码" + orderMaster.orderstatus.ToString() + orderMaster.orderstatusText + "\r\n");
                             }
@@ -320,7 +320,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     else
                     {
-                        msg = syncObject[BusinessConst.Msg].ToString();
+                        msg = syncObject["msg"].ToString();
                     }
                 }
             }
@@ -359,7 +359,7 @@ namespace ComBusinessLayer.BaseBusiness
                 };
                 string[] paraKeys = body.Keys.ToArray();
                 string[] paraValues = body.Values.ToArray();
-                string url = Constants.TakeOutURI + TakeOutConst.RefundAgree;
+                string url = Constants.TakeOutURI + "Synchro/refundAgreeOrder";
                 Log4NetService.NotesToFile("准备退款同意");
 
                 // The flow is the same as ConfirmOrder but against the RefundAgree endpoint.
@@ -374,12 +374,12 @@ namespace ComBusinessLayer.BaseBusiness
                     if (ClientSynBusiness.isSuccessOne(syncObject))
                     {
                         result = true;
-                        if (syncObject[BusinessConst.Data] != null)
+                        if (syncObject["data"] != null)
                         {
-                            if (!string.IsNullOrWhiteSpace(syncObject[BusinessConst.Data].ToString()))
+                            if (!string.IsNullOrWhiteSpace(syncObject["data"].ToString()))
                             {
                                 bool selectFlag = orderMaster.IsSelected;
-                                orderMaster = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject[BusinessConst.Data].ToString(), ClientSynBusiness.JsonSeriSetting);
+                                orderMaster = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
                                 orderMaster.IsSelected = selectFlag;
                                 Log4NetService.NotesToFile("退款同意成功" + orderMaster.orderview + "订单状态码" + orderMaster.orderstatus.ToString() + orderMaster.orderstatusText + "退款凭据");
                             }
@@ -387,7 +387,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     else
                     {
-                        msg = syncObject[BusinessConst.Msg].ToString();
+                        msg = syncObject["msg"].ToString();
                     }
                 }
             }
@@ -428,7 +428,7 @@ namespace ComBusinessLayer.BaseBusiness
                 };
                 string[] paraKeys = body.Keys.ToArray();
                 string[] paraValues = body.Values.ToArray();
-                string url = Constants.TakeOutURI + TakeOutConst.CancelOrder;
+                string url = Constants.TakeOutURI + "yTakeOut/cancelOrder";
                 Log4NetService.NotesToFile("准备取消订单");
 
                 response = HttpUtils.request(url, paraKeys, paraValues, 100);
@@ -440,14 +440,14 @@ namespace ComBusinessLayer.BaseBusiness
                     if (ClientSynBusiness.isSuccessOne(syncObject))
                     {
                         result = true;
-                        if (syncObject[BusinessConst.Data] != null)
+                        if (syncObject["data"] != null)
                         {
-                            if (!string.IsNullOrWhiteSpace(syncObject[BusinessConst.Data].ToString()))
+                            if (!string.IsNullOrWhiteSpace(syncObject["data"].ToString()))
                             {
                                 // As in ConfirmOrder, the selection flag is kept while all other
                                 // fields come from the server's copy.
                                 bool selectFlag = orderMaster.IsSelected;
-                                orderMaster = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject[BusinessConst.Data].ToString(), ClientSynBusiness.JsonSeriSetting);
+                                orderMaster = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
                                 orderMaster.IsSelected = selectFlag;
                                 Log4NetService.NotesToFile("取消订单成功" + orderMaster.orderview + "订单状态码" + orderMaster.orderstatus.ToString() + orderMaster.orderstatusText);
                             }
@@ -455,7 +455,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     else
                     {
-                        msg = syncObject[BusinessConst.Msg].ToString();
+                        msg = syncObject["msg"].ToString();
                     }
                 }
             }

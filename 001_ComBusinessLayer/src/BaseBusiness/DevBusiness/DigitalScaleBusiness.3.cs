@@ -1,10 +1,10 @@
 /*
  * Closes the checkout scale's connection and supplies its serial weight readings from state shared
- * across the partial class. FPvUoRUKUL3 holds the configuration, and both methods branch on its
- * port type, initialisation mode, model name and weight unit. The lDXUoSGrDqr flag links them:
- * taking a serial reading sets it, and closing a connection clears it. qT6UouwkQcS holds the
- * serial reading and rfMUo6iFwH0 the library reading, and the two init methods zero them between
- * weighings. Closing returns eUbUoU4Xrqn, which the close branches fill from the outcome of the
+ * across the partial class. ElecParam holds the configuration, and both methods branch on its
+ * port type, initialisation mode, model name and weight unit. The isOpenEle flag links them:
+ * taking a serial reading sets it, and closing a connection clears it. WeightDataTarget holds the
+ * serial reading and WeightDataTarget1 the library reading, and the two init methods zero them between
+ * weighings. Closing returns ElecPortOk, which the close branches fill from the outcome of the
  * close call.
  */
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
@@ -28,121 +28,121 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
     public partial class DigitalScaleBusiness : IDigitalScaleBusiness
     {
         /// <summary>
-        /// Returns eUbUoU4Xrqn after logging, or false if any close step throws. Only COM-port
+        /// Returns ElecPortOk after logging, or false if any close step throws. Only COM-port
         /// configurations are acted on.
         /// </summary>
         public bool AutocloseElecDev()
         {
             try
             {
-                if (FPvUoRUKUL3.PortType == "COM")
+                if (ElecParam.PortType == "COM")
                 {
                     // "1" selects the model-specific native close routine. Any other value closes
-                    // the .NET serial port ANiUoASF2G8 directly.
-                    if (FPvUoRUKUL3.ElecInitDLL == "1")
+                    // the .NET serial port _serialPort directly.
+                    if (ElecParam.ElecInitDLL == "1")
                     {
                         // A model name that matches no case changes neither flag, so the method
-                        // returns eUbUoU4Xrqn as it was before the call.
-                        switch (FPvUoRUKUL3.ElecName)
+                        // returns ElecPortOk as it was before the call.
+                        switch (ElecParam.ElecName)
                         {
                             case "YT130全自动智能电子秤":
                             case "禾衡称重":
                             case "未知型号1":
-                                // The close runs only when lDXUoSGrDqr is set. These routines
+                                // The close runs only when isOpenEle is set. These routines
                                 // return nothing that is checked, so success is recorded
                                 // unconditionally.
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
                                     closePS1Port();
                                     destoryPS1Comm();
-                                    lDXUoSGrDqr = false;
-                                    eUbUoU4Xrqn = true;
+                                    isOpenEle = false;
+                                    ElecPortOk = true;
                                 }
                                 break;
                             case "其它定制型号":
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
                                     DingJianOS2New.__Close();
-                                    lDXUoSGrDqr = false;
-                                    eUbUoU4Xrqn = true;
+                                    isOpenEle = false;
+                                    ElecPortOk = true;
                                 }
                                 break;
                             case "上海三民":
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
                                     // Here the close routine's own result becomes the value the
                                     // method returns.
-                                    eUbUoU4Xrqn = CloseADCom();
-                                    lDXUoSGrDqr = false;
+                                    ElecPortOk = CloseADCom();
+                                    isOpenEle = false;
                                 }
                                 break;
                             case "EB3068视算电子秤":
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
-                                    eUbUoU4Xrqn = Disconnect_pc();
-                                    lDXUoSGrDqr = false;
+                                    ElecPortOk = Disconnect_pc();
+                                    isOpenEle = false;
                                 }
                                 break;
                             case "视算系列称重电子秤(PC)":
                             case "未知型号2":
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
-                                    eUbUoU4Xrqn = EB_Disconnect();
-                                    lDXUoSGrDqr = false;
+                                    ElecPortOk = EB_Disconnect();
+                                    isOpenEle = false;
                                 }
                                 break;
                             case "新视觉":
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
                                     // The native call returns an integer, and only 1 counts as a
                                     // successful close.
-                                    eUbUoU4Xrqn = pcbox_CloseComm() == 1;
-                                    lDXUoSGrDqr = false;
+                                    ElecPortOk = pcbox_CloseComm() == 1;
+                                    isOpenEle = false;
                                 }
                                 break;
                             case "未知型号3":
-                                if (lDXUoSGrDqr)
+                                if (isOpenEle)
                                 {
-                                    eUbUoU4Xrqn = CloseADCom();
-                                    lDXUoSGrDqr = false;
+                                    ElecPortOk = CloseADCom();
+                                    isOpenEle = false;
                                 }
                                 break;
                             case "AICS3260智能电子秤":
-                                if (lDXUoSGrDqr == false)
+                                if (isOpenEle == false)
                                 {
-                                    eUbUoU4Xrqn = CloseDevice();
-                                    lDXUoSGrDqr = false;
+                                    ElecPortOk = CloseDevice();
+                                    isOpenEle = false;
                                 }
                                 break;
                             case "天瑞AD-DA转换器-标准型(Demo)":
-                                if (lDXUoSGrDqr == false)
+                                if (isOpenEle == false)
                                 {
                                     CloseACSSCom();
-                                    lDXUoSGrDqr = false;
-                                    eUbUoU4Xrqn = true;
+                                    isOpenEle = false;
+                                    ElecPortOk = true;
                                 }
                                 break;
                             case "天瑞AD-DA转换器-带透传(Demo)":
-                                if (lDXUoSGrDqr == false)
+                                if (isOpenEle == false)
                                 {
-                                    lDXUoSGrDqr = false;
-                                    eUbUoU4Xrqn = true;
+                                    isOpenEle = false;
+                                    ElecPortOk = true;
                                 }
                                 break;
                             case "天瑞AD-DA转换器-标准型电子秤":
-                                if (lDXUoSGrDqr == false)
+                                if (isOpenEle == false)
                                 {
                                     CloseACS373Com();
-                                    lDXUoSGrDqr = false;
-                                    eUbUoU4Xrqn = true;
+                                    isOpenEle = false;
+                                    ElecPortOk = true;
                                 }
                                 break;
                             case "未知型号4":
-                                if (lDXUoSGrDqr == false)
+                                if (isOpenEle == false)
                                 {
                                     OPO_Close();
-                                    lDXUoSGrDqr = false;
-                                    eUbUoU4Xrqn = true;
+                                    isOpenEle = false;
+                                    ElecPortOk = true;
                                 }
                                 break;
                         }
@@ -150,25 +150,25 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     else
                     {
                         // Both buffers are emptied before Close, so unsent and unread bytes are
-                        // dropped. This branch leaves eUbUoU4Xrqn at its previous value.
-                        if (ANiUoASF2G8 != null)
+                        // dropped. This branch leaves ElecPortOk at its previous value.
+                        if (_serialPort != null)
                         {
-                            if (ANiUoASF2G8.IsOpen)
+                            if (_serialPort.IsOpen)
                             {
-                                ANiUoASF2G8.DiscardInBuffer();
-                                ANiUoASF2G8.DiscardOutBuffer();
-                                ANiUoASF2G8.Close();
+                                _serialPort.DiscardInBuffer();
+                                _serialPort.DiscardOutBuffer();
+                                _serialPort.Close();
                             }
 
                         }
 
-                        if (ANiUoASF2G8 != null)
+                        if (_serialPort != null)
                         {
-                            if (ANiUoASF2G8.IsOpen)
+                            if (_serialPort.IsOpen)
                             {
-                                ANiUoASF2G8.DiscardInBuffer();
-                                ANiUoASF2G8.DiscardOutBuffer();
-                                ANiUoASF2G8.Close();
+                                _serialPort.DiscardInBuffer();
+                                _serialPort.DiscardOutBuffer();
+                                _serialPort.Close();
                             }
 
                         }
@@ -178,8 +178,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 {
                     // Without a COM port there is nothing to close, so the flags are cleared and
                     // false is returned.
-                    lDXUoSGrDqr = false;
-                    eUbUoU4Xrqn = false;
+                    isOpenEle = false;
+                    ElecPortOk = false;
                 }
             }
             catch (Exception exp)
@@ -191,12 +191,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             }
 
             Log4NetService.NotesToFile("自动断开电子秤通讯");
-            return eUbUoU4Xrqn;
+            return ElecPortOk;
 
         }
 
         /// <summary>
-        /// Optionally polls a serial scale, then returns qT6UouwkQcS after converting its weight to
+        /// Optionally polls a serial scale, then returns WeightDataTarget after converting its weight to
         /// the configured unit. The converted value is written back into the shared object.
         /// </summary>
         public WeightData ElecGetWeightCom()
@@ -204,17 +204,17 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
             // Polling applies only to models whose name contains the serial-scale marker, and only
             // while the port is open.
-            if (FPvUoRUKUL3.ElecName.Contains("串口电子秤") && ANiUoASF2G8.IsOpen)
+            if (ElecParam.ElecName.Contains("串口电子秤") && _serialPort.IsOpen)
             {
-                FPvUoRUKUL3.ElecGetCmd = "02";
+                ElecParam.ElecGetCmd = "02";
                 string cmdOrder = new string('P', 1);
                 if (!string.IsNullOrWhiteSpace(cmdOrder))
                 {
-                    ANiUoASF2G8.Write(cmdOrder);
+                    _serialPort.Write(cmdOrder);
                 }
                 // Marks the connection as active, which AutocloseElecDev checks before it closes
                 // the port.
-                lDXUoSGrDqr = true;
+                isOpenEle = true;
                 // Waits 200 ms after the single-character write. The method then returns the
                 // stored reading and does not itself read from the port.
                 Thread.Sleep(200);
@@ -222,36 +222,36 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
             // The 禾衡 model scales by 2 for unit "02" and by 1000 for unit "03". For example, a
             // stored 0.75 becomes 1.5 or 750.
-            if (FPvUoRUKUL3.ElecName.Contains("禾衡"))
+            if (ElecParam.ElecName.Contains("禾衡"))
             {
-                if (FPvUoRUKUL3.WeightUnit == "02")
+                if (ElecParam.WeightUnit == "02")
                 {
-                    qT6UouwkQcS.ProductsWeight = qT6UouwkQcS.ProductsWeight * 2;
+                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 2;
                 }
-                else if (FPvUoRUKUL3.WeightUnit == "03")
+                else if (ElecParam.WeightUnit == "03")
                 {
-                    qT6UouwkQcS.ProductsWeight = qT6UouwkQcS.ProductsWeight * 1000;
+                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 1000;
                 }
             }
             else
             {
                 // All other models convert only for unit "02". For example, 1.2 becomes 2.4, and
                 // other unit codes leave the weight unchanged.
-                if (FPvUoRUKUL3.WeightUnit == "02")
+                if (ElecParam.WeightUnit == "02")
                 {
-                    qT6UouwkQcS.ProductsWeight = qT6UouwkQcS.ProductsWeight * 2;
+                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 2;
                 }
             }
 
-            return qT6UouwkQcS;
+            return WeightDataTarget;
 
         }
 
         private void PrepareLabel(double price, double weight, double tare, int decimalMode, int copies, int templateIndex, int field6, int field7, int field8, int field9, int options)
         {
-            // Reads JucUoVVYJdD at templateIndex and discards the value, so the call throws when
+            // Reads queryMatcher at templateIndex and discards the value, so the call throws when
             // the index is out of range.
-            _ = JucUoVVYJdD[templateIndex];
+            _ = queryMatcher[templateIndex];
         }
 
         /// <summary>
@@ -259,23 +259,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         public void ComWeightInit()
         {
-            // Clears gyaUpzFtcfo along with the reading. Zeroed fields and WeightSuccess false
+            // Clears GlobalWeightYoudian along with the reading. Zeroed fields and WeightSuccess false
             // mean the stale serial result cannot be reused.
-            gyaUpzFtcfo = false;
-            qT6UouwkQcS.ProductsWeight = decimal.Zero;
-            qT6UouwkQcS.ProductsTotal = decimal.Zero;
-            qT6UouwkQcS.WeightSuccess = false;
+            GlobalWeightYoudian = false;
+            WeightDataTarget.ProductsWeight = decimal.Zero;
+            WeightDataTarget.ProductsTotal = decimal.Zero;
+            WeightDataTarget.WeightSuccess = false;
         }
 
         /// <summary>
-        /// Resets the library-side reading rfMUo6iFwH0 in the same way but leaves gyaUpzFtcfo
+        /// Resets the library-side reading WeightDataTarget1 in the same way but leaves GlobalWeightYoudian
         /// untouched.
         /// </summary>
         public void DllWeightInit()
         {
-            rfMUo6iFwH0.ProductsWeight = decimal.Zero;
-            rfMUo6iFwH0.ProductsTotal = decimal.Zero;
-            rfMUo6iFwH0.WeightSuccess = false;
+            WeightDataTarget1.ProductsWeight = decimal.Zero;
+            WeightDataTarget1.ProductsTotal = decimal.Zero;
+            WeightDataTarget1.WeightSuccess = false;
         }
     }
 }

@@ -1,5 +1,5 @@
 /*
- * Polls the configured scale once and returns the shared GlobalWeightData object updated with the
+ * Polls the configured scale once and returns the shared WeightDataTarget object updated with the
  * reading. ElecGetWeightDll switches on the configured scale name and calls that scale's native
  * reader. It strips unit text from the reply, parses the rest into kilograms rounded to three
  * places, and sets WeightSuccess when the reading counts as stable. Several branches judge
@@ -53,12 +53,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
             // The request is logged before any driver call, so a driver call that never returns
             // still leaves this entry in the log.
-            Log4NetService.NotesToFile3("微型电子秤:" + GlobalConfiguration.ElecName + "|请求重量数值..", GlobalConfiguration.ElecComLog);
+            Log4NetService.NotesToFile3("微型电子秤:" + ElecParam.ElecName + "|请求重量数值..", ElecParam.ElecComLog);
 
             // Case labels are exact, case-sensitive string matches on the configured name. A name
-            // that matches none falls to default and leaves GlobalWeightData with the values from
+            // that matches none falls to default and leaves WeightDataTarget with the values from
             // the previous poll.
-            switch (GlobalConfiguration.ElecName)
+            switch (ElecParam.ElecName)
             {
                 case "二维电子秤":
                     {
@@ -115,13 +115,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     // succeeds, so an empty scale always reports failure.
                                     if (weight == GlobalLastWeight && weight > 0)
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                     else
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = false;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = false;
                                         // GlobalLastWeight is updated only on the unstable path;
                                         // on the stable path it already equals weight.
                                         GlobalLastWeight = weight;
@@ -133,8 +133,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             // Any exception from the driver or the parsing zeroes the shared
                             // result, so a weight from an earlier poll is not reported as current.
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -183,13 +183,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     // kilogram value.
                                     if (weight == GlobalLastWeight && weight > 0)
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                     else
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = false;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = false;
                                         GlobalLastWeight = weight;
                                     }
                                 }
@@ -197,8 +197,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -230,13 +230,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                     if (weight == GlobalLastWeight && weight > 0)
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                     else
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = false;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = false;
                                         GlobalLastWeight = weight;
                                     }
                                 }
@@ -244,8 +244,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -294,13 +294,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                     if (weight == GlobalLastWeight && weight > 0)
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                     else
                                     {
-                                        GlobalWeightData.ProductsWeight = weight;
-                                        GlobalWeightData.WeightSuccess = false;
+                                        WeightDataTarget.ProductsWeight = weight;
+                                        WeightDataTarget.WeightSuccess = false;
                                         GlobalLastWeight = weight;
                                     }
                                 }
@@ -308,8 +308,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -324,22 +324,22 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                             // Any reply that parses is accepted as a stable success, with no
                             // comparison to the previous poll. A reply that does not parse leaves
-                            // GlobalWeightData unchanged from the last call.
+                            // WeightDataTarget unchanged from the last call.
                             allValue = Marshal.PtrToStringAnsi(DelphiCallDll.RM5800GetWeight());
                             // Logged to the scale log target named in configuration rather than
                             // the general weight log.
-                            Log4NetService.NotesToFile3("「重量」" + allValue, GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
 
                             if (decimal.TryParse(allValue, out weight))
                             {
-                                GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                GlobalWeightData.WeightSuccess = true;
+                                WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                WeightDataTarget.WeightSuccess = true;
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -362,7 +362,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             allValue = Encoding.Default.GetString(allvaluebyte);
                             string str = allValue.Substring(1, 6);
                             string t = allValue.Substring(0, 1);
-                            Log4NetService.NotesToFile3("「重量」" + allValue, GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
 
                             // The first character is a status flag, and "=" is the one treated as
                             // a stable reading, whose digits become the successful weight.
@@ -370,8 +370,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             {
                                 if (decimal.TryParse(str, out weight))
                                 {
-                                    GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                    GlobalWeightData.WeightSuccess = true;
+                                    WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                    WeightDataTarget.WeightSuccess = true;
                                 }
                             }
                             else if(allValue != "0.000")
@@ -381,24 +381,24 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // placeholder updates nothing.
                                 if (decimal.TryParse(str, out weight))
                                 {
-                                    GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
                                 else
                                 {
                                     // Text that will not parse under a non-stable flag reports
                                     // zero, so no stale weight survives.
-                                    GlobalWeightData.ProductsWeight = 0;
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = 0;
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
 
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
-                            Log4NetService.NotesToFile3("「获取电子秤异常」" + ex.Message, GlobalConfiguration.ElecComLog);
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
+                            Log4NetService.NotesToFile3("「获取电子秤异常」" + ex.Message, ElecParam.ElecComLog);
                         }
                         break;
                     }
@@ -414,9 +414,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             weight = 0;
                             int retValue = ZQGetWeight(true, allvaluebyte);
                             allValue = Encoding.Default.GetString(allvaluebyte);
-                            Log4NetService.NotesToFile3("「重量」" + allValue, GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
                             // Only return code 0 is accepted; any other code leaves
-                            // GlobalWeightData from the previous poll.
+                            // WeightDataTarget from the previous poll.
                             if (retValue == 0)
                             {
                                 if (allValue.Contains("KG"))
@@ -434,16 +434,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                             nowweight = 0;
                                         }
 
-                                        GlobalWeightData.ProductsWeight = nowweight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = nowweight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -461,7 +461,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // built, but only allvaluebyte is decoded.
                             int retValue = EB_GetWeight(true, allvaluebyte);
                             allValue = Encoding.Default.GetString(allvaluebyte);
-                            Log4NetService.NotesToFile3("「重量」" + allValue, GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
                             if (retValue == 0)
                             {
                                 // The reply ends with a space and "E". Subtracting 1 from the
@@ -479,16 +479,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                             nowweight = 0;
                                         }
 
-                                        GlobalWeightData.ProductsWeight = nowweight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = nowweight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -506,7 +506,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // parsed.
                             int retValue = ZhiQiGetWeightOne(allvaluebyte, iCopyValueByte);
                             allValue = Encoding.Default.GetString(allvaluebyte);
-                            Log4NetService.NotesToFile3("「重量」" + allValue, GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
                             if (retValue == 0)
                             {
                                 // The test requires " KG" with a space, but the cut is at "KG", so
@@ -522,16 +522,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                             nowweight = 0;
                                         }
 
-                                        GlobalWeightData.ProductsWeight = nowweight;
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = nowweight;
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -551,7 +551,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             ret = pcbox_GetWeight(ref unit, ref weightNet, ref underload, ref overload, ref beStable);
                             allValue = unit.ToString();
-                            Log4NetService.NotesToFile3("「重量」" + allValue + "|返回值" + ret.ToString(), GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue + "|返回值" + ret.ToString(), ElecParam.ElecComLog);
                             // Only return codes 3 and 1 are accepted, and underload must equal 1.
                             // Any other combination leaves the previous poll's values.
                             if (ret == 3 || ret == 1)
@@ -560,15 +560,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 {
                                     // The integer reading is treated as grams: unit = 1250 gives
                                     // 1250 / 1000 = 1.25 kg.
-                                    GlobalWeightData.ProductsWeight = Math.Round(weight / 1000, 3);
-                                    GlobalWeightData.WeightSuccess = true;
+                                    WeightDataTarget.ProductsWeight = Math.Round(weight / 1000, 3);
+                                    WeightDataTarget.WeightSuccess = true;
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -582,8 +582,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -606,13 +606,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // NaN, infinity or out-of-range values, and the catch turns that
                                 // into a zero reading.
                                 weight = (decimal)dWeight;
-                                GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
+                                WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -646,23 +646,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     // 1.250", which gives 1.25.
                                     if (decimal.TryParse(allValue.Substring(1, 7), out weight))
                                     {
-                                        GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                                 else
                                 {
                                     // Failing any of the checks above zeroes the result instead of
                                     // keeping the previous poll's weight.
-                                    GlobalWeightData.ProductsWeight = 0;
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = 0;
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -678,7 +678,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             byte[] allvaluebyte = System.Text.Encoding.Default.GetBytes(allValue);
                             ret = ReadISmartEvoWeight(allvaluebyte);
                             allValue = Encoding.Default.GetString(allvaluebyte);
-                            Log4NetService.NotesToFile3("「重量」" + allValue + "|返回值" + ret.ToString(), GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue + "|返回值" + ret.ToString(), ElecParam.ElecComLog);
                             result = 0;
                             if (!string.IsNullOrWhiteSpace(allValue))
                             {
@@ -692,21 +692,21 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     // holds the kilogram value.
                                     if (decimal.TryParse(allValue.Substring(1, 7), out weight))
                                     {
-                                        GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                                 else
                                 {
-                                    GlobalWeightData.ProductsWeight = 0;
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = 0;
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -735,21 +735,21 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 {
                                     if (decimal.TryParse(allValue.Substring(1, 7), out weight))
                                     {
-                                        GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                                 else
                                 {
-                                    GlobalWeightData.ProductsWeight = 0;
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = 0;
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -763,7 +763,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // The StringBuilder capacity is the space the native call may write
                             // the result into.
                             StringBuilder strWeight = new StringBuilder(1024);
-                            // A zero return means no result, and GlobalWeightData is then left as
+                            // A zero return means no result, and WeightDataTarget is then left as
                             // it was on the previous poll.
                             if (OPO_GetResult(strWeight) != 0)
                             {
@@ -778,23 +778,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     Log4NetService.NotesToFile2("「重量」" + valueArry[4]);
                                     if (decimal.TryParse(valueArry[4], out weight))
                                     {
-                                        GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                        GlobalWeightData.WeightSuccess = true;
+                                        WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                        WeightDataTarget.WeightSuccess = true;
                                     }
                                 }
                                 else
                                 {
                                     // A reply with too few fields reports zero instead of keeping
                                     // an earlier weight.
-                                    GlobalWeightData.ProductsWeight = 0;
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = 0;
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
                             }
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
                             Log4NetService.NotesToFile2("「获取电子秤异常」" + ex.Message);
                         }
                         break;
@@ -824,7 +824,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             string str = allValue.Substring(1, 6);
                             string t = allValue.Substring(0, 1);
 
-                            Log4NetService.NotesToFile3("「重量」" + allValue, GlobalConfiguration.ElecComLog);
+                            Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
 
                             // The "=" flag marks a stable reading. Any other flag with changed
                             // text gives an unstable weight, and unchanged placeholder text
@@ -833,8 +833,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             {
                                 if (decimal.TryParse(str, out weight))
                                 {
-                                    GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                    GlobalWeightData.WeightSuccess = true;
+                                    WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                    WeightDataTarget.WeightSuccess = true;
                                 }
 
                             }
@@ -844,13 +844,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 {
                                     // The weight is shown but not marked successful, so callers
                                     // can display it while waiting for the stable flag.
-                                    GlobalWeightData.ProductsWeight = Math.Round(weight, 3);
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
                                 else
                                 {
-                                    GlobalWeightData.ProductsWeight = 0;
-                                    GlobalWeightData.WeightSuccess = false;
+                                    WeightDataTarget.ProductsWeight = 0;
+                                    WeightDataTarget.WeightSuccess = false;
                                 }
 
                             }
@@ -858,9 +858,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         catch (Exception ex)
                         {
-                            GlobalWeightData.ProductsWeight = 0;
-                            GlobalWeightData.WeightSuccess = false;
-                            Log4NetService.NotesToFile3("「获取电子秤异常」" + ex.Message, GlobalConfiguration.ElecComLog);
+                            WeightDataTarget.ProductsWeight = 0;
+                            WeightDataTarget.WeightSuccess = false;
+                            Log4NetService.NotesToFile3("「获取电子秤异常」" + ex.Message, ElecParam.ElecComLog);
                         }
 
                         break;
@@ -877,39 +877,39 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             }
 
             // Logged before unit conversion, so the log always shows kilograms.
-            if (GlobalWeightData.WeightSuccess)
+            if (WeightDataTarget.WeightSuccess)
             {
-                Log4NetService.NotesToFile2("「成功获取称重」" + GlobalWeightData.ProductsWeight.ToString());
+                Log4NetService.NotesToFile2("「成功获取称重」" + WeightDataTarget.ProductsWeight.ToString());
             }
 
 
             // Every branch produces kilograms. For names containing "jin", 斤 doubles the value (1
             // kg = 2 jin) and 克 multiplies by 1000, so 1.25 kg becomes 2.5 jin or 1250 g.
-            if (GlobalConfiguration.ElecName.Contains("jin"))
+            if (ElecParam.ElecName.Contains("jin"))
             {
-                if (GlobalConfiguration.WeightUnit == "斤")
+                if (ElecParam.WeightUnit == "斤")
                 {
-                    GlobalWeightData.ProductsWeight = GlobalWeightData.ProductsWeight * 2;
+                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 2;
                 }
-                else if (GlobalConfiguration.WeightUnit == "克")
+                else if (ElecParam.WeightUnit == "克")
                 {
-                    GlobalWeightData.ProductsWeight = GlobalWeightData.ProductsWeight * 1000;
+                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 1000;
                 }
             }
-            else if (GlobalConfiguration.WeightUnit == "斤")
+            else if (ElecParam.WeightUnit == "斤")
             {
                 // For all other names only 斤 converts, by doubling. Any other unit, 克 included,
                 // leaves the value in kilograms.
-                GlobalWeightData.ProductsWeight = GlobalWeightData.ProductsWeight * 2;
+                WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 2;
             }
 
             // The unit in force is published so that other code reading the returned weight knows
             // which unit it is in.
-            CommBusiness.GlobalCurrWeightUnit = GlobalConfiguration.WeightUnit;
+            CommBusiness.GlobalCurrWeightUnit = ElecParam.WeightUnit;
 
             // The same shared instance is returned on every call. Callers holding an earlier
             // reference see it change on the next poll.
-            return GlobalWeightData;
+            return WeightDataTarget;
         }
 
     }

@@ -50,7 +50,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         /// <summary>
         /// Runs on the serial port's receive thread for each chunk of bytes. The first parse result
-        /// updates _weightData, _weightTmp and _LastWeight, and some branches also update
+        /// updates WeightDataTarget, EndNetWeight and GlobalLastWeight, and some branches also update
         /// GlobalWeightYoudian.
         /// </summary>
         private void port_DataReceiveds(object sender, SerialDataReceivedEventArgs e)
@@ -62,17 +62,17 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             {
                 // The array is sized from BytesToRead at this moment, so bytes that arrive later
                 // are handled by the next event.
-                Byte[] ArrecData = new Byte[_ComPort.BytesToRead]; //定义一个与当前缓冲区字节数相同的字节数组 
+                Byte[] ArrecData = new Byte[_serialPort.BytesToRead]; //定义一个与当前缓冲区字节数相同的字节数组 
                 string ReceivedData = "";
                 string hhh = "";
-                _ComPort.Read(ArrecData, 0, ArrecData.Length); //读取缓冲区字节数据 
+                _serialPort.Read(ArrecData, 0, ArrecData.Length); //读取缓冲区字节数据 
                 ReceivedData = Encoding.Default.GetString(ArrecData); //将接收到的字节数据转化成字符串
 
                 if (ArrecData.Count() < 1) return;
 
                 // Only the model-name markers checked here get leading spaces removed from the
                 // text form; the hex form built below is left unchanged.
-                if (_scaleParamData.ElecName.Contains("DI-000") || _scaleParamData.ElecName.Contains("DA-150s-"))//衢州金信
+                if (ElecParam.ElecName.Contains("DI-000") || ElecParam.ElecName.Contains("DA-150s-"))//衢州金信
                 {
                     ReceivedData = ReceivedData.TrimStart(' ');//去掉数据前面的空格
                 }
@@ -85,7 +85,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 }
 
                 // Raw frames are logged only when ElecComLog is exactly "1".
-                if (_scaleParamData.ElecComLog == "1")
+                if (ElecParam.ElecComLog == "1")
                 { 
                     Log4NetService.NotesToFile("======原始交易数据: " + hhh);
                 }
@@ -96,7 +96,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Models in the DA list are parsed from the hex string, and all others are parsed
                 // from the decoded text. Nothing below runs unless the parser returns a positive
                 // value.
-                if (IsContainDa(_scaleParamData.ElecName))
+                if (IsContainDa(ElecParam.ElecName))
                 {
                     fff = GetPackBalWeight(hhh, out jbrValue);
                 }
@@ -111,42 +111,42 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     // For the first branch, a "kg" reading of 1.25 becomes 2.50 and a "g" reading
                     // of 1.25 becomes 1250. For other models, only "kg" is doubled, and any other
                     // unit is left as is.
-                    if (_scaleParamData.ElecName.Contains("DI-000"))//衢州金信===京恒  中文精密
+                    if (ElecParam.ElecName.Contains("DI-000"))//衢州金信===京恒  中文精密
                     {
-                        if (_scaleParamData.WeightUnit == "kg")
+                        if (ElecParam.WeightUnit == "kg")
                         { jbrValue *= 2; }
-                        else if (_scaleParamData.WeightUnit == "g")
+                        else if (ElecParam.WeightUnit == "g")
                         {
                             jbrValue *= 1000;
                         }
                     }
-                    else if (_scaleParamData.WeightUnit == "kg")
+                    else if (ElecParam.WeightUnit == "kg")
                     {
                         jbrValue *= 2;
                     }
 
-                    CommBusiness.GlobalCurrWeightUnit = _scaleParamData.WeightUnit;//称体单位
+                    CommBusiness.GlobalCurrWeightUnit = ElecParam.WeightUnit;//称体单位
 
                     // In stable mode, a weight is accepted only when it is positive and equals the
                     // previous differing reading. For example, 2.50 then 2.50 succeeds, but 2.50
                     // then 2.40 resets and waits.
-                    if (_scaleParamData.WeightAuto.Contains("0"))//需要判断是否称重稳定
+                    if (ElecParam.WeightAuto.Contains("0"))//需要判断是否称重稳定
                     {
-                        if (jbrValue == _LastWeight && jbrValue > 0)//两次重量一致
+                        if (jbrValue == GlobalLastWeight && jbrValue > 0)//两次重量一致
                         {
-                            _weightData.ProductsWeight = jbrValue;
-                            _weightData.WeightSuccess = true;
-                            _weightTmp = jbrValue;
+                            WeightDataTarget.ProductsWeight = jbrValue;
+                            WeightDataTarget.WeightSuccess = true;
+                            EndNetWeight = jbrValue;
                             GlobalWeightYoudian = true;
                         }
                         else
                         {
-                            // _LastWeight changes only when a reading differs from it, so a run of
+                            // GlobalLastWeight changes only when a reading differs from it, so a run of
                             // equal readings keeps succeeding.
-                            _LastWeight = jbrValue;
-                            _weightData.WeightSuccess = false;
-                            _weightData.ProductsWeight = decimal.Zero;
-                            _weightTmp = jbrValue;
+                            GlobalLastWeight = jbrValue;
+                            WeightDataTarget.WeightSuccess = false;
+                            WeightDataTarget.ProductsWeight = decimal.Zero;
+                            EndNetWeight = jbrValue;
                             GlobalWeightYoudian = false;
                         }
                     }
@@ -154,27 +154,27 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         // In this mode, ProductsWeight is always set to the current value, and
                         // only WeightSuccess depends on the comparison below.
-                        _weightData.ProductsWeight = jbrValue;
+                        WeightDataTarget.ProductsWeight = jbrValue;
                         
 
                         // This model is treated as stable on every reading, with no comparison
                         // against the previous value.
-                        if (_scaleParamData.ElecName.Contains("DA-150s-P"))
+                        if (ElecParam.ElecName.Contains("DA-150s-P"))
                         {
-                            _weightData.WeightSuccess = true;
-                            _weightTmp = jbrValue;
+                            WeightDataTarget.WeightSuccess = true;
+                            EndNetWeight = jbrValue;
                         }
-                        else if (jbrValue == _LastWeight)
+                        else if (jbrValue == GlobalLastWeight)
                         {
-                            _weightTmp = jbrValue;
-                            _weightData.WeightSuccess = true;
+                            EndNetWeight = jbrValue;
+                            WeightDataTarget.WeightSuccess = true;
                             Log4NetService.NotesToFile2("=1= " + jbrValue.ToString());
                         }
                         else
                         {
-                            _LastWeight = jbrValue;
-                            _weightTmp = jbrValue;
-                            _weightData.WeightSuccess = false;
+                            GlobalLastWeight = jbrValue;
+                            EndNetWeight = jbrValue;
+                            WeightDataTarget.WeightSuccess = false;
                         }
                     }
                 }
@@ -183,14 +183,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             {
                 // Any failure clears the weight state and empties both port buffers when the port
                 // is open, so stale partial frames are not parsed later.
-                _weightData.WeightSuccess = false;
-                _weightData.ProductsWeight = 0;
-                _weightTmp = 0;
+                WeightDataTarget.WeightSuccess = false;
+                WeightDataTarget.ProductsWeight = 0;
+                EndNetWeight = 0;
                 GlobalWeightYoudian = false;
-                if (_ComPort != null && _ComPort.IsOpen)
+                if (_serialPort != null && _serialPort.IsOpen)
                 {
-                    _ComPort.DiscardInBuffer();
-                    _ComPort.DiscardOutBuffer();
+                    _serialPort.DiscardInBuffer();
+                    _serialPort.DiscardOutBuffer();
                 }
                 Log4NetService.NotesToFile2("⑭======警告串口关闭: " + exp.Message);
             }
@@ -207,7 +207,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             // Device types not listed here return the caller's default command unchanged.
             string strresult = cmd;
 
-            switch (_devComType)
+            switch (ElecName)
             {
                 case "6509"://DAS-ABCD-15kg 
                 case "4FB0"://DAS-ABCD-6kg

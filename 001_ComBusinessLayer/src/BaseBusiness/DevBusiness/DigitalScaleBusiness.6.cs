@@ -1,6 +1,6 @@
 /*
  * Decodes the hex text that a serial weighing scale sends into a weight, choosing the frame layout
- * by the scale model named in _elecComTypeName. Each call adds the new chunk to _recvBuffer, which
+ * by the scale model named in ElecName. Each call adds the new chunk to pendingData, which
  * keeps its content between calls, so a frame split across several reads is joined before parsing.
  * Each model either starts a fresh buffer when a chunk carries its start marker or caps the buffer
  * length, and it drops or trims the consumed text once a frame is read. Two-character hex pairs at
@@ -30,7 +30,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
     {
         /// <summary>
         /// Call this once per received chunk, in arrival order, because the result depends on the
-        /// text left in _recvBuffer by earlier calls. A return of 1 means weight is final. A return
+        /// text left in pendingData by earlier calls. A return of 1 means weight is final. A return
         /// of 0 means the caller should keep feeding data. The KSiR6_3 and KSiALL unstable path
         /// assigns weight but still returns 0.
         /// </summary>
@@ -67,7 +67,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Model names are matched exactly and with case, so "KSI_500" and "KSi_510RS" go
                 // to different branches. Any name not listed falls to the default checksum-based
                 // layout.
-                switch (_elecComTypeName)
+                switch (ElecName)
                 {
                     case "KSi_510":
                     case "KSiAV4":
@@ -79,21 +79,21 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // text. Any other chunk is appended to what is already buffered.
                         if (recestr.Contains("ST"))
                         {
-                            this._recvBuffer = recestr;
+                            this.pendingData = recestr;
                         }
                         else
                         {
-                            this._recvBuffer = this._recvBuffer + recestr;
+                            this.pendingData = this.pendingData + recestr;
                         }
                         // Nothing is parsed until at least 50 characters have gathered. Until then
                         // 0 is returned and the buffer is kept.
-                        if (this._recvBuffer.Length >= 50)
+                        if (this.pendingData.Length >= 50)
                         {
-                            i = this._recvBuffer.IndexOf("ST");
+                            i = this.pendingData.IndexOf("ST");
                             // The ten hex characters start 12 characters after "ST". For example,
                             // "3031323334" gives the text "01234", which parses to 1234 and is
                             // scaled by 1/1000 to 1.234.
-                            hexStr = this._recvBuffer.Substring(i + 12, 10);
+                            hexStr = this.pendingData.Substring(i + 12, 10);
                             currw[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                             currw[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
                             currw[2] = Convert.ToByte(hexStr.Substring(4, 2), 16);
@@ -106,22 +106,22 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 weight = Math.Round(weight / 1000, 3);
                                 e = 1;
                             }
-                            this._recvBuffer = "";
+                            this.pendingData = "";
                         }
                         break;
                     case "KSI_500RS":
                         // Text over 200 characters is dropped before appending, so a stream that
                         // never shows a start marker cannot grow the buffer without bound.
-                        if (this._recvBuffer.Length >= 200)
-                            this._recvBuffer = "";
-                        this._recvBuffer = this._recvBuffer + recestr;
+                        if (this.pendingData.Length >= 200)
+                            this.pendingData = "";
+                        this.pendingData = this.pendingData + recestr;
 
-                        if (this._recvBuffer.Length >= 16)
+                        if (this.pendingData.Length >= 16)
                         {
                             // The whole buffer is logged with a fixed prefix to the log target in
-                            // _sysConfig.ElecComLog before any parsing.
-                            Log4NetService.NotesToFile3("通讯日志：" + this._recvBuffer, _sysConfig.ElecComLog);
-                            i = this._recvBuffer.IndexOf("\x02");
+                            // ElecParam.ElecComLog before any parsing.
+                            Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
+                            i = this.pendingData.IndexOf("\x02");
                             // If 16 or more characters hold no \x02 marker, the call reports a
                             // decided zero rather than waiting for more data.
                             if (i < 0)
@@ -129,12 +129,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 weight = 0;
                                 e = 1;
                             }
-                            else if (this._recvBuffer.Length >= i + 16)
+                            else if (this.pendingData.Length >= i + 16)
                             {
                                 // This is reached only when all 16 characters from the marker are
                                 // present; otherwise the partial frame stays buffered and 0 is
                                 // returned. Characters i+2 to i+15 hold seven hex pairs.
-                                hexStr = this._recvBuffer.Substring(i + 2, 14);
+                                hexStr = this.pendingData.Substring(i + 2, 14);
                                 byte[] bytes = new byte[7];
                                 bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                 bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -160,7 +160,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 // Only the consumed 16-character frame is removed. Any text after
                                 // it stays for the next call.
-                                this._recvBuffer = this._recvBuffer.Substring(i + 16);
+                                this.pendingData = this.pendingData.Substring(i + 16);
                             }
 
                         }
@@ -170,13 +170,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     case "KSiR6_3":
                         // This branch uses the same 200-character cap as KSI_500RS, but it needs
                         // 32 characters before it looks for a frame.
-                        if (this._recvBuffer.Length >= 200)
-                            this._recvBuffer = "";
-                        this._recvBuffer = this._recvBuffer + recestr;
+                        if (this.pendingData.Length >= 200)
+                            this.pendingData = "";
+                        this.pendingData = this.pendingData + recestr;
 
-                        if (this._recvBuffer.Length >= 32)
+                        if (this.pendingData.Length >= 32)
                         {
-                            i = this._recvBuffer.IndexOf("\x02");
+                            i = this.pendingData.IndexOf("\x02");
                             if (i < 0)
                             {
                                 weight = 0;
@@ -186,12 +186,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             {
                                 // A setting of "1" treats every frame as stable and skips the "ST"
                                 // check two characters after the marker.
-                                if (_sysConfig.GetWeightStabilizeMode == "1")
+                                if (ElecParam.GetWeightStabilizeMode == "1")
                                 {
                                     IsStable = true;
                                 }
                                 else
-                                if (this._recvBuffer.Substring(i + 2, 2) == "ST")
+                                if (this.pendingData.Substring(i + 2, 2) == "ST")
                                 {
                                     IsStable = true;
                                 }
@@ -202,11 +202,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                 // A frame spans 30 characters from the marker. Until all of them
                                 // are present, the buffer is kept and 0 is returned.
-                                if (this._recvBuffer.Length >= i + 30)
+                                if (this.pendingData.Length >= i + 30)
                                 {
                                     // The digits occupy characters i+4 to i+17, as seven hex pairs
                                     // read as text.
-                                    hexStr = this._recvBuffer.Substring(i + 4, 14);
+                                    hexStr = this.pendingData.Substring(i + 4, 14);
                                     byte[] bytes = new byte[7];
                                     bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                     bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -219,8 +219,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     string kk = System.Text.Encoding.Default.GetString(bytes);
                                     // Two flag pairs follow the digits. Note the naming order:
                                     // stable2 is read at i+18 and stable1 at i+20.
-                                    stable2 = this._recvBuffer.Substring(i + 18, 2);
-                                    stable1 = this._recvBuffer.Substring(i + 20, 2);
+                                    stable2 = this.pendingData.Substring(i + 18, 2);
+                                    stable1 = this.pendingData.Substring(i + 20, 2);
                                     // Sign and decimal-point characters are removed before
                                     // parsing. For example, "+012.34" becomes "01234", which
                                     // parses to 1234.
@@ -268,7 +268,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                     // Removes the 30-character frame and keeps any text after it
                                     // for the next call.
-                                    this._recvBuffer = this._recvBuffer.Substring(i + 30);
+                                    this.pendingData = this.pendingData.Substring(i + 30);
                                 }
                             }
                         }
@@ -279,16 +279,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // instead of using a length cap.
                         if (recestr.Contains("\x02"))
                         {
-                            this._recvBuffer = recestr;
+                            this.pendingData = recestr;
                         }
                         else
                         {
-                            this._recvBuffer = this._recvBuffer + recestr;
+                            this.pendingData = this.pendingData + recestr;
                         }
 
-                        if (this._recvBuffer.Length >= 32)
+                        if (this.pendingData.Length >= 32)
                         {
-                            i = this._recvBuffer.IndexOf("\x02");
+                            i = this.pendingData.IndexOf("\x02");
                             if (i < 0)
                             {
                                 weight = 0;
@@ -296,12 +296,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (_sysConfig.GetWeightStabilizeMode == "1")
+                                if (ElecParam.GetWeightStabilizeMode == "1")
                                 {
                                     IsStable = true;
                                 }
                                 else
-                                if (this._recvBuffer.Substring(i + 2, 2) == "ST")
+                                if (this.pendingData.Substring(i + 2, 2) == "ST")
                                 {
                                     IsStable = true;
                                 }
@@ -310,9 +310,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     IsStable = false;
                                 }
 
-                                if (this._recvBuffer.Length >= i + 30)
+                                if (this.pendingData.Length >= i + 30)
                                 {
-                                    hexStr = this._recvBuffer.Substring(i + 4, 14);
+                                    hexStr = this.pendingData.Substring(i + 4, 14);
                                     byte[] bytes = new byte[7];
                                     bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                     bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -323,8 +323,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     bytes[6] = Convert.ToByte(hexStr.Substring(12, 2), 16);
 
                                     string kk = System.Text.Encoding.Default.GetString(bytes);
-                                    stable2 = this._recvBuffer.Substring(i + 18, 2);
-                                    stable1 = this._recvBuffer.Substring(i + 20, 2);
+                                    stable2 = this.pendingData.Substring(i + 18, 2);
+                                    stable1 = this.pendingData.Substring(i + 20, 2);
                                     if (decimal.TryParse(kk.Replace("+", "").Replace(".", ""), out ww1))
                                     {
                                         if (IsStable)
@@ -358,7 +358,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         weight = 0;
                                         e = 1;
                                     }
-                                    this._recvBuffer = this._recvBuffer.Substring(i + 30);
+                                    this.pendingData = this.pendingData.Substring(i + 30);
                                 }
                             }
                         }
@@ -366,23 +366,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     case "KSiR6_5":
                         // This branch caps the buffer at 100 characters and waits for 62 before
                         // searching for "ST".
-                        if (this._recvBuffer.Length >= 100)
-                            this._recvBuffer = "";
-                        this._recvBuffer = this._recvBuffer + recestr;
-                        if (this._recvBuffer.Length >= 62)
+                        if (this.pendingData.Length >= 100)
+                            this.pendingData = "";
+                        this.pendingData = this.pendingData + recestr;
+                        if (this.pendingData.Length >= 62)
                         {
-                            i = this._recvBuffer.IndexOf("ST");
+                            i = this.pendingData.IndexOf("ST");
                             if (i < 0)
                             {
                                 weight = 0;
                                 e = 1;
                             }
-                            else if (this._recvBuffer.Length >= i + 20)
+                            else if (this.pendingData.Length >= i + 20)
                             {
                                 // Seven hex pairs starting four characters after "ST" are read as
                                 // text and used unscaled. There is no stability or flag check in
                                 // this branch.
-                                hexStr = this._recvBuffer.Substring(i + 4, 14);
+                                hexStr = this.pendingData.Substring(i + 4, 14);
                                 byte[] bytes = new byte[7];
                                 bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                 bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -401,7 +401,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     weight = 0;
                                     e = 1;
                                 }
-                                this._recvBuffer = this._recvBuffer.Substring(i + 30+28);
+                                this.pendingData = this.pendingData.Substring(i + 30+28);
                             }
 
                         }
@@ -411,21 +411,21 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // to it.
                         if (recestr.Contains("ST"))
                         {
-                            this._recvBuffer = recestr;
+                            this.pendingData = recestr;
                         }
                         else
                         {
-                            this._recvBuffer = this._recvBuffer + recestr;
+                            this.pendingData = this.pendingData + recestr;
                         }
-                        Log4NetService.NotesToFile3("通讯日志：" + this._recvBuffer, _sysConfig.ElecComLog);
+                        Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
 
-                        this._recvBuffer = this._recvBuffer + recestr;
-                        if (this._recvBuffer.Length >= 62)
+                        this.pendingData = this.pendingData + recestr;
+                        if (this.pendingData.Length >= 62)
                         {
                             // The weight is located from the "wn" marker. "ST" only has to be
                             // present somewhere, and with no "wn" the call returns 0 and waits.
-                            int n = this._recvBuffer.IndexOf("wn");
-                            i = this._recvBuffer.IndexOf("ST");
+                            int n = this.pendingData.IndexOf("wn");
+                            i = this.pendingData.IndexOf("ST");
                             if (i < 0)
                             {
                                 weight = 0;
@@ -433,7 +433,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (this._recvBuffer.Length >= 62 && n >= 0)
+                                if (this.pendingData.Length >= 62 && n >= 0)
                                 {
                                     // This inner try turns any substring or hex-conversion failure
                                     // into a decided zero, so the exception never reaches the
@@ -442,7 +442,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     {
                                         // The digits are seven hex pairs at n+22 to n+35, and the
                                         // unit flag sits just before them at n+20.
-                                        hexStr = this._recvBuffer.Substring(n +  22, 14);
+                                        hexStr = this.pendingData.Substring(n +  22, 14);
                                         byte[] bytes = new byte[7];
                                         bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                         bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -454,7 +454,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         string kk = System.Text.Encoding.Default.GetString(bytes);
                                        
-                                        if (this._recvBuffer.Substring(n + 20, 2) == "00")
+                                        if (this.pendingData.Substring(n + 20, 2) == "00")
                                         {
                                             unit = "kg";
                                         }
@@ -485,7 +485,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         // The buffer is emptied after any decided frame, so no
                                         // leftover text carries into the next call.
-                                        this._recvBuffer = "";
+                                        this.pendingData = "";
                                     }
                                     catch
                                     {
@@ -499,21 +499,21 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // if no frame was decided on this call.
                         if (recestr.Contains("ST"))
                         {
-                            this._recvBuffer = "";
+                            this.pendingData = "";
                         }
                         break;
                     case "KSiR6_5C":
                         // This branch caps the buffer at 50 characters and needs 42 before
                         // parsing.
-                        if (this._recvBuffer.Length >= 50)
-                            this._recvBuffer = "";
-                        this._recvBuffer = this._recvBuffer + recestr;
-                        Log4NetService.NotesToFile3("通讯日志：" + this._recvBuffer, _sysConfig.ElecComLog);
+                        if (this.pendingData.Length >= 50)
+                            this.pendingData = "";
+                        this.pendingData = this.pendingData + recestr;
+                        Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
 
-                        this._recvBuffer = this._recvBuffer + recestr;
-                        if (this._recvBuffer.Length >= 42)
+                        this.pendingData = this.pendingData + recestr;
+                        if (this.pendingData.Length >= 42)
                         {
-                            i = this._recvBuffer.IndexOf("ST");
+                            i = this.pendingData.IndexOf("ST");
                             if (i < 0)
                             {
                                 weight = 0;
@@ -521,14 +521,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (this._recvBuffer.Length >= 42)
+                                if (this.pendingData.Length >= 42)
                                 {
                                     try
                                     {
                                         // The digits are read from fixed offsets at the start of
                                         // the buffer, not relative to the "ST" position. "ST" only
                                         // needs to appear somewhere in the buffer.
-                                        hexStr = this._recvBuffer.Substring(2, 14);
+                                        hexStr = this.pendingData.Substring(2, 14);
                                         byte[] bytes = new byte[7];
                                         bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                         bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -540,7 +540,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         string kk = System.Text.Encoding.Default.GetString(bytes);
 
-                                        if (this._recvBuffer.Substring(0, 2) == "OL")
+                                        if (this.pendingData.Substring(0, 2) == "OL")
                                         {
                                             unit = "kg";
                                         }
@@ -571,7 +571,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         // The buffer is cleared after every decided frame in this
                                         // branch.
-                                        this._recvBuffer = "";
+                                        this.pendingData = "";
                                     }
                                     catch
                                     {
@@ -583,7 +583,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         if (recestr.Contains("ST"))
                         {
-                            this._recvBuffer = "";
+                            this.pendingData = "";
                         }
                         break;
                     case "751912V":
@@ -592,18 +592,18 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // "HD" anchors the frame.
                         if (recestr.Contains("HD"))
                         {
-                            this._recvBuffer = recestr;
+                            this.pendingData = recestr;
                         }
                         else
                         {
-                            this._recvBuffer = this._recvBuffer + recestr;
+                            this.pendingData = this.pendingData + recestr;
                         }
-                        Log4NetService.NotesToFile3("通讯日志：" + this._recvBuffer, _sysConfig.ElecComLog);
+                        Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
 
-                        this._recvBuffer = this._recvBuffer + recestr;
-                        if (this._recvBuffer.Length >= 36)
+                        this.pendingData = this.pendingData + recestr;
+                        if (this.pendingData.Length >= 36)
                         {
-                            i = this._recvBuffer.IndexOf("HD");
+                            i = this.pendingData.IndexOf("HD");
                             if (i < 0)
                             {
                                 weight = 0;
@@ -611,13 +611,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (this._recvBuffer.Length >= 36)
+                                if (this.pendingData.Length >= 36)
                                 {
                                     try
                                     {
                                         // Seven hex pairs starting 14 characters after "HD" hold
                                         // the digit text.
-                                        hexStr = this._recvBuffer.Substring(i +14, 14);
+                                        hexStr = this.pendingData.Substring(i +14, 14);
                                         byte[] bytes = new byte[7];
                                         bytes[0] = Convert.ToByte(hexStr.Substring(0, 2), 16);
                                         bytes[1] = Convert.ToByte(hexStr.Substring(2, 2), 16);
@@ -629,7 +629,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         string kk = System.Text.Encoding.Default.GetString(bytes);
 
-                                        if (this._recvBuffer.Substring(i+12, 2) == "-")
+                                        if (this.pendingData.Substring(i+12, 2) == "-")
                                         {
                                             unit = "kg";
                                         }
@@ -658,7 +658,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         // The buffer is emptied once a reading or a zero has been
                                         // decided.
-                                        this._recvBuffer = "";
+                                        this.pendingData = "";
                                     }
                                     catch
                                     {
@@ -672,7 +672,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // "ST", independent of the "HD" marker.
                         if (recestr.Contains("ST"))
                         {
-                            this._recvBuffer = "";
+                            this.pendingData = "";
                         }
                         break;
 
@@ -683,48 +683,48 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // buffer. A chunk with "ST" elsewhere is appended.
                         if (recestr.StartsWith("ST"))
                         {
-                            this._recvBuffer = recestr;
+                            this.pendingData = recestr;
                         }
                         else
                         {
-                            this._recvBuffer = this._recvBuffer + recestr;
+                            this.pendingData = this.pendingData + recestr;
                         }
-                        Log4NetService.NotesToFile3("通讯日志：" + this._recvBuffer, _sysConfig.ElecComLog);
+                        Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
                         // Twenty characters is the shortest frame this layout reads, so shorter
                         // buffers return 0 and wait.
-                        if (this._recvBuffer.Length >= 20)
+                        if (this.pendingData.Length >= 20)
                         {
                             // Characters 4 and 5 hold a length byte num, and a full frame needs
                             // 2*num+6 characters. For example, num 0x07 needs 20 characters and
                             // num 0x0F needs 36.
-                            int num = Int32.Parse(this._recvBuffer.Substring(4, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
-                            if (this._recvBuffer.Length >= (2 * num + 6))
+                            int num = Int32.Parse(this.pendingData.Substring(4, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
+                            if (this.pendingData.Length >= (2 * num + 6))
                             {
                                 // Characters 6 and 7 select the frame type: "00" is the short
                                 // seven-byte form and "10" is the long fifteen-byte form.
-                                if (this._recvBuffer.Substring(6, 2) == "00")
+                                if (this.pendingData.Substring(6, 2) == "00")
                                 {
                                     // The seven bytes from the length byte up to character 17 are
                                     // checksummed and compared with the byte at characters 18 and
                                     // 19. On a mismatch, e stays 0.
                                     byte[] bytes ={
-              HexStrToByte(this._recvBuffer.Substring(4, 2)),
-              HexStrToByte(this._recvBuffer.Substring(6, 2)),
-              HexStrToByte(this._recvBuffer.Substring(8, 2)),
-              HexStrToByte(this._recvBuffer.Substring(10, 2)),
-              HexStrToByte(this._recvBuffer.Substring(12, 2)),
-              HexStrToByte(this._recvBuffer.Substring(14, 2)),
-              HexStrToByte(this._recvBuffer.Substring(16, 2))
+              GetHexValue(this.pendingData.Substring(4, 2)),
+              GetHexValue(this.pendingData.Substring(6, 2)),
+              GetHexValue(this.pendingData.Substring(8, 2)),
+              GetHexValue(this.pendingData.Substring(10, 2)),
+              GetHexValue(this.pendingData.Substring(12, 2)),
+              GetHexValue(this.pendingData.Substring(14, 2)),
+              GetHexValue(this.pendingData.Substring(16, 2))
                     };
-                                    byte b = HexStrToByte(this._recvBuffer.Substring(18, 2));
-                                    if (GetCheckSum(bytes) == b)
+                                    byte b = GetHexValue(this.pendingData.Substring(18, 2));
+                                    if (SumCheck(bytes) == b)
                                     {
                                         // The weight is a three-byte hex number at characters 12
                                         // to 17, divided by 1000. "0004D2" is 1234, giving 1.234,
                                         // or -1.234 when characters 10 and 11 read "2D". The
                                         // largest value, FFFFFF, gives 16777.215.
-                                        hexStr = this._recvBuffer.Substring(12, 6);
-                                        if (this._recvBuffer.Substring(10, 2) == "2D")
+                                        hexStr = this.pendingData.Substring(12, 6);
+                                        if (this.pendingData.Substring(10, 2) == "2D")
                                         {
                                             weight = 0 - (decimal)Int32.Parse(hexStr, System.Globalization.NumberStyles.AllowHexSpecifier) / 1000;
                                         }
@@ -738,30 +738,30 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // The long frame checksums the fifteen bytes at characters 4 to 33
                                 // against the byte at 34 and 35. The weight sits at the same
                                 // offsets as in the short form.
-                                if (this._recvBuffer.Substring(6, 2) == "10" && this._recvBuffer.Length >= (2 * num + 6))
+                                if (this.pendingData.Substring(6, 2) == "10" && this.pendingData.Length >= (2 * num + 6))
                                 {
                                     byte[] bytes ={
-              HexStrToByte(this._recvBuffer.Substring(4, 2)),
-              HexStrToByte(this._recvBuffer.Substring(6, 2)),
-              HexStrToByte(this._recvBuffer.Substring(8, 2)),
-              HexStrToByte(this._recvBuffer.Substring(10, 2)),
-              HexStrToByte(this._recvBuffer.Substring(12, 2)),
-              HexStrToByte(this._recvBuffer.Substring(14, 2)),
-              HexStrToByte(this._recvBuffer.Substring(16, 2)),
-              HexStrToByte(this._recvBuffer.Substring(18, 2)),
-              HexStrToByte(this._recvBuffer.Substring(20, 2)),
-              HexStrToByte(this._recvBuffer.Substring(22, 2)),
-              HexStrToByte(this._recvBuffer.Substring(24, 2)),
-              HexStrToByte(this._recvBuffer.Substring(26, 2)),
-              HexStrToByte(this._recvBuffer.Substring(28, 2)),
-              HexStrToByte(this._recvBuffer.Substring(30, 2)),
-              HexStrToByte(this._recvBuffer.Substring(32, 2))
+              GetHexValue(this.pendingData.Substring(4, 2)),
+              GetHexValue(this.pendingData.Substring(6, 2)),
+              GetHexValue(this.pendingData.Substring(8, 2)),
+              GetHexValue(this.pendingData.Substring(10, 2)),
+              GetHexValue(this.pendingData.Substring(12, 2)),
+              GetHexValue(this.pendingData.Substring(14, 2)),
+              GetHexValue(this.pendingData.Substring(16, 2)),
+              GetHexValue(this.pendingData.Substring(18, 2)),
+              GetHexValue(this.pendingData.Substring(20, 2)),
+              GetHexValue(this.pendingData.Substring(22, 2)),
+              GetHexValue(this.pendingData.Substring(24, 2)),
+              GetHexValue(this.pendingData.Substring(26, 2)),
+              GetHexValue(this.pendingData.Substring(28, 2)),
+              GetHexValue(this.pendingData.Substring(30, 2)),
+              GetHexValue(this.pendingData.Substring(32, 2))
                     };
-                                    byte b = HexStrToByte(this._recvBuffer.Substring(34, 2));
-                                    if (GetCheckSum(bytes) == b)
+                                    byte b = GetHexValue(this.pendingData.Substring(34, 2));
+                                    if (SumCheck(bytes) == b)
                                     {
-                                        hexStr = this._recvBuffer.Substring(12, 6);
-                                        if (this._recvBuffer.Substring(10, 2) == "2D")
+                                        hexStr = this.pendingData.Substring(12, 6);
+                                        if (this.pendingData.Substring(10, 2) == "2D")
                                         {
                                             weight = 0 - (decimal)Int32.Parse(hexStr, System.Globalization.NumberStyles.AllowHexSpecifier) / 1000;
                                         }

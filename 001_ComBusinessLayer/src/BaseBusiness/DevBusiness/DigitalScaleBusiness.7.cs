@@ -1,9 +1,9 @@
 /*
  * Turns chunks of serial-port text from an electronic scale into a decimal weight and a result
- * code, using the parsing rules of the scale model named in _balanceType. Each call adds one
- * received chunk; many models keep unfinished text in the shared _balanceBuffer field so that a
+ * code, using the parsing rules of the scale model named in ElecName. Each call adds one
+ * received chunk; many models keep unfinished text in the shared pendingData field so that a
  * frame split across several reads can be put back together on later calls. When a frame is
- * complete, the case cuts a fixed-position slice, checks a stability marker where _scaleConfig
+ * complete, the case cuts a fixed-position slice, checks a stability marker where ElecParam
  * asks for one, scales the number (often by 1000 or 100) and clears the buffer. The method returns
  * 1 only when a reading was accepted, and sets weight through the out parameter.
  */
@@ -34,7 +34,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         public int GetBalWeight(string balanceinput, out decimal weight)
         {
             // Holds only the slice of text passed to decimal.TryParse; most cases log it to the
-            // file named by _scaleConfig.ElecComLog before or after parsing.
+            // file named by ElecParam.ElecComLog before or after parsing.
             string weightInput = "";
             decimal weightValue;
             bool isStable = false;
@@ -59,46 +59,46 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             char ch0a = (char)10;//换行0AH
             char ch53 = (char)0x53;//对应字符S
             char ch20 = (char)0x20;//字符空格
-            // One case per supported model. Each case either parses from _balanceBuffer, which
+            // One case per supported model. Each case either parses from pendingData, which
             // holds text kept from earlier calls, or from balanceinput alone, and decides for
             // itself when to append, replace or clear the buffer; that shared buffer is the only
             // state kept between calls.
-            switch (_balanceType)
+            switch (ElecName)
             {
                 #region GenericType1-电子秤通用连续输出
-                // Frame parsing here reads _balanceBuffer before the current chunk is appended, so
+                // Frame parsing here reads pendingData before the current chunk is appended, so
                 // text completed by this chunk is only parsed on the next call, and a chunk that
                 // arrives while a frame is being parsed is discarded when the buffer is cleared.
                 case "GenericType1-电子秤通用连续输出":
                     //以GenericType1-电子秤通用连续输出格式解析重量信息
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
                     // Both marker pairs only have to appear somewhere in the buffer; their order
                     // and the distance between them are not checked.
-                    nIndex = _balanceBuffer.IndexOf(chSTX.ToString() + chSTX2.ToString());
-                    nIndex2 = _balanceBuffer.IndexOf(chSTX3.ToString() + chSTX4.ToString());
+                    nIndex = pendingData.IndexOf(chSTX.ToString() + chSTX2.ToString());
+                    nIndex2 = pendingData.IndexOf(chSTX3.ToString() + chSTX4.ToString());
                     if (nIndex >= 0 && nIndex2 >= 0)
                     {
                         // The weight starts three characters after the start of the 01H 02H pair
                         // (the pair plus one more character) and is seven characters long. For
                         // example, with the pair at index 0 in a 15-character buffer, 15 - 0 - 3 =
                         // 12 >= 7, and characters 3 to 9 are read.
-                        if (_balanceBuffer.Length - nIndex - 3 >= 7)
+                        if (pendingData.Length - nIndex - 3 >= 7)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 3, 7);
+                            weightInput = pendingData.Substring(nIndex + 3, 7);
                             // A GetWeightStabilizeMode of "0" accepts every frame; any other
                             // setting requires the text "ST,GS," somewhere in the buffer before a
                             // reading counts.
-                            if (_scaleConfig.GetWeightStabilizeMode == "0")
+                            if (ElecParam.GetWeightStabilizeMode == "0")
                             {
                                 isStable = true;
                             }
                             else
                             {
-                                if (_balanceBuffer.IndexOf("ST,GS,") >= 0)
+                                if (pendingData.IndexOf("ST,GS,") >= 0)
                                 {
                                     isStable = true;
                                 }
@@ -108,7 +108,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                             }
 
-                            Log4NetService.NotesToFile3("weighteStr:" + weightInput, _scaleConfig.ElecComLog);
+                            Log4NetService.NotesToFile3("weighteStr:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 if (isStable)
@@ -116,7 +116,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     // Turns grams into kilograms when the buffer says "kg" but not
                                     // "10kg": a slice of "0001250" parses to 1250 and becomes
                                     // 1.250. Any text containing "10kg" keeps the raw value.
-                                    if (_balanceBuffer.IndexOf("kg") >= 0 && _balanceBuffer.IndexOf("10kg") < 0)
+                                    if (pendingData.IndexOf("kg") >= 0 && pendingData.IndexOf("10kg") < 0)
                                     {
                                         weightValue = Math.Round(weightValue / 1000, 3);
                                     }
@@ -124,13 +124,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     isResult = 1;
                                     // Clearing after success means the next frame has to be built
                                     // from scratch, beginning with the chunk of the next call.
-                                    _balanceBuffer = "";
+                                    pendingData = "";
                                 }
                                 else
                                 {
                                     // An unstable frame is dropped completely, not kept, so the
                                     // method returns 0 and waits for a fresh frame.
-                                    _balanceBuffer = "";
+                                    pendingData = "";
                                     break;
                                 }
                                 break;
@@ -140,7 +140,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // A slice that does not parse, for example one with spaces inside
                                 // or a marker character, clears the buffer and returns 0 with
                                 // weight 0.
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 weight = 0m;
                             }
                             break;
@@ -150,7 +150,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // Both markers are present but fewer than seven characters follow the
                             // weight offset, so the chunk is appended and the frame is tried again
                             // on the next call.
-                            _balanceBuffer += balanceinput;
+                            pendingData += balanceinput;
                             break;
                         }
                     }
@@ -159,7 +159,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // Without both marker pairs the chunk is simply stored; the 50-character
                         // cap above is the only thing that throws away text that never forms a
                         // frame.
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -169,25 +169,25 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // but takes the parsed number as it is, with no "kg" division.
                 case "GenericType2-电子秤通用请求输出":
                     //以GenericType1-电子秤通用连续输出格式解析重量信息
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf(chSTX.ToString() + chSTX2.ToString());
-                    nIndex2 = _balanceBuffer.IndexOf(chSTX3.ToString() + chSTX4.ToString());
+                    nIndex = pendingData.IndexOf(chSTX.ToString() + chSTX2.ToString());
+                    nIndex2 = pendingData.IndexOf(chSTX3.ToString() + chSTX4.ToString());
                     if (nIndex >= 0 && nIndex2 >= 0)
                     {
-                        if (_balanceBuffer.Length - nIndex - 3 >= 7)
+                        if (pendingData.Length - nIndex - 3 >= 7)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 3, 7);
-                            if (_scaleConfig.GetWeightStabilizeMode == "0")
+                            weightInput = pendingData.Substring(nIndex + 3, 7);
+                            if (ElecParam.GetWeightStabilizeMode == "0")
                             {
                                 isStable = true;
                             }
                             else
                             {
-                                if (_balanceBuffer.IndexOf("ST,GS,") >= 0)
+                                if (pendingData.IndexOf("ST,GS,") >= 0)
                                 {
                                     isStable = true;
                                 }
@@ -196,38 +196,38 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     isStable = false;
                                 }
                             }
-                            Log4NetService.NotesToFile3("weighteStr:" + weightInput, _scaleConfig.ElecComLog);
+                            Log4NetService.NotesToFile3("weighteStr:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 if (isStable)
                                 {
                                     weight = weightValue;
                                     isResult = 1;
-                                    _balanceBuffer = "";
+                                    pendingData = "";
                                 }
                                 else
                                 {
-                                    _balanceBuffer = "";
+                                    pendingData = "";
                                     break;
                                 }
                                 break;
                             }
                             else
                             {
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 weight = 0m;
                             }
                             break;
                         }
                         else
                         {
-                            _balanceBuffer += balanceinput;
+                            pendingData += balanceinput;
                             break;
                         }
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -260,36 +260,36 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // an 'S', the new chunk replaces it; otherwise the chunk is appended, so text
                 // before the first 'S' gathers with no size cap.
                 case "SomnetSM800":
-                    nIndex = _balanceBuffer.IndexOf(ch53);
+                    nIndex = pendingData.IndexOf(ch53);
                     if (nIndex >= 0)
                     {
-                        _balanceBuffer = balanceinput;
+                        pendingData = balanceinput;
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     // A frame is only tried once the buffer holds both an 'S' and a space (0x20);
                     // until then the chunk stays buffered and the method returns 0.
-                    if (_balanceBuffer.IndexOf(ch53) >= 0 && _balanceBuffer.IndexOf(ch20) >= 0)
+                    if (pendingData.IndexOf(ch53) >= 0 && pendingData.IndexOf(ch20) >= 0)
                     {
-                        nIndex = _balanceBuffer.IndexOf(ch53);
+                        nIndex = pendingData.IndexOf(ch53);
                         // Only the total length of the buffer is checked, not the length after the
                         // 'S'. The weight is the five characters starting three past the 'S': with
                         // 'S' at index 0, characters 3 to 7 are parsed as the raw value.
-                        if (_balanceBuffer.Length >= 12)
+                        if (pendingData.Length >= 12)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 3, 5);
+                            weightInput = pendingData.Substring(nIndex + 3, 5);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = weightValue;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
@@ -298,7 +298,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // A buffer shorter than 12 characters is thrown away even though it
                             // contains the 'S' and the space, so this model needs the whole frame
                             // within the buffered text.
-                            _balanceBuffer = "";
+                            pendingData = "";
                             break;
                         }
                     }
@@ -313,39 +313,39 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // differ only in slice length, offset and divisor.
                 case "SomnetSM803":
                     //以SomnetSM803格式解析重量信息
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        Log4NetService.NotesToFile3("weightStr:" + _balanceBuffer, _scaleConfig.ElecComLog);
+                        Log4NetService.NotesToFile3("weightStr:" + pendingData, ElecParam.ElecComLog);
                         // Makes sure five characters exist from one past the start of the match.
                         // With the match at index 10 in a 20-character buffer, 20 - 10 - 1 = 9 >=
                         // 5, and characters 11 to 15 form the slice.
-                        if (_balanceBuffer.Length - nIndex - 1 >= 5)
+                        if (pendingData.Length - nIndex - 1 >= 5)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 1, 5);
+                            weightInput = pendingData.Substring(nIndex + 1, 5);
                             Log4NetService.NotesToFile2("weight:" + weightInput);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 // Divides by 1000 with no rounding, so a parsed 2500 becomes 2.5.
                                 weight = weightValue / 1000;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
                         // The match was found but the slice would run past the end of the buffer,
                         // so the chunk is appended and the read is tried again on the next call.
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else
@@ -358,7 +358,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -369,33 +369,33 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // the buffer and returns 0.
                 case "SomnetSM804":
                     //以SomnetSM804格式解析重量信息
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        Log4NetService.NotesToFile3("weightStr:" + _balanceBuffer, _scaleConfig.ElecComLog);
-                        if (_balanceBuffer.Length - nIndex - 1 >= 7)
+                        Log4NetService.NotesToFile3("weightStr:" + pendingData, ElecParam.ElecComLog);
+                        if (pendingData.Length - nIndex - 1 >= 7)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 1, 7);
+                            weightInput = pendingData.Substring(nIndex + 1, 7);
                             Log4NetService.NotesToFile2("weight:" + weightInput);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = weightValue;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else
@@ -404,7 +404,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -414,25 +414,25 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // characters long; the check Length - nIndex - 1 >= 8 is the same as needing nine
                 // characters from nIndex on.
                 case "SomnetSM812"://SomnetSM812新型号电子秤
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        if (_balanceBuffer.Length - nIndex - 1 >= 8)
+                        if (pendingData.Length - nIndex - 1 >= 8)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex, 9);
-                            Log4NetService.NotesToFile3("weight:" + weightInput, _scaleConfig.ElecComLog);
+                            weightInput = pendingData.Substring(nIndex, 9);
+                            Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 // The divisor of 100 puts two decimals on the raw value: a parsed
                                 // 1234 becomes 12.34.
                                 weight = weightValue / 100;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
@@ -442,11 +442,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // return 0 in the same situation.
                                 weight = 0m;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else//如果电子秤的数据不包含重量单位，使用!分割，为确保数据完整性，手动补齐!
@@ -455,7 +455,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -464,34 +464,34 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Reads six characters from one past the match and divides by 1000; for example,
                 // 001500 becomes 1.5. A parse failure returns 1 with a weight of 0.
                 case "SomnetSM813"://SomnetSM813新型号电子秤
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        if (_balanceBuffer.Length - nIndex - 1 >= 6)
+                        if (pendingData.Length - nIndex - 1 >= 6)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 1, 6);
-                            Log4NetService.NotesToFile3("weight:" + weightInput, _scaleConfig.ElecComLog);
+                            weightInput = pendingData.Substring(nIndex + 1, 6);
+                            Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = weightValue / 1000;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
                                 weight = 0m;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else//如果电子秤的数据不包含重量单位，使用!分割，为确保数据完整性，手动补齐!
@@ -500,7 +500,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -509,34 +509,34 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Same slice as SomnetSM813, six characters from one past the match, but divides
                 // by 100, so 001500 becomes 15.
                 case "SomnetSM814"://SomnetSM814新型号电子秤
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        if (_balanceBuffer.Length - nIndex - 1 >= 6)
+                        if (pendingData.Length - nIndex - 1 >= 6)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 1, 6);
-                            Log4NetService.NotesToFile3("weight:" + weightInput, _scaleConfig.ElecComLog);
+                            weightInput = pendingData.Substring(nIndex + 1, 6);
+                            Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = weightValue / 100;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
                                 weight = 0m;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else//如果电子秤的数据不包含重量单位，使用!分割，为确保数据完整性，手动补齐!
@@ -545,7 +545,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -554,36 +554,36 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Unlike the other capped cases, hitting 50 characters only empties the buffer and
                 // does not leave the case, so the current chunk is still handled below.
                 case "SomnetSM835"://SomnetSM835新型号电子秤
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                     }
                     // An empty or whitespace-only buffer is seeded with the current chunk, so a
                     // one-chunk frame can be parsed on the same call.
-                    if (string.IsNullOrWhiteSpace(_balanceBuffer))
+                    if (string.IsNullOrWhiteSpace(pendingData))
                     {
-                        _balanceBuffer = balanceinput;
+                        pendingData = balanceinput;
                     }
                     // A '?' anywhere in the buffer marks a complete frame; everything after the
                     // first two characters is parsed and divided by 100, so a buffer whose tail
                     // after those two characters is "1234" gives 12.34. A parse failure returns 1
                     // with weight 0.
-                    if (_balanceBuffer.IndexOf("?") >= 0)
+                    if (pendingData.IndexOf("?") >= 0)
                     {
-                        weightInput = _balanceBuffer.Substring(2);
-                        Log4NetService.NotesToFile3("weight:" + weightInput, _scaleConfig.ElecComLog);
+                        weightInput = pendingData.Substring(2);
+                        Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
                             weight = weightValue / 100;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                             break;
                         }
                         else
                         {
                             weight = 0m;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                             break;
                         }
                     }
@@ -593,7 +593,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -602,34 +602,34 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Reads five characters from one past the match and divides by 1000, so a parsed
                 // 12345 becomes 12.345; a parse failure returns 1 with weight 0.
                 case "SomnetSM837"://SomnetSM837新型号电子秤
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        if (_balanceBuffer.Length - nIndex - 1 >= 5)
+                        if (pendingData.Length - nIndex - 1 >= 5)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 1, 5);
-                            Log4NetService.NotesToFile3("weight:" + weightInput, _scaleConfig.ElecComLog);
+                            weightInput = pendingData.Substring(nIndex + 1, 5);
+                            Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = weightValue / 1000;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
                                 weight = 0m;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else//如果电子秤的数据不包含重量单位，使用!分割，为确保数据完整性，手动补齐!
@@ -638,7 +638,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -648,34 +648,34 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // taken is six long; the parsed value is divided by 1000, and a parse failure
                 // returns 1 with weight 0.
                 case "SomnetSM838"://SomnetSM838新型号电子秤
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.IndexOf("kg,gu");
+                    nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        if (_balanceBuffer.Length - nIndex - 1 >= 5)
+                        if (pendingData.Length - nIndex - 1 >= 5)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 1, 6);
-                            Log4NetService.NotesToFile3("weight:" + weightInput, _scaleConfig.ElecComLog);
+                            weightInput = pendingData.Substring(nIndex + 1, 6);
+                            Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = weightValue / 1000;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
                                 weight = 0m;
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                     else//如果电子秤的数据不包含重量单位，使用!分割，为确保数据完整性，手动补齐!
@@ -684,7 +684,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -704,7 +704,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // reverses to "-00012.5", which gives -12.5.
                         Array.Reverse(arrChar);
                         weightInput = new string(arrChar);
-                        Log4NetService.NotesToFile3("weightStr:" + weightInput, _scaleConfig.ElecComLog);
+                        Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
                         dir = 1;
                         if (weightInput.Substring(0, 1) == "-")
                         {
@@ -721,7 +721,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     // The buffer only mirrors the latest chunk for this model; a parse failure or
                     // a missing 'G' leaves isResult at 0 and weight at 0.
-                    _balanceBuffer = balanceinput;
+                    pendingData = balanceinput;
                     break;
                 #endregion
 
@@ -729,33 +729,33 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Looks for the last 0AH 0DH pair in the buffer, so when several frames have
                 // gathered, the most recent one is used.
                 case "SomnetSM830":
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
-                    nIndex = _balanceBuffer.LastIndexOf(ch0a.ToString() + ch0d.ToString());
+                    nIndex = pendingData.LastIndexOf(ch0a.ToString() + ch0d.ToString());
                     if (nIndex >= 0)
                     {
                         // Needs the two-character pair plus six digits: with the pair at index 4
                         // in a 12-character buffer, 12 - 4 = 8, and characters 6 to 11 are parsed.
                         // A parsed 1250 is rounded to three places as 1.250.
-                        if (_balanceBuffer.Length - nIndex >= 8)
+                        if (pendingData.Length - nIndex >= 8)
                         {
-                            weightInput = _balanceBuffer.Substring(nIndex + 2, 6);
-                            Log4NetService.NotesToFile3("weightStr:" + weightInput, _scaleConfig.ElecComLog);
+                            weightInput = pendingData.Substring(nIndex + 2, 6);
+                            Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
                                 weight = Math.Round(weightValue / 1000, 3);
                                 isResult = 1;
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 break;
                             }
                             else
                             {
                                 // A slice that does not parse also goes to the general log, and
                                 // the buffer is cleared so the next frame starts fresh.
-                                _balanceBuffer = "";
+                                pendingData = "";
                                 Log4NetService.NotesToFile("weightStr:" + weightInput);
                             }
 
@@ -763,13 +763,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         else
                         {
-                            _balanceBuffer += balanceinput;
+                            pendingData += balanceinput;
                             break;
                         }
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -778,34 +778,34 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Unlike the buffer-first cases, the 0AH 0DH test is run on the new chunk, so a
                 // frame is handled on the call that completes it.
                 case "SomnetSM895":
-                    if (_balanceBuffer.Length >= 50)
+                    if (pendingData.Length >= 50)
                     {
-                        _balanceBuffer = "";
+                        pendingData = "";
                         break;
                     }
                     if (balanceinput.IndexOf(ch0a.ToString() + ch0d.ToString()) >= 0)
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         // The first pair in the combined buffer is used, and the eight characters
                         // after it are the weight; with the pair at index 0, characters 2 to 9 are
                         // read.
-                        nIndex = _balanceBuffer.IndexOf(ch0a.ToString() + ch0d.ToString());
+                        nIndex = pendingData.IndexOf(ch0a.ToString() + ch0d.ToString());
 
-                        weightInput = _balanceBuffer.Substring(nIndex + 2, 8);
-                        Log4NetService.NotesToFile3("weightStr:" + weightInput, _scaleConfig.ElecComLog);
+                        weightInput = pendingData.Substring(nIndex + 2, 8);
+                        Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
 
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
                             // The unit comes from configuration, not from the frame: "kg" or "千克"
                             // turns grams into kilograms with three-place rounding, so 1250
                             // becomes 1.250, and any other unit keeps the raw value.
-                            if (_scaleConfig.WeightUnit == "kg" || _scaleConfig.WeightUnit == "千克")
+                            if (ElecParam.WeightUnit == "kg" || ElecParam.WeightUnit == "千克")
                             {
                                 weightValue = Math.Round(weightValue / 1000, 3);
                             }
                             weight = weightValue;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                         }
                         // A parse failure leaves the buffer as it is, so the next call starts from
                         // that text; only the 50-character cap above ever clears it in that case.
@@ -813,7 +813,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -825,12 +825,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 case "PBIS50":
                     if (balanceinput.IndexOf(ch0a.ToString() + ch0d.ToString()) >= 0)
                     {
-                        _balanceBuffer += balanceinput;
-                        weightInput = _balanceBuffer.Substring(0, 4);
+                        pendingData += balanceinput;
+                        weightInput = pendingData.Substring(0, 4);
                         Log4NetService.NotesToFile2("weightStr:" + weightInput);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
-                            if (_scaleConfig.WeightUnit == "kg" || _scaleConfig.WeightUnit == "千克")
+                            if (ElecParam.WeightUnit == "kg" || ElecParam.WeightUnit == "千克")
                             {
                                 // Same configured-unit rule as SomnetSM895: a parsed 1250 with a
                                 // unit of kg becomes 1.250.
@@ -838,13 +838,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             weight = weightValue;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                         }
                         break;
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -855,24 +855,24 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 case "CA80":
                     if (balanceinput.IndexOf(ch0a.ToString() + ch0d.ToString()) >= 0)
                     {
-                        _balanceBuffer += balanceinput;
-                        weightInput = _balanceBuffer.Substring(0, 5);
+                        pendingData += balanceinput;
+                        weightInput = pendingData.Substring(0, 5);
                         Log4NetService.NotesToFile2("weightStr:" + weightInput);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
-                            if (_scaleConfig.WeightUnit == "kg" || _scaleConfig.WeightUnit == "千克")
+                            if (ElecParam.WeightUnit == "kg" || ElecParam.WeightUnit == "千克")
                             {
                                 weightValue = Math.Round(weightValue / 1000, 3);
                             }
                             weight = weightValue;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                         }
                         break;
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         break;
                     }
                 #endregion
@@ -907,7 +907,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     nIndex = balanceinput.IndexOf("010200");
                     // The "010300" marker is only accepted as a fallback when the configured
                     // WeightAuto text contains "SomnetSM818I".
-                    if (nIndex < 0 && _scaleConfig.WeightAuto.Contains("SomnetSM818I"))
+                    if (nIndex < 0 && ElecParam.WeightAuto.Contains("SomnetSM818I"))
                     {
                         nIndex = balanceinput.IndexOf("010300");
                     }
@@ -935,16 +935,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Tests the text buffered by earlier calls, before this chunk is added. A frame
                 // needs "010200" somewhere and at least 11 characters in all.
                 case "YASAA":
-                    if (_balanceBuffer.IndexOf("010200") >= 0 && _balanceBuffer.Length >= 11)
+                    if (pendingData.IndexOf("010200") >= 0 && pendingData.Length >= 11)
                     {
                         // Because the outer test already requires "010200", both branches find it
                         // and isStable is always true here, whatever the stabilize mode.
-                        if (_scaleConfig.GetWeightStabilizeMode == "0")
+                        if (ElecParam.GetWeightStabilizeMode == "0")
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex < 0)
                             {
-                                nIndex = _balanceBuffer.IndexOf("010300");
+                                nIndex = pendingData.IndexOf("010300");
                             }
                             if (nIndex >= 0)
                             {
@@ -957,7 +957,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         else
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex >= 0)
                             {
                                 isStable = true;
@@ -972,7 +972,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // The weight is taken from the start of the buffer, not from the
                             // marker: characters 4 to 9 of the first 11. For example, "0001234"
                             // starting at index 4 would give 001234 parsed as 1234.
-                            weightInput = _balanceBuffer.Substring(0, 11);
+                            weightInput = pendingData.Substring(0, 11);
                             if (!string.IsNullOrWhiteSpace(weightInput))
                             {
                                 weightInput = weightInput.Substring(4, 6);
@@ -980,17 +980,17 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 {
                                     weight = weightValue;
                                     isResult = 1;
-                                    Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), _scaleConfig.ElecComLog);
+                                    Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), ElecParam.ElecComLog);
                                 }
                             }
                         }
                         // Once a frame is recognised, the buffer is cleared whether or not the
                         // slice parsed, so a bad frame is dropped and not retried.
-                        _balanceBuffer = "";
+                        pendingData = "";
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -999,14 +999,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Same structure as YASAA, with a 19-character minimum. Here too the outer
                 // "010200" test makes isStable always true.
                 case "QS3600":
-                    if (_balanceBuffer.IndexOf("010200") >= 0 && _balanceBuffer.Length >= 19)
+                    if (pendingData.IndexOf("010200") >= 0 && pendingData.Length >= 19)
                     {
-                        if (_scaleConfig.GetWeightStabilizeMode == "0")
+                        if (ElecParam.GetWeightStabilizeMode == "0")
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex < 0)
                             {
-                                nIndex = _balanceBuffer.IndexOf("010300");
+                                nIndex = pendingData.IndexOf("010300");
                             }
                             if (nIndex >= 0)
                             {
@@ -1019,7 +1019,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         else
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex >= 0)
                             {
                                 isStable = true;
@@ -1031,7 +1031,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         if (isStable)
                         {
-                            weightInput = _balanceBuffer.Substring(0, 17);
+                            weightInput = pendingData.Substring(0, 17);
                             if (!string.IsNullOrWhiteSpace(weightInput))
                             {
                                 // The weight is characters 6 to 13 of the buffer's first 17.
@@ -1042,15 +1042,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 {
                                     weight = weightValue;
                                     isResult = 1;
-                                    Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), _scaleConfig.ElecComLog);
+                                    Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), ElecParam.ElecComLog);
                                 }
                             }
                         }
-                        _balanceBuffer = "";
+                        pendingData = "";
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -1060,18 +1060,18 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // YASAA, no marker is required to get this far, so the stability check below can
                 // reject a frame.
                 case "VFXD06c":
-                    if (_balanceBuffer.IndexOf(ch0d.ToString()) >= 0 && _balanceBuffer.Length >= 16)
+                    if (pendingData.IndexOf(ch0d.ToString()) >= 0 && pendingData.Length >= 16)
                     {
-                        Log4NetService.NotesToFile3("weightStr:" + _balanceBuffer, _scaleConfig.ElecComLog);
+                        Log4NetService.NotesToFile3("weightStr:" + pendingData, ElecParam.ElecComLog);
                         // Mode "0" accepts a frame with either "010200" or "010300"; any other
                         // mode accepts only "010200". A frame with neither marker is dropped with
                         // a result of 0.
-                        if (_scaleConfig.GetWeightStabilizeMode == "0")
+                        if (ElecParam.GetWeightStabilizeMode == "0")
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex < 0)
                             {
-                                nIndex = _balanceBuffer.IndexOf("010300");
+                                nIndex = pendingData.IndexOf("010300");
                             }
                             if (nIndex >= 0)
                             {
@@ -1084,7 +1084,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         else
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex >= 0)
                             {
                                 isStable = true;
@@ -1096,7 +1096,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         if (isStable)
                         {
-                            weightInput = _balanceBuffer.Substring(0, 16);
+                            weightInput = pendingData.Substring(0, 16);
                             if (!string.IsNullOrWhiteSpace(weightInput))
                             {
                                 // The weight is the seven characters from index 6 of the buffer's
@@ -1109,11 +1109,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                             }
                         }
-                        _balanceBuffer = "";
+                        pendingData = "";
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -1122,14 +1122,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Needs 0DH followed by 0AH and at least 18 characters; the stability rule matches
                 // VFXD06c, with "010300" accepted only in mode "0".
                 case "ZS4500":
-                    if (_balanceBuffer.IndexOf(ch0d.ToString() + ch0a.ToString()) >= 0 && _balanceBuffer.Length >= 18)
+                    if (pendingData.IndexOf(ch0d.ToString() + ch0a.ToString()) >= 0 && pendingData.Length >= 18)
                     {
-                        if (_scaleConfig.GetWeightStabilizeMode == "0")
+                        if (ElecParam.GetWeightStabilizeMode == "0")
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex < 0)
                             {
-                                nIndex = _balanceBuffer.IndexOf("010300");
+                                nIndex = pendingData.IndexOf("010300");
                             }
                             if (nIndex >= 0)
                             {
@@ -1142,7 +1142,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         else
                         {
-                            nIndex = _balanceBuffer.IndexOf("010200");
+                            nIndex = pendingData.IndexOf("010200");
                             if (nIndex >= 0)
                             {
                                 isStable = true;
@@ -1154,7 +1154,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         if (isStable)
                         {
-                            weightInput = _balanceBuffer.Substring(0, 16);
+                            weightInput = pendingData.Substring(0, 16);
                             if (!string.IsNullOrWhiteSpace(weightInput))
                             {
                                 // The weight is the eight characters from index 6 of the first 16,
@@ -1168,11 +1168,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                             }
                         }
-                        _balanceBuffer = "";
+                        pendingData = "";
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -1197,8 +1197,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             weight = weightValue;
                             isResult = 1;
                             // Clearing the buffer here only matters to code outside this case,
-                            // because this case never reads _balanceBuffer.
-                            _balanceBuffer = "";
+                            // because this case never reads pendingData.
+                            pendingData = "";
                         }
                     }
                     break;
@@ -1208,7 +1208,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Parses the chunk alone: the seven characters after the first 02H, with
                 // surrounding spaces trimmed, form the weight in grams.
                 case "XK3118-XT2":
-                    Log4NetService.NotesToFile3("weightStr:" + balanceinput, _scaleConfig.ElecComLog);
+                    Log4NetService.NotesToFile3("weightStr:" + balanceinput, ElecParam.ElecComLog);
                     nIndex = balanceinput.IndexOf(chSTX2.ToString());
                     if (nIndex >= 0)
                     {
@@ -1227,7 +1227,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // Turns grams into kilograms without rounding: 1250 becomes 1.25.
                             weight = weightValue / 1000;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                         }
                     }
                     break;
@@ -1240,9 +1240,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     nIndex = balanceinput.IndexOf(chSTX3.ToString());
                     if (nIndex >= 0)
                     {
-                        _balanceBuffer += balanceinput;
-                        weightInput = _balanceBuffer.Substring(6, 5);
-                        Log4NetService.NotesToFile3("weightStr:" + weightInput, _scaleConfig.ElecComLog);
+                        pendingData += balanceinput;
+                        weightInput = pendingData.Substring(6, 5);
+                        Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
                             weight = weightValue / 1000;
@@ -1251,12 +1251,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // Whatever comes after the 03H in this chunk is kept as the start of the
                         // next frame, so the buffer does not have to be empty for the next frame
                         // to begin.
-                        _balanceBuffer = balanceinput.Substring(nIndex + 1);
+                        pendingData = balanceinput.Substring(nIndex + 1);
                         break;
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -1268,20 +1268,20 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     nIndex = balanceinput.IndexOf(chSTX3.ToString());
                     if (nIndex >= 0)
                     {
-                        _balanceBuffer += balanceinput;
-                        weightInput = _balanceBuffer.Substring(6, 5);
-                        Log4NetService.NotesToFile3("weightStr:" + weightInput, _scaleConfig.ElecComLog);
+                        pendingData += balanceinput;
+                        weightInput = pendingData.Substring(6, 5);
+                        Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
                             weight = weightValue / 1000;
                             isResult = 1;
                         }
-                        _balanceBuffer = balanceinput.Substring(nIndex + 1);
+                        pendingData = balanceinput.Substring(nIndex + 1);
                         break;
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -1294,10 +1294,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     nIndex = balanceinput.IndexOf(chSTX3.ToString());
                     if (nIndex >= 0)
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                         if (balanceinput.Substring(4, 1) == "w")
                         {
-                            weightInput = _balanceBuffer.Substring(6, 5);
+                            weightInput = pendingData.Substring(6, 5);
                             Log4NetService.NotesToFile2("weightStr:" + weightInput);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {
@@ -1307,12 +1307,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         // The remainder after 03H is carried over even when the "w" test fails, so
                         // the frame is only skipped and the stream stays in step.
-                        _balanceBuffer = balanceinput.Substring(nIndex + 1);
+                        pendingData = balanceinput.Substring(nIndex + 1);
                         break;
                     }
                     else
                     {
-                        _balanceBuffer += balanceinput;
+                        pendingData += balanceinput;
                     }
                     break;
                 #endregion
@@ -1321,23 +1321,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Each chunk replaces the buffer, so the frame must arrive whole in one read,
                 // contain "kg" and be at least ten characters long.
                 case "XK3118-XT6":
-                    _balanceBuffer = balanceinput;
-                    nIndex = _balanceBuffer.IndexOf("kg");
-                    if (nIndex >= 0 && _balanceBuffer.Length >= 10)
+                    pendingData = balanceinput;
+                    nIndex = pendingData.IndexOf("kg");
+                    if (nIndex >= 0 && pendingData.Length >= 10)
                     {
                         // The weight is the eight characters starting at index 2; for example, a
                         // chunk whose characters 2 to 9 are "0012.500" gives 12.5.
-                        weightInput = _balanceBuffer.Substring(2, 8);
+                        weightInput = pendingData.Substring(2, 8);
                         if (!string.IsNullOrWhiteSpace(weightInput) && weightInput.Length == 8 && decimal.TryParse(weightInput, out weightValue))
                         {
                             weight = weightValue;
                             isResult = 1;
-                            Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), _scaleConfig.ElecComLog);
+                            Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), ElecParam.ElecComLog);
                         }
                     }
                     // The buffer is cleared after every chunk, parsed or not, so nothing carries
                     // over for this model.
-                    _balanceBuffer = "";
+                    pendingData = "";
                     break;
                 #endregion
 
@@ -1345,7 +1345,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Same as XK3118-XT2: seven characters after 02H, trimmed and divided by 1000.
                 // Only the fallback text differs, and it also parses to 0 with a result of 1.
                 case "XK3118-XT7":
-                    Log4NetService.NotesToFile3("weightStr:" + balanceinput, _scaleConfig.ElecComLog);
+                    Log4NetService.NotesToFile3("weightStr:" + balanceinput, ElecParam.ElecComLog);
                     nIndex = balanceinput.IndexOf(chSTX2.ToString());
                     if (nIndex >= 0)
                     {
@@ -1361,7 +1361,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             weight = weightValue / 1000;
                             isResult = 1;
-                            _balanceBuffer = "";
+                            pendingData = "";
                         }
                     }
                     break;
@@ -1371,24 +1371,24 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Same as XK3118-XT6, but the slice at index 2 is seven characters long instead of
                 // eight.
                 case "XK3118-XT8":
-                    _balanceBuffer = balanceinput;
-                    nIndex = _balanceBuffer.IndexOf("kg");
-                    if (nIndex >= 0 && _balanceBuffer.Length >= 10)
+                    pendingData = balanceinput;
+                    nIndex = pendingData.IndexOf("kg");
+                    if (nIndex >= 0 && pendingData.Length >= 10)
                     {
-                        weightInput = _balanceBuffer.Substring(2, 7);
+                        weightInput = pendingData.Substring(2, 7);
                         if (!string.IsNullOrWhiteSpace(weightInput) && weightInput.Length == 7 && decimal.TryParse(weightInput, out weightValue))
                         {
                             weight = weightValue;
                             isResult = 1;
-                            Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), _scaleConfig.ElecComLog);
+                            Log4NetService.NotesToFile3("weightStr:" + weight.ToString(), ElecParam.ElecComLog);
                         }
                     }
-                    _balanceBuffer = "";
+                    pendingData = "";
                     break;
                 #endregion
                 default:
                     // An unrecognised model name returns 0 and leaves the buffer untouched, so
-                    // calls with an unknown _balanceType never produce a weight.
+                    // calls with an unknown ElecName never produce a weight.
                     isResult = 0;
                     break;
             }

@@ -31,7 +31,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// <summary>
         /// Callback shape that receives a result string together with its length as a separate int.
         /// </summary>
-        public delegate void OnCallBack(string sResult, int sResultLength);
+        public delegate void OnResultCallBack(string sResult, int sResultLength);
 
         #region 添加电子秤
         /// <summary>
@@ -46,9 +46,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             {
                 try
                 {
-                    // Only port type 0 runs the per-model close. Any other type takes the else
+                    // Only port type "normal" (the one AutoInitElecDev opens) runs the per-model close. Any other type takes the else
                     // branch, which clears both flags so the method returns false.
-                    if (ElecParam.PortType == 0)
+                    if (ElecParam.PortType == "normal")
                     {
                         // When ElecInitDLL is anything but "1", no model is closed and the method
                         // returns whatever ElecPortOk already held.
@@ -200,7 +200,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             ElecName = ElecParam.ElecName;
             string OpenOrder = "";
             // Command bytes for tare in the framed protocol. They reappear as bytes 3 and 4 of the
-            // frame and are what GetDataCount receives for the last byte.
+            // frame and are what SumCheck receives for the last byte.
             byte[] b1 = new byte[] { 0x02, 0x03 };
             if (!"com0".Equals(ElecParam.ElecPort.ToLower()))
             {
@@ -237,9 +237,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     case "LWC PSA（数据线）":
                         if (_serialPort.IsOpen)
                         {
-                            byte unm = GetDataCount(b1);
+                            byte unm = SumCheck(b1);
                             // Five-byte frame: two fixed leading bytes, the two command bytes from
-                            // b1, then the byte computed from them by GetDataCount.
+                            // b1, then the byte computed from them by SumCheck.
                             byte[] buf = new byte[5] { 0x55, 0xAA, 0x02, 0x03, unm };
                             _serialPort.Write(buf, 0, 5);
                         }
@@ -315,7 +315,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             // settings before the switch.
             ElecName = ElecParam.ElecName;
             string OpenOrder = "";
-            // Zero differs from tare here only in the second command byte, so GetDataCount also
+            // Zero differs from tare here only in the second command byte, so SumCheck also
             // gets a different input and the last frame byte may change with it.
             byte[] b1 = new byte[] { 0x02, 0x04 };
             if (!"com0".Equals(ElecParam.ElecPort.ToLower()))
@@ -347,7 +347,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     case "LWC PSA（数据线）":
                         if (_serialPort.IsOpen)
                         {
-                            byte unm = GetDataCount(b1);
+                            byte unm = SumCheck(b1);
                             byte[] buf = new byte[5] { 0x55, 0xAA, 0x02, 0x04, unm };
                             _serialPort.Write(buf, 0, 5);
                         }
@@ -414,6 +414,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         private static DigitalScaleParamDto ElecParam = new DigitalScaleParamDto();
         private static decimal Unm = 0;
+        private static decimal GlobalLastWeight = 0;
+        private static bool GlobalWeightYoudian = false;
         private static bool isElecShow = false;
 
         #endregion

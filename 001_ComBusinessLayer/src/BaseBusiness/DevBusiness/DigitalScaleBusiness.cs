@@ -1,10 +1,10 @@
 /*
  * Wraps many scale makers' native libraries and a serial port behind IDigitalScaleBusiness. The
- * settings constructor stores the scale configuration in FPvUoRUKUL3, and InitElecDev copies its
- * ElecName into rJjUp7sNBuE. For names containing 计典OS2 or 奥斯里昂AD, getGlobalCurrWeight writes a
- * one-character query to the open port ANiUoASF2G8, rewrites ElecGetCmd and raises lDXUoSGrDqr. It
- * then returns the weight already held in AV9Uo3jai4e, and getGlobalWeightSuccess returns the flag
- * QbjUot2DYK1. Nothing here waits for a reply, and the rest of the file declares P/Invoke entry
+ * settings constructor stores the scale configuration in ElecParam, and InitElecDev copies its
+ * ElecName into ElecName. For names containing 计典OS2 or 奥斯里昂AD, getGlobalCurrWeight writes a
+ * one-character query to the open port _serialPort, rewrites ElecGetCmd and raises isOpenEle. It
+ * then returns the weight already held in EndNetWeight, and getGlobalWeightSuccess returns the flag
+ * GlobalWeightYoudian. Nothing here waits for a reply, and the rest of the file declares P/Invoke entry
  * points for the other brands' DLLs, plus the OnCallBack delegate type used by ScalesSDK.dll.
  */
 #region Using Directives
@@ -25,6 +25,7 @@ using Models.SetModels;
 using Newtonsoft.Json;
 
 using SeviceLayer.ServiceHelper;
+using static SeviceLayer.ServiceHelper.DingJianOS2New;
 
 
 
@@ -108,14 +109,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
 
         /// <summary>
-        /// Stores the settings in FPvUoRUKUL3. getGlobalCurrWeight and InitElecDev both read
+        /// Stores the settings in ElecParam. getGlobalCurrWeight and InitElecDev both read
         /// ElecName from it, so instances that poll the scale need this constructor.
         /// </summary>
         public DigitalScaleBusiness(DigitalScaleParamDto TmpElecParam)
 
         {
 
-            FPvUoRUKUL3 = TmpElecParam;
+            ElecParam = TmpElecParam;
 
         }
 
@@ -123,7 +124,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         /// <summary>
         /// Resets the three matcher fields to the same empty values as their initializers and
-        /// leaves FPvUoRUKUL3 unassigned.
+        /// leaves ElecParam unassigned.
         /// </summary>
         public DigitalScaleBusiness()
 
@@ -157,13 +158,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             // ElecName must contain 计典OS2 exactly, and the port must already be open, otherwise
             // nothing is sent. The two model checks are separate ifs, so a name holding both
             // markers sends both queries.
-            if (FPvUoRUKUL3.ElecName.Contains("计典OS2") && ANiUoASF2G8.IsOpen)
+            if (ElecParam.ElecName.Contains("计典OS2") && _serialPort.IsOpen)
 
             {
 
                 // ElecGetCmd is overwritten on every poll, which changes the settings object for
                 // any other code that reads it.
-                FPvUoRUKUL3.ElecGetCmd = "3";
+                ElecParam.ElecGetCmd = "3";
 
                 //发数据获取重量
 
@@ -175,16 +176,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     // Write only sends the one-character query; this method does not wait for the
                     // scale's answer.
-                    ANiUoASF2G8.Write(queryMatcherAStr);
+                    _serialPort.Write(queryMatcherAStr);
 
                 }
 
                 // Raised only after a query has been written to an open port, in either branch.
-                lDXUoSGrDqr = true;
+                isOpenEle = true;
 
             }
 
-            if (FPvUoRUKUL3.ElecName.Contains("奥斯里昂AD") && ANiUoASF2G8.IsOpen)
+            if (ElecParam.ElecName.Contains("奥斯里昂AD") && _serialPort.IsOpen)
 
             {
 
@@ -192,7 +193,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                 // For this model, ElecGetCmd is replaced by a fixed five-character control
                 // sequence built from explicit char values.
-                FPvUoRUKUL3.ElecGetCmd = new string(new char[] { (char)0x04, (char)0x01, (char)0x00, (char)0x31, (char)0x04, });
+                ElecParam.ElecGetCmd = new string(new char[] { (char)0x04, (char)0x01, (char)0x00, (char)0x31, (char)0x04, });
 
                 // Unlike the 计典OS2 branch, this model is polled with '$' rather than 'P'.
                 var QueryCmd = new string(new char[] { '$' });
@@ -201,32 +202,32 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                 {
 
-                    ANiUoASF2G8.Write(QueryCmd);
+                    _serialPort.Write(QueryCmd);
 
                 }
 
-                lDXUoSGrDqr = true;
+                isOpenEle = true;
 
             }
 
 
 
-            // Returns AV9Uo3jai4e as it stands when the method runs. Because no reply is awaited,
+            // Returns EndNetWeight as it stands when the method runs. Because no reply is awaited,
             // the value comes from whatever set the field earlier. A name matching neither branch
             // returns it without sending any query.
-            return AV9Uo3jai4e;
+            return EndNetWeight;
 
         }
 
         /// <summary>
-        /// Pairs with getGlobalCurrWeight: it reports QbjUot2DYK1 as already stored, not the
+        /// Pairs with getGlobalCurrWeight: it reports GlobalWeightYoudian as already stored, not the
         /// outcome of the query that was just sent.
         /// </summary>
         public bool getGlobalWeightSuccess()
 
         {
 
-            return QbjUot2DYK1;
+            return GlobalWeightYoudian;
 
         }
 
@@ -242,9 +243,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
 
 
-            // Only copies ElecName into rJjUp7sNBuE and returns true in every case. No port or
+            // Only copies ElecName into ElecName and returns true in every case. No port or
             // library is opened here, so the result cannot reveal a missing device.
-            rJjUp7sNBuE = FPvUoRUKUL3.ElecName;
+            ElecName = ElecParam.ElecName;
 
             return true;
 

@@ -253,7 +253,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             {
                 checkout += bt;
             }
-            checkout = Convert.ToByte(int.Parse(checkout.ToString("X").Substring(6, 2), System.Globalization.NumberStyles.HexNumber));
+            checkout = Convert.ToByte(int.Parse(checkout.ToString("X8").Substring(6, 2), System.Globalization.NumberStyles.HexNumber));
             return checkout;
         }
 

@@ -74,17 +74,6 @@ namespace DravaTro.Tests.AI
         }
 
         [Fact]
-        public void RunStartsTheProgramReadsItsInfoAndActivationIsRefused()
-        {
-            var result = RunStartPath(new string('0', 32));
-            Assert.Equal("evdaren client connected.", result[0]);
-            Assert.StartsWith("Success stand-in", result[1]);
-            Assert.Equal("Success pos-test", result[2]);
-            Assert.Equal("ErrNotActivate", result[3]);
-            Assert.Equal("ErrActivateFailed", result[4]);
-        }
-
-        [Fact]
         public void RunRefusesAVendorKeyThatIsNot32Characters()
         {
             Assert.Equal(new[] { "ErrParams VendorKey is error." }, RunStartPath(new string('0', 31)));

@@ -314,11 +314,11 @@ namespace ComBusinessLayer.BaseBusiness
             // creates nothing.
             if (DbHelper.DbContext.DbContextType == DbContextType.MSSQL)
             {
-                format = @"IF NOT EXISTS(SELECT 1 FROM sys.Tables WHERE NAME='{0}')CREATE TABLE {0} ( {1} )";
+                format = @"IF NOT EXISTS(SELECT 1 FROM sys.Tables WHERE NAME='{0}')CREATE TABLE {0} ( {1} );{2}";
             }
             else
             {
-                format = "CREATE TABLE IF NOT EXISTS {0} ({1})";
+                format = "CREATE TABLE IF NOT EXISTS {0} ({1});{2}";
             }
             //获取索引
             Dictionary<string, string[]> indexList = new Dictionary<string, string[]>();
@@ -412,13 +412,13 @@ namespace ComBusinessLayer.BaseBusiness
             }
             //索引
             string indexSyntax = "";
-            // Each indexed property overwrites indexSyntax, so after the loop it holds the
-            // statement for the last one. The log records each index name.
+            // One statement for each indexed property, run after the table is created. The log
+            // records each index name.
             if (indexList != null && indexList.Count() > 0)
             {
                 foreach (var item in indexList)
                 {
-                    indexSyntax = "create index " + item.Key + " on " + tableName + "(" + string.Join(",", item.Value) + ")";
+                    indexSyntax += "create index " + item.Key + " on " + tableName + "(" + string.Join(",", item.Value) + ");";
                     Log4NetService.NotesToFile(" create index " + item.Key + "  on ");
                 }
             }

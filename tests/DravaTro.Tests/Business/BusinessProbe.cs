@@ -21,6 +21,11 @@ namespace DravaTro.Tests.Business
             return DbHelper.ExecuteList<NameRow>("SELECT name FROM sqlite_master WHERE type = 'table'").Select(t => t.name).ToArray();
         }
 
+        public string[] Indexes(string table)
+        {
+            return DbHelper.ExecuteList<NameRow>("SELECT name FROM sqlite_master WHERE type = 'index' AND tbl_name = '" + table + "'").Select(i => i.name).ToArray();
+        }
+
         public string[] Columns(string table)
         {
             return DbHelper.ExecuteList<NameRow>("PRAGMA table_info(" + table + ")").Select(c => c.name).ToArray();

@@ -21,6 +21,7 @@ namespace DravaTro.Tests.Business
                 Assert.Empty(models.Except(tables));
                 Assert.Contains("tablestatus", probe.Columns("t_sale_master_tmp"));
                 Assert.DoesNotContain("Index_sale_master_tmp_saleid", probe.Columns("t_sale_master_tmp"));
+                Assert.Contains("Index_sale_master_tmp_saleid", probe.Indexes("t_sale_master_tmp"));
             }
         }
     }

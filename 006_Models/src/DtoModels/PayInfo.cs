@@ -76,5 +76,9 @@ public string paywayid
             get { return _givemoney; }
             set { _givemoney = value; }
         }
+        /// <summary>
+        /// 优惠额
+        /// </summary>
+        public decimal feeamt { get; set; }
     }
 }

@@ -234,7 +234,7 @@ namespace ComBusinessLayer.BaseBusiness
             salemaster.upflag = 0;
             // Orders whose takeout equals TakeoutType.elm get billtype 6. Every other platform
             // gets 5.
-            salemaster.billtype = orderMaster.takeout == (int)TakeoutType.elm ? 6 : 5;
+            salemaster.billtype = orderMaster.takeout == 1 ? 6 : 5;
             // A null userid gives an empty cashid and serverid rather than an exception.
             salemaster.cashid = CommBusiness.systemParam.SysUserModel.userid == null ? "" : CommBusiness.systemParam.SysUserModel.userid.ToString();
             salemaster.cashname = CommBusiness.systemParam.SysUserModel.name;
@@ -347,7 +347,7 @@ namespace ComBusinessLayer.BaseBusiness
                     status = 1,
                     payname = paywaymodel.name,
                     machno = CommBusiness.MachNo,
-                    clienttype = ClientType.POS,
+                    clienttype = "0",
                     operid = CommBusiness.systemParam.SysUserModel.userid.ToString(),
                     opername = CommBusiness.systemParam.SysUserModel.name,
                     createname = CommBusiness.systemParam.SysUserModel.name,
@@ -376,7 +376,7 @@ namespace ComBusinessLayer.BaseBusiness
             salemaster.servername = CommBusiness.systemParam.SysUserModel.name;
             salemaster.status = 1;
             salemaster.upflag = 0;
-            salemaster.billtype = orderMaster.takeout == (int)TakeoutType.elm ? 6 : 5;
+            salemaster.billtype = orderMaster.takeout == 1 ? 6 : 5;
             salemaster.cashid = CommBusiness.systemParam.SysUserModel.userid == null ? "" : CommBusiness.systemParam.SysUserModel.userid.ToString();
             salemaster.cashname = CommBusiness.systemParam.SysUserModel.name;
             salemaster.machno = CommBusiness.GetMachNo();
@@ -392,7 +392,7 @@ namespace ComBusinessLayer.BaseBusiness
             // Both operands are already negative, so the discount is negative too: -50 minus -42
             // is -8.
             salemaster.dscamt = salemaster.retailamt - salemaster.amt;
-            salemaster.opertype = (int)SaleBillType.Return;
+            salemaster.opertype = 3;
             // The original sale is found by orderview. When none exists, returnbillno stays unset
             // and the refund still goes ahead.
             t_sale_master saleMaster = getTakeOutLocalBill(orderMaster.orderview);
@@ -439,7 +439,7 @@ namespace ComBusinessLayer.BaseBusiness
                     typename = product.typename,
                     unit = product.unit,
                     onlyid = CommBusiness.GetPrimaryID(),
-                    presentflag = (int)OrderDetailType.DEFAULT,
+                    presentflag = 2,
                     cooktext = d.property
                 };
                 retlist.Add(detail);
@@ -483,7 +483,7 @@ namespace ComBusinessLayer.BaseBusiness
                     status = 1,
                     payname = paywaymodel.name,
                     machno = CommBusiness.MachNo,
-                    clienttype = ClientType.POS,
+                    clienttype = "0",
                     operid = CommBusiness.systemParam.SysUserModel.userid.ToString(),
                     opername = CommBusiness.systemParam.SysUserModel.name,
                     createname = CommBusiness.systemParam.SysUserModel.name,

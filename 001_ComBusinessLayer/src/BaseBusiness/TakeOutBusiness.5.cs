@@ -366,10 +366,10 @@ namespace ComBusinessLayer.BaseBusiness
             // Single quotes are doubled before the number is formatted into the SQL text, so A'1
             // becomes A''1; a null number stays null and string.Format renders it as empty.
             string safeBillno = billno == null ? null : billno.Replace("'", "''");
-            // The template sale.SaleMasterMallOrderView is filled with the store id from
+            // The count query (the one getLocalBillCount runs) is filled with the store id from
             // CommBusiness.GetSID, the bill number and the bill type, and the first value of the
             // result is read as the count.
-            object v = DbHelper.ExecuteScalar(string.Format(sale.SaleMasterMallOrderView, CommBusiness.GetSID(), safeBillno, billtype));
+            object v = DbHelper.ExecuteScalar(string.Format("select count(1) from t_sale_master where sid ={0} and cast(mallbillid as char(32))='{1}' and billtype ={2}", CommBusiness.GetSID(), safeBillno, billtype));
             if (v != null)
             {
                 return Convert.ToInt32(v);
@@ -389,9 +389,9 @@ namespace ComBusinessLayer.BaseBusiness
                 JsonConvert.SerializeObject(orderMaster));
             // The master is built first because the detail, payway, flow and cook builders all
             // take it or its payment and saleid as input.
-            t_sale_master master = onlTakeOutMasterInfo(orderMaster);
-            List<t_sale_detail> detailList = onlTakeOutDetailInfo(orderMaster, master);
-            List<t_sale_payway> paywaylist = getPaywayInfo(orderMaster, master.payment, master.saleid);
+            t_sale_master master = getTakeOutReturnBill(orderMaster);
+            List<t_sale_detail> detailList = getTakeOutReturnDetails(orderMaster, master);
+            List<t_sale_payway> paywaylist = getTakeOutReturnPayway(orderMaster, master.payment, master.saleid);
             t_takeout_flow tflow = NewTakeOutFlowInfo(orderMaster, master);
             // The flow amount is negated so the refund is stored as money going out; for example
             // rramt 25.5 becomes -25.5.

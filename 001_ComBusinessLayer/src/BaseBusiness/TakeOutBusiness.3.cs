@@ -207,10 +207,10 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns>厨打信息</returns>
         public List<t_sale_cook> GetSaleCook(t_takeout_order_master_ModelDto orderMaster, List<t_sale_detail> saledetail)
         {
-            // Returns null when no order line has cook text. Otherwise it makes one kitchen note
+            // Returns null when no order line has cook text (its property). Otherwise it makes one kitchen note
             // per local line, keyed by onlyid and saleid, even for lines whose own cooktext is
             // empty, with store ids from CommBusiness.
-            if (!orderMaster.detail.Any(sdm => !string.IsNullOrWhiteSpace(sdm.cooktext)))
+            if (!orderMaster.detail.Any(sdm => !string.IsNullOrWhiteSpace(sdm.property)))
                 return null;
 
             List<t_sale_cook> printDetail = new List<t_sale_cook>();

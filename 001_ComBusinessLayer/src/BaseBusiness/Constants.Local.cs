@@ -9,6 +9,8 @@ namespace ComBusinessLayer.BaseBusiness
     public static partial class Constants
     {
         public static string TRUE = "1";
+        // the hand-over detail rows' cash type: GetMiddlePrintInfo prints it before types 2 to 8
+        public const int ITYPE_XJ = 1;
         public static string ALIPAY_PAY = "ALIPAY_PAY";
         public static string ALIPAY_VOICE = "ALIPAY_VOICE";
         public static string BarcodDisPlayHeader = "BarcodDisPlayHeader";

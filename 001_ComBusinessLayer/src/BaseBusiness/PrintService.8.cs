@@ -1,3 +1,4 @@
+using ComBusinessLayer.HostBusiness;
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;

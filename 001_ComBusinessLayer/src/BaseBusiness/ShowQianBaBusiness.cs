@@ -31,6 +31,10 @@ namespace ComBusinessLayer.BaseBusiness
     /// </remarks>
     public class ShowQianBaBusiness
     {
+        // the gateway's payway codes that PaymentBusiness sends for Alipay, WeChat and UnionPay
+        public const string PAY_TYPE_ALIPAY = "2";
+        public const string PAY_TYPE_WEIXIN = "3";
+        public const string PAY_TYPE_UNIONPAY = "17";
         /// <summary>
         /// Shared by every call on every thread; both stay null until the matching getter first
         /// finds a non-blank configuration value, and nothing in this class resets them.

@@ -146,15 +146,14 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 if (productWarnRslt.Data != null)
                 {
-                    // The warning print runs on its own task, and the first warning's tmp serves
-                    // as the print header for the whole list. Nothing prints when Data is not a
-                    // warning list or the list is empty.
+                    // The warnings are stored on their own task, as the other order paths do.
+                    // Nothing happens when Data is not a warning list or the list is empty.
                     var ThrPrintProductWarn = Task.Run(new Action(() =>
                     {
                         productWarnList = productWarnRslt.Data as List<t_productwarn_detail_tmpDto>;
                         if (productWarnList != null && productWarnList.Count > 0)
                         {
-                            tXnUpffGwiv.SavePrintLog(productWarnList.FirstOrDefault().tmp, productWarnList);
+                            JIHUpWe0tOH.ReplaceProductWarnListEntrance(productWarnList);
                         }
                     }));
                 }

@@ -224,6 +224,8 @@ namespace Models.DtoModels
         
         private string _combgroupid;
         public string combgroupid { get { return _combgroupid; } set { _combgroupid = value; }  }
+        // the line a sub-line belongs to; TakeOutBusiness checks stock warnings on lines without one
+        public string parentsaleid { get; set; }
         
         private string _comballproductid;
         public string comballproductid { get { return _comballproductid; } set { _comballproductid = value; }  }

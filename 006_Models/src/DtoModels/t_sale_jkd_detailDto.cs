@@ -393,5 +393,11 @@ namespace Models.DtoModels
                 this.salegivemoney_Field = value;
             }
         }
+
+        // the payway's kind flags and sale/return counts that the hand-over print (GetMiddlePrintInfo) reads
+        public int isdraw { get; set; }
+        public int sumstandard { get; set; }
+        public decimal salecnt { get; set; }
+        public decimal resalecnt { get; set; }
     }
 }

@@ -1,5 +1,6 @@
 /*
- * The AI food-recognition start path (AiGrpc -> EvdarenGrpc -> OpenApiQuery), run against the
+ * The AI food-recognition start path (AIFoodBusiness -> EvdaRenAIFoodBusiness -> AiGrpc -> EvdarenGrpc ->
+ * OpenApiQuery), run against the
  * stand-in program of stubs/AiFoodServer, which the solution builds. The AIFoodProgram setting
  * points OpenApiQuery at it. Each run gets an application domain of its own whose configuration
  * file holds that setting, since Mono reads the configuration file only once per domain.
@@ -8,8 +9,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using ComBusinessLayer.AIBusiness.Evdaren;
-using EvdaRen.ZalvaVel;
+using ComBusinessLayer.AIBusiness;
+using ComBusinessLayer.BaseBusiness;
 using Xunit;
 
 namespace DravaTro.Tests.AI
@@ -18,19 +19,22 @@ namespace DravaTro.Tests.AI
     {
         public class StartPath : MarshalByRefObject
         {
-            public string[] Run(string vendorKey)
+            // As the program joins it: MainViewModel sets the platform from the AI parameters,
+            // AIPosManageView runs the service, then reads device, version and activation.
+            public string[] Run()
             {
-                var aiGrpc = new AiGrpc();
-                var run = aiGrpc.Run("pos-test", vendorKey, () => { });
-                if (run.Code != StatusCode.Success)
+                CommBusiness.aiPosParam.OpenFlag = "1";
+                CommBusiness.aiPosParam.Platform = (int)EnumAIPlatform.EvdaRen;
+                AIFoodBusiness.SetAIPlatfom();
+                var run = AIFoodBusiness.Run(new DelegateAIFoodFunc());
+                if (!run.Success)
                 {
-                    return new[] { run.Code + " " + run.Msg };
+                    return new[] { run.Message };
                 }
-                var version = aiGrpc.GetVersion();
-                var device = aiGrpc.GetDeviceInfo();
-                var state = aiGrpc.GetActivateState();
-                var activate = aiGrpc.Activate("CD-KEY", "shop", "contact", "13800000000");
-                return new[] { run.Msg, version.Status.Code + " " + version.SdkVer, device.Status.Code + " " + device.Sn, state.Code.ToString(), activate.Code.ToString() };
+                AIFoodBusiness.GetDeviceInfo();
+                AIFoodBusiness.GetVersion();
+                var state = AIFoodBusiness.GetActivateState();
+                return new[] { run.Message, AIFoodBusiness.aiSDKInfo.sdkversion, state.Success.ToString() };
             }
         }
 
@@ -52,7 +56,7 @@ namespace DravaTro.Tests.AI
             string program = StandInProgram();
             Assert.True(program != null, "stubs/AiFoodServer is not built");
             string config = Path.GetTempFileName();
-            File.WriteAllText(config, "<configuration><appSettings><add key=\"AIFoodProgram\" value=\"" + program + "\"/></appSettings></configuration>");
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"AIFoodProgram\" value=\"" + program + "\"/><add key=\"AIVendorCode\" value=\"pos-test\"/><add key=\"AIVendorKey\" value=\"" + vendorKey + "\"/></appSettings></configuration>");
             var domain = AppDomain.CreateDomain("ai", null, new AppDomainSetup
             {
                 ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
@@ -61,7 +65,7 @@ namespace DravaTro.Tests.AI
             try
             {
                 var startPath = (StartPath)domain.CreateInstanceAndUnwrap(typeof(StartPath).Assembly.FullName, typeof(StartPath).FullName);
-                var run = Task.Run(() => startPath.Run(vendorKey));
+                var run = Task.Run(() => startPath.Run());
                 Assert.True(run.Wait(TimeSpan.FromSeconds(60)), "the AI program did not come up");
                 return run.Result;
             }
@@ -76,7 +80,7 @@ namespace DravaTro.Tests.AI
         [Fact]
         public void RunRefusesAVendorKeyThatIsNot32Characters()
         {
-            Assert.Equal(new[] { "ErrParams VendorKey is error." }, RunStartPath(new string('0', 31)));
+            Assert.Equal(new[] { "VendorKey is error." }, RunStartPath(new string('0', 31)));
         }
     }
 }

@@ -1,20 +1,19 @@
 using DravaTro.Tests.SeviceLayer;
+using DravaTro.Tests.WebApi;
 using System;
 using Xunit;
 
 namespace DravaTro.Tests.Lan
 {
     /// <summary>
-    /// The host machine's LAN API started by its own InitOwinHost on a 127.0.0.1 URL (the setting
-    /// LAN_HOST_URL, else port 18765), called over real HTTP through the client classes that an
-    /// extension register uses.
+    /// The host machine's LAN API started by its own InitOwinHost on a free port of 127.0.0.1,
+    /// called over real HTTP through the client classes that an extension register uses.
     /// </summary>
     public class LanApiTests
     {
-        static string Url(int offset)
+        static string Url()
         {
-            var uri = new Uri(Environment.GetEnvironmentVariable("LAN_HOST_URL") ?? "http://127.0.0.1:18765/");
-            return new UriBuilder(uri) { Port = uri.Port + offset }.Uri.ToString();
+            return "http://127.0.0.1:" + HeadOfficeFixture.FreePort() + "/";
         }
 
         [Fact]
@@ -22,10 +21,11 @@ namespace DravaTro.Tests.Lan
         {
             using (var folder = new ProgramFolderCopy())
             {
+                string url = Url();
                 var host = folder.Create<LanProbe>();
-                Assert.Equal("started", host.StartHost(Url(0)));
+                Assert.Equal("started", host.StartHost(url));
 
-                var probe = host.ProbeSyncTime(Url(0));
+                var probe = host.ProbeSyncTime(url);
 
                 Assert.Equal("True", probe[0]);
                 Assert.Equal(probe[3], probe[2]);
@@ -37,12 +37,13 @@ namespace DravaTro.Tests.Lan
         {
             using (var folder = new ProgramFolderCopy())
             {
+                string url = Url();
                 var host = folder.Create<LanProbe>();
-                Assert.Equal("started", host.StartHost(Url(1)));
+                Assert.Equal("started", host.StartHost(url));
                 // the host knows itself under another address than the one the request names
-                host.SetHostAddress(Url(1).Replace("127.0.0.1", "localhost"));
+                host.SetHostAddress(url.Replace("127.0.0.1", "localhost"));
 
-                var probe = host.ProbeSyncTime(Url(1));
+                var probe = host.ProbeSyncTime(url);
 
                 Assert.Equal("False", probe[0]);
                 Assert.Equal("消息参数错误,拒绝转发.", probe[1]);
@@ -55,7 +56,7 @@ namespace DravaTro.Tests.Lan
             using (var folder = new ProgramFolderCopy())
             {
                 var host = folder.Create<LanProbe>();
-                Assert.Equal("started", host.StartHost(Url(2)));
+                Assert.Equal("started", host.StartHost(Url()));
                 Assert.Equal(new[] { "A01:0:", "A02:0:" }, host.Tables());
 
                 string saleid = host.Open("A01");

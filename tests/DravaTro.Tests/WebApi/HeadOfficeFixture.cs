@@ -1,6 +1,3 @@
-// Compiled once 001's BaseBusiness and WebApiBusiness folders are in the build (the two wait on
-// each other): then drop this #if and its #endif.
-#if WEBAPI_IN_BUILD
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -63,4 +60,3 @@ namespace DravaTro.Tests.WebApi
     [CollectionDefinition("HeadOffice")]
     public class HeadOfficeCollection : ICollectionFixture<HeadOfficeFixture> { }
 }
-#endif

@@ -1,6 +1,3 @@
-// Compiled once 001's BaseBusiness and WebApiBusiness folders are in the build (the two wait on
-// each other): then drop this #if and its #endif.
-#if WEBAPI_IN_BUILD
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -152,4 +149,3 @@ namespace DravaTro.Tests.WebApi
         }
     }
 }
-#endif

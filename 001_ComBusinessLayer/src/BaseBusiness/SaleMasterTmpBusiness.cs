@@ -238,11 +238,17 @@ namespace ComBusinessLayer.BaseBusiness
             tmp.tablestatus = EnumTableStatus.ToBeOrder;
             tmp.upflag = 0;
             var model = DtoMapper.Convert<t_sale_master_tmpDto, t_sale_master_tmp>(tmp);
-            return Save(tmp.tablecode, "开台", reAutoFlag, db =>
+            var result = Save(tmp.tablecode, "开台", reAutoFlag, db =>
             {
                 db.From<t_sale_master_tmp>().Where(m => m.spid == model.spid && m.sid == model.sid && m.tableid == model.tableid).Delete();
                 return db.From<t_sale_master_tmp>().Insert(model) > 0 ? null : "写入主单失败";
             }, () => TableOpen(tableMaster, true));
+            // the opened bill goes back in Data: the host's TableMasterTmpBusiness hands it on to the caller
+            if (result.Success)
+            {
+                result.Data = tmp;
+            }
+            return result;
         }
 
         public BusinessResult TableLock(tableMasterTmpDto tableMaster, int flag, bool reAutoFlag = false)

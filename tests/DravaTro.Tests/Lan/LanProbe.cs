@@ -22,6 +22,7 @@ namespace DravaTro.Tests.Lan
         /// <summary>The host's start: its database, store, host flag and URL, then InitOwinHost.</summary>
         public string StartHost(string url)
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
             CommBusiness.systemParam = new SystemParam { IsOnline = false, StoreInfo = new sys_store { id = 1, spid = 1 } };
             CommBusiness.GetSID();

@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using ComBusinessLayer.BaseBusiness;
+using ComBusinessLayer.WebApiBusiness;
 using Xunit;
 
 namespace DravaTro.Tests.WebApi
@@ -33,6 +35,9 @@ namespace DravaTro.Tests.WebApi
             for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(100);
             Url = "http://127.0.0.1:" + port + "/";
             Constants.SERVER_URL = Url;
+            // a first request through the client's own path, so that the calls with a loading
+            // window (which show it after one second) do not pay for the first connection
+            ClientSynBusiness.ZMHttpRequest(Url + "ping", new Dictionary<string, string>(), 10);
             new DBModelHelper().CheckModelUpdate();
         }
 

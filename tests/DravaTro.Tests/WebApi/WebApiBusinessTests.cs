@@ -37,10 +37,11 @@ namespace DravaTro.Tests.WebApi
             return Convert.ToInt64(DbHelper.ExecuteScalar("SELECT COUNT(*) FROM " + table));
         }
 
-        static void Download<T>(IUpdateDataBusiness update, string table)
+        // as LoginLoadingViewModel.GetTableData: the table's pages, written in one batch
+        static void Download<T>(string table)
         {
-            List<T> rows = update.CheckTableDown<T>(false, table, 1);
-            Assert.True(update.ReplaceData(table, "", rows), table);
+            BusinessResult result = new DataSynBusiness().SynTableData<T>(table);
+            Assert.True(result.Success, table + ": " + result.Message);
         }
 
         [Fact]
@@ -53,14 +54,13 @@ namespace DravaTro.Tests.WebApi
 
             // as LoginViewModel.LoginAfter: the parameters come with the login reply
             new ParamBusiness().UpdateSetParameter(JsonConvert.DeserializeObject<List<t_bi_parameter>>(reply["data"]["data"].ToString()));
-            IUpdateDataBusiness update = new UpdateDataBusiness();
             foreach (string table in new[] { "sys_user", "t_bi_product", "t_table_area", "t_table_info", "t_bi_payway" })
                 DbHelper.ExecuteSql("DELETE FROM " + table);
-            Download<sys_user>(update, "sys_user");
-            Download<t_bi_product>(update, "t_bi_product");
-            Download<t_table_area>(update, "t_table_area");
-            Download<t_table_info>(update, "t_table_info");
-            Download<t_bi_payway>(update, "t_bi_payway");
+            Download<sys_user>("sys_user");
+            Download<t_bi_product>("t_bi_product");
+            Download<t_table_area>("t_table_area");
+            Download<t_table_info>("t_table_info");
+            Download<t_bi_payway>("t_bi_payway");
 
             Assert.Equal(2, Count("sys_user"));
             Assert.Equal(3, Count("t_bi_product"));
@@ -142,7 +142,7 @@ namespace DravaTro.Tests.WebApi
         {
             var query = new ProductSaleStatisticsReportQueryParameter { startdate = DateTime.Today, enddate = DateTime.Today, currentpage = 1, pagesize = 1, bsid = -1 };
             BusinessResult result = new ApiReportBusiness().GetProductSaleStatisticsReportList(query);
-            Assert.True(result.Success);
+            Assert.True(result.Success, result.Message);
             Assert.Single((ObservableCollection<ProductSaleStatisticsReportDto>)result.Data);
             Assert.Equal(2, query.pages);
             Assert.Equal(2, query.total);

@@ -274,6 +274,8 @@ namespace ComBusinessLayer.BaseBusiness
         public static readonly Mutex upLoadTableTmpDataMutex = new Mutex();
 
         public static string MachGetMallOrder = null;
+        // the flag value of the PC register that takes the mall orders and keeps the tables (the host: HostCommBusiness.MainMachFlag)
+        public const string MachGetMallOrder_PCCashRegister = "1";
 
         public static string TakeOutDeliveryServiceFlag = null;
 

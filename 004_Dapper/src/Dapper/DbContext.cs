@@ -81,6 +81,11 @@ namespace Dapper
         /// </summary>
         public int Execute(string sql, object param = null, int? commandTimeout = null, CommandType? commandType = null, bool isTransaction = false)
         {
+            // the callers' SQLiteParameter[] is one parameter set (Dapper would take each element for a set)
+            if (param is SQLiteParameter[] parameters)
+            {
+                return Execute(sql, new List<SQLiteParameter[]> { parameters }, commandTimeout, commandType, isTransaction);
+            }
             return InTransaction(isTransaction, () => Connection.Execute(sql, param, _transaction, commandTimeout, commandType));
         }
 

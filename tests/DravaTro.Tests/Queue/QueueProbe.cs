@@ -5,11 +5,8 @@ using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using Models.DBModels;
 using Models.DtoModels;
-using Models.DtoModels.OnlineOrder;
 using System;
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 
 namespace DravaTro.Tests.Queue
@@ -56,18 +53,23 @@ namespace DravaTro.Tests.Queue
             return printed;
         }
 
-        public void TakeMallOrdersHere()
+        string cleared;
+
+        /// <summary>This register as the store's PC register (the host), or as an extension.</summary>
+        public void SetMallOrderFlag(bool pcRegister)
         {
-            CommBusiness.MachGetMallOrder = CommBusiness.MachGetMallOrder_PCCashRegister;
+            CommBusiness.MachGetMallOrder = pcRegister ? CommBusiness.MachGetMallOrder_PCCashRegister : "0";
+            MsgBusiness.ClearTableTmpAction = obj => cleared = obj["Data"].ToString();
         }
 
-        /// <summary>Sale ids of the online orders waiting to be saved, once there is one.</summary>
-        public string[] OnlineOrders()
+        /// <summary>The Data of the clear-table message the table screen received, once it has one (else null).</summary>
+        public string ClearedTable(bool wait)
         {
-            IList orders = (IList)CommBusiness.scanCodeOrderBusiness.GetType()
-                .GetField("scanOrderList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(CommBusiness.scanCodeOrderBusiness);
-            WaitFor(() => orders.Count > 0);
-            return orders.Cast<app_sale_masterDto>().Select(o => o.saleid).ToArray();
+            if (wait)
+            {
+                WaitFor(() => cleared != null);
+            }
+            return cleared;
         }
     }
 }

@@ -70,7 +70,7 @@ namespace DravaTro.Tests.Queue
         }
 
         [Fact]
-        public void Online_order_sent_more_than_a_day_ago_is_not_saved()
+        public void Clear_table_message_reaches_the_table_screen_on_the_PC_register_only()
         {
             using (var folder = new ProgramFolderCopy())
             {
@@ -78,12 +78,17 @@ namespace DravaTro.Tests.Queue
                 probe.Start(Broker, "test", "Q3");
                 try
                 {
-                    probe.TakeMallOrdersHere();
-                    Publish("Q3", "SaveOnlineOrder", DateTime.Now.AddHours(-25), "order", new JObject { ["returnObject"] = new JObject { ["saleid"] = "S-OLD", ["billno"] = "OLD" }.ToString() });
-                    // sent after the stale one: once it is there, both have been handled
-                    Publish("Q3", "SaveOnlineOrder", DateTime.Now.AddHours(-23), "order", new JObject { ["returnObject"] = new JObject { ["saleid"] = "S-NEW", ["billno"] = "NEW" }.ToString() });
+                    probe.SetMallOrderFlag(false);
+                    Publish("Q3", "ClearTable", DateTime.Now, "A01");
+                    // sent after it: once it is handled, so is the clear-table message
+                    string mark = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss.fff");
+                    Publish("Q3", "123456", DateTime.Now, mark);
+                    Assert.Equal(mark, probe.SyncTimeParameter(mark));
+                    Assert.Null(probe.ClearedTable(false));
 
-                    Assert.Equal(new[] { "S-NEW" }, probe.OnlineOrders());
+                    probe.SetMallOrderFlag(true);
+                    Publish("Q3", "ClearTable", DateTime.Now, "A02");
+                    Assert.Equal("A02", probe.ClearedTable(true));
                 }
                 finally
                 {

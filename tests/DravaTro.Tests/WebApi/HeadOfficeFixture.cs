@@ -35,10 +35,11 @@ namespace DravaTro.Tests.WebApi
             for (int i = 0; i < 100 && !Listening(port); i++) Thread.Sleep(100);
             Url = "http://127.0.0.1:" + port + "/";
             Constants.SERVER_URL = Url;
+            // the client signs its requests with the store read from the local database
+            new DBModelHelper().CheckModelUpdate();
             // a first request through the client's own path, so that the calls with a loading
             // window (which show it after one second) do not pay for the first connection
             ClientSynBusiness.ZMHttpRequest(Url + "ping", new Dictionary<string, string>(), 10);
-            new DBModelHelper().CheckModelUpdate();
         }
 
         public static int FreePort()

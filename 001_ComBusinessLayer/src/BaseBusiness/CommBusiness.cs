@@ -240,6 +240,10 @@ namespace ComBusinessLayer.BaseBusiness
         public static System.Collections.ObjectModel.ObservableCollection<ResevreModelDto> resevreList;
 
         public static string MachNo = null;
+        /// <summary>
+        /// 本地库端口 (the host-machine setting window starts from it; 1433 as that window's other copy holds)
+        /// </summary>
+        public static string LocalDBPort = "1433";
 
         //打印厨房单据标注(0:漏打;其他:已打)
         public static bool bautolocalprint = false;

@@ -35,7 +35,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 return new BusunessResult(false, "本地没有门店" + account + "的数据，不能离线登录");
             }
-            sys_user user = loginmethod == Constants.LAST_LOGIN_ACCOUNT ? CodeLogin(code, pwd) : MobileLogin(code);
+            sys_user user = loginmethod == Constants.LOGIN_SYSTEM ? CodeLogin(code, pwd) : MobileLogin(code);
             if (user == null || user.pwd != pwd)
             {
                 return new BusunessResult(false, "账号或密码错误");

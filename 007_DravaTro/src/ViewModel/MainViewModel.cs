@@ -948,12 +948,12 @@ namespace DravaTro.ViewModel
 			MachNo = ComBusinessLayer.BaseBusiness.CommBusiness.MachNo;
 			Machine = _localLoginBusiness.GetMachineByCode(ComBusinessLayer.BaseBusiness.CommBusiness.MachNo);
 
-			// With store flag 2, mall-order flag "0" makes this machine the host and any other
+			// With store flag 2, mall-order flag "1" makes this machine the host and any other
 			// flag makes it an extension. Any other store flag hides both host and extension
 			// indicators and only writes a log line.
 			if (ComBusinessLayer.BaseBusiness.CommBusiness.systemParam.StoreInfo.miniverflag == 2)
 			{
-				if (ComBusinessLayer.BaseBusiness.CommBusiness.GetMachGetMallOrderFlag() == "0")
+				if (ComBusinessLayer.BaseBusiness.CommBusiness.GetMachGetMallOrderFlag() == "1")
 				{
 					ComBusinessLayer.HostBusiness.HostCommBusiness.InitHost();
 					Log4NetService.NotesToFile("******3.正常启动本地服务2******");

@@ -8,6 +8,8 @@ namespace StyleCommon.CommControls.CMessageBox
         OK,
         OKCancel,
         YesNO,
+        // the name most callers (007) use for YesNO
+        YesNo = YesNO,
         YesNoCancel
     }
 }

@@ -910,7 +910,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// </summary>
         /// <param name="amt"></param>
         /// <returns>结果与错误信息</returns>
-        public static BusinessResult CheckUserDec(decimal amt)
+        public static BusinessResult CheckUserDec(decimal amt, string userid = null)
         {
             bool actionResult = false;
             string Msg = "";
@@ -919,7 +919,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 Dictionary<String, String> dic = new Dictionary<string, string>();
                 // Needs a logged-in user model; a null systemParam or SysUserModel lands in the
                 // catch and its message is returned.
-                dic.Add("userid", CommBusiness.systemParam.SysUserModel.userid);
+                dic.Add("userid", userid ?? CommBusiness.systemParam.SysUserModel.userid);
                 dic.Add("amt", amt.ToString());
                 // The loading wrapper shows CheckUserDecRequestType as the dialog text, and the 10
                 // is not passed on to the request.

@@ -89,7 +89,7 @@ namespace DravaTro.ViewModelHelper
 
             // A table qualifies only if it is waiting to be cleared and has a pay time set. Tables
             // with no pay time are never cleared automatically.
-            var clearList = tableList.FindAll(c => (c.tmp != null && c.tmp.tablestatus == EnumTableStatus.standby_clear && c.tmp.paytime != default(DateTime)));
+            var clearList = tableList.FindAll(c => (c.tmp != null && c.tmp.tablestatus == EnumTableStatus.ToBeCleared && c.tmp.paytime != default(DateTime)));
             foreach (var table in clearList)
             {
                 // Example: a table paid 25 minutes ago with a wait of 20 gives 25 >= 20, so it is
@@ -104,7 +104,7 @@ namespace DravaTro.ViewModelHelper
                     // again.
                     if (rsult.Success)
                     {
-                        table.tmp.tablestatus = EnumTableStatus.free_table;
+                        table.tmp.tablestatus = EnumTableStatus.Free;
                         table.tmp.amt = 0;
                         //写日志
                         Log4NetService.NotesToFile("[清台]：长时间未清台，系统开启了自动清台！" + table.name + "台位清台完毕."); //record log
@@ -221,7 +221,7 @@ namespace DravaTro.ViewModelHelper
                 /*结束*/
 
                 //桌台如果为待收银状态，则改为已下单
-                if (updateTable.tmp.tablestatus == EnumTableStatus.ordering) { updateTable.tmp.tablestatus = EnumTableStatus.order_placed; }
+                if (updateTable.tmp.tablestatus == EnumTableStatus.ToBeOrder) { updateTable.tmp.tablestatus = EnumTableStatus.ToBePay; }
 
                 dicDisc = new Dictionary<object, object>();
                 // The header and the new dishes are serialised to JSON strings. Only the new
@@ -420,7 +420,7 @@ namespace DravaTro.ViewModelHelper
                 return -1;
             }
             //清台中判断
-            if (table.tmp.tablestatus == EnumTableStatus.clearing_status)
+            if (table.tmp.tablestatus == EnumTableStatus.ToBeCleared)
             {
                 StyleCommon.CommControls.CMessageBox.CMessageBox.Show("当前处于清台状态、无法操作", 3, "");
                 return -1;

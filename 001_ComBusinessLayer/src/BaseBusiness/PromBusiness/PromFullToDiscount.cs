@@ -17,6 +17,15 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             DetailList = detailList;
         }
 
+        // With the member, as PromFullToMoney takes it: LoadProm reads it for the member checks.
+        public PromFullToDiscount(List<t_sale_detail_tmpDto> detailList, t_vip_infoDto member)
+        {
+            PromBillType = 8;
+            Member = member;
+            LoadProm();
+            DetailList = detailList;
+        }
+
         /// <summary>
         /// 查询出一个满折扣的规则
         /// </summary>

@@ -25,6 +25,15 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             DetailList = detailList;
         }
 
+        // With the member, as PromFullToMoney takes it: LoadProm reads it for the member checks.
+        public PromFulltoX(List<t_sale_detail_tmpDto> detailList, t_vip_infoDto member)
+        {
+            PromBillType = 7;
+            Member = member;
+            LoadProm();
+            DetailList = detailList;
+        }
+
         /// <summary>
         /// 获取 满赠优惠 内容
         /// </summary>

@@ -22,6 +22,15 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             DetailList = detailList;
         }
 
+        // With the member, as PromFullToMoney takes it: LoadProm reads it for the member checks.
+        public PromXtoX(List<t_sale_detail_tmpDto> detailList, t_vip_infoDto member)
+        {
+            PromBillType = 4;
+            Member = member;
+            LoadProm();
+            DetailList = detailList;
+        }
+
         public void GetPromotion(t_sale_detail_tmpDto detailDto)
         {
             if (!HasProm())

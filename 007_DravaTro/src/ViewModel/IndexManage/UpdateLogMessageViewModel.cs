@@ -4,6 +4,7 @@ using GalaSoft.MvvmLight.Command;
 using Models.ClientModels;
 using Models.DtoModels;
 using StyleCommon.CommControls.CMessageBox;
+using SeviceLayer;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

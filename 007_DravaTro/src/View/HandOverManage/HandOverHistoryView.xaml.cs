@@ -17,12 +17,8 @@ using StyleCommon.BaseControls;
 using DravaTro.ViewModel.HandOverManage;
 using Models.DtoModels;
 using StyleCommon;
-using Models.QueryModels;
 using Models.PrintModels;
-using ComBusinessLayer.Common;
 using StyleCommon.CommControls;
-using ComBusinessLayer.HandOverManage;
-using ComBusinessLayer.PosManage;
 using Microsoft.Win32;
 using Google.Protobuf;
 

@@ -17,11 +17,9 @@ using System.Windows.Media;
 using StyleCommon.BaseControls;
 using DravaTro.ViewModel.HandOverManage;
 using System.Windows.Media.Media3D;
-using StyleCommon.Controls;
 using StyleCommon;
 using Microsoft.Win32;
 using Models.PrintModels;
-using Models.QueryModels;
 using Models.DtoModels;
 using StyleCommon.CommControls;
 

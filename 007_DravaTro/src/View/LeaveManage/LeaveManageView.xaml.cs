@@ -10,7 +10,6 @@ using Models.DtoModels;
 using Models.DtoModels.Leave;
 using StyleCommon.BaseControls;
 using StyleCommon.CommControls;
-using StyleCommon.Effects;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Effects;

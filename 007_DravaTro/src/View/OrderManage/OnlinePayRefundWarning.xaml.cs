@@ -7,7 +7,6 @@ using DravaTro.ViewModel.OrderManage;
 
 using Models.DtoModels;
 
-using SeviceLayer.Impl;
 
 using StyleCommon.BaseControls;
 

@@ -6,7 +6,6 @@ using DravaTro.ViewModel.OrderManage;
 
 using Models.DtoModels;
 
-using SeviceLayer.Impl;
 
 using StyleCommon.BaseControls;
 

@@ -4,7 +4,6 @@
  */
 using DravaTro.ViewModel.OrderManage;
 
-using SeviceLayer.Impl;
 
 using StyleCommon.BaseControls;
 

@@ -2,19 +2,15 @@ using DravaTro.ViewModel.PrintManage;
 using log4net;
 using ComBusinessLayer.BaseBusiness;
 using Models.DtoModels;
-using Models.DtoModels.SysSetModel;
-using Models.DtoModels.WebPosModels;
 using SeviceLayer;
 using StyleCommon.BaseControls;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.RepPrintPreview;
 using System.Runtime.Remoting.Messaging;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using DravaTro.ViewModelHelper;
-using Models.DtoModels.EnumModel;
 
 namespace DravaTro.View.PrintManage
 {

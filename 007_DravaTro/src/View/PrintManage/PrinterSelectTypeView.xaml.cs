@@ -8,7 +8,6 @@ using ComBusinessLayer.BaseBusiness;
 using Models.DtoModels;
 using Models.PrintModels;
 using StyleCommon.BaseControls;
-using StyleCommon.CommControls.TreeView;
 using DravaTro.ViewModel.PrintManage;
 using System;
 using System.Collections.ObjectModel;

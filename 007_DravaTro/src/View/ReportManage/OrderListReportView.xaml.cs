@@ -12,7 +12,6 @@ using System.Windows.Navigation;
 using StyleCommon.BaseControls;
 using ComBusinessLayer.BaseBusiness;
 using DravaTro.ViewModelHelper;
-using StyleCommon.CommControls.MsgControl;
 using System.Data.OleDb;
 using ComBusinessLayer.ServiceHelper;
 

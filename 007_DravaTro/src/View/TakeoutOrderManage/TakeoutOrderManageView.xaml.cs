@@ -7,7 +7,6 @@
 using DravaTro.ViewModel.TakeoutOrderManage;
 using Models.DtoModels;
 using Newtonsoft.Json;
-using StyleCommon.Utils;
 using System.Windows;
 using System.Windows.Controls;
 

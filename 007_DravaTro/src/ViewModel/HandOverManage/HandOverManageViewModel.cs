@@ -21,7 +21,6 @@ using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using Lierda.WPFHelper.WebApiClient;
 using Models.DtoModels;
 using Models.ClientModels;
 using Models;
@@ -37,7 +36,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Models.PrintModels;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.DbModels;
 
 namespace DravaTro.ViewModel.HandOverManage
 {

@@ -19,7 +19,6 @@ using GalaSoft.MvvmLight.Command;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.Leave;
-using Models.ModelParam;
 using Models.PrintModels;
 using SeviceLayer;
 using StyleCommon;

@@ -7,7 +7,6 @@
  * both go through SaveLeave, told apart by opertype, and may then send a print job whose failure
  * is only logged. Every business call runs on the UI thread except the reservation slip print.
  */
-using DravaTro.Model.StaticParameter;
 using DravaTro.View.LeaveManage;
 using DravaTro.View.ReserveManage;
 using DravaTro.ViewModel.Resevre;

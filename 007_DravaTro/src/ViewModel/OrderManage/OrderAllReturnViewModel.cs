@@ -14,7 +14,6 @@ using System.Collections.ObjectModel;
 using System.Windows.Input;
 using GalaSoft.MvvmLight.Command;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BaseBusiness.Helpers;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using StyleCommon.CommControls.CMessageBox;

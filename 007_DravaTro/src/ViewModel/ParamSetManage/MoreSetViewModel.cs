@@ -6,7 +6,6 @@ using System.Windows.Input;
 using DravaTro.View.HandOverManage;
 using DravaTro.View.PrintManage;
 using DravaTro.View.LeaveManage;
-using DravaTro.CommHelper.PosHelper1;
 
 namespace DravaTro.ViewModel.ParamSetManage
 {

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using Models;
 using Models.DtoModels;
 using ComBusinessLayer;
-using Models.APIParam;
 using DravaTro.ViewModelHelper;
 
 namespace DravaTro.ViewModel.ParamSetManage

@@ -11,7 +11,6 @@
  */
 using DravaTro.Update;
 using Google.Protobuf.WellKnownTypes;
-using Lierda.WPFHelper;
 using Models;
 using Models.DBModels;
 using Models.DtoModels;
@@ -45,20 +44,12 @@ using Newtonsoft.Json;
 using SeviceLayer;
 using SeviceLayer.DbService;
 using StyleCommon.CommControls;
-using DravaTro.View.User;
 using Models.DtoModels.Setting;
-using Models.SerializeModels;
 using Models.DtoModels.MealOrder;
-using DravaTro.View.Web;
 using DravaTro.View.ParamSetManage;
-using DravaTro.View.User.Account;
-using SeviceLayer.ThirdAPI;
-using Models.Enum;
-using StyleCommon.CommControls.CControl;
 using System.Drawing;
 using System.Windows.Controls.Primitives;
 using AutoMapper;
-using YuTooAiFoodPb;
 using DravaTro.ViewModelHelper;
 
 namespace DravaTro.ViewModel.ParamSetManage

@@ -49,25 +49,25 @@ namespace DravaTro.ViewModel.PrintManage
         /// kitchen tag list/delete and template style switching. Each view model instance creates
         /// its own business objects rather than receiving them.
         /// </summary>
-        IWebApiBusiness.IApiPrintBusiness IApiPrintBusiness = new WebApiBusiness.ApiPrintBusiness();
+        ComBusinessLayer.IWebApiBusiness.IApiPrintBusiness IApiPrintBusiness = new WebApiBusiness.ApiPrintBusiness();
         /// <summary>
         /// Local-side helper for template lists, printer and bill-type dropdowns, print-log paging
         /// and the printer-kitchen settings that RePrint uses.
         /// </summary>
-        private IBaseBusiness.IPrnModelBusiness IPrnModelBusiness = new BaseBusiness.PrnModelBusiness();
+        private ComBusinessLayer.IBaseBusiness.IPrnModelBusiness IPrnModelBusiness = new BaseBusiness.PrnModelBusiness();
         /// <summary>
         /// Used only at the start of GetAllPrinter, to sync three local tables before the printer
         /// and tag lists are read.
         /// </summary>
-        private IBaseBusiness.IDataSynBusiness IDataSynBusiness = new BaseBusiness.DataSynBusiness();
+        private ComBusinessLayer.IBaseBusiness.IDataSynBusiness IDataSynBusiness = new BaseBusiness.DataSynBusiness();
         /// <summary>
         /// Kept with the other business objects; no member shown here calls it.
         /// </summary>
-        private IBaseBusiness.IimgBusiness IImgBusiness = new BaseBusiness.ImgBusiness();
+        private ComBusinessLayer.IBaseBusiness.IimgBusiness IImgBusiness = new BaseBusiness.ImgBusiness();
         /// <summary>
         /// Builds kitchen tickets from print logs and sends them, for RePrint.
         /// </summary>
-        private IBaseBusiness.IPrintService IPrintService= new BaseBusiness.PrintService();
+        private ComBusinessLayer.IBaseBusiness.IPrintService IPrintService= new BaseBusiness.PrintService();
 
         #region 单报表内容
         /// <summary>

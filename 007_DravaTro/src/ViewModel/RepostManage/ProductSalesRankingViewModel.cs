@@ -2,7 +2,6 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Command;
-using Models.BusinessEnum;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.ReportCenterModels;

@@ -13,7 +13,6 @@ using Models.ReportCenterModels.ReportQueryModels;
 using StyleCommon.CommControls.CMessageBox;
 using DravaTro.ViewModelHelper;
 using SeviceLayer;
-using Models.SystemModels;
 using Models.DtoModels;
 using GalaSoft.MvvmLight.Command;
 

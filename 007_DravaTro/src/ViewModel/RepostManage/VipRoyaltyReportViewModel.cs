@@ -11,7 +11,6 @@ using ComBusinessLayer.BaseBusiness;
 using Models.DtoModels;
 using ComBusinessLayer.WebApiBusiness;
 using SeviceLayer;
-using Models.BusinessEnum;
 using StyleCommon.CommControls.CMessageBox;
 using Models.ReportCenterModels.ReportQueryModels;
 using Models.DBModels;

@@ -73,8 +73,8 @@ namespace ComBusinessLayer.BaseBusiness
                     // width.
                     list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
                     list_print.Add(StringExtensions.SubStringByCharRight("小计单数:", oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + detail_xj.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.resaleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight("退货单数:" + detail_xj.Sum(m => m.rebillnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                    list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + detail_xj.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                    list_print.Add(StringExtensions.SubStringByCharRight("退货单数:" + detail_xj.Sum(m => m.rebillnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.resaleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
                     list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
                 }
                 //支付宝：单数  24（4位）   金额  1824.40

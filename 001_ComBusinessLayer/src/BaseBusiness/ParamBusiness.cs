@@ -113,7 +113,7 @@ namespace ComBusinessLayer.BaseBusiness
                 new SQLiteParameter("@opername", model.opername),
                 new SQLiteParameter("@type", model.type)
             };
-            DbHelper.DbContext.Execute(sql, paras);
+            DbHelper.DbContext.Execute(sql, new List<SQLiteParameter[]> { paras });
         }
 
         public void UpdateParameter(List<t_bi_parameter> list)

@@ -31,6 +31,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using BaseHelper = DravaTro.ViewModelHelper.BaseHelper;
 
 namespace DravaTro.ViewModel.LeaveManage
 {

@@ -23,6 +23,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using SeviceLayer;
 
 namespace DravaTro.ViewModel.PrintManage
 {

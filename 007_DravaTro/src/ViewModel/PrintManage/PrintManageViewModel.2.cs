@@ -10,7 +10,6 @@ namespace DravaTro.ViewModel.PrintManage
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
-    using DravaTro.Helper;
     using DravaTro.Update;
     using DravaTro.View.PrintManage;
     using ComBusinessLayer;
@@ -2282,7 +2281,7 @@ namespace DravaTro.ViewModel.PrintManage
 
             //使用默认浏览器
             string url = Constants.SERVER_DOMAIN_NAME;
-            string serverUrl = BelvaVo.AppSettings["ServerDesignerUrl"];
+            string serverUrl = System.Configuration.ConfigurationManager.AppSettings["ServerDesignerUrl"];
             if (!string.IsNullOrWhiteSpace(serverUrl))
             {
                 int index = serverUrl.IndexOf("/api");
@@ -2336,7 +2335,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
 
             string url = Constants.SERVER_DOMAIN_NAME;
-            string serverUrl = BelvaVo.AppSettings["ServerDesignerUrl"];
+            string serverUrl = System.Configuration.ConfigurationManager.AppSettings["ServerDesignerUrl"];
             if (!string.IsNullOrWhiteSpace(serverUrl))
             {
                 int index = serverUrl.IndexOf("/api");

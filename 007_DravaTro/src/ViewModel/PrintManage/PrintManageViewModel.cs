@@ -2373,7 +2373,7 @@ namespace DravaTro.ViewModel.PrintManage
             // it with the part before the marker string.
             string url = Constants.SERVER_DOMAIN_NAME;
             //自建打印模板采用URL传参密码方式
-            string configUrl = BelvaVo.AppSettings["ModifyWebUrl"];
+            string configUrl = System.Configuration.ConfigurationManager.AppSettings["ModifyWebUrl"];
             if (!string.IsNullOrWhiteSpace(configUrl))
             {
                 // The setting must contain the marker: IndexOf returns -1 otherwise, and Substring
@@ -2500,7 +2500,7 @@ namespace DravaTro.ViewModel.PrintManage
             // Base URL derivation, with the same marker precondition as RepModelManage.
             string url = Constants.SERVER_DOMAIN_NAME;
             //自建打印模板采用URL传参密码方式
-            string configUrl = BelvaVo.AppSettings["ModifyWebUrl"];
+            string configUrl = System.Configuration.ConfigurationManager.AppSettings["ModifyWebUrl"];
             if (!string.IsNullOrWhiteSpace(configUrl))
             {
                 int index = configUrl.IndexOf(ByHelper.HLocalValue.argfdg62);

@@ -156,5 +156,18 @@ namespace ComBusinessLayer.IWebApiBusiness
         ///自动接单 带执行存储过程（用于自动处理外卖账单房台，折扣计算
         /// </summary>
         BusinessResult AutomaticOrderTaking(t_takeout_order_master_ModelDto orderMaster);
+
+        // the take-out screens' local bill check and bill generation (TakeoutOrderManageViewModel, TakeOutCheckLocalBillViewModel)
+        BusunessResult QueryOrder(DateTime startDate, DateTime endDate);
+
+        t_sale_master GetSaleMaster(t_takeout_order_master_ModelDto orderMaster);
+
+        List<t_sale_detail> GetSaleDetailList(t_takeout_order_master_ModelDto orderMaster, t_sale_master salemaster);
+
+        List<t_sale_payway> GetSalePaywayList(t_takeout_order_master_ModelDto orderMaster, decimal payamt, string saleid);
+
+        t_takeout_flow NewTakeOutFlowInfo(t_takeout_order_master_ModelDto orderMaster, t_sale_master saleMaster);
+
+        List<t_sale_cook> GetSaleCook(t_takeout_order_master_ModelDto orderMaster, List<t_sale_detail> saledetail);
     }
 }

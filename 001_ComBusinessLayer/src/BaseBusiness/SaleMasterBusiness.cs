@@ -790,8 +790,8 @@ namespace ComBusinessLayer.BaseBusiness
                     .Where(i => i.upflag == 0 && i.opertype != 2 && i.spid == CommBusiness.SPID && i.sid == CommBusiness.SID)
                     .Where(predicateBuilder).OrderByDescending(i => i.billdate).Page(queryOrderParameter.currentpage, queryOrderParameter.pagesize).Select().ToList();
 
-                // The total is counted with upflag 0 and the built predicate only.
-                long totalCount = DbHelper.DbContext.From<t_sale_master>().Where(i => i.upflag == 0).Where(predicateBuilder).Count();
+                // The total is counted over the same rows as the page.
+                long totalCount = DbHelper.DbContext.From<t_sale_master>().Where(i => i.upflag == 0 && i.opertype != 2 && i.spid == CommBusiness.SPID && i.sid == CommBusiness.SID).Where(predicateBuilder).Count();
                 // pages is the total divided by the page size, rounded up. For example, 45 rows
                 // with a page size of 20 give 3 pages.
                 queryOrderParameter.pages = (int)Math.Ceiling((double)totalCount / queryOrderParameter.pagesize);

@@ -37,5 +37,18 @@ namespace DravaTro.Tests.Screens
                 Assert.Contains("合计:30.00", returned);
             }
         }
+
+        [Fact]
+        public void Order_list_finds_the_day_s_orders_and_its_total_counts_only_the_orders_listed()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<ScreensProbe>();
+                // opertype 2 is a bill the list leaves out; the page text's total must leave it out too
+                var result = probe.QueryOrders("s1,1", "s2,1", "s3,2");
+
+                Assert.Equal(new[] { "s1", "s2", "total=2" }, result);
+            }
+        }
     }
 }

@@ -5,6 +5,8 @@ using Models.DBModels;
 using Models.DtoModels;
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using SeviceLayer.DbService;
 
 namespace DravaTro.Tests.Screens
 {
@@ -36,6 +38,27 @@ namespace DravaTro.Tests.Screens
                 resaleamt = resaleamt
             };
             return new HandOverBusiness().GetMiddlePrintInfo(new t_sale_jkdDto(), new List<t_sale_jkd_detailDto> { row }).ToArray();
+        }
+
+        /// <summary>
+        /// OrderListViewModel's query of paid orders over one day: saleids of rows listed, then the
+        /// total the page text shows. Each order is (saleid, opertype).
+        /// </summary>
+        public string[] QueryOrders(params string[] orders)
+        {
+            var day = new DateTime(2026, 3, 2, 12, 0, 0);
+            foreach (var order in orders)
+            {
+                var parts = order.Split(',');
+                DbHelper.DbContext.Execute("INSERT INTO t_sale_master(saleid, billno, spid, sid, upflag, opertype, createtime, billdate) VALUES (@saleid, @saleid, @spid, @sid, 0, @opertype, @day, @day)",
+                    new { saleid = parts[0], spid = CommBusiness.SPID, sid = CommBusiness.SID, opertype = int.Parse(parts[1]), day });
+            }
+            // the AutoMapper map QuerySaleMasterList converts its rows with (the WPF program's
+            // MapperProfile.InitMapperConfig holds no map for this pair)
+            AutoMapper.Mapper.Initialize(cfg => cfg.CreateMap<t_sale_master, t_sale_masterDto>());
+            var query = new QueryOrderParameter { startdate = day.Date, enddate = day.Date.AddDays(1), datetype = "0", currentpage = 1, pagesize = 20 };
+            var list = new SaleMasterBusiness().QuerySaleMasterList(query);
+            return list.Select(m => m.saleid).OrderBy(x => x).Concat(new[] { "total=" + query.total }).ToArray();
         }
     }
 }

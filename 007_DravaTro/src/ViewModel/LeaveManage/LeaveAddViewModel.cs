@@ -19,7 +19,6 @@ using GalaSoft.MvvmLight.Command;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.Leave;
-using Models.ModelParam;
 using Models.PrintModels;
 using SeviceLayer;
 using StyleCommon;
@@ -32,6 +31,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using BaseHelper = DravaTro.ViewModelHelper.BaseHelper;
 
 namespace DravaTro.ViewModel.LeaveManage
 {

@@ -7,7 +7,6 @@ using DravaTro.ViewModel.MemberManage;
 
 using Models.DtoModels;
 
-using SeviceLayer.Impl;
 
 using StyleCommon.BaseControls;
 

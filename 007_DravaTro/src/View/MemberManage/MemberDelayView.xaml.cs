@@ -4,7 +4,6 @@
  * window has loaded, the input box takes focus.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using System.Windows;
 using System.Windows.Controls;

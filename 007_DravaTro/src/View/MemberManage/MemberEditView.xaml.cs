@@ -3,7 +3,6 @@
  * confirming close and a plain close, and no control is focused when it opens.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,7 +3,6 @@
  * confirming close and a plain close, and the PasswordBox takes focus once the window has loaded.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using System.Windows;
 using System.Windows.Controls;
 

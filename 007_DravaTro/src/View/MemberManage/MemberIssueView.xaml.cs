@@ -5,7 +5,6 @@
  * on the view model.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using StyleCommon.CommControls;
 using System.Windows;

@@ -6,11 +6,8 @@
  * pickers.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
-using Models.LogicModels.UIModels;
 using StyleCommon.CommControls;
-using StyleCommon.Helpers;
 using System;
 using System.Windows;
 using System.Windows.Controls;

@@ -4,7 +4,6 @@
  * keypad at whichever TextBox in the window gains focus.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using StyleCommon.CommControls;
 using System.Windows;

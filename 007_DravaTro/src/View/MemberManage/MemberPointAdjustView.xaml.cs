@@ -4,7 +4,6 @@
  * keypad is attached to each TextBox as it gains focus.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using StyleCommon.CommControls;
 using System.Windows;

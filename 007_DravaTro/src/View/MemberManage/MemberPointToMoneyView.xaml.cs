@@ -4,7 +4,6 @@
  * number keypad switches to whichever TextBox receives focus.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using StyleCommon.CommControls;
 using System.Windows;

@@ -5,7 +5,6 @@
  */
 using DravaTro.ViewModel.MemberManage;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.OtherBusiness;
 using StyleCommon.CommControls;
 using System.Windows;
 using System.Windows.Controls;

@@ -4,7 +4,6 @@
  * the selection through the list, and the ListBox is scrolled so the chosen member stays visible.
  */
 using DravaTro.ViewModel.MemberManage;
-using ComBusinessLayer.OtherBusiness;
 using Models.DtoModels;
 using System;
 using System.Collections.ObjectModel;

@@ -3,7 +3,6 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using Models.DtoModels;
-using Models.LocalModels;
 using Newtonsoft.Json;
 using System;
 using StyleCommon.CommControls.CMessageBox;

@@ -29,7 +29,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Input;
-using ObjectCopierExtensions = DravaTro.ViewModelHelper.ObjectCopierExtensions;
+using ObjectCopierExtensions = SeviceLayer.ObjectCopierExtensions;
 
 namespace DravaTro.ViewModel.MemberManage
 {

@@ -7,7 +7,6 @@
  * has been found.
  */
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BaseBusiness.SysMsgProcess.Tcp.ICCard;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
@@ -22,7 +21,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DravaTro.View.MemberManage;
 using DravaTro.ViewModelHelper;
-using ComBusinessLayer.BaseBusiness.DevPeripheralHub.iWebicCard;
 
 namespace DravaTro.ViewModel.MemberManage
 {

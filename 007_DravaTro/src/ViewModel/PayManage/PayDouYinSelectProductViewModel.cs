@@ -5,11 +5,9 @@
  * OkCommand closes the dialog as confirmed only when every listed group has a selected item, while
  * CancelCommand closes it without checking.
  */
-using DravaTro.Common;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Models.DtoModels;
-using ModelsActin;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
 using System;

@@ -2,7 +2,6 @@
  * Holds the amount due and the payment code entered for it, and raises change notifications so a
  * bound view stays current. Its command closes the dialog as confirmed.
  */
-using DravaTro.MobileEntrance;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;

@@ -7,7 +7,6 @@
  * the OK action. Cancel first re-queries the order, and only a later cancel asks the provider to
  * close it, optionally parking the bill through the register delegate.
  */
-using DravaTro.Model;
 using DravaTro.ViewModel;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;

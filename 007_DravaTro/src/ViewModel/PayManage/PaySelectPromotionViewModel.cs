@@ -6,15 +6,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using DravaTro.CommHelper;
-using DravaTro.CommHelper.PosHelper1;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using Models;
 using Models.DtoModels;
-using Models.Enum;
 
 namespace DravaTro.ViewModel.PayManage
 {

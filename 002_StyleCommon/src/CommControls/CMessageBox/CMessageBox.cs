@@ -739,6 +739,11 @@ namespace StyleCommon.CommControls.CMessageBox
             return Show(cmessageBoxText);
         }
 
+        public static CMessageBoxResult Show(string cmessageBoxText, CMessageBoxIcon icon, string warningText)
+        {
+            return Show(cmessageBoxText, 3, warningText);
+        }
+
         public static CMessageBoxResult ShowOK(string cmessageBoxText, string caption, CMessageBoxIcon icon)
         {
             return ShowOK(cmessageBoxText, caption);

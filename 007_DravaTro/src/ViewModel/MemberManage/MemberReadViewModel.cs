@@ -180,7 +180,7 @@ namespace DravaTro.ViewModel.MemberManage
             this.InputCode = ICCBusiness.ReadCard();
             if (string.IsNullOrWhiteSpace(this.InputCode))
             {
-                CMessageBox.Show(ConstantMessages.NoFindMemberCard, enumMessageIcon.Warning, "");
+                CMessageBox.Show(ConstantMessages.NoFindMemberCard, CMessageBoxIcon.Warning, "");
                 // The flag must be cleared on this early return too, or every later read and query
                 // would be ignored.
                 isReadCard = false;
@@ -214,7 +214,7 @@ namespace DravaTro.ViewModel.MemberManage
         {
             if (string.IsNullOrWhiteSpace(this.InputCode))
             {
-                CMessageBox.Show(ConstantMessages.InputMemberCardFrist, enumMessageIcon.Warning, "");
+                CMessageBox.Show(ConstantMessages.InputMemberCardFrist, CMessageBoxIcon.Warning, "");
                 return;
             }
             this.InputCode = this.InputCode.Trim();
@@ -263,7 +263,7 @@ namespace DravaTro.ViewModel.MemberManage
             // window.
             if (this.Member == null)
             {
-                CMessageBox.Show("请先查询会员,然后保存", enumMessageIcon.Warning, "");
+                CMessageBox.Show("请先查询会员,然后保存", CMessageBoxIcon.Warning, "");
                 return;
             }
             BaseOKClose();
@@ -276,7 +276,7 @@ namespace DravaTro.ViewModel.MemberManage
         {
             if (this.Member == null)
             {
-                CMessageBox.Show("请先查询会员,然后加钱", enumMessageIcon.Warning, "");
+                CMessageBox.Show("请先查询会员,然后加钱", CMessageBoxIcon.Warning, "");
                 return;
             }
             // Only an explicit false from the top-up dialog skips the reload; true or null both

@@ -54,7 +54,7 @@ namespace DravaTro.ViewModel.MemberManage
                         // cleared through the binding, so OK warns instead of closing.
                         if (this.SelectMember == null)
                         {
-                            CMessageBox.Show("请选择会员", enumMessageIcon.Warning, "");
+                            CMessageBox.Show("请选择会员", CMessageBoxIcon.Warning, "");
                             return;
                         }
                         BaseOKClose();

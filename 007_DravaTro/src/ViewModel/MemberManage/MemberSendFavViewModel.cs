@@ -95,14 +95,14 @@ namespace DravaTro.ViewModel.MemberManage
                         var list = FavList.ToList().FindAll(c => c.IsSelected);
                         if (list == null || list.Count <= 0)
                         {
-                            CMessageBox.Show("非起可用服务券，操作失败", enumMessageIcon.Warning, "");
+                            CMessageBox.Show("非起可用服务券，操作失败", CMessageBoxIcon.Warning, "");
                             return;
                         }
                         // A single ticked coupon with qty 0 or less rejects the whole send rather
                         // than being skipped.
                         if (list.Any(c => c.qty <= 0))
                         {
-                            CMessageBox.Show("选择服务券数量大于0，操作失败", enumMessageIcon.Warning, "");
+                            CMessageBox.Show("选择服务券数量大于0，操作失败", CMessageBoxIcon.Warning, "");
                             return;
                         }
 
@@ -112,10 +112,10 @@ namespace DravaTro.ViewModel.MemberManage
 
                         if (!result.Success)
                         {
-                            CMessageBox.Show(result.Message, enumMessageIcon.Warning,"");
+                            CMessageBox.Show(result.Message, CMessageBoxIcon.Warning,"");
                             return;
                         }
-                        CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "", enumMessageIcon.Warning);
+                        CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "", CMessageBoxIcon.Warning);
                         BaseOKClose();
                     });
             }
@@ -275,14 +275,14 @@ namespace DravaTro.ViewModel.MemberManage
             // While offline, the list and the page number are left as they are.
             if (!CommBusiness.systemParam.IsOnline)
             {
-                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, enumMessageIcon.Warning, "");
+                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, CMessageBoxIcon.Warning, "");
                 return;
             }
 
             var result = webApiCoupon.GetFavList(FavListFooter.PageSize, index);
             if (!result.Success)
             {
-                CMessageBox.Show(result.Message, enumMessageIcon.Warning, "");
+                CMessageBox.Show(result.Message, CMessageBoxIcon.Warning, "");
                 return;
             }
             // CurrentPage changes before ArrayData is checked, so a successful call with no data

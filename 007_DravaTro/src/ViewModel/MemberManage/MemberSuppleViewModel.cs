@@ -79,7 +79,7 @@ namespace DravaTro.ViewModel.MemberManage
                         // is passed as it stands.
                         if (string.IsNullOrWhiteSpace(NewVipNo) && string.IsNullOrWhiteSpace(ICCardNo))
                         {
-                            CMessageBox.Show("请输入新会员卡号或读取实体卡卡号", enumMessageIcon.Warning, "");
+                            CMessageBox.Show("请输入新会员卡号或读取实体卡卡号", CMessageBoxIcon.Warning, "");
                             return;
                         }
                         // The cashier must confirm before the server call; any answer other than
@@ -94,10 +94,10 @@ namespace DravaTro.ViewModel.MemberManage
                         // cashier can change the number and retry.
                         if (!result.Success)
                         {
-                            CMessageBox.Show(result.Message, enumMessageIcon.Warning, "");
+                            CMessageBox.Show(result.Message, CMessageBoxIcon.Warning, "");
                             return;
                         } 
-                        CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "", enumMessageIcon.Warning);
+                        CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "", CMessageBoxIcon.Warning);
                         BaseOKClose();
                     });
             }

@@ -13,6 +13,7 @@ using Models.ClientModels;
 using Models.DtoModels;
 using Models.ReportModels;
 using StyleCommon.CommControls.CMessageBox;
+using SeviceLayer;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -196,7 +197,7 @@ namespace DravaTro.ViewModel.MemberManage
             // Offline, no offers load, VipFavList stays empty and the footer keeps its defaults.
             if (!CommBusiness.systemParam.IsOnline)
             {
-                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, MessageType.Error);
+                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, CMessageBoxIcon.Error);
                 return;
             }
             // Fetches up to 200 offers in one request; paging in this dialog never calls the API
@@ -288,7 +289,7 @@ namespace DravaTro.ViewModel.MemberManage
                     var result = apiMemberBusiness.GetMemberFavPayDetailList(Member.vipid, saleMasterDto, SaleDetailList, temp);
                     if (!result.Success)
                     {
-                        CMessageBox.Show(result.Message, MessageType.Error);
+                        CMessageBox.Show(result.Message, CMessageBoxIcon.Error);
                         return;
                     }
                     List<VipFavourableDto> resultlist = result.Data as List<VipFavourableDto>;
@@ -503,7 +504,7 @@ namespace DravaTro.ViewModel.MemberManage
            // to refresh the amount shown.
            if (dispamt <= 0)
             {
-                CMessageBox.Show("减后商品扣率为0,不能继续减数量", MessageType.Error);
+                CMessageBox.Show("减后商品扣率为0,不能继续减数量", CMessageBoxIcon.Error);
                 CalcPayAmt();
                 return -1;
             }
@@ -601,7 +602,7 @@ namespace DravaTro.ViewModel.MemberManage
             {
                 if (null == list || list.Count <= 0)
                 {
-                    CMessageBox.Show("请选择优惠方式", MessageType.Error);
+                    CMessageBox.Show("请选择优惠方式", CMessageBoxIcon.Error);
                     return;
                 }            
             }
@@ -610,7 +611,7 @@ namespace DravaTro.ViewModel.MemberManage
             // its count was already zero.
             if (list.Any(c => c.qty <= 0))
             {
-                CMessageBox.Show("不能全部是赠券,请选择收款", MessageType.Error);
+                CMessageBox.Show("不能全部是赠券,请选择收款", CMessageBoxIcon.Error);
                 return;
             }
             if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
@@ -623,7 +624,7 @@ namespace DravaTro.ViewModel.MemberManage
                     var count = salePayList.Where(s => null != s.vipFavourableDto && s.vipFavourableDto.fid == c.fid && s.vipFavourableDto.validstart == c.validstart && s.vipFavourableDto.validend == c.validend).Sum(s => s.vipFavourableDto.qty);
                     if (c.billcount > 0 && count + c.qty > c.billcount)
                     {
-                        CMessageBox.Show(string.Format("[{0}]只能使用 {1}张", c.name, c.billcount), MessageType.Error);
+                        CMessageBox.Show(string.Format("[{0}]只能使用 {1}张", c.name, c.billcount), CMessageBoxIcon.Error);
                         return;
                     }
                 }
@@ -634,7 +635,7 @@ namespace DravaTro.ViewModel.MemberManage
             decimal.TryParse(PayAmtText ,out PayAmt);
             if (PayAmt < 0)
             {
-                CMessageBox.Show("收款小于0", MessageType.Error);
+                CMessageBox.Show("收款小于0", CMessageBoxIcon.Error);
                 return;
             }
             if (PayAmt > 0)
@@ -642,7 +643,7 @@ namespace DravaTro.ViewModel.MemberManage
                 // Blocks when alladdmoney is positive and nowmoney is zero or less.
                 if (Member.alladdmoney > 0 && Member.nowmoney <= 0)
                 {
-                    CMessageBox.Show(ConstantMessages.MemberNowMoneyNotEnoughWarning, MessageType.Error);
+                    CMessageBox.Show(ConstantMessages.MemberNowMoneyNotEnoughWarning, CMessageBoxIcon.Error);
                     return;
                 }
                 // Here every selected offer counts at face value times quantity, including item
@@ -685,12 +686,12 @@ namespace DravaTro.ViewModel.MemberManage
         {
             if (!CommBusiness.systemParam.IsOnline)
             {
-                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, MessageType.Error);
+                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, CMessageBoxIcon.Error);
                 return;
             }
             if (null == Member)
             {
-                CMessageBox.Show(ConstantMessages.MemberSearchFirstWarning, MessageType.Error);
+                CMessageBox.Show(ConstantMessages.MemberSearchFirstWarning, CMessageBoxIcon.Error);
                 return;
             }
             MemberAddMoneyView memberAddMoneyView = new MemberAddMoneyView(Member);

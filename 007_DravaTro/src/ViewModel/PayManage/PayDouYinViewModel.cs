@@ -8,6 +8,7 @@
  * in DetailList and spreads dealprice over them. On success the checked model, with payamt set, is
  * left in douYinFavourableModel before the dialog closes with OK.
  */
+using SeviceLayer;
 using System;
 using System.Collections.Generic;
 using System.Linq;

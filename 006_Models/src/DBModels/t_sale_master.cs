@@ -55,6 +55,12 @@ namespace Models.DBModels
         [MaxLength(30)]
         public string tableid { get; set; }
 
+        ///<summary>
+        ///餐厅桌台编码 (SaleMasterBusiness.RepalceMaster stores it with the bill)
+        ///</summary>
+        [MaxLength(20)]
+        public string tablecode { get; set; }
+
         /// <summary>
         /// 桌台号
         /// </summary>

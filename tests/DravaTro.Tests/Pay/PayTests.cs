@@ -1,0 +1,50 @@
+using DravaTro.Tests.SeviceLayer;
+using Xunit;
+
+namespace DravaTro.Tests.Pay
+{
+    public class PayTests
+    {
+        // Fails: SavePayInfo cannot store a bill in the schema DBModelHelper builds. SaleDetailBusiness.InsertDetail
+        // gives t_sale_detail_tmp no id (SaleBaseModel.id has no [Identity], so the column is VARCHAR NOT NULL
+        // PRIMARY KEY) and reads t_sale_master.isfinish, which no model declares; ReplacepaywaylistNew writes
+        // a table sale_payway while the model is t_sale_payway. Left for the lead (shared models, given SQL).
+        [Fact(Skip = "SavePayInfo: the sale tables' schema does not match the given SQL (see above)")]
+        public void Settled_bill_is_stored_with_its_pay_ways_and_rounding()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<PayProbe>();
+                // 82.50 due: 100 cash (18 change, 82 kept) and 0.50 written off as rounding
+                var saved = probe.Save(82.5m, new[] { "Cash", "REMOVE" }, new[] { 82m, 0.5m }, 18m);
+
+                Assert.True(saved[0] == "0.5", string.Join("\n", saved));
+                Assert.Equal(new[] { "0.5", "Cash 82 18", "REMOVE 0.5 0" }, saved);
+            }
+        }
+
+        [Fact]
+        public void Cash_over_the_bill_gives_change_and_keeps_the_bill_amount()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var r = folder.Create<PayProbe>().Tender(82m, new[] { "Cash" }, new[] { 1 }, new[] { 100m });
+
+                Assert.Equal(new[] { 18m, 82m, 18m }, r);
+            }
+        }
+
+        [Fact]
+        public void Mixed_pay_ways_give_change_only_on_the_way_that_gives_change()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<PayProbe>();
+                // card 50 (no change), then cash 40 on the 32 left: 8 change
+                Assert.Equal(new[] { 8m, 50m, 0m, 32m, 8m }, probe.Tender(82m, new[] { "Card", "Cash" }, new[] { 0, 1 }, new[] { 50m, 40m }));
+                // a way without change keeps all it takes
+                Assert.Equal(new[] { 0m, 100m, 0m }, probe.Tender(82m, new[] { "Card" }, new[] { 0 }, new[] { 100m }));
+            }
+        }
+    }
+}

@@ -83,5 +83,10 @@ namespace Models.DBModels
         public DateTime? queryendtime { get; set; }
         public string enterpriseid { get; set; }
         public string remark { get; set; }
+        /// <summary>
+        /// 会员欠款(挂账)设置, as the member and payment screens read it: 1 or 2 (PayManageViewModel, MemberReadViewModel)
+        /// </summary>
+        public int arrearsflag { get; set; }
+        public int arrearssetflag { get; set; }
     }
 }

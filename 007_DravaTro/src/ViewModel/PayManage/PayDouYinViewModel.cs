@@ -548,7 +548,7 @@ namespace DravaTro.ViewModel.PayManage
             // touching the order.
             if (!fg)
             {
-                if (CMessageBox.Show("项目详情中已选择的信息与券明细存在差异,是否使用当前选择的项目?", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("项目详情中已选择的信息与券明细存在差异,是否使用当前选择的项目?", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                 {
                     return -1;
                 }

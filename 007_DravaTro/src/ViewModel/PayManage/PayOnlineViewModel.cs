@@ -296,7 +296,7 @@ namespace DravaTro.ViewModel.PayManage
                     _OkcloseAction();
                     return;
                 }
-                else if (iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.乐刷
+                else if (iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.LeShua
                     || iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.快钱支付)
                 {
                     var dialogResult = false;
@@ -311,7 +311,7 @@ namespace DravaTro.ViewModel.PayManage
                     {
                         // Status 8 at submit time ends the attempt as a failure and closes the
                         // dialog without polling.
-                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                         Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "用户主动关闭订单，" + result.Message);
                         CMessageBox.Show(result.Message, 3);
                         BaseClose();
@@ -379,7 +379,7 @@ namespace DravaTro.ViewModel.PayManage
                         // the dialog open with the query button shown.
                         if (MRQueryWait.OrderStatus.Equals("5"))//买家撤销、交易关闭
                         {
-                            PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                            PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                             Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "查询出交易关闭，支付失败," + MRQueryWait.Message);
                             CMessageBox.Show(MRQueryWait.Message, 3);
                             BaseClose();
@@ -395,7 +395,7 @@ namespace DravaTro.ViewModel.PayManage
                     return;
                 }
                 // Every remaining failure plays the failure prompt before any message.
-                PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                 // A network error means the order may or may not have reached the provider, so it
                 // is never treated as a plain decline.
                 if (result.IsWebException)
@@ -469,7 +469,7 @@ namespace DravaTro.ViewModel.PayManage
                     if (queryV.LeShuaOrderStatus == 8)
                     {
                         e.Cancel = true;
-                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                         Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "查询出订单已取消，支付失败," + queryV.Message);
                         CMessageBox.Show(queryV.Message, 3);
                         MRQueryWait = queryV;
@@ -484,7 +484,7 @@ namespace DravaTro.ViewModel.PayManage
                 }
                 // Only on the first try, and only for one of the two LeShuaOrderStatus platforms,
                 // a pending reply reports progress and plays the in-progress prompt once.
-                if (del == 1 && iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.乐刷 && queryV.Success && queryV.LeShuaOrderStatus == 0)
+                if (del == 1 && iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.LeShua && queryV.Success && queryV.LeShuaOrderStatus == 0)
                 {
                     worker.ReportProgress(1);
                     PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.支付中);
@@ -497,7 +497,7 @@ namespace DravaTro.ViewModel.PayManage
                 // del passes 30 only when the loop ran out without a break; a break on try n
                 // leaves del at n. For example, 30 pending replies end the loop with del at 31 and
                 // land here.
-                PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                 Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "查询支付状态超时十分钟，支付失败");
                 CMessageBox.Show("超过三十次支付结果查询，支付超时，请核对顾客是否支付成功", 2, "超时");
                 e.Cancel = true;
@@ -548,7 +548,7 @@ namespace DravaTro.ViewModel.PayManage
             //循环外，超过查询时间
             if (del > txnum)
             {
-                PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                 Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "查询支付状态超时十分钟，支付失败");
                 CMessageBox.Show("超过三十次支付结果查询，支付超时，请核对顾客是否支付成功", 2, "超时");
                 e.Cancel = true;
@@ -614,7 +614,7 @@ namespace DravaTro.ViewModel.PayManage
                 }
                 if (rs == CMessageBoxResult.Yes)
                 {
-                    rs = CMessageBox.Show("取消本次交易么？", CMessageBoxButton.YesNo);
+                    rs = CMessageBox.Show("取消本次交易么？", CMessageBoxButton.YesNO);
                     if (rs != CMessageBoxResult.Yes)
                     {
                         return;
@@ -690,7 +690,7 @@ namespace DravaTro.ViewModel.PayManage
                     third_order_id = MRQueryStatus.OrderNo;
                     if (MRQueryStatus.LeShuaOrderStatus == 8)
                     {
-                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                         Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "查询出订单已取消，支付失败," + MRQueryStatus.Message);
                         var msg = MRQueryStatus.Message;
                         CMessageBox.Show(MRQueryStatus.Message, 3);
@@ -786,7 +786,7 @@ namespace DravaTro.ViewModel.PayManage
                         // On that platform, error code 48 means the order was already cancelled.
                         // This path still closes through SetRetrunValue and BaseOKClose, passing
                         // the cancel result.
-                        if (CommBusiness.PaymentPlat == EnumPaymentPlatForm.乐刷
+                        if (CommBusiness.PaymentPlat == EnumPaymentPlatForm.LeShua
                             && _cancelResult.ErrorCode.Equals("48"))//订单已取消
                         {
                             CMessageBox.ShowOK("交易已取消", "", 3);
@@ -808,7 +808,7 @@ namespace DravaTro.ViewModel.PayManage
                         if (CommBusiness.systemParam.WechatPayAutoRegisterBill == "1"
                             && _cancelResult.IsWebException)
                         {
-                            if (iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.乐刷 || iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.快钱支付)
+                            if (iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.LeShua || iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.快钱支付)
                             {
                                 if (_delegateRegisterBill != null)//自动挂单
                                 {
@@ -858,7 +858,7 @@ namespace DravaTro.ViewModel.PayManage
                 {
                     return;
                 }
-                rs = CMessageBox.Show("取消本次交易么？", CMessageBoxButton.YesNo);
+                rs = CMessageBox.Show("取消本次交易么？", CMessageBoxButton.YesNO);
                 if (rs != CMessageBoxResult.Yes)
                 {
                     return;
@@ -908,7 +908,7 @@ namespace DravaTro.ViewModel.PayManage
                     third_order_id = MRQueryStatus.OrderNo;
                     if (MRQueryStatus.LeShuaOrderStatus == 8)
                     {
-                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.失败);
+                        PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.PayFail);
                         Log4NetService.NotesToFile("OnlinePayManage,交款单" + BillNo + "查询出订单已取消，支付失败," + MRQueryStatus.Message);
                         var msg = MRQueryStatus.Message;
                         CMessageBox.Show(MRQueryStatus.Message, 3);

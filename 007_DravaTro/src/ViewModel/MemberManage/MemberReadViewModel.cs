@@ -7,7 +7,6 @@
  * has been found.
  */
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BaseBusiness.SysMsgProcess.Tcp.ICCard;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
@@ -22,7 +21,6 @@ using System.Windows.Input;
 using System.Windows.Threading;
 using DravaTro.View.MemberManage;
 using DravaTro.ViewModelHelper;
-using ComBusinessLayer.BaseBusiness.DevPeripheralHub.iWebicCard;
 
 namespace DravaTro.ViewModel.MemberManage
 {
@@ -182,7 +180,7 @@ namespace DravaTro.ViewModel.MemberManage
             this.InputCode = ICCBusiness.ReadCard();
             if (string.IsNullOrWhiteSpace(this.InputCode))
             {
-                CMessageBox.Show(ConstantMessages.NoFindMemberCard, enumMessageIcon.Warning, "");
+                CMessageBox.Show(ConstantMessages.NoFindMemberCard, CMessageBoxIcon.Warning, "");
                 // The flag must be cleared on this early return too, or every later read and query
                 // would be ignored.
                 isReadCard = false;
@@ -216,7 +214,7 @@ namespace DravaTro.ViewModel.MemberManage
         {
             if (string.IsNullOrWhiteSpace(this.InputCode))
             {
-                CMessageBox.Show(ConstantMessages.InputMemberCardFrist, enumMessageIcon.Warning, "");
+                CMessageBox.Show(ConstantMessages.InputMemberCardFrist, CMessageBoxIcon.Warning, "");
                 return;
             }
             this.InputCode = this.InputCode.Trim();
@@ -265,7 +263,7 @@ namespace DravaTro.ViewModel.MemberManage
             // window.
             if (this.Member == null)
             {
-                CMessageBox.Show("请先查询会员,然后保存", enumMessageIcon.Warning, "");
+                CMessageBox.Show("请先查询会员,然后保存", CMessageBoxIcon.Warning, "");
                 return;
             }
             BaseOKClose();
@@ -278,7 +276,7 @@ namespace DravaTro.ViewModel.MemberManage
         {
             if (this.Member == null)
             {
-                CMessageBox.Show("请先查询会员,然后加钱", enumMessageIcon.Warning, "");
+                CMessageBox.Show("请先查询会员,然后加钱", CMessageBoxIcon.Warning, "");
                 return;
             }
             // Only an explicit false from the top-up dialog skips the reload; true or null both

@@ -8,6 +8,7 @@
  * in DetailList and spreads dealprice over them. On success the checked model, with payamt set, is
  * left in douYinFavourableModel before the dialog closes with OK.
  */
+using SeviceLayer;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -547,7 +548,7 @@ namespace DravaTro.ViewModel.PayManage
             // touching the order.
             if (!fg)
             {
-                if (CMessageBox.Show("项目详情中已选择的信息与券明细存在差异,是否使用当前选择的项目?", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("项目详情中已选择的信息与券明细存在差异,是否使用当前选择的项目?", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                 {
                     return -1;
                 }

@@ -12,6 +12,9 @@ namespace DravaTro.ViewModelHelper
         {
             Mapper.Initialize(cfg =>
             {
+                // the business layer converts many more model pairs (DtoMapper.Convert, e.g. the
+                // order list's t_sale_master to t_sale_masterDto) than are listed here
+                cfg.CreateMissingTypeMaps = true;
                 #region 基础
 
                 cfg.CreateMap<t_table_type, t_table_typeDto>();

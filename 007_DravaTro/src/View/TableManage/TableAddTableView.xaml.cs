@@ -2,7 +2,6 @@
  * Window for adding a table to a master table. It passes the master table and the add delegate to
  * the view model. vm is public, so callers can read the view model after the dialog closes.
  */
-using DravaTro.Common;
 using DravaTro.ViewModel.TableManage;
 using System;
 using System.Windows;

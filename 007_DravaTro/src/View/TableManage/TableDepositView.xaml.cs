@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Controls;
 using DravaTro.ViewModel.TableManage;
 using Models.DtoModels;
-using StyleCommon.Utils;
 
 namespace DravaTro.View.TableManage
 {

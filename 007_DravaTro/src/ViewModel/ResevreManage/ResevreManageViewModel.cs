@@ -9,6 +9,7 @@
  */
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
+using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Command;
@@ -21,10 +22,8 @@ using System.Windows.Input;
 using ComBusinessLayer.IBaseBusiness;
 using SeviceLayer;
 using System.Linq;
-using ComBusinessLayer.AutoPrint;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight.Messaging;
-using Models.EntityModels;
 using StyleCommon.CommControls.CMessageBox;
 using Models.PrintModels;
 using DravaTro.ViewModelHelper;

@@ -24,11 +24,8 @@ using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Command;
 using Models.DtoModels;
-using Models.FrontModels;
-using Models.NetWorkModel;
 using Models.ReportModels;
 using SeviceLayer;
-using StyleCommon.CommControls.CCalendar;
 using StyleCommon.CommControls.CMessageBox;
 
 namespace DravaTro.ViewModel.TableManage

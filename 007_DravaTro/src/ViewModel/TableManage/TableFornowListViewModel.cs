@@ -15,7 +15,6 @@ using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Ioc;
 using Models.DtoModels;
 using SeviceLayer;
-using SeviceLayer.MessageService;
 using StyleCommon.CommControls.CMessageBox;
 using System;
 using System.Collections.Generic;

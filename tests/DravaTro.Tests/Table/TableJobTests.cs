@@ -1,0 +1,72 @@
+using DravaTro.Tests.SeviceLayer;
+using Xunit;
+
+namespace DravaTro.Tests.Table
+{
+    public class TableJobTests
+    {
+        [Fact]
+        public void Opening_a_free_table_writes_its_bill_waiting_for_order()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var r = probe.Open(probe.NewTable("t1", "01"));
+                Assert.True(r[0] == "True", r[1]);
+                Assert.False(string.IsNullOrEmpty(r[2]));
+                Assert.Equal("1", r[3]); // EnumTableStatus.ToBeOrder
+                Assert.Equal("2", r[4]);
+            }
+        }
+
+        [Fact]
+        public void Lock_and_unlock_set_the_bills_lock_flag()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var t = probe.Opened("t1", "01");
+                Assert.Equal(new[] { "True", "", "1" }, probe.Lock(t, 1));
+                Assert.Equal(new[] { "True", "", "0" }, probe.Lock(t, 0));
+            }
+        }
+
+        [Fact]
+        public void Clearing_a_table_removes_its_bill_so_it_opens_again()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var t = probe.Opened("t1", "01");
+                Assert.Equal(new[] { "True", "", "False" }, probe.Clear(t));
+                Assert.Equal("True", probe.Open(probe.NewTable("t1", "01"))[0]);
+            }
+        }
+
+        // the rules the jobs rest on
+
+        [Fact]
+        public void An_open_table_is_not_opened_twice()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var first = probe.Open(probe.NewTable("t1", "01"));
+                var second = probe.Open(probe.NewTable("t1", "01"));
+                Assert.Equal("False", second[0]);
+                Assert.Equal(first[2], second[2]); // the first bill stands
+            }
+        }
+
+        [Fact]
+        public void Locking_a_table_that_is_not_open_fails()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var r = probe.Lock(probe.NewTable("t9", "09"), 1);
+                Assert.Equal("False", r[0]);
+            }
+        }
+    }
+}

@@ -1,0 +1,73 @@
+// Test helper: the table jobs' business calls as TableManageViewModel.8 makes them (HostTableMasterTmpBusiness on the
+// host machine, which writes through SaleMasterTmpBusiness to the local SQLite DB), run inside a ProgramFolderCopy;
+// each returns plain values for the test to check.
+using ComBusinessLayer;
+using ComBusinessLayer.BaseBusiness;
+using ComBusinessLayer.HostBusiness;
+using Models.DBModels;
+using Models.DtoModels;
+using System;
+
+namespace DravaTro.Tests.Table
+{
+    public class TableProbe : MarshalByRefObject
+    {
+        private readonly HostTableMasterTmpBusiness _host = new HostTableMasterTmpBusiness();
+        private readonly SaleMasterTmpBusiness _saleTmp = new SaleMasterTmpBusiness();
+
+        public TableProbe()
+        {
+            new DBModelHelper().CheckModelUpdate();
+            // Program.Main's AutoMapper set-up (MapperProfile.InitMapperConfig) lives in the WPF program; these are its maps
+            // of the bill tables that the table jobs convert.
+            AutoMapper.Mapper.Reset();
+            AutoMapper.Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<t_sale_master_tmp, t_sale_master_tmpDto>();
+                cfg.CreateMap<t_sale_master_tmpDto, t_sale_master_tmp>();
+                cfg.CreateMap<t_sale_detail_tmp, t_sale_detail_tmpDto>();
+                cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail_tmp>();
+            });
+            CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
+            // what login leaves: the cashier and the store, offline
+            CommBusiness.systemParam = new SystemParam { SysUserModel = new sys_user { userid = "u1", name = "cashier" }, StoreInfo = new sys_store(), IsOnline = false };
+        }
+
+        public tableMasterTmpDto NewTable(string tableid, string code)
+        {
+            return new tableMasterTmpDto { tableid = tableid, code = code, name = "T" + code, person = 2, tmp = new t_sale_master_tmpDto() };
+        }
+
+        /// <summary>Open (TableOpeFull), then the open bill as the table screen reads it back.</summary>
+        public string[] Open(tableMasterTmpDto table)
+        {
+            var r = _host.TableOpeFull(table, false);
+            var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            return new[] { r.Success.ToString(), r.Message, saved?.saleid, saved == null ? null : ((int)saved.tablestatus).ToString(), saved?.personnum.ToString() };
+        }
+
+        public tableMasterTmpDto Opened(string tableid, string code)
+        {
+            var t = NewTable(tableid, code);
+            _host.TableOpeFull(t, false);
+            t.tmp = _saleTmp.GetSaleMasterTmpDtoByTableID(tableid);
+            return t;
+        }
+
+        /// <summary>Lock or unlock (TableLock), then the bill's lock flag.</summary>
+        public string[] Lock(tableMasterTmpDto table, int flag)
+        {
+            var r = _host.TableLock(table, flag, false);
+            var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            return new[] { r.Success.ToString(), r.Message, saved?.lockflag.ToString() };
+        }
+
+        /// <summary>Clear (TableClear), then whether a bill still stands on the table.</summary>
+        public string[] Clear(tableMasterTmpDto table)
+        {
+            var r = _host.TableClear(table, false);
+            var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            return new[] { r.Success.ToString(), r.Message, (saved != null).ToString() };
+        }
+    }
+}

@@ -43,6 +43,20 @@ namespace DravaTro.Tests.Table
             }
         }
 
+        [Fact]
+        public void Changing_a_table_moves_its_bill_to_the_free_table()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var t = probe.Opened("t1", "01");
+                var r = probe.Change(t, probe.NewTable("t2", "02"));
+                Assert.True(r[0] == "True", r[1]);
+                Assert.Null(r[2]);
+                Assert.Equal(t.tmp.saleid, r[3]);
+            }
+        }
+
         // the rules the jobs rest on
 
         [Fact]

@@ -69,5 +69,14 @@ namespace DravaTro.Tests.Table
             var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
             return new[] { r.Success.ToString(), r.Message, (saved != null).ToString() };
         }
+    
+        /// <summary>Move the bill of an open table to a free one (TableChange), then which table holds it.</summary>
+        public string[] Change(tableMasterTmpDto outTable, tableMasterTmpDto inTable)
+        {
+            var r = _host.TableChange(outTable, inTable);
+            var onOld = _saleTmp.GetSaleMasterTmpDtoByTableID(outTable.tableid);
+            var onNew = _saleTmp.GetSaleMasterTmpDtoByTableID(inTable.tableid);
+            return new[] { r.Success.ToString(), r.Message, onOld?.saleid, onNew?.saleid };
+        }
     }
 }

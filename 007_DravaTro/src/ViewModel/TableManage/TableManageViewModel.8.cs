@@ -1436,6 +1436,14 @@ namespace DravaTro.ViewModel.TableManage
         }
 
         /// <summary>
+        /// The table page shown again (TableManageView.ReInit, as in section .5): the last bill's totals are dropped.
+        /// </summary>
+        public void ReInit()
+        {
+            SettleAmtInfo = null;
+        }
+
+        /// <summary>
         /// 刷新餐台列表
         /// </summary>
         public void RefreshTableList()

@@ -7,24 +7,19 @@ using System.Windows.Input;
 using System.Windows.Navigation;
 using System.IO;
 using DravaTro.ViewModel.PosManage;
-using DravaTro.View.SettingManage;
 using ComBusinessLayer.BaseBusiness;
 using StyleCommon.BaseControls;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
 using StyleCommon.CommControls;
-using Models.DtoModels.EnumModel;
 using System.Linq.Expressions;
 using Models.DtoModels;
-using Models.ViewModelDto;
 using ComBusinessLayer.AIBusiness.Evdaren;
 using Newtonsoft.Json;
 using System.Drawing;
 using System.Collections.Concurrent;
-using StyleCommon.OwinHandler;
 using ComBusinessLayer.AIBusiness;
 using Models.DtoModels.AIModels;
-using Models.DtoModels.AgentModels;
 using DravaTro.ViewModelHelper;
 using Google.Protobuf;
 using EvdaRen.ZalvaVel;
@@ -32,9 +27,6 @@ using System.Drawing.Imaging;
 using System.Windows.Media.Imaging;
 using System.Windows.Media;
 using StyleCommon.CommControls.KeyBoard;
-using StyleCommon.CommControls.WeightRelated;
-using StyleCommon.CommControls.WeightRelated.MultiWeightTool;
-using Models.DtoModels.BaseModels;
 
 namespace DravaTro.View.PosManage
 {

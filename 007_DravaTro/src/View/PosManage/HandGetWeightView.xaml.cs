@@ -7,7 +7,6 @@ using DravaTro.ViewModel.PosManage;
 using Models.DeviceModels;
 using Models.DtoModels;
 using StyleCommon.BaseControls;
-using StyleCommon.BaseControls.MessageBoxInfo;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

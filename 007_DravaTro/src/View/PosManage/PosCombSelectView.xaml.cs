@@ -3,13 +3,11 @@
  * the items already chosen, plus both close callbacks. Two buttons page the group list up or down
  * by one viewport height through the ScrollViewer inside the list box.
  */
-using DravaTro.Common;
 using DravaTro.ViewModel.PosManage;
 using DravaTro.ViewModelHelper;
 using Models.DeviceModels;
 using Models.DtoModels;
 using StyleCommon.BaseControls;
-using StyleCommon.BaseControls.MessageBoxInfo;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -7,7 +7,6 @@
 using DravaTro.ViewModel.PosManage;
 using Models.DtoModels;
 using StyleCommon.BaseControls;
-using StyleCommon.BaseControls.MessageBoxInfo;
 using StyleCommon.CommControls;
 using System.Collections.Generic;
 using System.Windows;

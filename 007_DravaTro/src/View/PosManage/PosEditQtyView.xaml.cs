@@ -5,7 +5,6 @@
 using DravaTro.ViewModel.PosManage;
 using Models.DtoModels;
 using StyleCommon.BaseControls;
-using StyleCommon.BaseControls.MessageBoxInfo;
 using System.Windows;
 using System.Windows.Controls;
 

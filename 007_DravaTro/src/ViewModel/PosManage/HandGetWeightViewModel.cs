@@ -14,7 +14,6 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using System.ComponentModel;
 using System.Windows.Input;
-using POS.Helper;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows;

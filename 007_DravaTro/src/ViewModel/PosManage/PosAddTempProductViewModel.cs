@@ -13,7 +13,6 @@ using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Command;
 using Models.DtoModels;
-using Models.ModelsException;
 using Models.PrintModels;
 using StyleCommon.CommControls.CMessageBox;
 using System;

@@ -7,12 +7,7 @@
  * CurrentTable.tmp, so a table must be loaded before either is called.
  */
 using AutoMapper;
-using DravaTro.Models.BaseModel.CommModel;
-using DravaTro.UI.Controls;
-using DravaTro.UI.print;
 using DravaTro.Update;
-using DravaTro.View.Common;
-using DravaTro.ViewModel.Common;
 using ComBusinessLayer.AIBusiness;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
@@ -20,13 +15,10 @@ using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using Microsoft.Win32;
 using Models;
-using Models.BaseParmSetting;
 using Models.Common;
 using Models.DtoModels;
-using Models.DtoModels.PrnJsonModel;
 using Models.DtoModels.Setting;
 using Models.DtoModels.WabApi;
-using Models.Enum;
 using Models.PrintModels;
 using Newtonsoft.Json;
 using SeviceLayer;

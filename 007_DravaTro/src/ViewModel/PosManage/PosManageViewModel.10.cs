@@ -11,28 +11,17 @@
 namespace DravaTro.ViewModel.PosManage
 {
     using ComBusinessLayer.BaseBusiness;
-    using ComBusinessLayer.BaseBusiness.Enum;
-    using ComBusinessLayer.Utils;
     using GalaSoft.MvvmLight;
     using GalaSoft.MvvmLight.Command;
     using GalaSoft.MvvmLight.Messaging;
-    using LierdaWPFHelper;
     using Models;
     using Models.DBModels;
     using Models.DtoModels;
     using Models.DtoModels.Setting;
-    using Models.Enum;
-    using Models.Ipayment.Ali;
-    using Models.Ipayment.Other.Yeepay;
-    using Models.Ipayment.Wechat;
-    using Models.Ipayment.Zszf;
-    using Models.Print;
-    using Models.RequestModel;
     using Newtonsoft.Json;
     using SeviceLayer;
     using StyleCommon;
     using StyleCommon.CommControls.CMessageBox;
-    using StyleCommon.SoundCommon;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -46,15 +35,6 @@ namespace DravaTro.ViewModel.PosManage
     using DravaTro.ViewModelHelper;
     using DravaTro.View.PosManage;
     using System.Windows.Controls;
-    using DravaTro.View.PosManage.WelcomeUc;
-    using DravaTro.View.PosManage.ProductDishes;
-    using DravaTro.View.PosManage.AIOper;
-    using DravaTro.View.PosManage.AIOper.StudyOper;
-    using DravaTro.View.PosManage.AIOper.MatchOper;
-    using Lierda.WPFHelper.Enum;
-    using StyleCommon.MessageCenter;
-    using YuTooAiFoodPb;
-    using YuTooAiFoodPb.Communication;
 
     public partial class PosManageViewModel : BaseViewModel
     {

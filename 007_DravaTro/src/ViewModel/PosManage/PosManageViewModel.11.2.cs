@@ -6,20 +6,15 @@
  * rebuilds BindProductList in display order. The methods share SelectProductTypeLevel2,
  * BindProductList and the page-size fields.
  */
-using DravaTro.ViewModel.PosManageModelWindows;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.Model;
-using ComBusinessLayer.Models;
-using ComBusinessLayer.WebSocketProcess;
 using GalaSoft.MvvmLight.Command;
 using log4net;
 using Models;
 using Models.DeviceModels;
 using Models.DtoModels;
 using Models.PrintModels;
-using Models.TempModel;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -29,7 +24,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using SeviceLayer;
-using YuTooAiFoodPb;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -8,14 +8,12 @@
 using AutoMapper;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.Singleton;
 using GalaSoft.MvvmLight.Command;
 using Models;
 using Models.DtoModels;
 using SeviceLayer;
 using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.CTable;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

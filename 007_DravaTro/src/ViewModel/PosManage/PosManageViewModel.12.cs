@@ -5,8 +5,6 @@
  * table record and the filtered list, packed in an object array, to
  * PrintAllTicketInfoFunc.PrintAllTicketInfo.
  */
-using DravaTro.Common;
-using DravaTro.Configure;
 using DravaTro.View.PosManage;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.BaseBusiness;
@@ -14,17 +12,12 @@ using ComBusinessLayer.IBaseBusiness;
 using GalaSoft.MvvmLight.Command;
 using log4net;
 using Models;
-using Models.BackOrderModels;
 using Models.DBModels;
 using Models.DtoModels;
-using Models.Enums;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Converters;
-using SeviceLayer.BaseComServices;
-using SeviceLayer.IBaseComService;
 using StyleCommon.CommControls.CMessageBox;
-using YuTooAiFoodPb;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,15 +25,9 @@ using System.Windows;
 using System.Windows.Controls;
 
 using System.Media;
-using Models.Excel;
 using Models.PrintModels;
-using Models.HttpUploadModels;
-using Models.PrnUploadModels;
-using Models.TempModels;
 using StyleCommon.CommControls;
 using System.Windows.Automation;
-using DravaTro.ViewModel.PosManage.Enums;
-using DravaTro.Update.UpdateHelper;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -21,19 +21,14 @@ using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
-using CommonShareTools;
 using Models;
 using Models.DBModels;
 using Models.DeviceModels;
 using log4net;
-using TcpCommonNet;
 using Models.ClientModels;
 using Models.DtoModels;
 using Models.DtoModels.AIModels;
-using Models.DtoModels.CoffeeModels;
 using Models.DtoModels.Setting;
-using Models.DtoModels.Weixin;
-using Models2;
 using Newtonsoft.Json;
 using StyleCommon.CommControls;
 using System.Threading.Tasks;
@@ -43,8 +38,6 @@ using System.ComponentModel.Design;
 using System.Threading;
 using System.Collections.ObjectModel;
 using StyleCommon;
-using Models.DtoModels.DevIn;
-using Models.PrnModel;
 using DravaTro.ViewModelHelper;
 
 

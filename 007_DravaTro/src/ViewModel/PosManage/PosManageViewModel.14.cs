@@ -15,12 +15,8 @@ using Models.DBModels;
 using Models.DeviceModels;
 using Models.DtoModels;
 using Models.DtoModels.AIModels;
-using Models.DtoModels.AIModels.Request;
-using Models.DtoModels.AIModels.Response;
 using SeviceLayer;
-using StyleCommon.CommControls.AiFoodConfirmWindow;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.CMessageBoxCheckFood;
 using DravaTro.View;
 using DravaTro.View.PosManage;
 using DravaTro.ViewModelHelper;
@@ -32,14 +28,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Models.ResultModel;
 using Newtonsoft.Json;
-using YuTooAiFoodPb;
 using Google.Protobuf;
 using System.Net.NetworkInformation;
 using DravaTro.Update;
-using Models.Enums;
-using ComBusinessLayer.BaseBusiness.WeightHelper;
 
 namespace DravaTro.ViewModel.PosManage
 {

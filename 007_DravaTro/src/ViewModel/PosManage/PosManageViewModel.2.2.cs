@@ -9,20 +9,11 @@
  * tasks.
  */
 using AutoMapper;
-using DravaTro.Adapter;
-using DravaTro.Model;
 using DravaTro.ViewModelHelper;
-using CDYB;
-using ComBusinessLayer.AiPos;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BaseBusiness.CommParam;
-using ComBusinessLayer.BaseBusiness.DtoService;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using GalaSoft.MvvmLight.Command;
-using Models.ApiModels.AddSoftware.YuTooAi;
-using Models.ApiModels.CDYBCenter;
-using Models.ApiModels.Invoice;
 using Models.ClientModels;
 using Models.DBModels;
 using Models.DtoModels;
@@ -30,12 +21,6 @@ using Newtonsoft.Json;
 using SeviceLayer;
 using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.CustomContextMenu;
-using StyleCommon.CommControls.CustomContextMenu.CustomContextMenu;
-using StyleCommon.CommControls.CustomVirtualKeyboard;
-using StyleCommon.CommControls.SeriesControl;
-using StyleCommon.CommControls.SettlePayControl;
-using StyleCommon.CommControls.VipManageControl;
 using System;
 using System.Collections.Generic;
 using System.Linq;

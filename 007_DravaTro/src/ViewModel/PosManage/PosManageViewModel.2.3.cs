@@ -7,7 +7,6 @@ using Models.DtoModels;
 using Newtonsoft.Json;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
-using DravaTro.Common;
 using DravaTro.View.PosManage;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.IBaseBusiness;

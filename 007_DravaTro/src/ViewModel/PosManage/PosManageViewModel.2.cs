@@ -28,12 +28,10 @@ using System.Diagnostics;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using System.Threading.Tasks;
-using Models.Opertion;
 using Newtonsoft.Json;
 using DravaTro.View;
 using GalaSoft.MvvmLight.Threading;
 using System.Reflection.Emit;
-using Lierda.WPFHelper;
 
 namespace DravaTro.ViewModel.PosManage
 {

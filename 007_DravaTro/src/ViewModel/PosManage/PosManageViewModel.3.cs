@@ -15,7 +15,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using DravaTro.Common;
 using Models.DtoModels;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.BaseBusiness;
@@ -24,14 +23,9 @@ using StyleCommon.CommControls.CMessageBox;
 using DravaTro.ViewModelHelper;
 using SeviceLayer;
 using System.Windows.Markup;
-using StyleCommon.PagingCustomControl;
 using ComBusinessLayer;
 using Models;
 using System.Threading;
-using DravaTro.ViewModelHelper.GoodsSellUnion;
-using DravaTro.ViewModelHelper.TableType;
-using ComBusinessLayer.BaseBusiness.YuTooClass.ScPackage;
-using SeviceLayer.BearPrinter;
 using System.Printing;
 
 namespace DravaTro.ViewModel.PosManage

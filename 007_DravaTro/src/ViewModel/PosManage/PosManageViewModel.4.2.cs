@@ -13,19 +13,14 @@ using ComBusinessLayer.WebApiBusiness;
 using Models.ClientModels;
 using Models.DtoModels;
 using Models.DtoModels.Setting;
-using Models.UserModel;
-using Models.WebResult;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.CMessageBox.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Windows;
 using DravaTro.ViewModelHelper;
-using StyleCommon.CommControls.BaseWindow;
-using StyleCommon.CommControls.NewLoadingControl;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -11,8 +11,6 @@
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using Models.DtoModels;
-using Models.EnumModels;
-using Models.POSModels;
 #region 服务引用
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
@@ -21,13 +19,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using YuTooAiFoodPb;
-using YuTooAiFoodPb.Protobuf;
 #endregion
-using static DravaTro.ViewModelHelper.ComInterfaceHelper;
 using System.Windows.Threading;
-using Models.SystemModels;
-using StyleCommon.CommControls.CInputDialog;
 using DravaTro.ViewModelHelper;
 using DravaTro.View;
 using DravaTro.View.PosManage;

@@ -7,44 +7,24 @@
  * the isPaying flag so only one ActionPayCommand runs at a time, and they do nothing while
  * FastFoodFlag is 0.
  */
-using AotoMapping;
-using DravaTro.Convert;
-using DravaTro.EventAggregatorMessageService;
-using DravaTro.FixClass;
-using DravaTro.GlobleData;
-using DravaTro.PPrinter;
-using DravaTro.PPrinter.PrintVM;
-using DravaTro.Utils;
-using DravaTro.View.Pay;
 using DravaTro.View.PosManage;
 using DravaTro.View.TableManage;
-using DravaTro.ViewModel.Pay;
 using DravaTro.ViewModel.TableManage;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
-using ComBusinessLayer.VMBusiness.Exchange;
 using GalaSoft.MvvmLight.Messaging;
 using Models;
 using Models.DtoModels;
-using Models.enums;
-using Models.modelview;
-using MyPdaServer;
-using PdaServerModels.enums;
-using PdaServerModels.modelview;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.ViewEffect;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Timers;
 using System.Windows;
-using YuTooAiFoodPb;
-using YuTooClient.YuTooClientEvent;
-using YuTooPosEvent;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -15,9 +15,7 @@ using Models.DtoModels;
 using Models.PayModels;
 using Models.PrintModels;
 using SeviceLayer;
-using YuTooAiFoodPb;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.Loading.Wait;
 using DravaTro.View.PayManage;
 using DravaTro.View.PosManage;
 

@@ -21,15 +21,11 @@ using log4net;
 using Models;
 using Models.ClientModels;
 using Models.DtoModels;
-using Models.LocalModels;
 using Models.PayModels;
 using Newtonsoft.Json;
 using SeviceLayer;
 using StyleCommon;
-using StyleCommon.CommControls.CommandButton;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.DragCanvas;
-using StyleCommon.CommControls.TabPanel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -40,12 +36,10 @@ using System.Windows.Threading;
 using Timer = System.Timers.Timer;
 using System.Threading;
 using System.Diagnostics.Tracing;
-using ComBusinessLayer.LanBusiness;
 using ComBusinessLayer;
 using System.Security.Cryptography;
 using DravaTro.ViewModel.PayManage;
 using DravaTro.ViewModelHelper;
-using DravaTro.View.MasterEdit;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -8,18 +8,12 @@
  * records for rows flagged for rush or call-up.
  */
 using DravaTro.View;
-using Lierda.WPFHelper;
-using Lierda.WPFHelper.Multilingual;
 using Models;
 using Models.ClientModels;
 using Models.DtoModels;
 using Newtonsoft.Json;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.HorVerScrollList;
-using StyleCommon.CommControls.MVVMBase;
-using StyleCommon.CommControls.UCControlBase;
-using StyleCommon.CommControls.UCControlTextbox;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,21 +26,12 @@ using ComBusinessLayer.IHostBusiness;
 using UserControl = System.Windows.Controls.UserControl;
 using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using StyleCommon.CommControls.HotKeyControl;
 using System.Threading;
 using DravaTro.View.PosManage;
 using DravaTro.ViewModelHelper;
-using WPFToolTip;
-using Lierda.WPFCachImages.Control;
-using PropertyChanged;
-using Models.EunmModels;
 using ComBusinessLayer.WebApiBusiness;
-using ComBusinessLayer.ClientBusiness;
-using DravaTro.PrintCloudyTask;
-using ComServiceLayer;
 using AutoMapper;
 using BelvaVo;
-using DravaTro.ViewModelHelper.OutPayHelper;
 using System.Windows.Interop;
 namespace DravaTro.ViewModel.PosManage
 {

@@ -1,14 +1,11 @@
-using DravaTro.View.ProductSaleUpdate;
 using Models.DtoModels.AIModels;
 using ComBusinessLayer.AIBusiness;
 using System.Windows.Controls;
 using Models.ClientModels;
-using DravaTro.View.VipInfo;
 using ComBusinessLayer.BaseBusiness;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Models;
-using SeviceLayer.DevImpl;
 using Models.DtoModels;
 using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
@@ -20,14 +17,8 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
-using Models.PrintTemplate;
-using YuTooAiFoodPb;
-using AliHelper;
 using ComBusinessLayer.IBaseBusiness;
-using StyleCommon.EventBus;
-using Ext;
 using Newtonsoft.Json;
-using SeviceLayer.AI;
 
 namespace DravaTro.ViewModel.PosManage
 {

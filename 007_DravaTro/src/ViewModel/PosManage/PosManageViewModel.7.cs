@@ -9,7 +9,6 @@
  * result makes PayHandle reset the screen in the background.
  */
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BaseBusiness.DevBusiness.PrinterBusiness;
 using ComBusinessLayer.HostBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
@@ -32,7 +31,6 @@ using System.Windows;
 using DravaTro.ViewModelHelper;
 using DravaTro.View.PayManage;
 using DravaTro.ViewModel.PayManage;
-using DravaTro.View.VipManage;
 using DravaTro.View.TableManage;
 using DravaTro.View.PosManage;
 

@@ -8,13 +8,11 @@
  * visibility and tip text in that order. Each camera action brackets its work with
  * AIFoodBusiness.AiMatchControl calls so matching is resumed with 1 afterwards.
  */
-using DravaTro.BindViewModel;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.AIBusiness;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using ComBusinessLayer.WebApiBusiness;
-using DataModel.Common;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Models.ClientModels;
@@ -24,7 +22,6 @@ using SeviceLayer;
 using StyleCommon;
 using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
-using SupportService.Enum;
 using System;
 using System.Collections.Generic;
 using System.Linq;

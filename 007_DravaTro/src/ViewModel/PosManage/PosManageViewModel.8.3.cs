@@ -2,7 +2,6 @@ using AutoMapper;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.AIBusiness;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.BusinessHelper;
 using ComBusinessLayer.IBaseBusiness;
 using Models;
 using Models.DtoModels;

@@ -10,22 +10,16 @@
  */
 using AutoMapper;
 using ComBusinessLayer.BaseBusiness;
-using ComRuleParam;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IHostBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Command;
-using Lierda.WPFHelper.WPFCommon;
 using log4net.Repository.Hierarchy;
 using log4net.Util;
 using Models.DtoModels;
 using Newtonsoft.Json;
 using SeviceLayer;
-using StyleCommon.CommControls.CDataGrid;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.CPanel.CPrint.QrCode;
-using StyleCommon.CommControls.CPanel.CPrint.ReceipPrint;
-using StyleCommon.CommControls.CPanel.TemplatePrint;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -36,25 +30,13 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using DravaTro.ViewModelHelper;
 using DravaTro.View.PosManage;
-using StyleCommon.CommControls.CPanel.PrintPanelService;
-using Models.PriceModels;
-using ComBusinessLayer.PriceServices;
 using StyleCommon;
-using DravaTro.ViewHelper;
 using Models.ClientModels;
-using ComBusinessLayer.RuleParam;
 using Models;
-using ComBusinessLayer.PayServices;
 using Models.PayModels;
 using System.Security.Cryptography;
-using ComBusinessLayer.PrintServices;
 using Models.PrintModels;
-using StyleCommon.CommControls.CPromotion;
-using YuTooAiFoodPb;
 using System.Windows.Media.Animation;
-using DevRun.View.PosManage;
-using ComRuleParam.ProductRuleParam;
-using ComRuleParam.OrderRuleParam;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -11,22 +11,16 @@
  * those lines.
  */
 using AutoMapper;
-using DravaTro.Common;
 using DravaTro.Update;
-using DravaTro.View.CommonView;
 using DravaTro.View.PosManage;
-using DravaTro.YuTooAiFoodPb;
 using ComBusinessLayer.AIBusiness;
 using ComBusinessLayer.BaseBusiness;
-using ComBusinessLayer.InterfaceBusiess;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Command;
 using log4net;
 using Microsoft.SqlServer.Server;
 using Models.ClientModels;
-using Models.CommonModels;
-using Models.DbEntities;
 using Models.DtoModels;
 using Models.DtoModels.Setting;
 using Newtonsoft.Json;

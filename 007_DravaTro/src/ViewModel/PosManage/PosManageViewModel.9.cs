@@ -18,7 +18,6 @@ using System.Windows;
 using AutoMapper;
 using DravaTro.View.PosManage;
 using DravaTro.ViewModelHelper;
-using DravaTroT1.ViewModel;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
@@ -34,8 +33,6 @@ using SeviceLayer;
 using StyleCommon;
 using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
-using StyleCommon.CommControls.CustomWindow;
-using YuTooAiFoodPb;
 
 namespace DravaTro.ViewModel.PosManage
 {

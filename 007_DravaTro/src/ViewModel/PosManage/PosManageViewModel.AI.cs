@@ -8,17 +8,13 @@
  * must run before the appended foods arrive.
  */
 using System.Windows.Input;
-using DravaTro.Model.Dao;
-using DravaTro.View.CommView;
 using DravaTro.View.PosManage;
-using DravaTro.ViewModel.Common;
 using ComBusinessLayer.AIBusiness;
 using ComBusinessLayer.BaseBusiness;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using Models.DtoModels;
 using Models.DtoModels.AIModels;
-using ScaleModel.Common;
 using SeviceLayer;
 using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
@@ -31,7 +27,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using StyleCommon;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
-using Wms.EmployeeManage.EmployeeTimeKeeping;
 
 namespace DravaTro.ViewModel.PosManage
 {

@@ -23,30 +23,19 @@ using ComBusinessLayer.HostBusiness;
 using Models.DtoModels;
 using Models.DBModels;
 using System.Collections.ObjectModel;
-using DravaTro.Common.log4net;
 using DravaTro.ViewModelHelper;
 using Models.ClientModels;
-using Models.EnumModels;
 using GalaSoft.MvvmLight;
 using System.Threading;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
-using ComBusinessLayer.IDAL;
 using Models;
 using StyleCommon;
 using StyleCommon.CommControls;
-using Models.Log;
 using Models.DeviceModels;
-using DravaTro.PosService;
-using DravaTro.PFUService;
-using DravaTro.PrnService;
-using DravaTro.ProtoBufClass;
 using Models.DtoModels.Setting;
 using System.IO.Ports;
-using DravaTro.ViewModel.Print;
 using Models.DtoModels.AIModels;
-using YuTooAiFoodPb;
-using Models.ModelHelpers;
 namespace DravaTro.ViewModel.PosManage
 {
     public partial class PosManageViewModel : BaseViewModel

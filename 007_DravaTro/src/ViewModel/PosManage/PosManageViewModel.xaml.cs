@@ -11,10 +11,8 @@
  */
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
-using Enum;
 using Models;
 using Models.DtoModels;
-using Models.EntityModels;
 using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
 using System;

@@ -3,7 +3,6 @@
  * the matching menu code is checked against the user's rights and, if allowed, the dialog closes
  * with an OK result, leaving Type for the caller to read.
  */
-using DravaTro.Common;
 using DravaTro.ViewModelHelper;
 using Models;
 using GalaSoft.MvvmLight.Command;

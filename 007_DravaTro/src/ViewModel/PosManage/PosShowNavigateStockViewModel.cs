@@ -17,7 +17,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using DravaTro.ViewModel.stockManage;
 using System.Windows.Threading;
 using System.Windows;
 

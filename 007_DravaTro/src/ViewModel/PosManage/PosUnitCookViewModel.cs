@@ -21,9 +21,7 @@ using System.Windows.Input;
 using ComBusinessLayer.BaseBusiness;
 using DravaTro.ViewModelHelper;
 using System.Data;
-using DravaTro.Utility;
 using GalaSoft.MvvmLight.Command;
-using ExtendedSerializer;
 using Models.ReportModels;
 
 namespace DravaTro.ViewModel.PosManage

@@ -31,22 +31,16 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using ComBusinessLayer.IHostBusiness;
-using UserControlCommon;
 using Newtonsoft.Json;
 using BelvaVo;
-using BelvaVo.Controllers;
-using Lierda.WPFHelper;
 using System.Threading;
 using StyleCommon.CommControls.CMessageBox;
 using GalaSoft.MvvmLight.Command;
 using ComBusinessLayer.HostBusiness;
-using DravaTro.Ext;
 using Newtonsoft.Json.Linq;
 using System.Printing;
 using StyleCommon.CommControls;
-using YuTooAiFoodPb;
 using StyleCommon;
-using StyleCommon.CommControls.KeyboardControl;
 using System.Diagnostics;
 
 namespace DravaTro.ViewModel.PosManage

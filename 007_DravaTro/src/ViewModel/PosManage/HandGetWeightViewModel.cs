@@ -48,7 +48,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 _curWeightData = value;
                 RaisePropertyChanged(() => this.CurrWeightData);
-                RaisePropertyChanged(() => this.CurrWeightData.ProductsTotalString);
+                RaisePropertyChanged(() => this.CurrWeightData.ProductsTotal);
             }
         }
         private t_bi_productDto _curWeightProduct = new t_bi_productDto();//当前称重的菜品

@@ -241,7 +241,7 @@ namespace DravaTro.ViewModel.PosManage
             // here.
             if (!MasterList.Any(c => c.IsSelected==true))
             {
-                CMessageBox.Show("没有选择要删除的挂单", "", CMessageBoxButton.OK, CMessageBoxResult.None);
+                CMessageBox.Show("没有选择要删除的挂单", "", CMessageBoxButton.OK);
                 return;
             }
             bool sumDeleted = false;
@@ -297,7 +297,7 @@ namespace DravaTro.ViewModel.PosManage
             // A highlighted sale is required even when the cashier works with checkboxes.
             if (SelectedMaster == null)
             {
-                CMessageBox.Show("请选择要打开的挂单", "", CMessageBoxButton.OK, CMessageBoxResult.None);
+                CMessageBox.Show("请选择要打开的挂单", "", CMessageBoxButton.OK);
                 return;
             }
 

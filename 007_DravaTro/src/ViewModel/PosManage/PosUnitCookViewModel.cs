@@ -20,6 +20,8 @@ using System.Windows;
 using System.Windows.Input;
 using ComBusinessLayer.BaseBusiness;
 using DravaTro.ViewModelHelper;
+using DravaTro.Utility;
+using SeviceLayer;
 using System.Data;
 using GalaSoft.MvvmLight.Command;
 using Models.ReportModels;

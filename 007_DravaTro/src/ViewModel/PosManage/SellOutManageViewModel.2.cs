@@ -1,16 +1,13 @@
-using DravaTro.CloudPrinterSDK.Public;
 using DravaTro.Update;
 using DravaTro.View;
 using DravaTro.View.PosManage;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
-using ComBusinessLayer.PosHostBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using GalaSoft.MvvmLight.Command;
 using Models.DBModels;
 using Models.DtoModels;
-using Models.ManagerModels;
 using Models.ProductWarnModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -1524,7 +1521,7 @@ namespace DravaTro.ViewModel.PosManage
         private void AddDetail(t_sale_detail_tmpDto detailDto)
         {
             t_vip_infoDto detailVipDto = null;
-            this._saleDetailTmpBus.ReloadPrice(detailDto, detailVipDto);
+            this._saleDetailTmpBus.ReloadPrice(detailDto, detailVipDto, 0);
             this.DetailListAdd(detailDto);
             this.UpdateShowRight();
         }

@@ -92,6 +92,19 @@ namespace Models.DBModels
         public int typeproisort { get; set; }
         public int directsaleflag { get; set; }
 
+        // The columns the POS product lists filter and sort on (ProductBusiness.GetBindProductList,
+        // GetBindProductWarnList): on-sale and dish flags, first and second level category, dish
+        // order, sort weight and the AI-learned flag.
+        public int saleflag { get; set; }
+        public int dishesflag { get; set; }
+        [MaxLength(20)]
+        public string typeid1 { get; set; }
+        [MaxLength(20)]
+        public string typeid2 { get; set; }
+        public int disheid { get; set; }
+        public int qzsort { get; set; }
+        public int aistudyflag { get; set; }
+
         /// <summary>
         /// Each Index attribute lists its columns in order with spid first, so every lookup key is
         /// scoped by spid. The string property under it carries no product data, and its name is

@@ -1,0 +1,128 @@
+// Test helper: the business calls the POS screens make (PosManageViewModel, SellOutManageViewModel and
+// their dialogs), run inside a ProgramFolderCopy with its own linelaberConfig.db and a logged-in store
+// (merchant 1, store 2, cashier u1); each returns plain values for the test to check.
+using ComBusinessLayer.BaseBusiness;
+using Models.DBModels;
+using Models.DtoModels;
+using SeviceLayer.DbService;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace DravaTro.Tests.Pos
+{
+    public class PosProbe : MarshalByRefObject
+    {
+        public PosProbe()
+        {
+            new DBModelHelper().CheckModelUpdate();
+            // the maps of the program's start (MapperProfile.InitMapperConfig) that these paths convert through
+            AutoMapper.Mapper.Reset();
+            AutoMapper.Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMap<t_bi_product, t_bi_productDto>();
+                cfg.CreateMap<t_sale_master_tmpDto, t_sale_master>();
+                cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail>();
+                cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook>();
+            });
+            CommBusiness.systemParam = new SystemParam
+            {
+                StoreInfo = new sys_store { spid = 1, id = 2 },
+                SysUserModel = new sys_user { userid = "u1", name = "cashier" }
+            };
+            CommBusiness.GetSPID();
+            CommBusiness.GetSID();
+        }
+
+        /// <summary>A product on sale at the POS (status, stop, show, sale and dish flags all 1).</summary>
+        public void AddProduct(string productid, string name, string barcode, string typeid1, decimal sellprice, int qzsort)
+        {
+            DbHelper.ExecuteSql(@"insert into t_bi_product (spid, productid, name, barcode, typeid, typeid1, sellprice, qzsort,
+                status, stopflag, pcshowflag, saleflag, dishesflag) values (@spid, @productid, @name, @barcode, @typeid1, @typeid1, @sellprice, @qzsort, 1, 1, 1, 1, 1)",
+                new[] {
+                    new System.Data.SQLite.SQLiteParameter("@spid", CommBusiness.GetSPID()),
+                    new System.Data.SQLite.SQLiteParameter("@productid", productid), new System.Data.SQLite.SQLiteParameter("@name", name),
+                    new System.Data.SQLite.SQLiteParameter("@barcode", barcode), new System.Data.SQLite.SQLiteParameter("@typeid1", typeid1),
+                    new System.Data.SQLite.SQLiteParameter("@sellprice", sellprice), new System.Data.SQLite.SQLiteParameter("@qzsort", qzsort) });
+        }
+
+        /// <summary>ProductBusiness.GetBindProductList for a first-level category: the page's product ids, then total and page count.</summary>
+        public string[] ProductsOfCategory(string typeid1, int pagesize, int page, int pagetype)
+        {
+            var result = new ProductBusiness().GetBindProductList(new t_bi_typeDto { typeid = typeid1, level = 1 }, null, pagesize, page, 0, pagetype);
+            var list = (List<t_bi_productDto>)result.ArrayData[2];
+            return list.Select(p => p.productid).Concat(new[] { "total=" + result.ArrayData[0], "pages=" + result.ArrayData[1] }).ToArray();
+        }
+
+        public string ProductOfBarcode(string barcode)
+        {
+            return new ProductBusiness().QueryProductByBarcode(barcode)?.productid;
+        }
+
+        /// <summary>A sale line of the product as the POS adds it, in the state the given edits leave it: qty, price, discount.</summary>
+        public decimal[] Line(string productid, decimal qty, decimal price, decimal discount)
+        {
+            var bus = new SaleDetailTmpBusiness();
+            var line = bus.NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.qty = qty;
+            line.sellprice = price;
+            line.rrprice = price;
+            bus.DetailCalc(line);
+            if (discount != 100)
+                bus.DetailDiscount(line, discount, "r");
+            return new[] { line.qty, line.sellprice, line.rrprice, line.rramt, line.discount, line.operamt, line.opertype };
+        }
+
+        /// <summary>A temporary product's line (no product row: the POS builds the product in the dialog).</summary>
+        public decimal[] TempLine(string name, decimal sellprice)
+        {
+            var bus = new SaleDetailTmpBusiness();
+            var line = bus.NewSaleDetailTmpDto(new t_bi_productDto { productid = "TEMP", name = name, sellprice = sellprice, typeid = "T" });
+            bus.DetailCalc(line);
+            return new[] { line.qty, line.rrprice, line.rramt };
+        }
+
+        /// <summary>The gift (赠送) line the POS adds for qty of a line of 2 at price: qty, rrprice, rramt, presentprice, presentflag, operamt.</summary>
+        public decimal[] Present(string productid, decimal price, decimal qty)
+        {
+            var bus = new SaleDetailTmpBusiness();
+            var line = bus.NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.qty = 2; line.sellprice = price; line.rrprice = price;
+            bus.DetailCalc(line);
+            var gift = bus.GetPresentDtail(line, qty, "gift");
+            return new[] { gift.qty, gift.rrprice, gift.rramt, gift.presentprice, gift.presentflag, gift.operamt, line.rramt };
+        }
+
+        /// <summary>Holds a bill of one line (SaleMasterBusiness.RegisterOrder), then recalls it onto a new sale (TakeBill):
+        /// held count after hold, held count after recall, lines under the new sale, lines under the old one.</summary>
+        public int[] HoldAndRecall(string productid)
+        {
+            var bus = new SaleMasterBusiness();
+            var master = new t_sale_master_tmpDto { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), saleid = "OLD", amt = 5 };
+            var line = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.saleid = "OLD";
+            new SaleDetailTmpBusiness().DetailCalc(line);
+            var held = bus.RegisterOrder(master, new List<t_sale_detail_tmpDto> { line });
+            int afterHold = held.Success ? bus.GetRegisterBillCount() : -1;
+            bool taken = bus.TakeBill("NEW", "OLD");
+            int afterRecall = taken ? bus.GetRegisterBillCount() : -1;
+            return new[] { afterHold, afterRecall, Lines("NEW"), Lines("OLD") };
+        }
+
+        private int Lines(string saleid)
+        {
+            return Convert.ToInt32(DbHelper.ExecuteScalar("select count(*) from t_sale_detail where saleid = '" + saleid + "'"));
+        }
+
+        /// <summary>ProductWarnBusiness.CheckProductWarn of order lines (productid, qty) against one sold-out limit.</summary>
+        public string CheckSoldOut(string[] productids, decimal[] qtys, string limitProduct, decimal warnqty, decimal saleqty)
+        {
+            var lines = productids.Select((p, i) => new t_sale_detail_tmpDto { productid = p, productname = p, specname = "", qty = qtys[i] }).ToList();
+            var limits = new ObservableCollection<t_sale_detail_tmpDto> { new t_sale_detail_tmpDto { productid = limitProduct, warnqty = warnqty, saleqty = saleqty } };
+            var result = new ProductWarnBusiness().CheckProductWarn(lines, limits);
+            var entries = (List<t_productwarn_detail_tmpDto>)result.Data;
+            return result.Success + "|" + string.Join(",", entries.Select(e => e.productid + ":" + e.saleqty + "/" + e.warnqty + "=" + e.leftqty));
+        }
+    }
+}

@@ -14,7 +14,6 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
 using System.ComponentModel;
 using System.Windows.Input;
-using POS.Helper;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using System.Windows;
@@ -49,7 +48,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 _curWeightData = value;
                 RaisePropertyChanged(() => this.CurrWeightData);
-                RaisePropertyChanged(() => this.CurrWeightData.ProductsTotalString);
+                RaisePropertyChanged(() => this.CurrWeightData.ProductsTotal);
             }
         }
         private t_bi_productDto _curWeightProduct = new t_bi_productDto();//当前称重的菜品

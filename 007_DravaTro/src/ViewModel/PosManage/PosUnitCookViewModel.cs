@@ -20,10 +20,10 @@ using System.Windows;
 using System.Windows.Input;
 using ComBusinessLayer.BaseBusiness;
 using DravaTro.ViewModelHelper;
-using System.Data;
 using DravaTro.Utility;
+using SeviceLayer;
+using System.Data;
 using GalaSoft.MvvmLight.Command;
-using ExtendedSerializer;
 using Models.ReportModels;
 
 namespace DravaTro.ViewModel.PosManage

@@ -197,11 +197,11 @@ namespace DravaTro.ViewModel.HandOverManage
             // change the ticks and retry. On success it confirms, then closes with an OK result.
             if (!result.Success)
             {
-                CMessageBox.Show(result.Message, EnumMessageBoxButton.OK, "");
+                CMessageBox.Show(result.Message, CMessageBoxButton.OK);
             }
             else
             {
-                CMessageBox.ShowOK(ConstantMessages.SaveSuccessfully, "",  EnumMessageBoxButton.OK);
+                CMessageBox.ShowOK(ConstantMessages.SaveSuccessfully, "");
                 this.BaseOKClose();
             }
         }
@@ -454,7 +454,7 @@ namespace DravaTro.ViewModel.HandOverManage
             // page or hidden by the search still counts. With none ticked the dialog stays open.
             if (ALLMachineList.Any(c => c.IsSelected) == false)
             {
-                CMessageBox.Show("请选择机台", EnumMessageBoxButton.OK, "");
+                CMessageBox.Show("请选择机台", CMessageBoxButton.OK);
                 return;
             }
 
@@ -671,7 +671,7 @@ namespace DravaTro.ViewModel.HandOverManage
             // search. With none ticked the dialog stays open.
             if (ALLUserList.Any(c => c.IsSelected) == false)
             {
-                CMessageBox.Show("请选择用户", EnumMessageBoxButton.OK, "");
+                CMessageBox.Show("请选择用户", CMessageBoxButton.OK);
                 return;
             }
 

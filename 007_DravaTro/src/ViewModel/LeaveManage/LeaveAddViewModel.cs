@@ -354,7 +354,7 @@ namespace DravaTro.ViewModel.LeaveManage
 
             // The warehousing option is shown only when the system parameter LeaveProStockFlag is
             // 0.
-            ProductWarehousingVisibilitity = CommBusiness.mSystemParam.LeaveProStockFlag == 0 ? Visibility.Visible : Visibility.Collapsed;
+            ProductWarehousingVisibilitity = CommBusiness.mSystemParam.LeaveProStockFlag == "0" ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>

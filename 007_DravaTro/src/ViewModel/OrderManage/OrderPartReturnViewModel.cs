@@ -19,6 +19,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using DravaTro.ViewModelHelper;
+using SeviceLayer;
 
 namespace DravaTro.ViewModel.OrderManage
 {

@@ -212,7 +212,7 @@ namespace DravaTro.ViewModel.RepostManage
             }
             else
             {
-                CMessageBox.Show(t.Message, CMessageBoxStyle.Warning, "");
+                CMessageBox.Show(t.Message, CMessageBoxIcon.Warning, "");
                 Log4NetService.NotesToFile(t.Message);
             }
         }

@@ -170,7 +170,7 @@ namespace DravaTro.ViewModel.RepostManage
             }
             else
             {
-                CMessageBox.Show(result.Message, StyleCommon.CommMessageBoxType.Warn);
+                CMessageBox.Show(result.Message, StyleCommon.CommControls.CMessageBox.CMessageBoxIcon.Warn);
                 Log4NetService.NotesToFile(result.Message);
             }
         }

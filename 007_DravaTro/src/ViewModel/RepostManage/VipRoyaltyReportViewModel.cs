@@ -219,7 +219,7 @@ namespace DravaTro.ViewModel.RepostManage
             }
             else
             {
-                CMessageBox.Show(result.Message, MessageType.Error);
+                CMessageBox.Show(result.Message, CMessageBoxIcon.Error);
                 Log4NetService.NotesToFile(result.Message);
             }
         }

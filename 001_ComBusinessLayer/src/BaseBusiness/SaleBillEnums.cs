@@ -1,0 +1,70 @@
+/*
+ * Values of the sale bill's fields as the order list writes and tests them; the numbers are the
+ * ones the order list's other copy (OrderListViewModel.3) and t_sale_masterDto's billtype note use.
+ * Missing from the first commit; written from their callers, with only the members they use.
+ */
+namespace ComBusinessLayer.BaseBusiness
+{
+    /// <summary>t_sale_master.billflag</summary>
+    public enum EnumBillFlag
+    {
+        Normal = 0,
+        PartReturn = 1,
+        AllReturn = 2
+    }
+
+    /// <summary>t_sale_master.billtype: 1 正常销售单, 4 外卖, 5 赠送</summary>
+    public enum EnumBillType
+    {
+        Normal = 1,
+        Takeout = 4,
+        Present = 5
+    }
+
+    /// <summary>t_sale_master.opertype of a bill saved by a return (反结)</summary>
+    public enum EnumBillOperType
+    {
+        Goback = 3
+    }
+
+    /// <summary>t_sale_payway.paystatus</summary>
+    public enum EnumPayStatus
+    {
+        Back = 2
+    }
+
+    /// <summary>Client type of a payment line (clienttype "2") and the store's miniverflag</summary>
+    public enum EnumPOSType
+    {
+        Mini = 1,
+        PC = 2,
+        Recipt = 2
+    }
+
+    /// <summary>t_sale_detail.presentflag of a returned line</summary>
+    public enum EnumProPresent
+    {
+        Present = 2
+    }
+
+    /// <summary>prnretflag: first print or reprint</summary>
+    public enum PrintFlagLabel
+    {
+        First = 0,
+        RePrt = 1
+    }
+
+    /// <summary>PrnModelBusiness.PrintAllTicketInfo's ticket type: 2 is the checkout slip (结账单)</summary>
+    public enum EnumTicketType
+    {
+        Checkout = 2
+    }
+
+    /// <summary>PrnModelBusiness.PrintAllTicketInfo's ticket types of the reservation (留单) slips:
+    /// 12 prints the reservation with its memo, 13 the kitchen slip (走单)</summary>
+    public enum PrnUsageChooseModel
+    {
+        打印模版 = 12,
+        预订单打印 = 13
+    }
+}

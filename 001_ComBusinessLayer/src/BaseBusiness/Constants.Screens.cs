@@ -11,6 +11,7 @@ namespace ComBusinessLayer.BaseBusiness
         public static string OrderReverseSuccess = "反结账成功,可进行下一操作";
         public static string AllReturnNotForthPrintBill = "该订单交易不支持退款";
         public static string NoSalesRetailAmount = "该订单交易不支持退款";
+        public static string FavoriteOrderDishes = "反结账失败：";
     }
 
     public static partial class ConstantMessages

@@ -177,5 +177,36 @@ namespace ComBusinessLayer.BaseBusiness
         public static string F1KeySettingWarning = "fm度f1菜谱键已被系统占用，您确认继续吗？";   
         public static string F10KeySettingWarning = "flalt+f10桌键已被系统占用,您确认继续吗?";
         public static string ShortCutKeyIsSetted="您要设置的快捷键已设置,请重新设置!";
+            /// <summary>
+        /// Texts the payment and member screens show that nothing in the tree words: their own names, as above.
+        /// </summary>
+        public static string ChangeMaxReached = "ChangeMaxReached";
+        public static string CombinationProdNoDiscount = "CombinationProdNoDiscount";
+        public static string DYFavorPayWaring = "DYFavorPayWaring";
+        public static string DouYinPayWarning = "DouYinPayWarning";
+        public static string KSFavorPayWaring = "KSFavorPayWaring";
+        public static string KuaiShouPayWarning = "KuaiShouPayWarning";
+        public static string MTFavorPayWaring = "MTFavorPayWaring";
+        public static string MeiTuanPayWarning = "MeiTuanPayWarning";
+        public static string MemberCannotOverSaleWarningNotice = "MemberCannotOverSaleWarningNotice";
+        public static string MemberCardCannotUsedOffline = "MemberCardCannotUsedOffline";
+        public static string PayAMTError = "PayAMTError";
+        public static string PayCancel = "PayCancel";
+        public static string PayCancelAuotRegister = "PayCancelAuotRegister";
+        public static string PayOnlineTimeOut = "PayOnlineTimeOut";
+        public static string PayWayNotNull = "PayWayNotNull";
+        public static string PayWebExceptionTryQuery = "PayWebExceptionTryQuery";
+        public static string PaymentInputZero = "PaymentInputZero";
+        public static string PaymentMaxReached = "PaymentMaxReached";
+        public static string PaymentMinReached = "PaymentMinReached";
+        public static string SaleBillDiscountAuth = "SaleBillDiscountAuth";
+        public static string SaleChangeMemberWarning = "SaleChangeMemberWarning";
+        public static string SaleMemberNowMoneyCannotUseOffine = "SaleMemberNowMoneyCannotUseOffine";
+        public static string SalePayOkAuth = "SalePayOkAuth";
+        public static string SaleRemoveZeroAuth = "SaleRemoveZeroAuth";
+        public static string SearchOfflineMemberOkStatus = "SearchOfflineMemberOkStatus";
+        public static string SearchReadMemberOkStatus = "SearchReadMemberOkStatus";
+        public static string Service606WarningNoRight = "Service606WarningNoRight";
+        public static string SureToConfigToStr = "SureToConfigToStr";
     }
 }

@@ -122,18 +122,18 @@ namespace ComBusinessLayer.BaseBusiness
         /// The payment codes mix casing styles. Default .NET string equality is case-sensitive, so
         /// a code must be matched exactly as written.
         /// </summary>
-        public static string PAY_VIP = "VIP"; //储值卡
-        public static string PAY_VIPOVERPAY = "VIP_OVERPAY"; //储值卡充值
-        public static string PAY_REMOVE = "REMOVE";//免单
-        public static string PAY_ALIPAY = "alipay"; //支付宝
-        public static string PAY_WECHAT = "weixinpay"; //微信
-        public static string PAY_UNIONPAY = "unionpay"; //银联钱包
+        public const string PAY_VIP = "VIP"; //储值卡
+        public const string PAY_VIPOVERPAY = "VIP_OVERPAY"; //储值卡充值
+        public const string PAY_REMOVE = "REMOVE";//免单
+        public const string PAY_ALIPAY = "alipay"; //支付宝
+        public const string PAY_WECHAT = "weixinpay"; //微信
+        public const string PAY_UNIONPAY = "unionpay"; //银联钱包
         public static string PAY_BANK = "bank"; //银行卡
         public static string PAY_METUAN = "metuan"; //美团
-        public static string PAY_DOUYIN = "douyin"; //抖音
+        public const string PAY_DOUYIN = "douyin"; //抖音
         public static string PAY_KOUBEI = "koubei"; //口碑
         public static string PAY_DCPAY = ""; //打赏
-        public static string PAY_FAVOURABLE = "COM_FAVOURABLE";//优惠
+        public const string PAY_FAVOURABLE = "COM_FAVOURABLE";//优惠
         /// <summary>
         /// Has the same value as TakeOutElmFlag, so an exact string comparison cannot tell this
         /// payment code from that platform flag.
@@ -145,13 +145,13 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public static string PAY_TAKEOUT_JDDJ = "TakeOut_JdDj";//京东到家外卖
         #region 金蝶快餐卡
-        public static string PAY_JKONECARD = "PayCard_JKONECARD";//金蝶快餐卡支付   
+        public const string PAY_JKONECARD = "PayCard_JKONECARD";//金蝶快餐卡支付   
         #endregion
         #region 美团团购券
-        public static string PAY_MeiTuanTuanGou = "PAY_MeiTuanTuanGou";//美团团购
+        public const string PAY_MeiTuanTuanGou = "PAY_MeiTuanTuanGou";//美团团购
         #endregion
         #region 快手
-        public static string PAY_KuaiShou = "PAY_KuaiShou";//快手支付   
+        public const string PAY_KuaiShou = "PAY_KuaiShou";//快手支付   
         #endregion 
         public static string ReasonBillRemark = "BillRemark"; //挂台
         public static string ReasonReturnDish = "ReturnDish"; //退菜

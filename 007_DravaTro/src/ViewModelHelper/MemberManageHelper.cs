@@ -156,7 +156,7 @@ namespace DravaTro.ViewModelHelper
         {
             // Opens the card reader dialog in normal card mode; the member comes from the dialog's
             // view model, not from a search.
-            MemberReadView memberReadWindow = new MemberReadView(EnumMemberReadType.NormalCard);
+            MemberReadView memberReadWindow = new MemberReadView(EnumMemberReadType.Default);
             var dialogResult = memberReadWindow.ShowDialog(ownerWindow);
             if (dialogResult.HasValue && !dialogResult.Value)
             {
@@ -282,7 +282,7 @@ namespace DravaTro.ViewModelHelper
         public static t_vip_infoDto MemberReadJKOneCard(Window ownerWindow)
         {
             // Same flow as MemberRead, but the reader dialog is opened in one-card mode.
-            MemberReadView memberReadWindow = new MemberReadView(EnumMemberReadType.oneCardCard);
+            MemberReadView memberReadWindow = new MemberReadView(EnumMemberReadType.JKOneCard);
             var dialogResult = memberReadWindow.ShowDialog(ownerWindow);
             if (dialogResult.HasValue && !dialogResult.Value)
             {

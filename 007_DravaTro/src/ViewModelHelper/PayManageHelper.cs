@@ -178,7 +178,7 @@ namespace DravaTro.ViewModelHelper
         public static int OnlinePay(t_bi_paywayDto payway, decimal payAmt, Window ownerWindow)
         {
             //线上支付平台未指定，则无法支付
-            if (CommBusiness.PaymentPlat == EnumPaymentPlatForm.none)
+            if (CommBusiness.PaymentPlat == EnumPaymentPlatForm.None)
             {
                 // With no online payment platform configured, no online payment can be taken.
                 CMessageBox.Show(ConstantMessages.PayFlatError, 3, "");

@@ -635,7 +635,7 @@ namespace DravaTro.ViewModel.PayManage
             vipid = Master.vipid;
 
             // Shows the amount due on the customer display.
-            displayBll.DisplayHandle(Master.Dueinamt.ToString(), ComBusinessLayer.BaseBusiness.DisplayInfoType.Payable);
+            displayBll.DisplayHandle(Master.Dueinamt.ToString(), ComBusinessLayer.BaseBusiness.DisplayInfoType.Total);
 
             if (CommBusiness.cashRegisterParam.PayUseEnterShortcutKey != "1")
             {
@@ -963,9 +963,9 @@ namespace DravaTro.ViewModel.PayManage
             }
 
             //查询现有支付方式
-            if (!TempPayFlag && Master.tablestatus == EnumTableStatus.Pay)
+            if (!TempPayFlag && Master.tablestatus == EnumTableStatus.PrePaid)
             {
-                // Only a real pay (not temp pay) of a table already in EnumTableStatus.Pay reloads
+                // Only a real pay (not temp pay) of a table already in EnumTableStatus.PrePaid reloads
                 // the lines saved by an earlier temp settlement.
                 BusinessResult resultFornow = HostTablePayTmpBll.GetSalePayFornowList(Master.saleid, true);
                 if (resultFornow.Success && resultFornow.Data != null)

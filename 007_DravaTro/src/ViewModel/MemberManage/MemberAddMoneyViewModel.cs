@@ -96,6 +96,14 @@ namespace DravaTro.ViewModel.MemberManage
         /// entry from real presets.
         /// </summary>
         private string ArrearsRuleId = BIZCONSTANTCODE.NOTIFY;
+        /// <summary>
+        /// The prompt text held under key in the application's resources, as the screens beside this one
+        /// read theirs; the key itself where no resource holds it.
+        /// </summary>
+        private static string Lan(string key)
+        {
+            return Application.Current?.TryFindResource(key) as string ?? key;
+        }
 
         /// <summary>
         /// InitPayway runs before Member is set. LoadDefaultAddMoneySet must run after Member is

@@ -12,6 +12,7 @@ using DravaTro.ViewModel.PayManage;
 using DravaTro.ViewModelHelper;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
+using ComBusinessLayer.BaseBusiness.DevBusiness;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using ComBusinessLayer.IWebApiBusiness;
 using ComBusinessLayer.WebApiBusiness;

@@ -667,7 +667,7 @@ namespace DravaTro.ViewModel.PayManage
                 // skipped.
                 if (!CommBusiness.systemParam.IsOnline && Member.nowmoney > 0)
                 {
-                    CMessageBox.Show(ConstantMessages.SaleMemberNowMoneyCannotUseOffine, PopType.INFO, ConstantMessages.SearchReadMemberOkStatus);
+                    CMessageBox.Show(ConstantMessages.SaleMemberNowMoneyCannotUseOffine, CMessageBoxIcon.Information, ConstantMessages.SearchReadMemberOkStatus);
                     return;
                 }
 
@@ -1089,7 +1089,7 @@ namespace DravaTro.ViewModel.PayManage
             {
                 // stopflag 1 blocks the payway; the message says it is not enabled or not
                 // permitted.
-                CMessageBox.Show("支付方式 " + payway.name + " 未开启或未设置相应权限！", PopType.INFO);
+                CMessageBox.Show("支付方式 " + payway.name + " 未开启或未设置相应权限！", CMessageBoxIcon.Information);
                 return;
             }
 
@@ -2341,7 +2341,7 @@ namespace DravaTro.ViewModel.PayManage
                 if (!refundMode)
                 {
                     CMessageBox.Show(ConstantMessages.MemberCardCannotUsedOffline
-                        , PopType.INFO, ConstantMessages.SearchOfflineMemberOkStatus);
+                        , CMessageBoxIcon.Information, ConstantMessages.SearchOfflineMemberOkStatus);
                 }
                 return;
             }
@@ -2539,7 +2539,7 @@ namespace DravaTro.ViewModel.PayManage
                 if (!refundMode)
                 {
                     CMessageBox.Show(ConstantMessages.MemberCardCannotUsedOffline
-                        , PopType.INFO, ConstantMessages.SearchOfflineMemberOkStatus);
+                        , CMessageBoxIcon.Information, ConstantMessages.SearchOfflineMemberOkStatus);
                 }
                 return;
             }
@@ -3147,7 +3147,7 @@ namespace DravaTro.ViewModel.PayManage
             t_bi_paywayDto payway = PayBll.QueryPayway(Constants.PAY_VIP);
             if (payway == null)
             {
-                CMessageBox.Show("没有找到会员支付方式相关信息！", PopType.INFO);
+                CMessageBox.Show("没有找到会员支付方式相关信息！", CMessageBoxIcon.Information);
                 return;
             }
             if (ReadMember() > 0)
@@ -3388,7 +3388,7 @@ namespace DravaTro.ViewModel.PayManage
             // and the line goes to PayForCash. ElleNiaPay charges the card at settlement.
             if (!CommBusiness.systemParam.IsOnline)
             {
-                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, PopType.INFO, ConstantMessages.SearchOfflineMemberOkStatus);
+                CMessageBox.Show(ConstantMessages.OfflineExecutionWaning, CMessageBoxIcon.Information, ConstantMessages.SearchOfflineMemberOkStatus);
                 return;
             }
 

@@ -210,7 +210,7 @@ namespace DravaTro.View.PosManage
             {
                 return;
             }
-            if (_viewModel.FastFoodFlag == 0 && _viewModel.CurrentTable.tmp.tablestatus == EnumTableStatus.IsTrading)
+            if (_viewModel.FastFoodFlag == 0 && _viewModel.CurrentTable.tmp.tablestatus == EnumTableStatus.ToBeOrder)
             {
                 _viewModel.MustProcutCheck(_viewModel.CurrentTable.areaid, _viewModel.CurrentTable.tmp.personnum);
             }

@@ -135,6 +135,17 @@ namespace Models.DtoModels
             set { _vipdayset = value; RaisePropertyChanged(() => vipdayset); }
         }
 
+        /// <summary>
+        /// 模版纸张规格 (index: PaperWidthType). Receipt sizes are the codes GetSpecPrinRepList
+        /// switches on; label sizes are the ones the template screen names beside each use. The
+        /// all-goods ticket's code is named nowhere and stays empty.
+        /// </summary>
+        public virtual System.Collections.Generic.List<string> RepsPaperList { get; set; } = new System.Collections.Generic.List<string>
+        {
+            "58", "76", "80", "",
+            "20mm*10mm", "25mm*25mm", "30mm*15mm", "40mm*30mm", "50mm*40mm", "15mm*15mm"
+        };
+
 
         #endregion
     }

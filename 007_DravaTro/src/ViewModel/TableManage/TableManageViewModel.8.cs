@@ -27,6 +27,7 @@ using Models.DtoModels.WabApi;
 using Models.PrintModels;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
 using System;
 using System.Collections.Generic;
@@ -1642,7 +1643,7 @@ namespace DravaTro.ViewModel.TableManage
             {
                 TableOrderFinal();
             }
-            else if (CurrentTable != null && CurrentTable.tmp?.tablestatus == Models.DtoModels.EnumTableStatus.ToBeClear)
+            else if (CurrentTable != null && CurrentTable.tmp?.tablestatus == Models.DtoModels.EnumTableStatus.ToBeCleared)
             {
                 // A table waiting to be cleared asks for confirmation right away. It returns
                 // without loading details and without changing _lastSelectedTable.
@@ -1662,7 +1663,7 @@ namespace DravaTro.ViewModel.TableManage
             // untouched. On cancel or failure the selection goes back to the previously chosen
             // table.
             var info = CurrentTable.DeepClone();
-            if (CMessageBox.Show("桌台：" + info.name + "是否将以清台？", CMessageBoxButton.AffirmCancel) != CMessageBoxResult.OK)
+            if (CMessageBox.Show("桌台：" + info.name + "是否将以清台？", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
             {
                 CurrentTable = _lastSelectedTable;
                 return;
@@ -1749,7 +1750,7 @@ namespace DravaTro.ViewModel.TableManage
                                 // this filter, and pay(1) uses that to load the full bill.
                                 if (!autoOpenFlag && CommBusiness.tableParam.TableStopPay == "1")
                                 {
-                                    if (CurrentTable.tmp?.tablestatus == EnumTableStatus.ToBePrePaid)
+                                    if (CurrentTable.tmp?.tablestatus == EnumTableStatus.PrePaid)
                                     {
                                         if (DetailList?.Count > 0)
                                         {
@@ -1789,7 +1790,7 @@ namespace DravaTro.ViewModel.TableManage
             DetailList = BaseHelper.ToObservableCollection<t_sale_detail_tmpDto>(detailData.detailList);
             if (!autoOpenFlag && CommBusiness.tableParam.TableStopPay == "1")
             {
-                if (CurrentTable.tmp?.tablestatus == EnumTableStatus.ToBePrePaid)
+                if (CurrentTable.tmp?.tablestatus == EnumTableStatus.PrePaid)
                 {
                     if (DetailList?.Count > 0)
                     {
@@ -2141,7 +2142,7 @@ namespace DravaTro.ViewModel.TableManage
             }
 
 
-            if (CMessageBox.Show("桌台：" + table.name + "是否将以退单？", CMessageBoxButton.AffirmCancel) != CMessageBoxResult.OK)
+            if (CMessageBox.Show("桌台：" + table.name + "是否将以退单？", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
             {
                 return;
             }
@@ -2183,7 +2184,7 @@ namespace DravaTro.ViewModel.TableManage
             }
 
             // Manual clearing is allowed only for tables already in the ToBeClear state.
-            if (table.tmp.tablestatus != EnumTableStatus.ToBeClear)
+            if (table.tmp.tablestatus != EnumTableStatus.ToBeCleared)
             {
                 CMessageBox.Show(ConstantMessages.NotToBeClearTableWarning);
                 return;
@@ -2193,7 +2194,7 @@ namespace DravaTro.ViewModel.TableManage
             {
                 return;
             }
-            if (CMessageBox.Show("桌台：" + table.name + "是否将以清台？", CMessageBoxButton.AffirmCancel) != CMessageBoxResult.OK)
+            if (CMessageBox.Show("桌台：" + table.name + "是否将以清台？", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
             {
                 return;
             }
@@ -2244,7 +2245,7 @@ namespace DravaTro.ViewModel.TableManage
                 return;
             }
 
-            if (table.tmp.tablestatus == EnumTableStatus.ToBeClear)
+            if (table.tmp.tablestatus == EnumTableStatus.ToBeCleared)
             {
                 CMessageBox.Show(ConstantMessages.ToBeClearTableWarning);
                 return;
@@ -2632,7 +2633,7 @@ namespace DravaTro.ViewModel.TableManage
                     var list = _payBus.GetSalePaywayList(table.tmp?.saleid);
                     if (list != null)
                     {
-                        if (CMessageBox.Show("桌台：" + table.name + "，账单号：" + master.billno + "，已存在预付信息", CMessageBoxButton.AffirmCancel) != CMessageBoxResult.OK)
+                        if (CMessageBox.Show("桌台：" + table.name + "，账单号：" + master.billno + "，已存在预付信息", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                         {
                             return;
                         }
@@ -2654,7 +2655,7 @@ namespace DravaTro.ViewModel.TableManage
             Models.ClientModels.BusunessResult cr = MustHelper.PayCheckMust(0, table, DetailList.ToList(), 1);
             if (!cr.Success)
             {
-                if (CMessageBox.Show("请确认必须条件已满足，是否继续进行收银" + Environment.NewLine + cr.Message, "提醒", CMessageBoxButton.AffirmCancel) != CMessageBoxResult.OK)
+                if (CMessageBox.Show("请确认必须条件已满足，是否继续进行收银" + Environment.NewLine + cr.Message, "提醒", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
                     return;
                 }
@@ -2705,7 +2706,7 @@ namespace DravaTro.ViewModel.TableManage
             var sendDetailList = printDetailList.DeepClone();
 
             //非预付状态计算优惠
-            if (table.tmp.tablestatus != Models.DtoModels.EnumTableStatus.ToBePrePaid)
+            if (table.tmp.tablestatus != Models.DtoModels.EnumTableStatus.PrePaid)
             {
                 t_vip_infoDto vip = null;
                 if (!String.IsNullOrWhiteSpace(table.tmp.vipid))
@@ -3137,7 +3138,7 @@ namespace DravaTro.ViewModel.TableManage
                 CMessageBox.Show("空台不充许操作！");
                 return;
             }
-            if (table.tmp.tablestatus == EnumTableStatus.ToBeClear)
+            if (table.tmp.tablestatus == EnumTableStatus.ToBeCleared)
             {
                 CMessageBox.Show(ConstantMessages.ToBeClearTableWarning);
                 return;

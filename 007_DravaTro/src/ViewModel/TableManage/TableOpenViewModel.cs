@@ -19,6 +19,7 @@ using DravaTro.ViewModel.PosManage;
 using DravaTro.View.TableManage;
 using DravaTro.ViewModelHelper;
 using Newtonsoft.Json;
+using SeviceLayer;
 using StyleCommon.CommControls.CMessageBox;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

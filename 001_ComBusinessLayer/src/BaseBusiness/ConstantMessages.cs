@@ -11,7 +11,7 @@ namespace ComBusinessLayer.BaseBusiness
     /// A static class cannot be instantiated or inherited, so each text is reached only as
     /// ConstantMessages plus the field name.
     /// </summary>
-    public static class ConstantMessages
+    public static partial class ConstantMessages
     {
         public static string OfflineExecutionWaning = "断网无法执行!";
         public static string LANVOVEXPayNoConfig = "LANVOVEXPayNoConfig";  //nothing in the tree tells these two texts: their own names

@@ -1,0 +1,17 @@
+/*
+ * The part of Constants that the table deposit screen (TableDepositViewModel) reads and no built copy
+ * of Constants declares. The texts are those the screen's other copy writes out in place, and those the
+ * older copy of Constants gives as the values of PAY_CASH, PAY_ALIPAY, PAY_WECHAT and PAY_VIP (会员).
+ */
+namespace ComBusinessLayer.BaseBusiness
+{
+    public static partial class Constants
+    {
+        public static string PAY_CASH_CHINESE = "现金";
+        public static string PAY_ALIPAY_CHINESE = "支付宝";
+        public static string PAY_WECHAT_CHINESE = "微信";
+        public static string PAY_MEMBER = PAY_VIP;
+        public static string PAY_MEMBER_CHINESE = "会员";
+        public static string DEPOSIT_PAY_NAME = "订金录入支付方式：";
+    }
+}

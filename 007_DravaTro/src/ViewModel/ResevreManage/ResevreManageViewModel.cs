@@ -441,7 +441,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 // Opens the table as Use with the dishes, which may be null. On failure the
                 // message is shown and the command stops; tables opened in earlier passes stay
                 // open, and the reservation is not marked as opened.
-                var result = m_HostTableBusiness.TableOpeFullOrderDishes(item, ResevreModelDetail.reserveproduct?.ToList(), EnumTableStatus.Use, true);
+                var result = m_HostTableBusiness.TableOpeFullOrderDishes(item, ResevreModelDetail.reserveproduct?.ToList(), EnumTableStatus.ToBePay, true);
                 if (!result.Success)
                 {
                     CMessageBox.Show(result.Message, 3);

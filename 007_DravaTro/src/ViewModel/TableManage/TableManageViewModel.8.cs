@@ -2133,9 +2133,9 @@ namespace DravaTro.ViewModel.TableManage
                 return;
             }
 
-            // Cancellation is allowed only from the hasOrder status. Other occupied states get a
+            // Cancellation is allowed only from the ToBePay (ordered) status. Other occupied states get a
             // message.
-            if (table.tmp.tablestatus != EnumTableStatus.hasOrder)
+            if (table.tmp.tablestatus != EnumTableStatus.ToBePay)
             {
                 CMessageBox.Show("当前桌台无法执行退单操作");
                 return;

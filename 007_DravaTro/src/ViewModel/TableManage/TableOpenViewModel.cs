@@ -354,7 +354,7 @@ namespace DravaTro.ViewModel.TableManage
                 BusinessResult businessResult = _hostTableMasterTmpBusiness.TableOpeFull(CurrentTable);
                 if (!businessResult.Success)
                 {
-                    CMessageBox.Show(businessResult.Message, MessagePat.MessageButton.OK);
+                    CMessageBox.Show(businessResult.Message, CMessageBoxButton.OK);
                     return -1;
                 }
             }
@@ -393,7 +393,7 @@ namespace DravaTro.ViewModel.TableManage
                     BusinessResult businessResult = _hostTableMasterTmpBusiness.TableOpeFull(CurrentTable);
                     if (!businessResult.Success)
                     {
-                        CMessageBox.Show(businessResult.Message, MessagePat.MessageButton.OK);
+                        CMessageBox.Show(businessResult.Message, CMessageBoxButton.OK);
                         return -1;
                     }
                     return 1;
@@ -407,10 +407,10 @@ namespace DravaTro.ViewModel.TableManage
                     item.billno = posManageVM.CurrentTable.tmp.billno;
                 }
                 //开台时必点
-                BusinessResult businessResultOpe = _hostTableMasterTmpBusiness.TableOpeFullOrderDishes(posManageVM.CurrentTable, saleDetailList, EnumTableStatus.Full);
+                BusinessResult businessResultOpe = _hostTableMasterTmpBusiness.TableOpeFullOrderDishes(posManageVM.CurrentTable, saleDetailList, EnumTableStatus.ToBePay);
                 if (!businessResultOpe.Success)
                 {
-                    CMessageBox.Show(businessResultOpe.Message, MessagePat.MessageButton.OK);
+                    CMessageBox.Show(businessResultOpe.Message, CMessageBoxButton.OK);
                     return -1;
                 }    
                 // From here CurrentTable is the opened table, which AddTable then uses as the
@@ -425,7 +425,7 @@ namespace DravaTro.ViewModel.TableManage
                         _apiPrintBusiness.SendCloudPrintTask(CurrentTable.tmp, saleDetailList, false);
                     }
                     // The bill type is set before SavePrintLog so the log entry records it.
-                    CurrentTable.tmp.lastbilltype = (int)saleDetailListType.CZD;
+                    CurrentTable.tmp.lastbilltype = 1;
                     _printService.SavePrintLog(CurrentTable, saleDetailList, true);
                 }
             }
@@ -448,9 +448,9 @@ namespace DravaTro.ViewModel.TableManage
             }
             // While the table is being cleaned the guest count may not change; the value is put
             // back to the original so the dialog shows it again.
-            if (CurrentTable.tmp.tablestatus == EnumTableStatus.CleaningTable && CurrentTable.tmp.personnum != _originalTable.tmp.personnum)
+            if (CurrentTable.tmp.tablestatus == EnumTableStatus.ToBeCleared && CurrentTable.tmp.personnum != _originalTable.tmp.personnum)
             {
-                CMessageBox.Show("清桌中禁止修改就餐人数！", MessagePat.MessageButton.OK);
+                CMessageBox.Show("清桌中禁止修改就餐人数！", CMessageBoxButton.OK);
                 CurrentTable.tmp.personnum = _originalTable.tmp.personnum;
                 return -1;
             }
@@ -458,7 +458,7 @@ namespace DravaTro.ViewModel.TableManage
             BusinessResult businessResultAuto = _saleMasterTmpBusiness.TableOpenPreCheck(CurrentTable);
             if (!businessResultAuto.Success)
             {
-                CMessageBox.Show(businessResultAuto.Message, MessagePat.MessageButton.OK);
+                CMessageBox.Show(businessResultAuto.Message, CMessageBoxButton.OK);
                 return -1;
             }
 
@@ -466,7 +466,7 @@ namespace DravaTro.ViewModel.TableManage
             BusinessResult businessResult = _hostTableMasterTmpBusiness.updateSaleMasterTmp(CurrentTable, null);
             if (!businessResult.Success)
             {
-                CMessageBox.Show(businessResult.Message, MessagePat.MessageButton.OK);
+                CMessageBox.Show(businessResult.Message, CMessageBoxButton.OK);
                 return -1;
             }
 
@@ -484,7 +484,7 @@ namespace DravaTro.ViewModel.TableManage
             BusinessResult businessResultAuto = _saleMasterTmpBusiness.TableOpenPreCheck(CurrentTable);
             if (!businessResultAuto.Success)
             {
-                CMessageBox.Show(businessResultAuto.Message, MessagePat.MessageButton.OK);
+                CMessageBox.Show(businessResultAuto.Message, CMessageBoxButton.OK);
                 return -1;
             }
 
@@ -492,7 +492,7 @@ namespace DravaTro.ViewModel.TableManage
             BusinessResult businessResult = _hostTableMasterTmpBusiness.TableDaTai(CurrentTable);
             if (!businessResult.Success)
             {
-                CMessageBox.Show(businessResult.Message, MessagePat.MessageButton.OK);
+                CMessageBox.Show(businessResult.Message, CMessageBoxButton.OK);
                 return -1;
             }
             return 1;
@@ -519,7 +519,7 @@ namespace DravaTro.ViewModel.TableManage
                     BusinessResult businessResult = _hostTableMasterTmpBusiness.TableOpeFull(CurrentTable);
                     if (!businessResult.Success)
                     {
-                        CMessageBox.Show(businessResult.Message, MessagePat.MessageButton.OK);
+                        CMessageBox.Show(businessResult.Message, CMessageBoxButton.OK);
                         return;
                     }
                     // Set only after a successful open, so a failure leaves the flag false and the
@@ -591,7 +591,7 @@ namespace DravaTro.ViewModel.TableManage
             // With an empty account the search stops and any member found earlier is kept.
             if (string.IsNullOrWhiteSpace(CurrentTable.tmp.vipno))
             {
-                CMessageBox.Show("请填写会员账号!", MessagePat.MessageButton.OK);
+                CMessageBox.Show("请填写会员账号!", CMessageBoxButton.OK);
                 return;
             }
             // The lookup result may be null; SetMemberMaster then clears all member fields,
@@ -666,7 +666,7 @@ namespace DravaTro.ViewModel.TableManage
                     BusinessResult businessResultAuto = _saleMasterTmpBusiness.TableOpenPreCheck(this.CurrentTable);
                     if (!businessResultAuto.Success)
                     {
-                        CMessageBox.Show(businessResultAuto.Message, MessagePat.MessageButton.OK);
+                        CMessageBox.Show(businessResultAuto.Message, CMessageBoxButton.OK);
                         return;
                     }
                     // AddTable is passed to the join dialog as its callback, so this table is
@@ -703,7 +703,7 @@ namespace DravaTro.ViewModel.TableManage
             BusinessResult businessResult = _hostTableMasterTmpBusiness.TableUnion(CurrentTable.tableid, list, new List<tableMasterTmpDto>());
             if (!businessResult.Success)
             {
-                CMessageBox.Show(businessResult.Message, MessagePat.MessageButton.OK);
+                CMessageBox.Show(businessResult.Message, CMessageBoxButton.OK);
                 return -1;
             }
             return 1;

@@ -2,6 +2,8 @@
  * The part of Constants that the table deposit screen (TableDepositViewModel) reads and no built copy
  * of Constants declares. The texts are those the screen's other copy writes out in place, and those the
  * older copy of Constants gives as the values of PAY_CASH, PAY_ALIPAY, PAY_WECHAT and PAY_VIP (会员).
+ * TabIndexValue is a table id that gets no open-table ticket when a reservation opens its table; the
+ * reservation screen's other copy writes it as "0".
  */
 namespace ComBusinessLayer.BaseBusiness
 {
@@ -13,5 +15,6 @@ namespace ComBusinessLayer.BaseBusiness
         public static string PAY_MEMBER = PAY_VIP;
         public static string PAY_MEMBER_CHINESE = "会员";
         public static string DEPOSIT_PAY_NAME = "订金录入支付方式：";
+        public static string TabIndexValue = "0";
     }
 }

@@ -2770,7 +2770,7 @@ namespace DravaTro.ViewModel.TableManage
                 case 3:
                     // Normal and union checkout share one flow and differ only in payment type and
                     // order-log type.
-                    ViewModel.PayManage.EnumPayType paytype = payType == 3 ? ViewModel.PayManage.EnumPayType.UnionPay : ViewModel.PayManage.EnumPayType.Payment;
+                    ViewModel.PayManage.EnumPayType paytype = payType == 3 ? ViewModel.PayManage.EnumPayType.UnionPay : ViewModel.PayManage.EnumPayType.Pay;
                     DravaTro.View.PayManage.PayManageView payManageView = new View.PayManage.PayManageView(table, printDetailList, sendDetailList, paytype);
                     if (payManageView.ShowDialog(this.OwnerWindow) == true)
                     {
@@ -2784,7 +2784,7 @@ namespace DravaTro.ViewModel.TableManage
 
                         Print(payManageViewModel.Master, payManageViewModel.DetailList, payManageViewModel.SalePaywaylist);
 
-                        ComBusinessLayer.BaseBusiness.EnumOrderLogType orderLogType = payType == 3 ? ComBusinessLayer.BaseBusiness.EnumOrderLogType.消费统付 : ComBusinessLayer.BaseBusiness.EnumOrderLogType.消费结账;
+                        ComBusinessLayer.BaseBusiness.EnumOrderLogType orderLogType = payType == 3 ? ComBusinessLayer.BaseBusiness.EnumOrderLogType.UnionPay : ComBusinessLayer.BaseBusiness.EnumOrderLogType.Pay;
                         UpSaleOrderBusiness.UpOrderLog(_orderLogBus.NewPayLog(payManageViewModel.Master, payManageViewModel.SalePaywaylist, orderLogType));
                     }
                     break;
@@ -2800,7 +2800,7 @@ namespace DravaTro.ViewModel.TableManage
                         calcduankou(payManageViewModel.Master, payManageViewModel.SalePaywaylist);
 
                         TempPrint(payManageViewModel.Master, payManageViewModel.DetailList, payManageViewModel.SalePaywaylist);
-                        UpSaleOrderBusiness.UpOrderLog(_orderLogBus.NewPayLog(payManageViewModel.Master, payManageViewModel.SalePaywaylist, ComBusinessLayer.BaseBusiness.EnumOrderLogType.临时结账));
+                        UpSaleOrderBusiness.UpOrderLog(_orderLogBus.NewPayLog(payManageViewModel.Master, payManageViewModel.SalePaywaylist, ComBusinessLayer.BaseBusiness.EnumOrderLogType.TempPay));
                     }
                     break;
             }

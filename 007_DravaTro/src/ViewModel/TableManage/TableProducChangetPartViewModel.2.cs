@@ -96,7 +96,7 @@ namespace DravaTro.ViewModel.TableManage
                 // Each page change assigns a new collection, so the grid is refreshed by this
                 // notification.
                 _bindSaleDetailList = value;
-                this.RaisePropertyChanged(PropertyNameHelper.Get(() => BindSaleDetailList));
+                this.RaisePropertyChanged(() => BindSaleDetailList);
             }
         }
         private ObservableCollection<t_sale_detail_tmpDto> _bindSaleDetailList;
@@ -140,7 +140,7 @@ namespace DravaTro.ViewModel.TableManage
             set
             {
                 _sumModel = value;
-                this.RaisePropertyChanged(PropertyNameHelper.Get(() => SumModel));
+                this.RaisePropertyChanged(() => SumModel);
             }
         }
         /// <summary>

@@ -32,6 +32,8 @@ namespace ComBusinessLayer.IWebApiBusiness
         BusinessResult OpenTable(string billid);
 
         BusinessResult GetReserveInfo(string billid);
+
+        BusinessResult ToTableAboutTime(System.DateTime arrivaltime, System.Collections.Generic.List<tableMasterTmpDto> tablelist);
     }
 
 }

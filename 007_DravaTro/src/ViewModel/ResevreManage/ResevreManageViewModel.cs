@@ -705,7 +705,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 // order and trade numbers.
                 dto.third_order_no = pay.wxclientid;
                 dto.trade_no = pay.wxtrade;
-                var result = m_ApiDepositBusiness.Add(dto);
+                var result = m_ApiDepositBusiness.Add(dto, false);
                 if (!result.Success)
                 {
                     CMessageBox.Show(result.Message, 3);

@@ -1089,7 +1089,7 @@ namespace DravaTro.ViewModel.ResevreManage
                             // the printer.
                             Task.Run(PrintResevreCommand);
                         }
-                        CMessageBox.Show(Messages.Save_Success_Msg, 3, "");
+                        CMessageBox.Show(ConstantMessages.SaveSuccessfully, 3, "");
                         //刷新预约数据
                         Messenger.Default.Send("", ComBusinessLayer.BaseBusiness.Constants.QueryResevreMsg);
                         //返回查询表格视图

@@ -4,6 +4,8 @@
  * older copy of Constants gives as the values of PAY_CASH, PAY_ALIPAY, PAY_WECHAT and PAY_VIP (会员).
  * TabIndexValue is a table id that gets no open-table ticket when a reservation opens its table; the
  * reservation screen's other copy writes it as "0".
+ * The paging and "all" tile names of the reservation ordering screen are the texts the POS screens
+ * (PosManageViewModel.13, AIPosCorrectViewModel) write in place for the same tiles.
  */
 namespace ComBusinessLayer.BaseBusiness
 {
@@ -16,5 +18,9 @@ namespace ComBusinessLayer.BaseBusiness
         public static string PAY_MEMBER_CHINESE = "会员";
         public static string DEPOSIT_PAY_NAME = "订金录入支付方式：";
         public static string TabIndexValue = "0";
+        public static string UpPageName = "上一页";
+        public static string DownPageName = "下一页";
+        public static string AllPageFlag = "全部";
+        public static string AllProductTypePageFlag = "全部";
     }
 }

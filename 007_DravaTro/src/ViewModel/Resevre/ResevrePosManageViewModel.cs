@@ -1509,7 +1509,7 @@ namespace DravaTro.ViewModel.Resevre
             DetailOrderCheckedFlag = 0;
             // Shows every line, new and saved. It then calls _actDetailShowLastPage, if the view
             // has set it, to scroll the list to its last page.
-            BindDetailList = BaseHelper.ToObservableCollection<t_sale_detail_tmpDto>(DetailList);
+            BindDetailList = DravaTro.ViewModelHelper.BaseHelper.ToObservableCollection<t_sale_detail_tmpDto>(DetailList);
             if (null != _actDetailShowLastPage)
             {
                 _actDetailShowLastPage();

@@ -1641,7 +1641,7 @@ namespace DravaTro.ViewModel.Resevre
         {
             // Recomputes the master from the whole DetailList; it is called after every change to
             // the lines.
-            saleMasterTmpBusiness.MasterCalc(CurrentTable, DetailList, YesOrNoFlag.No);
+            saleMasterTmpBusiness.MasterCalc(CurrentTable, DetailList, false);
         }
 
         /// <summary>

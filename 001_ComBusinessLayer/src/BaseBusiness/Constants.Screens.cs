@@ -12,6 +12,14 @@ namespace ComBusinessLayer.BaseBusiness
         public static string AllReturnNotForthPrintBill = "该订单交易不支持退款";
         public static string NoSalesRetailAmount = "该订单交易不支持退款";
         public static string FavoriteOrderDishes = "反结账失败：";
+
+        // The order list's refusals that neither its other copies nor any resource word: written from the
+        // check each stands at (OrderListViewModel.ReverseOrder, ReprintOrder), in the wording of .3's refusals.
+        public static string HandOverNoOperation = "交班后的单不允许反结！";
+        public static string DropDownHint = "电话下单的单不允许反结！";
+        public static string CollectHint = "电话自提的单不允许反结！";
+        public static string VipNoReserve = "没有桌台信息的单不允许反结！";
+        public static string NoRepeatableBilling = "请先选择要重打的单！";
     }
 
     public static partial class ConstantMessages

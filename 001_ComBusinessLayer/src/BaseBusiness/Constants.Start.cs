@@ -19,5 +19,20 @@ namespace ComBusinessLayer.BaseBusiness
         public static string YRModifierKeys_Ctrl = "CTRL";
         public static string YRModifierKeys_Shift = "SHIFT";
         public static string YRSelectLike_2 = "2";
+
+        // The back-office single sign-on addresses the main window opens (MainViewModel's server login):
+        // {0} the back-office base address, {1} the session token (CommBusiness.stoken). No copy holds
+        // them; written from that caller, the base address coming from the caller as it does.
+        public static string SERVER_SSO_REDIRECT = "{0}/sso/redirect?token={1}";
+        public static string OEM_SERVER_SSO_REDIRECT = "{0}/sso/redirect?token={1}";
+    }
+
+    /// <summary>
+    /// The main server that an OEM brand's back-office address names after its prefix mark (MainViewModel's
+    /// server login). Missing from the first commit; written from that caller: the configured SERVER_URL.
+    /// </summary>
+    public static class CPOS_255
+    {
+        public static string MAIN_SERVER_URL_OEM { get { return Constants.SERVER_URL.TrimEnd('/'); } }
     }
 }

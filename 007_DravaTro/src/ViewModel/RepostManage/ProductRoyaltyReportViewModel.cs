@@ -311,7 +311,7 @@ namespace DravaTro.ViewModel.RepostManage
         {
             // Without the menu permission the method returns before any service call, leaving the
             // current list and selection as they were.
-            if (!UserAuthManageHelper.CheckMenuAuth(UserAuthManageHelper.AUTHITEM.DepositRoyaltyReport, OwnerWindow))
+            if (!UserAuthManageHelper.CheckMenuAuth("PRODUCTROYALTYREPORT", OwnerWindow))
                 return;
             //获取产品销售提成列表
             var list = this.m_RpB.GetProductRoyaltyList(m_QueryOrderParameter);

@@ -359,7 +359,7 @@ namespace DravaTro.ViewModel.RepostManage
         {
             // Without the menu permission the method returns before any service call, so the list
             // and selection on screen stay unchanged.
-            if (!UserAuthManageHelper.CheckMenuAuth(UserAuthManageHelper.AUTHITEM.DepositDetailReport, OwnerWindow))
+            if (!UserAuthManageHelper.CheckMenuAuth("PRODUCTSALEDETAILRECORD", OwnerWindow))
                 return;
             //获取产品销售明细
             var list = this.m_RpB.GetProductSaleDetailReportList(m_QueryOrderParameter);

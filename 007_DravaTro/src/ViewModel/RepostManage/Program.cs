@@ -296,7 +296,7 @@ namespace DravaTro.ViewModel.RepostManage
             {
                 // On failure the message is shown and logged, and the existing list stays in
                 // place.
-                StyleCommon.CommControls.CMessageBox.CMessageBox.Show(vipscoretradelist.Message, StyleCommon.CommControls.CMessageBox.MessageBoxType.Hint, "");
+                StyleCommon.CommControls.CMessageBox.CMessageBox.Show(vipscoretradelist.Message, StyleCommon.CommControls.CMessageBox.CMessageBoxIcon.Warn, "");
                 SeviceLayer.Log4NetService.NotesToFile(vipscoretradelist.Message);
             }
         }

@@ -2,7 +2,7 @@
  * Drives the reservation report screen. Init loads the store and user filter lists, each headed by
  * a 全部 entry. It presets the query to the signed-in user's store and cashier id, sizes a page from
  * the window height and runs the first query. The query button and both page commands all go
- * through QueryLoadedDataCommand, which checks the ReserveReport_Query menu permission, fetches
+ * through QueryLoadedDataCommand, which checks the report menu's RESERVEDETAILRECORD permission, fetches
  * the page described by QueryOrderParameter and replaces the bound list. All paging state lives in
  * that one parameter object, so Init must run before paging, and Reset swapping the object drops
  * the values Init put in it.
@@ -288,7 +288,7 @@ namespace DravaTro.ViewModel.RepostManage
         {
             // Checked on every call, including page moves, before anything is sent; on refusal the
             // list stays as it was, although a page command has already moved currentpage by then.
-            if (!UserAuthManageHelper.CheckMenuAuth(MenuAuthConfig.ReserveReport_Query, OwnerWindow))
+            if (!UserAuthManageHelper.CheckMenuAuth("RESERVEDETAILRECORD", OwnerWindow))
             {
                 return;
             }

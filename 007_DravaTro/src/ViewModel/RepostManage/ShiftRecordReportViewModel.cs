@@ -3,7 +3,7 @@
  * device filter added. Init loads stores and operators, each headed by a 全部 entry, presets the
  * store and operator to the signed-in session and sizes a page from the window height. It then
  * fetches the machine list and, only if that succeeds, sorts it by code and presets the current
- * machine number. QueryLoadedDataCommand checks the ShiftRecordReport_Query menu permission, then
+ * machine number. QueryLoadedDataCommand checks the report menu's SHIFTRECORD permission, then
  * replaces ShiftRecordList with the page described by QueryOrderParameter. Both page commands move
  * currentpage in that same object before calling it.
  */
@@ -290,7 +290,7 @@ namespace DravaTro.ViewModel.RepostManage
         {
             // Checked on every call; on refusal nothing is sent and the list is unchanged, though
             // a page command has already changed currentpage.
-            if (!UserAuthManageHelper.CheckMenuAuth(MenuAuthConfig.ShiftRecordReport_Query, OwnerWindow))
+            if (!UserAuthManageHelper.CheckMenuAuth("SHIFTRECORD", OwnerWindow))
             {
                 return;
             }

@@ -6,8 +6,8 @@ namespace ComBusinessLayer.BaseBusiness
     {
         public Models.DtoModels.sys_authDto GetSysAuth(string menuid, string roleid)
         {
-            string strsql = string.Format("select authid,spid,menuid,roleid,caption,keyname,imageindex,`type`,url,menuparam," +
-                  "isvisble,formname,procname,procparam,sqltext,contype,user_id,creat_time,update_time,remarks" +
+            // the columns of sys_auth (the model the local table is made from) that sys_authDto reads
+            string strsql = string.Format("select spid,menuid,roleid,`type`,sid,prvi" +
                   " from sys_auth where spid={0} and sid={1}  and  menuid=@menuid and roleid=@roleid", CommBusiness.GetSPID(), CommBusiness.GetSID());
             var list = SeviceLayer.DbService.DbHelper.DbContext.Query<Models.DtoModels.sys_authDto>(strsql, new { menuid = menuid, roleid = roleid }).ToList();
             if (list != null && list.Count() > 0)

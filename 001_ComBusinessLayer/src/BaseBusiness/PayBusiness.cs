@@ -452,9 +452,9 @@ namespace ComBusinessLayer.BaseBusiness
 
             bool flag = false;
             // 删除
-            string sql = @" DELETE FROM sale_payway WHERE spid = @spid AND sid=@sid AND saleid = @saleid";
+            string sql = @" DELETE FROM t_sale_payway WHERE spid = @spid AND sid=@sid AND saleid = @saleid";
             // 插入
-            string insertSql = @"INSERT INTO sale_payway(id,spid,sid,saleid,payid,payname,payamt,rate,rramt,changeamt,vipid,vipno,vipname,voucher,faceamt,
+            string insertSql = @"INSERT INTO t_sale_payway(id,spid,sid,saleid,payid,payname,payamt,rate,rramt,changeamt,vipid,vipno,vipname,voucher,faceamt,
                         wxtrade,wxrefund,wxclientid,vipnowmoney,status,createtime,lastupdate,createid,
                         createname,operid,opername,paystatus,remark ,terminalsn,machno,timestamp,depositonlyid)
                         VALUES (@id,@spid,@sid,@saleid,@payid,@payname,@payamt,@rate,@rramt,@changeamt,@vipid,@vipno,@vipname,@voucher,@faceamt,

@@ -1,7 +1,8 @@
 /*
- * Keeps an order's pending line items and cooking/combination options in SQLite and reads the
- * submitted ones back. InsertDetail and InsertDetailCook share one pattern: inside a single
- * transaction on the DbHelper connection they delete every pending row for the order, insert one
+ * Keeps a paid order's line items and cooking/combination options in SQLite (t_sale_detail and
+ * t_sale_cook, which the upload and the order list read) and reads them back. InsertDetail and
+ * InsertDetailCook share one pattern: inside a single
+ * transaction on the DbHelper connection they delete every stored row for the order, insert one
  * row per DTO, then commit, or roll back and log on any error. InsertDetail then calls
  * GetSaleDetailCount and reports failure when the counted rows differ from the list size. The
  * inserts take spid and sid from the master and DTOs, the reads and the count take them from
@@ -62,12 +63,12 @@ namespace ComBusinessLayer.BaseBusiness
             // saleid=@delsaleid". Deleting first makes each save a full replacement: items dropped
             // from the list since the last save vanish, and saving the same list twice does not
             // duplicate rows.
-            string sqlstr = string.Format("delete from t_sale_detail_tmp where spid={0} and sid={1} and saleid=@delsaleid ", master.spid, master.sid);
+            string sqlstr = string.Format("delete from t_sale_detail where spid={0} and sid={1} and saleid=@delsaleid ", master.spid, master.sid);
 
             // The column list and the values list must stay in the same order, and every @name
             // needs a parameter of that name in the loop below. Adding a column means editing all
             // three places.
-            string sql = @"insert into t_sale_detail_tmp(spid,
+            string sql = @"insert into t_sale_detail(spid,
                                                                                                     sid,
                                                                                                     saleid,
                                                                                                     onlyid,
@@ -282,7 +283,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                                 };
                                 cmd.Parameters.AddRange(parameters);
                                 // Any failing insert throws into the catch below. The rollback
-                                // there also undoes the delete, so the order's previous pending
+                                // there also undoes the delete, so the order's previous
                                 // rows stay in place.
                                 cmd.ExecuteNonQuery();
                             }
@@ -326,7 +327,7 @@ namespace ComBusinessLayer.BaseBusiness
                     // Logs the bill number, then the counted rows and the list size joined by "~",
                     // e.g. "2~3".
                     Log4NetService.NotesToFile(master.billno + "订单明细保存数量不一致" + num.ToString() + "~" + detailList.Count());
-                    // Returns false even when the commit succeeded; the committed pending rows are
+                    // Returns false even when the commit succeeded; the committed rows are
                     // not removed.
                     flag = false;
                 }
@@ -421,13 +422,13 @@ namespace ComBusinessLayer.BaseBusiness
             sw.Start();
 
             bool flag = false;
-            // Same delete-first replacement as InsertDetail, on t_sale_cook_tmp and scoped by the
-            // master's spid and sid. An empty cookList therefore just clears the order's pending
+            // Same delete-first replacement as InsertDetail, on t_sale_cook and scoped by the
+            // master's spid and sid. An empty cookList therefore just clears the order's stored
             // options and returns true.
-            string sqlstr = string.Format("delete from t_sale_cook_tmp where spid={0} and sid={1} and saleid=@delsaleid ", master.spid, master.sid);
+            string sqlstr = string.Format("delete from t_sale_cook where spid={0} and sid={1} and saleid=@delsaleid ", master.spid, master.sid);
             // The 16 columns and the 16 @names must stay aligned, one to one, with the parameters
             // built in the loop.
-            string sql = @"insert into t_sale_cook_tmp(spid,sid,saleid,onlyid,code,name,price,qty,ptype,status,createtime,opertime,createid,createname,operid,opername) 
+            string sql = @"insert into t_sale_cook(spid,sid,saleid,onlyid,code,name,price,qty,ptype,status,createtime,opertime,createid,createname,operid,opername) 
                                         values(@spid,@sid,@saleid,@onlyid,@code,@name,@price,@qty,@ptype,@status,@createtime,@opertime,@createid,@createname,@operid,@opername)";
 
             try

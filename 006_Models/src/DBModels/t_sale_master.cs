@@ -309,6 +309,12 @@ namespace Models.DBModels
         /// 里脏预下单助记码
         /// </summary>
         public string onlinecode { get; set; }
+
+        /// <summary>
+        /// 订单完成标志 0未完成（SaleDetailBusiness.GetSaleDetailCount 读取；保存时不写，取默认值 0）
+        /// </summary>
+        [System.ComponentModel.DefaultValue(0)]
+        public int isfinish { get; set; }
         /// <summary>
         /// The Index attribute lists its columns in order, spid, sid and then saleid, so the index
         /// is keyed by group, then store, then sale id. The property exists only to carry the

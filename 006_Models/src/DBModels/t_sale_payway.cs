@@ -519,5 +519,14 @@ namespace Models.DBModels
         /// 退款应该退的总金额 十进制 可输入两位
         /// </summary>
         public decimal returnTotalamt { get; set; }
+        /// <summary>
+        /// 最后修改时间（PayBusiness.ReplacepaywaylistNew 写入）
+        /// </summary>
+        public DateTime lastupdate { get; set; }
+        /// <summary>
+        /// 写入时间戳 yyyy-MM-dd HH:mm:ss:fff（PayBusiness.ReplacepaywaylistNew 写入）
+        /// </summary>
+        [MaxLength(30)]
+        public string timestamp { get; set; }
     }
 }

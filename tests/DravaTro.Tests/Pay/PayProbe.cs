@@ -68,7 +68,7 @@ namespace DravaTro.Tests.Pay
             {
                 return log.GetEvents().Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToArray();
             }
-            var stored = DbHelper.ExecuteList<Line>("SELECT payid, rramt, changeamt FROM sale_payway WHERE saleid = 'S2' ORDER BY payid")
+            var stored = DbHelper.ExecuteList<Line>("SELECT payid, rramt, changeamt FROM t_sale_payway WHERE saleid = 'S2' ORDER BY payid")
                 .Select(l => l.payid + " " + l.rramt.ToString("0.##") + " " + l.changeamt.ToString("0.##"));
             return new[] { master.roundamt.ToString("0.##") }.Concat(stored).ToArray();
         }

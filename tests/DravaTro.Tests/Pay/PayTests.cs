@@ -5,11 +5,9 @@ namespace DravaTro.Tests.Pay
 {
     public class PayTests
     {
-        // Fails: SavePayInfo cannot store a bill in the schema DBModelHelper builds. SaleDetailBusiness.InsertDetail
-        // gives t_sale_detail_tmp no id (SaleBaseModel.id has no [Identity], so the column is VARCHAR NOT NULL
-        // PRIMARY KEY) and reads t_sale_master.isfinish, which no model declares; ReplacepaywaylistNew writes
-        // a table sale_payway while the model is t_sale_payway. Left for the lead (shared models, given SQL).
-        [Fact(Skip = "SavePayInfo: the sale tables' schema does not match the given SQL (see above)")]
+        // The paid bill goes where the upload and the order list read it: t_sale_master, t_sale_detail
+        // (SavePayInfo returns false when the stored lines do not count up) and t_sale_payway.
+        [Fact]
         public void Settled_bill_is_stored_with_its_pay_ways_and_rounding()
         {
             using (var folder = new ProgramFolderCopy())

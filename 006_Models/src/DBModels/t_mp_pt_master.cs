@@ -341,6 +341,25 @@ namespace Models.DBModels
             }
         }
 
+        private int _sflag;
+
+        /// <summary>
+        /// 1: the promotion holds for every store of the merchant, whatever sid it carries
+        /// (PromBusinessManage.LoadPromotion reads it)
+        /// </summary>
+        public int sflag
+        {
+            get
+            {
+                return _sflag;
+            }
+
+            set
+            {
+                _sflag= value;
+            }
+        }
+
         private string _indexBillid;
 
         /// <summary>

@@ -13,11 +13,12 @@ namespace ComBusinessLayer.BaseBusiness
         AllReturn = 2
     }
 
-    /// <summary>t_sale_master.billtype: 1 正常销售单, 4 外卖, 5 赠送</summary>
+    /// <summary>t_sale_master.billtype: 1 正常销售单; 6 and 5 the take-out platforms' bills as TakeOutBusiness and
+    /// the take-out screen save them (takeout 1 gives 6, 2 gives 5), which the order list's other copy refuses to refund</summary>
     public enum EnumBillType
     {
         Normal = 1,
-        Takeout = 4,
+        Takeout = 6,
         Present = 5
     }
 

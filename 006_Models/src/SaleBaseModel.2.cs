@@ -1,4 +1,5 @@
 using System;
+using Model.Attributes;
 
 namespace Models
 {
@@ -8,8 +9,9 @@ namespace Models
         #region 变量
 
         /// <summary>
-        /// 主键
+        /// 主键（自增，同 BaseModel：开台和点菜的写入都不给它值）
         /// </summary>
+        [Identity]
         public int id { get; set; }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace DravaTro.Tests.Pay
         }
 
         /// <summary>Settles a bill of amt with the given lines (payid, rramt) and returns what the local DB then
-        /// holds: the master's roundamt and the stored lines as "payid rramt changeamt".</summary>
+        /// holds: the master's roundamt, the stored lines as "payid rramt changeamt" and what the upload finds.</summary>
         public string[] Save(decimal amt, string[] payids, decimal[] rramts, decimal change)
         {
             var master = Master("S2", amt);
@@ -70,7 +70,10 @@ namespace DravaTro.Tests.Pay
             }
             var stored = DbHelper.ExecuteList<Line>("SELECT payid, rramt, changeamt FROM t_sale_payway WHERE saleid = 'S2' ORDER BY payid")
                 .Select(l => l.payid + " " + l.rramt.ToString("0.##") + " " + l.changeamt.ToString("0.##"));
-            return new[] { master.roundamt.ToString("0.##") }.Concat(stored).ToArray();
+            // what the sales upload (UpSaleOrderBusiness.Run after the pay) then finds: bills, their lines and pay lines
+            var upload = new SaleMasterBusiness().GetUpLoadSaleInfo(false);
+            var uploaded = "upload " + (upload == null ? "none" : upload.Count + " " + upload.Sum(u => u.t_sale_detail.Count) + " " + upload.Sum(u => u.t_sale_payway.Count));
+            return new[] { master.roundamt.ToString("0.##") }.Concat(stored).Concat(new[] { uploaded }).ToArray();
         }
 
         public class Line

@@ -17,7 +17,7 @@ namespace DravaTro.Tests.Pay
                 var saved = probe.Save(82.5m, new[] { "Cash", "REMOVE" }, new[] { 82m, 0.5m }, 18m);
 
                 Assert.True(saved[0] == "0.5", string.Join("\n", saved));
-                Assert.Equal(new[] { "0.5", "Cash 82 18", "REMOVE 0.5 0" }, saved);
+                Assert.Equal(new[] { "0.5", "Cash 82 18", "REMOVE 0.5 0", "upload 1 1 2" }, saved);
             }
         }
 

@@ -56,7 +56,11 @@ namespace DravaTro.Tests.Pay
         public string[] Save(decimal amt, string[] payids, decimal[] rramts, decimal change)
         {
             var master = Master("S2", amt);
-            var detail = new t_sale_detail_tmpDto { saleid = "S2", rramt = amt, qty = 1 };
+            var details = new ObservableCollection<t_sale_detail_tmpDto>
+            {
+                new t_sale_detail_tmpDto { saleid = "S2", onlyid = "D1", productid = "P1", rramt = amt - 2.5m, qty = 1 },
+                new t_sale_detail_tmpDto { saleid = "S2", onlyid = "D2", productid = "P2", rramt = 2.5m, qty = 1 }
+            };
             var lines = new ObservableCollection<t_sale_paywayDto>();
             for (int i = 0; i < payids.Length; i++)
             {
@@ -64,15 +68,17 @@ namespace DravaTro.Tests.Pay
             }
             var log = new log4net.Appender.MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log);
-            if (!pay.SavePayInfo(master, new ObservableCollection<t_sale_detail_tmpDto> { detail }, lines))
+            if (!pay.SavePayInfo(master, details, lines))
             {
                 return log.GetEvents().Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToArray();
             }
             var stored = DbHelper.ExecuteList<Line>("SELECT payid, rramt, changeamt FROM t_sale_payway WHERE saleid = 'S2' ORDER BY payid")
                 .Select(l => l.payid + " " + l.rramt.ToString("0.##") + " " + l.changeamt.ToString("0.##"));
-            // what the sales upload (UpSaleOrderBusiness.Run after the pay) then finds: bills, their lines and pay lines
+            // what the sales upload (UpSaleOrderBusiness.Run after the pay) then finds: bills, their lines (productid:rramt), pay lines
             var upload = new SaleMasterBusiness().GetUpLoadSaleInfo(false);
-            var uploaded = "upload " + (upload == null ? "none" : upload.Count + " " + upload.Sum(u => u.t_sale_detail.Count) + " " + upload.Sum(u => u.t_sale_payway.Count));
+            var uploaded = "upload " + (upload == null ? "none" : upload.Count + " "
+                + string.Join(",", upload.SelectMany(u => u.t_sale_detail).Select(d => d.productid + ":" + d.rramt.ToString("0.##")))
+                + " " + upload.Sum(u => u.t_sale_payway.Count));
             return new[] { master.roundamt.ToString("0.##") }.Concat(stored).Concat(new[] { uploaded }).ToArray();
         }
 

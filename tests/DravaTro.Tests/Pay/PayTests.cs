@@ -13,11 +13,11 @@ namespace DravaTro.Tests.Pay
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<PayProbe>();
-                // 82.50 due: 100 cash (18 change, 82 kept) and 0.50 written off as rounding
+                // 82.50 due for two lines (80 + 2.50): 100 cash (18 change, 82 kept) and 0.50 written off as rounding
                 var saved = probe.Save(82.5m, new[] { "Cash", "REMOVE" }, new[] { 82m, 0.5m }, 18m);
 
                 Assert.True(saved[0] == "0.5", string.Join("\n", saved));
-                Assert.Equal(new[] { "0.5", "Cash 82 18", "REMOVE 0.5 0", "upload 1 1 2" }, saved);
+                Assert.Equal(new[] { "0.5", "Cash 82 18", "REMOVE 0.5 0", "upload 1 P1:80,P2:2.5 2" }, saved);
             }
         }
 

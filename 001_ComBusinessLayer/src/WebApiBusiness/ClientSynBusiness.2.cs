@@ -36,7 +36,7 @@ namespace ComBusinessLayer.WebApiBusiness
     /// ZMHttpRequest and ZMHttpRequestLoading throw, while most of the public wrappers catch, log
     /// and return an empty or failed result instead.
     /// </summary>
-    public static class ClientSynBusiness
+    public static partial class ClientSynBusiness
     {
         #region 公用方法
 

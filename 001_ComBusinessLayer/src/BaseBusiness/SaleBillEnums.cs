@@ -57,7 +57,11 @@ namespace ComBusinessLayer.BaseBusiness
     /// <summary>PrnModelBusiness.PrintAllTicketInfo's ticket type: 2 is the checkout slip (结账单)</summary>
     public enum EnumTicketType
     {
-        Checkout = 2
+        Checkout = 2,
+        // table: the pre-checkout bill (预结取单) and the kitchen reprint (随餐订单) of TableManageViewModel,
+        // the numbers its other copy (TableManageViewModel.9) passes for TempPrint and the reprint
+        临时账单 = 1,
+        厨打重打印 = 8
     }
 
     /// <summary>PrnModelBusiness.PrintAllTicketInfo's ticket types of the reservation (留单) slips:

@@ -32,5 +32,8 @@ namespace Models.DtoModels
         /// </summary>
         [Description("待清台")]
         ToBeCleared = 4,
+        // table: a temporary table, and the same once dishes have moved onto it (TableProducChangetPartViewModel)
+        Temporary = 5,
+        Temporary_Dinning = 6,
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Holds the set-meal choice for the combo dialog (PosCombSelectView): the groups of the line's
  * product with their items (ProductBusiness.QueryProductCombGroupWithDtailList), the items ticked,
- * and on OK the ticked items as sale lines in ReturnCombDetailList, which the POS adds to the bill.
+ * and on OK the ticked set items in ReturnCombDetailList, which the POS turns into the bill's content lines.
  * Written from its callers: no copy of this class stands in the first commit.
  */
 using ComBusinessLayer.BaseBusiness;
@@ -30,7 +30,7 @@ namespace DravaTro.ViewModel.PosManage
         /// <summary>
         /// 选中的套餐明细
         /// </summary>
-        public List<t_sale_detail_tmpDto> ReturnCombDetailList { get; set; }
+        public List<t_bi_comb_setDto> ReturnCombDetailList { get; set; }
 
         public System.Windows.Input.ICommand CancelCommand
         {
@@ -50,18 +50,16 @@ namespace DravaTro.ViewModel.PosManage
         public PosCombSelectViewModel(t_sale_detail_tmpDto detailDto, List<t_sale_detail_tmpDto> selectedCombDetilDtos)
         {
             detail = detailDto;
-            ReturnCombDetailList = selectedCombDetilDtos ?? new List<t_sale_detail_tmpDto>();
+            ReturnCombDetailList = new List<t_bi_comb_setDto>();
             CombGroupList = DravaTro.ViewModelHelper.BaseHelper.ToObservableCollection(productBus.QueryProductCombGroupWithDtailList(detailDto?.productid));
             foreach (var group in CombGroupList)
                 foreach (var item in group.CombDetailList ?? new List<t_bi_comb_setDto>())
-                    item.IsSelected = ReturnCombDetailList.Any(c => c.productid == item.productid);
+                    item.IsSelected = selectedCombDetilDtos != null && selectedCombDetilDtos.Any(c => c.productid == item.productid);
         }
 
         private void ActionOk()
         {
-            ReturnCombDetailList = CombGroupList.SelectMany(g => g.CombDetailList ?? new List<t_bi_comb_setDto>()).Where(c => c.IsSelected)
-                .Select(c => new t_sale_detail_tmpDto() { productid = c.productid, productname = c.productname, unit = c.unit, qty = c.qty, combid = detail?.productid })
-                .ToList();
+            ReturnCombDetailList = CombGroupList.SelectMany(g => g.CombDetailList ?? new List<t_bi_comb_setDto>()).Where(c => c.IsSelected).ToList();
             this.BaseOKClose();
         }
     }

@@ -2585,7 +2585,7 @@ namespace DravaTro.ViewModel.Resevre
             // The dialog supplies the quantity to refund and the reason.
             decimal qty = returnDishViewModel.Qty;
             string _reason = returnDishViewModel.Reason;
-            int flag = returnDishViewModel.PrintFlag;
+            bool flag = returnDishViewModel.PrintFlag;
             // A refund adds a new refund line instead of changing the saved one, and then the
             // order is saved.
             DetailRefund(CurrentDetail, qty, _reason);
@@ -3060,7 +3060,7 @@ namespace DravaTro.ViewModel.Resevre
                 if (CommBusiness.GetParameterValue("printKuai3inch1") == "1")
                 {
                     object[] printData = new object[] { Master, DetailList, salePaywaylist?.ToList() };
-                    BusinessResult printResult = prnModelBusiness.PrintAllTicketInfo(null, EnumPrintingType.UN, null, null, printData);
+                    BusinessResult printResult = prnModelBusiness.PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, printData);
                     if (!printResult.Success)
                     {
                         Log4NetService.NotesToFile("Print(快餐打印失败,错误信息：" + printResult.Message);

@@ -160,7 +160,7 @@ namespace DravaTro.ViewModel.TableManage
 
                     // The prompt shows the entry's rramt amount; only an explicit No returns, so
                     // any other result goes on.
-                    if (CMessageBox.Show(string.Format("确定退单退款【{0}】吗？系统会退款至原支付方式里。", SelectedItem.rramt), "", CMessageBoxButton.YesNo, CMessageBoxResult.None) == CMessageBoxResult.No)
+                    if (CMessageBox.Show(string.Format("确定退单退款【{0}】吗？系统会退款至原支付方式里。", SelectedItem.rramt), "", CMessageBoxButton.YesNo, CMessageBoxImage.None) == CMessageBoxResult.No)
                     {
                         return;
                     }

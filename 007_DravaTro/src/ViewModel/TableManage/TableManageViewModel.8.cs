@@ -359,7 +359,7 @@ namespace DravaTro.ViewModel.TableManage
 
                         // ToList takes a snapshot of the bound tables, so the clear pass is not
                         // affected by later page reloads replacing BindTableList.
-                        _tableTmpClearTask = TableOperationHelper.TableWaitClear(BindTableList.ToList());
+                        _tableTmpClearTask = Task.Run(() => TableOperationHelper.TableWaitClear(BindTableList.ToList()));
                     }
                     catch (Exception ex)
                     {
@@ -388,7 +388,7 @@ namespace DravaTro.ViewModel.TableManage
                         {
                             _tableTmpUploadTask?.Wait();
 
-                            _tableTmpUploadTask = TableOperationHelper.UploadTableTmpData();
+                            _tableTmpUploadTask = Task.Run(() => TableOperationHelper.UploadTableTmpData());
                         }
                         catch (Exception ex)
                         {
@@ -2448,7 +2448,7 @@ namespace DravaTro.ViewModel.TableManage
 
                             object[] _ret0 = new object[] { iTable.tmp, l_detail.ToList() };
                             BusinessResult _ret =
-                                    _prnModelBus.PrintAllTicketInfo(null, (int)Models.EnumConst.EnumPrnModelType.厨打重打印, null, null, _ret0);
+                                    _prnModelBus.PrintAllTicketInfo(null, (int)EnumTicketType.厨打重打印, null, null, _ret0);
                             if (!_ret.Success)
                             {
                                 SeviceLayer.Log4NetService.NotesToFile("并台出品打印异常:" + _ret.Message);
@@ -2501,7 +2501,7 @@ namespace DravaTro.ViewModel.TableManage
 
                 object[] _ret0 = new object[] { CurrentTable.tmp, DetailList.ToList() };
                 BusinessResult _ret =
-                        _prnModelBus.PrintAllTicketInfo(null, (int)Models.EnumConst.EnumPrnModelType.厨打重打印, null, null, _ret0);
+                        _prnModelBus.PrintAllTicketInfo(null, (int)EnumTicketType.厨打重打印, null, null, _ret0);
                 if (!_ret.Success)
                 {
                     SeviceLayer.Log4NetService.NotesToFile("厨打重印异常:" + _ret.Message);
@@ -2892,7 +2892,7 @@ namespace DravaTro.ViewModel.TableManage
 
                     object[] _ret0 = new object[] { Master, DetailList, salePaywaylist?.ToList() };
                     Models.DtoModels.BusinessResult _ret =
-                            this._prnModelBus.PrintAllTicketInfo(null, (int)Models.EnumConst.EnumPrnModelType.收银打印, null, null, _ret0);
+                            this._prnModelBus.PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, _ret0);
                     if (!_ret.Success)
                     {
                         SeviceLayer.Log4NetService.NotesToFile("结账打印异常:" + _ret.Message);
@@ -2919,7 +2919,7 @@ namespace DravaTro.ViewModel.TableManage
                 {
                     object[] _ret0 = new object[] { Master, DetailList, salePaywaylist.ToList() };
                     BusinessResult _ret =
-                            this._prnModelBus.PrintAllTicketInfo(null, (int)Models.EnumConst.EnumPrnModelType.临时账单, null, null, _ret0);
+                            this._prnModelBus.PrintAllTicketInfo(null, (int)EnumTicketType.临时账单, null, null, _ret0);
                     if (!_ret.Success)
                     {
                         SeviceLayer.Log4NetService.NotesToFile("临时结账异常:" + _ret.Message);

@@ -385,20 +385,20 @@ namespace DravaTro.ViewModel.VoiceCallManage
 
         private void MsgBusiness_RefreshVoiceCallAction(JObject json)
         {
-            if (json[Constant.DATA] == null)
+            if (json[Constants.DATA] == null)
             {
                 return;
             }
 
             // The DATA field holds JSON text, so it is parsed a second time to reach the machine
             // number and the message type.
-            JObject jobj = (JObject)JsonConvert.DeserializeObject(json[Constant.DATA].ToString());
-            if (jobj == null || jobj[Constant.MACHNO] == null || jobj["cType"] == null)
+            JObject jobj = (JObject)JsonConvert.DeserializeObject(json[Constants.DATA].ToString());
+            if (jobj == null || jobj[Constants.MACHNO] == null || jobj["cType"] == null)
             {
                 return;
             }
 
-            var machNo = jobj[Constant.MACHNO].ToString();
+            var machNo = jobj[Constants.MACHNO].ToString();
             var cType = jobj["cType"].ToString();
 
             //去享易从的叫号消息推送，本机不刷新

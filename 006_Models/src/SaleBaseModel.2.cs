@@ -8,8 +8,9 @@ namespace Models
         #region 变量
 
         /// <summary>
-        /// 主键
+        /// 主键 (the database numbers it: two open tables or two dishes of one bill would both carry 0)
         /// </summary>
+        [Model.Attributes.Identity]
         public int id { get; set; }
 
         /// <summary>

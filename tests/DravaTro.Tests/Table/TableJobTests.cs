@@ -1,4 +1,6 @@
 using DravaTro.Tests.SeviceLayer;
+using Models.DtoModels;
+using System.Collections.Generic;
 using Xunit;
 
 namespace DravaTro.Tests.Table
@@ -54,6 +56,39 @@ namespace DravaTro.Tests.Table
                 Assert.True(r[0] == "True", r[1]);
                 Assert.Null(r[2]);
                 Assert.Equal(t.tmp.saleid, r[3]);
+            }
+        }
+
+        [Fact]
+        public void A_reservation_opens_its_table_with_its_dishes_waiting_for_payment()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var r = probe.OpenWithDishes(probe.NewTable("t1", "01"), new List<t_sale_detail_tmpDto> { probe.NewDish("p1"), probe.NewDish("p2") });
+                Assert.True(r[0] == "True", r[1]);
+                Assert.Equal("2", r[2]); // EnumTableStatus.ToBePay
+                Assert.Equal("2", r[3]);
+            }
+        }
+
+        [Fact]
+        public void Moving_a_dish_puts_it_on_the_other_tables_bill_which_then_waits_for_payment()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var from = probe.Opened("t1", "01");
+                var to = probe.Opened("t2", "02");
+                var dish = probe.NewDish("p1");
+                // the dish first stands on t1; then the dialog saves t1 without it and t2 with it, under t2's bill
+                probe.MoveDishes(to, new List<t_sale_detail_tmpDto>(), from, new List<t_sale_detail_tmpDto> { dish });
+                dish.saleid = to.tmp.saleid;
+                var r = probe.MoveDishes(from, new List<t_sale_detail_tmpDto>(), to, new List<t_sale_detail_tmpDto> { dish });
+                Assert.True(r[0] == "True", r[1]);
+                Assert.Equal("0", r[2]);
+                Assert.Equal("p1", r[3]);
+                Assert.Equal("2", r[4]); // ToBeOrder with dishes becomes ToBePay
             }
         }
 

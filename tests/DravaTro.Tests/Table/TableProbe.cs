@@ -6,7 +6,9 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
 using Models.DBModels;
 using Models.DtoModels;
+using Models.DtoModels.WabApi;
 using System;
+using System.Collections.Generic;
 
 namespace DravaTro.Tests.Table
 {
@@ -14,6 +16,7 @@ namespace DravaTro.Tests.Table
     {
         private readonly HostTableMasterTmpBusiness _host = new HostTableMasterTmpBusiness();
         private readonly SaleMasterTmpBusiness _saleTmp = new SaleMasterTmpBusiness();
+        private readonly SaleDetailTmpBusiness _detailTmp = new SaleDetailTmpBusiness();
 
         public TableProbe()
         {
@@ -77,6 +80,35 @@ namespace DravaTro.Tests.Table
             var onOld = _saleTmp.GetSaleMasterTmpDtoByTableID(outTable.tableid);
             var onNew = _saleTmp.GetSaleMasterTmpDtoByTableID(inTable.tableid);
             return new[] { r.Success.ToString(), r.Message, onOld?.saleid, onNew?.saleid };
+        }
+
+        public t_sale_detail_tmpDto NewDish(string productid)
+        {
+            return new t_sale_detail_tmpDto { onlyid = Guid.NewGuid().ToString("N"), productid = productid, productname = "dish " + productid, qty = 1, sellprice = 10, sellamt = 10 };
+        }
+
+        /// <summary>A reservation opens its table with its dishes (TableOpeFullOrderDishes, ToBePay, as
+        /// ResevreManageViewModel does), then the bill's status and the dishes saved under it.</summary>
+        public string[] OpenWithDishes(tableMasterTmpDto table, List<t_sale_detail_tmpDto> dishes)
+        {
+            var r = _host.TableOpeFullOrderDishes(table, dishes, EnumTableStatus.ToBePay);
+            var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            var lines = saved == null ? new List<t_sale_detail_tmpDto>() : _detailTmp.QuerySaleDetailList(saved.saleid);
+            return new[] { r.Success.ToString(), r.Message, saved == null ? null : ((int)saved.tablestatus).ToString(), lines.Count.ToString() };
+        }
+
+        /// <summary>Save both bills of a dish transfer in one batch (BatchUpdateSaleTmpData, as the dish change and copy
+        /// dialogs do), then the dishes each bill holds and the target's status.</summary>
+        public string[] MoveDishes(tableMasterTmpDto outTable, List<t_sale_detail_tmpDto> outDishes, tableMasterTmpDto inTable, List<t_sale_detail_tmpDto> inDishes)
+        {
+            var r = _host.BatchUpdateSaleTmpData(new List<UpSaleMasterTmpParmDto>
+            {
+                new UpSaleMasterTmpParmDto { tableMaster = outTable, detailList = outDishes },
+                new UpSaleMasterTmpParmDto { tableMaster = inTable, detailList = inDishes }
+            }, true);
+            var target = _saleTmp.GetSaleMasterTmpDtoByTableID(inTable.tableid);
+            return new[] { r.Success.ToString(), r.Message, _detailTmp.QuerySaleDetailList(outTable.tmp.saleid).Count.ToString(),
+                string.Join(",", _detailTmp.QuerySaleDetailList(inTable.tmp.saleid).ConvertAll(d => d.productid)), ((int)target.tablestatus).ToString() };
         }
     }
 }

@@ -92,6 +92,20 @@ namespace DravaTro.Tests.Table
             }
         }
 
+        [Fact]
+        public void Returning_a_for_now_payment_removes_it_and_frees_its_dishes()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                probe.OpenWithDishes(probe.NewTable("t1", "01"), new List<t_sale_detail_tmpDto> { probe.NewDish("p1") });
+                var r = probe.ForNowAndReturn("t1");
+                Assert.StartsWith("True", r[0]);
+                Assert.StartsWith("True", r[1]);
+                Assert.Equal(new[] { "1", "f1", "0", "" }, new[] { r[2], r[3], r[4], r[5] ?? "" });
+            }
+        }
+
         // the rules the jobs rest on
 
         [Fact]

@@ -17,6 +17,7 @@ namespace DravaTro.Tests.Table
         private readonly HostTableMasterTmpBusiness _host = new HostTableMasterTmpBusiness();
         private readonly SaleMasterTmpBusiness _saleTmp = new SaleMasterTmpBusiness();
         private readonly SaleDetailTmpBusiness _detailTmp = new SaleDetailTmpBusiness();
+        private readonly HostTablePayTmpBusiness _tablePay = new HostTablePayTmpBusiness();
 
         public TableProbe()
         {
@@ -30,6 +31,8 @@ namespace DravaTro.Tests.Table
                 cfg.CreateMap<t_sale_master_tmpDto, t_sale_master_tmp>();
                 cfg.CreateMap<t_sale_detail_tmp, t_sale_detail_tmpDto>();
                 cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail_tmp>();
+                cfg.CreateMap<t_sale_payway_fornow, t_sale_payway_fornowDto>();
+                cfg.CreateMap<t_sale_payway_fornowDto, t_sale_payway_fornow>();
             });
             CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
             // what login leaves: the cashier and the store, offline
@@ -109,6 +112,23 @@ namespace DravaTro.Tests.Table
             var target = _saleTmp.GetSaleMasterTmpDtoByTableID(inTable.tableid);
             return new[] { r.Success.ToString(), r.Message, _detailTmp.QuerySaleDetailList(outTable.tmp.saleid).Count.ToString(),
                 string.Join(",", _detailTmp.QuerySaleDetailList(inTable.tmp.saleid).ConvertAll(d => d.productid)), ((int)target.tablestatus).ToString() };
+        }
+
+        /// <summary>Put the table's first dish on a for-now payment (InsertPayawyFornow), then take it back as the
+        /// for-now list's return does (ReturnFornow): the payments left before and after, and the dish's fornowid.</summary>
+        public string[] ForNowAndReturn(string tableid)
+        {
+            var master = _saleTmp.GetSaleMasterTmpDtoByTableID(tableid);
+            var dish = _detailTmp.QuerySaleDetailList(master.saleid)[0];
+            var pay = new t_sale_payway_fornowDto { spid = master.spid, sid = master.sid, saleid = master.saleid, fornowid = "f1", payid = "01",
+                payname = "cash", payamt = 10, rramt = 10, list = "[{\"onlyid\":\"" + dish.onlyid + "\"}]" };
+            var put = _tablePay.InsertPayawyFornow(master, "f1", new List<t_sale_payway_fornowDto> { pay });
+            var before = ((List<t_sale_payway_fornowDto>)_tablePay.GetSalePayFornowList(master.saleid).Data).Count;
+            var marked = _detailTmp.QuerySaleDetailList(master.saleid)[0].fornowid;
+            var r = _tablePay.ReturnFornow(master, "f1");
+            var after = ((List<t_sale_payway_fornowDto>)_tablePay.GetSalePayFornowList(master.saleid).Data).Count;
+            return new[] { put.Success + " " + put.Message, r.Success + " " + r.Message, before.ToString(), marked, after.ToString(),
+                _detailTmp.QuerySaleDetailList(master.saleid)[0].fornowid };
         }
     }
 }

@@ -6,7 +6,9 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
 using Models.DBModels;
 using Models.DtoModels;
+using Models.DtoModels.WabApi;
 using System;
+using System.Collections.Generic;
 
 namespace DravaTro.Tests.Table
 {
@@ -14,6 +16,8 @@ namespace DravaTro.Tests.Table
     {
         private readonly HostTableMasterTmpBusiness _host = new HostTableMasterTmpBusiness();
         private readonly SaleMasterTmpBusiness _saleTmp = new SaleMasterTmpBusiness();
+        private readonly SaleDetailTmpBusiness _detailTmp = new SaleDetailTmpBusiness();
+        private readonly HostTablePayTmpBusiness _tablePay = new HostTablePayTmpBusiness();
 
         public TableProbe()
         {
@@ -27,6 +31,8 @@ namespace DravaTro.Tests.Table
                 cfg.CreateMap<t_sale_master_tmpDto, t_sale_master_tmp>();
                 cfg.CreateMap<t_sale_detail_tmp, t_sale_detail_tmpDto>();
                 cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail_tmp>();
+                cfg.CreateMap<t_sale_payway_fornow, t_sale_payway_fornowDto>();
+                cfg.CreateMap<t_sale_payway_fornowDto, t_sale_payway_fornow>();
             });
             CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
             // what login leaves: the cashier and the store, offline
@@ -77,6 +83,52 @@ namespace DravaTro.Tests.Table
             var onOld = _saleTmp.GetSaleMasterTmpDtoByTableID(outTable.tableid);
             var onNew = _saleTmp.GetSaleMasterTmpDtoByTableID(inTable.tableid);
             return new[] { r.Success.ToString(), r.Message, onOld?.saleid, onNew?.saleid };
+        }
+
+        public t_sale_detail_tmpDto NewDish(string productid)
+        {
+            return new t_sale_detail_tmpDto { onlyid = Guid.NewGuid().ToString("N"), productid = productid, productname = "dish " + productid, qty = 1, sellprice = 10, sellamt = 10 };
+        }
+
+        /// <summary>A reservation opens its table with its dishes (TableOpeFullOrderDishes, ToBePay, as
+        /// ResevreManageViewModel does), then the bill's status and the dishes saved under it.</summary>
+        public string[] OpenWithDishes(tableMasterTmpDto table, List<t_sale_detail_tmpDto> dishes)
+        {
+            var r = _host.TableOpeFullOrderDishes(table, dishes, EnumTableStatus.ToBePay);
+            var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            var lines = saved == null ? new List<t_sale_detail_tmpDto>() : _detailTmp.QuerySaleDetailList(saved.saleid);
+            return new[] { r.Success.ToString(), r.Message, saved == null ? null : ((int)saved.tablestatus).ToString(), lines.Count.ToString() };
+        }
+
+        /// <summary>Save both bills of a dish transfer in one batch (BatchUpdateSaleTmpData, as the dish change and copy
+        /// dialogs do), then the dishes each bill holds and the target's status.</summary>
+        public string[] MoveDishes(tableMasterTmpDto outTable, List<t_sale_detail_tmpDto> outDishes, tableMasterTmpDto inTable, List<t_sale_detail_tmpDto> inDishes)
+        {
+            var r = _host.BatchUpdateSaleTmpData(new List<UpSaleMasterTmpParmDto>
+            {
+                new UpSaleMasterTmpParmDto { tableMaster = outTable, detailList = outDishes },
+                new UpSaleMasterTmpParmDto { tableMaster = inTable, detailList = inDishes }
+            }, true);
+            var target = _saleTmp.GetSaleMasterTmpDtoByTableID(inTable.tableid);
+            return new[] { r.Success.ToString(), r.Message, _detailTmp.QuerySaleDetailList(outTable.tmp.saleid).Count.ToString(),
+                string.Join(",", _detailTmp.QuerySaleDetailList(inTable.tmp.saleid).ConvertAll(d => d.productid)), ((int)target.tablestatus).ToString() };
+        }
+
+        /// <summary>Put the table's first dish on a for-now payment (InsertPayawyFornow), then take it back as the
+        /// for-now list's return does (ReturnFornow): the payments left before and after, and the dish's fornowid.</summary>
+        public string[] ForNowAndReturn(string tableid)
+        {
+            var master = _saleTmp.GetSaleMasterTmpDtoByTableID(tableid);
+            var dish = _detailTmp.QuerySaleDetailList(master.saleid)[0];
+            var pay = new t_sale_payway_fornowDto { spid = master.spid, sid = master.sid, saleid = master.saleid, fornowid = "f1", payid = "01",
+                payname = "cash", payamt = 10, rramt = 10, list = "[{\"onlyid\":\"" + dish.onlyid + "\"}]" };
+            var put = _tablePay.InsertPayawyFornow(master, "f1", new List<t_sale_payway_fornowDto> { pay });
+            var before = ((List<t_sale_payway_fornowDto>)_tablePay.GetSalePayFornowList(master.saleid).Data).Count;
+            var marked = _detailTmp.QuerySaleDetailList(master.saleid)[0].fornowid;
+            var r = _tablePay.ReturnFornow(master, "f1");
+            var after = ((List<t_sale_payway_fornowDto>)_tablePay.GetSalePayFornowList(master.saleid).Data).Count;
+            return new[] { put.Success + " " + put.Message, r.Success + " " + r.Message, before.ToString(), marked, after.ToString(),
+                _detailTmp.QuerySaleDetailList(master.saleid)[0].fornowid };
         }
     }
 }

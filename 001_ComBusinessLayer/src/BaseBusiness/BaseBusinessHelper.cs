@@ -455,5 +455,19 @@ namespace ComBusinessLayer.BaseBusiness
         /// 快手
         /// </summary>
         KuaiShou = 2,
+
+        // pay screens (PayManageViewModel, PayDouYinViewModel): the group-buy dialog's other sources
+        /// <summary>
+        /// 口碑
+        /// </summary>
+        KouBei = 3,
+        /// <summary>
+        /// 抢购券 (查询类型 1)
+        /// </summary>
+        CurTypeQG = 4,
+        /// <summary>
+        /// 畅饮券 (查询类型 3)
+        /// </summary>
+        CurTypeCY = 5,
     }
 }

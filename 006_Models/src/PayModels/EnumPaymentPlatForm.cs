@@ -39,5 +39,9 @@ namespace Models.PayModels
         LanDiPay = 8,
         YiZhengPayment = 9,
         xft = 10,
+        // pay screens (PayOnlineViewModel): platforms its submit/query flow tells apart; no PaymentBusiness provider serves them
+        通联移Q = 11,
+        海科聚合支付 = 12,
+        快钱支付 = 13,
     }
 }

@@ -60,13 +60,13 @@ namespace DravaTro.ViewModelHelper
             }
             switch (payway.payid)
             {
-                case Constants.PAY_MEMBER:
+                case Constants.PAY_VIP:
                     return MemberPay(payway, payAmt, ownerWindow);
                 // These ids go through the online dialog. Negative amounts, used for reversals,
                 // are refused here before OnlinePay applies its own check.
-                case Constants.PAY_REAL_MEMBER:
-                case Constants.PAY_BALANCE_MEMBER:
-                case Constants.PAY_YTOO:
+                case Constants.PAY_ALIPAY:
+                case Constants.PAY_WECHAT:
+                case Constants.PAY_UNIONPAY:
                     //联网支付
                     if (payAmt < 0)
                     {

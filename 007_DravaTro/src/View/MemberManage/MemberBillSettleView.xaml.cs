@@ -107,7 +107,7 @@ namespace DravaTro.View.MemberManage
                 // the bill is deselected.
                 if (viewModel.SelectedItem.payamt < 0)
                 {
-                    CMessageBox.Show(Application.Current.FindResource("consumeValueNotLTO") as string, Box_Buttons.OK, "");
+                    CMessageBox.Show(Application.Current.FindResource("consumeValueNotLTO") as string, CMessageBoxButton.OK);
                     viewModel.SelectedItem.payamt = 0;
                     viewModel.SelectedItem.payamtText = "";
                     viewModel.SelectedItem.IsSelected = false;

@@ -86,7 +86,7 @@ namespace DravaTro.ViewModel.MemberManage
                 // Only records whose opertype is the JSAPI consume type can be reprinted; every
                 // other type hides the button. The view learns of changes because the
                 // CurrVipSalePayDetail setter also raises a change for this property.
-                if (CurrVipSalePayDetail.opertype == (int)EnumVipInfo.EnumVipTradeType.ConsumeApiJsapi)
+                if (CurrVipSalePayDetail.opertype == ((int)EnumVipInfo.EnumVipTradeType.ConsumeApiJsapi).ToString())
                 {
                     return Visibility.Visible;
                 }
@@ -99,10 +99,10 @@ namespace DravaTro.ViewModel.MemberManage
         {
             // Loaded once, when the screen is created; later member selections don't reload it.
             OperTypeList = memberBi.GetOperTypeList();
-            // CardReaderPort is held as text, so the NULL comm type's number is turned into a
-            // string for the comparison. Any other value means a reader is configured, and the IC
+            // CardReaderPort holds the port chosen in the settings, "NONE" for no reader (as
+            // ICCardBusiness reads it). Any other value means a reader is configured, and the IC
             // card menu is shown.
-            if (CommBusiness.displayCashboxParam.CardReaderPort != ((int)(EnumCard.CommType.NULL)).ToString())
+            if (CommBusiness.displayCashboxParam.CardReaderPort != "NONE")
             {
                 ICCardOperVisibility = Visibility.Visible;
             }
@@ -781,7 +781,7 @@ namespace DravaTro.ViewModel.MemberManage
         public void ActionVipSearch()
         {
             // Permission comes first; without the search menu right nothing else runs.
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_Search, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_Search).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -866,7 +866,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void VipSalePayDetailQuery()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_IntegralDetail, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_IntegralDetail).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -982,7 +982,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void VipSalePayDetailMoreQuery()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_SaleDetail, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_SaleDetail).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1073,7 +1073,7 @@ namespace DravaTro.ViewModel.MemberManage
         {
             // Needs the add permission and an online connection; adding works only against the
             // server.
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_Add, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_Add).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1139,7 +1139,7 @@ namespace DravaTro.ViewModel.MemberManage
             if (IsBusy) { return; }
             // Without a configured reader no card is read, and cardNo keeps its initial value,
             // which is what gets stored on the member.
-            if (CommBusiness.displayCashboxParam.CardReaderPort != ((int)(EnumCard.CommType.NULL)).ToString())
+            if (CommBusiness.displayCashboxParam.CardReaderPort != "NONE")
             {
                 IsBusy = true;
                 cardNo = iccardBi.ReadCard();
@@ -1188,7 +1188,7 @@ namespace DravaTro.ViewModel.MemberManage
                 return;
             }
             if (IsBusy) { return; }
-            if (CommBusiness.displayCashboxParam.CardReaderPort != ((int)(EnumCard.CommType.NULL)).ToString())
+            if (CommBusiness.displayCashboxParam.CardReaderPort != "NONE")
             {
                 IsBusy = true;
                 // The card is read only to confirm one is on the reader; its number is thrown
@@ -1236,7 +1236,7 @@ namespace DravaTro.ViewModel.MemberManage
             }
             string cardNo = "";
             if (IsBusy) { return; }
-            if (CommBusiness.displayCashboxParam.CardReaderPort != ((int)(EnumCard.CommType.NULL)).ToString())
+            if (CommBusiness.displayCashboxParam.CardReaderPort != "NONE")
             {
                 IsBusy = true;
                 cardNo = iccardBi.ReadCard();
@@ -1267,7 +1267,7 @@ namespace DravaTro.ViewModel.MemberManage
         {
             // Checks run in this order: the give-coupon permission, online, then a selected
             // member.
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_GiveFavourable, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_GiveFavourable).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1313,7 +1313,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void VipEdit()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_Edit, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_Edit).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1348,7 +1348,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void PointAdjust()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_IntegralAdjust, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_IntegralAdjust).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1381,7 +1381,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void MoneyAdjust()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_BalanceAdjust, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_BalanceAdjust).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1462,7 +1462,7 @@ namespace DravaTro.ViewModel.MemberManage
                 return;
             }
 
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_IntegralExchangeBalance, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_IntegralExchangeBalance).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1519,7 +1519,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void VipCardStatus()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_MemberCardStatus, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_MemberCardStatus).ToString(), OwnerWindow) == false)
             {
                 return;
             }
@@ -1926,7 +1926,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void VipSettleDetailQuery()
         {
-            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth((int)EnumMenu.MemberManagerMenu.MemberManager_SalesDetail, OwnerWindow) == false)
+            if (ViewModelHelper.UserAuthManageHelper.CheckMenuAuth(((int)EnumMenu.MemberManagerMenu.MemberManager_SalesDetail).ToString(), OwnerWindow) == false)
             {
                 return;
             }

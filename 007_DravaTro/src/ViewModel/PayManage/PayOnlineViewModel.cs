@@ -487,7 +487,7 @@ namespace DravaTro.ViewModel.PayManage
                 if (del == 1 && iPaymentBusiness.GetEnumPaymentPlatForm() == EnumPaymentPlatForm.LeShua && queryV.Success && queryV.LeShuaOrderStatus == 0)
                 {
                     worker.ReportProgress(1);
-                    PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.支付中);
+                    PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.WechatPayPwd);
                 }
                 System.Threading.Thread.Sleep(2000);
             }

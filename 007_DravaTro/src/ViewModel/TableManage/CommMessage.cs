@@ -14,6 +14,9 @@ namespace DravaTro.ViewModel.TableManage
         public static string PayIsLessThanZero = "请输入大于订金金额";
         public static string TableDepositEntry = "订金[{0}],订金金额【{1}】，进行付款";
         public static string TableDepositOKReturnHint = "订金退款成功!";
+        // query tab's date types (key 1 a single day, key 2 a period between the two dates)
+        public static string SingleDay = "单日";
+        public static string Period = "时间段";
     }
 
     /// <summary>

@@ -368,7 +368,7 @@ namespace DravaTro.ViewModel.TableManage
                 {Constants.PAY_ALIPAY,Constants.PAY_ALIPAY_CHINESE},
                 {Constants.PAY_WECHAT,Constants.PAY_WECHAT_CHINESE},
                 {Constants.PAY_MEMBER,Constants.PAY_MEMBER_CHINESE},
-                {Constants.PAY_COUPON,Constants.PAY_COUPON_CHINESE}
+                {Constants.PAY_FAVOURABLE,Constants.PAY_COUPON_CHINESE}
             };
             DepositList = new ObservableCollection<t_deposit_flowDto>();
             TableDto = table;

@@ -6,7 +6,7 @@ server listens on 127.0.0.1 (port: --port, default 18081) and answers the paths 
 001_ComBusinessLayer/src/WebApiBusiness calls, in the reply shapes that code reads. Its data comes
 from seed.json beside it and from what the requests write: a login checks the seeded users, the
 table download pages through the seeded tables, an uploaded order is kept and can be read back
-through the order and report queries, members can be added and queried. Payment checks reached
+through the order and report queries, members can be added, queried and recharged. Payment checks reached
 through the head office (DouYin coupons) never pass: they answer not verified / unpaid.
 Any other path gets a plain success reply; what it posts is kept under that path and returned as
 its data on the next call. Nothing is written to disk.
@@ -222,6 +222,22 @@ def member_info(p):
     return ok(data={"vipList": [v for v in DATA["members"] if v.get("vipid") == p.get("vipid")]})
 
 
+def member_change_money(p):
+    """Recharge (changetype 01) and balance adjustments: the member's balance moves by the amount (and
+    the gift), and the member is answered back as ApiMemberBusiness.ChangeMoney reads it."""
+    v = next((m for m in DATA["members"] if m.get("vipid") == p.get("vipid")), None)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    amt = float(p.get("payamt") or 0)
+    if p.get("changetype") == "04":
+        amt = -abs(amt)
+    give = float(p.get("givemoney") or 0)
+    v["nowmoney"] = float(v.get("nowmoney") or 0) + amt + give
+    v["capitalmoney"] = float(v.get("capitalmoney") or 0) + amt
+    v["givemoney"] = float(v.get("givemoney") or 0) + give
+    return ok(data=dict(v))
+
+
 # ---- reports (ApiReportBusiness) -------------------------------------------------------------
 
 def sale_detail_rows(p):
@@ -351,6 +367,7 @@ ROUTES = {
     "api/appordermanage/getorderdetail": order_detail,
     "api/apimember/getlist": member_list,
     "api/apimember/getmemberinfo": member_info,
+    "api/apimember/memberchangemoney": member_change_money,
     "api/leave/getleavebillno": leave_billno,
     "api/leave/saveleave": leave_save,
     "api/leave/getleavelist": leave_list,

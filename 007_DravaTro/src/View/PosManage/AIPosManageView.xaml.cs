@@ -34,7 +34,7 @@ using log4net;
 using SeviceLayer;
 using Models.DtoModels.AIModels;
 using ComBusinessLayer.AIBusiness;
-using ComBusinessLayer.AIBusiness.Evdaren.AiGrpc;
+using static ComBusinessLayer.AIBusiness.Evdaren.AiGrpc;
 using StyleCommon.CommControls.CMessageBox;
 using EvdaRen.ZalvaVel;
 using System.Windows.Threading;

@@ -193,10 +193,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public bool isPaying
         {
-            get { return noFvAJsQtP; }
+            get { return _isPaying; }
             set
             {
-                noFvAJsQtP = value;
+                _isPaying = value;
                 ControlOperType(value);
             }
         }

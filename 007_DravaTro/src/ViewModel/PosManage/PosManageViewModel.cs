@@ -56,7 +56,7 @@ namespace DravaTro.ViewModel.PosManage
         private Visibility discountVisibility;
         private Visibility couponVisibility;
         private bool isSettling;
-        private bool isPaying;
+        private bool _isPaying;
         private bool isPrinting;
         private string inputText;
         private Visibility inputVisibility;

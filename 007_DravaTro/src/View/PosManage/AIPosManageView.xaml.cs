@@ -122,9 +122,9 @@ namespace DravaTro.View.PosManage
         {
             
 
-            // ProductShowType 1 picks the "crosWrap" list style and any other value picks
+            // ProductShowType "1" picks the "crosWrap" list style and any other value picks
             // "verWrap". FindResource throws if the key cannot be found.
-            if (CommBusiness.orderDishesParam.ProductShowType == 1)
+            if (CommBusiness.orderDishesParam.ProductShowType == "1")
             {
                 lbProduct.Style = (Style)this.FindResource("crosWrap");
             }
@@ -664,18 +664,18 @@ namespace DravaTro.View.PosManage
                 {
                     //自动识别
                     string inputCode = m_mypm.InputCode.Trim();
-                    // In automatic mode, only codes classified as Order or Payment are processed.
+                    // In automatic mode, only codes classified as product or pay codes are processed.
                     // Any other code is cleared and marked handled without further effect.
                     if (!string.IsNullOrWhiteSpace(inputCode))
                     {
                         m_mypm.InputCode = "";
                         e.Handled = true;
                         EnumBarcode barcodeType = this.barcodeBusiness.GetCodeType(inputCode);
-                        if (barcodeType == EnumBarcode.Order)
+                        if (barcodeType == EnumBarcode.ProductCode)
                         {
                             m_mypm.CalulateBarcode(inputCode);
                         }
-                        else if (barcodeType == EnumBarcode.Payment)
+                        else if (barcodeType == EnumBarcode.PayCode)
                         {
                             m_mypm.CalulateBarcode(inputCode);
                         }

@@ -106,9 +106,9 @@ namespace DravaTro.View.PosManage
         /// </summary>
         public void Init(Window ownerWindow)
         {
-            // Only a ProductShowType equal to the LIST enum name gets the list style; any other
+            // Only ProductShowType "1" (the list setting) gets the list style; any other
             // value, including null, gets the paged style.
-            if (CommBusiness.orderDishesParam.ProductShowType == GlobalEnum.ProductShowType.LIST.ToString())
+            if (CommBusiness.orderDishesParam.ProductShowType == "1")
             {
                 this.lbProduct.Style = (Style)this.FindResource("allListViewStyle");
             }

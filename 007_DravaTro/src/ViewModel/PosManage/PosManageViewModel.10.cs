@@ -647,13 +647,13 @@ namespace DravaTro.ViewModel.PosManage
         {
             get
             {
-                return this._aiOperType;
+                return this.aiState;
             }
             // OnAIOperType runs before the change is raised, so its effects on other AI properties
             // happen before bindings see the new type.
             set
             {
-                this._aiOperType = value;
+                this.aiState = value;
                 OnAIOperType();
                 this.RaisePropertyChanged("AIOperType");
             }

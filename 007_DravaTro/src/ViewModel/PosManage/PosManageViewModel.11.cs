@@ -39,13 +39,13 @@ namespace DravaTro.ViewModel.PosManage
     {
         public t_sale_detail_tmpDto CurrentDetail
         {
-            get { return KJMkhQJWYe; }
+            get { return selectDetail; }
             set
             {
                 // The field is written and the change is announced before CeheckDetailOperFlag
                 // runs, so the operation check reads the new selection through CurrentDetail.
                 // Every assignment runs the check, even when the same line is assigned again.
-                KJMkhQJWYe = value;
+                selectDetail = value;
                 this.RaisePropertyChanged(() => CurrentDetail);
                 CeheckDetailOperFlag();//选择菜品判断是否允许操作
             }
@@ -55,10 +55,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public string InputCode
         {
-            get { return XK1kbDpvBB; }
+            get { return inputText; }
             set
             {
-                XK1kbDpvBB = value;
+                inputText = value;
                 this.RaisePropertyChanged(() => InputCode);
                 // The change notification above has already been raised, so the bound text box
                 // always updates even when this branch skips the refresh. Example: with SelectLike
@@ -85,8 +85,8 @@ namespace DravaTro.ViewModel.PosManage
         {
             // This is a plain property with no change notification. Setting it refreshes nothing
             // by itself and only affects later InputCode assignments.
-            get { return zvBkoHgfIk; }
-            set { zvBkoHgfIk = value; }
+            get { return stopRefreshProductFlag; }
+            set { stopRefreshProductFlag = value; }
         }
 
         /// <summary>
@@ -94,10 +94,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public string FastFoodTableNo
         {
-            get { return UC7ksM0yTw; }
+            get { return fastFoodTableNo; }
             set
             {
-                UC7ksM0yTw = value;
+                fastFoodTableNo = value;
                 this.RaisePropertyChanged(() => FastFoodTableNo);
             }
         }
@@ -109,10 +109,10 @@ namespace DravaTro.ViewModel.PosManage
         {
             // This flag is stored as an int rather than a bool, so bindings must compare it
             // against numeric values.
-            get { return zHIkrbHpxe; }
+            get { return detailOrderCheckedFlag; }
             set
             {
-                zHIkrbHpxe = value;
+                detailOrderCheckedFlag = value;
                 this.RaisePropertyChanged(() => DetailOrderCheckedFlag);
             }
         }
@@ -124,10 +124,10 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The setter only stores and announces the value. Whether weighing is allowed is
             // decided by whoever assigns it.
-            get { return AIJkIRm2Jy; }
+            get { return detailReWeightFlag; }
             set
             {
-                AIJkIRm2Jy = value;
+                detailReWeightFlag = value;
                 this.RaisePropertyChanged(() => DetailReWeightFlag);
             }
         }
@@ -137,10 +137,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public string PresentButtonContent
         {
-            get { return uJTkj8JN6e; }
+            get { return presentButtonContent; }
             set
             {
-                uJTkj8JN6e = value;
+                presentButtonContent = value;
                 this.RaisePropertyChanged(() => PresentButtonContent);
             }
         }
@@ -150,12 +150,12 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public string HangButtonContent
         {
-            // The backing field for this caption is tempHangButtonContent. The other captions use
+            // The backing field for this caption is hangButtonContent. The other captions use
             // generated field names.
-            get { return tempHangButtonContent; }
+            get { return hangButtonContent; }
             set
             {
-                tempHangButtonContent = value;
+                hangButtonContent = value;
                 this.RaisePropertyChanged(() => HangButtonContent);
             }
         }
@@ -165,10 +165,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public string CallButtonContent
         {
-            get { return MT0kzCs91q; }
+            get { return callButtonContent; }
             set
             {
-                MT0kzCs91q = value;
+                callButtonContent = value;
                 this.RaisePropertyChanged(() => CallButtonContent);
             }
         }
@@ -178,10 +178,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public string UrgeButtonContent
         {
-            get { return YY1vStDmgn; }
+            get { return urgeButtonContent; }
             set
             {
-                YY1vStDmgn = value;
+                urgeButtonContent = value;
                 this.RaisePropertyChanged(() => UrgeButtonContent);
             }
         }
@@ -208,10 +208,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public SettleAmtDto SettleAmtInfo
         {
-            get { return lcDv8SF1vh; }
+            get { return settleAmt; }
             set
             {
-                lcDv8SF1vh = value;
+                settleAmt = value;
                 this.RaisePropertyChanged(() => SettleAmtInfo);
             }
         }
@@ -220,10 +220,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public bool ShowKbPopup
         {
-            get { return hUDv3QTnAF; }
+            get { return showKbPopup; }
             set
             {
-                hUDv3QTnAF = value;
+                showKbPopup = value;
                 // This notification uses a string name, so renaming the property means changing
                 // the string too. The same holds for the button-list and PosMoreIsOpen setters
                 // below.
@@ -236,10 +236,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public t_vip_infoDto Member
         {
-            get { return GqFvDWPJ01; }
+            get { return vipInfo; }
             set
             {
-                GqFvDWPJ01 = value;
+                vipInfo = value;
                 this.RaisePropertyChanged(() => Member);
                 // The login button caption is computed from Member, so a change to Member must
                 // also announce the caption. Otherwise the button would keep showing the old text.
@@ -264,7 +264,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             set
             {
-                alMvuqAYtc = value;
+                memberLoginButtonContent = value;
                 this.RaisePropertyChanged(() => MemberLoginButtonContent);
             }
         }
@@ -276,10 +276,10 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Replacing the list raises a notification here. Adding or removing pay ways on the
             // existing ObservableCollection is announced by the collection itself.
-            get { return x0UvRWmQN7; }
+            get { return paywayList; }
             set
             {
-                x0UvRWmQN7 = value;
+                paywayList = value;
                 this.RaisePropertyChanged(() => FastPayList);
             }
         }
@@ -291,10 +291,10 @@ namespace DravaTro.ViewModel.PosManage
         {
             // This flag raises no notification and is read directly by the code that checks set
             // meals.
-            get { return lr3vtnLFH0; }
+            get { return isCheckMust; }
             set
             {
-                lr3vtnLFH0 = value;
+                isCheckMust = value;
             }
         }
 
@@ -303,10 +303,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_button_sortDto> SnackButtonList
         {
-            get { return Q6rvabma8F; }
+            get { return snackButtonList; }
             set
             {
-                Q6rvabma8F = value;
+                snackButtonList = value;
                 this.RaisePropertyChanged("SnackButtonList");
             }
         }
@@ -316,10 +316,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_button_sortDto> SnackGDButtonList
         {
-            get { return F8WvidxUX7; }
+            get { return snackGDButtonList; }
             set
             {
-                F8WvidxUX7 = value;
+                snackGDButtonList = value;
                 this.RaisePropertyChanged("SnackGDButtonList");
             }
         }
@@ -330,10 +330,10 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The change is raised with the string name "PosMoreIsOpen", so bindings to the
             // panel's open state follow this value.
-            get { return tZPvV259dU; }
+            get { return posMoreIsOpen; }
             set
             {
-                tZPvV259dU = value;
+                posMoreIsOpen = value;
                 this.RaisePropertyChanged("PosMoreIsOpen");
             }
         }
@@ -343,10 +343,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_button_sortDto> DinnerButtonList
         {
-            get { return UJVvWdGgag; }
+            get { return dinnerButtonList; }
             set
             {
-                UJVvWdGgag = value;
+                dinnerButtonList = value;
                 this.RaisePropertyChanged("DinnerButtonList");
             }
         }
@@ -356,10 +356,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_button_sortDto> DinnerGDButtonList
         {
-            get { return MCrvdYtNj1; }
+            get { return dinnerGDButtonList; }
             set
             {
-                MCrvdYtNj1 = value;
+                dinnerGDButtonList = value;
                 this.RaisePropertyChanged("DinnerGDButtonList");
             }
         }
@@ -371,10 +371,10 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Replacing the cooking-method list rebinds the whole list. The selected method is
             // held separately in SelectFastCookInfo and is not cleared here.
-            get { return ATBvCBG3LH; }
+            get { return bindFastCookList; }
             set
             {
-                ATBvCBG3LH = value;
+                bindFastCookList = value;
                 this.RaisePropertyChanged(() => BindFastCookList);
             }
         }
@@ -384,10 +384,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public t_product_cookDto SelectFastCookInfo
         {
-            get { return I8IvKCd0X3; }
+            get { return selectFastCook; }
             set
             {
-                I8IvKCd0X3 = value;
+                selectFastCook = value;
                 this.RaisePropertyChanged(() => SelectFastCookInfo);
             }
         }
@@ -740,7 +740,7 @@ namespace DravaTro.ViewModel.PosManage
             // A line can be returned only if it has a nonzero id, a positive qty, a subqty below
             // qty, and is not a set-meal line according to IsCombDetail. Example: id 57, qty 3 and
             // subqty 1 gives true. Qty 2 with subqty 2 gives false, as does any line with id 0.
-            return detail.id != 0 && detail.qty > decimal.Zero && detail.subqty < detail.qty && !w8CyJZuG8A.IsCombDetail(detail);
+            return detail.id != 0 && detail.qty > decimal.Zero && detail.subqty < detail.qty && !saleDetailTmpBusiness.IsCombDetail(detail);
         }
 
         private bool IsCombParentOfCurrentDetail(t_sale_detail_tmpDto detail)

@@ -2,7 +2,7 @@
  * Handles taps on the POS category and dish grids, sizes the dish grid to the screen, and turns a
  * chosen dish into an order line. Category and dish items carry special page-flag ids, so one
  * selection handler either pages or acts on a real item. Dish paging stores the requested page in
- * qYOkGxAXY6 and hands loading to the background worker Je4kpuhZXX. ProductCommand runs a fixed
+ * productPageNum and hands loading to the background worker buttonWorker. ProductCommand runs a fixed
  * chain of checks (price, stop, date, stock warning, weight) before the line is added. Table
  * selection decides between dine-in with a cloned CurrentTable and fast-food mode, which changes
  * both grid height and the checks applied.
@@ -56,9 +56,9 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             RefreshProductList();
-            // VAHkk2f1dC is assigned only for real categories, after the dish list refresh has
+            // lastSelectProductTypeLevel2 is assigned only for real categories, after the dish list refresh has
             // been requested; page buttons never reach this line.
-            VAHkk2f1dC = SelectProductTypeLevel2;
+            lastSelectProductTypeLevel2 = SelectProductTypeLevel2;
         }
 
         #endregion
@@ -71,10 +71,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionProductTypeLevel2Up()
         {
-            // Moves back only while YogkFeuyri is above 1, so page 1 is the floor.
-            if (YogkFeuyri > 1)
+            // Moves back only while productTypeLevel2PageNum is above 1, so page 1 is the floor.
+            if (productTypeLevel2PageNum > 1)
             {
-                Int32 newPage = YogkFeuyri - 1;
+                Int32 newPage = productTypeLevel2PageNum - 1;
                 RefreshProductTypeLevel2Page(newPage);
             }
         }
@@ -83,11 +83,11 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionProductTypeLevel2Down()
         {
-            // Moves forward only while YogkFeuyri is strictly below V5wkebC5B8; for example, on
+            // Moves forward only while productTypeLevel2PageNum is strictly below productTypeLevel2PageCount; for example, on
             // page 3 of 3 nothing happens, and a page of 0 also blocks paging.
-            if (YogkFeuyri > 0 && YogkFeuyri < V5wkebC5B8)
+            if (productTypeLevel2PageNum > 0 && productTypeLevel2PageNum < productTypeLevel2PageCount)
             {
-                Int32 newPage = YogkFeuyri + 1;
+                Int32 newPage = productTypeLevel2PageNum + 1;
                 RefreshProductTypeLevel2Page(newPage);
             }
         }
@@ -98,7 +98,7 @@ namespace DravaTro.ViewModel.PosManage
 
         /// <summary>
         /// Works out rows and columns of the dish grid, the pixel size of each tile, and the page
-        /// size HFAkZoOXK6. It must run before dish pages load so paging uses the right count.
+        /// size productPageSize. It must run before dish pages load so paging uses the right count.
         /// </summary>
         public void InitProductPageSize()
         {
@@ -169,7 +169,7 @@ namespace DravaTro.ViewModel.PosManage
             XamlBindingHelper.ProductListItemHeight = (productHeight - clo * 9 - 2) / clo; 
 
             // Page size is rows times columns, 32 in the example.
-            HFAkZoOXK6 = clo * cell;
+            productPageSize = clo * cell;
         }
 
         /// <summary>
@@ -177,18 +177,18 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public void RefreshProductList()
         {
-            // ihhkt3mecN blocks a nested refresh; a call made while it is set is only logged and
+            // loadProductFlag blocks a nested refresh; a call made while it is set is only logged and
             // dropped.
-            if (ihhkt3mecN)
+            if (loadProductFlag)
             {
-                Log4NetService.NotesToFile($"BeforeLoadProductList执行返回loadProductFlag - {ihhkt3mecN} .PosManageViewModel");
+                Log4NetService.NotesToFile($"BeforeLoadProductList执行返回loadProductFlag - {loadProductFlag} .PosManageViewModel");
                 return;
             }
             // Always restarts at page 1. The flag is cleared as soon as the worker has been
             // started, not when loading ends.
-            ihhkt3mecN = true;
+            loadProductFlag = true;
             LoadProductList(1);
-            ihhkt3mecN = false;
+            loadProductFlag = false;
         }
 
         /// <summary>
@@ -199,14 +199,14 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The page is stored before the worker checks, so the worker reads it. If the worker
             // is null or busy, the page number still changes but no load starts.
-            qYOkGxAXY6 = newPage;
-            if (Je4kpuhZXX == null)
+            productPageNum = newPage;
+            if (buttonWorker == null)
             {
                 return;
             }
-            if (!Je4kpuhZXX.IsBusy)
+            if (!buttonWorker.IsBusy)
             {
-                Je4kpuhZXX.RunWorkerAsync();
+                buttonWorker.RunWorkerAsync();
             }
         }
 
@@ -231,7 +231,7 @@ namespace DravaTro.ViewModel.PosManage
                 ActionProductDown();
                 return;
             }
-            viykEo3ulM = SelectProduct;
+            lastSelectProduct = SelectProduct;
             // In fast-food mode, the first dish of an empty order must pass POSMustProcutCheck, or
             // it is not added.
             if (FastFoodFlag == 1 && DetailList != null && DetailList.Count == 0 )
@@ -252,9 +252,9 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionProductUp()
         {
-            if (qYOkGxAXY6 > 1)
+            if (productPageNum > 1)
             {
-                Int32 newPage = qYOkGxAXY6 - 1;
+                Int32 newPage = productPageNum - 1;
 
                 LoadProductList(newPage);
             }
@@ -269,9 +269,9 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionProductDown()
         {
-            if (qYOkGxAXY6 > 0 && qYOkGxAXY6 < tvykgTHDmY)
+            if (productPageNum > 0 && productPageNum < productPageCount)
             {
-                Int32 newPage = qYOkGxAXY6 + 1;
+                Int32 newPage = productPageNum + 1;
                 LoadProductList(newPage);
             }
         }
@@ -418,7 +418,7 @@ namespace DravaTro.ViewModel.PosManage
             Log4NetService.NotesToFile("checked2 " + productDto.name);
             productDto.tableid = CurrentTable?.tableid;
             //生成UI绑定对象
-            var detailDto = w8CyJZuG8A.NewSaleDetailTmpDto(productDto);
+            var detailDto = saleDetailTmpBusiness.NewSaleDetailTmpDto(productDto);
             detailDto.saleid = CurrentTable.tmp.saleid;
             // qty replaces the default only when above 1, so a passed 0 or fraction keeps the
             // quantity from NewSaleDetailTmpDto.

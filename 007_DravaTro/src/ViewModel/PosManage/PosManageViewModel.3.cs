@@ -184,7 +184,7 @@ namespace DravaTro.ViewModel.PosManage
                 // total plus this line's amount, so member pricing is evaluated as if the dish
                 // were already on the order.
                 decimal allAmt = CurrentTable.tmp.amt + detail.rramt;
-                w8CyJZuG8A.ReloadPrice(detail, Member, allAmt,false);
+                saleDetailTmpBusiness.ReloadPrice(detail, Member, allAmt,false);
 
                 CalcDetail(detail);
                 DetailListAdd(detail);
@@ -199,7 +199,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // In both the merge and the new-line path, the Add log entry is built from the
             // incoming detail.
-            UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.Add, CurrentTable.tmp, detail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Add, CurrentTable.tmp, detail));
 
             // Totals are recalculated before the union edit and the display update, so the table
             // amount shown below already includes this dish.
@@ -211,16 +211,16 @@ namespace DravaTro.ViewModel.PosManage
             // amount, or, for any other setting, this line's amount.
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == DisplayInfoType.Rramt.ToInt())
             {
-                idCy7qHrYx.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.List);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.List);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == DisplayInfoType.Amt.ToInt())
             {
-                idCy7qHrYx.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
             }
             else
             {
 
-                idCy7qHrYx.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Amt);
             }
 
 
@@ -231,12 +231,12 @@ namespace DravaTro.ViewModel.PosManage
         }
 
         /// <summary>
-        /// Appends a line through w8CyJZuG8A, passing the table's master record along with the
+        /// Appends a line through saleDetailTmpBusiness, passing the table's master record along with the
         /// list.
         /// </summary>
         public void DetailListAdd(t_sale_detail_tmpDto detailDto)
         {
-            w8CyJZuG8A.DetailListAdd(CurrentTable.tmp, DetailList, detailDto);
+            saleDetailTmpBusiness.DetailListAdd(CurrentTable.tmp, DetailList, detailDto);
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace DravaTro.ViewModel.PosManage
 
             foreach (var combDetail in combDetailList)
             {
-                var sale_detail = w8CyJZuG8A.NewSaleDetailTmpDto(combDetail);
+                var sale_detail = saleDetailTmpBusiness.NewSaleDetailTmpDto(combDetail);
 
                 sale_detail.combflag = 0;
                 sale_detail.combid = detailDto.onlyid;
@@ -275,7 +275,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public void CalcMasterTotal()
         {
-            alKyM9FrSV.MasterCalc(CurrentTable, DetailList, false);
+            saleMasterTmpBusiness.MasterCalc(CurrentTable, DetailList, false);
             CheckDetailCount();
         }
 
@@ -295,7 +295,7 @@ namespace DravaTro.ViewModel.PosManage
             Log4NetService.NotesToFile("点菜界面返回，点菜清空");
 
             //清单
-            t7Fk3DYRjH();
+            goBackAction();
 
 
             //成功委托
@@ -557,7 +557,7 @@ namespace DravaTro.ViewModel.PosManage
 
             }
 
-            UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.Qty, CurrentTable.tmp, CurrentDetail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Qty, CurrentTable.tmp, CurrentDetail));
 
             UnionEdit(detailDto, 0);
             CalcDetail(detailDto);
@@ -697,7 +697,7 @@ namespace DravaTro.ViewModel.PosManage
 
                     // New cook entries take the line's saleid and onlyid so they stay tied to that
                     // line.
-                    dishesCookDto = w8CyJZuG8A.NewSaleCookTmpDto(defCook);
+                    dishesCookDto = saleDetailTmpBusiness.NewSaleCookTmpDto(defCook);
                     dishesCookDto.saleid = detailDto.saleid;
                     dishesCookDto.onlyid = detailDto.onlyid;
 
@@ -712,7 +712,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             // The cook text is rebuilt from the final list and the table totals are refreshed once
             // after all entries are applied.
-            detailDto.cooktext = w8CyJZuG8A.GetCookDesc(detailDto.cooklist);
+            detailDto.cooktext = saleDetailTmpBusiness.GetCookDesc(detailDto.cooklist);
             CalcMasterTotal();
         }
 
@@ -844,7 +844,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // After the fee changes, the cook text, the line and the table totals are recalculated
             // in that order, so the new fee shows up in each.
-            detailTmpDto.cooktext = w8CyJZuG8A.GetCookDesc(detailTmpDto.cooklist);
+            detailTmpDto.cooktext = saleDetailTmpBusiness.GetCookDesc(detailTmpDto.cooklist);
             CalcDetail(detailTmpDto);
             CalcMasterTotal();
 
@@ -869,7 +869,7 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             detailTmpDto.cooklist.Remove(saleCookTmpDto);
-            detailTmpDto.cooktext = w8CyJZuG8A.GetCookDesc(detailTmpDto.cooklist);
+            detailTmpDto.cooktext = saleDetailTmpBusiness.GetCookDesc(detailTmpDto.cooklist);
             CalcDetail(detailTmpDto);
             CalcMasterTotal();
 

@@ -3,7 +3,7 @@
  * repricing, giving away, re-weighing, holding and calling dishes. Each action follows the same
  * pattern: a menu-right check, validity checks, a dialog where input is needed, then changes to
  * the line. After that come recalculation through CalcDetail or CalcMasterTotal, a log entry added
- * to UPKv68eJ59, and ReComb to keep set-meal lines in step. Set-meal children are found by a
+ * to orderLogList, and ReComb to keep set-meal lines in step. Set-meal children are found by a
  * combid equal to the main line's onlyid, so a delete, discount or reprice on a main line reaches
  * them too. A line with id above zero counts as saved, and tableOrderedAutoCommit then decides
  * whether ej2eeNRavr saves the change at once.
@@ -69,7 +69,7 @@ namespace DravaTro.ViewModel.PosManage
                 // The line is removed first, together with its children if it is a set-meal main
                 // line, so CalcMasterTotal below totals only what remains.
                 DetailDelete(CurrentDetail);
-                UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.DeleteFood, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.DeleteFood, CurrentTable.tmp, CurrentDetail));
                 CalcMasterTotal();
                 #endregion
 
@@ -196,7 +196,7 @@ namespace DravaTro.ViewModel.PosManage
                     return;
                 }
 
-                w8CyJZuG8A.DetailDiscount(CurrentDetail, discountModel.Discount, discountModel.Reason);
+                saleDetailTmpBusiness.DetailDiscount(CurrentDetail, discountModel.Discount, discountModel.Reason);
 
                 #region 如果是组合套餐打折，子菜色一起打折
                 // subqty above zero marks a set-meal main line, and each child found by combid
@@ -208,7 +208,7 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         foreach (var tmpCombDetail in temp)
                         {
-                            w8CyJZuG8A.DetailDiscount(tmpCombDetail, discountModel.Discount, discountModel.Reason);
+                            saleDetailTmpBusiness.DetailDiscount(tmpCombDetail, discountModel.Discount, discountModel.Reason);
                         }
 
                     }
@@ -221,7 +221,7 @@ namespace DravaTro.ViewModel.PosManage
                 CalcMasterTotal();
                 Log4NetService.NotesToFile($"折扣：{CurrentDetail.productname}，折扣：{discountModel.Discount}，小计：{CurrentDetail.rramt}");
 
-                UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.Discount, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Discount, CurrentTable.tmp, CurrentDetail));
 
                 ReComb(CurrentDetail, 7);
                 #region 已保存的记录打折后保存
@@ -337,7 +337,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 Log4NetService.NotesToFile(@"【变价】" + CurrentDetail.productname + "，原价：" + oldPrice.ToString() + "，现价：" + priceModel.Price.ToString());
 
-                UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.ChangePrice, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.ChangePrice, CurrentTable.tmp, CurrentDetail));
 
                 ReComb(CurrentDetail, 7);
                 #region 已保存的记录变价后保存
@@ -434,7 +434,7 @@ namespace DravaTro.ViewModel.PosManage
                         CurrentDetail.operremark = reason;
                         CurrentDetail.operamt = _operamt;
 
-                        UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.Present, CurrentTable.tmp, CurrentDetail));
+                        orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Present, CurrentTable.tmp, CurrentDetail));
                     }
                     #endregion
                     else
@@ -448,10 +448,10 @@ namespace DravaTro.ViewModel.PosManage
                         CurrentDetail.qty -= presentModel.Qty;
                         CalcDetail(CurrentDetail);
 
-                        var _detailSave = w8CyJZuG8A.GetPresentDtail(CurrentDetail, presentModel.Qty, reason);
+                        var _detailSave = saleDetailTmpBusiness.GetPresentDtail(CurrentDetail, presentModel.Qty, reason);
                         DetailListAdd(_detailSave);
 
-                        UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.Present, CurrentTable.tmp, _detailSave));
+                        orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Present, CurrentTable.tmp, _detailSave));
 
                         // With tableOrderedAutoCommit 0 the switch happens right away, because the
                         // save step below runs only when it is 1.
@@ -482,7 +482,7 @@ namespace DravaTro.ViewModel.PosManage
 
                     Log4NetService.NotesToFile("【取消赠送】" + "[" + CurrentDetail.productcode + "]" + CurrentDetail.productname + "，取消赠送数量：" + CurrentDetail.qty.ToString());
 
-                    UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.CancelPresent, CurrentTable.tmp, CurrentDetail));
+                    orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.CancelPresent, CurrentTable.tmp, CurrentDetail));
                 }
 
                 // Both branches end by recalculating the current line and running ReComb before
@@ -547,7 +547,7 @@ namespace DravaTro.ViewModel.PosManage
                 // afterwards, the action stops with ProductInfoLose.
                 if (CurrentDetail.ProductInfo is null)
                 {
-                    CurrentDetail.ProductInfo = w8CyJZuG8A.GetDetailProductInfo(CurrentDetail);
+                    CurrentDetail.ProductInfo = saleDetailTmpBusiness.GetDetailProductInfo(CurrentDetail);
                 }
                 if (CurrentDetail.ProductInfo == null)
                 {
@@ -629,11 +629,11 @@ namespace DravaTro.ViewModel.PosManage
         /// <param name="_detailDto"></param>
         public void CalcDetail(t_sale_detail_tmpDto _detailDto)
         {
-            // The line is recalculated by w8CyJZuG8A.DetailCalc, and then the order totals. Totals
+            // The line is recalculated by saleDetailTmpBusiness.DetailCalc, and then the order totals. Totals
             // come before the display step, so display type 1 shows the updated
             // CurrentTable.tmp.amt. With a null detail, the calculation calls still run and only
             // the display is skipped.
-            w8CyJZuG8A.DetailCalc(_detailDto);
+            saleDetailTmpBusiness.DetailCalc(_detailDto);
 
             CalcMasterTotal();
 
@@ -644,15 +644,15 @@ namespace DravaTro.ViewModel.PosManage
                 // product price. Any other value shows the line subtotal as the total to pay.
                 if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 0)
                 {
-                    idCy7qHrYx.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
+                    displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
                 else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 1)
                 {
-                    idCy7qHrYx.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
+                    displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
                 else
                 {
-                    idCy7qHrYx.DisplayHandle(_detailDto.rramt.ToString(), DisplayInfoType.DisplayShowTotalPay);
+                    displayBusiness.DisplayHandle(_detailDto.rramt.ToString(), DisplayInfoType.DisplayShowTotalPay);
                 }
             }
         }

@@ -90,7 +90,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             // Read from the live DetailList before any copy is changed; every re-sequenced row
             // below gets this same value.
-            var maxseq = w8CyJZuG8A.GetMaxSeqNo(DetailList);
+            var maxseq = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
             // Rows with forceManyItemFlag 1 are submitted at the product's list price with their
             // make method cleared, whatever was chosen on screen.
             if (detailList.Any(it => it.product.forceManyItemFlag == 1))
@@ -153,8 +153,8 @@ namespace DravaTro.ViewModel.PosManage
                 var resUnionOrder = TableOperationHelper.TableUnionOrder(table, detailList);
                 if (resUnionOrder < 0)
                     return;
-                UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.联台, table.tmp, detailList));
-                UpSaleOrderBusiness.UpOrderLog(UPKv68eJ59);
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.联台, table.tmp, detailList));
+                UpSaleOrderBusiness.UpOrderLog(orderLogList);
             }
             else
             {
@@ -178,14 +178,14 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
+                    orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
                     // Cloud printing is triggered only when online and only after a successful
                     // save.
                     if (CommBusiness.systemParam.IsOnline && table.tmp != null)
                     {
-                        Eg9kUulw2B.SendCloudPrintTask(table.tmp, detailList, false);
+                        apiPrintBusiness.SendCloudPrintTask(table.tmp, detailList, false);
                     }
-                    UpSaleOrderBusiness.UpOrderLog(UPKv68eJ59);
+                    UpSaleOrderBusiness.UpOrderLog(orderLogList);
                    
                 }
 
@@ -197,9 +197,9 @@ namespace DravaTro.ViewModel.PosManage
             {
                 TableOrderSuccessFunc();
             }
-            if (t7Fk3DYRjH != null)
+            if (goBackAction != null)
             {
-                t7Fk3DYRjH();
+                goBackAction();
             }
         }
 
@@ -215,7 +215,7 @@ namespace DravaTro.ViewModel.PosManage
             // updateSeqFlag rows are left as they are.
             if (detailList.Any(it => it.product.forceManyItemFlag == 1))
             {
-                var maxseq = w8CyJZuG8A.GetMaxSeqNo(DetailList);
+                var maxseq = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
                 detailList.Where(it => it.product.forceManyItemFlag == 1).ToList().ForEach(it =>
                  {
                      it.seq = maxseq;
@@ -230,8 +230,8 @@ namespace DravaTro.ViewModel.PosManage
             // list.
             if (!PosManageHelper.CheckProductWarn(detailList.Where(it => it.printstatus == 0).ToList()).Success)
                 return null;
-            UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
-            UpSaleOrderBusiness.UpOrderLog(UPKv68eJ59);
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
+            UpSaleOrderBusiness.UpOrderLog(orderLogList);
             return detailList;
         }
 
@@ -249,7 +249,7 @@ namespace DravaTro.ViewModel.PosManage
             var currentDetailId = 0;
             if (CurrentDetail != null)
                 currentDetailId = CurrentDetail.id;
-            var maxseq = w8CyJZuG8A.GetMaxSeqNo(DetailList);
+            var maxseq = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
             // Unlike ActionOrder, normalisation is applied directly to the live DetailList, so the
             // screen shows the reset prices and seq values.
             if (DetailList.Any(it => it.product.forceManyItemFlag == 1))
@@ -301,9 +301,9 @@ namespace DravaTro.ViewModel.PosManage
             // online.
             if (CommBusiness.systemParam.IsOnline && CurrentTable != null && sendCloudPrint)
             {
-                Eg9kUulw2B.SendCloudPrintTask(CurrentTable.tmp, DetailList, false);
+                apiPrintBusiness.SendCloudPrintTask(CurrentTable.tmp, DetailList, false);
             }
-            UpSaleOrderBusiness.UpOrderLog(UPKv68eJ59);
+            UpSaleOrderBusiness.UpOrderLog(orderLogList);
             m4De9oeSQF();
             // The row is looked up again by id; if it is no longer in DetailList, CurrentDetail
             // becomes null.
@@ -450,7 +450,7 @@ namespace DravaTro.ViewModel.PosManage
                         {
                             if (CurrentTable != null)
                             {
-                                Eg9kUulw2B.SendCloudPrintTask(CurrentTable.tmp, DetailList, false);
+                                apiPrintBusiness.SendCloudPrintTask(CurrentTable.tmp, DetailList, false);
                             }
                         }
                         var buchuDetailList = new List<t_sale_detail_tmpDto>();
@@ -460,10 +460,10 @@ namespace DravaTro.ViewModel.PosManage
                         buchuDetailList.AddRange(DetailList.FindAll(it => it.hasurgeflag == 1));
                         if (buchuDetailList.Count > 0)
                         {
-                            hq8kSknpj2.UpdateDetailPrnFlag(buchuDetailList, 2);
+                            prnModelBusiness.UpdateDetailPrnFlag(buchuDetailList, 2);
                             var CurrentTable_prn = ObjectCopierExtensions.DeepClone(CurrentTable);
                             CurrentTable_prn.tmp.lastbilltype = 1;
-                            qnGkDE5d4F.SavePrintLog(CurrentTable_prn, buchuDetailList);
+                            printService.SavePrintLog(CurrentTable_prn, buchuDetailList);
                             foreach (var detail in buchuDetailList)
                             {
                                 detail.hasurgeflag = 0;
@@ -478,10 +478,10 @@ namespace DravaTro.ViewModel.PosManage
                         buchuDetailList2.AddRange(DetailList.FindAll(it => it.hascallflag == 1));
                         if (buchuDetailList2.Count > 0)
                         {
-                            hq8kSknpj2.UpdateDetailPrnFlag(buchuDetailList2, 2);
+                            prnModelBusiness.UpdateDetailPrnFlag(buchuDetailList2, 2);
                             var CurrentTable_prn = ObjectCopierExtensions.DeepClone(CurrentTable);
                             CurrentTable_prn.tmp.lastbilltype = 1;
-                            qnGkDE5d4F.SavePrintLog(CurrentTable_prn, buchuDetailList2);
+                            printService.SavePrintLog(CurrentTable_prn, buchuDetailList2);
                             foreach (var detail in buchuDetailList2)
                             {
                                 detail.hascallflag = 0;
@@ -492,7 +492,7 @@ namespace DravaTro.ViewModel.PosManage
                         // This last record is written against the live table, so its lastbilltype
                         // stays 1 afterwards. It covers every row already printed (printstatus 1).
                         CurrentTable.tmp.lastbilltype = 1;
-                        qnGkDE5d4F.SavePrintLog(CurrentTable, DetailList.Where(it => it.printstatus == 1).ToList());
+                        printService.SavePrintLog(CurrentTable, DetailList.Where(it => it.printstatus == 1).ToList());
                     }
                     catch { }
                 }

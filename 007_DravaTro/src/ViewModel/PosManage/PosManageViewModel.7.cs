@@ -63,11 +63,11 @@ namespace DravaTro.ViewModel.PosManage
             Log4NetService.NotesToFile("A催叫下单执行.");
             foreach (t_sale_detail_tmpDto item in DetailList)
             {
-                // A row is changed only if its id is nonzero, w8CyJZuG8A.IsCombDetail returns
+                // A row is changed only if its id is nonzero, saleDetailTmpBusiness.IsCombDetail returns
                 // false for it, its qty is not negative and its hangflag is not 1. Every other row
                 // keeps its flags.
                 if (item.id != 0
-                    && !w8CyJZuG8A.IsCombDetail(item)
+                    && !saleDetailTmpBusiness.IsCombDetail(item)
                     && item.qty >= 0
                     && item.hangflag != 1
                     )
@@ -423,7 +423,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 // Type 4 needs this PAY_VIP payway as pw, so without one the payment stops with a
                 // message.
-                t_bi_paywayDto pw = tF1ysNnqDq.QueryPayway(Constants.PAY_VIP);
+                t_bi_paywayDto pw = payBusiness.QueryPayway(Constants.PAY_VIP);
 
                 if (pw == null)
                 {
@@ -667,7 +667,7 @@ namespace DravaTro.ViewModel.PosManage
 
 
             //重新组装金额
-            alKyM9FrSV.MasterCalc(table, details);
+            saleMasterTmpBusiness.MasterCalc(table, details);
 
             // The bill number is assigned after MasterCalc and before logging and settlement, so
             // the log line and every payment dialog carry the same billno.
@@ -735,10 +735,10 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         PayManageViewModel pvm = (PayManageViewModel)posPayManageView.DataContext;
 
-                        // After OK, the pay log from WG1yI4md6p.NewPayLog is added to UPKv68eJ59
+                        // After OK, the pay log from orderLogBusiness.NewPayLog is added to orderLogList
                         // first. Then SaveTableInfo(false), JukeOrderMoveToHistory and Print run
                         // in that order, all using the dialog's own master, details and payways.
-                        this.UPKv68eJ59.Add(this.WG1yI4md6p.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.OrderBigFood));
+                        this.orderLogList.Add(this.orderLogBusiness.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.OrderBigFood));
 
                         //将主单、明细、以及支付方式信息写入桌台信息表
                         SaveTableInfo(false);
@@ -913,7 +913,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     if (CommBusiness.systemParam.IsOnline && tableMaster != null)
                     {
-                        Eg9kUulw2B.SendCloudPrintTask(tableMaster.tmp, detailList, false);
+                        apiPrintBusiness.SendCloudPrintTask(tableMaster.tmp, detailList, false);
                     }
                     hostTableMasterTmpBusiness.KuiCanPrintTmp(tableMaster, detailList, true);
                 }
@@ -922,11 +922,11 @@ namespace DravaTro.ViewModel.PosManage
                     //是否支持云打印
                     if (CommBusiness.systemParam.IsOnline && tableMaster != null)
                     {
-                        Eg9kUulw2B.SendCloudPrintTask(tableMaster.tmp, detailList, false);
+                        apiPrintBusiness.SendCloudPrintTask(tableMaster.tmp, detailList, false);
                     }
                     // lastbilltype is set to 1 on the master just before SavePrintLog receives it.
                     tableMaster.tmp.lastbilltype = 1;
-                    qnGkDE5d4F.SavePrintLog(tableMaster, detailList, true);
+                    printService.SavePrintLog(tableMaster, detailList, true);
                 }
 
 

@@ -72,9 +72,9 @@ namespace DravaTro.ViewModel.PosManage
             // payway; if that payway is not found, the amount is only logged and no line is added.
             if (Master.RemoveZero != 0)
             {
-                t_bi_paywayDto payWay = tF1ysNnqDq.QueryPayway(Constants.PAY_REMOVE);
+                t_bi_paywayDto payWay = payBusiness.QueryPayway(Constants.PAY_REMOVE);
                 if (payWay != null)
-                    saleWayList = tF1ysNnqDq.InsertSalePaywayDto(Master.saleid, payWay, Master.RemoveZero, 0, saleWayList);
+                    saleWayList = payBusiness.InsertSalePaywayDto(Master.saleid, payWay, Master.RemoveZero, 0, saleWayList);
                 else
                     Log4NetService.NotesToFile("不存在支付方式 PAY_REMOVE");
             }
@@ -97,10 +97,10 @@ namespace DravaTro.ViewModel.PosManage
 
                 // The line records the full entered amount together with the change, so 100
                 // tendered on 87 is stored as 100 with 13 change.
-                saleWayList = tF1ysNnqDq.InsertSalePaywayDto(Master.saleid, Payway, DiscAmount, changeamt, saleWayList);
+                saleWayList = payBusiness.InsertSalePaywayDto(Master.saleid, Payway, DiscAmount, changeamt, saleWayList);
 
                 //计算
-                Master = tF1ysNnqDq.PayCalculation(Master, Payway, DiscAmount);
+                Master = payBusiness.PayCalculation(Master, Payway, DiscAmount);
             }
             //打印需要detaillist付款前的数据
 
@@ -112,10 +112,10 @@ namespace DravaTro.ViewModel.PosManage
 
             // Saving has to come before ActionCommonAfterPay, which replaces CurrentTable and
             // empties DetailList.
-            tF1ysNnqDq.SavePayInfo(Master, DetailList.ToObservableCollection(), saleWayList);
+            payBusiness.SavePayInfo(Master, DetailList.ToObservableCollection(), saleWayList);
             // The pay log is queued before ActionCommonAfterPay so that it goes out with the log
             // upload that method starts and is cleared along with it.
-            UPKv68eJ59.Add(WG1yI4md6p.NewPayLog(Master, saleWayList, EnumOrderLogType.PayOk));
+            orderLogList.Add(orderLogBusiness.NewPayLog(Master, saleWayList, EnumOrderLogType.PayOk));
             ActionCommonAfterPay();
             //打印
             CalcMasterPosAmt(Master, saleWayList);
@@ -135,7 +135,7 @@ namespace DravaTro.ViewModel.PosManage
             // 上传销售数据
             UpSaleOrderBusiness.Run();
             // 上传日志数据
-            UpSaleOrderBusiness.UpOrderLog(UPKv68eJ59);
+            UpSaleOrderBusiness.UpOrderLog(orderLogList);
             #endregion
 
             // The order state is reset only after both uploads have been started, because the log
@@ -145,7 +145,7 @@ namespace DravaTro.ViewModel.PosManage
             DetailList.Clear();
             // The new master is created with FlagOrderLog passed through, and it replaces the one
             // that was just saved.
-            CurrentTable.tmp = this.alKyM9FrSV.NewMaster(FlagOrderLog);
+            CurrentTable.tmp = this.saleMasterTmpBusiness.NewMaster(FlagOrderLog);
 
 
             this.CurrentDetail = null;
@@ -153,7 +153,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // Emptying the queued logs here means any log added after this call belongs to the
             // next order.
-            UPKv68eJ59.Clear();
+            orderLogList.Clear();
 
             MaxAiAppendSeqNo = 0;
             // In fast-food mode the shown table number is emptied for the next order.
@@ -391,9 +391,9 @@ namespace DravaTro.ViewModel.PosManage
                 // Rows for which IsCombDetail is true keep their price; all others are repriced
                 // with the current Member and the master's amt, and totals are recomputed once
                 // after the loop.
-                if (!w8CyJZuG8A.IsCombDetail(DetailList[i]))
+                if (!saleDetailTmpBusiness.IsCombDetail(DetailList[i]))
                 {
-                    w8CyJZuG8A.ReloadPrice(DetailList[i], Member, CurrentTable.tmp.amt, true);
+                    saleDetailTmpBusiness.ReloadPrice(DetailList[i], Member, CurrentTable.tmp.amt, true);
                 }
             }
             // 计算总折扣
@@ -443,10 +443,10 @@ namespace DravaTro.ViewModel.PosManage
             // The code's type decides the route: product codes try an exact barcode match and then
             // the bound-product search, and pay and member codes act only when FastFoodFlag is 1.
             // Any other type does nothing.
-            ComBusinessLayer.BaseBusiness.EnumBarcode type = P3syogLvJE.GetCodeType(code);
+            ComBusinessLayer.BaseBusiness.EnumBarcode type = barCodeBusiness.GetCodeType(code);
             switch (type)
             {
-                case ComBusinessLayer.BaseBusiness.EnumBarcode.Product:
+                case ComBusinessLayer.BaseBusiness.EnumBarcode.ProductCode:
                     //商品条码
                     t_bi_productDto model = productBusiness.QueryProductByBarcode(code);
                     if (model != null)
@@ -461,7 +461,7 @@ namespace DravaTro.ViewModel.PosManage
                     }
                     break;
                 // Outside fast-food mode a pay code is ignored with no message.
-                case ComBusinessLayer.BaseBusiness.EnumBarcode.Pay:
+                case ComBusinessLayer.BaseBusiness.EnumBarcode.PayCode:
                     if (FastFoodFlag != 1)
                     {
                         return;
@@ -471,7 +471,7 @@ namespace DravaTro.ViewModel.PosManage
                     break;
                 // A member code also needs an online till and WXMemberCodeAutoPay set to 1; if
                 // either is missing, a warning is shown and nothing is charged.
-                case ComBusinessLayer.BaseBusiness.EnumBarcode.VipQrCode:
+                case ComBusinessLayer.BaseBusiness.EnumBarcode.WXMemberCode:
                     if (FastFoodFlag != 1)
                     {
                         return;
@@ -621,7 +621,7 @@ namespace DravaTro.ViewModel.PosManage
             MemberSale(vipinfo);
 
             //会员款支付
-            var payway = tF1ysNnqDq.QueryPayway(Constants.PAY_VIP);
+            var payway = payBusiness.QueryPayway(Constants.PAY_VIP);
             if (payway == null)
             {
                 CMessageBox.Show("付款方式未配置：会员款", CMessageBoxIcon.Warning);
@@ -821,7 +821,7 @@ namespace DravaTro.ViewModel.PosManage
             //初始化
             if (FastPayList.Count == 0)
             {
-                var cash = tF1ysNnqDq.QueryPayway(Constants.PAY_CASH);
+                var cash = payBusiness.QueryPayway(Constants.PAY_CASH);
                 for (int i = 0; i < 5; i++)
                 {
                     var w = cash.DeepClone();
@@ -831,7 +831,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // CalcFastPayAmount returns amounts as strings from the master's Showamt; button i
             // gets amount i, and buttons past the returned count keep their earlier amount.
-            List<string> amountList = tF1ysNnqDq.CalcFastPayAmount(CurrentTable.tmp.Showamt);
+            List<string> amountList = payBusiness.CalcFastPayAmount(CurrentTable.tmp.Showamt);
             for (int i = 0; i < FastPayList.Count; i++)
             {
                 if (amountList.Count > i)

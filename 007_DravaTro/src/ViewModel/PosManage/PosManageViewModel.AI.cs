@@ -398,7 +398,7 @@ namespace DravaTro.ViewModel.PosManage
             // The new line takes the table id and sale id and keeps the recognition match and
             // target ids. DetailCorrect later relies on both ids being nonzero.
             product.tableid = CurrentTable?.tableid;
-            t_sale_detail_tmpDto detail = _saleDetailBusiness.NewSaleDetailTmpDto(product);
+            t_sale_detail_tmpDto detail = saleDetailTmpBusiness.NewSaleDetailTmpDto(product);
             detail.saleid = CurrentTable.tmp.saleid;
             detail.AiMatchID = food.AiMatchID;
             detail.AiTargetID = food.TargetID;
@@ -467,28 +467,28 @@ namespace DravaTro.ViewModel.PosManage
             {
                 //1)设置单价促销价为自己本身服务费等价格
                 decimal? priceGroup = CurrentTable.tmp.amt + detail.rramt;
-                _saleDetailBusiness.ReloadPrice(detail, Member, (decimal)priceGroup);
+                saleDetailTmpBusiness.ReloadPrice(detail, Member, (decimal)priceGroup);
                 CalcDetail(detail);
                 DetailListAdd(detail);
             }
 
             // Every accepted food writes a normal-order log entry and recalculates the table
             // totals before the customer display updates.
-            LogList.Add(_orderLogBusiness.NewLog(EnumOrderLogType.正常点菜, CurrentTable.tmp, detail));
+            LogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.正常点菜, CurrentTable.tmp, detail));
             CalcMasterTotal();
             // DisplayShowAmtType "0" shows the unit price and "1" the table total. Any other value
             // shows this line's amount.
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
-                _displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.MoneyType);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.MoneyType);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                _displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.AmtType);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.AmtType);
             }
             else
             {
-                _displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.AmtType);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.AmtType);
             }
             return "";
         }
@@ -667,10 +667,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_typeDto> BindProductTypeList
         {
-            get { return m_ProductTypeList; }
+            get { return bindProductTypeList; }
             set
             {
-                m_ProductTypeList = value;
+                bindProductTypeList = value;
                 RaisePropertyChanged(() => BindProductTypeList);
             }
         }
@@ -679,12 +679,12 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public t_bi_typeDto SelectProductType
         {
-            get { return _SelectProductType; }
+            get { return selectProductType; }
             // Changing the category only notifies; it does not reload the products, which callers
             // do with GetPagingProductList.
             set
             {
-                _SelectProductType = value;
+                selectProductType = value;
                 RaisePropertyChanged(() => SelectProductType);
             }
         }
@@ -693,10 +693,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public double ProductTypeItemWidth
         {
-            get { return _ProductTypeItemWidth; }
+            get { return productTypeItemWidth; }
             set
             {
-                _ProductTypeItemWidth = value;
+                productTypeItemWidth = value;
                 RaisePropertyChanged(() => ProductTypeItemWidth);
             }
         }
@@ -705,12 +705,12 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public double ProductBigTypeHeight
         {
-            get { return _ProductBigTypeHeight; }
+            get { return productBigTypeHeight; }
             // InitStudyProductPageSize reads this value, but changing it does not recompute the
             // page size by itself.
             set
             {
-                _ProductBigTypeHeight = value;
+                productBigTypeHeight = value;
                 RaisePropertyChanged(() => ProductBigTypeHeight);
             }
         }
@@ -720,10 +720,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public Visibility ProductTypeLevel2Visibility
         {
-            get { return _ProductTypeLevel2Visibility; }
+            get { return productTypeLevel2Visibility; }
             set
             {
-                _ProductTypeLevel2Visibility = value;
+                productTypeLevel2Visibility = value;
                 RaisePropertyChanged(() => ProductTypeLevel2Visibility);
             }
         }
@@ -733,10 +733,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_typeDto> BindProductTypeLevel2List
         {
-            get { return m_ProductTypeLevel2List; }
+            get { return bindProductTypeLevel2List; }
             set
             {
-                m_ProductTypeLevel2List = value;
+                bindProductTypeLevel2List = value;
                 RaisePropertyChanged(() => BindProductTypeLevel2List);
             }
         }
@@ -745,10 +745,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public t_bi_typeDto SelectProductTypeLevel2
         {
-            get { return _SelectProductTypeLevel2; }
+            get { return selectProductTypeLevel2; }
             set
             {
-                _SelectProductTypeLevel2 = value;
+                selectProductTypeLevel2 = value;
                 RaisePropertyChanged(() => SelectProductTypeLevel2);
             }
         }
@@ -758,10 +758,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_bi_productDto> BindProductList
         {
-            get { return m_ProductList; }
+            get { return bindProductList; }
             set
             {
-                m_ProductList = value;
+                bindProductList = value;
                 RaisePropertyChanged(() => BindProductList);
             }
         }
@@ -771,12 +771,12 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public t_bi_productDto SelectProduct
         {
-            get { return _SelectProduct; }
+            get { return selectProduct; }
             // AILearn, ClearProductStudyData and SelectedStudyProduct all act on this product, and
             // paging tiles pass through it too.
             set
             {
-                _SelectProduct = value;
+                selectProduct = value;
                 RaisePropertyChanged(() => SelectProduct);
             }
         }
@@ -786,11 +786,11 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public tableMasterTmpDto CurrentTable
         {
-            get { return _SelectTableMasterTmp; }
+            get { return masterTmpDto; }
             // AddAIProduct reads tableid and tmp from here for every recognised food.
             set
             {
-                _SelectTableMasterTmp = value;
+                masterTmpDto = value;
                 RaisePropertyChanged(() => CurrentTable);
             }
         }
@@ -799,10 +799,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ObservableCollection<t_sale_detail_tmpDto> BindDetailList
         {
-            get { return m_DetailList; }
+            get { return bindDetailList; }
             set
             {
-                m_DetailList = value;
+                bindDetailList = value;
                 // Before notifying, the setter rebuilds the line display from the new list, the
                 // current settlement info and the current table.
                 SetDetailLine(value, SettleAmtInfo, CurrentTable);

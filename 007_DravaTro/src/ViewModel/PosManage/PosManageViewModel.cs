@@ -1,4 +1,4 @@
-/*
+﻿/*
  * Builds the point-of-sale ordering screen's state: the category and subcategory button pages, the
  * custom menu button lists and a background product refresh. The constructor runs the setup in a
  * fixed order: order data first, then page sizes, then the category list. It then selects the
@@ -294,9 +294,39 @@ namespace DravaTro.ViewModel.PosManage
         ICashBoxBusiness cashBoxBusiness = new CashBoxBusiness();
 
         private t_vip_infoDto vipInfo;
+
+        // backing fields of the screen properties in PosManageViewModel.11.cs
+        private bool stopRefreshProductFlag;
+        private string fastFoodTableNo;
+        private int detailOrderCheckedFlag;
+        private int detailReWeightFlag;
+        private string presentButtonContent;
+        private string hangButtonContent;
+        private string callButtonContent;
+        private string urgeButtonContent;
+        private bool showKbPopup;
+        private string memberLoginButtonContent;
+        // set meals are checked for must-order items unless switched off (as in the other versions' default)
+        private bool isCheckMust = true;
+        private bool posMoreIsOpen;
+        // set while PosManageViewModel.2.cs refreshes the dish list, so a nested refresh is skipped
+        private bool loadProductFlag;
+
+        // backing fields of the AI panel properties in PosManageViewModel.10.cs
+        private Visibility _aiShopListVisility;
+        private Visibility _aiRedioVisility;
+        private Visibility _aiDishProductVisility;
+        private Visibility _aiLearnProductVisility;
+        private Visibility _aiStudyModeVisility;
+        private bool _showAIKbPopup;
+        private bool _showAIStudyKbPopup;
+        private bool _showAIMatchKbPopup;
+        private string _aiOperTips;
+        private string _aiSubOperTips;
+        private Visibility _aiOperTipsVisibility;
         #endregion
 
-        public PosManageViewModel(Action goback, tableMasterTmpDto _masterTmpDto, bool unionOrderFlag, List<t_sale_detail_tmpDto> newSaleDetailTmpDtos = null)
+        public PosManageViewModel(Action goback, tableMasterTmpDto _masterTmpDto = null, bool unionOrderFlag = false, List<t_sale_detail_tmpDto> newSaleDetailTmpDtos = null)
         {
             goBackAction = goback;
             UnionOrderFlag = unionOrderFlag;

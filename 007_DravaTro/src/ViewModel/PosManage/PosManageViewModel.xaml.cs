@@ -109,7 +109,7 @@ namespace DravaTro.ViewModel.PosManage
                 // gate is not applied to that row.
                 if (b.ProductInfo == null)
                 {
-                    b.ProductInfo = w8CyJZuG8A.GetDetailProductInfo(b);
+                    b.ProductInfo = saleDetailTmpBusiness.GetDetailProductInfo(b);
                 }
                 if (b.ProductInfo != null && b.ProductInfo.dscflag != 1 && b.tpdishflag != 1)
                 {
@@ -126,13 +126,13 @@ namespace DravaTro.ViewModel.PosManage
                     Log4NetService.NotesToFile("赠菜明细：" + b.productname + ConstantMessages.PresentProdNoDiscount);
                     continue;
                 }
-                if (w8CyJZuG8A.IsCombDetail(b))
+                if (saleDetailTmpBusiness.IsCombDetail(b))
                 {
                     Log4NetService.NotesToFile("组合菜肴子餐：" + b.productname + "不允许整单优惠！");
                     continue;
                 }
 
-                w8CyJZuG8A.DetailDiscount(b, discountModel.Discount, discountModel.Reason);
+                saleDetailTmpBusiness.DetailDiscount(b, discountModel.Discount, discountModel.Reason);
 
                 // A discounted row with subqty above zero also passes the same discount and reason
                 // to every row whose upid equals its onlyid.
@@ -143,7 +143,7 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         foreach (var subb in subDetail)
                         {
-                            w8CyJZuG8A.DetailDiscount(subb, discountModel.Discount, discountModel.Reason);
+                            saleDetailTmpBusiness.DetailDiscount(subb, discountModel.Discount, discountModel.Reason);
                         }
                     }
                 }
@@ -228,7 +228,7 @@ namespace DravaTro.ViewModel.PosManage
                             }
                             // A combo sub-row cannot be reversed on its own; only its combo row
                             // can.
-                            if (w8CyJZuG8A.IsCombDetail(CurrentDetail))
+                            if (saleDetailTmpBusiness.IsCombDetail(CurrentDetail))
                             {
                                 CMessageBox.Show("不允许直接退款组合菜中的菜品", CMessageBoxIcon.Warning);
                                 return;
@@ -274,7 +274,7 @@ namespace DravaTro.ViewModel.PosManage
                             // as OPER_DETAILRETURN, and the totals are recomputed.
                             ResetDetailQty(CurrentDetail);
                             CancelReturnDetailList.Add(CurrentDetail);
-                            UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.OPER_DETAILRETURN, CurrentTable.tmp, CurrentDetail));
+                            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.OPER_DETAILRETURN, CurrentTable.tmp, CurrentDetail));
                             CalcMasterTotal();
                             if (CancelReturnDetailList != null && CancelReturnDetailList.Count() > 0)
                             {
@@ -394,11 +394,11 @@ namespace DravaTro.ViewModel.PosManage
 
             // Builds the refund row from the original row, then appends it and logs it as
             // OPER_DETAILREFUND.
-            t_sale_detail_tmpDto currentDetail = w8CyJZuG8A.GetRefundDtail(detail, Qty, ReturnReason, "");
+            t_sale_detail_tmpDto currentDetail = saleDetailTmpBusiness.GetRefundDtail(detail, Qty, ReturnReason, "");
 
             DetailListAdd(currentDetail);
 
-            UPKv68eJ59.Add(WG1yI4md6p.NewLog(EnumOrderLogType.OPER_DETAILREFUND, CurrentTable.tmp, currentDetail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.OPER_DETAILREFUND, CurrentTable.tmp, currentDetail));
 
             // 组合菜，退订后就成了单点为了打印需要，新增的相同组合菜明细
             // 退款是不退米饭的，特别是子菜品为多个的情况下，米饭不退
@@ -456,7 +456,7 @@ namespace DravaTro.ViewModel.PosManage
                 decimal subCombRefundQty = subModel.combDetailSetQty * Qty;
                 subModel.subqty += subCombRefundQty;
 
-                t_sale_detail_tmpDto tDetail = w8CyJZuG8A.GetRefundDtail(subModel, subCombRefundQty, "", "");
+                t_sale_detail_tmpDto tDetail = saleDetailTmpBusiness.GetRefundDtail(subModel, subCombRefundQty, "", "");
                 //已与子组合菜关联
                 tDetail.combid = currentDetail.onlyid;
                 //与父菜退通知状态一致

@@ -405,7 +405,7 @@ namespace DravaTro.ViewModel.PosManage
         }
         public ICommand DetailNumDecCommand
         {
-            get { return new RelayCommand(ActionDetailNumDec); }
+            get { return new RelayCommand(ActionDetailNumSubtract); }
         }
         public ICommand DetailNumEditCommand
         {
@@ -475,42 +475,42 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand ProductTypePageDownCommand
         {
-            get { return new RelayCommand(ActionProductTypePageDown); }
+            get { return new RelayCommand(ProductTypeNextPage); }
         }
         /// <summary>
         /// 菜品分类翻页上
         /// </summary>
         public ICommand ProductTypePageUpCommand
         {
-            get { return new RelayCommand(ActionProductTypePageUp); }
+            get { return new RelayCommand(ProductTypePreviousPage); }
         }
         /// <summary>
         /// 菜品分类选择命令
         /// </summary>
         public ICommand SelectedProductTypeCommand
         {
-            get { return new RelayCommand(ActionSelectedProductType); }
+            get { return new RelayCommand(ChangeProductType); }
         }
         /// <summary>
         /// 商品菜单上一页
         /// </summary>
         public ICommand ProductPageUpCommand
         {
-            get { return new RelayCommand(ActionProductPageUp); }
+            get { return new RelayCommand(ActionProductUp); }
         }
         /// <summary>
         /// 商品菜单下一页
         /// </summary>
         public ICommand ProductPageDownCommand
         {
-            get { return new RelayCommand(ActionProductPageDown); }
+            get { return new RelayCommand(ActionProductDown); }
         }
         /// <summary>
         /// 选择菜品让数据库菜品信息添加到购物车
         /// </summary>
         public ICommand SelectedProductCommand
         {
-            get { return new RelayCommand(ActionSelectedProduct); }
+            get { return new RelayCommand(ActionProductSelected); }
         }
         public ICommand DetailSwitchToNewCheckedCommand
         {
@@ -532,7 +532,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand DetailMoreCommand
         {
-            get { return new RelayCommand(ActionDetailMore); }
+            get { return new RelayCommand(Action_Operate); }
         }
         public ICommand DetailPackageCommand
         {
@@ -540,7 +540,7 @@ namespace DravaTro.ViewModel.PosManage
         }
         public ICommand EditPersonCommand
         {
-            get { return new RelayCommand(ActionEditPerson); }
+            get { return new RelayCommand(ActionTableEdit); }
         }
 
         /// <summary>
@@ -569,11 +569,11 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand MemberLoginCommand
         {
-            get { return new RelayCommand(ActionMemberLogin); }
+            get { return new RelayCommand(MemberRead); }
         }
         public ICommand InputTableNoCommand
         {
-            get { return new RelayCommand(ActionInputTableNo); }
+            get { return new RelayCommand(ActionFastFoodTableNo); }
         }
         public ICommand OnlinePayCommand
         {
@@ -581,19 +581,19 @@ namespace DravaTro.ViewModel.PosManage
         }
         public ICommand ShowKeyboardCommand
         {
-            get { return new RelayCommand(ActionShowKeyboard); }
+            get { return new RelayCommand(ActionKeyboardPopup); }
         }
         public ICommand ProductTypeLevel2PageDownCommand
         {
-            get { return new RelayCommand(ActionProductTypeLevel2PageDown); }
+            get { return new RelayCommand(ActionProductTypeLevel2Down); }
         }
         public ICommand ProductTypeLevel2PageUpCommand
         {
-            get { return new RelayCommand(ActionProductTypeLevel2PageUp); }
+            get { return new RelayCommand(ActionProductTypeLevel2Up); }
         }
         public ICommand SelectedProductTypeLevel2Command
         {
-            get { return new RelayCommand(ActionSelectedProductTypeLevel2); }
+            get { return new RelayCommand(ActionProductTypeSelected); }
         }
 
         /// <summary>
@@ -611,7 +611,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The generic RelayCommand passes the control's CommandParameter to the action as an
             // object. This lets one command serve every quick-pay button.
-            get { return new RelayCommand<object>(ActionxFastFoodFastPay); }
+            get { return new RelayCommand<object>(ActionPaywayPay); }
         }
 
         /// <summary>
@@ -621,7 +621,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The parameter is the clicked button's t_bi_button_sortDto, which the action uses to
             // decide which POS operation to run.
-            get { return new RelayCommand<t_bi_button_sortDto>(ActionPosOption); }
+            get { return new RelayCommand<t_bi_button_sortDto>(DaCaiCommand); }
         }
 
         /// <summary>
@@ -629,7 +629,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand PosMoreCommand
         {
-            get { return new RelayCommand(ActionPosMore); }
+            get { return new RelayCommand(PosMoreOpenCommand); }
         }
 
         /// <summary>
@@ -637,7 +637,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand SaveDetailCommand
         {
-            get { return new RelayCommand(ActionSaveDetail); }
+            get { return new RelayCommand(SaveOrderCommand); }
         }
         /// <summary>
         /// 打开钱箱 
@@ -668,7 +668,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The cooking-method commands also take an object parameter, so the action receives
             // the specific method entry the button was bound to.
-            get { return new RelayCommand<object>(ActionFastCookNumDec); }
+            get { return new RelayCommand<object>(ActionDecreaseSelectCook); }
         }
 
         /// <summary>
@@ -676,7 +676,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand FastCookInfoSelectCommand
         {
-            get { return new RelayCommand<object>(ActionFastCookInfoSelect); }
+            get { return new RelayCommand<object>(ActionAddFastCook); }
         }
 
         /// <summary>
@@ -684,7 +684,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public ICommand FastCookNumAddCommand
         {
-            get { return new RelayCommand<object>(ActionFastCookNumAdd); }
+            get { return new RelayCommand<object>(ActionAddSelectCook); }
         }
 
         private bool IsCurrentTopType(t_bi_typeDto type)

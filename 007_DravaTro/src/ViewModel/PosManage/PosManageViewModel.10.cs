@@ -410,19 +410,19 @@ namespace DravaTro.ViewModel.PosManage
             // the page size is their product.
             int.TryParse(CommBusiness.orderDishesParam.FastSelectCookRow, out int row);
             int.TryParse(CommBusiness.orderDishesParam.FastSelectCookColumn, out int column);
-            this.FastCookPageSize = row * column;
+            this.cookPageSize = row * column;
 
             this.FastCookList = productBusiness.QueryALLFastCookList();
             // Cooks already on the current dish are marked selected, with their quantities, before
             // the first page is bound.
             this.ShowSelectCookList();
-            this.FastCookTotalCount = FastCookList.Count();
+            this.cookTotalCount = FastCookList.Count();
 
             //计算总页数
-            var differ1 = this.FastCookPageSize - 1;
-            var differ2 = this.FastCookPageSize - 2;
-            double aa = this.FastCookTotalCount - differ1;
-            this.FastCookPageCount = (int)(aa <= 0 ? 0 : Math.Ceiling((double)aa / differ2)) + 1;
+            var differ1 = this.cookPageSize - 1;
+            var differ2 = this.cookPageSize - 2;
+            double aa = this.cookTotalCount - differ1;
+            this.cookPageCount = (int)(aa <= 0 ? 0 : Math.Ceiling((double)aa / differ2)) + 1;
 
             ShowFastCookPage(1);
         }
@@ -464,22 +464,22 @@ namespace DravaTro.ViewModel.PosManage
             int skipCount = 0;
             if (page == 1)
             {
-                pageSize = this.FastCookPageSize - 1;
+                pageSize = this.cookPageSize - 1;
                 skipCount = 0;
             }
             else
             {
-                pageSize = this.FastCookPageSize - 2;
+                pageSize = this.cookPageSize - 2;
                 if (page > 1)
                 {
-                    skipCount = this.FastCookPageSize - 1 + (page - 2 > 0 ? (page - 2) * (this.FastCookPageSize - 2) : 0);
+                    skipCount = this.cookPageSize - 1 + (page - 2 > 0 ? (page - 2) * (this.cookPageSize - 2) : 0);
                 }
             }
 
             // A new collection is bound on every call, so the paging tiles below are never
             // duplicated.
             this.BindFastCookList = this.FastCookList.Skip(skipCount).Take(pageSize).ToObservableCollection();
-            this.FastCurrentPage = page;
+            this.cookPageNum = page;
             if (page > 1)
             {
                 // The previous and next entries are fake cook DTOs whose cookcode holds the paging
@@ -491,7 +491,7 @@ namespace DravaTro.ViewModel.PosManage
                 });
             }
 
-            if (page < this.FastCookPageCount)
+            if (page < this.cookPageCount)
             {
                 this.BindFastCookList.Add(new t_product_cookDto()
                 {
@@ -592,20 +592,20 @@ namespace DravaTro.ViewModel.PosManage
         }
         private void ActionNexttList()
         {
-            // Moves forward only from a valid page below FastCookPageCount. Page 0 means nothing
+            // Moves forward only from a valid page below cookPageCount. Page 0 means nothing
             // has been shown yet.
-            if (this.FastCurrentPage > 0 && this.FastCurrentPage < this.FastCookPageCount)
+            if (this.cookPageNum > 0 && this.cookPageNum < this.cookPageCount)
             {
-                int nextPage = this.FastCurrentPage + 1;
+                int nextPage = this.cookPageNum + 1;
                 ShowFastCookPage(nextPage);
             }
         }
         private void ActionPreviousList()
         {
-            // Moves back only when FastCurrentPage is above 1.
-            if (this.FastCurrentPage > 1)
+            // Moves back only when cookPageNum is above 1.
+            if (this.cookPageNum > 1)
             {
-                int nextPage = this.FastCurrentPage - 1;
+                int nextPage = this.cookPageNum - 1;
                 ShowFastCookPage(nextPage);
             }
         }

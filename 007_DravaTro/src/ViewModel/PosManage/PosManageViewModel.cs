@@ -215,6 +215,7 @@ namespace DravaTro.ViewModel.PosManage
         private int cookPageNum;
         private int cookPageSize;
         private int cookPageCount;
+        private int cookTotalCount;
         private t_product_cookDto selectFastCook;
 
         public List<AIFoods> AIFoodsList = new List<AIFoods>();
@@ -311,6 +312,8 @@ namespace DravaTro.ViewModel.PosManage
         private bool posMoreIsOpen;
         // set while PosManageViewModel.2.cs refreshes the dish list, so a nested refresh is skipped
         private bool loadProductFlag;
+        // whether PosManageViewModel.xaml.cs last held (true) or released the unsent rows
+        private bool tableHangFlag;
 
         // backing fields of the AI panel properties in PosManageViewModel.10.cs
         private Visibility _aiShopListVisility;

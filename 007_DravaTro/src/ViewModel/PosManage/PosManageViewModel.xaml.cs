@@ -6,7 +6,7 @@
  * with CalcMasterTotal and, when orderDishesParam.tableOrderedAutoCommit is 1, commits through
  * CommitNew. Refunds always go through DetailListReturn2, which appends a new refund row and
  * raises subqty on the original row; combo rows also go through ReturnSubCombDetail. TableHang
- * toggles jjtvULcfu7, so the same command alternately holds and releases rows with id 0, while
+ * toggles tableHangFlag, so the same command alternately holds and releases rows with id 0, while
  * TableCall acts only on rows with a nonzero id.
  */
 using ComBusinessLayer.BaseBusiness;
@@ -555,10 +555,10 @@ namespace DravaTro.ViewModel.PosManage
                 CMessageBox.Show("不允许整单挂起", CMessageBoxIcon.Warning);
                 return;
             }
-            // jjtvULcfu7 chooses both the prompt and the target value. Example: when false, rows
+            // tableHangFlag chooses both the prompt and the target value. Example: when false, rows
             // are held (hangflag 1) and the flag becomes true, so the next call releases them
             // (hangflag 0). Cancelling the prompt leaves the flag unchanged.
-            if (this.jjtvULcfu7)
+            if (this.tableHangFlag)
             {
                 if (CMessageBox.Show("确定整单取消挂起？", "温馨提示!", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
@@ -579,7 +579,7 @@ namespace DravaTro.ViewModel.PosManage
                 // directions.
                 if (d.id == 0)
                 {
-                    if (this.jjtvULcfu7)
+                    if (this.tableHangFlag)
                     {
                         d.hangflag = 0;
                     }
@@ -591,7 +591,7 @@ namespace DravaTro.ViewModel.PosManage
                     d.urgeflag = 0;
                 }
             }
-            this.jjtvULcfu7 = !this.jjtvULcfu7;//挂起的时候此变量为false,取消挂起该变量为true
+            this.tableHangFlag = !this.tableHangFlag;//挂起的时候此变量为false,取消挂起该变量为true
         }
 
         private void TableCall()

@@ -6,7 +6,7 @@
  * scale can be charged by difference. FuncCommand is the common path for a new line: stock check,
  * set-meal expansion, merge or add, order log, totals and customer display. SaveOrderCommand
  * validates DetailList, numbers new lines, saves a deep copy of CurrentTable, uploads the
- * collected OrderLogList and then fires the success callbacks.
+ * collected orderLogList and then fires the success callbacks.
  */
 using System;
 using System.Collections.Generic;
@@ -513,7 +513,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
             // The log records the incoming detail even when it was merged into an existing line.
-            this.OrderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail, CurrentTable.tmp, detail));
+            this.orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail, CurrentTable.tmp, detail));
             this.CalcMasterTotal();//主桌头汇总计算
             ShowLastDetail(detail);
             // DisplayShowAmtType picks what the customer display shows. DeleteDatasTips shows the
@@ -647,8 +647,8 @@ namespace DravaTro.ViewModel.PosManage
             }
             // The save entry is appended to the logs gathered by FuncCommand, and the whole list
             // is uploaded before the callbacks run, the table order callback first.
-            OrderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail1, tablemastertmp.tmp, detaillist));
-            UpSaleOrderBusiness.UpOrderLog(OrderLogList);
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail1, tablemastertmp.tmp, detaillist));
+            UpSaleOrderBusiness.UpOrderLog(orderLogList);
             if (TableOrderSuccessFunc != null)
             {
                 TableOrderSuccessFunc();

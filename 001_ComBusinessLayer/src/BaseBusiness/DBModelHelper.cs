@@ -366,6 +366,11 @@ namespace ComBusinessLayer.BaseBusiness
                             // CheckModelUpdate.
                             syntax.Append(" DEFAULT " + defaultDectAttr.Value?.ToString() + "  ");
                         }
+                        // A column marked Unique holds one row per value, so "replace into" overwrites it.
+                        if (pInfo.GetCustomAttributes(typeof(Models.Attributes.UniqueAttribute), true).FirstOrDefault() != null)
+                        {
+                            syntax.Append(" UNIQUE");
+                        }
                         syntax.Append(" ,");
                     }
                 }

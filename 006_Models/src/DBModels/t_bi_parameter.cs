@@ -1,7 +1,8 @@
 /*
  * Stores one system parameter as a code and value string pair, scoped by sid and spid. It also
  * records who changed the parameter and when, plus its type, a restock field and a memo. It
- * derives from no base class and carries no index or date attributes.
+ * derives from no base class and carries no index or date attributes; code is unique, so saving
+ * a parameter again ("replace into") overwrites its row.
  */
 using System;
 
@@ -20,6 +21,7 @@ namespace Models.DBModels
         /// <summary>
         /// 代码
         /// </summary>
+        [Models.Attributes.Unique]
         public string code { get; set; } = "";
         /// <summary>
         /// 值

@@ -13,6 +13,8 @@ namespace DravaTro.Tests.Screens
             {
                 var probe = folder.Create<ScreensProbe>();
                 Assert.Equal("1", probe.SaveAndReadParameter(7, 3, "IsFreeDPI", "1"));
+                // a second save of the same parameter replaces the first
+                Assert.Equal("0", probe.SaveAndReadParameter(7, 3, "IsFreeDPI", "0"));
             }
         }
 

@@ -75,7 +75,7 @@ namespace DravaTro.ViewModel.PosManage
             if (productTypeLevel2PageNum > 1)
             {
                 Int32 newPage = productTypeLevel2PageNum - 1;
-                RefreshProductTypeLevel2Page(newPage);
+                LoadProductTypeLevel2Page(newPage);
             }
         }
         /// <summary>
@@ -88,7 +88,7 @@ namespace DravaTro.ViewModel.PosManage
             if (productTypeLevel2PageNum > 0 && productTypeLevel2PageNum < productTypeLevel2PageCount)
             {
                 Int32 newPage = productTypeLevel2PageNum + 1;
-                RefreshProductTypeLevel2Page(newPage);
+                LoadProductTypeLevel2Page(newPage);
             }
         }
 
@@ -288,7 +288,7 @@ namespace DravaTro.ViewModel.PosManage
             CurrentTable.tmp.billno = CommBusiness.GetCurrentBillNo();
             InitPosTableButton();
 
-            RefreshProduct();
+            RefreshProductList();
         }
 
 
@@ -339,7 +339,7 @@ namespace DravaTro.ViewModel.PosManage
                 FastFoodFlag = 1;
                 CheckFastFoodStart(false);
                 ActionFF();
-                RefreshProduct();
+                RefreshProductList();
             }
         }
 
@@ -390,11 +390,11 @@ namespace DravaTro.ViewModel.PosManage
             {
                 if (CommBusiness.orderDishesParam.SellProByZeroType == "2")
                 {
-                    CMessageBox.Show(ConstantMessages.ProductPromptMsg, (uint)MessageButtons.CLOSE);
+                    CMessageBox.Show(ConstantMessages.ProductPromptMsg, CMessageBoxButton.OK);
                 }
                 else if (CommBusiness.orderDishesParam.SellProByZeroType == "1")
                 {
-                    CMessageBox.Show(ConstantMessages.ProductBannedSaleMsg, (uint)MessageButtons.CLOSE);
+                    CMessageBox.Show(ConstantMessages.ProductBannedSaleMsg, CMessageBoxButton.OK);
                     return null;
                 }
             }
@@ -403,7 +403,7 @@ namespace DravaTro.ViewModel.PosManage
             if (productDto.stopflag == 1)
             {
                 // A stopped dish is always refused with its name in the message.
-                CMessageBox.Show("菜品:" + productDto.name + "已沽清或已停用", (uint)MessageButtons.CLOSE);
+                CMessageBox.Show("菜品:" + productDto.name + "已沽清或已停用", CMessageBoxButton.OK);
                 return null;
             }
             //检查菜品的有效期
@@ -412,7 +412,7 @@ namespace DravaTro.ViewModel.PosManage
                 // An out-of-date dish is refused, and the message adds the date text from
                 // GetProductDateText.
                 string cuxiaoInfo = productBusiness.GetProductDateText( productDto.productid);
-                CMessageBox.Show(productDto.name + "不在适用日期 " + cuxiaoInfo, (uint)MessageButtons.CLOSE);
+                CMessageBox.Show(productDto.name + "不在适用日期 " + cuxiaoInfo, CMessageBoxButton.OK);
                 return null;
             }
             Log4NetService.NotesToFile("checked2 " + productDto.name);
@@ -543,7 +543,7 @@ namespace DravaTro.ViewModel.PosManage
             if (string.IsNullOrWhiteSpace(value))
             {
 
-                CMessageBox.Show(Constants.InputNumsWarning, (uint)MessageButtons.CLOSE);
+                CMessageBox.Show(Constants.InputNumsWarning, CMessageBoxButton.OK);
                 return -1;
             }
 
@@ -553,7 +553,7 @@ namespace DravaTro.ViewModel.PosManage
 
             if (result <= 0)
             {
-                CMessageBox.Show(Constants.NumsMustBeLargeThanZero, (uint)MessageButtons.CLOSE);
+                CMessageBox.Show(Constants.NumsMustBeLargeThanZero, CMessageBoxButton.OK);
                 return -1;
             }
 

@@ -48,14 +48,14 @@ namespace DravaTro.ViewModel.PosManage
             // Dine-in mode always checks, and the two modes show different messages.
             if (FastFoodFlag == 1)
             {
-                if (CommBusiness.orderDishesParam.warncheck == EnumWarnCheck.Local.ToInt())
+                if (CommBusiness.orderDishesParam.warncheck == "1")
                 {
                     // A dish is blocked only when warning is enabled for it and its remaining
                     // quantity is zero or less. With a null ProductInfo both comparisons are
                     // false, so the dish passes.
                     if (detail.ProductInfo?.productwarnflag == 1 && detail.ProductInfo?.leftqty <= 0)
                     {
-                        CMessageBox.Show(this.LangSrv.GetResWpfStr("ViewStr_63"), 3, "");
+                        CMessageBox.Show("库存不足！", 3, "");
                         return;
                     }
                 }
@@ -64,7 +64,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 if (detail.ProductInfo?.productwarnflag == 1 && detail.ProductInfo?.leftqty <= 0)
                 {
-                    CMessageBox.Show(this.LangSrv.GetResWpfStr("ViewStr_34"), 3, "");
+                    CMessageBox.Show("库存不足！", 3, "");
                     return;
                 }
             }
@@ -75,7 +75,7 @@ namespace DravaTro.ViewModel.PosManage
             // The dialog opens for any dish with specs, and for a dish with cooking options only
             // when the setting says to always show them. RenewDetailUnitCook returns -1 when that
             // dialog is cancelled, and the add is then abandoned.
-            if (((detail.ProductInfo?.cookflag == 1) && (CommBusiness.orderDishesParam.SelectProPractice == PracticeConditions.AlwaysShow.ToInt())) || (detail.ProductInfo?.specflag == 1))
+            if (((detail.ProductInfo?.cookflag == 1) && (CommBusiness.orderDishesParam.SelectProPractice == "1")) || (detail.ProductInfo?.specflag == 1))
             {
                 if (RenewDetailUnitCook(detail, 0) < 0)
                 {
@@ -328,7 +328,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 // Fast-food mode checks a different permission than dine-in. A failed permission
                 // or quantity-edit check ends the action without changes.
-                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? EnumAuthorityType.XiuGaiFeiCan : EnumAuthorityType.EditQty, OwnerWindow))
+                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? "2.2.1901" : "2.1.1902", OwnerWindow))
                 {
                     return;
                 }
@@ -377,7 +377,7 @@ namespace DravaTro.ViewModel.PosManage
             try
             {
 
-                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? EnumAuthorityType.XiuGaiFeiCan : EnumAuthorityType.EditQty, OwnerWindow))
+                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? "2.2.1901" : "2.1.1902", OwnerWindow))
                 {
                     return;
                 }
@@ -443,7 +443,7 @@ namespace DravaTro.ViewModel.PosManage
             try
             {
 
-                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? EnumAuthorityType.XiuGaiFeiCan : EnumAuthorityType.EditQty, OwnerWindow))
+                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? "2.2.1901" : "2.1.1902", OwnerWindow))
                 {
                     return;
                 }
@@ -494,7 +494,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 //菜品预警
                 BusinessResult checkResult = null;
-                if (CommBusiness.orderDishesParam.warncheck == EnumWarnCheck.Local.ToInt())
+                if (CommBusiness.orderDishesParam.warncheck == "1")
                 {
                     if (!UnionOrderFlag)
                     {
@@ -570,7 +570,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             try
             {
-                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? EnumAuthorityType.XiuGaiFeiCan : EnumAuthorityType.Practice, OwnerWindow))
+                if (!UserAuthManageHelper.CheckMenuAuth(FastFoodFlag == 1 ? "2.2.1904" : "2.1.1905", OwnerWindow))
                 {
                     return;
                 }
@@ -581,7 +581,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 if (CurrentDetail.qty < 0)
                 {
-                    CMessageBox.Show(CurrentDetail.productname + LangSrv.GetResWpfStr("ViewStr_43"), 3, "");
+                    CMessageBox.Show(CurrentDetail.productname + "退菜项不支持做法操作！", 3, "");
                     return;
 
                 }
@@ -820,7 +820,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 //明细做法赋值
                 saleCookTmpDto.code = Constants.PackageCookCode;
-                saleCookTmpDto.name = LangSrv.GetResWpfStr("ViewStr_109");
+                saleCookTmpDto.name = "打包";
                 saleCookTmpDto.qty = 1;
                 saleCookTmpDto.ptype = 1;//类型（1：购买时需从此菜价中扣除，2：附属费用不需从菜价中扣除）
                 saleCookTmpDto.price = packageAmt;//打包费
@@ -848,7 +848,7 @@ namespace DravaTro.ViewModel.PosManage
             CalcDetail(detailTmpDto);
             CalcMasterTotal();
 
-            Log4NetService.NotesToFile(string.Format(LangSrv.GetResWpfStr("ViewStr_110"), detailTmpDto.productname, packageAmt));
+            Log4NetService.NotesToFile(string.Format("菜品:{0},打包{1}元", detailTmpDto.productname, packageAmt));
 
         }
 
@@ -873,7 +873,7 @@ namespace DravaTro.ViewModel.PosManage
             CalcDetail(detailTmpDto);
             CalcMasterTotal();
 
-            Log4NetService.NotesToFile(LangSrv.GetResWpfStr("ViewStr_111") + detailTmpDto.productname + LangSrv.GetResWpfStr("ViewStr_112"));
+            Log4NetService.NotesToFile("菜品:" + detailTmpDto.productname + ",取消打包");
 
         }
         #endregion

@@ -6,7 +6,7 @@
  * to orderLogList, and ReComb to keep set-meal lines in step. Set-meal children are found by a
  * combid equal to the main line's onlyid, so a delete, discount or reprice on a main line reaches
  * them too. A line with id above zero counts as saved, and tableOrderedAutoCommit then decides
- * whether ej2eeNRavr saves the change at once.
+ * whether SaveTableOrder saves the change at once.
  */
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
@@ -227,10 +227,10 @@ namespace DravaTro.ViewModel.PosManage
                 #region 已保存的记录打折后保存
                 // Saving happens only when tableOrderedAutoCommit is 0 and the line was already
                 // saved; unsaved lines just keep the change in the list. A result above zero from
-                // ej2eeNRavr shows the success message for 3.
+                // SaveTableOrder shows the success message for 3.
                 if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
                 {
-                    if (ej2eeNRavr(false) > 0)
+                    if (SaveTableOrder(false) > 0)
                     {
                         CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "【折扣】", 3);
                     }
@@ -345,7 +345,7 @@ namespace DravaTro.ViewModel.PosManage
                 // that was already saved.
                 if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
                 {
-                    if (ej2eeNRavr(false) > 0)
+                    if (SaveTableOrder(false) > 0)
                     {
                         CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "【变价】", 3);
                     }
@@ -494,7 +494,7 @@ namespace DravaTro.ViewModel.PosManage
                 // saved.
                 if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1 && b)
                 {
-                    if (ej2eeNRavr(false) > 0)
+                    if (SaveTableOrder(false) > 0)
                     {
                         // After a successful save of a split, UpdateMasterAndRefreshList reloads
                         // the table data. If the save does not succeed, the split case falls back
@@ -601,7 +601,7 @@ namespace DravaTro.ViewModel.PosManage
                     // line that was already saved.
                     if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
                     {
-                        if (ej2eeNRavr(false) > 0)
+                        if (SaveTableOrder(false) > 0)
                         {
                             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "【称重】", 3);
                         }
@@ -787,10 +787,10 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // The save happens only when tableOrderedAutoCommit is 0, and it passes true to
-            // ej2eeNRavr where the other actions pass false.
+            // SaveTableOrder where the other actions pass false.
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
             {
-                if (ej2eeNRavr(true) > 0)
+                if (SaveTableOrder(true) > 0)
                 {
                     // The line is looked up again by the onlyid captured before saving. It is
                     // marked only if it has a positive quantity and is a set-meal main line.

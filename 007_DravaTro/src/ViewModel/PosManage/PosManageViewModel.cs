@@ -24,6 +24,7 @@ using Models.DtoModels;
 using Models.DBModels;
 using System.Collections.ObjectModel;
 using DravaTro.ViewModelHelper;
+using BaseHelper = DravaTro.ViewModelHelper.BaseHelper;
 using Models.ClientModels;
 using GalaSoft.MvvmLight;
 using System.Threading;

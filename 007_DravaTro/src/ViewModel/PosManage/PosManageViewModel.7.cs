@@ -343,7 +343,7 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         // Runs whenever the chosen payway id is PAY_CASH, after PayHandle returns,
                         // whether or not PayHandle went on to settle.
-                        Dtok6RtuGn.PushCashBoxHandle();
+                        cashBoxBusiness.PushCashBoxHandle();
                     }
                 }
                 catch (Exception e)
@@ -409,12 +409,12 @@ namespace DravaTro.ViewModel.PosManage
                 // With no member attached, the member selection flow runs first.
                 if (Member == null)
                 {
-                    ActionMemberSelect();
+                    MemberRead();
                 }
 
-                // Member is replaced with the result of zKRypPyAur.GetMemberInfo for its vipid; a
+                // Member is replaced with the result of apiMemberBusiness.GetMemberInfo for its vipid; a
                 // null result stops the payment here.
-                this.Member = this.zKRypPyAur.GetMemberInfo(this.Member.vipid);
+                this.Member = this.apiMemberBusiness.GetMemberInfo(this.Member.vipid);
 
                 if (this.Member == null)
                 {
@@ -766,13 +766,13 @@ namespace DravaTro.ViewModel.PosManage
                         PayOnlineViewModel view = (PayOnlineViewModel)payOnlineView.DataContext;
                         // Payment counts as successful when the dialog returns true, or when it
                         // has set ReturnPayway even though it closed some other way.
-                        // CompleteSettlement then receives that payway and the full amount due.
+                        // AfterPay then receives that payway and the full amount due.
                         if ((payOnlineView.ShowDialog(this.OwnerWindow) == true || view.ReturnPayway != null))
                         {
                             issuccess = true;
                             t_bi_paywayDto info = view.ReturnPayway;
 
-                            CompleteSettlement(tableMaster, info, amt);
+                            AfterPay(tableMaster, info, amt);
                         }
                     }
                     break;
@@ -790,7 +790,7 @@ namespace DravaTro.ViewModel.PosManage
                         {
                             issuccess = true;
                             t_bi_paywayDto info = view.ReturnPayway;
-                            CompleteSettlement(tableMaster, info, amt);
+                            AfterPay(tableMaster, info, amt);
 
                         }
                     }
@@ -853,7 +853,7 @@ namespace DravaTro.ViewModel.PosManage
                     if (payAmt > decimal.Zero)
                     {
                         // A MemberPayFinal result of zero or less is a failure. Each applied
-                        // PAY_FAVOURABLE row is passed to YMnkuFssVT.UnVerify with its vipid and
+                        // PAY_FAVOURABLE row is passed to apiCouponBusiness.UnVerify with its vipid and
                         // the bill number, and every row is logged, before -1 is returned.
                         if (PayManageHelper.MemberPayFinal(this.Member, payAmt, this.OwnerWindow, tableMaster.tmp.billno, pw, true) <= 0)
                         {
@@ -863,7 +863,7 @@ namespace DravaTro.ViewModel.PosManage
                                 if (payway.payid == Constants.PAY_FAVOURABLE)
                                 {
                                     //优惠券回退
-                                    YMnkuFssVT.UnVerify(payway.vipid, tableMaster.tmp.billno);
+                                    apiCouponBusiness.UnVerify(payway.vipid, tableMaster.tmp.billno);
                                 }
 
                                 Log4NetService.NotesToFile(tableMaster.tmp.billno + "尝试校验优惠券状态然后重置回来" + payway.payname + "<=>" + payway.payamt.ToString());
@@ -873,13 +873,13 @@ namespace DravaTro.ViewModel.PosManage
                     }
                     issuccess = true;
 
-                    CompleteSettlement(tableMaster, pw, payAmt, paywaylist);
+                    AfterPay(tableMaster, pw, payAmt, paywaylist);
                     break;
                 // Type 5 settles for exactly pw.payamt, with no dialog and no member check.
                 case 5:
                     issuccess = true;
                     //付款方式支付
-                    CompleteSettlement(tableMaster, pw, pw.payamt);
+                    AfterPay(tableMaster, pw, pw.payamt);
 
                     break;
                 // Type 6 charges the full amount due to the card with the last MemberPayFinal
@@ -897,7 +897,7 @@ namespace DravaTro.ViewModel.PosManage
                     if (PayManageHelper.MemberPayFinal(this.Member, vddAmt, this.OwnerWindow, tableMaster.tmp.billno, pw, false) > 0)
                     {
                         issuccess = true;
-                        CompleteSettlement(tableMaster, pw, vddAmt);
+                        AfterPay(tableMaster, pw, vddAmt);
                     }
                     break;
             }

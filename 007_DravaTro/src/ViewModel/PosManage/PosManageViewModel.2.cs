@@ -493,7 +493,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 if (CommBusiness.digitalScaleParam.ElecName != "无电子秤")
                 {
-                    detailDto = ScaleWeight(productDto, true, detailDto);
+                    detailDto = SalePluWeight(productDto, true, detailDto);
                 }
                 else
                 {

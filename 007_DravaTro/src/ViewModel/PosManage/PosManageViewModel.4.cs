@@ -86,11 +86,11 @@ namespace DravaTro.ViewModel.PosManage
 
                 #region 如果买单界面是快餐模式，且点餐列表为空，将座位号置空
                 // This applies only in fast-food mode and only once the list is empty; for
-                // example, deleting the single remaining dish calls vj7yRtCSOx with an empty
+                // example, deleting the single remaining dish calls SetFastFoodTableNo with an empty
                 // string.
                 if (FastFoodFlag == 1 && DetailList.Count() == 0)
                 {
-                    vj7yRtCSOx("");
+                    SetFastFoodTableNo("");
                 }
                 #endregion
 
@@ -228,7 +228,7 @@ namespace DravaTro.ViewModel.PosManage
                 // Saving happens only when tableOrderedAutoCommit is 0 and the line was already
                 // saved; unsaved lines just keep the change in the list. A result above zero from
                 // SaveTableOrder shows the success message for 3.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                 {
                     if (SaveTableOrder(false) > 0)
                     {
@@ -343,7 +343,7 @@ namespace DravaTro.ViewModel.PosManage
                 #region 已保存的记录变价后保存
                 // The save rule is the same as for discount: tableOrderedAutoCommit 0 and a line
                 // that was already saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                 {
                     if (SaveTableOrder(false) > 0)
                     {
@@ -428,9 +428,9 @@ namespace DravaTro.ViewModel.PosManage
                         var _operamt = CurrentDetail.rramt;
 
                         CurrentDetail.presentprice = CurrentDetail.rrprice;
-                        CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? (int)EnumPresent.Present : (int)EnumPresent.ReversePresent;
+                        CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? 1 : 2;
                         CurrentDetail.rrprice = 0;
-                        CurrentDetail.opertype = (int)EnumDetailUnusual.PresentExceptionalDetail;
+                        CurrentDetail.opertype = 3;
                         CurrentDetail.operremark = reason;
                         CurrentDetail.operamt = _operamt;
 
@@ -455,7 +455,7 @@ namespace DravaTro.ViewModel.PosManage
 
                         // With tableOrderedAutoCommit 0 the switch happens right away, because the
                         // save step below runs only when it is 1.
-                        if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
+                        if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0")
                         {
                             ActionDetailSwitchToNewChecked();
                         }
@@ -471,7 +471,7 @@ namespace DravaTro.ViewModel.PosManage
                     // Undoing a gift restores rrprice from presentprice and sets presentprice back
                     // to 0, so the next call gives the line again. presentflag follows the sign of
                     // qty, opertype becomes 1, and the remark and amount are cleared.
-                    CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? (int)EnumPresent.NotPresent : (int)EnumPresent.NotRedPresent;
+                    CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? 0 : 2;
                     CurrentDetail.rrprice = CurrentDetail.presentprice;
                     CurrentDetail.presentprice = 0;
                     CurrentDetail.opertype = 1;
@@ -492,7 +492,7 @@ namespace DravaTro.ViewModel.PosManage
                 ReComb(CurrentDetail, 7);
                 // Here the save runs when tableOrderedAutoCommit is 1 and the line was already
                 // saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1" && b)
                 {
                     if (SaveTableOrder(false) > 0)
                     {
@@ -558,7 +558,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 // Only products whose weighflag is ScaleElectric can be re-weighed; all others get
                 // CantReWeightProduct.
-                if (CurrentDetail.ProductInfo.weighflag == (int)EnumWeighflagType.ScaleElectric)
+                if (CurrentDetail.ProductInfo.weighflag == 1)
                 {
                     #region 修改商品
                     var b = CurrentDetail.id > 0 ? true : false;
@@ -574,16 +574,16 @@ namespace DravaTro.ViewModel.PosManage
                     }
 
                     // An ElecName of "No" switches to manual entry; any other value goes through
-                    // jiEyAdOoJ5, whose returned line becomes CurrentDetail.
+                    // SalePluWeight, whose returned line becomes CurrentDetail.
                     if (CommBusiness.digitalScaleParam.ElecName != "No")
                     {
-                        CurrentDetail = jiEyAdOoJ5(CurrentDetail.ProductInfo, true, CurrentDetail);
+                        CurrentDetail = SalePluWeight(CurrentDetail.ProductInfo, true, CurrentDetail);
                     }
                     else
                     {
                         // The manual dialog is titled with the product name, and its input is
-                        // checked by AN7exnsP04.
-                        InputDataValueView idv = new InputDataValueView(1, new DelegateInputDataValueCheck(AN7exnsP04), CurrentDetail.ProductInfo.name, null);
+                        // checked by ReCheckProductNum.
+                        InputDataValueView idv = new InputDataValueView(1, new DelegateInputDataValueCheck(ReCheckProductNum), CurrentDetail.ProductInfo.name, null);
                         bool? result = idv.ShowDialog();
                         // Only a confirmed dialog changes qty, and blank input gives 0. On cancel
                         // the old quantity stays, but the line is still recalculated below.
@@ -599,7 +599,7 @@ namespace DravaTro.ViewModel.PosManage
 
                     // The save rule matches discount and reprice: tableOrderedAutoCommit 0 and a
                     // line that was already saved.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                     {
                         if (SaveTableOrder(false) > 0)
                         {
@@ -642,11 +642,11 @@ namespace DravaTro.ViewModel.PosManage
             {
                 // DisplayShowAmtType 0 shows the line's unit price and 1 the order amount, both as
                 // product price. Any other value shows the line subtotal as the total to pay.
-                if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 0)
+                if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
                 {
                     displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
-                else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 1)
+                else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
                 {
                     displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
@@ -788,7 +788,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // The save happens only when tableOrderedAutoCommit is 0, and it passes true to
             // SaveTableOrder where the other actions pass false.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0")
             {
                 if (SaveTableOrder(true) > 0)
                 {

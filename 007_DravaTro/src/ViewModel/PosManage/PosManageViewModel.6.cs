@@ -354,7 +354,7 @@ namespace DravaTro.ViewModel.PosManage
                     CurrentTable.tmp.tablenobyinput = 0;
 
                     FastFoodTableNo = "";
-                    vj7yRtCSOx("");
+                    SetFastFoodTableNo("");
                 }
                 Log4NetService.NotesToFile("整单撤销" + CurrentTable.name + "成功");
             }
@@ -446,7 +446,7 @@ namespace DravaTro.ViewModel.PosManage
                         // Cloud printing is sent here only when automatic commit is not set to yes
                         // and the system is online.
                         if (CommBusiness.orderDishesParam.tableOrderedAutoCommit
-                            != ((int)EnumAutoCommitType.yes).ToString()&&  CommBusiness.systemParam.IsOnline)
+                            != "1"&&  CommBusiness.systemParam.IsOnline)
                         {
                             if (CurrentTable != null)
                             {

@@ -330,7 +330,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     // Member details are fetched on a pool thread only when the sale already has a
                     // vipid, so selection does not wait for the server.
-                    Task.Run(() => QueryVipInfoBySaleFromServer());
+                    Task.Run(() => LoadMemberInfo());
 
                 }
             }
@@ -523,7 +523,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    AddProductDtoAutoProcess(detailDto);
+                    ActionDetailAdd(detailDto);
                 }
             }
 

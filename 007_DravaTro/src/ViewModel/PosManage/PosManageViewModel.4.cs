@@ -163,9 +163,9 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                // tjgeL0fqu4 is a second gate before the helper check; a negative result from
+                // TempOrderedAutoCommit is a second gate before the helper check; a negative result from
                 // either stops the action.
-                if (tjgeL0fqu4(CurrentDetail) < 0)
+                if (TempOrderedAutoCommit(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -268,7 +268,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                if (tjgeL0fqu4(CurrentDetail) < 0)
+                if (TempOrderedAutoCommit(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -387,7 +387,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 #endregion
 
-                if (tjgeL0fqu4(CurrentDetail) < 0)
+                if (TempOrderedAutoCommit(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -563,11 +563,11 @@ namespace DravaTro.ViewModel.PosManage
                     #region 修改商品
                     var b = CurrentDetail.id > 0 ? true : false;
 
-                    // tjgeL0fqu4 is checked only for saved lines, so a new line can be re-weighed
+                    // TempOrderedAutoCommit is checked only for saved lines, so a new line can be re-weighed
                     // without it.
                     if (b)
                     {
-                        if (tjgeL0fqu4(CurrentDetail) < 0)
+                        if (TempOrderedAutoCommit(CurrentDetail) < 0)
                         {
                             return;
                         }
@@ -736,7 +736,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
 
-            if (tjgeL0fqu4(CurrentDetail) < 0)
+            if (TempOrderedAutoCommit(CurrentDetail) < 0)
             {
                 return;
             }

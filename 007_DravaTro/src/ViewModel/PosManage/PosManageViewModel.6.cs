@@ -56,7 +56,7 @@ namespace DravaTro.ViewModel.PosManage
             var BusunessResult = MustHelper.PayCheckMust(FastFoodFlag,CurrentTable,DetailList,0);
             if (!BusunessResult.Success&&ischeckmust&&CurrentTable.tmp.tablestatus!=EnumTableStatus.空台)
             {
-                if (CMessageBox.Show("菜品金额不符合要求"+System.Environment.NewLine+BusunessResult.Message, "继续下单", CMessageBoxButton.OKCancle) != CMessageBoxResult.OK)
+                if (CMessageBox.Show("菜品金额不符合要求"+System.Environment.NewLine+BusunessResult.Message, "继续下单", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
                     return;
                 }
@@ -340,7 +340,7 @@ namespace DravaTro.ViewModel.PosManage
                     CMessageBox.Show("已出单菜品不允许删除", 3, "");
                     return;
                 }
-                if (CMessageBox.Show("确实要整单撤销吗？桌台的点菜数据会全部被清除哦。", CMessageBoxButton.OKCancle) == CMessageBoxResult.Cancel)
+                if (CMessageBox.Show("确实要整单撤销吗？桌台的点菜数据会全部被清除哦。", CMessageBoxButton.OKCancel) == CMessageBoxResult.Cancel)
                 {
                     return;
                 }

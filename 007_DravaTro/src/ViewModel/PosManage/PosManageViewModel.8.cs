@@ -257,7 +257,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    if (CMessageBox.Show("确认取消会员信息", CMessageBoxButton.OkCancel) == CMessageBoxResult.OK)
+                    if (CMessageBox.Show("确认取消会员信息", CMessageBoxButton.OKCancel) == CMessageBoxResult.OK)
                     {//取消会员
                         ClearMemberRead();
                         memberOper = true;

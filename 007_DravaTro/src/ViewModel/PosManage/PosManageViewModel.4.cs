@@ -6,7 +6,7 @@
  * to orderLogList, and ReComb to keep set-meal lines in step. Set-meal children are found by a
  * combid equal to the main line's onlyid, so a delete, discount or reprice on a main line reaches
  * them too. A line with id above zero counts as saved, and tableOrderedAutoCommit then decides
- * whether ej2eeNRavr saves the change at once.
+ * whether SaveTableOrder saves the change at once.
  */
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.IBaseBusiness;
@@ -86,11 +86,11 @@ namespace DravaTro.ViewModel.PosManage
 
                 #region 如果买单界面是快餐模式，且点餐列表为空，将座位号置空
                 // This applies only in fast-food mode and only once the list is empty; for
-                // example, deleting the single remaining dish calls vj7yRtCSOx with an empty
+                // example, deleting the single remaining dish calls SetFastFoodTableNo with an empty
                 // string.
                 if (FastFoodFlag == 1 && DetailList.Count() == 0)
                 {
-                    vj7yRtCSOx("");
+                    SetFastFoodTableNo("");
                 }
                 #endregion
 
@@ -163,9 +163,9 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                // tjgeL0fqu4 is a second gate before the helper check; a negative result from
+                // TempOrderedAutoCommit is a second gate before the helper check; a negative result from
                 // either stops the action.
-                if (tjgeL0fqu4(CurrentDetail) < 0)
+                if (TempOrderedAutoCommit(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -227,10 +227,10 @@ namespace DravaTro.ViewModel.PosManage
                 #region 已保存的记录打折后保存
                 // Saving happens only when tableOrderedAutoCommit is 0 and the line was already
                 // saved; unsaved lines just keep the change in the list. A result above zero from
-                // ej2eeNRavr shows the success message for 3.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                // SaveTableOrder shows the success message for 3.
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                 {
-                    if (ej2eeNRavr(false) > 0)
+                    if (SaveTableOrder(false) > 0)
                     {
                         CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "【折扣】", 3);
                     }
@@ -268,7 +268,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                if (tjgeL0fqu4(CurrentDetail) < 0)
+                if (TempOrderedAutoCommit(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -343,9 +343,9 @@ namespace DravaTro.ViewModel.PosManage
                 #region 已保存的记录变价后保存
                 // The save rule is the same as for discount: tableOrderedAutoCommit 0 and a line
                 // that was already saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                 {
-                    if (ej2eeNRavr(false) > 0)
+                    if (SaveTableOrder(false) > 0)
                     {
                         CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "【变价】", 3);
                     }
@@ -387,7 +387,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 #endregion
 
-                if (tjgeL0fqu4(CurrentDetail) < 0)
+                if (TempOrderedAutoCommit(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -428,9 +428,9 @@ namespace DravaTro.ViewModel.PosManage
                         var _operamt = CurrentDetail.rramt;
 
                         CurrentDetail.presentprice = CurrentDetail.rrprice;
-                        CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? (int)EnumPresent.Present : (int)EnumPresent.ReversePresent;
+                        CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? 1 : 2;
                         CurrentDetail.rrprice = 0;
-                        CurrentDetail.opertype = (int)EnumDetailUnusual.PresentExceptionalDetail;
+                        CurrentDetail.opertype = 3;
                         CurrentDetail.operremark = reason;
                         CurrentDetail.operamt = _operamt;
 
@@ -455,7 +455,7 @@ namespace DravaTro.ViewModel.PosManage
 
                         // With tableOrderedAutoCommit 0 the switch happens right away, because the
                         // save step below runs only when it is 1.
-                        if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
+                        if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0")
                         {
                             ActionDetailSwitchToNewChecked();
                         }
@@ -471,7 +471,7 @@ namespace DravaTro.ViewModel.PosManage
                     // Undoing a gift restores rrprice from presentprice and sets presentprice back
                     // to 0, so the next call gives the line again. presentflag follows the sign of
                     // qty, opertype becomes 1, and the remark and amount are cleared.
-                    CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? (int)EnumPresent.NotPresent : (int)EnumPresent.NotRedPresent;
+                    CurrentDetail.presentflag = CurrentDetail.qty >= 0 ? 0 : 2;
                     CurrentDetail.rrprice = CurrentDetail.presentprice;
                     CurrentDetail.presentprice = 0;
                     CurrentDetail.opertype = 1;
@@ -492,9 +492,9 @@ namespace DravaTro.ViewModel.PosManage
                 ReComb(CurrentDetail, 7);
                 // Here the save runs when tableOrderedAutoCommit is 1 and the line was already
                 // saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1" && b)
                 {
-                    if (ej2eeNRavr(false) > 0)
+                    if (SaveTableOrder(false) > 0)
                     {
                         // After a successful save of a split, UpdateMasterAndRefreshList reloads
                         // the table data. If the save does not succeed, the split case falls back
@@ -558,32 +558,32 @@ namespace DravaTro.ViewModel.PosManage
 
                 // Only products whose weighflag is ScaleElectric can be re-weighed; all others get
                 // CantReWeightProduct.
-                if (CurrentDetail.ProductInfo.weighflag == (int)EnumWeighflagType.ScaleElectric)
+                if (CurrentDetail.ProductInfo.weighflag == 1)
                 {
                     #region 修改商品
                     var b = CurrentDetail.id > 0 ? true : false;
 
-                    // tjgeL0fqu4 is checked only for saved lines, so a new line can be re-weighed
+                    // TempOrderedAutoCommit is checked only for saved lines, so a new line can be re-weighed
                     // without it.
                     if (b)
                     {
-                        if (tjgeL0fqu4(CurrentDetail) < 0)
+                        if (TempOrderedAutoCommit(CurrentDetail) < 0)
                         {
                             return;
                         }
                     }
 
                     // An ElecName of "No" switches to manual entry; any other value goes through
-                    // jiEyAdOoJ5, whose returned line becomes CurrentDetail.
+                    // SalePluWeight, whose returned line becomes CurrentDetail.
                     if (CommBusiness.digitalScaleParam.ElecName != "No")
                     {
-                        CurrentDetail = jiEyAdOoJ5(CurrentDetail.ProductInfo, true, CurrentDetail);
+                        CurrentDetail = SalePluWeight(CurrentDetail.ProductInfo, true, CurrentDetail);
                     }
                     else
                     {
                         // The manual dialog is titled with the product name, and its input is
-                        // checked by AN7exnsP04.
-                        InputDataValueView idv = new InputDataValueView(1, new DelegateInputDataValueCheck(AN7exnsP04), CurrentDetail.ProductInfo.name, null);
+                        // checked by ReCheckProductNum.
+                        InputDataValueView idv = new InputDataValueView(1, new DelegateInputDataValueCheck(ReCheckProductNum), CurrentDetail.ProductInfo.name, null);
                         bool? result = idv.ShowDialog();
                         // Only a confirmed dialog changes qty, and blank input gives 0. On cancel
                         // the old quantity stays, but the line is still recalculated below.
@@ -599,9 +599,9 @@ namespace DravaTro.ViewModel.PosManage
 
                     // The save rule matches discount and reprice: tableOrderedAutoCommit 0 and a
                     // line that was already saved.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                     {
-                        if (ej2eeNRavr(false) > 0)
+                        if (SaveTableOrder(false) > 0)
                         {
                             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "【称重】", 3);
                         }
@@ -642,11 +642,11 @@ namespace DravaTro.ViewModel.PosManage
             {
                 // DisplayShowAmtType 0 shows the line's unit price and 1 the order amount, both as
                 // product price. Any other value shows the line subtotal as the total to pay.
-                if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 0)
+                if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
                 {
                     displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
-                else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 1)
+                else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
                 {
                     displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
@@ -736,7 +736,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
 
-            if (tjgeL0fqu4(CurrentDetail) < 0)
+            if (TempOrderedAutoCommit(CurrentDetail) < 0)
             {
                 return;
             }
@@ -787,10 +787,10 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // The save happens only when tableOrderedAutoCommit is 0, and it passes true to
-            // ej2eeNRavr where the other actions pass false.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
+            // SaveTableOrder where the other actions pass false.
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0")
             {
-                if (ej2eeNRavr(true) > 0)
+                if (SaveTableOrder(true) > 0)
                 {
                     // The line is looked up again by the onlyid captured before saving. It is
                     // marked only if it has a positive quantity and is a set-meal main line.

@@ -98,7 +98,7 @@ namespace DravaTro.ViewModel.PosManage
             // parked-order count only when the order is empty and at least one order is parked.
             if (string.IsNullOrWhiteSpace(name))
             {
-                int count = posBusiness.GetRegisterBillCount();
+                int count = saleMasterBusiness.GetRegisterBillCount();
                 if (DetailList.Count() <= 0 && count > 0)
                 {
                     name = string.Format(ConstantMessages.NoDishBySnackRegister, count);
@@ -124,7 +124,7 @@ namespace DravaTro.ViewModel.PosManage
             // If the sale master already exists in the database, the order cannot be parked as a
             // new one. The user is told to reopen the table, and the model is refreshed with
             // false.
-            if (posBusiness.QuerySaleMaster(table.saleid) != null)
+            if (saleMasterBusiness.QuerySaleMaster(table.saleid) != null)
             {
                 Log4NetService.NotesToFile("桌台登记修改");
                 CMessageBox.ShowOK(ConstantMessages.NeedReopenTablePosSale, "", 3);
@@ -136,7 +136,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // Parks the table header together with a list copy of the details. On failure nothing
             // else happens and the screen keeps its dishes.
-            var result = posBusiness.RegisterOrder(CurrentTable.tmp, DetailList.ToList());
+            var result = saleMasterBusiness.RegisterOrder(CurrentTable.tmp, DetailList.ToList());
             if (result.Success)
             {
                 var bill = (t_sale_master)result.Data;
@@ -162,7 +162,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 // Each selected parked order is folded into the current saleid. Only the merges
                 // that succeed are logged, and the loop goes on after a failure.
-                if (posBusiness.TakeBill(CurrentTable.tmp.saleid, item.saleid))
+                if (saleMasterBusiness.TakeBill(CurrentTable.tmp.saleid, item.saleid))
                 {
                     Log4NetService.NotesToFile("取菜覆盖:" + item.saleid + "->" + CurrentTable.tmp.saleid);
                 }
@@ -170,8 +170,8 @@ namespace DravaTro.ViewModel.PosManage
 
             // Details and their cook lines are read back from the database for the current saleid,
             // because the merge above happened there and not in memory.
-            var dbDetailList = saleBusiness.GetSaleDetailList(CurrentTable.tmp.saleid);
-            var dbDetailCookList = saleBusiness.GetSaleDetailCookList(CurrentTable.tmp.saleid);
+            var dbDetailList = saleDetailBusiness.GetSaleDetailList(CurrentTable.tmp.saleid);
+            var dbDetailCookList = saleDetailBusiness.GetSaleDetailCookList(CurrentTable.tmp.saleid);
 
             if (dbDetailList == null || dbDetailList.Count <= 0)
             {
@@ -190,7 +190,7 @@ namespace DravaTro.ViewModel.PosManage
                 item.createid = CommBusiness.systemParam.SysUserModel.userid;
                 item.createname = CommBusiness.systemParam.SysUserModel.name;
                 item.createtime = CommBusiness.GetNowMilliSecond();
-                item.ProductInfo = orderBusiness.GetDetailProductInfo(item);
+                item.ProductInfo = saleDetailTmpBusiness.GetDetailProductInfo(item);
                 // A cook line belongs to a detail only when its detailid equals the detail's gid
                 // and its productid equals the detail's productid. Lines with blank detailid or
                 // productid are never attached.
@@ -208,7 +208,7 @@ namespace DravaTro.ViewModel.PosManage
             //加载会员信息
             if (!string.IsNullOrWhiteSpace(window.vm.SelectedMaster.vipid))
             {
-                var vip = pmBusiness.GetMemberInfo(window.vm.SelectedMaster.vipid);
+                var vip = apiMemberBusiness.GetMemberInfo(window.vm.SelectedMaster.vipid);
                 if (vip != null)
                 {
                     SetMemberInfo(vip);
@@ -386,7 +386,7 @@ namespace DravaTro.ViewModel.PosManage
             // shown, so the displayed balance updates.
             if (Member != null && Member.vipid.Equals(vip.vipid))
             {
-                Member = pmBusiness.GetMemberInfo(vip.vipid);
+                Member = apiMemberBusiness.GetMemberInfo(vip.vipid);
             }
         }
 
@@ -394,7 +394,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The quick-cook panel is never built while AI ordering is on, or outside the
             // FastFoodFlag 1 mode.
-            if (CommBusiness.aiPosParam.OpenFlag == AIPosOpenFlag.开启智能点单.Value() ||
+            if (CommBusiness.aiPosParam.OpenFlag == "1" ||
                 FastFoodFlag != 1)
             {
                 return;

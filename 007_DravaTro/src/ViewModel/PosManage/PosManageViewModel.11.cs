@@ -47,7 +47,7 @@ namespace DravaTro.ViewModel.PosManage
                 // Every assignment runs the check, even when the same line is assigned again.
                 selectDetail = value;
                 this.RaisePropertyChanged(() => CurrentDetail);
-                CeheckDetailOperFlag();//选择菜品判断是否允许操作
+                RefreshButtonContent();//选择菜品判断是否允许操作
             }
         }
         /// <summary>
@@ -197,7 +197,7 @@ namespace DravaTro.ViewModel.PosManage
             set
             {
                 _isPaying = value;
-                ControlOperType(value);
+                AIPaySwitch(value);
             }
         }
 
@@ -690,8 +690,8 @@ namespace DravaTro.ViewModel.PosManage
         private bool IsCurrentTopType(t_bi_typeDto type)
         {
             // The match is on typeid alone, so two type objects with the same id count as the
-            // current top type. myskHadUjv must be non-null when this is called.
-            return type.typeid == myskHadUjv.typeid;
+            // current top type. lastSelectProductType must be non-null when this is called.
+            return type.typeid == lastSelectProductType.typeid;
         }
 
         /// <summary>
@@ -701,7 +701,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The result goes through the Member setter, which also refreshes the login button
             // caption. CurrentTable and its tmp record must both be set.
-            Member = zKRypPyAur.GetMemberInfo(CurrentTable.tmp.vipid);
+            Member = apiMemberBusiness.GetMemberInfo(CurrentTable.tmp.vipid);
         }
 
         private bool IsReturnOfCurrentDetail(t_sale_detail_tmpDto detail)

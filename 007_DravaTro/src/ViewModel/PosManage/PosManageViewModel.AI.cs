@@ -184,7 +184,7 @@ namespace DravaTro.ViewModel.PosManage
                 if (BindProductTypeList.Count > 0)
                 {
                     SelectProductType = BindProductTypeList[0]; 
-                    GetPagingProductList();
+                    RefreshProductList();
                 }
                
             }
@@ -256,7 +256,7 @@ namespace DravaTro.ViewModel.PosManage
 
         /// <summary>
         /// Fits a grid of 120×115 cells into the left pane and stores rows × columns as
-        /// _AIStudyProductPageSize. Item sizes go to XamlBindingHelper.
+        /// productPageSize. Item sizes go to XamlBindingHelper.
         /// </summary>
         public void InitStudyProductPageSize()
         {
@@ -281,7 +281,7 @@ namespace DravaTro.ViewModel.PosManage
             // before dividing, so the items fill the pane exactly.
             XamlBindingHelper.ProductListItemWidth = ((width - column * 9 - 10) / (column));
             XamlBindingHelper.ProductListItemHeight = ((height - row * 9 - 20) / (row));
-            _AIStudyProductPageSize = row * column;
+            productPageSize = row * column;
 
         }
 
@@ -474,7 +474,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // Every accepted food writes a normal-order log entry and recalculates the table
             // totals before the customer display updates.
-            LogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.正常点菜, CurrentTable.tmp, detail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.正常点菜, CurrentTable.tmp, detail));
             CalcMasterTotal();
             // DisplayShowAmtType "0" shows the unit price and "1" the table total. Any other value
             // shows this line's amount.
@@ -583,13 +583,13 @@ namespace DravaTro.ViewModel.PosManage
             // selecting any other product does nothing here.
             if (SelectProduct.productid == Constants.UpPageFlag)
             {
-                P_UpPage();
+                ActionProductUp();
                 return;
             }
 
             if (SelectProduct.productid == Constants.DownPageFlag)
             {
-                P_DownPage();
+                ActionProductDown();
                 return;
             }
         }
@@ -681,7 +681,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             get { return selectProductType; }
             // Changing the category only notifies; it does not reload the products, which callers
-            // do with GetPagingProductList.
+            // do with RefreshProductList.
             set
             {
                 selectProductType = value;
@@ -805,7 +805,7 @@ namespace DravaTro.ViewModel.PosManage
                 bindDetailList = value;
                 // Before notifying, the setter rebuilds the line display from the new list, the
                 // current settlement info and the current table.
-                SetDetailLine(value, SettleAmtInfo, CurrentTable);
+                RefreshSecondaryScreen(value, SettleAmtInfo, CurrentTable);
                 RaisePropertyChanged(() => BindDetailList);
             }
         }

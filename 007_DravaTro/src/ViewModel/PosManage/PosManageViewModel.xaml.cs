@@ -74,7 +74,7 @@ namespace DravaTro.ViewModel.PosManage
             // Applies only outside fast-food mode (FastFoodFlag 0) with auto commit on. The inner
             // test also includes OPTTYPE_TABLEORDERED, so one row of that type is enough to refuse
             // the discount.
-            if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
                 {
@@ -155,7 +155,7 @@ namespace DravaTro.ViewModel.PosManage
             DetailLogCommit(CurrentDetail, 7);
 
             // 整单优惠 自动点单完成上下单
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 // With auto commit on, a CommitNew(false) result above zero shows a three-second
                 // success message; any other result shows nothing.
@@ -195,13 +195,13 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                // Rows with id 0 cannot be returned, and a negative CheckDetailState result also
+                // Rows with id 0 cannot be returned, and a negative CheckDetailRefund result also
                 // aborts before any change.
                 if (CurrentDetail.id == 0)
                 {
                     return;
                 }
-                if (CheckDetailState(CurrentDetail) < 0)
+                if (PosManageHelper.CheckDetailRefund(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -338,7 +338,7 @@ namespace DravaTro.ViewModel.PosManage
                     // shows success, and any other result switches to the new-checked view.
                     // Without auto commit, a reversal is confirmed through
                     // ActionReturnOnlyConfrim, while a normal return only switches views.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
                     {
                         if (CommitNew(true) > 0)
                         {
@@ -412,11 +412,11 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // The original row's returned count grows by Qty. Example: qty 3, subqty 1 and Qty 2
-            // give subqty 3; qty is then not above subqty, so hangflag is reset to Free.
+            // give subqty 3; qty is then not above subqty, so hangflag is reset to 0 (free).
             detail.subqty += Qty;
             if (detail.qty <= detail.subqty)
             {
-                detail.hangflag = (int)EnumHangFlag.Free;
+                detail.hangflag = 0;
             }
 
             Log4NetService.NotesToFile($"退菜{detail.productname}pcs{Qty}({ReturnReason})");
@@ -522,7 +522,7 @@ namespace DravaTro.ViewModel.PosManage
             // Totals are recomputed once after all refunds. Without auto commit, or when CommitNew
             // fails, the view switches to the new-checked list.
             CalcMasterTotal();
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (CommitNew(true) > 0)
                 {
@@ -544,7 +544,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Holding needs unsaved changes, and is refused while any row has shisongid 0 and
             // oprtype OPTTYPE_TABLEORDERED.
-            if (!DetailNewHasChanged())
+            if (!HasNewDetail())
             {
                 CMessageBox.Show(ConstantMessages.EmptyNewDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -603,7 +603,7 @@ namespace DravaTro.ViewModel.PosManage
                 CMessageBox.Show("没有可叫起的菜品", CMessageBoxIcon.Warning);
                 return;
             }
-            if (DetailNewHasChanged())
+            if (HasNewDetail())
             {
                 CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -630,7 +630,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // With auto commit, CommitNew(true) runs, but TableCommit is not called here as it is
             // in the refund paths; a failed commit shows nothing.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (CommitNew(true) > 0)
                 {

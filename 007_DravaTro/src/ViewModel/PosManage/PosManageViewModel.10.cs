@@ -6,7 +6,7 @@
  * time-promotion items under one new parent line. The quick-cook panel reads all cooking options
  * once, pages them with previous and next tiles, and pushes the selected ones onto CurrentDetail.
  * The AI ordering panel state is plain bindable properties, except AIOperType, which also triggers
- * OnAIOperType.
+ * AIPosViewInit.
  */
 namespace DravaTro.ViewModel.PosManage
 {
@@ -639,9 +639,9 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // The combined list is handed to GetCookPrice for CurrentDetail, with true as the last
+            // The combined list is handed to RefreshDetailCook for CurrentDetail, with true as the last
             // argument.
-            this.GetCookPrice(CurrentDetail, cookList, true);
+            this.RefreshDetailCook(CurrentDetail, cookList, true);
         }
         public int AIOperType
         {
@@ -649,12 +649,12 @@ namespace DravaTro.ViewModel.PosManage
             {
                 return this.aiState;
             }
-            // OnAIOperType runs before the change is raised, so its effects on other AI properties
+            // AIPosViewInit runs before the change is raised, so its effects on other AI properties
             // happen before bindings see the new type.
             set
             {
                 this.aiState = value;
-                OnAIOperType();
+                AIPosViewInit();
                 this.RaisePropertyChanged("AIOperType");
             }
         }

@@ -532,7 +532,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Needs confirmation. After a successful clear the product list is refreshed so the
             // tiles show the new counts.
-            var result = CMessageBox.Show("你确定清除全部学习数据吗？", CMessageBoxButton.OKCancle);
+            var result = CMessageBox.Show("你确定清除全部学习数据吗？", CMessageBoxButton.OKCancel);
             if (result!= CMessageBoxResult.OK)
             {
                 return;
@@ -559,7 +559,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             var result =
-                CMessageBox.Show("你确定清除菜品“"+SelectProduct.name+"”，的学习数据吗？", CMessageBoxButton.OKCancle);
+                CMessageBox.Show("你确定清除菜品“"+SelectProduct.name+"”，的学习数据吗？", CMessageBoxButton.OKCancel);
             if (result!= CMessageBoxResult.OK)
             {
                 return;

@@ -2,8 +2,8 @@
  * Holds the bindable state of the point-of-sale ordering screen: the selected order line, the
  * operation input text, button captions, the logged-in member, pay and function button lists and
  * cooking-method choices. Most setters store into a backing field and raise PropertyChanged, and
- * some also start work: choosing a line re-checks which line operations are allowed, typing input
- * can refresh the product list, and changing the paying state calls ControlOperType. Each command
+ * some also start work: choosing a line refreshes the line-operation captions, typing input
+ * can refresh the product list, and changing the paying state calls AIPaySwitch. Each command
  * property wraps one Action method of the class. The private predicates compare a candidate line
  * with CurrentDetail through onlyid, returnonlyid and combid, so a line must be selected before
  * they are used.
@@ -42,9 +42,9 @@ namespace DravaTro.ViewModel.PosManage
             get { return selectDetail; }
             set
             {
-                // The field is written and the change is announced before CeheckDetailOperFlag
-                // runs, so the operation check reads the new selection through CurrentDetail.
-                // Every assignment runs the check, even when the same line is assigned again.
+                // The field is written and the change is announced before RefreshButtonContent
+                // runs, so the captions read the new selection through CurrentDetail. Every
+                // assignment refreshes them, even when the same line is assigned again.
                 selectDetail = value;
                 this.RaisePropertyChanged(() => CurrentDetail);
                 RefreshButtonContent();//选择菜品判断是否允许操作
@@ -188,7 +188,7 @@ namespace DravaTro.ViewModel.PosManage
 
         /// <summary>
         /// The setter raises no PropertyChanged, so bindings do not see this value change. It calls
-        /// ControlOperType with the new value on every assignment, including when the value is
+        /// AIPaySwitch with the new value on every assignment, including when the value is
         /// unchanged.
         /// </summary>
         public bool isPaying

@@ -43,9 +43,9 @@ namespace DravaTro.ViewModel.PosManage
             //迷你版本直接打印退菜单
             if (CommBusiness.systemParam.StoreInfo.miniverflag == 2)
             {
-                // Nothing is printed when the table id is blank or equals the integer string of
-                // either PosSaleOperateEnum value compared here.
-                if (!string.IsNullOrWhiteSpace(table.tmp.tableid) && table.tmp.tableid != ((int)PosSaleOperateEnum.快餐模式).ToString() && table.tmp.tableid != ((int)PosSaleOperateEnum.并台模式).ToString())
+                // Nothing is printed when the table id is blank or is one of the two TabIndex
+                // constants, the ids the reservation screen's ticket rule skips as well.
+                if (!string.IsNullOrWhiteSpace(table.tmp.tableid) && table.tmp.tableid != Constants.TabIndexValue && table.tmp.tableid != Constants.TabIndexValueTogo)
                 {
                     // DetailOrderCheckedFlag chooses the filter. When it is 1, every line with
                     // isPrint 0 and a positive print total is sent. Otherwise only lines with

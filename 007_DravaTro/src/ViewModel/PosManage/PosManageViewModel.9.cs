@@ -653,9 +653,9 @@ namespace DravaTro.ViewModel.PosManage
             {
                 TableOrderSuccessFunc();
             }
-            if (dealTableSuccess != null)
+            if (goBackAction != null)
             {
-                dealTableSuccess();
+                goBackAction();
             }
         }
         #endregion 完成点菜

@@ -4,7 +4,7 @@
  * order's dishes for the kitchen. Each action checks its preconditions and shows a dialog. It then
  * changes the shared DetailList rows (subqty, hangflag, callflag, prnretflag), recalculates totals
  * with CalcMasterTotal and, when orderDishesParam.tableOrderedAutoCommit is 1, commits through
- * CommitNew. Refunds always go through DetailListReturn2, which appends a new refund row and
+ * SaveTableOrder. Refunds always go through DetailListReturn2, which appends a new refund row and
  * raises subqty on the original row; combo rows also go through ReturnSubCombDetail. TableHang
  * toggles tableHangFlag, so the same command alternately holds and releases rows with id 0, while
  * TableCall acts only on rows with a nonzero id.
@@ -157,9 +157,9 @@ namespace DravaTro.ViewModel.PosManage
             // 整单优惠 自动点单完成上下单
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                // With auto commit on, a CommitNew(false) result above zero shows a three-second
+                // With auto commit on, a SaveTableOrder(false) result above zero shows a three-second
                 // success message; any other result shows nothing.
-                if (CommitNew(false) > 0)
+                if (SaveTableOrder(false) > 0)
                 {
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
                 }
@@ -334,13 +334,13 @@ namespace DravaTro.ViewModel.PosManage
                         CalcMasterTotal();
                     }
 
-                    // With auto commit, a CommitNew(true) result above zero commits the table and
+                    // With auto commit, a SaveTableOrder(true) result above zero commits the table and
                     // shows success, and any other result switches to the new-checked view.
                     // Without auto commit, a reversal is confirmed through
                     // ActionReturnOnlyConfrim, while a normal return only switches views.
                     if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
                     {
-                        if (CommitNew(true) > 0)
+                        if (SaveTableOrder(true) > 0)
                         {
                             TableCommit();
                             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
@@ -492,9 +492,10 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             // The dialog's print choice is set on each refunded row, but the global
-            // ReturnDishPrintFlag comes from parameter FrmParam_0052_0027, not from the dialog.
+            // ReturnDishPrintFlag comes from parameter bi_flag_return_dish_print (as the return dialog
+            // reads it), not from the dialog.
             bool printFlag = (returnDishWindow.DataContext as PosReturnDishByTableViewModel).PrintFlag;
-            CommBusiness.ReturnDishPrintFlag = CommBusiness.GetParameterValue(FrmParam.FrmParam_0052_0027);
+            CommBusiness.ReturnDishPrintFlag = CommBusiness.GetParameterValue("bi_flag_return_dish_print", "");
 
             Log4NetService.NotesToFile($"批量退款菜品数{returnDishWindow.vm.ReturnList?.Count}");
             foreach (var item in returnDishWindow.vm.ReturnList)
@@ -519,12 +520,12 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // Totals are recomputed once after all refunds. Without auto commit, or when CommitNew
+            // Totals are recomputed once after all refunds. Without auto commit, or when SaveTableOrder
             // fails, the view switches to the new-checked list.
             CalcMasterTotal();
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                if (CommitNew(true) > 0)
+                if (SaveTableOrder(true) > 0)
                 {
                     TableCommit();
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
@@ -628,11 +629,11 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // With auto commit, CommitNew(true) runs, but TableCommit is not called here as it is
+            // With auto commit, SaveTableOrder(true) runs, but TableCommit is not called here as it is
             // in the refund paths; a failed commit shows nothing.
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                if (CommitNew(true) > 0)
+                if (SaveTableOrder(true) > 0)
                 {
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
                 }

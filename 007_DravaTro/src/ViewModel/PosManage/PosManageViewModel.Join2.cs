@@ -1,14 +1,12 @@
 /*
  * Members the order sections (.9 to .12, .AI, .xaml) call and no built section holds, brought over
- * from the other versions of this class: the switch to saved lines and the new-line check (from the
- * reservation screen's view model) and the AI pay switch (from .7.3; 0 stops and 1 resumes
- * matching, as in the AI section). Hurry and RefreshButtonContent stand in PosManageViewModel.Join.cs.
+ * from the other versions of this class: the switch to saved lines (from the reservation screen's
+ * view model) and the AI pay switch (from .7.3; 0 stops and 1 resumes matching, as in the AI
+ * section). Hurry and RefreshButtonContent stand in PosManageViewModel.Join.cs.
  */
 using System.Linq;
 using ComBusinessLayer.AIBusiness;
 using DravaTro.ViewModelHelper;
-using Models.DtoModels;
-using SeviceLayer;
 
 namespace DravaTro.ViewModel.PosManage
 {
@@ -22,18 +20,6 @@ namespace DravaTro.ViewModel.PosManage
             DetailOrderCheckedFlag = 1;
             // Shows only saved lines, those with id above 0.
             BindDetailList = DetailList.FindAll(c => c.id > 0).ToObservableCollection();
-        }
-
-        /// <summary>
-        /// 是否存在新点菜
-        /// </summary>
-        private bool HasNewDetail()
-        {
-            if (DetailList.Any(c => c.id == 0))
-            {
-                return true;
-            }
-            return false;
         }
 
         /// <summary>

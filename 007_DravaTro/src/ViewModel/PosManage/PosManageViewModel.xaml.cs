@@ -545,7 +545,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Holding needs unsaved changes, and is refused while any row has shisongid 0 and
             // oprtype OPTTYPE_TABLEORDERED.
-            if (!HasNewDetail())
+            if (!CheckHavingCook())
             {
                 CMessageBox.Show(ConstantMessages.EmptyNewDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -604,7 +604,7 @@ namespace DravaTro.ViewModel.PosManage
                 CMessageBox.Show("没有可叫起的菜品", CMessageBoxIcon.Warning);
                 return;
             }
-            if (HasNewDetail())
+            if (CheckHavingCook())
             {
                 CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                 return;

@@ -122,13 +122,13 @@ namespace DravaTro.ViewModel.PosManage
         {
             t_sale_master_tmpDto table = CurrentTable.tmp.DeepClone();
             // If the sale master already exists in the database, the order cannot be parked as a
-            // new one. The user is told to reopen the table, and the model is refreshed with
-            // false.
+            // new one. The user is told to reopen the table, and the screen is cleared through
+            // ActionCommonAfterPay with false.
             if (saleMasterBusiness.QuerySaleMaster(table.saleid) != null)
             {
                 Log4NetService.NotesToFile("桌台登记修改");
                 CMessageBox.ShowOK(ConstantMessages.NeedReopenTablePosSale, "", 3);
-                RefreshPosModel(false);
+                ActionCommonAfterPay(false);
                 return;
             }
 
@@ -141,7 +141,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 var bill = (t_sale_master)result.Data;
                 Log4NetService.NotesToFile($"挂菜操作={bill.billno}-{bill.saleid}-{bill.amt}-{DetailList.Count()}道");
-                RefreshPosModel(true);
+                ActionCommonAfterPay(true);
             }
         }
 

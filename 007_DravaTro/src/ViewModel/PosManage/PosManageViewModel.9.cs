@@ -60,9 +60,9 @@ namespace DravaTro.ViewModel.PosManage
                         CommBusiness.CommAccuWeight = 0;
                     }
                     var autogetDetail = detail;
-                    // When WeightAuto equals DeleteDatasTips the operator confirms the weight in
+                    // When WeightAuto is "0" the operator confirms the weight in
                     // HandGetWeightView; any other value goes to automatic polling below.
-                    if (CommBusiness.digitalScaleParam.WeightAuto == CoderRevisionIData.DeleteDatasTips)
+                    if (CommBusiness.digitalScaleParam.WeightAuto == "0")
                     {
                         Log4NetService.NotesToFile("称重-手动获取重量");
                         CurrWeightData.monitorflag = 0;
@@ -113,9 +113,9 @@ namespace DravaTro.ViewModel.PosManage
                         // through to the dialog below.
                         for (int i = 0; i < 3; i++)
                         {
-                            // ElecInitDLL equal to StatusSureTips reads through the device DLL;
+                            // ElecInitDLL "1" reads through the device DLL;
                             // otherwise the globally kept current weight is used.
-                            if (CommBusiness.digitalScaleParam.ElecInitDLL == CoderRevisionIData.StatusSureTips)
+                            if (CommBusiness.digitalScaleParam.ElecInitDLL == "1")
                             {
                                 StartWeightVal = digitalScaleBusiness.ElecGetWeightDll().ProductsWeight;
                             }
@@ -151,11 +151,11 @@ namespace DravaTro.ViewModel.PosManage
                                                       autogetDetail.qty);
                             }
 
-                            // With WeightAdd equal to StatusSureTips, qty becomes the increase and
+                            // With WeightAdd "1", qty becomes the increase and
                             // the accumulator moves up. Example: AccuWeight 0.50 and a reading of
                             // 0.80 give qty 0.30 and AccuWeight 0.80, mirrored to
                             // CommBusiness.CommAccuWeight.
-                            if (CommBusiness.digitalScaleParam.WeightAdd == CoderRevisionIData.StatusSureTips)
+                            if (CommBusiness.digitalScaleParam.WeightAdd == "1")
                             {
                                 autogetDetail.qty = StartWeightVal - AccuWeight;
                                 AccuWeight = StartWeightVal;
@@ -166,9 +166,9 @@ namespace DravaTro.ViewModel.PosManage
                         }
                         // Reached when polling did not settle or the reading was not above
                         // AccuWeight; the optional message is followed by the waiting dialog.
-                        if (CommBusiness.digitalScaleParam.AutoWeightTip == CoderRevisionIData.StatusSureTips)
+                        if (CommBusiness.digitalScaleParam.AutoWeightTip == "1")
                         {
-                            CMessageBox.ShowOK(DispatcherFoodsService.BeepOpenIOnAlarm, CheckSizeFactory.SaveData, 2);
+                            CMessageBox.ShowOK("自动获取时秤重有波动，请手动称重商品", "提示", 2);
                         }
 
                         Log4NetService.NotesToFile("称重-自动超时提示手动成功");
@@ -181,7 +181,7 @@ namespace DravaTro.ViewModel.PosManage
                             // The quantity comes from CommBusiness.GlobalCurrWeight after the
                             // dialog closes, not from the dialog's view model.
                             autogetDetail.qty = CommBusiness.GlobalCurrWeight;
-                            if (CommBusiness.digitalScaleParam.WeightAdd == CoderRevisionIData.StatusSureTips)
+                            if (CommBusiness.digitalScaleParam.WeightAdd == "1")
                             {
                                 // Same difference rule as the polled path: qty is the increase
                                 // over AccuWeight, and the accumulator advances to the current
@@ -421,17 +421,17 @@ namespace DravaTro.ViewModel.PosManage
         private void FuncCommand(t_sale_detail_tmpDto detail)
         {
             // In fast-food mode (FastFoodFlag 1) the stock warning is checked only when warncheck
-            // equals StatusSureTips; in the other mode it is always checked. Only a product with
+            // is "1"; in the other mode it is always checked. Only a product with
             // productwarnflag 1 and leftqty at or below zero is refused; a null ProductInfo makes
             // both comparisons false and passes.
             if (FastFoodFlag == 1)
             {
                 //警戒库存
-                if (CommBusiness.orderDishesParam.warncheck == CoderRevisionIData.StatusSureTips)
+                if (CommBusiness.orderDishesParam.warncheck == "1")
                 {
                     if (detail.ProductInfo?.productwarnflag == 1 && detail.ProductInfo?.leftqty <= 0)
                     {
-                        CMessageBox.Show(LacMenuItemService.CashRegisterFlow.WarmingCaption, 3, "");
+                        CMessageBox.Show("库存不足！", 3, "");
                         return;
                     }
                 }
@@ -440,7 +440,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 if (detail.ProductInfo?.productwarnflag == 1 && detail.ProductInfo?.leftqty <= 0)
                 {
-                    CMessageBox.Show(LacMenuItemService.CashRegisterFlow.WarmingCaption1, 3, "");
+                    CMessageBox.Show("库存不足！", 3, "");
                     return;
                 }
             }
@@ -477,7 +477,7 @@ namespace DravaTro.ViewModel.PosManage
                     }
                     else
                     {
-                        CMessageBox.Show($"{LacMenuItemService.CashRegisterFlow.CombPackCapiton}{detail.productname}{LacMenuItemService.CashRegisterFlow.CombPackCapiton1}", 3);
+                        CMessageBox.Show(this.LangSrv.GetResWpfStr("ViewStr_52") + detail.productname + LangMsgUtil.GetResInfoByName("ViewStr_117"), 3);
                         return;
                     }
                 }
@@ -491,9 +491,9 @@ namespace DravaTro.ViewModel.PosManage
             // Finds the most recent line that matches in better, group, product, set, add-on text,
             // step value and name; only such a line can absorb the new quantity.
             var detail2 = DetailList.LastOrDefault(p => p.better == detail.better && p.groupid == detail.groupid && p.productid == detail.productid && p.combid == detail.combid && p.addinfotext == detail.addinfotext && p.ProductInfo.stepvalue == detail.ProductInfo.stepvalue && p.productname == detail.productname);//合并增加plu限制
-            // Merging needs AutoAddQty equal to StatusSureTips, a line that is not a set meal and
+            // Merging needs AutoAddQty "1", a line that is not a set meal and
             // curflag not 1. The merged line is recalculated, but its price is not reloaded.
-            if (CommBusiness.orderDishesParam.AutoAddQty == CoderRevisionIData.StatusSureTips && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && detail2 != null)
+            if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && detail2 != null)
             {
                 detail2.qty += detail.qty;
                 this.CalcDetail(detail2);
@@ -516,14 +516,14 @@ namespace DravaTro.ViewModel.PosManage
             this.orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail, CurrentTable.tmp, detail));
             this.CalcMasterTotal();//主桌头汇总计算
             ShowLastDetail(detail);
-            // DisplayShowAmtType picks what the customer display shows. DeleteDatasTips shows the
-            // unit price, StatusSureTips shows the table amount read after CalcMasterTotal, and
+            // DisplayShowAmtType picks what the customer display shows. "0" shows the
+            // unit price, "1" shows the table amount read after CalcMasterTotal, and
             // anything else shows this line's amount.
-            if (CommBusiness.displayCashboxParam.DisplayShowAmtType == CoderRevisionIData.DeleteDatasTips)
+            if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
                 displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.UnitPrice);
             }
-            else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == CoderRevisionIData.StatusSureTips)
+            else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
                 displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
             }
@@ -576,7 +576,7 @@ namespace DravaTro.ViewModel.PosManage
             // nothing.
             if (!DetailList.Any(p => p.qty > 0) && ischeckmust)
             {
-                if (CMessageBox.Show(SetDatasCaption.Topspeed, "", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
+                if (CMessageBox.Show("没有新增菜品！\r\n" + "确定要下单吗？", "", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
                     return;
                 }
@@ -592,7 +592,7 @@ namespace DravaTro.ViewModel.PosManage
             // table is already Finished or ischeckmust is off.
             if (!warnInfo.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Finished)
             {
-                if (CMessageBox.Show(BillManagerDefaultFormatEnum.CanBindingOrderList + Environment.NewLine + warnInfo.Message, CoderRevisionIData.EffectiveTime, CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
+                if (CMessageBox.Show("不能通过以下检查：" + Environment.NewLine + warnInfo.Message, "确定要下单吗？", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
                     return;
                 }
@@ -603,7 +603,7 @@ namespace DravaTro.ViewModel.PosManage
             tableMasterTmpDto tablemastertmp = ObjectCopierExtensions.DeepClone(CurrentTable);
             if (tablemastertmp.tmp == null || string.IsNullOrWhiteSpace(tablemastertmp.tmp.saleid))
             {
-                CMessageBox.Show(CoderRevisionIData.NoTips, 3, "");
+                CMessageBox.Show("桌台账单号丢失，请重新打开桌台！", 3, "");
                 return;
             }
             if (!UserAuthManageHelper.CheckMenuAuth(CommercialThemeEnum.Save, OwnerWindow))

@@ -43,9 +43,9 @@ namespace DravaTro.ViewModel.PosManage
             //迷你版本直接打印退菜单
             if (CommBusiness.systemParam.StoreInfo.miniverflag == 2)
             {
-                // Nothing is printed when the table id is blank or equals the integer string of
-                // either PosSaleOperateEnum value compared here.
-                if (!string.IsNullOrWhiteSpace(table.tmp.tableid) && table.tmp.tableid != ((int)PosSaleOperateEnum.快餐模式).ToString() && table.tmp.tableid != ((int)PosSaleOperateEnum.并台模式).ToString())
+                // Nothing is printed when the table id is blank or is one of the two TabIndex
+                // constants, the ids the reservation screen's ticket rule skips as well.
+                if (!string.IsNullOrWhiteSpace(table.tmp.tableid) && table.tmp.tableid != Constants.TabIndexValue && table.tmp.tableid != Constants.TabIndexValueTogo)
                 {
                     // DetailOrderCheckedFlag chooses the filter. When it is 1, every line with
                     // isPrint 0 and a positive print total is sent. Otherwise only lines with
@@ -65,7 +65,7 @@ namespace DravaTro.ViewModel.PosManage
                                 object[] o = new object[] { table.tmp, detailList.Where(t => t.isPrint == 0 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList() };
                                 // Element 0 of o is the table record and element 1 is the detail
                                 // list; the other model arguments are passed as null.
-                                this.PrintAllTicketInfoFunc.PrintAllTicketInfo((PrnSendModel)null, 15, (t_printer_kitchen_setDto)null, (List<PrnTicketInfo>)null, o, 0);
+                                this.prnModelBusiness.PrintAllTicketInfo((PrnSendModel)null, 15, (t_printer_kitchen_setDto)null, (List<PrnTicketInfo>)null, o, 0);
                             }
                         }
                     }
@@ -79,7 +79,7 @@ namespace DravaTro.ViewModel.PosManage
                             if (detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).Count() > 0)
                             {
                                 object[] o = new object[] { table.tmp, detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList()};
-                                this.PrintAllTicketInfoFunc.PrintAllTicketInfo((PrnSendModel)null, 15, (t_printer_kitchen_setDto)null, (List<PrnTicketInfo>)null, o, 0);
+                                this.prnModelBusiness.PrintAllTicketInfo((PrnSendModel)null, 15, (t_printer_kitchen_setDto)null, (List<PrnTicketInfo>)null, o, 0);
                             }
                         }
                     }

@@ -4,7 +4,7 @@
  * order's dishes for the kitchen. Each action checks its preconditions and shows a dialog. It then
  * changes the shared DetailList rows (subqty, hangflag, callflag, prnretflag), recalculates totals
  * with CalcMasterTotal and, when orderDishesParam.tableOrderedAutoCommit is 1, commits through
- * CommitNew. Refunds always go through DetailListReturn2, which appends a new refund row and
+ * SaveTableOrder. Refunds always go through DetailListReturn2, which appends a new refund row and
  * raises subqty on the original row; combo rows also go through ReturnSubCombDetail. TableHang
  * toggles tableHangFlag, so the same command alternately holds and releases rows with id 0, while
  * TableCall acts only on rows with a nonzero id.
@@ -74,7 +74,7 @@ namespace DravaTro.ViewModel.PosManage
             // Applies only outside fast-food mode (FastFoodFlag 0) with auto commit on. The inner
             // test also includes OPTTYPE_TABLEORDERED, so one row of that type is enough to refuse
             // the discount.
-            if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
                 {
@@ -155,11 +155,11 @@ namespace DravaTro.ViewModel.PosManage
             DetailLogCommit(CurrentDetail, 7);
 
             // 整单优惠 自动点单完成上下单
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                // With auto commit on, a CommitNew(false) result above zero shows a three-second
+                // With auto commit on, a SaveTableOrder(false) result above zero shows a three-second
                 // success message; any other result shows nothing.
-                if (CommitNew(false) > 0)
+                if (SaveTableOrder(false) > 0)
                 {
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
                 }
@@ -195,13 +195,13 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                // Rows with id 0 cannot be returned, and a negative CheckDetailState result also
+                // Rows with id 0 cannot be returned, and a negative CheckDetailRefund result also
                 // aborts before any change.
                 if (CurrentDetail.id == 0)
                 {
                     return;
                 }
-                if (CheckDetailState(CurrentDetail) < 0)
+                if (PosManageHelper.CheckDetailRefund(CurrentDetail) < 0)
                 {
                     return;
                 }
@@ -334,13 +334,13 @@ namespace DravaTro.ViewModel.PosManage
                         CalcMasterTotal();
                     }
 
-                    // With auto commit, a CommitNew(true) result above zero commits the table and
+                    // With auto commit, a SaveTableOrder(true) result above zero commits the table and
                     // shows success, and any other result switches to the new-checked view.
                     // Without auto commit, a reversal is confirmed through
                     // ActionReturnOnlyConfrim, while a normal return only switches views.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
                     {
-                        if (CommitNew(true) > 0)
+                        if (SaveTableOrder(true) > 0)
                         {
                             TableCommit();
                             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
@@ -412,11 +412,11 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // The original row's returned count grows by Qty. Example: qty 3, subqty 1 and Qty 2
-            // give subqty 3; qty is then not above subqty, so hangflag is reset to Free.
+            // give subqty 3; qty is then not above subqty, so hangflag is reset to 0 (free).
             detail.subqty += Qty;
             if (detail.qty <= detail.subqty)
             {
-                detail.hangflag = (int)EnumHangFlag.Free;
+                detail.hangflag = 0;
             }
 
             Log4NetService.NotesToFile($"退菜{detail.productname}pcs{Qty}({ReturnReason})");
@@ -492,9 +492,10 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             // The dialog's print choice is set on each refunded row, but the global
-            // ReturnDishPrintFlag comes from parameter FrmParam_0052_0027, not from the dialog.
+            // ReturnDishPrintFlag comes from parameter bi_flag_return_dish_print (as the return dialog
+            // reads it), not from the dialog.
             bool printFlag = (returnDishWindow.DataContext as PosReturnDishByTableViewModel).PrintFlag;
-            CommBusiness.ReturnDishPrintFlag = CommBusiness.GetParameterValue(FrmParam.FrmParam_0052_0027);
+            CommBusiness.ReturnDishPrintFlag = CommBusiness.GetParameterValue("bi_flag_return_dish_print", "");
 
             Log4NetService.NotesToFile($"批量退款菜品数{returnDishWindow.vm.ReturnList?.Count}");
             foreach (var item in returnDishWindow.vm.ReturnList)
@@ -519,12 +520,12 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // Totals are recomputed once after all refunds. Without auto commit, or when CommitNew
+            // Totals are recomputed once after all refunds. Without auto commit, or when SaveTableOrder
             // fails, the view switches to the new-checked list.
             CalcMasterTotal();
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                if (CommitNew(true) > 0)
+                if (SaveTableOrder(true) > 0)
                 {
                     TableCommit();
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
@@ -544,7 +545,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Holding needs unsaved changes, and is refused while any row has shisongid 0 and
             // oprtype OPTTYPE_TABLEORDERED.
-            if (!DetailNewHasChanged())
+            if (!CheckHavingCook())
             {
                 CMessageBox.Show(ConstantMessages.EmptyNewDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -603,7 +604,7 @@ namespace DravaTro.ViewModel.PosManage
                 CMessageBox.Show("没有可叫起的菜品", CMessageBoxIcon.Warning);
                 return;
             }
-            if (DetailNewHasChanged())
+            if (CheckHavingCook())
             {
                 CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -628,11 +629,11 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // With auto commit, CommitNew(true) runs, but TableCommit is not called here as it is
+            // With auto commit, SaveTableOrder(true) runs, but TableCommit is not called here as it is
             // in the refund paths; a failed commit shows nothing.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                if (CommitNew(true) > 0)
+                if (SaveTableOrder(true) > 0)
                 {
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
                 }

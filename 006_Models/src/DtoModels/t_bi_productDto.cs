@@ -518,5 +518,11 @@ namespace Models.DtoModels
         /// Defaults to 0, so a newly created record counts as sold directly until this is set to 1.
         /// </summary>
         private int m_directsaleflag;
+        /// <summary>
+        /// Read by the POS view model: step value the merge of lines compares, and the flag that
+        /// asks for several items at once.
+        /// </summary>
+        public decimal stepvalue { get; set; }
+        public int forceManyItemFlag { get; set; }
     }
 }

@@ -493,5 +493,10 @@ namespace Models.DtoModels
                 RaisePropertyChanged(nameof(mustviewDisplaydesc));
             }
         }
+
+        /// <summary>
+        /// Quantity the rule asks for, compared with the ordered quantity of its products.
+        /// </summary>
+        public int num { get; set; }
     }
 }

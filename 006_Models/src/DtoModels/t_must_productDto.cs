@@ -52,5 +52,9 @@ namespace Models.DtoModels
             }
             get { return _inputqty; }
         }
+        /// <summary>
+        /// Quantity ordered of the product, summed against the rule's num.
+        /// </summary>
+        public decimal orderqty { get; set; }
     }
 }

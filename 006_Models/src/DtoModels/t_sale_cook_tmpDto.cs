@@ -54,5 +54,10 @@ namespace Models.DtoModels {
 
 
         public string cookonlyid { get; set; }
+
+        /// <summary>
+        /// Same flag as t_product_cookDto.editqtyflag, read by the POS view model on the cooks of a line.
+        /// </summary>
+        public int editqtyflag { get; set; }
     }
 }

@@ -684,6 +684,101 @@ namespace Models.DtoModels
         private int _tpsuitdishflag;
         public int tpsuitdishflag { get { return _tpsuitdishflag; }  set { _tpsuitdishflag = value; }  }
 
+
+        // Read by the POS view model (merging, printing, serving state); no column of the table holds them.
+        private int _added;
+        public int added { get { return _added; }  set { _added = value; }  }
+        
+        private int _isPrint;
+        public int isPrint { get { return _isPrint; }  set { _isPrint = value; }  }
+        
+        private decimal _producedprintqty;
+        public decimal producedprintqty { get { return _producedprintqty; }  set { _producedprintqty = value; }  }
+        
+        private decimal _taskprintqty;
+        public decimal taskprintqty { get { return _taskprintqty; }  set { _taskprintqty = value; }  }
+        
+        private decimal _packetprintqty;
+        public decimal packetprintqty { get { return _packetprintqty; }  set { _packetprintqty = value; }  }
+        
+        private decimal _printqty;
+        public decimal printqty { get { return _printqty; }  set { _printqty = value; }  }
+        
+        private int _wtbackflag;
+        public int wtbackflag { get { return _wtbackflag; }  set { _wtbackflag = value; }  }
+        
+        private bool _iscancel;
+        public bool iscancel { get { return _iscancel; }  set { _iscancel = value; }  }
+        
+        private int _state;
+        public int state { get { return _state; }  set { _state = value; }  }
+        
+        private int _changeprice;
+        public int changeprice { get { return _changeprice; }  set { _changeprice = value; }  }
+        
+        private int _isdaycook;
+        public int isdaycook { get { return _isdaycook; }  set { _isdaycook = value; }  }
+        
+        private int _selflag;
+        public int selflag { get { return _selflag; }  set { _selflag = value; }  }
+        
+        private int _tagdetailid;
+        public int tagdetailid { get { return _tagdetailid; }  set { _tagdetailid = value; }  }
+        
+        private int _tagtype;
+        public int tagtype { get { return _tagtype; }  set { _tagtype = value; }  }
+        
+        private int _pcflag;
+        public int pcflag { get { return _pcflag; }  set { _pcflag = value; }  }
+        
+        private string _pid;
+        public string pid { get { return _pid; }  set { _pid = value; }  }
+        
+        private int _deleteflag;
+        public int deleteflag { get { return _deleteflag; }  set { _deleteflag = value; }  }
+        
+        private int _pricesource;
+        public int pricesource { get { return _pricesource; }  set { _pricesource = value; }  }
+        
+        private string _better;
+        public string better { get { return _better; }  set { _better = value; }  }
+        
+        private string _groupid;
+        public string groupid { get { return _groupid; }  set { _groupid = value; }  }
+        
+        private string _addinfotext;
+        public string addinfotext { get { return _addinfotext; }  set { _addinfotext = value; }  }
+        
+        private string _normal;
+        public string normal { get { return _normal; }  set { _normal = value; }  }
+        
+        private int _refundorder;
+        public int refundorder { get { return _refundorder; }  set { _refundorder = value; }  }
+        
+        private int _specialflag;
+        public int specialflag { get { return _specialflag; }  set { _specialflag = value; }  }
+        
+        private int _deleteid;
+        public int deleteid { get { return _deleteid; }  set { _deleteid = value; }  }
+        
+        private string _upid;
+        public string upid { get { return _upid; }  set { _upid = value; }  }
+        
+        private decimal _paycash;
+        public decimal paycash { get { return _paycash; }  set { _paycash = value; }  }
+        
+        private decimal _paychange;
+        public decimal paychange { get { return _paychange; }  set { _paychange = value; }  }
+        
+        private string _tpid;
+        public string tpid { get { return _tpid; }  set { _tpid = value; }  }
+        
+        private int _shisongid;
+        public int shisongid { get { return _shisongid; }  set { _shisongid = value; }  }
+        
+        private string _ptype_sn;
+        public string ptype_sn { get { return _ptype_sn; }  set { _ptype_sn = value; }  }
+        
         #endregion
         
     }

@@ -45,5 +45,9 @@ namespace Models.DtoModels.Setting
         private string _commandname;
 
         public string commandname { get { return _commandname; } set { _commandname = value; } }
+
+        private int _menusort;
+
+        public int menusort { get { return _menusort; } set { _menusort = value; } }
     }
 }

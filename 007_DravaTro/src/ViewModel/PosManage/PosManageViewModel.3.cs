@@ -691,7 +691,7 @@ namespace DravaTro.ViewModel.PosManage
             foreach (var defCook in cookDtoList)
             {
 
-                t_sale_cook_tmpDto dishesCookDto = detailDto.cooklist.FirstOrDefault(x => x.ptype == defCook.ptype && x.pid == defCook.pid);
+                t_sale_cook_tmpDto dishesCookDto = detailDto.cooklist.FirstOrDefault(x => x.ptype == defCook.ptype && x.code == defCook.cookcode);
                 if (dishesCookDto == null)
                 {
 

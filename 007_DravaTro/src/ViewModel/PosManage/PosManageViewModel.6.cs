@@ -93,9 +93,9 @@ namespace DravaTro.ViewModel.PosManage
             var maxseq = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
             // Rows with forceManyItemFlag 1 are submitted at the product's list price with their
             // make method cleared, whatever was chosen on screen.
-            if (detailList.Any(it => it.product.forceManyItemFlag == 1))
+            if (detailList.Any(it => it.ProductInfo.forceManyItemFlag == 1))
             {
-                detailList.Where(it => it.product.forceManyItemFlag == 1).ToList().ForEach(it =>
+                detailList.Where(it => it.ProductInfo.forceManyItemFlag == 1).ToList().ForEach(it =>
                 {
                     it.MakeMethod = "";
                     it.makemethodnum = 0;
@@ -145,7 +145,7 @@ namespace DravaTro.ViewModel.PosManage
                     // dishes are ordered once per joined table.
                     cloneuniondetail.qty = cloneuniondetail.qty * uniontables;
                 }
-                if (!PosManageHelper.CheckProductWarn(cloneuniondetailList.Where(it => it.printstatus == 0).ToList()).Success)
+                if (!PosManageHelper.CheckProductWarn(cloneuniondetailList.Where(it => it.printflag == 0).ToList()).Success)
                     return;
 
                 // A negative result aborts before any log is added, so failed joined orders are
@@ -162,7 +162,7 @@ namespace DravaTro.ViewModel.PosManage
                 // (printstatus 0), as in the joined branch.
                 SeviceLayer.Log4NetService.NotesToFile("单桌" + table.name + ",,允许联卖");
 
-                if (!PosManageHelper.CheckProductWarn(detailList.Where(it => it.printstatus == 0).ToList()).Success)
+                if (!PosManageHelper.CheckProductWarn(detailList.Where(it => it.printflag == 0).ToList()).Success)
                     return;
                 // Both print flags are set on the copy before saving, so the saved master carries
                 // them.
@@ -213,10 +213,10 @@ namespace DravaTro.ViewModel.PosManage
             var detailList = ObjectCopierExtensions.DeepClone(DetailList);
             // Unlike ActionOrder, seq is overwritten here only for forced multi-item rows, and
             // updateSeqFlag rows are left as they are.
-            if (detailList.Any(it => it.product.forceManyItemFlag == 1))
+            if (detailList.Any(it => it.ProductInfo.forceManyItemFlag == 1))
             {
                 var maxseq = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
-                detailList.Where(it => it.product.forceManyItemFlag == 1).ToList().ForEach(it =>
+                detailList.Where(it => it.ProductInfo.forceManyItemFlag == 1).ToList().ForEach(it =>
                  {
                      it.seq = maxseq;
                      it.MakeMethod = "";
@@ -228,7 +228,7 @@ namespace DravaTro.ViewModel.PosManage
             SeviceLayer.Log4NetService.NotesToFile("单桌" + table.name + ",,允许联卖");
             // Returning null lets the caller tell a rejected warning check apart from an empty
             // list.
-            if (!PosManageHelper.CheckProductWarn(detailList.Where(it => it.printstatus == 0).ToList()).Success)
+            if (!PosManageHelper.CheckProductWarn(detailList.Where(it => it.printflag == 0).ToList()).Success)
                 return null;
             orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
             UpSaleOrderBusiness.UpOrderLog(orderLogList);
@@ -252,9 +252,9 @@ namespace DravaTro.ViewModel.PosManage
             var maxseq = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
             // Unlike ActionOrder, normalisation is applied directly to the live DetailList, so the
             // screen shows the reset prices and seq values.
-            if (DetailList.Any(it => it.product.forceManyItemFlag == 1))
+            if (DetailList.Any(it => it.ProductInfo.forceManyItemFlag == 1))
             {
-                DetailList.Where(it => it.product.forceManyItemFlag == 1).ToList().ForEach(it =>
+                DetailList.Where(it => it.ProductInfo.forceManyItemFlag == 1).ToList().ForEach(it =>
                 {
                     it.seq = maxseq;
                     it.MakeMethod = "";
@@ -275,7 +275,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             // Warnings are checked after normalisation, so the checked prices and seq values are
             // the ones that get saved.
-            if (!PosManageHelper.CheckProductWarn(DetailList.Where(it => it.printstatus == 0).ToList()).Success)
+            if (!PosManageHelper.CheckProductWarn(DetailList.Where(it => it.printflag == 0).ToList()).Success)
                 return -1;
             // Refund cancellations are replayed only after the warning check passes, so a rejected
             // warning leaves them pending.
@@ -335,7 +335,7 @@ namespace DravaTro.ViewModel.PosManage
                     return;
                 // One printed row blocks the whole deletion, even though DeleteALL would remove
                 // only unsaved rows.
-                if (DetailList.Any(it => it.printstatus == 1))
+                if (DetailList.Any(it => it.printflag == 1))
                 {
                     CMessageBox.Show("已出单菜品不允许删除", 3, "");
                     return;
@@ -492,7 +492,7 @@ namespace DravaTro.ViewModel.PosManage
                         // This last record is written against the live table, so its lastbilltype
                         // stays 1 afterwards. It covers every row already printed (printstatus 1).
                         CurrentTable.tmp.lastbilltype = 1;
-                        printService.SavePrintLog(CurrentTable, DetailList.Where(it => it.printstatus == 1).ToList());
+                        printService.SavePrintLog(CurrentTable, DetailList.Where(it => it.printflag == 1).ToList());
                     }
                     catch { }
                 }

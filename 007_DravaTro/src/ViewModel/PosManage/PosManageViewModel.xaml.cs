@@ -76,11 +76,11 @@ namespace DravaTro.ViewModel.PosManage
             // the discount.
             if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
             {
-                if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
+                if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
                 {
-                    if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED
-                                    || t.oprtype == (int)OrderDishesOptType.OPTTYPE_DETAIL || t.oprtype == (int)OrderDishesOptType.OPTTYPE_COMB
-                                    || t.oprtype == (int)OrderDishesOptType.OPTTYPE_TASTE || t.oprtype == (int)OrderDishesOptType.OPTTYPE_RETURNONLY))
+                    if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED
+                                    || t.opertype == (int)OrderDishesOptType.OPTTYPE_DETAIL || t.opertype == (int)OrderDishesOptType.OPTTYPE_COMB
+                                    || t.opertype == (int)OrderDishesOptType.OPTTYPE_TASTE || t.opertype == (int)OrderDishesOptType.OPTTYPE_RETURNONLY))
                     {
                         CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                         return;
@@ -251,7 +251,7 @@ namespace DravaTro.ViewModel.PosManage
                             {
                                 var 要修改的= DetailList.Where(t =>
                                 (t.onlyid != CurrentDetail.onlyid
-                                  && t.oprtype == 2
+                                  && t.opertype == 2
                                   && t.paycash == 0 && t.paychange == 0
                                   && (t.combid == CurrentDetail.onlyid || t.combgroupid == CurrentDetail.combgroupid))).ToList();
                                 if (要修改的?.Count > 0)
@@ -470,7 +470,7 @@ namespace DravaTro.ViewModel.PosManage
         private void TableRefund()
         {
             // Batch refund is refused while any row has oprtype OPTTYPE_TABLEORDERED.
-            if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
+            if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
             {
                 CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -550,7 +550,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
 
-            if (DetailList.Any(t => t.shisongid == 0 && t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
+            if (DetailList.Any(t => t.shisongid == 0 && t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
             {
                 CMessageBox.Show("不允许整单挂起", CMessageBoxIcon.Warning);
                 return;

@@ -166,7 +166,7 @@ namespace DravaTro.ViewModel.PosManage
             // Merging happens only when auto-add is on and the incoming dish is not a set meal,
             // not market-priced and not the temporary product. Otherwise the dish always becomes a
             // new line.
-            if (CommBusiness.orderDishesParam.AutoAddQty == 1 && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && findNewDetailDto != null && detail.productid != Constants.TempProductID)
+            if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && findNewDetailDto != null && detail.productid != Constants.TempProductID)
             {
                 // The increment is addsellqty when it is positive and the dish is not weighed,
                 // otherwise the incoming qty. Example: existing qty 3 with addsellqty 2 becomes 5.

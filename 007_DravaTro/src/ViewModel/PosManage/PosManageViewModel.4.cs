@@ -228,7 +228,7 @@ namespace DravaTro.ViewModel.PosManage
                 // Saving happens only when tableOrderedAutoCommit is 0 and the line was already
                 // saved; unsaved lines just keep the change in the list. A result above zero from
                 // ej2eeNRavr shows the success message for 3.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                 {
                     if (ej2eeNRavr(false) > 0)
                     {
@@ -343,7 +343,7 @@ namespace DravaTro.ViewModel.PosManage
                 #region 已保存的记录变价后保存
                 // The save rule is the same as for discount: tableOrderedAutoCommit 0 and a line
                 // that was already saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                 {
                     if (ej2eeNRavr(false) > 0)
                     {
@@ -455,7 +455,7 @@ namespace DravaTro.ViewModel.PosManage
 
                         // With tableOrderedAutoCommit 0 the switch happens right away, because the
                         // save step below runs only when it is 1.
-                        if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
+                        if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0")
                         {
                             ActionDetailSwitchToNewChecked();
                         }
@@ -492,7 +492,7 @@ namespace DravaTro.ViewModel.PosManage
                 ReComb(CurrentDetail, 7);
                 // Here the save runs when tableOrderedAutoCommit is 1 and the line was already
                 // saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1 && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1" && b)
                 {
                     if (ej2eeNRavr(false) > 0)
                     {
@@ -599,7 +599,7 @@ namespace DravaTro.ViewModel.PosManage
 
                     // The save rule matches discount and reprice: tableOrderedAutoCommit 0 and a
                     // line that was already saved.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0 && b)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
                     {
                         if (ej2eeNRavr(false) > 0)
                         {
@@ -642,11 +642,11 @@ namespace DravaTro.ViewModel.PosManage
             {
                 // DisplayShowAmtType 0 shows the line's unit price and 1 the order amount, both as
                 // product price. Any other value shows the line subtotal as the total to pay.
-                if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 0)
+                if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
                 {
                     displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
-                else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == 1)
+                else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
                 {
                     displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
                 }
@@ -788,7 +788,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // The save happens only when tableOrderedAutoCommit is 0, and it passes true to
             // ej2eeNRavr where the other actions pass false.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 0)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0")
             {
                 if (ej2eeNRavr(true) > 0)
                 {

@@ -223,7 +223,7 @@ namespace DravaTro.ViewModel.PosManage
             // An ordered row is blocked only when tableOrderedAutoCommit is 1 and
             // IsOrderedAutoCommit returns true; the user then sees a warning and -1 is returned,
             // and every other case returns 1.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (IsOrderedAutoCommit())
                 {
@@ -483,7 +483,7 @@ namespace DravaTro.ViewModel.PosManage
                         return;
                     }
                     //会员码自动结账参数
-                    if (CommBusiness.cashRegisterParam.WXMemberCodeAutoPay != 1)
+                    if (CommBusiness.cashRegisterParam.WXMemberCodeAutoPay != "1")
                     {
                         CMessageBox.Show(ConstantMessages.WXMemberCodeAutoPay, CMessageBoxIcon.Warning);
                         return;
@@ -531,7 +531,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 // Several matches open the picker only when SelectLike is 2; any other value adds
                 // nothing, and closing the picker without confirming also adds nothing.
-                if (CommBusiness.orderDishesParam.SelectLike == 2)
+                if (CommBusiness.orderDishesParam.SelectLike == "2")
                 {
                     //选择商品
                     PosSelectProductView posSelectProductView = new PosSelectProductView(list);
@@ -554,7 +554,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Scan payment needs QuickScanPay set to 1 and a payment platform other than None, and
             // each failed check shows its own warning.
-            if (CommBusiness.cashRegisterParam.QuickScanPay != 1)
+            if (CommBusiness.cashRegisterParam.QuickScanPay != "1")
             {
                 CMessageBox.Show(ConstantMessages.NotCanPayCodeInfo, CMessageBoxIcon.Warning);
                 return;
@@ -788,7 +788,7 @@ namespace DravaTro.ViewModel.PosManage
             // When FastFoodFlag and aiPosParam.OpenFlag are both 1, AIOperType picks which AI
             // keypad flips: 1 the main one, 2 the study one, any other value the match one.
             // Otherwise the plain keypad flips, and each call flips only one popup.
-            if (FastFoodFlag == 1 && CommBusiness.aiPosParam.OpenFlag == 1)
+            if (FastFoodFlag == 1 && CommBusiness.aiPosParam.OpenFlag == "1")
             {
                 //使用智能点餐功能
                 if (AIOperType == 1)

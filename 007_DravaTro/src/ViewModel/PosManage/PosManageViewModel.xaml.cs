@@ -74,7 +74,7 @@ namespace DravaTro.ViewModel.PosManage
             // Applies only outside fast-food mode (FastFoodFlag 0) with auto commit on. The inner
             // test also includes OPTTYPE_TABLEORDERED, so one row of that type is enough to refuse
             // the discount.
-            if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
                 {
@@ -155,7 +155,7 @@ namespace DravaTro.ViewModel.PosManage
             DetailLogCommit(CurrentDetail, 7);
 
             // 整单优惠 自动点单完成上下单
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 // With auto commit on, a CommitNew(false) result above zero shows a three-second
                 // success message; any other result shows nothing.
@@ -338,7 +338,7 @@ namespace DravaTro.ViewModel.PosManage
                     // shows success, and any other result switches to the new-checked view.
                     // Without auto commit, a reversal is confirmed through
                     // ActionReturnOnlyConfrim, while a normal return only switches views.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
                     {
                         if (CommitNew(true) > 0)
                         {
@@ -522,7 +522,7 @@ namespace DravaTro.ViewModel.PosManage
             // Totals are recomputed once after all refunds. Without auto commit, or when CommitNew
             // fails, the view switches to the new-checked list.
             CalcMasterTotal();
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (CommitNew(true) > 0)
                 {
@@ -630,7 +630,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // With auto commit, CommitNew(true) runs, but TableCommit is not called here as it is
             // in the refund paths; a failed commit shows nothing.
-            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == 1)
+            if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (CommitNew(true) > 0)
                 {

@@ -199,7 +199,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // In both the merge and the new-line path, the Add log entry is built from the
             // incoming detail.
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Add, CurrentTable.tmp, detail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
 
             // Totals are recalculated before the union edit and the display update, so the table
             // amount shown below already includes this dish.
@@ -557,7 +557,7 @@ namespace DravaTro.ViewModel.PosManage
 
             }
 
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Qty, CurrentTable.tmp, CurrentDetail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.EditQty, CurrentTable.tmp, CurrentDetail));
 
             UnionEdit(detailDto, 0);
             CalcDetail(detailDto);

@@ -69,7 +69,7 @@ namespace DravaTro.ViewModel.PosManage
                 // The line is removed first, together with its children if it is a set-meal main
                 // line, so CalcMasterTotal below totals only what remains.
                 DetailDelete(CurrentDetail);
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.DeleteFood, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Delete, CurrentTable.tmp, CurrentDetail));
                 CalcMasterTotal();
                 #endregion
 
@@ -337,7 +337,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 Log4NetService.NotesToFile(@"【变价】" + CurrentDetail.productname + "，原价：" + oldPrice.ToString() + "，现价：" + priceModel.Price.ToString());
 
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.ChangePrice, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.EditPrice, CurrentTable.tmp, CurrentDetail));
 
                 ReComb(CurrentDetail, 7);
                 #region 已保存的记录变价后保存

@@ -56,7 +56,7 @@ namespace DravaTro.ViewModel.PosManage
             var BusunessResult = MustHelper.PayCheckMust(FastFoodFlag,CurrentTable,DetailList,0);
             if (!BusunessResult.Success&&ischeckmust&&CurrentTable.tmp.tablestatus!=EnumTableStatus.空台)
             {
-                if (CMessageBox.Show("菜品金额不符合要求"+System.Environment.NewLine+BusunessResult.Message, "继续下单", CMessageBoxButton.OKCancle) != CMessageBoxResult.OK)
+                if (CMessageBox.Show("菜品金额不符合要求"+System.Environment.NewLine+BusunessResult.Message, "继续下单", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
                     return;
                 }
@@ -153,7 +153,7 @@ namespace DravaTro.ViewModel.PosManage
                 var resUnionOrder = TableOperationHelper.TableUnionOrder(table, detailList);
                 if (resUnionOrder < 0)
                     return;
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.联台, table.tmp, detailList));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, table.tmp, detailList));
                 UpSaleOrderBusiness.UpOrderLog(orderLogList);
             }
             else
@@ -178,7 +178,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
+                    orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, table.tmp, detailList));
                     // Cloud printing is triggered only when online and only after a successful
                     // save.
                     if (CommBusiness.systemParam.IsOnline && table.tmp != null)
@@ -230,7 +230,7 @@ namespace DravaTro.ViewModel.PosManage
             // list.
             if (!PosManageHelper.CheckProductWarn(detailList.Where(it => it.printflag == 0).ToList()).Success)
                 return null;
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.点菜, table.tmp, detailList));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, table.tmp, detailList));
             UpSaleOrderBusiness.UpOrderLog(orderLogList);
             return detailList;
         }
@@ -340,7 +340,7 @@ namespace DravaTro.ViewModel.PosManage
                     CMessageBox.Show("已出单菜品不允许删除", 3, "");
                     return;
                 }
-                if (CMessageBox.Show("确实要整单撤销吗？桌台的点菜数据会全部被清除哦。", CMessageBoxButton.OKCancle) == CMessageBoxResult.Cancel)
+                if (CMessageBox.Show("确实要整单撤销吗？桌台的点菜数据会全部被清除哦。", CMessageBoxButton.OKCancel) == CMessageBoxResult.Cancel)
                 {
                     return;
                 }

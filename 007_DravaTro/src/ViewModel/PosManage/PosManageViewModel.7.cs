@@ -738,7 +738,7 @@ namespace DravaTro.ViewModel.PosManage
                         // After OK, the pay log from orderLogBusiness.NewPayLog is added to orderLogList
                         // first. Then SaveTableInfo(false), JukeOrderMoveToHistory and Print run
                         // in that order, all using the dialog's own master, details and payways.
-                        this.orderLogList.Add(this.orderLogBusiness.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.OrderBigFood));
+                        this.orderLogList.Add(this.orderLogBusiness.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.Pay));
 
                         //将主单、明细、以及支付方式信息写入桌台信息表
                         SaveTableInfo(false);

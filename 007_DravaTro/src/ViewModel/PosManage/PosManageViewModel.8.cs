@@ -115,7 +115,7 @@ namespace DravaTro.ViewModel.PosManage
             payBusiness.SavePayInfo(Master, DetailList.ToObservableCollection(), saleWayList);
             // The pay log is queued before ActionCommonAfterPay so that it goes out with the log
             // upload that method starts and is cleared along with it.
-            orderLogList.Add(orderLogBusiness.NewPayLog(Master, saleWayList, EnumOrderLogType.PayOk));
+            orderLogList.Add(orderLogBusiness.NewPayLog(Master, saleWayList, EnumOrderLogType.Pay));
             ActionCommonAfterPay();
             //打印
             CalcMasterPosAmt(Master, saleWayList);
@@ -257,7 +257,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    if (CMessageBox.Show("确认取消会员信息", CMessageBoxButton.OkCancel) == CMessageBoxResult.OK)
+                    if (CMessageBox.Show("确认取消会员信息", CMessageBoxButton.OKCancel) == CMessageBoxResult.OK)
                     {//取消会员
                         ClearMemberRead();
                         memberOper = true;

@@ -513,7 +513,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
             // The log records the incoming detail even when it was merged into an existing line.
-            this.orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail, CurrentTable.tmp, detail));
+            this.orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
             this.CalcMasterTotal();//主桌头汇总计算
             ShowLastDetail(detail);
             // DisplayShowAmtType picks what the customer display shows. DeleteDatasTips shows the
@@ -647,7 +647,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             // The save entry is appended to the logs gathered by FuncCommand, and the whole list
             // is uploaded before the callbacks run, the table order callback first.
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail1, tablemastertmp.tmp, detaillist));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.SaveProduct, tablemastertmp.tmp, detaillist));
             UpSaleOrderBusiness.UpOrderLog(orderLogList);
             if (TableOrderSuccessFunc != null)
             {

@@ -474,7 +474,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // Every accepted food writes a normal-order log entry and recalculates the table
             // totals before the customer display updates.
-            LogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.正常点菜, CurrentTable.tmp, detail));
+            LogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
             CalcMasterTotal();
             // DisplayShowAmtType "0" shows the unit price and "1" the table total. Any other value
             // shows this line's amount.
@@ -532,7 +532,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Needs confirmation. After a successful clear the product list is refreshed so the
             // tiles show the new counts.
-            var result = CMessageBox.Show("你确定清除全部学习数据吗？", CMessageBoxButton.OKCancle);
+            var result = CMessageBox.Show("你确定清除全部学习数据吗？", CMessageBoxButton.OKCancel);
             if (result!= CMessageBoxResult.OK)
             {
                 return;
@@ -559,7 +559,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             var result =
-                CMessageBox.Show("你确定清除菜品“"+SelectProduct.name+"”，的学习数据吗？", CMessageBoxButton.OKCancle);
+                CMessageBox.Show("你确定清除菜品“"+SelectProduct.name+"”，的学习数据吗？", CMessageBoxButton.OKCancel);
             if (result!= CMessageBoxResult.OK)
             {
                 return;

@@ -271,10 +271,10 @@ namespace DravaTro.ViewModel.PosManage
                                 }
                             }
                             // The reversed row is reset, queued in CancelReturnDetailList, logged
-                            // as OPER_DETAILRETURN, and the totals are recomputed.
+                            // as RefundDetail, and the totals are recomputed.
                             ResetDetailQty(CurrentDetail);
                             CancelReturnDetailList.Add(CurrentDetail);
-                            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.OPER_DETAILRETURN, CurrentTable.tmp, CurrentDetail));
+                            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.RefundDetail, CurrentTable.tmp, CurrentDetail));
                             CalcMasterTotal();
                             if (CancelReturnDetailList != null && CancelReturnDetailList.Count() > 0)
                             {
@@ -393,12 +393,12 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // Builds the refund row from the original row, then appends it and logs it as
-            // OPER_DETAILREFUND.
+            // RefundDetail.
             t_sale_detail_tmpDto currentDetail = saleDetailTmpBusiness.GetRefundDtail(detail, Qty, ReturnReason, "");
 
             DetailListAdd(currentDetail);
 
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.OPER_DETAILREFUND, CurrentTable.tmp, currentDetail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.RefundDetail, CurrentTable.tmp, currentDetail));
 
             // 组合菜，退订后就成了单点为了打印需要，新增的相同组合菜明细
             // 退款是不退米饭的，特别是子菜品为多个的情况下，米饭不退

@@ -209,18 +209,18 @@ namespace DravaTro.ViewModel.PosManage
 
             // The customer display shows the line's unit price in list form, the whole table
             // amount, or, for any other setting, this line's amount.
-            if (CommBusiness.displayCashboxParam.DisplayShowAmtType == DisplayInfoType.Rramt.ToInt())
+            if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
-                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.List);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
             }
-            else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == DisplayInfoType.Amt.ToInt())
+            else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Total);
             }
             else
             {
 
-                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
             }
 
 

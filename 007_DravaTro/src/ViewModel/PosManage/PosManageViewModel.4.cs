@@ -644,15 +644,15 @@ namespace DravaTro.ViewModel.PosManage
                 // product price. Any other value shows the line subtotal as the total to pay.
                 if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
                 {
-                    displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
+                    displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.Price);
                 }
                 else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
                 {
-                    displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
+                    displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Price);
                 }
                 else
                 {
-                    displayBusiness.DisplayHandle(_detailDto.rramt.ToString(), DisplayInfoType.DisplayShowTotalPay);
+                    displayBusiness.DisplayHandle(_detailDto.rramt.ToString(), DisplayInfoType.Total);
                 }
             }
         }

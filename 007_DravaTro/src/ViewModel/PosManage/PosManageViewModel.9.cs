@@ -521,15 +521,15 @@ namespace DravaTro.ViewModel.PosManage
             // anything else shows this line's amount.
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == CoderRevisionIData.DeleteDatasTips)
             {
-                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.UnitPrice);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == CoderRevisionIData.StatusSureTips)
             {
-                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Total);
             }
             else
             {
-                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
             }
             ActionDetailSwitchToNewChecked();
         }

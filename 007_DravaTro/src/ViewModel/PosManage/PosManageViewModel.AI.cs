@@ -480,15 +480,15 @@ namespace DravaTro.ViewModel.PosManage
             // shows this line's amount.
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
-                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.MoneyType);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.AmtType);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Total);
             }
             else
             {
-                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.AmtType);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
             }
             return "";
         }

@@ -90,7 +90,7 @@ namespace DravaTro.ViewModel.PosManage
             // filled in as the starting value. Cancelling aborts the add.
             if (detail.ProductInfo?.curflag == 1)
             {
-                PosInputNumberView posInputNumberView = new PosInputNumberView(EnumPosInputNumberViewType.IntNoLimit, PosManageHelper.CheckCurPrice, string.Concat(detail.ProductInfo?.name, LangMsgUtil.GetResInfoByName("ViewStr_116")), detail.ProductInfo?.sellprice.ToString());
+                PosInputNumberView posInputNumberView = new PosInputNumberView(EnumPosInputNumberViewType.CurFlag, PosManageHelper.CheckCurPrice, string.Concat(detail.ProductInfo?.name, LangMsgUtil.GetResInfoByName("ViewStr_116")), detail.ProductInfo?.sellprice.ToString());
                 
                 if (posInputNumberView.ShowDialog() == true)
                 {

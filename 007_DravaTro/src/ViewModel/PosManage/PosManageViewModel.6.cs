@@ -54,7 +54,7 @@ namespace DravaTro.ViewModel.PosManage
             // A failed minimum-spend check does not block the order on an empty table or when
             // ischeckmust is off; otherwise the user may still confirm and continue.
             var BusunessResult = MustHelper.PayCheckMust(FastFoodFlag,CurrentTable,DetailList,0);
-            if (!BusunessResult.Success&&ischeckmust&&CurrentTable.tmp.tablestatus!=EnumTableStatus.空台)
+            if (!BusunessResult.Success&&ischeckmust&&CurrentTable.tmp.tablestatus!=EnumTableStatus.Free)
             {
                 if (CMessageBox.Show("菜品金额不符合要求"+System.Environment.NewLine+BusunessResult.Message, "继续下单", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {

@@ -581,10 +581,10 @@ namespace DravaTro.ViewModel.PosManage
 
 
             // A failed required-item check prompts only when ischeckmust is set and the table
-            // status is not QeuingUp. Even then, answering Yes continues the checkout.
+            // status is not Free. Even then, answering Yes continues the checkout.
             BusunessResult mustResult = MustHelper.PayCheckMust(this.FastFoodFlag, this.CurrentTable, this.DetailList, 1);
             if (mustResult.Success == false && this.ischeckmust
-                && CurrentTable.tmp.tablestatus != EnumTableStatus.QeuingUp)
+                && CurrentTable.tmp.tablestatus != EnumTableStatus.Free)
             {
                 if (CMessageBox.Show(Environment.NewLine + mustResult.Message, "确定继续结帐吗?", CMessageBoxButton.YesNo) !=
                     CMessageBoxResult.Yes)

@@ -589,8 +589,8 @@ namespace DravaTro.ViewModel.PosManage
             }
             var warnInfo = MustHelper.PayCheckMust(FastFoodFlag, CurrentTable, DetailList, 0);
             // Compulsory-dish warnings can be overridden by confirming, and are skipped when the
-            // table is already Finished or ischeckmust is off.
-            if (!warnInfo.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Finished)
+            // table is Free or ischeckmust is off.
+            if (!warnInfo.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Free)
             {
                 if (CMessageBox.Show(BillManagerDefaultFormatEnum.CanBindingOrderList + Environment.NewLine + warnInfo.Message, CoderRevisionIData.EffectiveTime, CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {

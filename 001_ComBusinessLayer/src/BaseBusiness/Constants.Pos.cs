@@ -8,5 +8,7 @@ namespace ComBusinessLayer.BaseBusiness
     public static partial class Constants
     {
         public static string PosSelectProPractice_only = "1";
+        // parameter code of the cashier's multiple-print setting, read before the print preview
+        public static string PARAM_CASHIER_MULTIPLE_PRINT = "CASHIER_MULTIPLE_PRINT";
     }
 }

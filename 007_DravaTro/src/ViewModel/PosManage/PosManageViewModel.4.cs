@@ -540,7 +540,7 @@ namespace DravaTro.ViewModel.PosManage
                 // returning silently.
                 if (CurrentDetail is null)
                 {
-                    CMessageBox.Show(ConstantMessages.NotSelectedProductInDetailList, 3);
+                    CMessageBox.Show(ConstantMessages.SelectProductWarning, 3);
                     return;
                 }
                 // ProductInfo is loaded on demand and stored on the line; if it is still null

@@ -97,9 +97,9 @@ namespace DravaTro.ViewModel.PosManage
             {
                 detailList.Where(it => it.ProductInfo.forceManyItemFlag == 1).ToList().ForEach(it =>
                 {
-                    it.MakeMethod = "";
-                    it.makemethodnum = 0;
-                    it.price = it.product.price;
+                    it.cooktext = "";
+                    it.cookaddamt = 0;
+                    it.sellprice = it.ProductInfo.sellprice;
                 });
 
             }
@@ -219,9 +219,9 @@ namespace DravaTro.ViewModel.PosManage
                 detailList.Where(it => it.ProductInfo.forceManyItemFlag == 1).ToList().ForEach(it =>
                  {
                      it.seq = maxseq;
-                     it.MakeMethod = "";
-                     it.makemethodnum = 0;
-                     it.price = it.product.price;
+                     it.cooktext = "";
+                     it.cookaddamt = 0;
+                     it.sellprice = it.ProductInfo.sellprice;
                  });
 
             }
@@ -257,9 +257,9 @@ namespace DravaTro.ViewModel.PosManage
                 DetailList.Where(it => it.ProductInfo.forceManyItemFlag == 1).ToList().ForEach(it =>
                 {
                     it.seq = maxseq;
-                    it.MakeMethod = "";
-                    it.makemethodnum = 0;
-                    it.price = it.product.price;
+                    it.cooktext = "";
+                    it.cookaddamt = 0;
+                    it.sellprice = it.ProductInfo.sellprice;
                 });
             }
             if (DetailList.Any(it => it.updateSeqFlag == 1))

@@ -625,7 +625,7 @@ namespace DravaTro.ViewModel.PosManage
                 detaillist.Where(p => p.refundorder != 1 ).ToList()
                     .ForEach((c) =>
                     {
-                        c.seqno = seqNo;
+                        c.seq = seqNo;
                         seqNo++;
                     });
             }

@@ -633,7 +633,7 @@ namespace DravaTro.ViewModel.PosManage
             #endregion 单号编码
             // Lines with specialflag 2 skip the stock warning. On failure the method returns
             // without its own message and leaves any message to the helper.
-            var checkwarnforfoodwarn = PosManageHelper.CheckProductWarn(detaillist.Where(p => p.specialflag != 2)?.ToList(), isShowProductWarm:true);
+            var checkwarnforfoodwarn = PosManageHelper.CheckProductWarn(detaillist.Where(p => p.specialflag != 2)?.ToList(), isShowLoading:true);
             if (!checkwarnforfoodwarn.Success)
             {
                 return;

@@ -90,7 +90,7 @@ namespace DravaTro.ViewModel.PosManage
             // filled in as the starting value. Cancelling aborts the add.
             if (detail.ProductInfo?.curflag == 1)
             {
-                PosInputNumberView posInputNumberView = new PosInputNumberView(EnumPosInputNumberViewType.IntNoLimit, PosManageHelper.CheckCurPrice, string.Concat(detail.ProductInfo?.name, LangMsgUtil.GetResInfoByName("ViewStr_116")), detail.ProductInfo?.sellprice.ToString());
+                PosInputNumberView posInputNumberView = new PosInputNumberView(EnumPosInputNumberViewType.CurFlag, PosManageHelper.CheckCurPrice, string.Concat(detail.ProductInfo?.name, LangMsgUtil.GetResInfoByName("ViewStr_116")), detail.ProductInfo?.sellprice.ToString());
                 
                 if (posInputNumberView.ShowDialog() == true)
                 {
@@ -199,7 +199,7 @@ namespace DravaTro.ViewModel.PosManage
 
             // In both the merge and the new-line path, the Add log entry is built from the
             // incoming detail.
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Add, CurrentTable.tmp, detail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
 
             // Totals are recalculated before the union edit and the display update, so the table
             // amount shown below already includes this dish.
@@ -209,18 +209,18 @@ namespace DravaTro.ViewModel.PosManage
 
             // The customer display shows the line's unit price in list form, the whole table
             // amount, or, for any other setting, this line's amount.
-            if (CommBusiness.displayCashboxParam.DisplayShowAmtType == DisplayInfoType.Rramt.ToInt())
+            if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
-                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.List);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
             }
-            else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == DisplayInfoType.Amt.ToInt())
+            else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Total);
             }
             else
             {
 
-                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
             }
 
 
@@ -557,7 +557,7 @@ namespace DravaTro.ViewModel.PosManage
 
             }
 
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Qty, CurrentTable.tmp, CurrentDetail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.EditQty, CurrentTable.tmp, CurrentDetail));
 
             UnionEdit(detailDto, 0);
             CalcDetail(detailDto);
@@ -691,7 +691,7 @@ namespace DravaTro.ViewModel.PosManage
             foreach (var defCook in cookDtoList)
             {
 
-                t_sale_cook_tmpDto dishesCookDto = detailDto.cooklist.FirstOrDefault(x => x.ptype == defCook.ptype && x.pid == defCook.pid);
+                t_sale_cook_tmpDto dishesCookDto = detailDto.cooklist.FirstOrDefault(x => x.ptype == defCook.ptype && x.code == defCook.cookcode);
                 if (dishesCookDto == null)
                 {
 

@@ -69,7 +69,7 @@ namespace DravaTro.ViewModel.PosManage
                 // The line is removed first, together with its children if it is a set-meal main
                 // line, so CalcMasterTotal below totals only what remains.
                 DetailDelete(CurrentDetail);
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.DeleteFood, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Delete, CurrentTable.tmp, CurrentDetail));
                 CalcMasterTotal();
                 #endregion
 
@@ -337,7 +337,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 Log4NetService.NotesToFile(@"【变价】" + CurrentDetail.productname + "，原价：" + oldPrice.ToString() + "，现价：" + priceModel.Price.ToString());
 
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.ChangePrice, CurrentTable.tmp, CurrentDetail));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.EditPrice, CurrentTable.tmp, CurrentDetail));
 
                 ReComb(CurrentDetail, 7);
                 #region 已保存的记录变价后保存
@@ -540,7 +540,7 @@ namespace DravaTro.ViewModel.PosManage
                 // returning silently.
                 if (CurrentDetail is null)
                 {
-                    CMessageBox.Show(ConstantMessages.NotSelectedProductInDetailList, 3);
+                    CMessageBox.Show(ConstantMessages.SelectProductWarning, 3);
                     return;
                 }
                 // ProductInfo is loaded on demand and stored on the line; if it is still null
@@ -644,15 +644,15 @@ namespace DravaTro.ViewModel.PosManage
                 // product price. Any other value shows the line subtotal as the total to pay.
                 if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
                 {
-                    displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.DisplayShowProductPrice);
+                    displayBusiness.DisplayHandle(_detailDto.rrprice.ToString(), DisplayInfoType.Price);
                 }
                 else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
                 {
-                    displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.DisplayShowProductPrice);
+                    displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Price);
                 }
                 else
                 {
-                    displayBusiness.DisplayHandle(_detailDto.rramt.ToString(), DisplayInfoType.DisplayShowTotalPay);
+                    displayBusiness.DisplayHandle(_detailDto.rramt.ToString(), DisplayInfoType.Total);
                 }
             }
         }

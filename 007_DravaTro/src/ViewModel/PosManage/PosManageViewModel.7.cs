@@ -581,10 +581,10 @@ namespace DravaTro.ViewModel.PosManage
 
 
             // A failed required-item check prompts only when ischeckmust is set and the table
-            // status is not QeuingUp. Even then, answering Yes continues the checkout.
+            // status is not Free. Even then, answering Yes continues the checkout.
             BusunessResult mustResult = MustHelper.PayCheckMust(this.FastFoodFlag, this.CurrentTable, this.DetailList, 1);
             if (mustResult.Success == false && this.ischeckmust
-                && CurrentTable.tmp.tablestatus != EnumTableStatus.QeuingUp)
+                && CurrentTable.tmp.tablestatus != EnumTableStatus.Free)
             {
                 if (CMessageBox.Show(Environment.NewLine + mustResult.Message, "确定继续结帐吗?", CMessageBoxButton.YesNo) !=
                     CMessageBoxResult.Yes)
@@ -738,7 +738,7 @@ namespace DravaTro.ViewModel.PosManage
                         // After OK, the pay log from orderLogBusiness.NewPayLog is added to orderLogList
                         // first. Then SaveTableInfo(false), JukeOrderMoveToHistory and Print run
                         // in that order, all using the dialog's own master, details and payways.
-                        this.orderLogList.Add(this.orderLogBusiness.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.OrderBigFood));
+                        this.orderLogList.Add(this.orderLogBusiness.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.Pay));
 
                         //将主单、明细、以及支付方式信息写入桌台信息表
                         SaveTableInfo(false);

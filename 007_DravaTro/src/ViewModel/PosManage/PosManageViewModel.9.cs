@@ -513,7 +513,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
             // The log records the incoming detail even when it was merged into an existing line.
-            this.orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail, CurrentTable.tmp, detail));
+            this.orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
             this.CalcMasterTotal();//主桌头汇总计算
             ShowLastDetail(detail);
             // DisplayShowAmtType picks what the customer display shows. "0" shows the
@@ -521,15 +521,15 @@ namespace DravaTro.ViewModel.PosManage
             // anything else shows this line's amount.
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
-                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.UnitPrice);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Total);
             }
             else
             {
-                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Amt);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
             }
             ActionDetailSwitchToNewChecked();
         }
@@ -589,8 +589,8 @@ namespace DravaTro.ViewModel.PosManage
             }
             var warnInfo = MustHelper.PayCheckMust(FastFoodFlag, CurrentTable, DetailList, 0);
             // Compulsory-dish warnings can be overridden by confirming, and are skipped when the
-            // table is already Finished or ischeckmust is off.
-            if (!warnInfo.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Finished)
+            // table is Free or ischeckmust is off.
+            if (!warnInfo.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Free)
             {
                 if (CMessageBox.Show("不能通过以下检查：" + Environment.NewLine + warnInfo.Message, "确定要下单吗？", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                 {
@@ -625,7 +625,7 @@ namespace DravaTro.ViewModel.PosManage
                 detaillist.Where(p => p.refundorder != 1 ).ToList()
                     .ForEach((c) =>
                     {
-                        c.seqno = seqNo;
+                        c.seq = seqNo;
                         seqNo++;
                     });
             }
@@ -633,7 +633,7 @@ namespace DravaTro.ViewModel.PosManage
             #endregion 单号编码
             // Lines with specialflag 2 skip the stock warning. On failure the method returns
             // without its own message and leaves any message to the helper.
-            var checkwarnforfoodwarn = PosManageHelper.CheckProductWarn(detaillist.Where(p => p.specialflag != 2)?.ToList(), isShowProductWarm:true);
+            var checkwarnforfoodwarn = PosManageHelper.CheckProductWarn(detaillist.Where(p => p.specialflag != 2)?.ToList(), isShowLoading:true);
             if (!checkwarnforfoodwarn.Success)
             {
                 return;
@@ -647,7 +647,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             // The save entry is appended to the logs gathered by FuncCommand, and the whole list
             // is uploaded before the callbacks run, the table order callback first.
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.detail1, tablemastertmp.tmp, detaillist));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.SaveProduct, tablemastertmp.tmp, detaillist));
             UpSaleOrderBusiness.UpOrderLog(orderLogList);
             if (TableOrderSuccessFunc != null)
             {

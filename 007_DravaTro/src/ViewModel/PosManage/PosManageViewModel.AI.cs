@@ -474,21 +474,21 @@ namespace DravaTro.ViewModel.PosManage
 
             // Every accepted food writes a normal-order log entry and recalculates the table
             // totals before the customer display updates.
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.正常点菜, CurrentTable.tmp, detail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
             CalcMasterTotal();
             // DisplayShowAmtType "0" shows the unit price and "1" the table total. Any other value
             // shows this line's amount.
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "0")
             {
-                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.MoneyType);
+                displayBusiness.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.AmtType);
+                displayBusiness.DisplayHandle(CurrentTable.tmp.amt.ToString(), DisplayInfoType.Total);
             }
             else
             {
-                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.AmtType);
+                displayBusiness.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
             }
             return "";
         }

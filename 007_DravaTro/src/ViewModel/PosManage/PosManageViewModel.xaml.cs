@@ -76,11 +76,11 @@ namespace DravaTro.ViewModel.PosManage
             // the discount.
             if (FastFoodFlag == 0 && CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
-                if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
+                if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
                 {
-                    if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED
-                                    || t.oprtype == (int)OrderDishesOptType.OPTTYPE_DETAIL || t.oprtype == (int)OrderDishesOptType.OPTTYPE_COMB
-                                    || t.oprtype == (int)OrderDishesOptType.OPTTYPE_TASTE || t.oprtype == (int)OrderDishesOptType.OPTTYPE_RETURNONLY))
+                    if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED
+                                    || t.opertype == (int)OrderDishesOptType.OPTTYPE_DETAIL || t.opertype == (int)OrderDishesOptType.OPTTYPE_COMB
+                                    || t.opertype == (int)OrderDishesOptType.OPTTYPE_TASTE || t.opertype == (int)OrderDishesOptType.OPTTYPE_RETURNONLY))
                     {
                         CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                         return;
@@ -251,7 +251,7 @@ namespace DravaTro.ViewModel.PosManage
                             {
                                 var 要修改的= DetailList.Where(t =>
                                 (t.onlyid != CurrentDetail.onlyid
-                                  && t.oprtype == 2
+                                  && t.opertype == 2
                                   && t.paycash == 0 && t.paychange == 0
                                   && (t.combid == CurrentDetail.onlyid || t.combgroupid == CurrentDetail.combgroupid))).ToList();
                                 if (要修改的?.Count > 0)
@@ -271,10 +271,10 @@ namespace DravaTro.ViewModel.PosManage
                                 }
                             }
                             // The reversed row is reset, queued in CancelReturnDetailList, logged
-                            // as OPER_DETAILRETURN, and the totals are recomputed.
+                            // as RefundDetail, and the totals are recomputed.
                             ResetDetailQty(CurrentDetail);
                             CancelReturnDetailList.Add(CurrentDetail);
-                            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.OPER_DETAILRETURN, CurrentTable.tmp, CurrentDetail));
+                            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.RefundDetail, CurrentTable.tmp, CurrentDetail));
                             CalcMasterTotal();
                             if (CancelReturnDetailList != null && CancelReturnDetailList.Count() > 0)
                             {
@@ -393,12 +393,12 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // Builds the refund row from the original row, then appends it and logs it as
-            // OPER_DETAILREFUND.
+            // RefundDetail.
             t_sale_detail_tmpDto currentDetail = saleDetailTmpBusiness.GetRefundDtail(detail, Qty, ReturnReason, "");
 
             DetailListAdd(currentDetail);
 
-            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.OPER_DETAILREFUND, CurrentTable.tmp, currentDetail));
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.RefundDetail, CurrentTable.tmp, currentDetail));
 
             // 组合菜，退订后就成了单点为了打印需要，新增的相同组合菜明细
             // 退款是不退米饭的，特别是子菜品为多个的情况下，米饭不退
@@ -470,7 +470,7 @@ namespace DravaTro.ViewModel.PosManage
         private void TableRefund()
         {
             // Batch refund is refused while any row has oprtype OPTTYPE_TABLEORDERED.
-            if (DetailList.Any(t => t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
+            if (DetailList.Any(t => t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
             {
                 CMessageBox.Show(ConstantMessages.OrderDetailWarning, CMessageBoxIcon.Warning);
                 return;
@@ -551,7 +551,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
 
-            if (DetailList.Any(t => t.shisongid == 0 && t.oprtype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
+            if (DetailList.Any(t => t.shisongid == 0 && t.opertype == (int)OrderDishesOptType.OPTTYPE_TABLEORDERED))
             {
                 CMessageBox.Show("不允许整单挂起", CMessageBoxIcon.Warning);
                 return;

@@ -3,7 +3,7 @@
  * repricing, giving away, re-weighing, holding and calling dishes. Each action follows the same
  * pattern: a menu-right check, validity checks, a dialog where input is needed, then changes to
  * the line. After that come recalculation through CalcDetail or CalcMasterTotal, a log entry added
- * to orderLogList, and ReComb to keep set-meal lines in step. Set-meal children are found by a
+ * to orderLogList, and PromotionsIntelligence to rerun the gift promotions. Set-meal children are found by a
  * combid equal to the main line's onlyid, so a delete, discount or reprice on a main line reaches
  * them too. A line with id above zero counts as saved, and tableOrderedAutoCommit then decides
  * whether SaveTableOrder saves the change at once.
@@ -76,21 +76,20 @@ namespace DravaTro.ViewModel.PosManage
                 #region 如果是套餐主项，将对应的子项同样删除
 
 
-                // ReComb gets mode 0 here, and only when bxxpxxflag is 0; the discount, reprice
+                // PromotionsIntelligence gets mode 0 (all gift promotions) here, and only when bxxpxxflag is 0; the discount, reprice
                 // and present actions pass 7.
                 if (CurrentDetail.bxxpxxflag == 0)
                 {
-                    ReComb(CurrentDetail, 0);
+                    PromotionsIntelligence(CurrentDetail, 0);
                 }
                 #endregion
 
                 #region 如果买单界面是快餐模式，且点餐列表为空，将座位号置空
                 // This applies only in fast-food mode and only once the list is empty; for
-                // example, deleting the single remaining dish calls SetFastFoodTableNo with an empty
-                // string.
+                // example, deleting the single remaining dish empties FastFoodTableNo.
                 if (FastFoodFlag == 1 && DetailList.Count() == 0)
                 {
-                    SetFastFoodTableNo("");
+                    FastFoodTableNo = "";
                 }
                 #endregion
 
@@ -223,7 +222,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Discount, CurrentTable.tmp, CurrentDetail));
 
-                ReComb(CurrentDetail, 7);
+                PromotionsIntelligence(CurrentDetail, 7);
                 #region 已保存的记录打折后保存
                 // Saving happens only when tableOrderedAutoCommit is 0 and the line was already
                 // saved; unsaved lines just keep the change in the list. A result above zero from
@@ -339,7 +338,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.EditPrice, CurrentTable.tmp, CurrentDetail));
 
-                ReComb(CurrentDetail, 7);
+                PromotionsIntelligence(CurrentDetail, 7);
                 #region 已保存的记录变价后保存
                 // The save rule is the same as for discount: tableOrderedAutoCommit 0 and a line
                 // that was already saved.
@@ -485,11 +484,11 @@ namespace DravaTro.ViewModel.PosManage
                     orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.CancelPresent, CurrentTable.tmp, CurrentDetail));
                 }
 
-                // Both branches end by recalculating the current line and running ReComb before
+                // Both branches end by recalculating the current line and running PromotionsIntelligence before
                 // any save.
                 RefreshButtonContent();
                 CalcDetail(CurrentDetail);
-                ReComb(CurrentDetail, 7);
+                PromotionsIntelligence(CurrentDetail, 7);
                 // Here the save runs when tableOrderedAutoCommit is 1 and the line was already
                 // saved.
                 if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1" && b)

@@ -354,7 +354,6 @@ namespace DravaTro.ViewModel.PosManage
                     CurrentTable.tmp.tablenobyinput = 0;
 
                     FastFoodTableNo = "";
-                    SetFastFoodTableNo("");
                 }
                 Log4NetService.NotesToFile("整单撤销" + CurrentTable.name + "成功");
             }

@@ -83,12 +83,12 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // The success message appears only when BatchTableOrder returns a positive count; a
+            // The success message appears only when SaveTableOrder returns a positive count; a
             // zero or negative count shows nothing.
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 
-                if (BatchTableOrder(true) > 0)
+                if (SaveTableOrder(true) > 0)
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "催叫下单");
             }
         }
@@ -736,15 +736,15 @@ namespace DravaTro.ViewModel.PosManage
                         PayManageViewModel pvm = (PayManageViewModel)posPayManageView.DataContext;
 
                         // After OK, the pay log from orderLogBusiness.NewPayLog is added to orderLogList
-                        // first. Then SaveTableInfo(false), JukeOrderMoveToHistory and Print run
+                        // first. Then ActionCommonAfterPay(false), CalcMasterPosAmt and Print run
                         // in that order, all using the dialog's own master, details and payways.
                         this.orderLogList.Add(this.orderLogBusiness.NewPayLog(pvm.Master, pvm.SalePaywaylist, EnumOrderLogType.Pay));
 
                         //将主单、明细、以及支付方式信息写入桌台信息表
-                        SaveTableInfo(false);
+                        ActionCommonAfterPay(false);
 
 
-                        JukeOrderMoveToHistory(pvm.Master, pvm.SalePaywaylist);
+                        CalcMasterPosAmt(pvm.Master, pvm.SalePaywaylist);
 
                         issuccess = true;
 

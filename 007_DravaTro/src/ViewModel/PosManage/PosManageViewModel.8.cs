@@ -159,7 +159,7 @@ namespace DravaTro.ViewModel.PosManage
             // In fast-food mode the shown table number is emptied for the next order.
             if (FastFoodFlag == 1)
             {
-                SetFastFoodTableNo("");
+                FastFoodTableNo = "";
             }
             this.ActionDetailSwitchToNewChecked();
 

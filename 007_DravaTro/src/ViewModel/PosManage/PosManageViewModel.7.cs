@@ -46,9 +46,9 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void TableUrge()
         {
-            // A table with nothing saved has no ordered rows to urge, so the user is warned and no
+            // Unsaved rows (id 0) must be ordered first, as for TableCall, so the user is warned and no
             // row changes.
-            if (IsNewTable())
+            if (CheckHavingCook())
             {
                 CMessageBox.Show(ConstantMessages.OrderDetailWarning);
                 return;

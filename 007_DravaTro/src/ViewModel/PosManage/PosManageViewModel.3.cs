@@ -90,7 +90,7 @@ namespace DravaTro.ViewModel.PosManage
             // filled in as the starting value. Cancelling aborts the add.
             if (detail.ProductInfo?.curflag == 1)
             {
-                PosInputNumberView posInputNumberView = new PosInputNumberView(EnumPosInputNumberViewType.CurFlag, PosManageHelper.CheckCurPrice, string.Concat(detail.ProductInfo?.name, LangMsgUtil.GetResInfoByName("ViewStr_116")), detail.ProductInfo?.sellprice.ToString());
+                PosInputNumberView posInputNumberView = new PosInputNumberView(EnumPosInputNumberViewType.CurFlag, PosManageHelper.CheckCurPrice, string.Concat(detail.ProductInfo?.name, DravaTro.Properties.Resources.str_input_preferential_amount), detail.ProductInfo?.sellprice.ToString());
                 
                 if (posInputNumberView.ShowDialog() == true)
                 {
@@ -146,7 +146,7 @@ namespace DravaTro.ViewModel.PosManage
                     }
                     else
                     {
-                        CMessageBox.Show(this.LangSrv.GetResWpfStr("ViewStr_52") + detail.productname + LangMsgUtil.GetResInfoByName("ViewStr_117"), 3, "");
+                        CMessageBox.Show("由于" + detail.productname + "的组合信息未找到子商品无法销售", 3, "");
                         return;
 
                     }

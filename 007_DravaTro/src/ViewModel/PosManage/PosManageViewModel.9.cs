@@ -477,7 +477,7 @@ namespace DravaTro.ViewModel.PosManage
                     }
                     else
                     {
-                        CMessageBox.Show(this.LangSrv.GetResWpfStr("ViewStr_52") + detail.productname + LangMsgUtil.GetResInfoByName("ViewStr_117"), 3);
+                        CMessageBox.Show("由于" + detail.productname + "的组合信息未找到子商品无法销售", 3);
                         return;
                     }
                 }

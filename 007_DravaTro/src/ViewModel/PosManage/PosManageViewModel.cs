@@ -337,7 +337,7 @@ namespace DravaTro.ViewModel.PosManage
             this.newSaleDetailTmpDtos = newSaleDetailTmpDtos;
             // Runs before any page sizing, so any order state it sets, such as FastFoodFlag, is
             // already in place when InitProductTypePageSize checks it.
-            InitMasterTmp(_masterTmpDto);
+            ActionTableSelected(_masterTmpDto);
 
             // 创建给按钮赋值的线程
             if (buttonWorker == null)

@@ -1,7 +1,9 @@
 /*
  * Members the built sections of PosManageViewModel call and that stand only in another version of
  * the class: InitButtonValues is ReBindProductList and RefreshProductData is CheckProductDate of
- * section 10.2, with their field names mended to the built set's.
+ * section 10.2, with their field names mended to the built set's; CheckFastFoodStart opens the new
+ * fast-food bill as the constructor of section 14 does for no table and ActionCommonAfterPay does
+ * after a sale.
  */
 using System;
 using System.Collections.Generic;
@@ -73,6 +75,15 @@ namespace DravaTro.ViewModel.PosManage
                     SelectProduct = selectproductdto;
                 }
             }
+        }
+
+        /// <summary>
+        /// 快餐开单：a new counter-sale bill master (NewMaster(false) takes the current bill number)
+        /// </summary>
+        private void CheckFastFoodStart(bool registerFlag)
+        {
+            CurrentTable = new tableMasterTmpDto();
+            CurrentTable.tmp = saleMasterTmpBusiness.NewMaster(registerFlag);
         }
 
         /// <summary>

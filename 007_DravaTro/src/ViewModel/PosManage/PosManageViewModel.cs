@@ -382,7 +382,7 @@ namespace DravaTro.ViewModel.PosManage
             // set up.
             if (FastFoodFlag == 1)
             {
-                LoadFastFoodMenu("");
+                RefreshSnackButton("");
             }
         }
 

@@ -71,7 +71,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // Without the register permission the command stops here, and neither parking nor
             // taking runs.
-            if (!UserAuthManageHelper.CheckMenuAuth(ConstantAuth.Register, OwnerWindow))
+            if (!UserAuthManageHelper.CheckMenuAuth("F_Hungup", OwnerWindow))
             {
                 return;
             }
@@ -191,12 +191,11 @@ namespace DravaTro.ViewModel.PosManage
                 item.createname = CommBusiness.systemParam.SysUserModel.name;
                 item.createtime = CommBusiness.GetNowMilliSecond();
                 item.ProductInfo = saleDetailTmpBusiness.GetDetailProductInfo(item);
-                // A cook line belongs to a detail only when its detailid equals the detail's gid
-                // and its productid equals the detail's productid. Lines with blank detailid or
-                // productid are never attached.
-                if (dbDetailCookList.Any(v => !string.IsNullOrWhiteSpace(v.detailid) && item.gid == v.detailid && !string.IsNullOrWhiteSpace(v.productid) && item.productid == v.productid))
+                // A cook line belongs to a detail when its onlyid equals the detail's onlyid.
+                // Lines with a blank onlyid are never attached.
+                if (dbDetailCookList.Any(v => !string.IsNullOrWhiteSpace(v.onlyid) && item.onlyid == v.onlyid))
                 {
-                    var cookList = dbDetailCookList.Where(v => item.gid == v.detailid && !string.IsNullOrWhiteSpace(v.productid) && item.productid == v.productid).ToList();
+                    var cookList = dbDetailCookList.Where(v => item.onlyid == v.onlyid).ToList();
                     item.cooklist = DtoMapper.Convert<List<t_sale_cook>, List<t_sale_cook_tmpDto>>(cookList);
                 }
             }

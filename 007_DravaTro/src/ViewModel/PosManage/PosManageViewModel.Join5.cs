@@ -3,8 +3,8 @@
  * the sections left out: ActionOrderNoPrint (from .5, which reads its texts and its rights id from
  * hidden strings; the stand-in DjWsXrUxCNinFXWatqaM in stubs/HiddenStrings/PosStrings.cs answers
  * markers), with its fields under the names the built sections give them (orderLogList,
- * orderLogBusiness, saleDetailTmpBusiness, goBackAction, seq); DetailLogCommit, written from its call
- * site in .xaml.
+ * orderLogBusiness, saleDetailTmpBusiness, goBackAction, seq, the required-dish check with jydf 0
+ * and the Free table state as .9 has them).
  */
 using System;
 using System.Linq;
@@ -32,10 +32,10 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             //通知后厨出单打印检查必点菜 
-            var resObj = MustHelper.PayCheckMust(FastFoodFlag, CurrentTable, DetailList);
+            var resObj = MustHelper.PayCheckMust(FastFoodFlag, CurrentTable, DetailList, 0);
             // A failed required-dish check only asks the user, and only for a table that is not
             // blank; answering OK goes on with the save.
-            if (!resObj.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Blank)
+            if (!resObj.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Free)
             {
                 if (CMessageBox.Show(DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-104300599 >> 3 ^ -12989089) + Environment.NewLine + resObj.Message, DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(94296504 ^ 94263094), StyleCommon.CommControls.CMessageBox.CMessageBoxButton.OKCancel) != StyleCommon.CommControls.CMessageBox.CMessageBoxResult.OK)
                 {
@@ -167,14 +167,6 @@ namespace DravaTro.ViewModel.PosManage
             {
                 goBackAction();
             }
-        }
-        /// <summary>
-        /// Writes a log entry of the given type against the line (the whole-order step in .xaml
-        /// passes 7), in the way the built sections add theirs to orderLogList.
-        /// </summary>
-        private void DetailLogCommit(t_sale_detail_tmpDto detail, int logType)
-        {
-            orderLogList.Add(orderLogBusiness.NewLog((EnumOrderLogType)logType, CurrentTable.tmp, detail));
         }
     }
 }

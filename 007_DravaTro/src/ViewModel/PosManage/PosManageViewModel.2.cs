@@ -338,7 +338,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 FastFoodFlag = 1;
                 CheckFastFoodStart(false);
-                ActionFF();
+                SettingTmpTableNoByFastFoodTableNo();
                 RefreshProductList();
             }
         }
@@ -514,12 +514,12 @@ namespace DravaTro.ViewModel.PosManage
             // after timing.
             if (detailDto != null)
             {
-                // Required dishes get mustflag 1 and go through AddProductDtoPrivilegeList; all
-                // others go through AddProductDtoAutoProcess.
+                // Required dishes get mustflag 1 and go through FuncCommand (no spec, cook or
+                // market-price dialog); all others go through ActionDetailAdd.
                 if (ismust)
                 {
                     detailDto.mustflag = 1;
-                    AddProductDtoPrivilegeList(detailDto);
+                    FuncCommand(detailDto);
                 }
                 else
                 {

@@ -38,8 +38,8 @@ namespace DravaTro.ViewModel.PosManage
         /// Adds one dish to the order through a fixed chain: sold-out check, spec/cook dialog,
         /// market-price entry, set-meal item selection, then either merging into an existing line
         /// or appending a new one. Any failed check or cancelled dialog returns before DetailList
-        /// is touched. After the change, it logs, recalculates totals, propagates to union tables
-        /// and updates the customer display.
+        /// is touched. After the change, it logs, recalculates totals, refreshes the secondary
+        /// screen and updates the customer display.
         /// </summary>
         private void ActionDetailAdd(t_sale_detail_tmpDto detail)
         {
@@ -201,8 +201,8 @@ namespace DravaTro.ViewModel.PosManage
             // incoming detail.
             orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.AddSaleDetail, CurrentTable.tmp, detail));
 
-            // Totals are recalculated before the union edit and the display update, so the table
-            // amount shown below already includes this dish.
+            // Totals are recalculated before the secondary-screen refresh and the display
+            // update, so the table amount shown below already includes this dish.
             CalcMasterTotal();
 
             UnionEdit(detail, 0);
@@ -287,7 +287,7 @@ namespace DravaTro.ViewModel.PosManage
         public void ActionTablePosGoBack()
         {
 
-            if (IsModified() && CMessageBox.Show(LangSrv.GetResWpfStr("ViewStr_0"), CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
+            if (CheckHavingCook() && CMessageBox.Show("有未下单的菜品，确定返回吗？", CMessageBoxButton.YesNo) != CMessageBoxResult.Yes)
             {
                 return;
             }
@@ -587,7 +587,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
 
                 RenewDetailUnitCook(CurrentDetail, 1);
-                RefreshDetailView();
+                RefreshOrderDishesDatas();
 
                 return;
             }

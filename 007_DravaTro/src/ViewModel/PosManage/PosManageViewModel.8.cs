@@ -182,27 +182,26 @@ namespace DravaTro.ViewModel.PosManage
         }
 
         /// <summary>
-        /// 萤石云打印(后台默认打印，无需选择打印机) 
+        /// 打印结账小票
         /// </summary>
         /// <param name="Master"></param>
         /// <param name="DetailList"></param>
         /// <param name="salePaywaylist"></param>
         public void Print(t_sale_master_tmpDto Master, List<t_sale_detail_tmpDto> DetailList, ObservableCollection<t_sale_paywayDto> salePaywaylist)
         {
-            // The print work runs on a thread-pool task so the till is not blocked; SettleAmtInfo
-            // is read inside the task, at the time it runs.
+            // The print work runs on a thread-pool task so the till is not blocked. The checkout
+            // ticket goes to the local ticket printer when PayoutPrinterState is "1", as the
+            // other version's Print (PosManageViewModel.5.3) prints it; a failure is logged.
             Task.Run(() => {
-                var calulateData = new PayMentCalulateData()
+                if (CommBusiness.GetParameterValue("PayoutPrinterState", "") == "1")
                 {
-                    Master = Master,
-                    DetailList = DetailList,
-                    SettleAmtInfo = SettleAmtInfo
-                };
-
-                // The ticket and the food ticket are sent one after the other with the same
-                // payment lines, print mode and calculation data.
-                YsYunPrintHelper.PrintTicketInfo(salePaywaylist, CommBusiness.orderDishesParam.orderDishesPopPrinter.printMode, calulateData);
-                YsYunPrintHelper.PrintFoodTicket(salePaywaylist, CommBusiness.orderDishesParam.orderDishesPopPrinter.printMode, calulateData);
+                    object[] query = new object[] { Master, DetailList, salePaywaylist?.ToList() };
+                    BusinessResult BusResult = prnModelBusiness.PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, query);
+                    if (!BusResult.Success)
+                    {
+                        Log4NetService.NotesToFile("打印错误：" + BusResult.Message);
+                    }
+                }
             });
         }
         #endregion PosManageViewModel_命令及事件
@@ -711,7 +710,7 @@ namespace DravaTro.ViewModel.PosManage
                     ActionOrder();
                     break;
                 case "商品详情":
-                    OrderList();
+                    ActionDetailSwitchToOldChecked();
                     break;
                 case "折扣率选项":
                     ActionBillDiscount();
@@ -729,10 +728,10 @@ namespace DravaTro.ViewModel.PosManage
                     TableUrge();
                     break;
                 case "打印预览":
-                    // The multiple-print parameter is read, then the preview print runs on a
-                    // background task.
+                    // The multiple-print parameter is read, then the customer bill is printed;
+                    // ActionPrintCustomBillCommand runs the print on a background task itself.
                     CommBusiness.GetParameterValue(Constants.PARAM_CASHIER_MULTIPLE_PRINT);
-                    Task.Run(() => ItemsControlPrint());
+                    ActionPrintCustomBillCommand();
                     break;
                 case "重发打印":
                     ResendPrint();

@@ -304,7 +304,7 @@ namespace DravaTro.ViewModel.PosManage
                 apiPrintBusiness.SendCloudPrintTask(CurrentTable.tmp, DetailList, false);
             }
             UpSaleOrderBusiness.UpOrderLog(orderLogList);
-            m4De9oeSQF();
+            ActionDetailSwitchToOldChecked();
             // The row is looked up again by id; if it is no longer in DetailList, CurrentDetail
             // becomes null.
             if (currentDetailId > 0)
@@ -411,8 +411,9 @@ namespace DravaTro.ViewModel.PosManage
                 if (result == false)
                     return;
                 var viewModel = (posOperateMoreView.DataContext as PosOperateMoreViewModel);
-                // Types 1 to 4 are refund, hold, call-up and rush. 5 and 6 run table change and
-                // temporary product, and any other value does nothing.
+                // Types 1 to 4 are refund, hold, call-up and rush. 5 edits the table's details
+                // (persons, remark, server), 6 adds a temporary product, and any other value does
+                // nothing.
                 switch (viewModel.Type)
                 {
                     case 1:
@@ -428,7 +429,7 @@ namespace DravaTro.ViewModel.PosManage
                         TableUrge();
                         break;
                     case 5:
-                        Action_TableChange();
+                        ActionTableEdit();
                         break;
                     case 6:
                        ActionAddTempProduct();

@@ -148,9 +148,9 @@ namespace DravaTro.ViewModel.PosManage
             List<t_sale_detail_tmpDto> details = dto.detailList;
             if (details.Count > 0)
             {
-                if (CommBusiness.tableParam.TableStopPay == (int)TableStopPaySetting.DoNotShow)
+                if (CommBusiness.tableParam.TableStopPay == "1")
                 {
-                    if (CurrentTable.tmp?.tablestatus == EnumTableStatus.点菜中
+                    if (CurrentTable.tmp?.tablestatus == EnumTableStatus.PrePaid
                         && details?.Count > 0)
                     {
                         details = details.FindAll(c => string.IsNullOrWhiteSpace(c.fornowid)).ToList();

@@ -60,7 +60,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // An empty order has nothing to discount. When nothing is selected, the first row
             // becomes CurrentDetail, because the discount dialog is built from it and
-            // DetailLogCommit logs against it afterwards.
+            // the discount log is written against it afterwards.
             if (DetailList.Count <= 0)
             {
                 return;
@@ -149,10 +149,10 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // Totals are recomputed once, after every row has been changed, and then a log entry
-            // of type 7 is written against CurrentDetail.
+            // Totals are recomputed once, after every row has been changed, and then a Discount log
+            // entry is written against CurrentDetail.
             CalcMasterTotal();
-            DetailLogCommit(CurrentDetail, 7);
+            orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.Discount, CurrentTable.tmp, CurrentDetail));
 
             // 整单优惠 自动点单完成上下单
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
@@ -334,15 +334,15 @@ namespace DravaTro.ViewModel.PosManage
                         CalcMasterTotal();
                     }
 
-                    // With auto commit, a SaveTableOrder(true) result above zero commits the table and
-                    // shows success, and any other result switches to the new-checked view.
-                    // Without auto commit, a reversal is confirmed through
-                    // ActionReturnOnlyConfrim, while a normal return only switches views.
+                    // With auto commit, a SaveTableOrder(true) result above zero goes back to the table
+                    // screen and shows success, and any other result switches to the new-checked view.
+                    // Without auto commit, both paths switch to the new-checked view; a reversal stays
+                    // queued in CancelReturnDetailList until the order is saved.
                     if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
                     {
                         if (SaveTableOrder(true) > 0)
                         {
-                            TableCommit();
+                            ActionTablePosGoBack();
                             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
                         }
                         else
@@ -354,7 +354,7 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         if (CurrentDetail.qty <= 0)
                         {
-                            ActionReturnOnlyConfrim();
+                            ActionDetailSwitchToNewChecked();
                         }
                         else
                         {
@@ -527,7 +527,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 if (SaveTableOrder(true) > 0)
                 {
-                    TableCommit();
+                    ActionTablePosGoBack();
                     CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, CMessageBoxIcon.Information, 3);
                 }
                 else
@@ -629,8 +629,8 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
 
-            // With auto commit, SaveTableOrder(true) runs, but TableCommit is not called here as it is
-            // in the refund paths; a failed commit shows nothing.
+            // With auto commit, SaveTableOrder(true) runs, but the screen does not go back here as it
+            // does in the refund paths; a failed commit shows nothing.
             if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1")
             {
                 if (SaveTableOrder(true) > 0)

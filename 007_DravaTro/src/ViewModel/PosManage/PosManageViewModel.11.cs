@@ -759,7 +759,7 @@ namespace DravaTro.ViewModel.PosManage
 
         private void InvokeDeferredOperation()
         {
-            s8ue4FjsPV();
+            QueryPluFeat();
         }
 
         /// <summary>

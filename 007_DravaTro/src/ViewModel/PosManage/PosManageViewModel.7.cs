@@ -702,13 +702,13 @@ namespace DravaTro.ViewModel.PosManage
                 Log4NetService.NotesToFile("手工指定菜式结帐异常:" + e.ToString());
             }
 
-            // The reset runs on a thread-pool task through Task.Run, so this method returns
-            // without waiting for PosMenuResetOrClear.
+            // The menu refresh runs on a thread-pool task through Task.Run, so this method
+            // returns without waiting for RefreshProductList.
             if (result == 0)//确认弹窗成功退出所以才重置
             {
                 Task.Run(new Action(() =>
                 {
-                    PosManageHelper.PosMenuResetOrClear(true);
+                    RefreshProductList();
                 }));              
             }
         }

@@ -584,7 +584,7 @@ namespace DravaTro.ViewModel.PosManage
             // Any line at zero or below blocks the save outright.
             if (DetailList.Any(p => p.qty <= 0))
             {
-                CMessageBox.Show(SetDatasCaption.SetFail, 3, "");
+                CMessageBox.Show(Constants.NumsMustBeLargeThanZero, 3, "");
                 return;
             }
             var warnInfo = MustHelper.PayCheckMust(FastFoodFlag, CurrentTable, DetailList, 0);
@@ -606,7 +606,7 @@ namespace DravaTro.ViewModel.PosManage
                 CMessageBox.Show("桌台账单号丢失，请重新打开桌台！", 3, "");
                 return;
             }
-            if (!UserAuthManageHelper.CheckMenuAuth(CommercialThemeEnum.Save, OwnerWindow))
+            if (!UserAuthManageHelper.CheckMenuAuth("04001", OwnerWindow))
             {
                 return;
             }

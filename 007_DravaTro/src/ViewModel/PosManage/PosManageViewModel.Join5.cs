@@ -4,7 +4,8 @@
  * hidden strings; the stand-in DjWsXrUxCNinFXWatqaM in stubs/HiddenStrings/PosStrings.cs answers
  * markers), with its fields under the names the built sections give them (orderLogList,
  * orderLogBusiness, saleDetailTmpBusiness, goBackAction, seq, the required-dish check with jydf 0
- * and the Free table state as .9 has them).
+ * and the Free table state as .9 has them; the re-sequenced lines, the unprinted lines checked for
+ * stock warnings and the log kinds as the built ActionOrder and OrderLogBusiness name them).
  */
 using System;
 using System.Linq;
@@ -60,8 +61,8 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
 
-            // The quantity, sequence-number and present-price changes below are made on these
-            // copies, so DetailList on screen keeps its own values.
+            // The sequence-number changes below are made on these copies, so DetailList on screen
+            // keeps its own values.
             var currTableClone = CurrentTable.DeepClone();
             var currdetails = DetailList.DeepClone();
             // Without a saleid on the table's tmp record there is nothing to save to, so the save
@@ -73,21 +74,16 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             //先取消 后发送
-            if (currdetails.Any(m => m.listtype == 3) || currdetails.Any(m => m.listtype == 9))
+            // Lines marked for a new sequence number (updateSeqFlag 1, set by call-up and rush)
+            // all take the current maximum and have the mark cleared on the copies, as ActionOrder
+            // does; the lines on screen keep theirs.
+            if (currdetails.Any(m => m.updateSeqFlag == 1))
             {
-                // Type-3 lines get their quantity cut to a single unit with its sign kept (-3
-                // becomes -1, 2 becomes 1), and each gets the next sequence number. Type-9 lines
-                // take the current number without moving it. With a maximum of 5, the types 3, 9,
-                // 3 get 6, 6 and 7.
-                long maxSeqNo = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
-                currdetails.Where(m => m.listtype == 3 || m.listtype == 9).ToList().ForEach(cancelReturnProduct =>
+                int maxSeqNo = saleDetailTmpBusiness.GetMaxSeqNo(DetailList);
+                currdetails.Where(m => m.updateSeqFlag == 1).ToList().ForEach(m =>
                 {
-                    if (cancelReturnProduct.listtype == 3)
-                    {
-                        cancelReturnProduct.qty = (cancelReturnProduct.qty / Math.Abs(cancelReturnProduct.qty)) * 1;
-                        maxSeqNo += 1;
-                    }
-                    cancelReturnProduct.seq = maxSeqNo;
+                    m.seq = maxSeqNo;
+                    m.updateSeqFlag = 0;
                 });
             }
 
@@ -117,7 +113,7 @@ namespace DravaTro.ViewModel.PosManage
                     item.qty *= uniontables;
                 }
                 //检查传菜部单品的份数大于５的提醒
-                if (PosManageHelper.CheckProductWarn(newSelectDetailList.Where(m => m.printtype == DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-2115796017 ^ -1948649594 ^ -166914812) || m.printtype == DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-454315091 >> 3 ^ 186748934 ^ -242655626)).ToList(), true, true).Success == false)
+                if (PosManageHelper.CheckProductWarn(newSelectDetailList.Where(m => m.printflag == 0).ToList(), true, true).Success == false)
                 {
                     return;
                 }
@@ -129,22 +125,16 @@ namespace DravaTro.ViewModel.PosManage
                 }
 
                 // The log entry is added to orderLogList, and the whole collection is then uploaded.
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.BatchWay, currTableClone.tmp, currdetails));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.UpUnionSaleMasterTmp, currTableClone.tmp, currdetails));
                 UpSaleOrderBusiness.UpOrderLog(orderLogList);
             }
             else
             {
                 Log4NetService.NotesToFile(DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-1977953161 ^ -1977971377) + currTableClone.name + DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(unchecked(-321980719 - -1286672511) ^ 964740216));
                 //检查传菜部单品的份数大于５的提醒
-                if (PosManageHelper.CheckProductWarn(currdetails.Where(m => m.printtype == DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-520883777 ^ -540623407 ^ 19738098) || m.printtype == DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(306749424 ^ 314776319 ^ 8029785)).ToList(), true, true).Success == false)
+                if (PosManageHelper.CheckProductWarn(currdetails.Where(m => m.printflag == 0).ToList(), true, true).Success == false)
                 {
                     return;
-                }
-                if (currdetails != null)
-                {
-                    // The copies carry presentpriceorg as their present price, so the saved lines
-                    // use the original present prices rather than the values on screen.
-                    currdetails.ForEach(m => m.presentprice = m.presentpriceorg);
                 }
                 // A failed save shows the returned message and skips the log and the callbacks.
                 var sendOrderFlag = hostTableMasterTmpBusiness.upSaleMasterTmp(currTableClone, currdetails, true);//单次点击保存
@@ -153,7 +143,7 @@ namespace DravaTro.ViewModel.PosManage
                     CMessageBox.Show(sendOrderFlag.Message, 3);
                     return;
                 }
-                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.nextNodisc, currTableClone.tmp, currdetails));
+                orderLogList.Add(orderLogBusiness.NewLog(EnumOrderLogType.UpSaleMasterTmp, currTableClone.tmp, currdetails));
                 UpSaleOrderBusiness.UpOrderLog(orderLogList);
             }
 

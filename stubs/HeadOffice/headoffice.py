@@ -6,7 +6,8 @@ server listens on 127.0.0.1 (port: --port, default 18081) and answers the paths 
 001_ComBusinessLayer/src/WebApiBusiness calls, in the reply shapes that code reads. Its data comes
 from seed.json beside it and from what the requests write: a login checks the seeded users, the
 table download pages through the seeded tables, an uploaded order is kept and can be read back
-through the order and report queries, members can be added, queried and recharged. Payment checks reached
+through the order and report queries, members can be added, queried, recharged
+and have their password changed. Payment checks reached
 through the head office (DouYin coupons) never pass: they answer not verified / unpaid.
 Any other path gets a plain success reply; what it posts is kept under that path and returned as
 its data on the next call. Nothing is written to disk.
@@ -238,6 +239,21 @@ def member_change_money(p):
     return ok(data=dict(v))
 
 
+def member_change_pwd(p):
+    """ApiMemberBusiness.ChangePwd: changetype 01 stores the new password when the old one sent matches the
+    member's; 02 (MemberClearPwd) clears it. The member is answered back as ChangePwd reads it."""
+    v = next((m for m in DATA["members"] if m.get("vipid") == p.get("vipid")), None)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    if p.get("changetype") == "02":
+        v["password"] = ""
+        return ok(data=dict(v))
+    if (p.get("orgpassword") or "") != (v.get("password") or ""):
+        return fail(DATA["texts"]["member_pwd_wrong"])
+    v["password"] = p.get("password") or ""
+    return ok(data=dict(v))
+
+
 # ---- reports (ApiReportBusiness) -------------------------------------------------------------
 
 def sale_detail_rows(p):
@@ -368,6 +384,7 @@ ROUTES = {
     "api/apimember/getlist": member_list,
     "api/apimember/getmemberinfo": member_info,
     "api/apimember/memberchangemoney": member_change_money,
+    "api/apimember/memberchangepwd": member_change_pwd,
     "api/leave/getleavebillno": leave_billno,
     "api/leave/saveleave": leave_save,
     "api/leave/getleavelist": leave_list,

@@ -18,7 +18,7 @@ namespace DravaTro.Tests.SeviceLayer
             Directory.CreateDirectory(Folder);
             foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
             {
-                if (file.EndsWith(".dll") || file.EndsWith(".config") || file.EndsWith(".db"))
+                if (file.EndsWith(".dll") || file.EndsWith(".exe") || file.EndsWith(".config") || file.EndsWith(".db"))
                 {
                     File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
                 }

@@ -1032,6 +1032,17 @@ namespace DravaTro.ViewModel.TableManage
         }
 
         /// <summary>
+        /// 预结桌台的点单列表 (the command of section .5)
+        /// </summary>
+        public System.Windows.Input.ICommand TableShowFornowListCommand
+        {
+            get
+            {
+                return new GalaSoft.MvvmLight.Command.RelayCommand(ActionTableShowFornowListCommand);
+            }
+        }
+
+        /// <summary>
         /// 退单操作
         /// </summary>
         public System.Windows.Input.ICommand TableCancelCommand
@@ -3158,6 +3169,26 @@ namespace DravaTro.ViewModel.TableManage
             // taking one.
             var tableDeposit = new View.TableManage.TableDepositView(null, true);
             tableDeposit.ShowDialog(this.OwnerWindow);
+        }
+        /// <summary>
+        /// 预结桌台的点单列表 (taken over from section .4)
+        /// </summary>
+        private void ActionTableShowFornowListCommand()
+        {
+            // The list opens only for a selected table whose status is PrepaidNo; any other status
+            // shows a warning, and the view receives a copy of the table.
+            if (CurrentTable == null)
+            {
+                CMessageBox.Show(ConstantMessages.SelectTableWarning, CMessageBoxButton.OK);
+                return;
+            }
+            tableMasterTmpDto currentTable = CurrentTable.DeepClone();
+            if (currentTable.tmp.tablestatus != EnumTableStatus.PrepaidNo)
+            {
+                CMessageBox.Show(ConstantMessages.PrePaidTableWarning, CMessageBoxButton.OK);
+                return;
+            }
+            new TableFornowListView(currentTable).ShowDialog(this.OwnerWindow);
         }
         private void TableOptionAction(t_bi_button_sortDto obj)
         {

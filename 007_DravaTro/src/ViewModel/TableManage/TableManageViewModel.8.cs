@@ -3175,7 +3175,8 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         private void ActionTableShowFornowListCommand()
         {
-            // The list opens only for a selected table whose status is PrepaidNo; any other status
+            // The list opens only for a selected table whose status is PrePaid (set by a temp payment,
+            // as LoadTableDetail reads it); any other status
             // shows a warning, and the view receives a copy of the table.
             if (CurrentTable == null)
             {
@@ -3183,7 +3184,7 @@ namespace DravaTro.ViewModel.TableManage
                 return;
             }
             tableMasterTmpDto currentTable = CurrentTable.DeepClone();
-            if (currentTable.tmp.tablestatus != EnumTableStatus.PrepaidNo)
+            if (currentTable.tmp.tablestatus != EnumTableStatus.PrePaid)
             {
                 CMessageBox.Show(ConstantMessages.PrePaidTableWarning, CMessageBoxButton.OK);
                 return;

@@ -399,6 +399,50 @@ ROUTES = {
 }
 LAST_SEGMENT = {"uploadsaleinfo_ns": upload_sale}
 
+# ---- orders, take-out and voice call (order log, ApiSaleTakeBusiness) ------------------------
+ORDER_LOGS = []    # uploaded t_order_logDto rows
+TAKES = []         # uploaded pickup numbers (t_sale_takeDto)
+
+
+def order_log_upload(p):
+    return keep_datas(p, ORDER_LOGS, lambda item: item.get("saleid"))
+
+
+def order_log_list(p):
+    return ok(RetData=[r for r in ORDER_LOGS if r.get("saleid") == p.get("saleid")])
+
+
+def take_upload(p):
+    for part in json.loads(p.get("data") or "[]"):
+        TAKES.extend(part.get("jsonData") or [])
+    return ok()
+
+
+def take_list(p):
+    rows = [t for t in TAKES if not p.get("takestatus") or str(t.get("status")) == p["takestatus"]]
+    rows = [t for t in rows if not p.get("cond") or p["cond"] in str(t.get("flowno") or "")]
+    part, pages, total = page_of(rows, {"pagesize": p.get("rowcount"), "currentpage": p.get("pageindex")})
+    count = {"n_all": len(TAKES), "n_upload": sum(1 for t in TAKES if t.get("status") == 2),
+             "n_finish": sum(1 for t in TAKES if t.get("status") == 3)}
+    return ok(data={"saletakelist": part, "rowcount": len(part), "totalrow": total, "takecount": json.dumps(count)})
+
+
+def take_status(p):
+    take = next((t for t in TAKES if str(t.get("id")) == p.get("pkId")), None)
+    if take is None:
+        return fail(DATA["texts"]["no_order"], errMsg=DATA["texts"]["no_order"])
+    take["status"] = int(p.get("status") or 0)
+    return ok()
+
+
+LAST_SEGMENT.update({"orderlog": order_log_upload})
+ROUTES.update({
+    "api/appordermanage/queryorderoperationloglist": order_log_list,
+    "mobile/takeorder/batchupload": take_upload,
+    "app/findprintingtakelist.do": take_list,
+    "app/updatetakestatus.do": take_status,
+})
+
 
 def route(path, params):
     key = "/".join(s for s in path.split("/") if s).lower()

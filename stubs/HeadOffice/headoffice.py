@@ -399,6 +399,82 @@ ROUTES = {
 }
 LAST_SEGMENT = {"uploadsaleinfo_ns": upload_sale}
 
+# ---- table deposits and reservations (ApiDepositBusiness, ApiResevreBusiness) -----------------
+
+DEPOSITS = []      # deposit slips (t_deposit_flowDto) as added, with the office's number and status 1 (standing)
+RESERVES = []      # reservations (ResevreModelDto); status 0 booked, 2 cancelled
+
+
+def deposit_add(p):
+    slip = json.loads(p.get("json") or "{}")
+    if not slip.get("billno") or not slip.get("tableid"):
+        return fail(DATA["texts"]["no_order"])
+    slip.update(status=1, onlyid="YJ%s%04d" % (time.strftime("%Y%m%d"), len(DEPOSITS) + 1), createtime=now())
+    DEPOSITS.append(slip)
+    return ok(data={"billno": slip["onlyid"]})
+
+
+def deposit_by_sale(p):
+    key = "saleid" if p.get("sptype") == "tablemaster" else "billno"
+    rows = [d for d in DEPOSITS if d.get(key) == p.get("keyid")]
+    return ok(data={"data": rows, "page_count": 1, "total_items": len(rows)})
+
+
+def reserve_save(p):
+    fields = {k: v for k, v in p.items() if k not in DATA["client_fields"] and k not in ("tablelist", "productlist", "isPadSaveReserve", "auth_code")}
+    tables = [{"tableid": t["tableid"], "name": t.get("tablename"), "code": t.get("tablename"), "tmp": {}}
+              for t in json.loads(p.get("tablelist") or "[]")]
+    products = json.loads(p.get("productlist") or "[]")
+    if p.get("billid"):
+        kept = next((r for r in RESERVES if r["billid"] == p["billid"]), None)
+        if kept is None or kept["status"] == 2:
+            return fail(DATA["texts"]["no_order"])
+    else:
+        kept = {"billid": uuid.uuid4().hex, "billno": "YD%s%04d" % (time.strftime("%Y%m%d"), len(RESERVES) + 1), "status": 0}
+        RESERVES.append(kept)
+    kept.update(fields, billid=kept["billid"], reservetable=tables, reserveproduct=products, tableqty=len(tables),
+                tablenames=",".join(t["name"] or "" for t in tables))
+    return ok(Data={"billid": kept["billid"]})
+
+
+def reserve_match(r, p):
+    if p.get("status") and str(r["status"]) != p["status"]:
+        return False
+    if p.get("cond") and p["cond"] not in (r.get("name") or "") + (r.get("mobile") or "") + r["billno"]:
+        return False
+    day = (r.get("arrivaltime") or "")[:10]
+    return not (p.get("startdate") and day < p["startdate"][:10] or p.get("enddate") and day > p["enddate"][:10])
+
+
+def reserve_list(p):
+    rows = [r for r in RESERVES if reserve_match(r, p)]
+    part, pages, total = page_of(rows, p)
+    # the table screen reads count as its number of pages
+    return ok(Data={"Table": part, "count": pages})
+
+
+def reserve_info(p):
+    kept = next((r for r in RESERVES if r["billid"] == p.get("billid")), None)
+    return ok(Data=kept) if kept else fail(DATA["texts"]["no_order"])
+
+
+def reserve_cancel(p):
+    kept = next((r for r in RESERVES if r["billid"] == p.get("billid")), None)
+    if kept is None or kept["status"] == 2:
+        return fail(DATA["texts"]["no_order"])
+    kept["status"] = 2
+    return ok()
+
+
+ROUTES.update({
+    "api/deposit/add": deposit_add,
+    "api/deposit/getdepositlistbysaleid": deposit_by_sale,
+    "pad_api/reservesave": reserve_save,
+    "pad_api/getreservelist": reserve_list,
+    "pad_api/getreserveinfo": reserve_info,
+    "pad_api/cancelreserve": reserve_cancel,
+})
+
 
 def route(path, params):
     key = "/".join(s for s in path.split("/") if s).lower()

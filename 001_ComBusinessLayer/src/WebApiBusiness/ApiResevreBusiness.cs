@@ -75,10 +75,6 @@ namespace ComBusinessLayer.WebApiBusiness
                 param.Add("tableqty", resevreModelDto.tableqty.ToString());
                 param.Add("person", resevreModelDto.person);
                 param.Add("billid", resevreModelDto.billid);
-                if (!isInsert)
-                {
-                    param.Add("billid", resevreModelDto.billid);
-                }
                 // A null or empty table list leaves the key out entirely instead of sending an
                 // empty array.
                 if (resevreModelDto.tablelist != null && resevreModelDto.tablelist.Count > 0)

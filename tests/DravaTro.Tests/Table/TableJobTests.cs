@@ -106,6 +106,21 @@ namespace DravaTro.Tests.Table
             }
         }
 
+        [Fact]
+        public void Paying_at_the_table_leaves_it_to_be_cleared_and_a_temporary_payment_leaves_it_prepaid()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var paid = probe.AfterPay(probe.Opened("t1", "01"), false);
+                Assert.True(paid[0] == "True", paid[1]);
+                Assert.Equal(new[] { "4", "False" }, new[] { paid[2], paid[3] }); // ToBeCleared, not opened again
+                var temp = probe.AfterPay(probe.Opened("t2", "02"), true);
+                Assert.True(temp[0] == "True", temp[1]);
+                Assert.Equal(new[] { "3", "False" }, new[] { temp[2], temp[3] }); // PrePaid
+            }
+        }
+
         // the rules the jobs rest on
 
         [Fact]

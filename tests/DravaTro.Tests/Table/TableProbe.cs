@@ -130,5 +130,16 @@ namespace DravaTro.Tests.Table
             return new[] { put.Success + " " + put.Message, r.Success + " " + r.Message, before.ToString(), marked, after.ToString(),
                 _detailTmp.QuerySaleDetailList(master.saleid)[0].fornowid };
         }
+
+        /// <summary>What the table screen does to the table after the payment dialog (TableManageViewModel.8 PayDialog):
+        /// a paid bill with wait-clear on sets the table to be cleared (TableToBeClear), a temporary payment vacates it as
+        /// prepaid (TableToBePrePaid); then the bill's status and whether the table opens again.</summary>
+        public string[] AfterPay(tableMasterTmpDto table, bool tempPay)
+        {
+            var r = tempPay ? _host.TableToBePrePaid(table) : _host.TableToBeClear(table, false);
+            var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            var reopen = _host.TableOpeFull(NewTable(table.tableid, table.code), false);
+            return new[] { r.Success.ToString(), r.Message, saved == null ? null : ((int)saved.tablestatus).ToString(), reopen.Success.ToString() };
+        }
     }
 }

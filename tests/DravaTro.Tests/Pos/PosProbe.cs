@@ -25,6 +25,8 @@ namespace DravaTro.Tests.Pos
                 cfg.CreateMap<t_sale_master_tmpDto, t_sale_master>();
                 cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail>();
                 cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook>();
+                cfg.CreateMap<t_bi_product_spec, t_bi_product_specDto>();
+                cfg.CreateMap<t_bi_reason_info, t_bi_reason_infoDto>();
             });
             CommBusiness.systemParam = new SystemParam
             {
@@ -123,6 +125,101 @@ namespace DravaTro.Tests.Pos
             var result = new ProductWarnBusiness().CheckProductWarn(lines, limits);
             var entries = (List<t_productwarn_detail_tmpDto>)result.Data;
             return result.Success + "|" + string.Join(",", entries.Select(e => e.productid + ":" + e.saleqty + "/" + e.warnqty + "=" + e.leftqty));
+        }
+
+        private static System.Data.SQLite.SQLiteParameter P(string name, object value)
+        {
+            return new System.Data.SQLite.SQLiteParameter(name, value);
+        }
+
+        /// <summary>The typed search as the POS list loads it (InitButtonValues: selected first-level category, InputCode, touch pages).</summary>
+        public string[] Search(string typeid1, string code)
+        {
+            var type = typeid1 == null ? null : new t_bi_typeDto { typeid = typeid1, level = 1 };
+            var list = (List<t_bi_productDto>)new ProductBusiness().GetBindProductList(type, code, 20, 1, 0, 1).ArrayData[2];
+            return list.Select(p => p.productid).ToArray();
+        }
+
+        /// <summary>A weighed product's line with the weight entered by hand (ProductCommand with no scale, then CalcDetail): weighflag, qty, rramt.</summary>
+        public decimal[] WeighedLine(string productid, string entered)
+        {
+            DbHelper.ExecuteSql("update t_bi_product set weighflag = 1 where productid = @productid", new[] { P("@productid", productid) });
+            var bus = new SaleDetailTmpBusiness();
+            var line = bus.NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.qty = string.IsNullOrWhiteSpace(entered) ? 0 : Convert.ToDecimal(entered);
+            bus.DetailCalc(line);
+            return new[] { line.weighflag, line.qty, line.rramt };
+        }
+
+        public void AddSpec(string productid, string specid, string specname, decimal sellprice, int status)
+        {
+            DbHelper.ExecuteSql(@"insert into t_bi_product_spec (spid, sid, productid, specid, specname, sellprice, status)
+                values (@spid, @sid, @productid, @specid, @specname, @sellprice, @status)",
+                new[] { P("@spid", CommBusiness.GetSPID()), P("@sid", CommBusiness.GetSID()), P("@productid", productid), P("@specid", specid),
+                    P("@specname", specname), P("@sellprice", sellprice), P("@status", status) });
+        }
+
+        /// <summary>The specs the spec dialog offers (QueryProductSpecList), then the line after choosing one (RenewDetailUnitCook, CalcDetail)
+        /// and the product info a saved line of that spec reloads (GetDetailProductInfo): names|rramt|reloaded price|reloaded spec name.</summary>
+        public string SpecLine(string productid, string specid, decimal qty)
+        {
+            var specs = new ProductBusiness().QueryProductSpecList(productid);
+            var spec = specs.First(s => s.specid == specid);
+            var bus = new SaleDetailTmpBusiness();
+            var line = bus.NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.specid = spec.specid;
+            line.specname = spec.specname;
+            line.sellprice = spec.sellprice;
+            line.rrprice = spec.sellprice;
+            line.qty = qty;
+            bus.DetailCalc(line);
+            var saved = new t_sale_detail_tmpDto { productid = productid, specid = specid };
+            var info = bus.GetDetailProductInfo(saved);
+            return string.Join(",", specs.Select(s => s.specname)) + "|" + line.rramt + "|" + info.sellprice + "|" + saved.specname;
+        }
+
+        /// <summary>A set meal's group (t_bi_comb) of this store and its items (t_bi_comb_set).</summary>
+        public void AddSetMeal(string productid, string groupid, string[] items, decimal[] qtys, int[] defflags)
+        {
+            DbHelper.ExecuteSql("insert into t_bi_comb (spid, sid, groupid, groupname, productid, status) values (@spid, @sid, @groupid, @groupid, @productid, 1)",
+                new[] { P("@spid", CommBusiness.GetSPID()), P("@sid", CommBusiness.GetSID()), P("@groupid", groupid), P("@productid", productid) });
+            for (int i = 0; i < items.Length; i++)
+            {
+                DbHelper.ExecuteSql(@"insert into t_bi_comb_set (spid, sid, combid, productid, qty, defflag, groupid, status)
+                    values (@spid, @sid, @combid, @item, @qty, @defflag, @groupid, 1)",
+                    new[] { P("@spid", CommBusiness.GetSPID()), P("@sid", CommBusiness.GetSID()), P("@combid", productid), P("@item", items[i]),
+                        P("@qty", qtys[i]), P("@defflag", defflags[i]), P("@groupid", groupid) });
+            }
+        }
+
+        /// <summary>The set meal's lines as the POS adds them: the groups the set dialog shows (QueryProductCombGroupWithDtailList),
+        /// then the default items (GetAutoCombDetailList) turned into lines (NewSaleDetailTmpDto of each item): "groups|item:qty,...".</summary>
+        public string SetMealLines(string productid)
+        {
+            var bus = new ProductBusiness();
+            var groups = bus.QueryProductCombGroupWithDtailList(productid);
+            var items = bus.GetAutoCombDetailList(productid);
+            var lines = items.Select(i => new SaleDetailTmpBusiness().NewSaleDetailTmpDto(i)).ToList();
+            return groups.Count + "|" + string.Join(",", lines.Select((l, i) => l.productid + ":" + items[i].inputqty));
+        }
+
+        public void AddReason(string code, string value, string typeid)
+        {
+            DbHelper.ExecuteSql("insert into t_bi_reason_info (spid, sid, code, value, typeid) values (@spid, @sid, @code, @value, @typeid)",
+                new[] { P("@spid", CommBusiness.GetSPID()), P("@sid", CommBusiness.GetSID()), P("@code", code), P("@value", value), P("@typeid", typeid) });
+        }
+
+        /// <summary>The bill-remark dialog's reasons (QueryReasonList of ReasonBillRemark); the remark put on the bill is held with it
+        /// (RegisterOrder) and read back from the held bill: "reasons|stored remark".</summary>
+        public string BillRemark(string productid, string remark)
+        {
+            var reasons = new ReasonBusiness().QueryReasonList(Constants.ReasonBillRemark);
+            var master = new t_sale_master_tmpDto { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), saleid = "RM", amt = 5, remark = remark };
+            var line = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.saleid = "RM";
+            new SaleMasterBusiness().RegisterOrder(master, new List<t_sale_detail_tmpDto> { line });
+            var stored = DbHelper.ExecuteScalar("select remark from t_sale_master where saleid = 'RM'");
+            return string.Join(",", reasons.Select(r => r.value)) + "|" + stored;
         }
     }
 }

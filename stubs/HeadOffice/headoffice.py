@@ -230,9 +230,11 @@ def member_change_money(p):
     if v is None:
         return fail(DATA["texts"]["no_member"])
     amt = float(p.get("payamt") or 0)
-    if p.get("changetype") == "04":
-        amt = -abs(amt)
     give = float(p.get("givemoney") or 0)
+    if p.get("changetype") in ("04", "minus"):
+        amt = -abs(amt)
+    if p.get("changetype") == "minus":
+        give = -abs(give)
     v["nowmoney"] = float(v.get("nowmoney") or 0) + amt + give
     v["capitalmoney"] = float(v.get("capitalmoney") or 0) + amt
     v["givemoney"] = float(v.get("givemoney") or 0) + give
@@ -398,6 +400,102 @@ ROUTES = {
     "api/dypecheck/unverify": not_paid,
 }
 LAST_SEGMENT = {"uploadsaleinfo_ns": upload_sale}
+
+# ---- member card jobs and member pay (ApiMemberBusiness: issue, edit, points, renew, card status, pay)
+
+def member_of(p):
+    return next((m for m in DATA["members"] if m.get("vipid") == p.get("vipid")), None)
+
+
+def member_add(p):
+    """MemberAdd: the member sent as JSON is kept (a new vipid when it brings none); a card number
+    already held by another member is refused."""
+    v = json.loads(p.get("member") or "{}")
+    if v.get("vipno") and any(m.get("vipno") == v["vipno"] for m in DATA["members"]):
+        return fail(DATA["texts"]["member_exists"])
+    v["vipid"] = v.get("vipid") or "V" + uuid.uuid4().hex[:10]
+    v["nowmoney"] = float(v.get("nowmoney") or 0)
+    DATA["members"].append(v)
+    return ok(data=dict(v))
+
+
+def member_update(p):
+    v = json.loads(p.get("model") or "{}")
+    old = member_of(v)
+    if old is None:
+        return fail(DATA["texts"]["no_member"])
+    old.update({k: val for k, val in v.items() if k not in ("nowmoney", "capitalmoney", "givemoney", "nowpoint", "password")})
+    return ok(data=dict(old))
+
+
+def member_change_point(p):
+    """MemberChangePoint: "add"/"minus" move the points; they may not go below zero."""
+    v = member_of(p)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    point = abs(float(p.get("point") or 0))
+    new = float(v.get("nowpoint") or 0) + (-point if p.get("changetype") == "minus" else point)
+    if new < 0:
+        return fail(DATA["texts"]["points_short"])
+    v["nowpoint"] = new
+    return ok(data=dict(v))
+
+
+def member_point_to_money(p):
+    """MemberPointToMoney: the points go into the gift balance at the member type's rate
+    (rechargeamt per rechargepoint, seed vip_types)."""
+    v = member_of(p)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    point = float(p.get("point") or 0)
+    if point <= 0 or point > float(v.get("nowpoint") or 0):
+        return fail(DATA["texts"]["points_short"])
+    t = next(t for t in DATA["vip_types"] if t["typeid"] == v.get("typeid"))
+    money = round(t["rechargeamt"] / t["rechargepoint"] * point, 2)
+    v["nowpoint"] = float(v["nowpoint"]) - point
+    v["givemoney"] = float(v.get("givemoney") or 0) + money
+    v["nowmoney"] = float(v.get("nowmoney") or 0) + money
+    return ok(data=dict(v))
+
+
+def member_renew_date(p):
+    v = member_of(p)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    v["validdate"] = p.get("date")
+    return ok(data="")
+
+
+def member_card_status(p):
+    v = member_of(p)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    v["cardstatus"] = int(p.get("cardstatus") or 0)
+    return ok(data=dict(v))
+
+
+def member_pay(p):
+    """MemberPay: the amount comes off the member's balance (a negative amount gives it back);
+    a balance too small is refused."""
+    v = member_of(p)
+    if v is None:
+        return fail(DATA["texts"]["no_member"])
+    amt = float(p.get("amt") or 0)
+    if amt > float(v.get("nowmoney") or 0):
+        return fail(DATA["texts"]["money_short"])
+    v["nowmoney"] = float(v.get("nowmoney") or 0) - amt
+    return ok(data=dict(v))
+
+
+ROUTES.update({
+    "api/apimember/memberadd": member_add,
+    "api/apimember/memberupdate": member_update,
+    "api/apimember/memberchangepoint": member_change_point,
+    "api/apimember/memberpointtomoney": member_point_to_money,
+    "api/apimember/memberrenewdate": member_renew_date,
+    "api/apimember/updatecardstatus": member_card_status,
+    "api/apimember/memberpay": member_pay,
+})
 
 
 def route(path, params):

@@ -51,6 +51,18 @@ namespace DravaTro.Tests.Pay
             return new[] { master.changeamt }.Concat(lines.SelectMany(l => new[] { l.rramt, l.changeamt })).ToArray();
         }
 
+        /// <summary>Small change taken off as PayManageViewModel.RemoveZeroPay does (RemoveZero and a REMOVE line),
+        /// then cash tendered: returns what is due, the change and the REMOVE line's rramt.</summary>
+        public decimal[] RemoveZero(decimal amt, decimal remove, decimal cash)
+        {
+            var master = Master("S3", amt);
+            master.RemoveZero += remove;
+            var lines = pay.InsertSalePaywayDto(master.saleid, Payway(Constants.PAY_REMOVE, 0), remove, 0, new ObservableCollection<t_sale_paywayDto>());
+            var due = master.Dueinamt;
+            pay.PayCalculation(master, Payway(Constants.PAY_CASH, 1), cash);
+            return new[] { due, master.changeamt, lines.Single().rramt };
+        }
+
         /// <summary>Settles a bill of amt with the given lines (payid, rramt) and returns what the local DB then
         /// holds: the master's roundamt, the stored lines as "payid rramt changeamt" and what the upload finds.</summary>
         public string[] Save(decimal amt, string[] payids, decimal[] rramts, decimal change)

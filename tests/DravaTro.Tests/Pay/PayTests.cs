@@ -1,4 +1,7 @@
+using ComBusinessLayer.BaseBusiness;
+using ComBusinessLayer.WebApiBusiness;
 using DravaTro.Tests.SeviceLayer;
+using Models.DtoModels;
 using Xunit;
 
 namespace DravaTro.Tests.Pay
@@ -43,6 +46,31 @@ namespace DravaTro.Tests.Pay
                 // a way without change keeps all it takes
                 Assert.Equal(new[] { 0m, 100m, 0m }, probe.Tender(82m, new[] { "Card" }, new[] { 0 }, new[] { 100m }));
             }
+        }
+
+        [Fact]
+        public void Removed_small_change_comes_off_what_is_due_before_the_cash()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                // 82.50 due, 0.50 taken off: 82 due, 100 cash gives 18 change
+                Assert.Equal(new[] { 82m, 18m, 0.5m }, folder.Create<PayProbe>().RemoveZero(82.5m, 0.5m, 100m));
+            }
+        }
+
+        // PayOnlineViewModel: the scanned code picks the pay way and PaymentBusiness.OnlinePay charges it; only a
+        // paid result books a line (PayManageViewModel.ActionOnlinePay), and no pay channel here ever pays.
+        [Fact]
+        public void Online_pay_code_is_not_paid_so_the_bill_stays_unpaid()
+        {
+            var payment = new PaymentBusiness();
+            CommBusiness.ResetPaymentPlat();
+            string payid = payment.CheckPayWay("134567890123456789");
+
+            var result = payment.OnlinePay(new t_bi_paywayDto { payid = payid }, "134567890123456789", 82m, "B1");
+
+            Assert.Equal(Constants.PAY_WECHAT, payid);
+            Assert.False(result.Success);
         }
     }
 }

@@ -572,7 +572,7 @@ namespace ComBusinessLayer.BaseBusiness
         public List<combGroupDto> QueryProductCombGroupWithDtailList(string productid)
         {
             List<combGroupDto> result_list = new List<combGroupDto>();
-            string sql = string.Format(@"select * from t_bi_comb where spid = {0} and sid not in(0,{1}) and status = 1 and productid = '{2}' ", CommBusiness.GetSPID(), CommBusiness.GetSID(), SqlText(productid));
+            string sql = string.Format(@"select * from t_bi_comb where spid = {0} and sid in(0,{1}) and status = 1 and productid = '{2}' ", CommBusiness.GetSPID(), CommBusiness.GetSID(), SqlText(productid));
             result_list = DbHelper.DbContext.Query<combGroupDto>(sql).ToList();
             if (result_list != null)
             {

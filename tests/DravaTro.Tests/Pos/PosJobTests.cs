@@ -61,11 +61,7 @@ namespace DravaTro.Tests.Pos
             }
         }
 
-        // The set-meal dialog and the automatic items both start from the groups query of
-        // ProductBusiness.QueryProductCombGroupWithDtailList, which reads a table t_bi_comb that no
-        // model creates and no download fills (the group columns are downloaded in t_bi_comb_set),
-        // and keeps only groups of other stores (sid not in (0, this store)): left to the lead.
-        [Fact(Skip = "set-meal groups: table t_bi_comb is neither created nor downloaded; see the comment")]
+        [Fact]
         public void A_set_meal_brings_its_default_items()
         {
             using (var folder = new ProgramFolderCopy())

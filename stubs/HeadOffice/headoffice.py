@@ -444,6 +444,57 @@ ROUTES.update({
 })
 
 
+# ---- take-out accept / refuse (TakeOutBusiness) and the business summary (ApiHandOverBusiness) ----
+TAKEOUTS = {}      # order id -> the take-out order as confirmed or cancelled here
+
+
+def takeout_order(p):
+    # the take-out service judges its replies by Result R0 (ClientSynBusiness.isSuccessOne)
+    sent = json.loads(p.get("jsonData") or "{}")
+    return TAKEOUTS.setdefault(str(sent.get("id")), {k: sent.get(k) for k in ("id", "orderid", "shopid", "takeout")}), sent
+
+
+def takeout_confirm(p):
+    order, sent = takeout_order(p)
+    if order.get("orderstatus") == 10:
+        return fail(DATA["texts"]["order_cancelled"])
+    order["orderstatus"] = 1
+    return ok(Result="R0", data=order)
+
+
+def takeout_cancel(p):
+    order, sent = takeout_order(p)
+    if not sent.get("reason_desc"):
+        return fail(DATA["texts"]["no_reason"])
+    order.update(orderstatus=10, memo=sent["reason_desc"])
+    return ok(Result="R0", data=order)
+
+
+def handover_data(p):
+    """GetHandOverData: the uploaded bills of the machines and cashiers asked, made between the two times."""
+    machnos = [m for m in (p.get("machnos") or "").split("|") if m]
+    cashids = [c for c in (p.get("cashids") or "").split("|") if c]
+    bills = [o for o in ORDERS for m in (o.get("t_sale_master") or [])[:1]
+             if p.get("logintime", "") <= str(m.get("createtime") or "").replace("T", " ")[:19] <= p.get("logouttime", "")
+             and (not machnos or str(m.get("machno")) in machnos) and (not cashids or str(m.get("cashid")) in cashids)]
+    amt = sum(float(o["t_sale_master"][0].get("amt") or 0) for o in bills)
+    ways = {}
+    for o in bills:
+        for w in o.get("t_sale_payway") or []:
+            way = ways.setdefault(w.get("payid"), {"payway": w.get("payname"), "billnum": 0, "saleamt": 0.0})
+            way["billnum"] += 1
+            way["saleamt"] += float(w.get("payamt") or 0)
+    model = {"billnum": len(bills), "amt": amt, "saleamt": amt, "salecnt": len(bills), "logintime": p.get("logintime")}
+    return ok(Data={"jkdModel": model, "jkdDetails": list(ways.values())})
+
+
+ROUTES.update({
+    "ytakeout/confirmorder": takeout_confirm,
+    "ytakeout/cancelorder": takeout_cancel,
+    "api/report/gethandoverdata": handover_data,
+})
+
+
 def route(path, params):
     key = "/".join(s for s in path.split("/") if s).lower()
     handler = ROUTES.get(key) or LAST_SEGMENT.get(key.rsplit("/", 1)[-1])

@@ -520,6 +520,48 @@ ROUTES.update({
     "pad_api/cancelreserve": reserve_cancel,
 })
 
+# the table bills the store's machines open (ApiSaleMasterTmpBusiness.TableOpen) and their union
+# groups (TableUnion): the union's reply carries the group's bills as the client stores them
+
+TABLE_BILLS = {}   # tableid -> the open bill (t_sale_master_tmpDto fields)
+UNIONS = {}        # main tableid -> the tableids merged into it
+
+
+def table_open(p):
+    bill = {k: p.get(k) for k in ("saleid", "tableid", "tablecode", "tablename", "vipid", "vipno", "vipname", "vipmobile",
+                                  "serverid", "servername", "remark", "machno")}
+    bill.update(spid=int(p.get("SPID") or 0), sid=int(p.get("SID") or 0), billtype=int(p.get("billtype") or 0),
+                personnum=int(p.get("personnum") or 0), tablestatus=1, billdate=now(), createtime=now(),
+                unitableid="", unitableno="", unitablename="")
+    TABLE_BILLS[bill["tableid"]] = bill
+    return ok()
+
+
+def table_union(p):
+    main = p.get("tableid")
+    joined = [t for t in (p.get("unitableid") or "").split(";") if t]
+    released = [t for t in (p.get("canceltableid") or "").split(";") if t]
+    if main not in TABLE_BILLS or any(t not in TABLE_BILLS for t in joined):
+        return fail(DATA["texts"]["no_order"])
+    group = [t for t in UNIONS.get(main, []) if t not in released]
+    group += [t for t in joined if t not in group and t != main]
+    UNIONS[main] = group
+    for t in released:
+        if t in TABLE_BILLS:
+            TABLE_BILLS[t].update(unitableid="", unitableno="", unitablename="")
+    members = [main] + group
+    union = {"unitableid": main if group else "", "unitableno": TABLE_BILLS[main]["tablecode"] if group else "",
+             "unitablename": ",".join(TABLE_BILLS[t]["tablename"] or "" for t in members) if group else ""}
+    for t in members:
+        TABLE_BILLS[t].update(union)
+    return ok(list=[TABLE_BILLS[t] for t in members])
+
+
+ROUTES.update({
+    "api/tablemaster/open": table_open,
+    "api/tablemaster/union": table_union,
+})
+
 
 def route(path, params):
     key = "/".join(s for s in path.split("/") if s).lower()

@@ -510,7 +510,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public void ResetUnionTables(string uniontableid, string cleartableids)
         {
-            var tableids = (cleartableids ?? "").Replace("'", "").Split(',');
+            var tableids = (cleartableids ?? "").Replace("'", "").Split(',', ';');
             DbHelper.DbContext.From<t_sale_master_tmp>()
                 .Set(m => m.unitableid, "").Set(m => m.unitableno, "").Set(m => m.unitablename, "").Set(m => m.upflag, 0)
                 .Where(m => m.spid == CommBusiness.SPID && m.sid == CommBusiness.SID && m.unitableid == uniontableid && tableids.Contains(m.tableid))

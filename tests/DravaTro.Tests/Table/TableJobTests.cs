@@ -121,6 +121,19 @@ namespace DravaTro.Tests.Table
             }
         }
 
+        [Fact]
+        public void Returning_a_dish_adds_a_negative_line_that_points_at_it_and_counts_it_returned()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var r = probe.ReturnDish(probe.Opened("t1", "01"), 3, 1);
+                Assert.True(r[0] == "True", r[1]);
+                Assert.Equal(new[] { "p1|3|1|30||", "p1|-1|0|-10|returns|cold" }, new[] { r[2], r[3] });
+                Assert.Equal(4, r.Length);
+            }
+        }
+
         // the rules the jobs rest on
 
         [Fact]

@@ -141,5 +141,57 @@ namespace DravaTro.Tests.Table
             var reopen = _host.TableOpeFull(NewTable(table.tableid, table.code), false);
             return new[] { r.Success.ToString(), r.Message, saved == null ? null : ((int)saved.tablestatus).ToString(), reopen.Success.ToString() };
         }
+
+        /// <summary>Online, with the head office at url: the tables opened from here on are sent to it as the host does.</summary>
+        public void Online(string url)
+        {
+            Constants.SERVER_URL = url;
+            CommBusiness.systemParam.IsOnline = true;
+        }
+
+        /// <summary>Open online, then wait until the head office has answered the table's open (the bill's upflag 1).</summary>
+        public tableMasterTmpDto OpenedOnline(string tableid, string code)
+        {
+            var t = Opened(tableid, code);
+            for (int i = 0; i < 100 && _saleTmp.GetSaleMasterTmpDtoByTableID(tableid).upflag != 1; i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            return t;
+        }
+
+        /// <summary>Confirm the combine dialog (TableCombineViewModel: TableUnion with the tables to join and to release),
+        /// then each table's union id as the table screen reads it back, in the order given, and the union group's bills
+        /// (QueryUnionSaleMasterList, what the union pay reads).</summary>
+        public string[] Union(tableMasterTmpDto main, List<tableMasterTmpDto> join, List<tableMasterTmpDto> release, string[] tableids)
+        {
+            var r = _host.TableUnion(main.tableid, join, release);
+            var unions = Array.ConvertAll(tableids, id => _saleTmp.GetSaleMasterTmpDtoByTableID(id)?.unitableid);
+            var group = _saleTmp.QueryUnionSaleMasterList(main.tableid).ConvertAll(m => m.saleid);
+            group.Sort();
+            return new[] { r.Success.ToString(), r.Message, string.Join(",", unions), string.Join(",", group) };
+        }
+
+        /// <summary>The table order screen's return of a dish (PosManageViewModel TableRefund: the return line
+        /// GetRefundDtail makes, the dish's returned count, then the save upSaleMasterTmp); then the bill's lines
+        /// as saved: product, qty, returned count, the line it returns.</summary>
+        public string[] ReturnDish(tableMasterTmpDto table, decimal qty, decimal returned)
+        {
+            var dish = NewDish("p1");
+            dish.qty = qty;
+            _host.upSaleMasterTmp(table, new List<t_sale_detail_tmpDto> { dish }, false);
+            var lines = _detailTmp.QuerySaleDetailList(table.tmp.saleid);
+            var ordered = lines[0];
+            var back = _detailTmp.GetRefundDtail(ordered, returned, "cold");
+            ordered.subqty += returned;
+            lines.Add(back);
+            var r = _host.upSaleMasterTmp(table, lines, false);
+            var saved = _detailTmp.QuerySaleDetailList(table.tmp.saleid);
+            saved.Sort((a, b) => b.qty.CompareTo(a.qty));
+            var result = new List<string> { r.Success.ToString(), r.Message };
+            result.AddRange(saved.ConvertAll(d => string.Join("|", d.productid, d.qty.ToString("0.##"), d.subqty.ToString("0.##"),
+                d.sellamt.ToString("0.##"), d.returnonlyid == ordered.onlyid ? "returns" : "", d.operremark)));
+            return result.ToArray();
+        }
     }
 }

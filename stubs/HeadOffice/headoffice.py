@@ -713,6 +713,81 @@ ROUTES.update({
 })
 
 
+# ---- print settings (ApiPrintBusiness: printers and the kitchen-print dish settings bound to them) ----
+PRINTERS = []      # printers as bound and edited, under the code this head office gives them
+PRINT_SIGNS = []   # kitchen-print dish settings (t_print_infoDto) as the setting dialogs save them
+
+
+def printer_keep(p, printer):
+    """Keeps the printer fields the client sends; its code travels as id, and id is the model's number."""
+    printer.update({k: v for k, v in p.items() if k not in DATA["client_fields"] and k != "id"})
+    return printer
+
+
+def printer_of(p):
+    return next((x for x in PRINTERS if x["code"] == p.get("id")), None)
+
+
+def printer_bind(p):
+    """PrintbindPrint: a new printer gets its code and comes back as data."""
+    printer = printer_keep(p, {"id": len(PRINTERS) + 1, "code": "PR%04d" % (len(PRINTERS) + 1)})
+    PRINTERS.append(printer)
+    return ok(data=dict(printer))
+
+
+def printer_edit(p):
+    """ModiprintSet: the printer named by its code takes the fields sent (its dish ids included)."""
+    printer = printer_of(p)
+    if printer is None:
+        return fail(DATA["print"]["no_printer"], userMessage=DATA["print"]["no_printer"])
+    printer_keep(p, printer)
+    return ok()
+
+
+def printer_list(label):
+    # receipt printers (labeltype 1) and label printers (labeltype 2) are listed apart
+    return lambda p: ok(data={"records": [x for x in PRINTERS if (x.get("labeltype") == "2") == label]})
+
+
+def printer_detail(p):
+    """PrintGetDetail: the dish settings whose dishid the printer holds in its dish ids."""
+    printer = printer_of(p)
+    if printer is None:
+        return fail(DATA["print"]["no_printer"], userMessage=DATA["print"]["no_printer"])
+    ids = [i for i in (printer.get("dishids") or "").split(",") if i]
+    return ok(data={"records": [s for s in PRINT_SIGNS if s.get("dishid") in ids]})
+
+
+def print_sign_save(p):
+    """kitchenadd: a setting sent with the id of a kept one replaces it; a new one gets its id and dishid."""
+    sign = json.loads(p.get("itpinfo") or "{}")
+    old = next((s for s in PRINT_SIGNS if sign.get("id") and s["id"] == sign["id"]), None)
+    if old is not None:
+        old.update(sign)
+        return ok()
+    sign["id"] = max([s["id"] for s in PRINT_SIGNS] + [0]) + 1
+    sign["dishid"] = sign.get("dishid") or str(sign["id"])
+    PRINT_SIGNS.append(sign)
+    return ok()
+
+
+def print_sign_list(p):
+    """kitchengetList: the settings saved by the dialog whose kind the screen's list code names (seed print.sign_lists)."""
+    kinds = DATA["print"]["sign_lists"].get(p.get("opertype"), [])
+    return ok(data={"records": [s for s in PRINT_SIGNS if s.get("opertype") in kinds]})
+
+
+ROUTES.update({
+    "print/printerget": printer_list(False),
+    "print/labelprinterget": printer_list(True),
+    "print/printsetting": printer_bind,
+    "print/printersetting": printer_edit,
+    "print/printerdetail": printer_detail,
+    "print_sign/kitchenarry": print_sign_save,
+    "print_sign/kitchenlist": print_sign_list,
+})
+
+
 def route(path, params):
     key = "/".join(s for s in path.split("/") if s).lower()
     handler = ROUTES.get(key) or LAST_SEGMENT.get(key.rsplit("/", 1)[-1])

@@ -662,6 +662,84 @@ ROUTES.update({
 })
 
 
+# ---- coupons (ApiCouponBusiness: the office's coupons, sent to a member, verified on a bill; and
+# ApiMemberBusiness.GetMemberFavPayList, the member's usable coupons as the pay screen lists them)
+
+COUPONS = []       # coupons sent to members, one per unit; billno is the bill that used it ("" while usable)
+
+
+def coupon_usable(c, vipid):
+    return c["vipid"] == vipid and not c["billno"] and c["validstart"][:10] <= time.strftime("%Y-%m-%d") <= c["validend"][:10]
+
+
+def fav_list(p):
+    """GetFavList: the office's coupons that are not stopped, paged as the client reads them."""
+    part, pages, total = page_of([f for f in DATA["favourables"] if not f.get("stopflag")], p)
+    return ok(BusinessValue={"Value": part, "Page": pages, "Count": total})
+
+
+def fav_send(p):
+    """MemberSendFav: each coupon ticked is kept for the member qty times, with its own number."""
+    if member_of(p) is None:
+        return fail(DATA["texts"]["no_member"], Info=DATA["texts"]["no_member"])
+    for sent in json.loads(p.get("favlist") or "[]"):
+        f = next((f for f in DATA["favourables"] if f["favid"] == sent.get("favid") and not f.get("stopflag")), None)
+        if f is None:
+            return fail(DATA["texts"]["coupon_not_usable"], Info=DATA["texts"]["coupon_not_usable"])
+        for _ in range(int(sent.get("qty") or 0)):
+            COUPONS.append({"vipid": p["vipid"], "fno": "FQ%06d" % (len(COUPONS) + 1), "fid": f["favid"], "name": f["name"],
+                            "favtype": f["favtype"], "faceamt": f["favamt"], "favbaseamt": f.get("favbaseamt") or 0,
+                            "validstart": f["favvalistarttime"], "validend": f["favvaliendtime"], "billno": ""})
+    return ok()
+
+
+def fav_pay_list(p):
+    """GetMemberFavPayList: the member's usable coupons, one row per coupon and validity, count the units left."""
+    rows = {}
+    for c in COUPONS:
+        if coupon_usable(c, p.get("vipid")) and (not p.get("FNo") or p["FNo"] == c["fno"]):
+            row = rows.setdefault((c["fid"], c["validstart"], c["validend"]), dict(
+                {k: c[k] for k in ("fno", "fid", "name", "favtype", "faceamt", "favbaseamt", "validstart", "validend")}, count=0, qty=0))
+            row["count"] += 1
+    part, pages, total = page_of(list(rows.values()), p)
+    return ok(data={"dataList": part, "totalPage": pages, "totalRecords": total})
+
+
+def fav_verify(p):
+    """Verify: qty of the member's usable coupons of the one chosen (its own number first) are marked used
+    for the bill; fewer left than asked (used already, or not the member's) is refused."""
+    fav = json.loads(p.get("paylist") or "{}")
+    billno = json.loads(p.get("master") or "{}").get("billno")
+    free = [c for c in COUPONS if coupon_usable(c, p.get("vipid")) and c["fid"] == fav.get("fid")]
+    free.sort(key=lambda c: c["fno"] != fav.get("fno"))
+    qty = max(1, int(fav.get("qty") or 0))
+    if not billno or len(free) < qty:
+        return fail(DATA["texts"]["coupon_not_usable"], Info=DATA["texts"]["coupon_not_usable"])
+    for c in free[:qty]:
+        c["billno"] = billno
+    used = [dict(fav, fno=c["fno"], qty=1) for c in free[:qty]]
+    return ok(BusinessValue={"Value": used, "Page": 1, "Count": len(used)})
+
+
+def fav_unverify(p):
+    """UnVerify: the member's coupons used for the bill are usable again."""
+    used = [c for c in COUPONS if c["vipid"] == p.get("vipid") and p.get("billno") and c["billno"] == p["billno"]]
+    if not used:
+        return fail(DATA["texts"]["coupon_none_verified"], Info=DATA["texts"]["coupon_none_verified"])
+    for c in used:
+        c["billno"] = ""
+    return ok()
+
+
+ROUTES.update({
+    "favourable/getfavlist": fav_list,
+    "favourable/membersendfav": fav_send,
+    "favourable/verify": fav_verify,
+    "favourable/unverify": fav_unverify,
+    "api/apimember/getmemberfavpaylist": fav_pay_list,
+})
+
+
 # ---- take-out accept / refuse (TakeOutBusiness) and the business summary (ApiHandOverBusiness) ----
 TAKEOUTS = {}      # order id -> the take-out order as confirmed or cancelled here
 

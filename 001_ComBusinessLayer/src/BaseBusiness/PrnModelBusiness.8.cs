@@ -273,7 +273,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 new SQLiteParameter("@spid",logdto.spid==0 ? CommBusiness.GetSPID() : logdto.spid),
                                 new SQLiteParameter("@sid",logdto.sid==0? CommBusiness.GetSID() : logdto.sid),
                                 new SQLiteParameter("@saleid",logdto.saleid),
-                                new SQLiteParameter("@billNo",logdto.billno),
+                                new SQLiteParameter("@billno",logdto.billno),
                                 new SQLiteParameter("@onlyid",logdto.onlyid),
                                 new SQLiteParameter("@qty",logdto.qty),
                                 new SQLiteParameter("@dishid",logdto.dishid),

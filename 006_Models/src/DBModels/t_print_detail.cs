@@ -14,7 +14,7 @@ using System.ComponentModel.DataAnnotations;
 /// </summary>
 namespace Models.DBModels
 {
-    [LastUpdateDateTime("2024-05-31 09:00:00")]
+    [LastUpdateDateTime("2024-08-20 10:00:00")]
     public class t_print_detail : BaseModel
     {
         private int _spid;//登录ID
@@ -87,6 +87,14 @@ namespace Models.DBModels
         public string imageurl { get => _imageurl; set => _imageurl = value; }
         public int imagewidth { get => _imagewidth; set => _imagewidth = value; }
         public int imageheigth { get => _imageheigth; set => _imageheigth = value; }
+        /// <summary>
+        /// 是否启用 1是：PrnModelBusiness.GetPrintModelDetailList 只取启用的行
+        /// </summary>
+        public int isEnable { get; set; }
+        /// <summary>
+        /// 行序：GetPrintModelDetailList 按 parea, SORT 排列模板行
+        /// </summary>
+        public int SORT { get; set; }
 
 
 

@@ -12,7 +12,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Models.DBModels
 {
-    [LastUpdateDateTime("2024-07-06 10:00:00")]
+    [LastUpdateDateTime("2024-08-20 10:00:00")]
     public class t_print_log : BaseModel
     {
         /// <summary>
@@ -731,5 +731,46 @@ namespace Models.DBModels
             get { return _lssubqty; }
             set { _lssubqty = value; }
         }
+
+        /// <summary>
+        /// 0 待打印, 1 已打印: InsertPrintLog leaves it to the column default, the printer queue
+        /// (GetPrintLogListByID) and the job's lines (GetPrintLogListByMasterOnlyID) read status 0
+        /// </summary>
+        [System.ComponentModel.DefaultValue(0)]
+        public new int status { get; set; }
+
+        /// <summary>
+        /// 打印状态（PrnModelBusiness.InsertPrintLog 写入）
+        /// </summary>
+        [MaxLength(50)]
+        public string printStates { get; set; }
+
+        /// <summary>
+        /// 写入时的系统时间（毫秒，InsertPrintLog 写入）
+        /// </summary>
+        public DateTime createsystime { get; set; }
+
+        /// <summary>
+        /// 保存人ID（InsertPrintLog 写入）
+        /// </summary>
+        [MaxLength(30)]
+        public string saveoperid { get; set; }
+
+        /// <summary>
+        /// 保存人名称（InsertPrintLog 写入）
+        /// </summary>
+        [MaxLength(30)]
+        public string saveopername { get; set; }
+
+        /// <summary>
+        /// 打印机标识：GetPrintLogListByID 按它取打印机的队列
+        /// </summary>
+        [MaxLength(20)]
+        public string ip { get; set; }
+
+        /// <summary>
+        /// 队列内序号：GetPrintLogListByID 按 createtime, repcountique 排序
+        /// </summary>
+        public int repcountique { get; set; }
     }
 }

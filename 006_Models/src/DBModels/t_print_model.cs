@@ -8,7 +8,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace Models.DBModels
 {
-    [LastUpdateDateTime("2024-01-19 09:00:00")]
+    [LastUpdateDateTime("2024-08-20 10:00:00")]
     public class t_print_model : BaseModel
     {
         private int _spid;
@@ -110,6 +110,17 @@ namespace Models.DBModels
         {
             get { return _printsize; }
             set { _printsize = value; }
+        }
+
+        private int _reptype;
+
+        /// <summary>
+        /// 单据类型：PrnModelBusiness.GetAllPrintModel / GetSpecPrintModel 按它取模板
+        /// </summary>
+        public int reptype
+        {
+            get { return _reptype; }
+            set { _reptype = value; }
         }
     }
 }

@@ -33,5 +33,26 @@ namespace DravaTro.Tests.Print
                 Assert.Equal("重打印", (string)sent["opertype"]);
             }
         }
+
+        [Fact]
+        public void Table_preprint_finds_this_machines_printer_and_fills_the_bill_template()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var r = folder.Create<PrintProbe>().TablePrePrint("B-PRN-2");
+                Assert.True(r[0] == "True", r[1]);
+                Assert.Contains("单号:B-PRN-2", r[2]);
+            }
+        }
+
+        [Fact]
+        public void Kitchen_print_log_is_written_and_read_back_by_its_job()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var r = folder.Create<PrintProbe>().KitchenPrintLog("M-PRN-1");
+                Assert.Equal(new[] { "1", "dishx2" }, r);
+            }
+        }
     }
 }

@@ -5,7 +5,10 @@ using ComBusinessLayer.WebApiBusiness;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.PrintModels;
+using SeviceLayer.DbService;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace DravaTro.Tests.Print
 {
@@ -25,6 +28,40 @@ namespace DravaTro.Tests.Print
             CommBusiness.systemParam.IsOnline = true;
             var r = new ApiPrintBusiness().restPrint(new printTaskDto { billno = billno, jobcontent = saleid, opertype = "重打印" }, false);
             return new[] { r.Success.ToString(), r.Message };
+        }
+
+        /// <summary>ActionTableRePrint's local print: PrintAllTicketInfo with the bill and its lines, on the printer and
+        /// bill template the store's download leaves (t_printer_kitchen_set, t_print_model, t_print_detail); then the
+        /// template lines filled with the bill number, as PrintAllTicketInfo fills them before sending them out.</summary>
+        public string[] TablePrePrint(string billno)
+        {
+            int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
+            string machno = CommBusiness.GetMachNo();
+            int type = (int)EnumTicketType.厨打重打印;
+            DbHelper.DbContext.Execute("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag) values(@spid, @sid, @machno, 0, 'P1', '前台', 0, 3)",
+                new { spid, sid, machno });
+            DbHelper.DbContext.Execute("insert into t_print_model(spid, sid, code, name, reptype, useflag, printtype, printsize) values(@spid, @sid, '801', '随餐单', @type, 1, 1, '58')",
+                new { spid, sid, type });
+            DbHelper.DbContext.Execute("insert into t_print_detail(spid, sid, pcode, parea, field, text, autoline, isEnable, SORT) values(@spid, @sid, '801', 1, 'billno', '单号', 1, 1, 1)",
+                new { spid, sid });
+            var master = new t_sale_master_tmpDto { billno = billno, tablename = "A1", amt = 12 };
+            var lines = new List<t_sale_detail_tmpDto> { new t_sale_detail_tmpDto { productname = "dish", qty = 1, rrprice = 12, rramt = 12 } };
+            var bus = new PrnModelBusiness();
+            var r = bus.PrintAllTicketInfo(null, type, null, null, new object[] { master, lines });
+            var model = bus.GetAllPrintModel(type).FirstOrDefault();
+            var ticket = model == null ? new List<PrnTicketInfo>()
+                : bus.GetPrintModelDetailList(null, type, model.code, model.name, 32, new t_print_valueoneDto { billno = billno }, new List<t_print_valuetwoDto>(), new t_print_valuethreeDto(), new t_print_valuefourDto(), "");
+            return new[] { r.Success.ToString(), r.Message, string.Join("\n", ticket.Select(t => t.sPrnLineStr)) };
+        }
+
+        /// <summary>The kitchen print log: InsertPrintLog writes a bill's line for a printer, the print settings screen
+        /// reads the job's lines back by its masteronlyid (GetPrintLogListByMasterOnlyID).</summary>
+        public string[] KitchenPrintLog(string masteronlyid)
+        {
+            var bus = new PrnModelBusiness();
+            bus.InsertPrintLog(new List<t_print_logDto> { new t_print_logDto { billno = "B-K-1", saleid = "S-K-1", onlyid = "L1", productname = "dish", qty = 2, printercode = "P1", masteronlyid = masteronlyid, createtime = DateTime.Now, operid = "u1", opername = "cashier" } });
+            var back = bus.GetPrintLogListByMasterOnlyID(CommBusiness.GetSID(), masteronlyid);
+            return new[] { back.Count.ToString(), string.Join(",", back.Select(l => l.productname + "x" + l.qty.ToString("0"))) };
         }
     }
 }

@@ -1492,7 +1492,7 @@ namespace DravaTro.ViewModel.PrintManage
 
             var reqDto = new kitchengetListDto();
 
-            this.ids.SynTableData<t_kitchen_set>(TableNames.t_kitchen_set);
+            this.ids.SynTableData<t_printer_kitchen_set>(TableNames.t_kitchen_set);
             this.ids.SynTableData<t_cloudprinter_set>(TableNames.t_cloudprinter_set);
             this.ids.SynTableData<t_mp_store_type>(TableNames.t_mp_store_type);
 

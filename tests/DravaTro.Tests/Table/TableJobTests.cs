@@ -8,6 +8,28 @@ namespace DravaTro.Tests.Table
     public class TableJobTests
     {
         [Fact]
+        public void The_table_map_lists_an_areas_tables_by_status_and_counts_each_status()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                probe.Area("a", "A1", "A2", "A3");
+                probe.Area("b", "B1", "B2", "B3");
+                probe.Area("c"); // no tables: no area button on the table screen
+                probe.Opened("tA1", "A1");
+                probe.OpenWithDishes(probe.NewTable("tA2", "A2"), new List<t_sale_detail_tmpDto> { probe.NewDish("p1") });
+                probe.AfterPay(probe.Opened("tB1", "B1"), true);
+                probe.AfterPay(probe.Opened("tB2", "B2"), false);
+                var all = probe.Map("", "99");
+                Assert.True(all[0] == "True", all[1]);
+                Assert.Equal(new[] { "a,b", "A1,A2,A3,B1,B2,B3", "2,1,1,1,1,6" }, new[] { all[2], all[3], all[4] });
+                Assert.Equal(new[] { "A1,A2,A3", "1,1,1,0,0,3" }, new[] { probe.Map("a", "99")[3], probe.Map("a", "99")[4] });
+                Assert.Equal(new[] { "B3", "1,0,0,1,1,3" }, new[] { probe.Map("b", "0")[3], probe.Map("b", "0")[4] }); // counts stay the area's
+                Assert.Equal("A2", probe.Map("", "2")[3]);
+            }
+        }
+
+        [Fact]
         public void Opening_a_free_table_writes_its_bill_waiting_for_order()
         {
             using (var folder = new ProgramFolderCopy())

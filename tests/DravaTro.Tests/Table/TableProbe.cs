@@ -7,6 +7,7 @@ using ComBusinessLayer.HostBusiness;
 using Models.DBModels;
 using Models.DtoModels;
 using Models.DtoModels.WabApi;
+using SeviceLayer.DbService;
 using System;
 using System.Collections.Generic;
 
@@ -192,6 +193,37 @@ namespace DravaTro.Tests.Table
             result.AddRange(saved.ConvertAll(d => string.Join("|", d.productid, d.qty.ToString("0.##"), d.subqty.ToString("0.##"),
                 d.sellamt.ToString("0.##"), d.returnonlyid == ordered.onlyid ? "returns" : "", d.operremark)));
             return result.ToArray();
+        }
+
+        /// <summary>An area and its tables as the head office's download leaves them (t_table_area, t_table_info);
+        /// each table's id is "t" and its code.</summary>
+        public void Area(string areaid, params string[] codes)
+        {
+            DbHelper.DbContext.From<t_table_area>().Insert(new t_table_area { spid = CommBusiness.SPID, sid = CommBusiness.SID, areaid = areaid, name = "area " + areaid });
+            foreach (var code in codes)
+            {
+                DbHelper.DbContext.From<t_table_info>().Insert(new t_table_info { spid = CommBusiness.SPID, sid = CommBusiness.SID, tableid = "t" + code, code = code, name = "T" + code, areaid = areaid, person = 4 });
+            }
+        }
+
+        /// <summary>The table map as the table screen loads it (RefreshTableAreaList's QueryTableAreaList for the area
+        /// buttons; RefreshCurrentPage's GetTableInfoList for the area chosen, "" for all, and the status filter, "99" for
+        /// all): the areas, the table codes listed, and the status counts Count0..Count4 and TotalCount after
+        /// CalcStatus0Count.</summary>
+        public string[] Map(string areaid, string tablestatus)
+        {
+            var areas = new TableBusiness().QueryTableAreaList().ConvertAll(a => a.areaid);
+            var r = _host.GetTableInfoList(areaid, "", 35, 1, tablestatus, 1);
+            var ret = r.Data as MasterTableListDto;
+            if (ret == null)
+            {
+                return new[] { r.Success.ToString(), r.Message };
+            }
+            var c = ret.tableStatusCountDto;
+            c.CalcStatus0Count(ret.total);
+            var codes = new List<tableMasterTmpDto>(ret.tableMasterTmpList).ConvertAll(t => t.code);
+            return new[] { r.Success.ToString(), r.Message, string.Join(",", areas), string.Join(",", codes),
+                string.Join(",", c.Count0, c.Count1, c.Count2, c.Count3, c.Count4, c.TotalCount) };
         }
     }
 }

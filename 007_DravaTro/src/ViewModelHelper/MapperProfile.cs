@@ -12,8 +12,7 @@ namespace DravaTro.ViewModelHelper
         {
             Mapper.Initialize(cfg =>
             {
-                // the business layer converts many more model pairs (DtoMapper.Convert, e.g. the
-                // order list's t_sale_master to t_sale_masterDto) than are listed here
+                // the business layer converts many more model pairs (DtoMapper.Convert) than are listed here
                 cfg.CreateMissingTypeMaps = true;
                 #region 基础
 
@@ -116,6 +115,8 @@ namespace DravaTro.ViewModelHelper
 
                 cfg.CreateMap<t_sale_master_tmp, t_sale_master_tmpDto>();
                 cfg.CreateMap<t_sale_master_tmpDto, t_sale_master_tmp>();
+
+                cfg.CreateMap<t_sale_master, t_sale_masterDto>();
 
                 cfg.CreateMap<t_sale_master, t_sale_master_tmpDto>();
                 cfg.CreateMap<t_sale_master_tmpDto, t_sale_master>();

@@ -337,6 +337,14 @@ namespace DravaTro.ViewModel.PrintManage
         }
 
         /// <summary>
+        /// Receipt widths and label sizes the view picks into pcwidth and labelwidth, named as the
+        /// constructor names them and OkCommandClick turns them back.
+        /// </summary>
+        public Dictionary<string, string> PageWidthList { get; } = new Dictionary<string, string> { { "烧客", "烧客" }, { "标准", "标准" }, { "快餐", "快餐" }, { "呼叫器", "呼叫器" } };
+
+        public Dictionary<string, string> LabelWidthList { get; } = new Dictionary<string, string> { { "标准标签", "标准标签" }, { "吊牌标签", "吊牌标签" }, { "鲜肉条码", "鲜肉条码" }, { "鲜肉合并", "鲜肉合并" }, { "特大标签", "特大标签" } };
+
+        /// <summary>
         /// Starts as an empty dictionary, not null, and the constructor replaces it with the result
         /// of GetPrnNameList.
         /// </summary>
@@ -739,13 +747,13 @@ namespace DravaTro.ViewModel.PrintManage
                     case "烧客":
                         CurrPrinter.width = "1";
                         break;
-                    case "餐厅":
+                    case "标准":
                         CurrPrinter.width = "2";
                         break;
                     case "快餐":
                         CurrPrinter.width = "3";
                         break;
-                    case "叫号":
+                    case "呼叫器":
                         CurrPrinter.width = "4";
                         break;
                     default:

@@ -932,5 +932,83 @@ def main():
     server.serve_forever()
 
 
+# --- member details, reservation search, take-out batch ---
+# The member screen's detail tabs list the member operations done here, each under the number the
+# screen's operation-type list gives it (MemberBusinss.GetOperTypeList for the sale-pay details,
+# GetVipSettleOperTypeList for the settle details); a kind without a number there is not listed.
+VIP_FLOWS = []
+SALE_OPERTYPES = {"adjust": 2, "pointmoney": 3, "recharge": 4, "refund": 5, "point": 6}
+SETTLE_OPERTYPES = {"recharge": 0, "refund": 1, "point": 2}
+SCAN_CANCELLED = set()   # billnos of the scan orders cancelled here
+
+
+def flow_kept(kind_of, handler):
+    """Runs a member handler and, when it succeeds, keeps the operation as a detail row."""
+    def kept(p):
+        reply = handler(p)
+        v = member_of(p)
+        if reply.get("success") == "true" and v is not None:
+            VIP_FLOWS.append({"kind": kind_of(p), "member": dict(v), "time": now(), "billno": p.get("billno") or "",
+                              "memo": p.get("memo") or "", "amt": float(p.get("payamt") or p.get("point") or 0),
+                              "give": float(p.get("givemoney") or 0), "payname": p.get("payname") or "",
+                              "salename": p.get("salename") or ""})
+        return reply
+    return kept
+
+
+def flows_of(p, numbers, start, end, opertype):
+    """The kept operations of the asked type (an empty type: all), times, input code and bill number."""
+    code, billno = p.get("inputCode") or p.get("inputcode") or "", p.get("billno") or ""
+    return [f for f in VIP_FLOWS if f["kind"] in numbers and (opertype == "" or str(numbers[f["kind"]]) == opertype)
+            and (p.get(start) or "") <= f["time"] <= (p.get(end) or "9999")
+            and (not code or code in [str(f["member"].get(k) or "") for k in ("vipno", "vipid", "mobile", "vipname")])
+            and (not billno or billno == f["billno"])]
+
+
+def flow_page(rows, p, size_key):
+    part, pages, total = page_of(rows, {"pagesize": p.get(size_key), "page": p.get("page")})
+    return ok(data={"dataList": part, "totalPage": pages, "totalRecords": total})
+
+
+def vip_sale_pay_details(p):
+    """GetVipSalePayDetailList: opertype "" asks for every type."""
+    rows = [dict({k: f["member"].get(k) for k in ("vipno", "vipname", "mobile", "typename")},
+                 opertype=str(SALE_OPERTYPES[f["kind"]]), payname=f["payname"], billno=f["billno"], memo=f["memo"],
+                 createtime=f["time"], salename=f["salename"], givemoney=f["give"],
+                 addmoney=f["amt"] if f["kind"] in ("recharge", "adjust", "pointmoney") else 0,
+                 decmoney=f["amt"] if f["kind"] == "refund" else 0)
+            for f in flows_of(p, SALE_OPERTYPES, "startTime", "endTime", p.get("opertype") or "")]
+    return flow_page(rows, p, "pageSize")
+
+
+def vip_settle_details(p):
+    """GetVipBillSettleDetailList: opertype is always a number."""
+    rows = [dict({k: f["member"].get(k) for k in ("vipno", "vipname", "mobile", "typeid", "typename")},
+                 billno=f["billno"], createtime=f["time"], payamt=f["amt"], freeamt=f["give"], remark=f["memo"],
+                 opername=f["salename"])
+            for f in flows_of(p, SETTLE_OPERTYPES, "starttime", "endtime", p.get("opertype") or "0")]
+    return flow_page(rows, p, "rowCount")
+
+
+def scan_order_cancel(p):
+    """ScanCodeOrderBusiness.CancelOrder: the scan order of the billno sent is cancelled once."""
+    billno = p.get("billno") or ""
+    if not billno or billno in SCAN_CANCELLED:
+        return fail(DATA["texts"]["order_cancelled"], returnCode="500", returnMsg=DATA["texts"]["order_cancelled"])
+    SCAN_CANCELLED.add(billno)
+    return ok(returnCode="200", returnObject={"billno": billno})
+
+
+ROUTES.update({
+    "api/apimember/memberchangemoney": flow_kept(lambda p: {"01": "recharge", "04": "refund"}.get(p.get("changetype"), "adjust"),
+                                                 ROUTES["api/apimember/memberchangemoney"]),
+    "api/apimember/memberchangepoint": flow_kept(lambda p: "point", ROUTES["api/apimember/memberchangepoint"]),
+    "api/apimember/memberpointtomoney": flow_kept(lambda p: "pointmoney", ROUTES["api/apimember/memberpointtomoney"]),
+    "api/apimember/getvipsalepaydetaillist": vip_sale_pay_details,
+    "api/apimember/getvipbillsettledetaillist": vip_settle_details,
+    "isv/boh/api/app/fm/order/cancel": scan_order_cancel,
+})
+
+
 if __name__ == "__main__":
     main()

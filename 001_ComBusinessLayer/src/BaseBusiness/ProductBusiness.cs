@@ -21,7 +21,7 @@ namespace ComBusinessLayer.BaseBusiness
         public List<t_bi_typeDto> GetBindTypeList()
         {
             List<t_bi_typeDto> list = new List<t_bi_typeDto>();
-            string sql = "select * from t_bi_type where status=1 and pcshowflag=1 and stopflag=1 and " + "spid=" + CommBusiness.GetSPID().ToString() + "";
+            string sql = "select * from t_bi_type where status=1 and pcshowflag=1 and stopflag!=1 and " + "spid=" + CommBusiness.GetSPID().ToString() + "";
             return DbHelper.DbContext.Query<t_bi_typeDto>(sql).ToList();
         }
 
@@ -59,8 +59,8 @@ namespace ComBusinessLayer.BaseBusiness
         {
             int totalcount = 0; // 总行数
             int pagecount = 0; // 总页数
-            string sql = string.Format(@"select * from t_bi_product where status=1 and stopflag=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
-            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sql = string.Format(@"select * from t_bi_product where status=1 and stopflag!=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
             if (!string.IsNullOrWhiteSpace(code))
             {
                 sql += string.Format(@" and typeid like '{0}%' ", SqlText(code));
@@ -95,8 +95,8 @@ namespace ComBusinessLayer.BaseBusiness
             int realpageoffset = 0; // 偏移值
             Stopwatch sw = new Stopwatch();
             sw.Start(); //  开始监视代码运行时间
-            string sql = string.Format(@"select * from t_bi_product where status=1 and stopflag=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
-            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sql = string.Format(@"select * from t_bi_product where status=1 and stopflag!=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
             if (!string.IsNullOrWhiteSpace(code))
             {
                 sql += string.Format(@" and typeid like '{0}%' ", SqlText(code));
@@ -201,8 +201,8 @@ namespace ComBusinessLayer.BaseBusiness
             int realpageoffset = 0; // 偏移值
             Stopwatch sw = new Stopwatch();
             sw.Start(); //  开始监视代码运行时间
-            string sql = string.Format(@"select * from t_bi_productwarn where status=1 and stopflag=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0} and sid = {1}", CommBusiness.GetSPID(), CommBusiness.GetSID());
-            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sql = string.Format(@"select * from t_bi_productwarn where status=1 and stopflag!=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0} and sid = {1}", CommBusiness.GetSPID(), CommBusiness.GetSID());
+            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
             if (!string.IsNullOrWhiteSpace(code))
             {
                 sql += string.Format(@" and typeid like '{0}%' ", SqlText(code));
@@ -297,7 +297,7 @@ namespace ComBusinessLayer.BaseBusiness
         public List<t_bi_productDto> QueryProductMore(string searchstr)
         {
             List<t_bi_productDto> list = null;
-            string sql = string.Format(@"select * from t_bi_product where status=1 and stopflag=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sql = string.Format(@"select * from t_bi_product where status=1 and stopflag!=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
             if (!string.IsNullOrWhiteSpace(searchstr))
             {
                 sql += string.Format(@" and {0} ", searchstr);
@@ -528,7 +528,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public List<t_bi_typeDto> QueryProductTypeList()
         {
-            List<t_bi_type> list = DbHelper.DbContext.From<t_bi_type>().Where(c => c.spid == CommBusiness.SPID && c.status == 1 && c.stopflag == 1 && c.pcshowflag == 1)
+            List<t_bi_type> list = DbHelper.DbContext.From<t_bi_type>().Where(c => c.spid == CommBusiness.SPID && c.status == 1 && c.stopflag != 1 && c.pcshowflag == 1)
                 .OrderBy(a => a.qzsort)
                 .Select().ToList();
             if (list != null)
@@ -635,9 +635,9 @@ namespace ComBusinessLayer.BaseBusiness
         public List<t_bi_typeDto> GetLevel1TypeList()
         {
             List<t_bi_typeDto> l = new List<t_bi_typeDto>();
-            string sql = @"select * from t_bi_type where status=1 and stopflag=1 and pcshowflag=1 and level=1 and ("
-                + string.Format(@" typeid in(select typeid1 from t_bi_type where status=1 and stopflag=1 and pcshowflag=1 and level=1 and typeid in(select typeid1 from  t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and spid={0}) and spid={0})", CommBusiness.GetSPID()) //有菜的
-                + string.Format(@" or typeid in(select typeid1 from t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and spid={0}) ", CommBusiness.GetSPID()); //有菜的
+            string sql = @"select * from t_bi_type where status=1 and stopflag!=1 and pcshowflag=1 and level=1 and ("
+                + string.Format(@" typeid in(select typeid1 from t_bi_type where status=1 and stopflag!=1 and pcshowflag=1 and level=1 and typeid in(select typeid1 from  t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and spid={0}) and spid={0})", CommBusiness.GetSPID()) //有菜的
+                + string.Format(@" or typeid in(select typeid1 from t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and spid={0}) ", CommBusiness.GetSPID()); //有菜的
             string showtype = ConfigurationManager.AppSettings[SystemParamConstants.SHOW_TYPE];
             if (!string.IsNullOrWhiteSpace(showtype))
             {
@@ -662,7 +662,7 @@ namespace ComBusinessLayer.BaseBusiness
         public List<t_bi_typeDto> GetLevel2TypeList(string typeid1)
         {
             List<t_bi_typeDto> l = new List<t_bi_typeDto>();
-            string sql = string.Format(@"select * from t_bi_type where status=1 and stopflag=1 and pcshowflag=1 and level=2 and spid={0} and typeid in(select typeid2 from  t_bi_product where status=1 and stopflag=1 and saleflag=1 and pcshowflag=1 and spid={0})", CommBusiness.GetSPID()); //有菜的
+            string sql = string.Format(@"select * from t_bi_type where status=1 and stopflag!=1 and pcshowflag=1 and level=2 and spid={0} and typeid in(select typeid2 from  t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and spid={0})", CommBusiness.GetSPID()); //有菜的
             if (!string.IsNullOrWhiteSpace(typeid1))
             {
                 sql += @" and typeid1='" + SqlText(typeid1) + @"' ";
@@ -677,7 +677,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public int CheckHasLevel2Types()
         {
-            string sql = string.Format(@"select count(*) from t_bi_type where status=1 and stopflag=1 and pcshowflag=1 and level=2 and spid={0} order by qzsort; ", CommBusiness.GetSPID());
+            string sql = string.Format(@"select count(*) from t_bi_type where status=1 and stopflag!=1 and pcshowflag=1 and level=2 and spid={0} order by qzsort; ", CommBusiness.GetSPID());
             object a = DbHelper.DbContext.ExecuteScalar<object>(sql);
             if (a != null)
             {
@@ -887,7 +887,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public List<t_bi_productDto> GetALLProductList()
         {
-            string sql = string.Format(@"select * from t_bi_product where stopflag=1 and pcshowflag=1 and dishesflag=1 and saleflag=1 and spid={0} ", CommBusiness.GetSPID());
+            string sql = string.Format(@"select * from t_bi_product where stopflag!=1 and pcshowflag=1 and dishesflag=1 and saleflag=1 and spid={0} ", CommBusiness.GetSPID());
             List<t_bi_productDto> productdatalist = DbHelper.DbContext.Query<t_bi_productDto>(sql).ToList();
             return productdatalist;
         }
@@ -897,7 +897,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public List<t_bi_productDto> GetAIPLUProductList()
         {
-            string sql = string.Format(@"select * from t_bi_product where stopflag=1 and pcshowflag=1 and dishesflag=1 and saleflag=1 and aistudyflag=1 and spid={0} ", CommBusiness.GetSPID());
+            string sql = string.Format(@"select * from t_bi_product where stopflag!=1 and pcshowflag=1 and dishesflag=1 and saleflag=1 and aistudyflag=1 and spid={0} ", CommBusiness.GetSPID());
             sql += " order by qzsort desc";
             List<t_bi_productDto> productdatalist = DbHelper.DbContext.Query<t_bi_productDto>(sql).ToList();
             return productdatalist;

@@ -153,9 +153,9 @@ namespace ComBusinessLayer.BaseBusiness
 
         /// <summary>
         /// Totals the bill from its dishes: retailamt is the list price total, amt the charged
-        /// total, dscamt their difference, and payment adds the service charge and the minimum
-        /// spend make-up. Dishes already settled on a tab (fornowid set) count only when
-        /// withfornowflag is true.
+        /// total, dscamt their difference, with the service charge and the minimum spend make-up;
+        /// payment is left to the pay lines. Dishes already settled on a tab (fornowid set) count
+        /// only when withfornowflag is true.
         /// </summary>
         public void MasterCalc(tableMasterTmpDto tableMaster, List<t_sale_detail_tmpDto> detailList, bool withfornowflag = false)
         {
@@ -168,7 +168,6 @@ namespace ComBusinessLayer.BaseBusiness
             master.dscamt = master.retailamt - master.amt;
             tableMaster.serviceamt = master.serviceamt = CalcServiceAmt(tableMaster);
             tableMaster.lowamt = master.lowamt = CalcLowAmt(tableMaster, list);
-            master.payment = master.amt + master.serviceamt + master.lowamt;
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             return DbHelper.DbContext.From<t_bi_button_sort>().Where(b => b.spid == CommBusiness.SPID && b.sid == CommBusiness.SID).Select()
                 .OrderBy(b => b.buttontype).ThenBy(b => b.sort)
-                .Select(b => new t_bi_button_sortDto { name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname })
+                .Select(b => new t_bi_button_sortDto { name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname, menusort = b.menusort })
                 .ToList();
         }
 
@@ -44,7 +44,7 @@ namespace ComBusinessLayer.BaseBusiness
         public int InsertNewButtonList(List<t_bi_button_sortDto> buttonsortList)
         {
             var rows = (buttonsortList ?? new List<t_bi_button_sortDto>())
-                .Select(b => new t_bi_button_sort { name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname })
+                .Select(b => new t_bi_button_sort { name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname, menusort = b.menusort })
                 .ToList();
             return rows.Count == 0 ? 0 : DbHelper.DbContext.From<t_bi_button_sort>().Insert(rows);
         }

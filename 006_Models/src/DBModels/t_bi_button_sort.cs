@@ -8,6 +8,7 @@ namespace Models.DBModels
     /// <summary>
     /// Properties carry no change notification, so screens must reload to see a new sort order.
     /// </summary>
+    [LastUpdateDateTime("2024-08-21 10:00:00")]
     public class t_bi_button_sort : BaseModel
     {
         /// <summary>
@@ -49,5 +50,10 @@ namespace Models.DBModels
         /// 特殊按钮类型：1交班
         /// </summary>
         public int buttontype { get; set; }
+
+        /// <summary>
+        /// 点菜界面的按钮栏：9快餐、15快餐更多、10、16点菜
+        /// </summary>
+        public int menusort { get; set; }
     }
 }

@@ -1,7 +1,7 @@
 /*
  * Builds the workstation's default function buttons as t_bi_button_sortDto rows, stores them
  * through a shared IFunctionButtonHelerBusiness instance, and keeps CommBusiness.ButtonSortList in
- * step with the stored data. InitFunctionButton either reloads the stored rows or merges four
+ * step with the stored data. InitFunctionButton either reloads the stored rows or merges five
  * hard-coded groups into one batch insert, then reloads after a successful insert. InsertNewButton
  * sends a second batch with codes 41 to 55 and reloads only when the business layer reports rows
  * added. DeleteButtonSort hands deletion to the business layer but leaves the cached list
@@ -118,8 +118,36 @@ namespace DravaTro.ViewModelHelper
                 new t_bi_button_sortDto(){buttontype=2,code = 52,name="下级报告",commandname="Jump",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=52,type=1},
                 new t_bi_button_sortDto(){buttontype=2,code = 54,name="标本不合格",commandname="Cancel",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=54,type=1},
             };
+            //快餐点菜按钮栏（PosManageViewModel.ShortcutKeyCommand 的功能）
+            var posButtons = new List<t_bi_button_sortDto>() {
+                new t_bi_button_sortDto(){buttontype=2,code = 56,name="收银登记",commandname="ActionRegisterBillCommand",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=0,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 57,name="买单备注",commandname="ActionBillRemarkCommand",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=1,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 58,name="打开钱箱",commandname="ActionOpenCashBoxCommand",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=2,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 59,name="合并套餐组合",commandname="ActionDetailSelectComb",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=3,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 60,name="临时商品",commandname="ActionAddTempProduct",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=4,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 61,name="更改套餐",commandname="ActionDetailPackage",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=5,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 62,name="删除全部",commandname="ActionDetailDeleteALL",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=6,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 63,name="整单备注",commandname="ActionDetailUnitMemo",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=7,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 64,name="整单折扣",commandname="ActionDetailDiscount",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=8,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 65,name="商品改价",commandname="ActionDetailPrice",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=9,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 66,name="商品退单",commandname="ActionDetailReturn",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=10,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 67,name="商品赠送",commandname="ActionDetailPresent",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=11,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 68,name="商品呼叫",commandname="ActionDetailCall",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=12,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 69,name="商品已上",commandname="ActionDetailHang",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=13,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 70,name="商品催菜",commandname="ActionDetailHurry",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=14,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 71,name="删除一项",commandname="ActionDetailDelete",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=15,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 72,name="订单完成",commandname="ActionOrder",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=16,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 73,name="商品详情",commandname="ActionDetailSwitchToOldChecked",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=17,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 74,name="折扣率选项",commandname="ActionBillDiscount",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=18,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 75,name="整单上菜",commandname="TableHang",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=19,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 76,name="催菜呼叫",commandname="TableCall",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=20,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 77,name="退菜退单",commandname="TableRefund",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=21,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 78,name="催菜提醒",commandname="TableUrge",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=22,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 79,name="打印预览",commandname="ActionPrintCustomBillCommand",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=23,type=0,menusort=9},
+                new t_bi_button_sortDto(){buttontype=2,code = 80,name="重发打印",commandname="ResendPrint",sid=CommBusiness.GetSID(),spid=CommBusiness.GetSPID(),sort=24,type=0,menusort=9},
+            };
 
-            // The four groups are merged in a fixed order (main, corner, result, page) so that one
+            // The groups are merged in a fixed order (main, corner, result, page, POS) so that one
             // InsertFuncitonButtonList call stores them all. A code is not unique on its own: code
             // 44 appears with buttontype 0 (CloseAll) and with buttontype 1 (WindownReplace).
             var test = new List<t_bi_button_sortDto>();
@@ -127,6 +155,7 @@ namespace DravaTro.ViewModelHelper
             test.AddRange(cornerButtons);
             test.AddRange(resultButtons);
             test.AddRange(pageButtons);
+            test.AddRange(posButtons);
             // A false result means the seeding failed. In that case only a log entry is written,
             // and ButtonSortList is not assigned, so it keeps the value it held before this call.
             if (!functionButtonBusiness.InsertFuncitonButtonList(test))

@@ -335,7 +335,13 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void AiSaveLearnData()
         {
-
+            var result = AIFoodBusiness.SaveStudyData();
+            if (!result.Success)
+            {
+                CMessageBox.Show(result.Message, CMessageBoxButton.OK);
+                return;
+            }
+            CMessageBox.ShowOK(Constants.OperSuccess);
         }
         /// <summary>
         /// AI查询已学习数据

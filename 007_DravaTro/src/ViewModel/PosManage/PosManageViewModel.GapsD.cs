@@ -1,8 +1,7 @@
 /*
  * Members the order sections call and no version of the class holds: ShowLastDetail, which the
  * add-dish path (.9) calls once a dish is in the order, and ActionOrderAndPay, the command of the
- * "order and pay" button (.11), which answers as the reservation ordering screen's copy of the
- * same command does.
+ * "order and pay" button (.11), which places the order (ActionOrder), then pays it (ActionPay).
  */
 using System.Linq;
 using Models.DtoModels;
@@ -26,7 +25,8 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionOrderAndPay()
         {
-            CMessageBox.Show("暂不支持下单并结账");
+            ActionOrder();
+            ActionPay();
         }
     }
 }

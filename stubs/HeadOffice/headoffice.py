@@ -932,5 +932,21 @@ def main():
     server.serve_forever()
 
 
+# --- POS and member issue ---
+
+def member_vip_code(p):
+    """GenerateVipCode: the next card number of the member type's code that no member holds."""
+    held = {m.get("vipno") for m in DATA["members"]}
+    n = 1
+    while "%s%06d" % (p.get("typecode"), n) in held:
+        n += 1
+    return ok(data="%s%06d" % (p.get("typecode"), n))
+
+
+ROUTES.update({
+    "api/apimember/generatevipcode": member_vip_code,
+})
+
+
 if __name__ == "__main__":
     main()

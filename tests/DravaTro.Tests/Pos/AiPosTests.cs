@@ -1,8 +1,8 @@
 /*
  * The AI recognition POS (AIPosManageView) as it starts: run the AI service, read its activation, then
  * resume matching so that recognised dishes reach the screen's callback, which adds them. Against the
- * stand-in of stubs/AiFoodServer the device is never activated, so nothing may be recognised or added:
- * the licence check stays in force.
+ * stand-in of stubs/AiFoodServer the device is never activated, so nothing may be recognised or added,
+ * and saving the learned data stops at the activation check: the licence check stays in force.
  */
 using System;
 using System.IO;
@@ -20,7 +20,7 @@ namespace DravaTro.Tests.Pos
         public class AiPosStart : MarshalByRefObject
         {
             // As AIPosManageView.Init and PosManageViewModel (AiReStart) call it: run value, activation,
-            // IsActive as the view sets it, matching replies received.
+            // IsActive as the view sets it, matching replies received; then the save-learning button.
             public string[] Run()
             {
                 CommBusiness.aiPosParam.OpenFlag = "1";
@@ -38,7 +38,9 @@ namespace DravaTro.Tests.Pos
                 AIFoodBusiness.IsActive = state.Success;
                 AIFoodBusiness.AiMatchControl(1);
                 Thread.Sleep(2000);
-                return new[] { run.Success.ToString(), state.Success.ToString(), AIFoodBusiness.IsActive.ToString(), replies.ToString() };
+                // the save-learning button (AiSaveLearnData)
+                var save = AIFoodBusiness.SaveStudyData();
+                return new[] { run.Success.ToString(), state.Success.ToString(), AIFoodBusiness.IsActive.ToString(), replies.ToString(), save.Success + " " + save.Message };
             }
         }
 
@@ -74,8 +76,8 @@ namespace DravaTro.Tests.Pos
                 var run = Task.Run(() => start.Run());
                 Assert.True(run.Wait(TimeSpan.FromSeconds(90)), "the AI program did not come up");
 
-                // run, activation state, IsActive, match replies
-                Assert.Equal(new[] { "True", "False", "False", "0" }, run.Result);
+                // run, activation state, IsActive, match replies, save-learning refused at the activation check
+                Assert.Equal(new[] { "True", "False", "False", "0", "False AI未授权服务未开启" }, run.Result);
             }
             finally
             {

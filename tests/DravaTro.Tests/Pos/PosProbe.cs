@@ -17,17 +17,7 @@ namespace DravaTro.Tests.Pos
         public PosProbe()
         {
             new DBModelHelper().CheckModelUpdate();
-            // the maps of the program's start (MapperProfile.InitMapperConfig) that these paths convert through
-            AutoMapper.Mapper.Reset();
-            AutoMapper.Mapper.Initialize(cfg =>
-            {
-                cfg.CreateMap<t_bi_product, t_bi_productDto>();
-                cfg.CreateMap<t_sale_master_tmpDto, t_sale_master>();
-                cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail>();
-                cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook>();
-                cfg.CreateMap<t_bi_product_spec, t_bi_product_specDto>();
-                cfg.CreateMap<t_bi_reason_info, t_bi_reason_infoDto>();
-            });
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             CommBusiness.systemParam = new SystemParam
             {
                 StoreInfo = new sys_store { spid = 1, id = 2 },
@@ -37,11 +27,11 @@ namespace DravaTro.Tests.Pos
             CommBusiness.GetSID();
         }
 
-        /// <summary>A product on sale at the POS (status, stop, show, sale and dish flags all 1).</summary>
+        /// <summary>A product on sale at the POS, as the head office's rows carry it (status, show, sale and dish flags 1, stopflag 0).</summary>
         public void AddProduct(string productid, string name, string barcode, string typeid1, decimal sellprice, int qzsort)
         {
             DbHelper.ExecuteSql(@"insert into t_bi_product (spid, productid, name, barcode, typeid, typeid1, sellprice, qzsort,
-                status, stopflag, pcshowflag, saleflag, dishesflag) values (@spid, @productid, @name, @barcode, @typeid1, @typeid1, @sellprice, @qzsort, 1, 1, 1, 1, 1)",
+                status, stopflag, pcshowflag, saleflag, dishesflag) values (@spid, @productid, @name, @barcode, @typeid1, @typeid1, @sellprice, @qzsort, 1, 0, 1, 1, 1)",
                 new[] {
                     new System.Data.SQLite.SQLiteParameter("@spid", CommBusiness.GetSPID()),
                     new System.Data.SQLite.SQLiteParameter("@productid", productid), new System.Data.SQLite.SQLiteParameter("@name", name),
@@ -201,6 +191,94 @@ namespace DravaTro.Tests.Pos
             var items = bus.GetAutoCombDetailList(productid);
             var lines = items.Select(i => new SaleDetailTmpBusiness().NewSaleDetailTmpDto(i)).ToList();
             return groups.Count + "|" + string.Join(",", lines.Select((l, i) => l.productid + ":" + items[i].inputqty));
+        }
+
+        public void AddType(string typeid, string name)
+        {
+            DbHelper.ExecuteSql("insert into t_bi_type (spid, typeid, name, level, status, stopflag, pcshowflag) values (@spid, @typeid, @name, 1, 1, 0, 1)",
+                new[] { P("@spid", CommBusiness.GetSPID()), P("@typeid", typeid), P("@name", name) });
+        }
+
+        /// <summary>The POS's categories (GetLevel1TypeList), the first one's dishes (GetBindProductList as the touch list loads them),
+        /// then the lines ProductCommand adds for the first dish touched and for a scanned barcode (GetCodeType, QueryProductByBarcode),
+        /// past its stopped (stopflag 1) and date checks: "types|dishes|lines".</summary>
+        public string TouchAndScan(string barcode)
+        {
+            var bus = new ProductBusiness();
+            var types = bus.GetLevel1TypeList();
+            var dishes = types.Count == 0 ? new List<t_bi_productDto>() : (List<t_bi_productDto>)bus.GetBindProductList(types[0], "", 20, 1, 0, 1).ArrayData[2];
+            var scanned = new BarCodeBusiness().GetCodeType(barcode) == EnumBarcode.ProductCode ? bus.QueryProductByBarcode(barcode) : null;
+            var lines = new[] { dishes.FirstOrDefault(), scanned }.Where(p => p != null && p.stopflag != 1 && bus.CheckProductDate(p))
+                .Select(p => new SaleDetailTmpBusiness().NewSaleDetailTmpDto(p).productid);
+            return string.Join(",", types.Select(t => t.typeid)) + "|" + string.Join(",", dishes.Select(p => p.productid)) + "|" + string.Join(",", lines);
+        }
+
+        /// <summary>A fast-food bill of qty of the product settled as PosManageViewModel.PayHandle and PayManageViewModel.PayForCash
+        /// do: MasterCalc, then per tender (payid, changeflag, amount) the due read, the line (InsertSalePaywayDto with the screen's
+        /// change) and PayCalculation; once nothing is due, payment from the lines and SavePayInfo. Returns the due amount, the
+        /// change, then the stored pay lines "payid rramt changeamt".</summary>
+        public string[] Settle(string productid, decimal qty, string[] payids, int[] changeflags, decimal[] tenders)
+        {
+            var table = new tableMasterTmpDto { tmp = new SaleMasterTmpBusiness().NewMaster(false) };
+            return Settle(table, Dish(table, productid, qty), payids, changeflags, tenders);
+        }
+
+        private List<t_sale_detail_tmpDto> Dish(tableMasterTmpDto table, string productid, decimal qty)
+        {
+            var line = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.saleid = table.tmp.saleid;
+            line.qty = qty;
+            new SaleDetailTmpBusiness().DetailCalc(line);
+            return new List<t_sale_detail_tmpDto> { line };
+        }
+
+        private string[] Settle(tableMasterTmpDto table, List<t_sale_detail_tmpDto> details, string[] payids, int[] changeflags, decimal[] tenders)
+        {
+            var pay = new PayBusiness();
+            new SaleMasterTmpBusiness().MasterCalc(table, details);
+            var master = table.tmp;
+            master.billno = CommBusiness.GetCurrentBillNo();
+            decimal due = master.Dueinamt;
+            var lines = new ObservableCollection<t_sale_paywayDto>();
+            for (int i = 0; i < payids.Length && master.Dueinamt != 0; i++)
+            {
+                var way = new t_bi_paywayDto { payid = payids[i], name = payids[i], rate = 1, changeflag = changeflags[i] };
+                master.rate = way.rate;
+                decimal change = way.changeflag == 1 && tenders[i] + master.ShowPayment > master.Showamt ? tenders[i] + master.ShowPayment - master.Showamt : 0;
+                lines = pay.InsertSalePaywayDto(master.saleid, way, tenders[i], change, lines);
+                pay.PayCalculation(master, way, tenders[i]);
+            }
+            if (master.Dueinamt != 0)
+                return new[] { due.ToString("0.##"), "still due " + master.Dueinamt };
+            master.payment = lines.Where(c => c.payid != Constants.PAY_REMOVE).Sum(c => c.payamt);
+            bool saved = pay.SavePayInfo(master, new ObservableCollection<t_sale_detail_tmpDto>(details), lines);
+            var stored = DbHelper.ExecuteList<DravaTro.Tests.Pay.PayProbe.Line>("SELECT payid, rramt, changeamt FROM t_sale_payway WHERE saleid = @saleid ORDER BY rowid",
+                new { saleid = master.saleid }).Select(l => l.payid + " " + l.rramt.ToString("0.##") + " " + l.changeamt.ToString("0.##"));
+            return new[] { due.ToString("0.##"), master.changeamt.ToString("0.##"), saved.ToString() }.Concat(stored).ToArray();
+        }
+
+        /// <summary>Order and pay on an opened table (host machine): ActionOrder's save of the dishes (upSaleMasterTmp), the
+        /// dishes the bill then holds, then the pay (Settle) of the ordered bill.</summary>
+        public string[] OrderAndPay(string productid, decimal cash)
+        {
+            CommBusiness.MachGetMallOrder = "1";
+            var host = new ComBusinessLayer.HostBusiness.HostTableMasterTmpBusiness();
+            var table = new tableMasterTmpDto { tableid = "T1", code = "1", name = "T1", person = 2, tmp = new t_sale_master_tmpDto() };
+            host.TableOpeFull(table, false);
+            table.tmp = new SaleMasterTmpBusiness().GetSaleMasterTmpDtoByTableID("T1");
+            var details = Dish(table, productid, 1);
+            var ordered = host.upSaleMasterTmp(table, details, false);
+            int held = new SaleDetailTmpBusiness().QuerySaleDetailList(table.tmp.saleid).Count;
+            return new[] { ordered.Success + " " + ordered.Message, held.ToString() }
+                .Concat(Settle(table, details, new[] { Constants.PAY_CASH }, new[] { 1 }, new[] { cash })).ToArray();
+        }
+
+        /// <summary>The default function buttons (FunctionButtonHelper.InitFunctionButton at login), then the POS bar's rows
+        /// (InitPosTableButton: menusort 9 by sort) as "name:commandname", the method DaCaiCommand runs by name.</summary>
+        public string[] FunctionBar()
+        {
+            DravaTro.ViewModelHelper.FunctionButtonHelper.InitFunctionButton(true);
+            return CommBusiness.ButtonSortList.Where(m => m.menusort == 9).OrderBy(m => m.sort).Select(m => m.name + ":" + m.commandname).ToArray();
         }
 
         public void AddReason(string code, string value, string typeid)

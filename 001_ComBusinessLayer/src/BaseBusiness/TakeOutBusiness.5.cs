@@ -465,8 +465,44 @@ namespace ComBusinessLayer.BaseBusiness
             }
         }
 
+        /// <summary>
+        /// Prints the order's take-out ticket from the sale built out of it, as the take-out
+        /// screen's reprint does: billtype 5 with template 16, billtype 6 with template 17; an
+        /// order with no payway (paytype 1) prints nothing.
+        /// </summary>
         public void PrintOrder(t_takeout_order_master_ModelDto orderMaster)
         {
+            try
+            {
+                var saleMaster = GetSaleMaster(orderMaster);
+                var details = GetSaleDetailList(orderMaster, saleMaster).Select(d => DtoMapper.Convert<t_sale_detail, t_sale_detail_tmpDto>(d)).ToList();
+                var payways = GetSalePaywayList(orderMaster, saleMaster.payment, saleMaster.saleid).Select(p => DtoMapper.Convert<t_sale_payway, t_sale_paywayDto>(p)).ToList();
+                details.ForEach(d => d.printflag = 1);
+                var tmp = DtoMapper.Convert<t_sale_master, t_sale_master_tmpDto>(saleMaster);
+                tmp.psprice = orderMaster.deliverfee;
+                tmp.bagamt = orderMaster.packageamt;
+                tmp.customername = orderMaster.customer;
+                tmp.tel = orderMaster.phonelist;
+                tmp.address = orderMaster.address;
+                tmp.takecode = orderMaster.sort.ToString();
+                tmp.takeoutfavour = orderMaster.takeoutfavour;
+                tmp.shopfavour = orderMaster.shopfavour;
+                if (payways.Count == 0)
+                {
+                    Log4NetService.NotesToFile("外卖订单，打印工序单实体转换转换出错-【payway获取的资料为空】");
+                    return;
+                }
+                Log4NetService.NotesToFile("外卖订单，新外卖打印流程开始");
+                var prnTick = PrnModelBusiness.PrintAllTicketInfo(new Models.PrintModels.PrnSendModel(), saleMaster.billtype == 5 ? 16 : 17, null, null, new object[] { tmp, details, payways }, 0);
+                if (!prnTick.Success)
+                {
+                    Log4NetService.NotesToFile("外卖订单，打印工序单出现异常情况---" + prnTick.Message);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log4NetService.NotesToFile("外卖订单打印出错-" + ex.Message);
+            }
         }
     }
 }

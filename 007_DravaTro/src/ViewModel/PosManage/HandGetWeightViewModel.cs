@@ -177,8 +177,20 @@ namespace DravaTro.ViewModel.PosManage
         {
             _weightInstance.ElecZero();
         }
+        /// <summary>
+        /// 改价
+        /// </summary>
         private void ModiPriceFunic()
         {
+            // As the POS's price action: the price dialog starts at the unit price, and its price
+            // replaces it with the discount reset; the worker's next pass reprices the total.
+            var view = new DravaTro.View.PosManage.PosEditPriceView(new t_sale_detail_tmpDto { productid = CurrWeightProduct.productid, productname = CurrWeightProductName, sellprice = CurrWeightData.ProductsPrice });
+            if (view.ShowDialog(OwnerWindow) == false)
+            {
+                return;
+            }
+            CurrWeightData.ProductsPrice = ((PosEditPriceViewModel)view.DataContext).Price;
+            CurrWeightData.discount = 100;
         }
         private RelayCommand _cancelCommand;
         public ICommand CancelCommand

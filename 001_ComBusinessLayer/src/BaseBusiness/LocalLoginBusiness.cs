@@ -45,7 +45,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public sys_machineDto GetHostMachine()
         {
-            var machine = DbHelper.DbContext.From<sys_machine>().Where(m => m.spid == CommBusiness.SPID && m.sid == CommBusiness.SID && m.masterflag == 1).Select().FirstOrDefault();
+            var machine = DbHelper.DbContext.From<sys_machine>().Where(m => m.spid == CommBusiness.GetSPID() && m.sid == CommBusiness.GetSID() && m.masterflag == 1).Select().FirstOrDefault();
             return machine == null ? new sys_machineDto() : DtoMapper.Convert<sys_machine, sys_machineDto>(machine);
         }
 

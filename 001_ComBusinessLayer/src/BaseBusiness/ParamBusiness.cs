@@ -336,7 +336,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public void LoadParameter(object parm, string parmtype)
         {
-            string sqlf1 = @"select * from t_bi_parameter where sid={0} and type='{1}' ";
+            string sqlf1 = @"select code as Name, value as PValue from t_bi_parameter where sid={0} and type='{1}' ";
             DbHelper.ExecuteParamModel(string.Format(sqlf1, CommBusiness.SID, parmtype), parm);
         }
         /// <summary>

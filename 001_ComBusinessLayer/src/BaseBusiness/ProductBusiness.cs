@@ -613,7 +613,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (list == null || list.Count <= 0) return;
             try
             {
-                string sql = @"update t_bi_type set discount=@discount where type_id = @id ";
+                string sql = @"update t_bi_type set discount=@discount where id = @id ";
                 // 使用批量参数化插入
                 List<SQLiteParameter[]> parlist = new List<SQLiteParameter[]>();
                 foreach (t_bi_typeDto dish in list)

@@ -70,10 +70,10 @@ namespace ComBusinessLayer.BaseBusiness
             Directory.CreateDirectory(currentCopyTxtPath);
 
             //文件都放临时目录下
-            string filePath = AppDomain.CurrentDomain.BaseDirectory + "DataBase.db";
-            // The copy below has no overwrite flag, so it throws if a DataBase.db is still in the
-            // folder; that exception is not caught here and reaches the caller.
-            string tempFilePath = currentCopyTxtPath + "\\" + "DataBase.db";
+            string filePath = AppDomain.CurrentDomain.BaseDirectory + "linelaberConfig.db";
+            // The copy below has no overwrite flag, so it throws if a linelaberConfig.db is still in
+            // the folder; that exception is not caught here and reaches the caller.
+            string tempFilePath = currentCopyTxtPath + "\\" + "linelaberConfig.db";
 
             //压缩文件
             File.Copy(filePath, tempFilePath);
@@ -136,7 +136,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 
 
-            string logDir = AppDomain.CurrentDomain.BaseDirectory + "Log";
+            string logDir = AppDomain.CurrentDomain.BaseDirectory + "Log\\Info";
             //当log目录存在
             if (Directory.Exists(logDir))
             {
@@ -147,9 +147,9 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     DateTime dtNow = DateTime.Now;
                     dtNow = dtNow.AddDays(i * -1);
-                    // Only files named exactly yyyyMMdd_Log.txt are collected; anything else in
-                    // the Log folder is never uploaded.
-                    string fileName = dtNow.ToString("yyyyMMdd") + "_Log.txt";
+                    // Only the program's notes, Log\Info\yyyyMMdd.log as log4net writes them, are
+                    // collected; anything else in the Log folder is never uploaded.
+                    string fileName = dtNow.ToString("yyyyMMdd") + ".log";
                     string tempFilePath = currentCopyLogPath + "\\" + fileName;
                     try
                     {

@@ -1197,9 +1197,11 @@ namespace Dapper
                 _context.ExecuteBool(sql, null);
             }
             // 先备份原表为B表
-            var backupSql = string.Format("CREATE TABLE {0} AS SELECT * FROM {1}",subTabName, tableName);
-            // CREATE TABLE ... AS SELECT builds a fresh table holding the current rows and column
-            // names.
+            // The copy is made from the table's own CREATE statement (SQLite keeps it as "CREATE
+            // TABLE name (...)"), so it has the same primary key and the replace below updates
+            // rows instead of adding a second row with the same key; then the rows are copied in.
+            var createSql = _context.ExecuteScalar<string>("SELECT sql FROM sqlite_master WHERE type='table' AND name = @name", new Dictionary<string, object>() { { "name", tableName } }, null, null, true);
+            var backupSql = string.Format("CREATE TABLE {0}{1};INSERT INTO {0} SELECT * FROM {2}", subTabName, createSql.Substring(("CREATE TABLE " + tableName).Length), tableName);
             if (_context.ExecuteBool(backupSql, null))
             {
                 // 将更新数据存入B表

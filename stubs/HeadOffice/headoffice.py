@@ -10,9 +10,10 @@ through the order and report queries, members can be added, queried, recharged
 and have their password changed. Payment checks reached
 through the head office (DouYin coupons) never pass: they answer not verified / unpaid.
 Any other path gets a plain success reply; what it posts is kept under that path and returned as
-its data on the next call. Nothing is written to disk.
+its data on the next call. The office's file server (FTP, --ftp-port, a free port unless given)
+keeps the archives that the log upload sends. Nothing is written to disk.
 
-Run:  python3 stubs/HeadOffice/headoffice.py --port 18081 [--seed stubs/HeadOffice/seed.json]
+Run:  python3 stubs/HeadOffice/headoffice.py --port 18081 [--ftp-port 18021] [--seed stubs/HeadOffice/seed.json]
 Point the program at it with the appSettings TestURL=http://127.0.0.1:18081/ (see Program.Main).
 """
 import argparse
@@ -79,15 +80,16 @@ def find_user(code=None, mobile=None, userid=None, spid=None):
 # ---- login (LoginBusiness) -------------------------------------------------------------------
 
 def login_reply(user, store):
+    """The reply as the built LoginViewModel.LoginAfter reads it: the user, the store and the machine's
+    parameters under data, and the queue broker's address, this machine's (the setting RABBITMQ_HOST
+    names another)."""
     stoken = uuid.uuid4().hex
     DATA.setdefault("sessions", {})[stoken] = user["userid"]
-    machine = DATA["machine"]
     params = [dict(p, sid=store["sid"], spid=store["spid"]) for p in DATA["login_parameters"]]
-    user_obj = dict(user, store=store)
-    data = {"stoken": stoken, "user": user_obj, "product": machine, "syscode": machine["syscode"],
-            "data": params, "str": "", "ver": []}
-    return ok(sid=store["sid"], spid=store["spid"], time=now(), data=data, user=user_obj,
-              windowstore=store, odata=DATA["odata"], cdata={})
+    data = {"stoken": stoken, "sysUserModel": user, "sysStoreModel": store, "companyModel": store,
+            "systemParam": DATA["machine"], "modifyParams": params, "modifyParamComment": ""}
+    return ok(sid=store["sid"], spid=store["spid"], millis=now(), data=data,
+              rabbitmqip={"localhost": os.environ.get("RABBITMQ_HOST", "127.0.0.1")})
 
 
 def user_login(p):
@@ -115,9 +117,8 @@ def user_merchantlist(p):
         store = find_store(p.get("account", ""))
         users = [u for u in DATA["tables"]["sys_user"]
                  if store and u["spid"] == store["spid"] and u.get("code") == p.get("code")]
+    # no merchant for a wrong password: the login that follows refuses it with its message
     users = [u for u in users if u.get("pwd") == p.get("pwd")]
-    if not users:
-        return fail(DATA["texts"]["wrong_password"])
     merchants = []
     for u in users:
         s = next(s for s in DATA["tables"]["sys_store"] if s["spid"] == u["spid"])
@@ -924,12 +925,114 @@ def main():
     ap = argparse.ArgumentParser(description="head-office web API stand-in")
     ap.add_argument("--port", type=int, default=int(os.environ.get("HEADOFFICE_PORT", "18081")))
     ap.add_argument("--seed", default=os.path.join(here, "seed.json"))
+    ap.add_argument("--ftp-port", type=int, default=int(os.environ.get("HEADOFFICE_FTP_PORT", "0")))
     args = ap.parse_args()
     with open(args.seed, encoding="utf-8") as f:
         DATA.update(json.load(f))
+    ftp_start(args.ftp_port)
     server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
     print("head-office stand-in on http://127.0.0.1:%d/" % args.port, flush=True)
     server.serve_forever()
+
+
+
+# --- login, rights and settings ---
+SETTING_TYPES = {"sysparam": "8", "tableparam": "9", "orderparam": "10", "cashparam": "11"}
+
+
+def config_params(p):
+    """SetParams (the settings screen's save): the settings sent become the store's parameters, which
+    the next login hands back (modifyParams), under the setting group's type."""
+    for key, ptype in SETTING_TYPES.items():
+        sent = {code: str(value) for code, value in json.loads(p.get(key) or "{}").items() if value is not None}
+        DATA["login_parameters"] = [x for x in DATA["login_parameters"] if x["code"] not in sent] + \
+            [{"code": code, "value": value, "type": ptype} for code, value in sent.items()]
+    return ok()
+
+
+def type_discount(p):
+    """SetProTypeDiscount: the product types sent take their discount, which the next download carries."""
+    for sent in json.loads(p.get("paramlist") or "[]"):
+        for row in DATA["tables"]["t_bi_type"]:
+            if row.get("typeid") == sent.get("typeid"):
+                row["discount"] = sent.get("discount")
+    return ok()
+
+
+ROUTES.update({
+    "api/appsystemconfig/configorderparam": config_params,
+    "api/appordermanage/setprotypediscount": type_discount,
+})
+
+
+# The head office's file server, reached by FTP (SeviceLayer.FTPService at Constants.UpLoadFtpServerURI):
+# UpLogBusiness sends the day's database and log archives there. A plain FTP listener on 127.0.0.1
+# (--ftp-port) keeps each file sent (STOR) in memory, lists them (NLST) and gives them back (RETR).
+import socket
+import socketserver
+
+FILES = {}         # file name -> the bytes sent
+
+
+class FtpHandler(socketserver.StreamRequestHandler):
+    def reply(self, line):
+        self.wfile.write((line + "\r\n").encode("utf-8"))
+
+    def transfer(self, listener, send=None):
+        """One passive-mode transfer: sends the bytes given, or answers what the client sent."""
+        self.reply("150 opening data connection")
+        conn, _ = listener.accept()
+        with conn:
+            if send is not None:
+                conn.sendall(send)
+                received = None
+            else:
+                received = b"".join(iter(lambda: conn.recv(65536), b""))
+        listener.close()
+        self.reply("226 transfer complete")
+        return received
+
+    def handle(self):
+        self.reply("220 head-office file server stand-in")
+        listener = None
+        for raw in self.rfile:
+            cmd, _, arg = raw.decode("utf-8", "replace").strip().partition(" ")
+            cmd, name = cmd.upper(), os.path.basename(arg)
+            if cmd == "USER":
+                self.reply("331 password please")
+            elif cmd == "PASS":
+                self.reply("230 logged in")
+            elif cmd == "PWD":
+                self.reply('257 "/"')
+            elif cmd == "CWD":
+                self.reply("250 ok")
+            elif cmd in ("TYPE", "OPTS", "MODE", "STRU"):
+                self.reply("200 ok")
+            elif cmd == "PASV":
+                listener = socket.create_server(("127.0.0.1", 0))
+                listener.settimeout(10)
+                port = listener.getsockname()[1]
+                self.reply("227 Entering Passive Mode (127,0,0,1,%d,%d)" % (port >> 8, port & 255))
+            elif cmd == "STOR" and listener:
+                data = self.transfer(listener)
+                with LOCK:
+                    FILES[name] = data
+            elif cmd == "RETR" and listener and name in FILES:
+                self.transfer(listener, FILES[name])
+            elif cmd == "NLST" and listener:
+                self.transfer(listener, "".join(n + "\r\n" for n in FILES).encode("utf-8"))
+            elif cmd == "QUIT":
+                self.reply("221 bye")
+                return
+            else:
+                self.reply("550 not available" if cmd in ("RETR", "STOR", "NLST") else "502 not implemented")
+
+
+def ftp_start(port):
+    server = socketserver.ThreadingTCPServer(("127.0.0.1", port), FtpHandler)
+    server.daemon_threads = True
+    threading.Thread(target=server.serve_forever, daemon=True).start()
+    print("head-office file server stand-in on ftp://127.0.0.1:%d/" % server.server_address[1], flush=True)
 
 
 if __name__ == "__main__":

@@ -20,6 +20,8 @@ namespace DravaTro.Tests.WebApi
     {
         readonly Process _server;
         public readonly string Url;
+        /// <summary>The stand-in's file server (FTP), where the log upload sends its archives.</summary>
+        public readonly int FtpPort = FreePort();
 
         public HeadOfficeFixture()
         {
@@ -28,7 +30,7 @@ namespace DravaTro.Tests.WebApi
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
             int port = FreePort();
             _server = Process.Start(new ProcessStartInfo("python3",
-                $"\"{Path.Combine(root, "stubs", "HeadOffice", "headoffice.py")}\" --port {port}")
+                $"\"{Path.Combine(root, "stubs", "HeadOffice", "headoffice.py")}\" --port {port} --ftp-port {FtpPort}")
             { UseShellExecute = false, RedirectStandardOutput = true });
             _server.OutputDataReceived += (s, e) => { };
             _server.BeginOutputReadLine();

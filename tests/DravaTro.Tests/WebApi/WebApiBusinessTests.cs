@@ -53,7 +53,7 @@ namespace DravaTro.Tests.WebApi
             Assert.False(string.IsNullOrWhiteSpace(reply["data"]["stoken"].ToString()));
 
             // as LoginViewModel.LoginAfter: the parameters come with the login reply
-            new ParamBusiness().UpdateSetParameter(JsonConvert.DeserializeObject<List<t_bi_parameter>>(reply["data"]["data"].ToString()));
+            new ParamBusiness().UpdateSetParameter(JsonConvert.DeserializeObject<List<t_bi_parameter>>(reply["data"]["modifyParams"].ToString()));
             foreach (string table in new[] { "sys_user", "t_bi_product", "t_table_area", "t_table_info", "t_bi_payway" })
                 DbHelper.ExecuteSql("DELETE FROM " + table);
             Download<sys_user>("sys_user");
@@ -74,11 +74,12 @@ namespace DravaTro.Tests.WebApi
         [Fact]
         public void A_wrong_password_gives_the_servers_message_and_no_merchant()
         {
+            // as LoginViewModel.LoginClick: no merchant to pick, so the login is sent, and LoginAfter shows its refusal's message
             ILoginBusiness login = new LoginBusiness();
+            Assert.Empty((List<MerchantDto>)login.GetMerchantList("", "wrong", "0001", "demo", 0).Data);
             JObject reply = JObject.Parse(login.LoginSystem("demo", "0001", "wrong"));
             Assert.False(ClientSynBusiness.isSuccess(reply));
             Assert.Equal("用户名或密码错误", reply["message"].ToString());
-            Assert.False(login.GetMerchantList("", "wrong", "0001", "demo", 0).Success);
         }
 
         [Fact]

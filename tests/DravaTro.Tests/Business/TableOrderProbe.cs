@@ -16,16 +16,8 @@ namespace DravaTro.Tests.Business
     {
         public TableOrderProbe()
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
-            // the maps of the program's start (MapperProfile.InitMapperConfig) that these paths convert through
-            AutoMapper.Mapper.Reset();
-            AutoMapper.Mapper.Initialize(cfg =>
-            {
-                cfg.CreateMap<t_sale_master_tmp, t_sale_master_tmpDto>();
-                cfg.CreateMap<t_sale_master_tmpDto, t_sale_master_tmp>();
-                cfg.CreateMap<t_sale_detail_tmp, t_sale_detail_tmpDto>();
-                cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail_tmp>();
-            });
             CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
             CommBusiness.systemParam = new SystemParam { SysUserModel = new sys_user { userid = "u1", name = "cashier" }, StoreInfo = new sys_store(), IsOnline = false };
         }

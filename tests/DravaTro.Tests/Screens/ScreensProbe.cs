@@ -14,6 +14,7 @@ namespace DravaTro.Tests.Screens
     {
         public ScreensProbe()
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
         }
 
@@ -53,9 +54,6 @@ namespace DravaTro.Tests.Screens
                 DbHelper.DbContext.Execute("INSERT INTO t_sale_master(saleid, billno, spid, sid, upflag, opertype, createtime, billdate) VALUES (@saleid, @saleid, @spid, @sid, 0, @opertype, @day, @day)",
                     new { saleid = parts[0], spid = CommBusiness.SPID, sid = CommBusiness.SID, opertype = int.Parse(parts[1]), day });
             }
-            // the AutoMapper map QuerySaleMasterList converts its rows with (the WPF program's
-            // MapperProfile.InitMapperConfig holds no map for this pair)
-            AutoMapper.Mapper.Initialize(cfg => cfg.CreateMap<t_sale_master, t_sale_masterDto>());
             var query = new QueryOrderParameter { startdate = day.Date, enddate = day.Date.AddDays(1), datetype = "0", currentpage = 1, pagesize = 20 };
             var list = new SaleMasterBusiness().QuerySaleMasterList(query);
             return list.Select(m => m.saleid).OrderBy(x => x).Concat(new[] { "total=" + query.total }).ToArray();

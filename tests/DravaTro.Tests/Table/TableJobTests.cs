@@ -156,6 +156,30 @@ namespace DravaTro.Tests.Table
             }
         }
 
+        [Fact]
+        public void Paying_a_table_whose_sale_is_saved_finds_the_sale_and_clears_the_table()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                var t = probe.Opened("t1", "01");
+                Assert.Equal(new[] { t.tmp.billno, "1", "True", "False" }, probe.PayWithSavedSale(t));
+            }
+        }
+
+        [Fact]
+        public void Moving_a_table_that_is_not_on_the_page_shown_moves_its_bill()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<TableProbe>();
+                probe.Area("a", "01", "02", "03");
+                var t = probe.Opened("t03", "03");
+                var r = probe.MoveOffPage(t, probe.NewTable("t01", "01"), 2);
+                Assert.Equal(new[] { "01,02", "True ", "False", "01:" + t.tmp.saleid + ",02:" }, r);
+            }
+        }
+
         // the rules the jobs rest on
 
         [Fact]

@@ -22,19 +22,8 @@ namespace DravaTro.Tests.Table
 
         public TableProbe()
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
-            // Program.Main's AutoMapper set-up (MapperProfile.InitMapperConfig) lives in the WPF program; these are its maps
-            // of the bill tables that the table jobs convert.
-            AutoMapper.Mapper.Reset();
-            AutoMapper.Mapper.Initialize(cfg =>
-            {
-                cfg.CreateMap<t_sale_master_tmp, t_sale_master_tmpDto>();
-                cfg.CreateMap<t_sale_master_tmpDto, t_sale_master_tmp>();
-                cfg.CreateMap<t_sale_detail_tmp, t_sale_detail_tmpDto>();
-                cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail_tmp>();
-                cfg.CreateMap<t_sale_payway_fornow, t_sale_payway_fornowDto>();
-                cfg.CreateMap<t_sale_payway_fornowDto, t_sale_payway_fornow>();
-            });
             CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
             // what login leaves: the cashier and the store, offline
             CommBusiness.systemParam = new SystemParam { SysUserModel = new sys_user { userid = "u1", name = "cashier" }, StoreInfo = new sys_store(), IsOnline = false };
@@ -141,6 +130,41 @@ namespace DravaTro.Tests.Table
             var saved = _saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
             var reopen = _host.TableOpeFull(NewTable(table.tableid, table.code), false);
             return new[] { r.Success.ToString(), r.Message, saved == null ? null : ((int)saved.tablestatus).ToString(), reopen.Success.ToString() };
+        }
+
+        /// <summary>The pay dialog saves the table's bill with a cash line (SavePayInfo); paying the table again
+        /// (TableManageViewModel.8 pay(1)) finds that sale (QuerySaleMaster) and its pay lines (GetSalePaywayList) and
+        /// clears the table (ClearTable): the sale's bill number, its pay lines, the clear's result and whether a bill stands.</summary>
+        public string[] PayWithSavedSale(tableMasterTmpDto table)
+        {
+            var pay = new PayBusiness();
+            var lines = pay.InsertSalePaywayDto(table.tmp.saleid, new t_bi_paywayDto { payid = "01", name = "cash", rate = 1, changeflag = 1 }, 10, 0,
+                new System.Collections.ObjectModel.ObservableCollection<t_sale_paywayDto>());
+            var dish = NewDish("p1");
+            dish.saleid = table.tmp.saleid;
+            pay.SavePayInfo(table.tmp, new System.Collections.ObjectModel.ObservableCollection<t_sale_detail_tmpDto> { dish }, lines);
+            var master = new SaleMasterBusiness().QuerySaleMaster(table.tmp.saleid);
+            if (master == null)
+            {
+                return new[] { "no saved sale" };
+            }
+            var paid = pay.GetSalePaywayList(table.tmp.saleid);
+            var r = _host.TableClear(table, false);
+            return new[] { master.billno, paid.Count.ToString(), r.Success.ToString(), (_saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid) != null).ToString() };
+        }
+
+        /// <summary>The table screen's move of a table (ActionTableChange) while the page shown (GetTableInfoList, page 1 of
+        /// pagesize) does not hold it: the move (TableChangeViewModel's TableChange), the moved table looked up on that page
+        /// (HandlingTableChange), the page reloaded (RefreshCurrentPage): the page's codes, the move's result, whether the
+        /// page held the table, and the reloaded page's tables with their bills' sale ids.</summary>
+        public string[] MoveOffPage(tableMasterTmpDto outTable, tableMasterTmpDto inTable, int pagesize)
+        {
+            var shown = new List<tableMasterTmpDto>(((MasterTableListDto)_host.GetTableInfoList("", "", pagesize, 1, "99", 1).Data).tableMasterTmpList);
+            var r = _host.TableChange(outTable, inTable);
+            var onPage = shown.Exists(c => c.tableid.Equals(outTable.tableid));
+            var reloaded = new List<tableMasterTmpDto>(((MasterTableListDto)_host.GetTableInfoList("", "", pagesize, 1, "99", 1).Data).tableMasterTmpList);
+            return new[] { string.Join(",", shown.ConvertAll(t => t.code)), r.Success + " " + r.Message, onPage.ToString(),
+                string.Join(",", reloaded.ConvertAll(t => t.code + ":" + _saleTmp.GetSaleMasterTmpDtoByTableID(t.tableid)?.saleid)) };
         }
 
         /// <summary>Online, with the head office at url: the tables opened from here on are sent to it as the host does.</summary>

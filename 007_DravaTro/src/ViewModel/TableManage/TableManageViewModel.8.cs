@@ -2390,8 +2390,7 @@ namespace DravaTro.ViewModel.TableManage
         /// <param name="tableid"></param>
         private void HandlingTableChange(string tableid)
         {
-            // First throws when no entry in BindTableList has this tableid.
-            tableMasterTmpDto tmpClest = BindTableList.First(c => c.tableid.Equals(tableid));
+            tableMasterTmpDto tmpClest = BindTableList.FirstOrDefault(c => c.tableid.Equals(tableid));
             if (tmpClest != null)
             {
                 CurrentTable = tmpClest;

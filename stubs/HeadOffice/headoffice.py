@@ -508,7 +508,7 @@ def reserve_info(p):
 def reserve_cancel(p):
     kept = next((r for r in RESERVES if r["billid"] == p.get("billid")), None)
     if kept is None or kept["status"] == 2:
-        return fail(DATA["texts"]["no_order"])
+        return reserve_fail(kept)
     kept["status"] = 2
     return ok()
 
@@ -930,6 +930,51 @@ def main():
     server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
     print("head-office stand-in on http://127.0.0.1:%d/" % args.port, flush=True)
     server.serve_forever()
+
+
+# --- tables, reservations and scan orders ---
+# the reservation screens' clash check and seating (PAD_API, whose failures the client reads from
+# Message), and the store's table orders paid by scanning the table's code (seed scan_orders,
+# read by the ScanToBeginTable message's handler)
+
+def reserve_fail(kept):
+    text = DATA["texts"]["no_order" if kept is None else "reserve_seated" if kept["status"] == 1 else "order_cancelled"]
+    return fail(text, Message=text)
+
+
+def reserve_clashes(p):
+    # booked (status 0) reservations of the tables sent whose arrival lies within their hold time
+    # (arrivalmin, 60 minutes if none) of the arrival time sent
+    arrival = time.mktime(time.strptime(p["arrivaltime"], "%Y-%m-%d %H:%M:%S"))
+    tables = {t["tableid"] for t in json.loads(p.get("tablelist") or "[]")}
+    return ok(Data=[r for r in RESERVES if r["status"] == 0 and tables & {t["tableid"] for t in r["reservetable"]}
+                    and abs(time.mktime(time.strptime(r["arrivaltime"], "%Y-%m-%d %H:%M:%S")) - arrival)
+                    < 60 * int(r.get("arrivalmin") or 60)])
+
+
+def reserve_seat(p):
+    kept = next((r for r in RESERVES if r["billid"] == p.get("billid")), None)
+    if kept is None or kept["status"] != 0:
+        return reserve_fail(kept)
+    kept["status"] = 1
+    return ok()
+
+
+def scan_paid_orders(p):
+    # the store's orders (the sid sent); once handed over an order stands prepaid, which the store
+    # passes over
+    orders = [o for o in DATA["scan_orders"] if str(o["tmp"]["sid"]) == p.get("sid")]
+    reply = ok(returnCode="200", returnMsg="", returnObject={"orderList": json.loads(json.dumps(orders))})
+    for o in orders:
+        o["tmp"]["tablestatus"] = 3
+    return reply
+
+
+ROUTES.update({
+    "pad_api/totableabouttime": reserve_clashes,
+    "pad_api/opentable": reserve_seat,
+    "isv/boh/api/app/fm/order/getorderbysancodepay": scan_paid_orders,
+})
 
 
 if __name__ == "__main__":

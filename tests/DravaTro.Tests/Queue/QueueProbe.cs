@@ -18,6 +18,7 @@ namespace DravaTro.Tests.Queue
         /// <summary>What the login and the main window do: store the broker's address, then RabbitUpdate(true).</summary>
         public void Start(string brokerHost, string account, string store)
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
             CommBusiness.systemParam = new SystemParam { IsOnline = false, StoreInfo = new sys_store { id = 1, spid = 1, account = account, code = store } };
             new ParamBusiness().UpdateParameter(new t_bi_parameter(0, 0, Constants.RabbitMQServerIP, brokerHost, ""));
@@ -60,6 +61,30 @@ namespace DravaTro.Tests.Queue
         {
             CommBusiness.MachGetMallOrder = pcRegister ? CommBusiness.MachGetMallOrder_PCCashRegister : "0";
             MsgBusiness.ClearTableTmpAction = obj => cleared = obj["Data"].ToString();
+        }
+
+        bool tableRefreshed;
+
+        /// <summary>This register as the store's PC register (the host), online with the head office at url, in the
+        /// store sid/spid; the table screen's refresh (MsgBusiness.UpdateTableAction) is watched.</summary>
+        public void HostOf(string url, int sid, int spid)
+        {
+            Constants.SERVER_URL = url;
+            CommBusiness.systemParam.IsOnline = true;
+            CommBusiness.systemParam.SysUserModel = new sys_user { userid = "u1", name = "cashier" };
+            CommBusiness.systemParam.StoreInfo.id = sid;
+            CommBusiness.systemParam.StoreInfo.spid = spid;
+            CommBusiness.MachGetMallOrder = CommBusiness.MachGetMallOrder_PCCashRegister;
+            MsgBusiness.UpdateTableAction = () => tableRefreshed = true;
+        }
+
+        /// <summary>Once the table screen was told to refresh (or after 10 s): whether it was, and the sale saved
+        /// under saleid as the saved-sale query reads it (QuerySaleMaster): its table and the pay lines kept.</summary>
+        public string[] SavedSaleAfterRefresh(string saleid)
+        {
+            WaitFor(() => tableRefreshed);
+            var sale = new SaleMasterBusiness().QuerySaleMaster(saleid);
+            return new[] { tableRefreshed.ToString(), sale?.tableno, new PayBusiness().GetSalePaywayList(saleid).Count.ToString() };
         }
 
         /// <summary>The Data of the clear-table message the table screen received, once it has one (else null).</summary>

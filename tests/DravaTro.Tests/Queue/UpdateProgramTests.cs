@@ -14,9 +14,9 @@ namespace DravaTro.Tests.Queue
     /// </summary>
     public class UpdateProgramTests
     {
-        static readonly string Broker = Environment.GetEnvironmentVariable("RABBITMQ_HOST") ?? "127.0.0.1";
+        internal static readonly string Broker = Environment.GetEnvironmentVariable("RABBITMQ_HOST") ?? "127.0.0.1";
 
-        static void Publish(string store, string operatorCode, DateTime sendTime, JToken data, JObject extra = null)
+        internal static void Publish(string store, string operatorCode, DateTime sendTime, JToken data, JObject extra = null)
         {
             var message = new JObject { ["OperatorCode"] = operatorCode, ["SendTime"] = sendTime.ToString("yyyy-MM-dd HH:mm:ss"), ["VericationCode"] = "", ["Data"] = data };
             if (extra != null) message.Merge(extra);

@@ -81,7 +81,44 @@ namespace DravaTro.Tests.Table
             BusinessResult cancelled = _reserves.CancelReserve(booking);
             Assert.True(cancelled.Success, cancelled.Message);
             Assert.Equal(2, ((ResevreModelDto)_reserves.GetReserveInfo(billid).Data).status);
-            Assert.False(_reserves.CancelReserve(booking).Success);
+            BusinessResult again = _reserves.CancelReserve(booking);
+            Assert.False(again.Success);
+            Assert.Equal("订单已取消", again.Message);
+        }
+
+        [Fact]
+        public void A_new_booking_from_the_screens_fields_is_saved_and_a_later_one_for_its_table_and_hour_clashes()
+        {
+            // UpdateResevreViewModel: Init's new booking, the boxes bound to name, mobile, guests and down payment,
+            // then OkCommand's amount check, clash check (ToTableAboutTime) and save
+            var arrival = DateTime.Today.AddDays(6).AddHours(18);
+            var booking = new ResevreModelDto { saleid = "u1", arrivalmin = "60", arrivaltype = "wechatmini", payid = "CA",
+                name = "Screen Sun", mobile = "13800000009", person = "3", downpayment = "50",
+                tablelist = new List<tableMasterTmpDto> { new tableMasterTmpDto { tableid = "T005", name = "A5" } } };
+            Assert.True(decimal.TryParse(booking.downpayment, out _));
+            BusinessResult clashes = _reserves.ToTableAboutTime(arrival, booking.tablelist);
+            Assert.True(clashes.Success, clashes.Message);
+            Assert.Empty((List<ResevreModelDto>)clashes.Data);
+            booking.sex = "1";
+            booking.rtype = "0";
+            booking.arrivaltime = arrival;
+            BusinessResult saved = _reserves.ReserveSave(booking);
+            Assert.True(saved.Success, saved.Message);
+
+            var later = (List<ResevreModelDto>)_reserves.ToTableAboutTime(arrival.AddMinutes(30), booking.tablelist).Data;
+            Assert.Equal((string)saved.Data, Assert.Single(later).billid);
+            Assert.Empty((List<ResevreModelDto>)_reserves.ToTableAboutTime(arrival.AddHours(2), booking.tablelist).Data);
+        }
+
+        [Fact]
+        public void Seating_a_reservation_marks_it_seated_and_it_cannot_be_seated_again()
+        {
+            // ResevreManageViewModel.OpenTableCommand: once its tables are opened, OpenTable with the booking's bill id
+            string billid = Book("Seat Qian", DateTime.Today.AddDays(7).AddHours(12));
+            BusinessResult seated = _reserves.OpenTable(billid);
+            Assert.True(seated.Success, seated.Message);
+            Assert.Equal(1, ((ResevreModelDto)_reserves.GetReserveInfo(billid).Data).status);
+            Assert.Equal("预订已就位", _reserves.OpenTable(billid).Message);
         }
 
         [Fact]

@@ -59,23 +59,23 @@ namespace ComBusinessLayer.BaseBusiness
                             list_print.Add(m.payway + "笔数和金额");
                             if (m.billnum > 0)//正|单
                             {
-                                list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                             }
 
                             if (m.rebillnum > 0)//正|退
                             {
-                                list_print.Add(StringExtensions.SubStringByCharRight("退单:" + m.rebillnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.resaleamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                list_print.Add(StringExtensions.SubStringByCharRight("退单:" + m.rebillnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.resaleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                             }
                         }
 
                     }
                     // Separator lines and single-column lines use lenth - 2 rather than the full
                     // width.
-                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight("小计单数:", oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + detail_xj.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight("退货单数:" + detail_xj.Sum(m => m.rebillnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.resaleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
+                    list_print.Add(StringExtensions.SubStringByCharRight("小计单数:", oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\n");
+                    list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + detail_xj.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\n");
+                    list_print.Add(StringExtensions.SubStringByCharRight("退货单数:" + detail_xj.Sum(m => m.rebillnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + detail_xj.Sum(m => m.resaleamt).ToString("F2"), lenth - oneFormatStr, "") + "\n");
+                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                 }
                 //支付宝：单数  24（4位）   金额  1824.40
                 //------------------------------------
@@ -109,14 +109,14 @@ namespace ComBusinessLayer.BaseBusiness
                                 if (m.givemoney > decimal.Zero)//-有赠送时统计中间有新的一行金额和赠送信息
                                 {
                                     //零售
-                                    list_print.Add(StringExtensions.SubStringByCharRight(m.payway + (m.saleamt + m.resaleamt).ToString("F2"), oneFormatStr, "") + StringExtensions.SubStringByCharRight("赠送金额:" + m.givemoney.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                    list_print.Add(StringExtensions.SubStringByCharRight(m.payway + (m.saleamt + m.resaleamt).ToString("F2"), oneFormatStr, "") + StringExtensions.SubStringByCharRight("赠送金额:" + m.givemoney.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                                 }
                                 else//-正常没有赠送时
                                 {
-                                    list_print.Add(StringExtensions.SubStringByCharRight(m.payway + (m.saleamt + m.resaleamt).ToString("F2"), lenth - 2, "") + "\t");
+                                    list_print.Add(StringExtensions.SubStringByCharRight(m.payway + (m.saleamt + m.resaleamt).ToString("F2"), lenth - 2, "") + "\n");
                                 }
                             }
-                            list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                            list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                             // These count lines use salecnt and resalecnt, not the billnum and
                             // rebillnum used in the cash block. The return-count line is added
                             // only when that sum is non-zero.
@@ -129,7 +129,7 @@ namespace ComBusinessLayer.BaseBusiness
                             // The amount sums only saleamt and is formatted with decimal's default
                             // ToString, not F2.
                             list_print.Add(string.Format("{0}金额:{1}", itypeText, inary.Sum(m => m.saleamt)));
-                            list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                            list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                         }
                     }
                 }
@@ -149,20 +149,20 @@ namespace ComBusinessLayer.BaseBusiness
                             list_print.Add(m.payway + "笔数和金额");
                             if (m.billnum > 0)//正|单
                             {
-                                list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                             }
 
                             if (m.rebillnum > 0)//正|退
                             {
-                                list_print.Add(StringExtensions.SubStringByCharRight("退单:" + m.rebillnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.resaleamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                list_print.Add(StringExtensions.SubStringByCharRight("退单:" + m.rebillnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.resaleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                             }
                         }
                     }
-                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                     // The recharge count and amount on this line come from the header's reservecnt
                     // and reserveamt, not from summing the recharge rows listed above.
-                    list_print.Add(StringExtensions.SubStringByCharRight("充值笔数:" + info.reservecnt.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("充值金额:" + info.reserveamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                    list_print.Add(StringExtensions.SubStringByCharRight("充值笔数:" + info.reservecnt.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("充值金额:" + info.reserveamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
+                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                 }
                 #endregion
 
@@ -183,30 +183,30 @@ namespace ComBusinessLayer.BaseBusiness
                                 list_print.Add(m.payway + "笔数和金额");
                                 if (m.billnum > 0)//正|单
                                 {
-                                    list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                    list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                                 }
 
                                 if (m.rebillnum > 0)//正|退
                                 {
-                                    list_print.Add(StringExtensions.SubStringByCharRight("退单:" + m.rebillnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.resaleamt.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                    list_print.Add(StringExtensions.SubStringByCharRight("退单:" + m.rebillnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.resaleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                                 }
                             }
                         }
-                        list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                        list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
 
                         //合计储值支出
                         list_print.Add("合计储值支出");
                         // These totals sum over every stored-value row, including rows skipped
                         // above because their bill counts were zero.
-                        list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + deposit.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + deposit.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
-                        list_print.Add(StringExtensions.SubStringByCharRight("退货单数:" + deposit.Sum(m => m.rebillnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + deposit.Sum(m => m.resaleamt).ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                        list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + deposit.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + deposit.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\n");
+                        list_print.Add(StringExtensions.SubStringByCharRight("退货单数:" + deposit.Sum(m => m.rebillnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + deposit.Sum(m => m.resaleamt).ToString("F2"), lenth - oneFormatStr, "") + "\n");
 
                     }
 
                     // The deduction amount printed here is the same depositdedamt that is
                     // subtracted from the received amount at the end.
                     list_print.Add("储值冲抵小票金额:" + info.depositdedamt.ToString("F2") + "," + "储值退款金额:" + info.lastdepositremamt.ToString("F2") + ",");
-                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                    list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                 }
                 #endregion
 
@@ -234,7 +234,7 @@ namespace ComBusinessLayer.BaseBusiness
                             {
                                 if (info.salecapitalmoney > decimal.Zero || info.salegivemoney > decimal.Zero)
                                 {
-                                    list_print.Add(StringExtensions.SubStringByCharRight("本金:" + info.salecapitalmoney.ToString("F2"), oneFormatStr, "") + StringExtensions.SubStringByCharRight("赠送:" + info.salegivemoney.ToString("F2"), lenth - oneFormatStr, "") + "\t");
+                                    list_print.Add(StringExtensions.SubStringByCharRight("本金:" + info.salecapitalmoney.ToString("F2"), oneFormatStr, "") + StringExtensions.SubStringByCharRight("赠送:" + info.salegivemoney.ToString("F2"), lenth - oneFormatStr, "") + "\n");
                                 }
                             }
 
@@ -245,14 +245,14 @@ namespace ComBusinessLayer.BaseBusiness
                     list_print.Add("零售收入合计:" + info.totalreceipts.ToString("F2")+ ",");
                 }
                 // This separator is added even when the payway section adds nothing.
-                list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                 #endregion
 
                 //应付金额及充值金额
-                list_print.Add(StringExtensions.SubStringByCharRight("应付金额:" + info.payableamt.ToString(), lenth - 2, "") + "\t");
+                list_print.Add(StringExtensions.SubStringByCharRight("应付金额:" + info.payableamt.ToString(), lenth - 2, "") + "\n");
                 // The payable and recharge-submitted lines are always printed, even when the
                 // values are zero. The payable amount uses decimal's default formatting.
-                list_print.Add(StringExtensions.SubStringByCharRight("充值金额:" + info.rechargesubmitamt.ToString("F2"), lenth - 2, "") + "\t");
+                list_print.Add(StringExtensions.SubStringByCharRight("充值金额:" + info.rechargesubmitamt.ToString("F2"), lenth - 2, "") + "\n");
 
                 //预约消费|储值消费金额
                 if (info.reservepayamt != decimal.Zero)
@@ -270,13 +270,13 @@ namespace ComBusinessLayer.BaseBusiness
                 //计算实收金额
                 var receivableamt = list.Sum(m => m.saleamt) - info.depositdedamt;
                 list_print.Add("实收金额:" + receivableamt.ToString("F2") + ",");
-                list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\t");
+                list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                 // The closing line is always the last entry of a non-empty result.
                 list_print.Add("---------谢谢光临--------");
 
                 #endregion
             }
-            // Lines keep the order in which they were added, and most carry a trailing tab.
+            // Lines keep the order in which they were added, and most end with a line break.
             return list_print;
         }
     }

@@ -101,7 +101,7 @@ namespace ComBusinessLayer.BaseBusiness
                     SeviceLayer.Log4NetService.NotesToFile("打印订单详细记录失败！");
                     return new BusinessResult(blSucc, strmsg);
                 }
-                else
+                else if (modeldata != null)
                 {
                     printcode = modeldata.code;
                     printname = modeldata.name;

@@ -771,9 +771,9 @@ namespace ComBusinessLayer.BaseBusiness
                                                                           i => i.billtype == int.Parse(queryOrderParameter.billtype));
                 }
 
-                // datetype "0" or blank filters on createtime, and any other value filters on
+                // datetype "CreateTime" (the order list's picker) or blank filters on createtime, and any other value filters on
                 // billdate. Both ends of the range are inclusive.
-                if (queryOrderParameter.datetype == "0" || string.IsNullOrWhiteSpace(queryOrderParameter.datetype))
+                if (queryOrderParameter.datetype == "CreateTime" || string.IsNullOrWhiteSpace(queryOrderParameter.datetype))
                 {
                     predicateBuilder = ComBusinessLayer.ServiceHelper.PredicateBuilder.And<t_sale_master>(predicateBuilder
                                                          , i => i.createtime >= queryOrderParameter.startdate && i.createtime <= queryOrderParameter.enddate);

@@ -470,7 +470,6 @@ namespace ComBusinessLayer.WebApiBusiness
                     paraDictionary.Add("bsid", shiftRecordReportQueryParameter.bsid.ToString());
                 paraDictionary.Add("sessionid", Constants.ZM_Success);
                 paraDictionary.Add("machcode", Constants.LOGIN_MACHCODE);
-                paraDictionary.Add("machno", Constants.POS_NUMBER);
                 paraDictionary.Add("currentpage", shiftRecordReportQueryParameter.currentpage.ToString());
                 paraDictionary.Add("pagesize", shiftRecordReportQueryParameter.pagesize.ToString());
                 // Posts to queryPageHandOverRecord.

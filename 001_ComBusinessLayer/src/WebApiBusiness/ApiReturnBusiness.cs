@@ -72,7 +72,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     if (m.rramt == 0)
                     {
                         bl = false;
-                        withDrawDesc = m.payname + "閲戦涓?锛岄€€娆惧け璐?";
+                        withDrawDesc = m.payname + "收款金额小于1分钱不可退款";
                         resultObj[1] = withDrawDesc;
                         return resultObj;
                     }

@@ -532,22 +532,22 @@ namespace DravaTro.ViewModel.HandOverManage
                 new RadioButtonDto() { Name = "按数量",Value="2",GroupName="Sort" }
             };
 
-            // In summary mode the filters start from the record that InitBusinessSummary returns.
+            // The filters start from the record that InitBusinessSummary or InitJKD returns.
             // The first online query is limited to that machine, operator id and name until the
             // filter dialogs change them.
             if (type == 2)
             {
                 JKDInfo = m_handOver.InitBusinessSummary();
-                filtMachNo = JKDInfo.machno;
-                filtUserId = JKDInfo.operid;
-                filtUserName = JKDInfo.opername;
             }
             else
             {
-                // A plain handover starts from the record InitJKD returns and never uses the
-                // filter strings.
+                // A plain handover starts from the record InitJKD returns; its online query is
+                // limited to this machine and operator by the same filter strings.
                 JKDInfo = m_handOver.InitJKD();
             }
+            filtMachNo = JKDInfo.machno;
+            filtUserId = JKDInfo.operid;
+            filtUserName = JKDInfo.opername;
         }
         #endregion
 
@@ -574,9 +574,9 @@ namespace DravaTro.ViewModel.HandOverManage
             // The flag is also set in handover mode, where no check is needed.
             CheckQueryAuthFlag = true;
 
-            // Only summary mode with the online flag set uses the server. The plain handover
-            // always uses local data, whatever OnlineQueryFlag holds.
-            if (TypeFlag == 2 && OnlineQueryFlag)
+            // Summary mode uses the server when the online flag is set; the plain handover uses
+            // it whenever the register is online.
+            if (TypeFlag == 2 ? OnlineQueryFlag : CommBusiness.systemParam.IsOnline)
             {
                 OnlinePrint();
             }
@@ -630,7 +630,7 @@ namespace DravaTro.ViewModel.HandOverManage
         /// </summary>
         private void OnlinePrint()
         {
-            string type = "6";
+            string type = TypeFlag == 2 ? "6" : "1";
             // Unlike the offline path, the server call runs synchronously on the calling thread,
             // and its results replace the lists that were just cleared.
             Initialize();
@@ -1563,8 +1563,8 @@ namespace DravaTro.ViewModel.HandOverManage
             // an empty selection gives an empty filter.
             var MachList = SelectMachineView.vm.ALLMachineList.Where(s => s.IsSelected == true).Select(r => r.code);
             filtMachNo = String.Join("|", MachList);
-            // The filter is used only by the server query, which Refresh runs when summary mode
-            // and OnlineQueryFlag are both set.
+            // The filter is used only by the server query, which Refresh runs in summary mode
+            // when OnlineQueryFlag is set.
             SummaryQuery();
         }
 

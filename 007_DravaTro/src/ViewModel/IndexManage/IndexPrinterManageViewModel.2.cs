@@ -275,6 +275,17 @@ namespace DravaTro.ViewModel.IndexManage
 
         private void SelectPrint(object a)
         {
+            // The chosen printer opens in the printer dialog, as the print screen's printer row does.
+            Printer_SignDto printer = a as Printer_SignDto;
+            if (printer == null || !UserAuthManageHelper.CheckMenuAuth("打印管理", Program.MainViewModel.OwnerWindow))
+            {
+                return;
+            }
+            CurrPrinter = printer;
+            if (new View.PrintManage.PrinterSetNewView(EnumOperateStatus.Modi, CurrPrinter, printer.labeltype == 2 ? 2 : 1).ShowDialog(OwnerWindow) != false)
+            {
+                LoadPrinterList();
+            }
         }
 
         private void PrinterReConnect(object a)

@@ -1657,6 +1657,11 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         public void ActionDetailNumAdd()
         {
+            if (null == CurrentDetail)
+            {
+                return;
+            }
+            EditQty(CurrentDetail, CurrentDetail.warnqty + 1);
         }
 
         /// <summary>
@@ -1664,12 +1669,27 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionDetailNumDec()
         {
+            // A limit of 0 means sold out; it goes no lower.
+            if (null == CurrentDetail || CurrentDetail.warnqty <= 0)
+            {
+                return;
+            }
+            EditQty(CurrentDetail, CurrentDetail.warnqty - 1);
         }
         /// <summary>
         /// ActionDetailNumEdit
         /// </summary>
         private void ActionDetailNumEdit()
         {
+            if (null == CurrentDetail)
+            {
+                return;
+            }
+            PosEditQtyView editQtyView = new PosEditQtyView(CurrentDetail);
+            if (editQtyView.ShowDialog(OwnerWindow) == true)
+            {
+                EditQty(CurrentDetail, ((PosEditQtyViewModel)editQtyView.DataContext).Qty);
+            }
         }
         /// <summary>
         /// EditQty
@@ -1678,6 +1698,16 @@ namespace DravaTro.ViewModel.PosManage
         /// <param name="qty"></param>
         public void EditQty(t_sale_detail_tmpDto detailDto, decimal qty)
         {
+            // The line's quantity is its limit; the new limit is saved as the save button saves it.
+            detailDto.qty = qty;
+            detailDto.warnqty = qty;
+            BusinessResult result = _productWarnBus.ReplaceProductWarnListEntrance(_productWarnBus.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { detailDto }), true);
+            if (!result.Success)
+            {
+                CMessageBox.Show(result.Message, 3, "");
+                return;
+            }
+            GetProductWarnList(this.ProductWarnCurrentPage);
         }
         /// <summary>
         /// 修改规格
@@ -1707,6 +1737,26 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionDetailDelete()
         {
+            if (null == CurrentDetail)
+            {
+                return;
+            }
+            t_sale_detail_tmpDto detail = CurrentDetail;
+            List<t_productwarn_detail_tmpDto> list = new List<t_productwarn_detail_tmpDto>
+            {
+                new t_productwarn_detail_tmpDto { sid = detail.sid, spid = detail.spid, productid = detail.productid, specid = detail.specid, onlyid = detail.onlyid }
+            };
+            BusinessResult result = _productWarnBus.DeleteProductWarnListEntrance(list, true);
+            if (!result.Success)
+            {
+                CMessageBox.Show(result.Message, 3, "");
+                return;
+            }
+            DetailList.Remove(detail);
+            BindDetailList.Remove(detail);
+            ProductWarnSelCount = DetailList.Where(c => c.IsSelected).Count();
+            this.BindProductPage(1);
+            GetProductWarnList(this.ProductWarnCurrentPage, false);
         }
         /// <summary>
         /// ActionDetailSpecDec
@@ -1719,6 +1769,15 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionAddTempProduct()
         {
+            PosAddTempProductView addTempProductView = new PosAddTempProductView(SelectProductType);
+            if (addTempProductView.ShowDialog(OwnerWindow) == false)
+            {
+                return;
+            }
+            PosAddTempProductViewModel addTempProductViewModel = (PosAddTempProductViewModel)addTempProductView.DataContext;
+            Log4NetService.NotesToFile(string.Format("成功创建临时菜：{0}", addTempProductViewModel.ProductInfo?.name));
+            // The dish joins the list as a tapped product does.
+            ProductCommand(JsonConvert.DeserializeObject<t_bi_productwarnDto>(JsonConvert.SerializeObject(addTempProductViewModel.ProductInfo)));
         }
 
         #endregion

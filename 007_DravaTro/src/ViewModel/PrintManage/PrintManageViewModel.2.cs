@@ -2242,6 +2242,18 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void ActionSaveParamCommand()
         {
+            // The print parameters are saved as the settings screen saves its own: each property
+            // that holds a value becomes one row, filed in the print group.
+            List<t_bi_parameter> list = new List<t_bi_parameter>();
+            foreach (var param in CommBusiness.sysPrnParam.GetType().GetProperties())
+            {
+                var value = param.GetValue(CommBusiness.sysPrnParam, null);
+                if (value != null)
+                {
+                    list.Add(new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), param.Name, value.ToString(), Constants.SYS_PRNPARAM));
+                }
+            }
+            new ParamBusiness().UpdatePrnParameter(list);
             CMessageBox.Show("参数已保存", 3, string.Empty);
         }
 
@@ -2250,6 +2262,13 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void ActionSelectPrintCommand(object a)
         {
+            Printer_SignDto printer = a as Printer_SignDto;
+            if (printer != null)
+            {
+                this.CurrPrinter = printer;
+                // The start/stop button offers what the chosen printer's state allows.
+                this.StartAndStopText = printer.stopflag == "1" ? CStrings.Start : CStrings.BtnStopPrinter;
+            }
         }
 
         /// <summary>
@@ -2257,6 +2276,24 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void ActionSelectedPrintSignCommand(object a)
         {
+            Print_SignDto sign = a as Print_SignDto;
+            if (sign == null)
+            {
+                return;
+            }
+            // The sign becomes the current one of the tab it is listed on.
+            switch (this.LeftTabSignSelectedIndex)
+            {
+                case 0:
+                    this.CurrPayPrintSign = sign;
+                    break;
+                case 1:
+                    this.CurrPrintSign = sign;
+                    break;
+                case 2:
+                    this.CurrLabelPrintSign = sign;
+                    break;
+            }
         }
 
         /// <summary>

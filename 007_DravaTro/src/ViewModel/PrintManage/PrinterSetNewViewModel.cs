@@ -1613,6 +1613,15 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void Ok()
         {
+            SaveAndBind();
+            BaseOKClose();
+        }
+
+        /// <summary>
+        /// The printer save and its dish binding of Ok and OkContinue; returns the last step's result.
+        /// </summary>
+        private BusinessResult SaveAndBind()
+        {
             BusinessResult result = new BusinessResult(false, "");
             string code = "";
             if (CurrPrinter != null)
@@ -1671,7 +1680,7 @@ namespace DravaTro.ViewModel.PrintManage
                     }
                 }
             }
-            BaseOKClose();
+            return result;
         }
 
 
@@ -1772,6 +1781,15 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void OkContinue()
         {
+            // Saves as Ok does but keeps the window open on a blank printer, to be added next.
+            if (!SaveAndBind().Success)
+            {
+                return;
+            }
+            clOperStatus = EnumOperateStatus.Add;
+            CurrPrinter = new Printer_SignDto();
+            CurrPrinter.name = "";
+            ShowVisibilityProperty();
         }
 
 

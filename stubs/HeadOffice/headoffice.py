@@ -158,7 +158,7 @@ def user_updateuserpwd(p):
 # ---- data download (UpdateDataBusiness) ------------------------------------------------------
 
 def table_down(p):
-    rows = DATA["tables"].get(p.get("tablename", ""), [])
+    rows = printer_rows(p) if p.get("tablename") == "t_printer_kitchen_set" else DATA["tables"].get(p.get("tablename", ""), [])
     page = int(p.get("page") or 1)
     return ok(pageItem=rows[(page - 1) * 5000: page * 5000], total=len(rows))
 
@@ -314,15 +314,19 @@ def leave_save(p):
         kept = dict(leave, createtime=now(), flow=[])
         LEAVES.append(kept)
     kept["opertype"] = int(p.get("opertype") or 0)
+    # a collection (opertype 2) takes the quantity sent away from the goods lent
+    taking = kept["opertype"] == 2
     for pro in leave.get("prolist") or []:
+        qty = pro.get("qty") or 0
         kept["flow"].append({"billno": kept["billno"], "createtime": now(), "salename": leave.get("salename"),
                              "mobile": kept.get("mobile"), "name": kept.get("name"), "memo": leave.get("remark"),
                              "productid": pro.get("productid"), "productname": product_name(pro.get("productid")),
-                             "qty": pro.get("qty") or 0, "decqty": pro.get("decqty") or 0, "opertype": kept["opertype"]})
+                             "qty": 0 if taking else qty, "decqty": qty if taking else pro.get("decqty") or 0,
+                             "opertype": kept["opertype"]})
     lines = []
     for pro in leave.get("prolist") or []:
-        lent = sum(float(f["qty"]) for f in kept["flow"] if f["productid"] == pro.get("productid"))
-        lines.append(dict(pro, orderqty=lent))
+        flow = [f for f in kept["flow"] if f["productid"] == pro.get("productid")]
+        lines.append(dict(pro, orderqty=sum(float(f["qty"]) for f in flow), decqty=sum(float(f["decqty"]) for f in flow)))
     return ok(data=lines)
 
 
@@ -346,8 +350,13 @@ def leave_list(p):
 def leave_detail(p):
     for l in LEAVES:
         if l["billno"] == p.get("billno"):
-            items = [{"productid": f["productid"], "productname": f["productname"], "qty": f["qty"], "decqty": f["decqty"]}
-                     for f in l["flow"]]
+            # one line per product: the quantity lent and the quantity taken away so far
+            lines = {}
+            for f in l["flow"]:
+                line = lines.setdefault(f["productid"], {"productid": f["productid"], "productname": f["productname"], "qty": 0, "decqty": 0})
+                line["qty"] += float(f["qty"])
+                line["decqty"] += float(f["decqty"])
+            items = list(lines.values())
             info = {k: l.get(k) for k in ("billno", "createtime", "salename", "saleid", "name", "mobile", "memo", "validate")}
             info["detailList"] = {"count": len(items), "list": items}
             return ok(data={k: v for k, v in info.items() if v is not None})
@@ -777,7 +786,8 @@ def handover_data(p):
     ways = {}
     for o in bills:
         for w in o.get("t_sale_payway") or []:
-            way = ways.setdefault(w.get("payid"), {"payway": w.get("payname"), "billnum": 0, "saleamt": 0.0})
+            # the sales' pay lines (itype 1), which the handover slip lists by pay way
+            way = ways.setdefault(w.get("payid"), {"payway": w.get("payname"), "paywayid": w.get("payid"), "itype": 1, "billnum": 0, "saleamt": 0.0})
             way["billnum"] += 1
             way["saleamt"] += float(w.get("payamt") or 0)
     model = {"billnum": len(bills), "amt": amt, "saleamt": amt, "salecnt": len(bills), "logintime": p.get("logintime")}
@@ -930,6 +940,23 @@ def main():
     server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
     print("head-office stand-in on http://127.0.0.1:%d/" % args.port, flush=True)
     server.serve_forever()
+
+
+# --- returns, handover, print and leave ---
+
+def printer_rows(p):
+    """The printers set up here, as the store's machine downloads them into its t_printer_kitchen_set:
+    under the store that asks and the machine number its login was given, standing (status 0)."""
+    rows = []
+    for x in PRINTERS:
+        row = {k: v for k, v in x.items() if v not in (None, "")}
+        row.update(spid=int(p.get("SPID") or 0), sid=int(p.get("SID") or 0), machno=int(DATA["machine"]["mach_no"]), status=0)
+        rows.append(row)
+    return rows
+
+
+# a return bill's reverse upload is kept and answered as the sale upload is
+LAST_SEGMENT.update({"rprdauth": upload_sale})
 
 
 if __name__ == "__main__":

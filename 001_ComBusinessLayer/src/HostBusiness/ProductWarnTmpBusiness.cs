@@ -140,7 +140,7 @@ namespace ComBusinessLayer.HostBusiness
             }
 
 
-            List<t_sale_detail_tmpDto> exitslist = DbHelper.ExecuteList<t_sale_detail_tmpDto>(String.Format(@"select * from t_sale_detail_tmp where status=100 and is_enabled=1 and sid={0}", GetSID()))?.ToList();
+            List<t_sale_detail_tmpDto> exitslist = DbHelper.ExecuteList<t_sale_detail_tmpDto>(String.Format(@"select * from t_product_warn where status=100 and sid={0}", GetSID()))?.ToList();
 
 
 

@@ -66,5 +66,10 @@ namespace Models.DBModels
             get { return _leftqty; }
             set { _leftqty = value; }
         }
+        /// <summary>
+        /// Written by the main machine's sold-out save and reset by its list query (their given SQL
+        /// names it); no copy of the model declared it.
+        /// </summary>
+        public int pagetotalamt { get; set; }
     }
 }

@@ -49,7 +49,7 @@ namespace DravaTro.Tests.Dialogs
         {
             Constants.SERVER_URL = url;
             int spid = CommBusiness.SPID;
-            Sql("insert into t_bi_type(spid, typeid, name, status, stopflag, pcshowflag) values (@spid, 'T1', 'hot', 1, 1, 1)", new { spid });
+            Sql("insert into t_bi_type(spid, typeid, name, status, stopflag, pcshowflag) values (@spid, 'T1', 'hot', 1, 0, 1)", new { spid });
             Sql("insert into t_bi_unit(spid, name, status) values (@spid, 'plate', 1)", new { spid });
             Reason(Constants.ReasonDishRemark, "guest asked");
             var print = new ApiPrintBusiness();

@@ -3064,6 +3064,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                     return;
                 }
                 SelectDinnerButton.type = 1;
+                SelectDinnerButton.menusort = 16;
                 DinnerGDButtonList.Add(SelectDinnerButton);
 
                 for (int i = 0; i < DinnerGDButtonList.Count; i++)
@@ -3085,6 +3086,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                     return;
                 }
                 SelectSnackButton.type = 1;
+                SelectSnackButton.menusort = 15;
                 SnackGDButtonList.Add(SelectSnackButton);
                 for (int i = 0; i < SnackGDButtonList.Count; i++)
                 {
@@ -3134,6 +3136,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                     return;
                 }
                 SelectDinnerGDButton.type = 0;
+                SelectDinnerGDButton.menusort = 10;
                 DinnerButtonList.Add(SelectDinnerGDButton);
                 for (int i = 0; i < DinnerButtonList.Count; i++)
                 {
@@ -3154,6 +3157,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                     return;
                 }
                 SelectSnackGDButton.type = 0;
+                SelectSnackGDButton.menusort = 9;
                 SnackButtonList.Add(SelectSnackGDButton);
                 for (int i = 0; i < SnackButtonList.Count; i++)
                 {

@@ -131,12 +131,14 @@ namespace ComBusinessLayer.HostBusiness
             {
                 return new BusinessResult(flag, errorMessage);
             }
-            // Shop ids are stamped before matching, so the spid/sid comparison below always uses
-            // the current shop, and the background upload sends the stamped values.
+            // Shop ids and the active status the list reads (100) are stamped before matching, so
+            // the spid/sid comparison below always uses the current shop, and the background
+            // upload sends the stamped values.
             foreach (t_productwarn_detail_tmpDto detail in list)
             {
                 detail.spid = GetSPID();
                 detail.sid = GetSID();
+                detail.status = 100;
             }
 
 

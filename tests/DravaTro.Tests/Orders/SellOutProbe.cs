@@ -1,5 +1,5 @@
 // Test helper: the sold-out screen (SellOutManageViewModel) on the store's main machine, run inside a
-// ProgramFolderCopy (its own linelaberConfig.db): its save. Returns the result and the limits stored.
+// ProgramFolderCopy (its own linelaberConfig.db): its save and list. Returns the results and the limits listed.
 using ComBusinessLayer.BaseBusiness;
 using Models.DBModels;
 using Models.DtoModels;
@@ -30,16 +30,20 @@ namespace DravaTro.Tests.Orders
         }
 
         /// <summary>
-        /// The save button: the ticked lines take the typed quantity (5) through the main machine's save,
-        /// then the limits the local table holds.
+        /// The save button twice: the ticked lines take the typed quantity (5), then P1 is changed to 3 (the + / - and
+        /// quantity buttons save one line so); then the list the screen loads (GetProductWarnListEntrance, as its refresh asks).
         /// </summary>
         public string[] Save()
         {
             var list = warns.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { Line("P1"), Line("P2") });
             list.ForEach(d => { d.warnqty = 5; d.saleqty = 0; });
             var saved = warns.ReplaceProductWarnListEntrance(list, true);
-            var rows = global::SeviceLayer.DbService.DbHelper.DbContext.From<t_product_warn>().Select().OrderBy(w => w.productid);
-            return new[] { saved.Success.ToString() }.Concat(rows.Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0"))).ToArray();
+            var one = warns.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { Line("P1") });
+            one[0].warnqty = 3;
+            var changed = warns.ReplaceProductWarnListEntrance(one, true);
+            var read = warns.GetProductWarnListEntrance(new warnfindListDto { is_page = "0", page = "0", pagesize = "0", productid = "", specid = "" });
+            var rows = ((IEnumerable<t_sale_detail_tmpDto>)read.Data).OrderBy(w => w.productid);
+            return new[] { saved.Success + " " + changed.Success + " " + read.Success }.Concat(rows.Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0"))).ToArray();
         }
     }
 }

@@ -56,7 +56,7 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         if ((m.billnum + m.rebillnum) > 0)
                         {
-                            list_print.Add(m.payway + "笔数和金额");
+                            list_print.Add(m.payway + "笔数和金额\n");
                             if (m.billnum > 0)//正|单
                             {
                                 list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
@@ -92,7 +92,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (inary.Any(p => p.isdraw == 0 && p.sumstandard == 0))
                         {
                             var itypeText = inary[0].itypeText;
-                            list_print.Add(itypeText + "笔数和金额");
+                            list_print.Add(itypeText + "笔数和金额\n");
                             foreach (var m in inary)
                             {
                                 // Rows with zero sale, gift and return amounts are left out of the
@@ -128,7 +128,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                             // The amount sums only saleamt and is formatted with decimal's default
                             // ToString, not F2.
-                            list_print.Add(string.Format("{0}金额:{1}", itypeText, inary.Sum(m => m.saleamt)));
+                            list_print.Add(string.Format("{0}金额:{1}\n", itypeText, inary.Sum(m => m.saleamt)));
                             list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                         }
                     }
@@ -141,12 +141,12 @@ namespace ComBusinessLayer.BaseBusiness
                 var recharge = list.FindAll(m => m.isdraw == 103 || m.sumstandard == 103);
                 if (recharge.Count > 0)
                 {
-                    list_print.Add("----------充值----------");
+                    list_print.Add("----------充值----------\n");
                     foreach (var m in recharge)
                     {
                         if ((m.billnum + m.rebillnum) > 0)
                         {
-                            list_print.Add(m.payway + "笔数和金额");
+                            list_print.Add(m.payway + "笔数和金额\n");
                             if (m.billnum > 0)//正|单
                             {
                                 list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
@@ -173,14 +173,14 @@ namespace ComBusinessLayer.BaseBusiness
                 // refund line and a separator are printed.
                 if ((deposit.Count > 0) || (info.depositdedamt != decimal.Zero) || (info.lastdepositremamt != decimal.Zero))
                 {
-                    list_print.Add("---------储值--------");
+                    list_print.Add("---------储值--------\n");
                     if (deposit.Count > 0)
                     {
                         foreach (var m in deposit)
                         {
                             if ((m.billnum + m.rebillnum) > 0)
                             {
-                                list_print.Add(m.payway + "笔数和金额");
+                                list_print.Add(m.payway + "笔数和金额\n");
                                 if (m.billnum > 0)//正|单
                                 {
                                     list_print.Add(StringExtensions.SubStringByCharRight("正单:" + m.billnum.ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("金额:" + m.saleamt.ToString("F2"), lenth - oneFormatStr, "") + "\n");
@@ -195,7 +195,7 @@ namespace ComBusinessLayer.BaseBusiness
                         list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
 
                         //合计储值支出
-                        list_print.Add("合计储值支出");
+                        list_print.Add("合计储值支出\n");
                         // These totals sum over every stored-value row, including rows skipped
                         // above because their bill counts were zero.
                         list_print.Add(StringExtensions.SubStringByCharRight("合计单数:" + deposit.Sum(m => m.billnum).ToString(), oneFormatStr, "") + StringExtensions.SubStringByCharRight("合计:" + deposit.Sum(m => m.saleamt).ToString("F2"), lenth - oneFormatStr, "") + "\n");
@@ -217,7 +217,7 @@ namespace ComBusinessLayer.BaseBusiness
                 var paywaynary = System.Linq.Enumerable.ToList(list.GroupBy(m => m.payway));
                 if (paywaynary.Count > 0)
                 {
-                    list_print.Add("---------支付方式--------");
+                    list_print.Add("---------支付方式--------\n");
                     foreach (var x in paywaynary)
                     {
                         var inway = list.FindAll(m => m.payway == x.Key);
@@ -272,7 +272,7 @@ namespace ComBusinessLayer.BaseBusiness
                 list_print.Add("实收金额:" + receivableamt.ToString("F2") + ",");
                 list_print.Add(StringExtensions.SubStringByCharRight(string.Empty, lenth - 2, "-") + "\n");
                 // The closing line is always the last entry of a non-empty result.
-                list_print.Add("---------谢谢光临--------");
+                list_print.Add("---------谢谢光临--------\n");
 
                 #endregion
             }

@@ -44,11 +44,11 @@ namespace ComBusinessLayer.BaseBusiness
             // rows all have zero quantity still prints its title, header, rule and a zero total.
             if (prolist != null && prolist.Count > 0)
             {
-                list.Add("【赠送出货-OUT】");
-                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "");
+                list.Add("【赠送出货-OUT】\n");
+                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "\n");
                 // The rule is given a width two below the line width, 40 at the default 42, and
                 // the same rule closes every section.
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
                 // sumAmt adds up rramt of printed rows only, so the total line below reports an
                 // amount sum, not a count of items.
                 decimal sumAmt = 0;
@@ -68,7 +68,7 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             continue;
                         }
-                        list.Add(tm.typename.SubStringByCharRight(nameWords) + "");
+                        list.Add(tm.typename.SubStringByCharRight(nameWords) + "\n");
                         foreach (var p in ptmList)
                         {
                             // Rows with zero quantity are left out here as in every section, and
@@ -89,7 +89,7 @@ namespace ComBusinessLayer.BaseBusiness
                             // The name goes through SubStringByCharRight at nameWords, while
                             // quantity and amount use their default ToString and go through
                             // SubStringByCharLeft at 8 each.
-                            list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + (p.rramt).ToString().SubStringByCharLeft(amtWords) + "");
+                            list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + (p.rramt).ToString().SubStringByCharLeft(amtWords) + "\n");
                             sumAmt += p.rramt;
                         }
                     }
@@ -109,21 +109,21 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             spc = "(" + p.spec + ")";
                         }
-                        list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + (p.rramt).ToString().SubStringByCharLeft(amtWords) + "");
+                        list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + (p.rramt).ToString().SubStringByCharLeft(amtWords) + "\n");
                         sumAmt += p.rramt;
                     }
                 }
-                list.Add("");
-                list.Add("数量：" + sumAmt.ToString() + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("\n");
+                list.Add("数量：" + sumAmt.ToString() + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
             }
             // The delivery section prints one row per category, showing typename only, with no
             // product name or spec.
             if (proTypeList != null && proTypeList.Count > 0)
             {
-                list.Add("【外卖配送分类-OUT】");
-                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("【外卖配送分类-OUT】\n");
+                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
                 decimal sumAmt = 0;
                 foreach (var p in proTypeList)
                 {
@@ -131,20 +131,20 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         continue;
                     }
-                    list.Add(p.typename.SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + p.rramt.ToString().SubStringByCharLeft(amtWords) + "");
+                    list.Add(p.typename.SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + p.rramt.ToString().SubStringByCharLeft(amtWords) + "\n");
                     sumAmt += p.rramt;
                 }
-                list.Add("");
-                list.Add("数量：" + sumAmt.ToString() + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("\n");
+                list.Add("数量：" + sumAmt.ToString() + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
             }
             // Returns and gifts given back follow the same row layout as the flat gift list; they
             // differ only in title and total label.
             if (returnProList != null && returnProList.Count > 0)
             {
-                list.Add("【退货-IN】");
-                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("【退货-IN】\n");
+                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
                 decimal sumAmt = 0;
                 foreach (var p in returnProList)
                 {
@@ -158,18 +158,18 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         spc = "(" + p.spec + ")";
                     }
-                    list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + p.rramt.ToString().SubStringByCharLeft(amtWords) + "");
+                    list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + p.rramt.ToString().SubStringByCharLeft(amtWords) + "\n");
                     sumAmt += p.rramt;
                 }
-                list.Add("");
-                list.Add("退货数量：" + sumAmt.ToString() + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("\n");
+                list.Add("退货数量：" + sumAmt.ToString() + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
             }
             if (presentProList != null && presentProList.Count > 0)
             {
-                list.Add("【赠送归还-IN】");
-                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("【赠送归还-IN】\n");
+                list.Add("名称".SubStringByCharRight(nameWords) + "数量".SubStringByCharLeft(qtyWords) + "金额".SubStringByCharLeft(amtWords) + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
                 decimal sumAmt = 0;
                 foreach (var p in presentProList)
                 {
@@ -182,12 +182,12 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         spc = "(" + p.spec + ")";
                     }
-                    list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + p.rramt.ToString().SubStringByCharLeft(amtWords) + "");
+                    list.Add((p.productname + spc).SubStringByCharRight(nameWords) + p.qty.ToString().SubStringByCharLeft(qtyWords) + p.rramt.ToString().SubStringByCharLeft(amtWords) + "\n");
                     sumAmt += p.rramt;
                 }
-                list.Add("");
-                list.Add("归还数量：" + sumAmt.ToString() + "");
-                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "");
+                list.Add("\n");
+                list.Add("归还数量：" + sumAmt.ToString() + "\n");
+                list.Add(("").SubStringByCharRight(itemlinewords - 2, "-") + "\n");
 
             }
             // Sections always appear in the fixed order gifts out, delivery, returns, gifts back,
@@ -203,14 +203,14 @@ namespace ComBusinessLayer.BaseBusiness
             // The info argument is not read here, so the output depends only on the width.
             int itemlinewords = itmplinewords;
             List<string> list = new List<string>();
-            list.Add("".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "");
+            list.Add("".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "\n");
             // At 36 characters or fewer, three label lines follow the leading centred line, so a
             // 32-wide printer gets four lines while the default 42 gets just one.
             if (itemlinewords <= 36)
             {
-                list.Add("合计交款： ".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "");
-                list.Add("收支核对： ".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "");
-                list.Add("应结余额： ".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "");
+                list.Add("合计交款： ".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "\n");
+                list.Add("收支核对： ".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "\n");
+                list.Add("应结余额： ".SubStringByCharCenter(itemlinewords - 2, " ", 1) + "\n");
             }
             return list;
         }

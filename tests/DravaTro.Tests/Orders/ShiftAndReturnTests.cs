@@ -70,8 +70,9 @@ namespace DravaTro.Tests.Orders
                 Assert.True(r[0] == "True True ", string.Join("\n", r));
                 Assert.Equal("2 42.5", r[1]);
                 Assert.Equal("现金 2 42.5", r[2]);
-                // the cash section's count lines stand each on its own line, as the header's do
+                // the cash section's heading and count lines stand each on its own line, as the header's do
                 var slip = r.Skip(4).ToList();
+                Assert.Contains("现金笔数和金额", slip);
                 Assert.Contains("小计单数:合计:42.50", slip);
                 Assert.Contains("合计单数:2合计:42.50", slip);
                 Assert.DoesNotContain(slip, l => l.Contains("\t"));

@@ -1,7 +1,7 @@
 /*
  * Members the order sections call and no version of the class holds: ShowLastDetail, which the
  * add-dish path (.9) calls once a dish is in the order, and ActionOrderAndPay, the command of the
- * "order and pay" button (.11), which places the order (ActionOrder), then pays it (ActionPay).
+ * "order and pay" button (.11), which places a table's order (ActionOrder), then pays (ActionPay).
  */
 using System.Linq;
 using Models.DtoModels;
@@ -25,7 +25,12 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionOrderAndPay()
         {
-            ActionOrder();
+            // a table's dishes are ordered first; a counter sale has no saved bill to order, its
+            // payment saves it (ActionPay pays counter sales only)
+            if (FastFoodFlag == 0)
+            {
+                ActionOrder();
+            }
             ActionPay();
         }
     }

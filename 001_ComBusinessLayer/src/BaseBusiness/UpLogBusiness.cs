@@ -255,7 +255,7 @@ namespace ComBusinessLayer.BaseBusiness
                 catch { }
             }
 
-            string sourceDB = AppDomain.CurrentDomain.BaseDirectory + "DataBase.db";
+            string sourceDB = AppDomain.CurrentDomain.BaseDirectory + "linelaberConfig.db";
             // The name carries date and hour, as DataBaseyyyyMMdd_HH.db. A second backup within
             // the same hour targets the same name, and File.Copy without overwrite throws,
             // uncaught here.

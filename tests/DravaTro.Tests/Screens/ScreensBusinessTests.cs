@@ -26,7 +26,7 @@ namespace DravaTro.Tests.Screens
                 var probe = folder.Create<ScreensProbe>();
                 var lines = probe.CashPrintLines(2, 100m, 1, 30m);
 
-                Assert.Equal("cash笔数和金额", lines[0]);
+                Assert.Equal("cash笔数和金额\n", lines[0]);
                 Assert.Contains("正单:2", lines[1]);
                 Assert.Contains("金额:100.00", lines[1]);
                 Assert.Contains("退单:1", lines[2]);

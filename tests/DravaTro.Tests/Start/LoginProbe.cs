@@ -145,6 +145,13 @@ namespace DravaTro.Tests.Start
             return found.ToArray();
         }
 
+        /// <summary>The login's month-start clear: its database backup (UpLogBusiness.BackupDB); the backups kept.</summary>
+        public string[] BackupDB()
+        {
+            new UpLogBusiness().BackupDB();
+            return Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory + "OldDataBase").Select(Path.GetFileName).ToArray();
+        }
+
         /// <summary>SettingViewModel.SaveParamInfo of one system setting, then MainViewModel.InitParam reading it back.</summary>
         public string SaveAndReadSetting(string value)
         {

@@ -99,6 +99,15 @@ namespace DravaTro.Tests.Start
         }
 
         [Fact]
+        public void The_month_start_clear_backs_up_the_database_the_program_opens()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "DataBase" + DateTime.Now.ToString("yyyyMMdd_HH") + ".db" }, LoggedIn(folder).BackupDB());
+            }
+        }
+
+        [Fact]
         public void A_saved_setting_is_read_back_and_a_type_discount_saved()
         {
             using (var folder = new ProgramFolderCopy())

@@ -70,10 +70,10 @@ namespace Models.DtoModels
         /// </summary>
         public string mobile { get; set; }
         /// <summary>
-        /// The deposit is kept as formatted display text with a currency sign rather than as a
-        /// number; nothing here parses it.
+        /// The deposit is kept as text; the booking dialog's OK parses it as a decimal, so a new
+        /// booking starts at "0".
         /// </summary>
-        private string _downpayment = "￥0.0";
+        private string _downpayment = "0";
         /// <summary>
         /// 定金
         /// </summary>

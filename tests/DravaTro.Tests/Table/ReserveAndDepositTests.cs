@@ -90,10 +90,10 @@ namespace DravaTro.Tests.Table
         public void A_new_booking_from_the_screens_fields_is_saved_and_a_later_one_for_its_table_and_hour_clashes()
         {
             // UpdateResevreViewModel: Init's new booking, the boxes bound to name, mobile, guests and down payment,
-            // then OkCommand's amount check, clash check (ToTableAboutTime) and save
+            // then OkCommand's amount check (no deposit typed), clash check (ToTableAboutTime) and save
             var arrival = DateTime.Today.AddDays(6).AddHours(18);
             var booking = new ResevreModelDto { saleid = "u1", arrivalmin = "60", arrivaltype = "wechatmini", payid = "CA",
-                name = "Screen Sun", mobile = "13800000009", person = "3", downpayment = "50",
+                name = "Screen Sun", mobile = "13800000009", person = "3",
                 tablelist = new List<tableMasterTmpDto> { new tableMasterTmpDto { tableid = "T005", name = "A5" } } };
             Assert.True(decimal.TryParse(booking.downpayment, out _));
             BusinessResult clashes = _reserves.ToTableAboutTime(arrival, booking.tablelist);

@@ -19,7 +19,7 @@ namespace Models.DBModels
     /// worked out from the others in this class, so totals such as payment, amt and dscamt stay
     /// consistent only if the caller sets them that way.
     /// </summary>
-    [LastUpdateDateTime("2024-07-16 11:12:00")]
+    [LastUpdateDateTime("2024-08-21 10:00:00")]
     public class t_sale_master : BaseModel
     {
         /// <summary>
@@ -315,6 +315,11 @@ namespace Models.DBModels
         /// </summary>
         [System.ComponentModel.DefaultValue(0)]
         public int isfinish { get; set; }
+        /// <summary>
+        /// 上传失败次数（SaleMasterBusiness.UpdateSaleMasterUpLoadNums 加 1，自动上传只取不足 5 次的单）
+        /// </summary>
+        [System.ComponentModel.DefaultValue(0)]
+        public int uploadnum { get; set; }
         /// <summary>
         /// The Index attribute lists its columns in order, spid, sid and then saleid, so the index
         /// is keyed by group, then store, then sale id. The property exists only to carry the

@@ -87,7 +87,7 @@ namespace DravaTro.Tests.Pay
             var stored = DbHelper.ExecuteList<Line>("SELECT payid, rramt, changeamt FROM t_sale_payway WHERE saleid = 'S2' ORDER BY payid")
                 .Select(l => l.payid + " " + l.rramt.ToString("0.##") + " " + l.changeamt.ToString("0.##"));
             // what the sales upload (UpSaleOrderBusiness.Run after the pay) then finds: bills, their lines (productid:rramt), pay lines
-            var upload = new SaleMasterBusiness().GetUpLoadSaleInfo(false);
+            var upload = new SaleMasterBusiness().GetUpLoadSaleInfo(true);
             var uploaded = "upload " + (upload == null ? "none" : upload.Count + " "
                 + string.Join(",", upload.SelectMany(u => u.t_sale_detail).Select(d => d.productid + ":" + d.rramt.ToString("0.##")))
                 + " " + upload.Sum(u => u.t_sale_payway.Count));

@@ -50,6 +50,8 @@ namespace DravaTro
                     ComBusinessLayer.BaseBusiness.Constants.SERVER_URL = test;
                     ComBusinessLayer.BaseBusiness.Constants.TakeOutURI = test2;
                     ComBusinessLayer.BaseBusiness.CommBusiness.IsTestVersion = true;
+                    // the test office's file server, which the log upload sends to
+                    ComBusinessLayer.BaseBusiness.Constants.UpLoadFtpServerURI = ConfigurationManager.AppSettings["UpLoadFtpURI"] ?? ComBusinessLayer.BaseBusiness.Constants.UpLoadFtpServerURI;
                 }
                 #endregion
 

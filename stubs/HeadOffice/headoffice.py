@@ -1200,5 +1200,20 @@ def printer_rows(p):
 LAST_SEGMENT.update({"rprdauth": upload_sale})
 
 
+PRINT_TASKS = []   # the reprint tasks the stores sent, for the office to hand to their printers
+
+
+def rest_print(p):
+    """ApiPrintBusiness.restPrint: a reprint task of the bill sent is queued; with no bill it is refused
+    under userMessage, the key the client shows."""
+    if not p.get("billno"):
+        return fail(DATA["texts"]["no_order"], userMessage=DATA["texts"]["no_order"])
+    PRINT_TASKS.append({k: p.get(k) for k in ("billno", "opertype", "jobcontent")})
+    return ok(data=PRINT_TASKS[-1])
+
+
+ROUTES.update({"print/restprint": rest_print})
+
+
 if __name__ == "__main__":
     main()

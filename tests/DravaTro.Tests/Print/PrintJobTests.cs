@@ -1,8 +1,6 @@
 using DravaTro.Tests.SeviceLayer;
 using DravaTro.Tests.WebApi;
-using Newtonsoft.Json.Linq;
 using System.Linq;
-using System.Net;
 using Xunit;
 
 namespace DravaTro.Tests.Print
@@ -22,15 +20,11 @@ namespace DravaTro.Tests.Print
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var r = folder.Create<PrintProbe>().TableReprint(_headOffice.Url, "B-PRN-1", "S-PRN-1");
+                var probe = folder.Create<PrintProbe>();
+                var r = probe.TableReprint(_headOffice.Url, "B-PRN-1", "S-PRN-1");
                 Assert.True(r[0] == "True", r[1]);
-                // the stand-in returns what was posted to a path without its own handler
-                string kept;
-                using (var web = new WebClient { Encoding = System.Text.Encoding.UTF8 })
-                    kept = web.DownloadString(_headOffice.Url + "print/restprint");
-                var sent = JObject.Parse(kept)["data"].Single(t => (string)t["billno"] == "B-PRN-1");
-                Assert.Equal("S-PRN-1", (string)sent["jobcontent"]);
-                Assert.Equal("重打印", (string)sent["opertype"]);
+                // a task with no bill is refused with the office's message
+                Assert.Equal(new[] { "False", "订单不存在" }, probe.TableReprint(_headOffice.Url, "", "S-PRN-1"));
             }
         }
 

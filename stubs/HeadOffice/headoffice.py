@@ -1012,7 +1012,55 @@ def scan_order_cancel(p):
     return ok(returnCode="200", returnObject={"billno": billno})
 
 
+# The customers' orders placed by phone (seed scan_phone_orders), as the take-out screen's scan tab
+# lists them (GetAllScanOrderList) and the host's worker fetches the pending ones (GetUnFinishOrder):
+# an order without a time came in when the stand-in started; a cancelled one stands refused (10),
+# one the store has generated stands at the status the client sets after it (2).
+STARTED = now()
+SCAN_GENERATED = ("ORDER_PAID", "ORDER_ACCEPTED", "ORDER_COOKED")   # the statuses the store sends once it generated an order
+
+
+def phone_orders(p):
+    """The orders of the store sent (sid), each with its status as it stands here."""
+    rows = []
+    for o in DATA["scan_phone_orders"]:
+        o.setdefault("createtime", STARTED)
+        if str(o["sid"]) == p.get("sid"):
+            rows.append(dict(o, orderstatus=10 if o["billno"] in SCAN_CANCELLED else o["orderstatus"]))
+    return rows
+
+
+def scan_unfinished(p):
+    """GetUnFinishOrder: the store's orders in the status sent."""
+    rows = [o for o in phone_orders(p) if str(o["orderstatus"]) == p.get("orderstatus")]
+    return ok(returnCode="200", returnObject={"pageList": rows})
+
+
+def scan_order_list(p):
+    """GetAllScanOrderList: the store's orders of the status and meal type sent (none sent: all), placed
+    between the two times, one page of them."""
+    rows = [o for o in phone_orders(p) if (not p.get("billstatus") or str(o["orderstatus"]) == p["billstatus"])
+            and (not p.get("mealtype") or str(o["mealtype"]) == p["mealtype"])
+            and p.get("starttime", "") <= o["createtime"] <= p.get("endtime", "")]
+    part, pages, total = page_of(rows, {"pagesize": p.get("pagesize"), "page": p.get("pagenum")})
+    return ok(returnCode="200", returnObject={"pageList": part, "total": total, "pages": pages})
+
+
+def scan_order_status(p):
+    """ApiSaleMasterTmpBusiness.UpdateOrderStatus: the order the store generated stands at 2; a refused or
+    unknown order, or a status not sent on generating, is refused under errormessage, the key the client reads."""
+    order = next((o for o in DATA["scan_phone_orders"] if o["billno"] == p.get("billno")), None)
+    if order is None or p.get("orderstatus") not in SCAN_GENERATED or order["billno"] in SCAN_CANCELLED:
+        text = DATA["texts"]["order_cancelled" if order and order["billno"] in SCAN_CANCELLED else "no_order"]
+        return fail(text, errormessage=text)
+    order["orderstatus"] = 2
+    return ok()
+
+
 ROUTES.update({
+    "isv/boh/api/app/fm/order/list": scan_unfinished,
+    "isv/boh/api/sync/flow/scan/order/list": scan_order_list,
+    "api/weborder/updatestatus": scan_order_status,
     "api/apimember/memberchangemoney": flow_kept(lambda p: {"01": "recharge", "04": "refund"}.get(p.get("changetype"), "adjust"),
                                                  ROUTES["api/apimember/memberchangemoney"]),
     "api/apimember/memberchangepoint": flow_kept(lambda p: "point", ROUTES["api/apimember/memberchangepoint"]),

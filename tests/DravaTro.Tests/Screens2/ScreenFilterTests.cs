@@ -1,26 +1,31 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.WebApiBusiness;
+using DravaTro.Tests.SeviceLayer;
 using DravaTro.Tests.WebApi;
 using Models.DBModels;
 using Models.DtoModels;
+using Models.DtoModels.OnlineOrder;
+using Models.DtoModels.ScanOrder;
 using Models.ReportModels;
 using Xunit;
 
 namespace DravaTro.Tests.Screens2
 {
-    /// <summary>The member detail tabs, the reservation list and the scan-order refuse, through the calls their
+    /// <summary>The member detail tabs, the reservation list and the scan orders refused or confirmed together, through the calls their
     /// view models make with what their controls set, against the head-office stand-in.</summary>
     [Collection("HeadOffice")]
     public class ScreenFilterTests
     {
         readonly ApiMemberBusiness _members = new ApiMemberBusiness();
+        readonly string _url;
 
         public ScreenFilterTests(HeadOfficeFixture headOffice)
         {
-            Constants.SERVER_URL = headOffice.Url;
+            Constants.SERVER_URL = _url = headOffice.Url;
             if (CommBusiness.systemParam?.SysUserModel == null)
                 CommBusiness.systemParam = new SystemParam { StoreInfo = new sys_store(), SysUserModel = new sys_user { userid = "u1", name = "cashier" } };
         }
@@ -73,13 +78,41 @@ namespace DravaTro.Tests.Screens2
         [Fact]
         public void Checked_scan_orders_are_refused_together_and_a_refused_one_not_again()
         {
-            // TakeoutOrderManageViewModel.NotConfirmOrderCommandFun on the scan tab: each checked order's billno
-            string[] chosen = { "SC" + Guid.NewGuid().ToString("N"), "SC" + Guid.NewGuid().ToString("N") };
-            Assert.All(chosen.Select(b => CommBusiness.scanCodeOrderBusiness.CancelOrder(b)), r => Assert.True(r.Success, r.Message));
+            var scan = CommBusiness.scanCodeOrderBusiness;
+            var store = CommBusiness.systemParam.StoreInfo;
+            CommBusiness.systemParam.StoreInfo = new sys_store { id = 1001, spid = 1000 }; // the seeded store, whose customers' orders wait
+            try
+            {
+                // TakeoutOrderManageViewModel.QueryScanOrder on the scan tab, the take-out platform (2) picked: today, first page
+                List<app_sale_masterDto> Listed(string status) => ((ScanOrderDto)scan.GetAllScanOrderList(status, DateTime.Today,
+                    DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, "2").Data).ScanOrderList;
+                var rows = Listed("");
+                Assert.Equal(2, rows.Count);
+                rows.ForEach(r => r.IsSelected = true);
 
-            var again = CommBusiness.scanCodeOrderBusiness.CancelOrder(chosen[0]);
-            Assert.False(again.Success);
-            Assert.Equal("订单已取消", again.Message);
+                // NotConfirmOrderCommandFun on the scan tab: each checked order's billno, then the list again
+                Assert.All(rows.Where(i => i.IsSelected).Select(r => scan.CancelOrder(r.billno)), r => Assert.True(r.Success, r.Message));
+                Assert.Empty(Listed("1"));
+
+                var again = scan.CancelOrder(rows[0].billno);
+                Assert.False(again.Success);
+                Assert.Equal("订单已取消", again.Message);
+            }
+            finally
+            {
+                CommBusiness.systemParam.StoreInfo = store;
+            }
+        }
+
+        [Fact]
+        public void Checked_scan_orders_are_confirmed_together()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                // the dine-in platform (3): the seeded orders SP1001 and SP1002, paid, saved as sales and no longer pending
+                var result = folder.Create<ScanOrderProbe>().ConfirmTicked(_url, "3");
+                Assert.Equal(new[] { "SP1001 1 2 True", "SP1002 1 2 True" }, result);
+            }
         }
     }
 }

@@ -1263,5 +1263,37 @@ def rest_print(p):
 ROUTES.update({"print/restprint": rest_print})
 
 
+# --- sold-out limits of cloud stores (ApiProductWarnBusiness, miniverflag 1) ---
+WARNS = {}   # (SID, productid, specid) -> the limit the store set
+
+
+def warn_update(p):
+    """updateWarnPro: each limit of the list sent is set, or replaced, under the store that sends it."""
+    for w in json.loads(p.get("list") or "[]"):
+        WARNS[(p.get("SID"), w.get("productid"), w.get("specid") or "")] = w
+    return ok()
+
+
+def warn_delete(p):
+    """delete: the limits of the list sent are taken away."""
+    for w in json.loads(p.get("list") or "[]"):
+        WARNS.pop((p.get("SID"), w.get("productid"), w.get("specid") or ""), None)
+    return ok()
+
+
+def warn_list(p):
+    """warnfindList: the store's limits, narrowed by the product and spec sent, as the sale lines the client reads."""
+    rows = [dict(w, productname=w.get("name"), leftqty=float(w.get("warnqty") or 0) - float(w.get("saleqty") or 0))
+            for (sid, productid, specid), w in WARNS.items()
+            if sid == p.get("SID") and p.get("productid") in (None, "", productid) and p.get("specid") in (None, "", specid)]
+    return ok(content={"list": rows})
+
+
+ROUTES.update({
+    "api/productwarn/updatewarnpro": warn_update,
+    "api/productwarn/delete": warn_delete,
+    "api/productwarn/warnfindlist": warn_list,
+})
+
 if __name__ == "__main__":
     main()

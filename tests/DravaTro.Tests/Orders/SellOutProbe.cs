@@ -45,5 +45,21 @@ namespace DravaTro.Tests.Orders
             var rows = ((IEnumerable<t_sale_detail_tmpDto>)read.Data).OrderBy(w => w.productid);
             return new[] { saved.Success + " " + changed.Success + " " + read.Success }.Concat(rows.Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0"))).ToArray();
         }
+
+        /// <summary>
+        /// The same save, change and list on a cloud store (miniverflag 1, online), whose limits the head office keeps;
+        /// then the delete button on P2 and the list again.
+        /// </summary>
+        public string[] SaveOnCloud(string url)
+        {
+            Constants.SERVER_URL = url;
+            CommBusiness.systemParam.StoreInfo.miniverflag = 1;
+            CommBusiness.systemParam.IsOnline = true;
+            var saved = Save();
+            var deleted = warns.DeleteProductWarnListEntrance(warns.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { Line("P2") }), true);
+            var read = warns.GetProductWarnListEntrance(new warnfindListDto { is_page = "0", page = "0", pagesize = "0", productid = "", specid = "" });
+            return saved.Concat(new[] { deleted.Success + " " + read.Success })
+                .Concat(((IEnumerable<t_sale_detail_tmpDto>)read.Data).Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0"))).ToArray();
+        }
     }
 }

@@ -37,8 +37,8 @@ namespace ComBusinessLayer.BaseBusiness
 
         public BusinessResult GetCanUniTables(string areaid, string code, int pagesize, int page, string tableid)
         {
-            // Tables that can join tableid's union: the other tables that are not yet in a union.
-            var list = QueryMasterTables(areaid, code).Where(t => t.tableid != tableid && string.IsNullOrEmpty(t.tmp.unitableid)).ToList();
+            // Tables that can join tableid's union or leave it: the other tables in no union or in tableid's.
+            var list = QueryMasterTables(areaid, code).Where(t => t.tableid != tableid && (string.IsNullOrEmpty(t.tmp.unitableid) || t.tmp.unitableid == tableid)).ToList();
             return TablePage(list, pagesize, page, "99");
         }
 
@@ -155,11 +155,11 @@ namespace ComBusinessLayer.BaseBusiness
         /// Totals the bill from its dishes: retailamt is the list price total, amt the charged
         /// total, dscamt their difference, with the service charge and the minimum spend make-up;
         /// payment is left to the pay lines. Dishes already settled on a tab (fornowid set) count
-        /// only when withfornowflag is true.
+        /// too: the pay dialog counts their temporary payments as paid.
         /// </summary>
         public void MasterCalc(tableMasterTmpDto tableMaster, List<t_sale_detail_tmpDto> detailList, bool withfornowflag = false)
         {
-            var list = (detailList ?? new List<t_sale_detail_tmpDto>()).Where(d => withfornowflag || string.IsNullOrEmpty(d.fornowid)).ToList();
+            var list = detailList ?? new List<t_sale_detail_tmpDto>();
             var master = tableMaster.tmp;
             master.qty = list.Sum(d => d.qty);
             master.retailamt = list.Sum(d => Math.Round(d.qty * d.sellprice, 2) + d.cookaddamt);
@@ -230,6 +230,12 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 InitData(tableMaster);
                 tmp = tableMaster.tmp;
+            }
+            else if (string.IsNullOrEmpty(tmp.billno))
+            {
+                // a bill that comes with its own saleid (a seated reservation) takes the store, a number and the date as a new one does
+                var fresh = NewMaster(true);
+                tmp.spid = fresh.spid; tmp.sid = fresh.sid; tmp.billno = fresh.billno; tmp.billdate = fresh.billdate;
             }
             tmp.tableid = tableMaster.tableid ?? tmp.tableid;
             tmp.tablecode = tableMaster.code ?? tmp.tablecode;
@@ -551,6 +557,7 @@ namespace ComBusinessLayer.BaseBusiness
                 item.tmp = master != null
                     ? DtoMapper.Convert<t_sale_master_tmp, t_sale_master_tmpDto>(master)
                     : new t_sale_master_tmpDto { spid = table.spid, sid = table.sid, tableid = table.tableid, tablecode = table.code, tablename = table.name, tablestatus = EnumTableStatus.Free };
+                item.unitableid = item.tmp.unitableid;
                 list.Add(item);
             }
             return list;

@@ -322,6 +322,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             //获取索引
             Dictionary<string, string[]> indexList = new Dictionary<string, string[]>();
+            var uniqueIndexes = new HashSet<string>();
             foreach (PropertyInfo pInfo in pArray)
             {
                 object[] objs = pInfo.GetCustomAttributes(typeof(Models.Attributes.IndexAttribute), true);//读取索引
@@ -329,6 +330,7 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     Models.Attributes.IndexAttribute indexAttribute = objs.FirstOrDefault() as Models.Attributes.IndexAttribute;
                     indexList.Add(pInfo.Name, indexAttribute.IndexColumn);
+                    if (indexAttribute.Unique) uniqueIndexes.Add(pInfo.Name);
                 }
                 // NotMapped properties get no column.
                 if (pInfo.GetCustomAttributes(typeof(Model.Attributes.NotMappedAttribute), true).FirstOrDefault() == null)
@@ -423,7 +425,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 foreach (var item in indexList)
                 {
-                    indexSyntax += "create index " + item.Key + " on " + tableName + "(" + string.Join(",", item.Value) + ");";
+                    indexSyntax += "create " + (uniqueIndexes.Contains(item.Key) ? "unique " : "") + "index " + item.Key + " on " + tableName + "(" + string.Join(",", item.Value) + ");";
                     Log4NetService.NotesToFile(" create index " + item.Key + "  on ");
                 }
             }

@@ -15,6 +15,11 @@ namespace Models.Attributes
             set { _indexColumn = value; }
         }
 
+        /// <summary>
+        /// 唯一索引：replace into 按这些列覆盖
+        /// </summary>
+        public bool Unique { get; set; }
+
         public IndexAttribute(params string[] indexColumn)
         {
             IndexColumn = indexColumn;

@@ -24,8 +24,7 @@ namespace Models.DBModels
         public int sid { get; set; }
 
         /// <summary>
-        /// Store key, as commented in the other records. No Index property is declared here, so
-        /// unlike the spec, unit and category records this class adds no composite index over spid.
+        /// Store key, as commented in the other records.
         /// </summary>
         public int spid { get; set; }
 
@@ -61,5 +60,12 @@ namespace Models.DBModels
         /// 声音标志
         /// </summary>
         public int voiceflag { get; set; }
+
+        /// <summary>
+        /// One row per key (store, type, code): saving a key again replaces its row.
+        /// </summary>
+        [Models.Attributes.Index(new string[] { "spid", "sid", "shortcutkeytype", "code" }, Unique = true)]
+        [NotMapped]
+        public string Index_shortcutkey_code { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public bool GetFunctionButtonCount()
         {
-            return DbHelper.DbContext.From<t_bi_button_sort>().Count(b => b.spid == CommBusiness.SPID && b.sid == CommBusiness.SID) > 0;
+            return DbHelper.DbContext.From<t_bi_button_sort>().Where(b => b.spid == CommBusiness.SPID && b.sid == CommBusiness.SID).Count() > 0;
         }
 
         public bool InsertFuncitonButtonList(List<t_bi_button_sortDto> buttonsortList)
@@ -31,7 +31,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             return DbHelper.DbContext.From<t_bi_button_sort>().Where(b => b.spid == CommBusiness.SPID && b.sid == CommBusiness.SID).Select()
                 .OrderBy(b => b.buttontype).ThenBy(b => b.sort)
-                .Select(b => new t_bi_button_sortDto { name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname, menusort = b.menusort })
+                .Select(b => new t_bi_button_sortDto { id = b.id, name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname, menusort = b.menusort })
                 .ToList();
         }
 
@@ -43,7 +43,9 @@ namespace ComBusinessLayer.BaseBusiness
 
         public int InsertNewButtonList(List<t_bi_button_sortDto> buttonsortList)
         {
-            var rows = (buttonsortList ?? new List<t_bi_button_sortDto>())
+            // only the buttons the store does not hold yet (a button is its buttontype and code)
+            var stored = DbHelper.DbContext.From<t_bi_button_sort>().Where(b => b.spid == CommBusiness.SPID && b.sid == CommBusiness.SID).Select().ToList();
+            var rows = (buttonsortList ?? new List<t_bi_button_sortDto>()).Where(b => !stored.Any(s => s.buttontype == b.buttontype && s.code == b.code))
                 .Select(b => new t_bi_button_sort { name = b.name, sort = b.sort, code = b.code, type = b.type, buttontype = b.buttontype, sid = b.sid, spid = b.spid, commandname = b.commandname, menusort = b.menusort })
                 .ToList();
             return rows.Count == 0 ? 0 : DbHelper.DbContext.From<t_bi_button_sort>().Insert(rows);

@@ -241,6 +241,16 @@ namespace ComBusinessLayer.BaseBusiness
                         }
                     }
                 }
+                // The sold-out screen's dish list (ProductBusiness.GetBindProductWarnList) reads
+                // t_bi_productwarn, which is no table of its own: the chain's dishes at each store,
+                // one row per store spec (specid, specprice, specname of t_bi_productwarnDto).
+                if (DbHelper.DbContext.DbContextType == DbContextType.Sqlite)
+                {
+                    DbHelper.DbContext.Execute(@"CREATE VIEW IF NOT EXISTS t_bi_productwarn AS
+                        SELECT p.*, s.id AS sid, ps.specid, ps.sellprice AS specprice, ps.specname FROM t_bi_product p
+                        INNER JOIN sys_store s ON s.spid = p.spid
+                        LEFT JOIN t_bi_product_spec ps ON ps.spid = p.spid AND ps.sid = s.id AND ps.productid = p.productid AND ps.status = 1");
+                }
             }
             catch (Exception e)
             {

@@ -3,11 +3,13 @@
  * from tartdate to enddate, and integer flags for stop, POS, app, scan and check modes. It shares
  * billid with its t_must_tablearea and t_must_product rows.
  */
+using Model.Attributes;
 using System;
 using System.ComponentModel.DataAnnotations;
 
 namespace Models.DBModels
 {
+    [LastUpdateDateTime("2024-08-22 10:00:00")]
     public class t_must_master: BaseModel
     {
         public DateTime tartdate { set; get; }
@@ -48,5 +50,15 @@ namespace Models.DBModels
         /// Unlike t_gen_sn, status has no initializer here, so a new instance starts at 0.
         /// </summary>
         public int status { set; get; }
+        /// <summary>
+        /// 删除标志：MustBusiness 只取 isdeled=0 的规则
+        /// </summary>
+        [System.ComponentModel.DefaultValue(0)]
+        public int isdeled { set; get; }
+        /// <summary>
+        /// 适用餐厅区域：桌台的必选规则按 areaid like 取（MustBusiness.GetMustMaster type 0）
+        /// </summary>
+        [MaxLength(200)]
+        public string areaid { set; get; }
     }
 }

@@ -1,0 +1,88 @@
+using DravaTro.Tests.Pos;
+using DravaTro.Tests.SeviceLayer;
+using DravaTro.Tests.Start;
+using DravaTro.Tests.WebApi;
+using Xunit;
+
+namespace DravaTro.Tests.Pay
+{
+    /// <summary>
+    /// The jobs that read tables no model declared until now (t_must_area, t_must_food_step, t_must_master's isdeled
+    /// and areaid, t_bd_dish*, the t_bi_productwarn view), on the schema DBModelHelper.CheckModelUpdate creates.
+    /// </summary>
+    [Collection("HeadOffice")]
+    public class MustAndMainInitTests
+    {
+        readonly HeadOfficeFixture headOffice;
+
+        public MustAndMainInitTests(HeadOfficeFixture headOffice)
+        {
+            this.headOffice = headOffice;
+        }
+
+        [Fact]
+        public void The_main_window_init_runs_to_its_end_after_an_online_login()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var login = folder.Create<LoginProbe>();
+                login.Start(headOffice.Url);
+                Assert.StartsWith("in: ", login.Online("demo", "0001", "1234"));
+
+                Assert.Equal("end", folder.Create<MustAndMainInitProbe>().MainInit());
+            }
+        }
+
+        // The first tap checks the fast-food must rules (none here), then adds the dish; the bill is then paid in
+        // cash with change after the pay button's must check, and saved.
+        [Fact]
+        public void A_first_tap_adds_the_dish_to_a_new_counter_bill_which_is_paid_with_change()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var pos = folder.Create<PosProbe>();
+                pos.AddProduct("P1", "Fried rice", "690000000001", "T01", 12m, 1);
+                var probe = folder.Create<MustAndMainInitProbe>();
+
+                Assert.Equal("0|P1 1 12", probe.FirstTap("P1"));
+                Assert.Equal("True", probe.PayCheck(true, null, 1, new[] { "P1" }, new[] { 1m }));
+                Assert.Equal(new[] { "12", "8", "True", "Cash 12 8" }, pos.Settle("P1", 1, new[] { "Cash" }, new[] { 1 }, new[] { 20m }));
+            }
+        }
+
+        // A downloaded rule of area A01 wants one P1 per guest: the table screen's pay check names it while the
+        // table's two guests have one P1 (or the bill has none), and lets the bill through with two; the table's
+        // bill is then ordered and paid in cash with change.
+        [Fact]
+        public void A_must_rule_per_guest_refuses_the_table_pay_without_its_dish_and_lets_it_through_with_it()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var pos = folder.Create<PosProbe>();
+                pos.AddProduct("P1", "Rice", "690000000001", "T01", 2m, 1);
+                var probe = folder.Create<MustAndMainInitProbe>();
+                probe.DownloadRule("M1", "Rice for each guest", "A01", "P1");
+
+                Assert.Equal("False Rice for each guest", probe.PayCheck(false, "A01", 2, new[] { "P2" }, new[] { 1m }));
+                Assert.Equal("False Rice for each guest", probe.PayCheck(false, "A01", 2, new[] { "P1" }, new[] { 1m }));
+                Assert.Equal("True", probe.PayCheck(false, "A01", 2, new[] { "P1", "P2" }, new[] { 2m, 1m }));
+                Assert.Equal("True", probe.PayCheck(false, "A02", 2, new[] { "P2" }, new[] { 1m }));
+                Assert.Equal(new[] { "True ", "1", "2", "18", "True", "Cash 2 18" }, pos.OrderAndPay("P1", 20m));
+            }
+        }
+
+        [Fact]
+        public void The_sold_out_screen_lists_the_stores_dishes()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var pos = folder.Create<PosProbe>();
+                pos.AddProduct("P1", "Fried rice", "690000000001", "T01", 12m, 2);
+                pos.AddProduct("P2", "Green tea", "690000000003", "T02", 6m, 1);
+                pos.AddSpec("P2", "S1", "Large", 8m, 1);
+
+                Assert.Equal(new[] { "P1 ", "P2 S1" }, folder.Create<MustAndMainInitProbe>().SoldOutDishes());
+            }
+        }
+    }
+}

@@ -55,7 +55,9 @@ namespace DravaTro.Tests.Pay
                 // the POS page (store flag 1): its counter bill and first category's dishes
                 new SaleMasterTmpBusiness().NewMaster(false);
                 var types = new ProductBusiness().GetLevel1TypeList();
+                new ProductBusiness().GetLevel2TypeList(types.FirstOrDefault()?.typeid);
                 new ProductBusiness().GetBindProductList(types.FirstOrDefault(), "", 20, 1, 0, 1);
+                new SaleMasterBusiness().GetRegisterBillCount();
                 step = "queue";
                 try
                 {

@@ -28,6 +28,9 @@ namespace DravaTro.Tests.Pay
                 var login = folder.Create<LoginProbe>();
                 login.Start(headOffice.Url);
                 Assert.StartsWith("in: ", login.Online("demo", "0001", "1234"));
+                // what the loading window downloads and Init reads
+                foreach (string table in new[] { "sys_store", "t_bi_type", "t_bi_product", "t_bi_payway", "t_bi_parameter", "t_printer_kitchen_set" })
+                    login.Download(table);
 
                 Assert.Equal("end", folder.Create<MustAndMainInitProbe>().MainInit());
             }

@@ -218,8 +218,6 @@ namespace Dapper
                     }
                     foreach (var parameters in paramList ?? new List<SQLiteParameter[]> { new SQLiteParameter[0] })
                     {
-                        // an @id of 0 is a row not stored yet: bound as NULL, the table's AUTOINCREMENT key numbers it
-                        Array.ForEach(parameters, p => { if (p.ParameterName == "@id" && Equals(p.Value, 0)) p.Value = DBNull.Value; });
                         command.Parameters.Clear();
                         command.Parameters.AddRange(parameters);
                         count += command.ExecuteNonQuery();

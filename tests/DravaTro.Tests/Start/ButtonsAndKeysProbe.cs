@@ -73,15 +73,7 @@ namespace DravaTro.Tests.Start
                 _param.SetShortcutkeyParam(list, typeof(t_bi_orderdisheskeyDto).GetProperties(), new t_bi_orderdisheskeyDto(), Constants.SYS_OrderDishesKeyPARAMETER);
                 _param.UpdateShortcutkeyParameter(list);
             }
-            try
-            {
-                _param.InitPayShortKey();
-            }
-            catch (Exception ex) when (ex.Message.Contains("no such table"))
-            {
-                // its last step lists the pay keys' payways (GetPaywayShortCutKeyList) over dish-group tables
-                // that no model declares yet; the keys are saved before it
-            }
+            _param.InitPayShortKey();
             return list.Count;
         }
 

@@ -617,14 +617,14 @@ def member_change_point(p):
 
 def member_point_to_money(p):
     """MemberPointToMoney: the points go into the gift balance at the member type's rate
-    (rechargeamt per rechargepoint, seed vip_types)."""
+    (rechargeamt per rechargepoint, seed t_vip_type)."""
     v = member_of(p)
     if v is None:
         return fail(DATA["texts"]["no_member"])
     point = float(p.get("point") or 0)
     if point <= 0 or point > float(v.get("nowpoint") or 0):
         return fail(DATA["texts"]["points_short"])
-    t = next(t for t in DATA["vip_types"] if t["typeid"] == v.get("typeid"))
+    t = next(t for t in DATA["tables"]["t_vip_type"] if t["typeid"] == v.get("typeid"))
     money = round(t["rechargeamt"] / t["rechargepoint"] * point, 2)
     v["nowpoint"] = float(v["nowpoint"]) - point
     v["givemoney"] = float(v.get("givemoney") or 0) + money

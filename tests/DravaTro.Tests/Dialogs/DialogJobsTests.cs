@@ -60,12 +60,12 @@ namespace DravaTro.Tests.Dialogs
             using (var folder = new ProgramFolderCopy())
             {
                 // no receipt printer: the print path is reached and says so
-                Assert.Contains("未设置打印机，打印单据失败！", folder.Create<DialogsProbe>().TakeOutPrint(false));
+                Assert.Contains("未设置打印机，打印单据失败！", folder.Create<DialogsProbe>().TakeOutPrint(headOffice.Url, false));
             }
             using (var folder = new ProgramFolderCopy())
             {
                 // the printer and the take-out template: the template is laid out for the printer's width, no failure
-                var log = folder.Create<DialogsProbe>().TakeOutPrint(true);
+                var log = folder.Create<DialogsProbe>().TakeOutPrint(headOffice.Url, true);
                 Assert.Contains("外卖订单，新外卖打印流程开始", log);
                 Assert.Contains("iLinSub=32", log);
                 Assert.DoesNotContain(log, l => l.Contains("失败") || l.Contains("异常") || l.Contains("出错"));

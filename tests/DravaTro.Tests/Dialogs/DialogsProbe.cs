@@ -137,27 +137,23 @@ namespace DravaTro.Tests.Dialogs
         /// <summary>
         /// A Meituan take-out order (takeout 2, paid online) as AutoGenOrder prints it once confirmed: its auto
         /// print (GetOrderAutoPrintFlag, on by default), then PrintOrder, on this store's receipt printer (when
-        /// given) and its take-out template (16) as the store's download leaves them. Returns what the local print
-        /// path logged.
+        /// given), with its take-out template (16), dish and pay way as the store downloads them from the shipped seed.
+        /// Returns what the local print path logged.
         /// </summary>
-        public string[] TakeOutPrint(bool printer)
+        public string[] TakeOutPrint(string url, bool printer)
         {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_product", "t_bi_payway", "t_print_model", "t_print_detail");
             int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
             string machno = CommBusiness.GetMachNo();
-            Sql(@"insert into t_bi_product (spid, productid, name, barcode, typeid, typeid1, sellprice, status, stopflag, pcshowflag, saleflag, dishesflag)
-                values (@spid, 'P1', 'rice', '690001', '01', '01', 5, 1, 1, 1, 1, 1)", new { spid });
-            Sql("insert into t_bi_payway(spid, sid, payid, name, rate, status) values (@spid, @sid, @payid, '美团', 1, 1)", new { spid, sid, payid = Constants.PAY_METUAN });
             if (printer)
                 Sql("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag) values(@spid, @sid, @machno, 0, 'P1', '前台', 0, 3)", new { spid, sid, machno });
-            Sql("insert into t_print_model(spid, sid, code, name, reptype, useflag, printtype, printsize) values(@spid, @sid, '816', '外卖单', 16, 1, 1, '58')", new { spid, sid });
-            Sql("insert into t_print_detail(spid, sid, pcode, parea, field, text, autoline, isEnable, SORT) values(@spid, @sid, '816', 1, 'isort', '取餐号', 1, 1, 1)", new { spid, sid });
 
             var log = new log4net.Appender.MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log);
             var order = new t_takeout_order_master_ModelDto
             {
                 id = 903, orderid = "M903", orderview = "V903", takeout = 2, paytype = 0, sort = 7, amt = 10, rramt = 10, realamt = 10,
-                customer = "guest", detail = new ObservableCollection<t_takeout_order_detail_Model> { new t_takeout_order_detail_Model { code = "690001", name = "rice", qty = 2, price = 5, rrprice = 5, total = 10 } }
+                customer = "guest", detail = new ObservableCollection<t_takeout_order_detail_Model> { new t_takeout_order_detail_Model { code = "690000000001", name = "Fried rice", qty = 2, price = 5, rrprice = 5, total = 10 } }
             };
             var takeOut = new TakeOutBusiness();
             if (takeOut.GetOrderAutoPrintFlag())

@@ -36,16 +36,18 @@ namespace DravaTro.Tests.Orders
         /// A paid bill S1 (lines D1 2 x 20, D2 1 x 10; 50 cash) of which one D1 goes back with 0.50
         /// rounding, as OrderPartReturnViewModel and OrderListViewModel.OrderPartReturn do it: the rounding
         /// line, the refund, then the pay lines, bill flag and returned quantities written back.
+        /// The pay ways are the store's download of the head office's shipped seed; the refund is made offline.
         /// Returns the refund's answer, the cash line's returned total and state, the bill flag and D1's subqty.
         /// </summary>
-        public string[] PartReturn()
+        public string[] PartReturn(string url)
         {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_payway");
+            CommBusiness.systemParam.IsOnline = false;
             int spid = CommBusiness.SPID, sid = CommBusiness.SID;
             Sql("INSERT INTO t_sale_master(saleid, billno, spid, sid, upflag, amt, billflag, createtime, billdate) VALUES ('S1', 'S1', @spid, @sid, 1, 50, 0, @day, @day)", new { spid, sid, day = DateTime.Now });
             Sql("INSERT INTO t_sale_detail(saleid, onlyid, spid, sid, productid, qty, subqty, sellprice, rrprice, rramt) VALUES ('S1', 'D1', @spid, @sid, 'P1', 2, 0, 20, 20, 40)", new { spid, sid });
             Sql("INSERT INTO t_sale_detail(saleid, onlyid, spid, sid, productid, qty, subqty, sellprice, rrprice, rramt) VALUES ('S1', 'D2', @spid, @sid, 'P2', 1, 0, 10, 10, 10)", new { spid, sid });
             Sql("INSERT INTO t_sale_payway(saleid, spid, sid, payid, payname, payamt, rramt, returnTotalamt) VALUES ('S1', @spid, @sid, @payid, '现金', 50, 50, 0)", new { spid, sid, payid = Constants.PAY_CASH });
-            Sql("INSERT INTO t_bi_payway(spid, sid, payid, name, rate, status) VALUES (@spid, @sid, @payid, '抹零', 1, 1)", new { spid, sid, payid = Constants.PAY_REMOVE });
 
             var pay = new PayBusiness();
             var sales = new SaleMasterBusiness();

@@ -20,7 +20,7 @@ namespace DravaTro.Tests.Orders
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var r = folder.Create<OrderScreensProbe>().PartReturn();
+                var r = folder.Create<OrderScreensProbe>().PartReturn(headOffice.Url);
 
                 Assert.True(r[0] == "True ", string.Join("\n", r));
                 // the cash refund and the rounding line taken from the pay-way catalogue

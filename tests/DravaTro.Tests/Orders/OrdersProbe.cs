@@ -2,9 +2,7 @@
 // report, order and print screens act (SysAuthBusiness, CommBusiness.IsSuperSA), run inside a
 // ProgramFolderCopy (its own linelaberConfig.db); returns plain values for the test to check.
 using ComBusinessLayer.BaseBusiness;
-using Models.DBModels;
 using Models.DtoModels;
-using SeviceLayer.DbService;
 using System;
 
 namespace DravaTro.Tests.Orders
@@ -13,13 +11,14 @@ namespace DravaTro.Tests.Orders
     {
         public OrdersProbe()
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
         }
 
-        /// <summary>A right given to one role in the local sys_auth table, as the data download writes it.</summary>
-        public void Grant(string menuid, string roleid)
+        /// <summary>The roles' rights as the store downloads them from the head office (sys_auth of the shipped seed).</summary>
+        public void Seed(string url)
         {
-            DbHelper.DbContext.From<sys_auth>().Insert(new sys_auth { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), menuid = menuid, roleid = roleid });
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "sys_auth");
         }
 
         /// <summary>CheckUserAuth's answer for a user of the role and code given.</summary>

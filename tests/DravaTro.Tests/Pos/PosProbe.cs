@@ -193,10 +193,12 @@ namespace DravaTro.Tests.Pos
             return groups.Count + "|" + string.Join(",", lines.Select((l, i) => l.productid + ":" + items[i].inputqty));
         }
 
-        public void AddType(string typeid, string name)
+        /// <summary>The store's categories, dishes and pay ways as it downloads them from the head office's shipped seed at its first
+        /// start (StoreDownload); the POS then works offline.</summary>
+        public void Seed(string url)
         {
-            DbHelper.ExecuteSql("insert into t_bi_type (spid, typeid, name, level, status, stopflag, pcshowflag) values (@spid, @typeid, @name, 1, 1, 0, 1)",
-                new[] { P("@spid", CommBusiness.GetSPID()), P("@typeid", typeid), P("@name", name) });
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_type", "t_bi_product", "t_bi_payway");
+            CommBusiness.systemParam.IsOnline = false;
         }
 
         /// <summary>The POS's categories (GetLevel1TypeList), the first one's dishes (GetBindProductList as the touch list loads them),
@@ -214,13 +216,13 @@ namespace DravaTro.Tests.Pos
         }
 
         /// <summary>A fast-food bill of qty of the product settled as PosManageViewModel.PayHandle and PayManageViewModel.PayForCash
-        /// do: MasterCalc, then per tender (payid, changeflag, amount) the due read, the line (InsertSalePaywayDto with the screen's
-        /// change) and PayCalculation; once nothing is due, payment from the lines and SavePayInfo. Returns the due amount, the
-        /// change, then the stored pay lines "payid rramt changeamt".</summary>
-        public string[] Settle(string productid, decimal qty, string[] payids, int[] changeflags, decimal[] tenders)
+        /// do: MasterCalc, then per tender (the pay screen's pay way of the id, amount) the due read, the line (InsertSalePaywayDto
+        /// with the screen's change) and PayCalculation; once nothing is due, payment from the lines and SavePayInfo. Returns the
+        /// due amount, the change, then the stored pay lines "payid rramt changeamt".</summary>
+        public string[] Settle(string productid, decimal qty, string[] payids, decimal[] tenders)
         {
             var table = new tableMasterTmpDto { tmp = new SaleMasterTmpBusiness().NewMaster(false) };
-            return Settle(table, Dish(table, productid, qty), payids, changeflags, tenders);
+            return Settle(table, Dish(table, productid, qty), payids, tenders);
         }
 
         private List<t_sale_detail_tmpDto> Dish(tableMasterTmpDto table, string productid, decimal qty)
@@ -232,7 +234,7 @@ namespace DravaTro.Tests.Pos
             return new List<t_sale_detail_tmpDto> { line };
         }
 
-        private string[] Settle(tableMasterTmpDto table, List<t_sale_detail_tmpDto> details, string[] payids, int[] changeflags, decimal[] tenders)
+        private string[] Settle(tableMasterTmpDto table, List<t_sale_detail_tmpDto> details, string[] payids, decimal[] tenders)
         {
             var pay = new PayBusiness();
             new SaleMasterTmpBusiness().MasterCalc(table, details);
@@ -242,7 +244,7 @@ namespace DravaTro.Tests.Pos
             var lines = new ObservableCollection<t_sale_paywayDto>();
             for (int i = 0; i < payids.Length && master.Dueinamt != 0; i++)
             {
-                var way = new t_bi_paywayDto { payid = payids[i], name = payids[i], rate = 1, changeflag = changeflags[i] };
+                var way = pay.QueryPaywayList().Single(w => w.payid == payids[i]);
                 master.rate = way.rate;
                 decimal change = way.changeflag == 1 && tenders[i] + master.ShowPayment > master.Showamt ? tenders[i] + master.ShowPayment - master.Showamt : 0;
                 lines = pay.InsertSalePaywayDto(master.saleid, way, tenders[i], change, lines);
@@ -270,7 +272,7 @@ namespace DravaTro.Tests.Pos
             var ordered = host.upSaleMasterTmp(table, details, false);
             int held = new SaleDetailTmpBusiness().QuerySaleDetailList(table.tmp.saleid).Count;
             return new[] { ordered.Success + " " + ordered.Message, held.ToString() }
-                .Concat(Settle(table, details, new[] { Constants.PAY_CASH }, new[] { 1 }, new[] { cash })).ToArray();
+                .Concat(Settle(table, details, new[] { Constants.PAY_CASH }, new[] { cash })).ToArray();
         }
 
         /// <summary>The default function buttons (FunctionButtonHelper.InitFunctionButton at login), then the POS bar's rows

@@ -11,21 +11,28 @@ namespace DravaTro.Tests.Pos
     /// <summary>
     /// The fast-food POS as a new user runs it: a downloaded dish added, the function bar, a bill settled,
     /// order-and-pay; each through the business calls the POS screens make, in their order.
+    /// The store's categories, dishes and pay ways are its download of the head office's shipped seed.
     /// </summary>
+    [Collection("HeadOffice")]
     public class PosScreenTests
     {
+        readonly HeadOfficeFixture headOffice;
+
+        public PosScreenTests(HeadOfficeFixture headOffice)
+        {
+            this.headOffice = headOffice;
+        }
+
         [Fact]
         public void A_downloaded_dish_is_listed_and_added_by_touch_and_by_barcode()
         {
-            // the head office's rows carry stopflag 0
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<PosProbe>();
-                probe.AddType("01", "rice dishes");
-                probe.AddProduct("P1", "rice", "690001", "01", 5, 2);
-                probe.AddProduct("P2", "noodles", "690002", "01", 6, 1);
+                probe.Seed(headOffice.Url);
 
-                Assert.Equal("01|P1,P2|P1,P2", probe.TouchAndScan("690002"));
+                // the categories, the first one's dishes, the lines of the first dish touched and of the scanned one
+                Assert.Equal("T01,T02|P0001,P0002|P0001,P0002", probe.TouchAndScan("690000000002"));
             }
         }
 
@@ -35,7 +42,7 @@ namespace DravaTro.Tests.Pos
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<PosProbe>();
-                probe.AddProduct("P1", "rice", "690001", "01", 5, 1);
+                probe.Seed(headOffice.Url);
 
                 var bar = probe.FunctionBar();
 
@@ -44,7 +51,7 @@ namespace DravaTro.Tests.Pos
                 Assert.Equal(new[] { "收银登记:ActionRegisterBillCommand", "买单备注:ActionBillRemarkCommand" }, new[] { bar[0], bar[1] });
                 Assert.Equal("重发打印:ResendPrint", bar[24]);
                 // 收银登记 (ActionRegisterBillCommand): held, then recalled onto the new sale
-                Assert.Equal(new[] { 1, 0, 1, 0 }, probe.HoldAndRecall("P1"));
+                Assert.Equal(new[] { 1, 0, 1, 0 }, probe.HoldAndRecall("P0001"));
             }
         }
 
@@ -54,14 +61,14 @@ namespace DravaTro.Tests.Pos
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<PosProbe>();
-                probe.AddProduct("P1", "rice", "690001", "01", 20.5m, 1);
+                probe.Seed(headOffice.Url);
 
-                // 4 x 20.50 = 82 due: 100 cash gives 18 change
-                Assert.Equal(new[] { "82", "18", "True", "Cash 82 18" },
-                    probe.Settle("P1", 4, new[] { "Cash" }, new[] { 1 }, new[] { 100m }));
-                // card 50 (no change), then 40 cash on the 32 left: 8 change
-                Assert.Equal(new[] { "82", "8", "True", "Card 50 0", "Cash 32 8" },
-                    probe.Settle("P1", 4, new[] { "Card", "Cash" }, new[] { 0, 1 }, new[] { 50m, 40m }));
+                // 4 x 18.00 = 72 due: 100 cash gives 28 change
+                Assert.Equal(new[] { "72", "28", "True", "Cash 72 28" },
+                    probe.Settle("P0001", 4, new[] { "Cash" }, new[] { 100m }));
+                // bank card 50 (no change), then 40 cash on the 22 left: 18 change
+                Assert.Equal(new[] { "72", "18", "True", "bank 50 0", "Cash 22 18" },
+                    probe.Settle("P0001", 4, new[] { "bank", "Cash" }, new[] { 50m, 40m }));
             }
         }
 
@@ -71,9 +78,9 @@ namespace DravaTro.Tests.Pos
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<PosProbe>();
-                probe.AddProduct("P1", "rice", "690001", "01", 12m, 1);
+                probe.Seed(headOffice.Url);
 
-                Assert.Equal(new[] { "True ", "1", "12", "8", "True", "Cash 12 8" }, probe.OrderAndPay("P1", 20m));
+                Assert.Equal(new[] { "True ", "1", "18", "2", "True", "Cash 18 2" }, probe.OrderAndPay("P0001", 20m));
             }
         }
     }

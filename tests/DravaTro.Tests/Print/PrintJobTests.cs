@@ -29,11 +29,11 @@ namespace DravaTro.Tests.Print
         }
 
         [Fact]
-        public void Table_preprint_finds_this_machines_printer_and_fills_the_bill_template()
+        public void Table_preprint_finds_this_machines_printer_and_fills_the_downloaded_bill_template()
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var r = folder.Create<PrintProbe>().TablePrePrint("B-PRN-2");
+                var r = folder.Create<PrintProbe>().TablePrePrint(_headOffice.Url, "B-PRN-2");
                 Assert.True(r[0] == "True", r[1]);
                 Assert.Contains("单号:B-PRN-2", r[2]);
             }

@@ -16,6 +16,7 @@ namespace DravaTro.Tests.Print
     {
         public PrintProbe()
         {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             new DBModelHelper().CheckModelUpdate();
             // what login leaves: the cashier and the store
             CommBusiness.systemParam = new SystemParam { SysUserModel = new sys_user { userid = "u1", name = "cashier" }, StoreInfo = new sys_store(), IsOnline = false };
@@ -30,20 +31,17 @@ namespace DravaTro.Tests.Print
             return new[] { r.Success.ToString(), r.Message };
         }
 
-        /// <summary>ActionTableRePrint's local print: PrintAllTicketInfo with the bill and its lines, on the printer and
-        /// bill template the store's download leaves (t_printer_kitchen_set, t_print_model, t_print_detail); then the
-        /// template lines filled with the bill number, as PrintAllTicketInfo fills them before sending them out.</summary>
-        public string[] TablePrePrint(string billno)
+        /// <summary>ActionTableRePrint's local print: PrintAllTicketInfo with the bill and its lines, on this machine's printer
+        /// and the bill template the store downloads from the head office's shipped seed (t_print_model, t_print_detail); then
+        /// the template lines filled with the bill number, as PrintAllTicketInfo fills them before sending them out.</summary>
+        public string[] TablePrePrint(string url, string billno)
         {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_print_model", "t_print_detail");
             int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
             string machno = CommBusiness.GetMachNo();
             int type = (int)EnumTicketType.厨打重打印;
             DbHelper.DbContext.Execute("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag) values(@spid, @sid, @machno, 0, 'P1', '前台', 0, 3)",
                 new { spid, sid, machno });
-            DbHelper.DbContext.Execute("insert into t_print_model(spid, sid, code, name, reptype, useflag, printtype, printsize) values(@spid, @sid, '801', '随餐单', @type, 1, 1, '58')",
-                new { spid, sid, type });
-            DbHelper.DbContext.Execute("insert into t_print_detail(spid, sid, pcode, parea, field, text, autoline, isEnable, SORT) values(@spid, @sid, '801', 1, 'billno', '单号', 1, 1, 1)",
-                new { spid, sid });
             var master = new t_sale_master_tmpDto { billno = billno, tablename = "A1", amt = 12 };
             var lines = new List<t_sale_detail_tmpDto> { new t_sale_detail_tmpDto { productname = "dish", qty = 1, rrprice = 12, rramt = 12 } };
             var bus = new PrnModelBusiness();

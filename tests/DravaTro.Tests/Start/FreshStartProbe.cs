@@ -16,6 +16,12 @@ namespace DravaTro.Tests.Start
 {
     public class FreshStartProbe : MarshalByRefObject
     {
+        public FreshStartProbe()
+        {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
+            new DBModelHelper().CheckModelUpdate();
+        }
+
         public void Seed(string url, params string[] tables)
         {
             StoreDownload.Seed(url, tables);

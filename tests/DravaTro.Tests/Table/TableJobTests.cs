@@ -5,8 +5,16 @@ using Xunit;
 
 namespace DravaTro.Tests.Table
 {
+    [Collection("HeadOffice")]
     public class TableJobTests
     {
+        readonly DravaTro.Tests.WebApi.HeadOfficeFixture headOffice;
+
+        public TableJobTests(DravaTro.Tests.WebApi.HeadOfficeFixture headOffice)
+        {
+            this.headOffice = headOffice;
+        }
+
         [Fact]
         public void The_table_map_lists_an_areas_tables_by_status_and_counts_each_status()
         {
@@ -173,9 +181,9 @@ namespace DravaTro.Tests.Table
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<TableProbe>();
-                probe.Area("a", "01", "02", "03");
-                var t = probe.Opened("t03", "03");
-                var r = probe.MoveOffPage(t, probe.NewTable("t01", "01"), 2);
+                probe.Seed(headOffice.Url);
+                var t = probe.Opened("TB03", "03");
+                var r = probe.MoveOffPage(t, probe.NewTable("TB01", "01"), 2);
                 Assert.Equal(new[] { "01,02", "True ", "False", "01:" + t.tmp.saleid + ",02:" }, r);
             }
         }

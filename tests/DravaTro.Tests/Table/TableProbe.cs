@@ -219,6 +219,15 @@ namespace DravaTro.Tests.Table
             return result.ToArray();
         }
 
+        /// <summary>The store's areas and tables as it downloads them from the head office's shipped seed at its first start
+        /// (StoreDownload: areas A01 with tables 01 and 02, A02 with 03, tables "TB" and their code); the table screen then works
+        /// offline.</summary>
+        public void Seed(string url)
+        {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_table_area", "t_table_info");
+            CommBusiness.systemParam.IsOnline = false;
+        }
+
         /// <summary>An area and its tables as the head office's download leaves them (t_table_area, t_table_info);
         /// each table's id is "t" and its code.</summary>
         public void Area(string areaid, params string[] codes)

@@ -29,7 +29,7 @@ namespace DravaTro.Tests.Dialogs
                 Assert.Equal("不出单," + department, r[0]);
                 // the line carries the picked departments (tpdishid, tpdishidzd) as a temporary dish
                 Assert.Equal("True True 1", r[1]);
-                Assert.Equal("guest asked 36", r[2]);
+                Assert.Equal("Guest asked 36", r[2]);
             }
         }
 
@@ -38,10 +38,10 @@ namespace DravaTro.Tests.Dialogs
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var r = folder.Create<DialogsProbe>().RemoveZero();
+                var r = folder.Create<DialogsProbe>().RemoveZero(headOffice.Url);
 
-                Assert.Equal(new[] { "regular guest", "True True" }, new[] { r[0], r[1] });
-                Assert.EndsWith(" 0.50 regular guest", r[2]);
+                Assert.Equal(new[] { "Round down for guest", "True False" }, new[] { r[0], r[1] });
+                Assert.EndsWith(" 0.50 Round down for guest", r[2]);
             }
         }
 

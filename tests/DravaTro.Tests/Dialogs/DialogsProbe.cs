@@ -34,11 +34,6 @@ namespace DravaTro.Tests.Dialogs
             DbHelper.DbContext.Execute(sql, values);
         }
 
-        void Reason(string typeid, string value)
-        {
-            new ReasonBusiness().InsertReason(new t_bi_reason_infoDto { spid = CommBusiness.SPID, sid = CommBusiness.SID, code = CommBusiness.GetVarcharPrimaryID(), status = 1, typeid = typeid, value = value });
-        }
-
         /// <summary>
         /// PosAddTempProductViewModel: a print department saved as the print settings' dish dialog does, then the
         /// dialog's lists (categories, units, print departments with the no-print entry first, reasons), OK with the
@@ -47,11 +42,8 @@ namespace DravaTro.Tests.Dialogs
         /// </summary>
         public string[] TempDish(string url, string department)
         {
-            Constants.SERVER_URL = url;
-            int spid = CommBusiness.SPID;
-            Sql("insert into t_bi_type(spid, typeid, name, status, stopflag, pcshowflag) values (@spid, 'T1', 'hot', 1, 0, 1)", new { spid });
-            Sql("insert into t_bi_unit(spid, name, status) values (@spid, 'plate', 1)", new { spid });
-            Reason(Constants.ReasonDishRemark, "guest asked");
+            // the categories, units and dish-remark reasons: the store's download of the head office's shipped seed
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_type", "t_bi_unit", "t_bi_reason_type", "t_bi_reason_info");
             var print = new ApiPrintBusiness();
             print.kitchenadd(new Print_SignDto { name = department, areaids = "0", printdish = "a", opertype = "normal" });
 
@@ -89,14 +81,13 @@ namespace DravaTro.Tests.Dialogs
 
         /// <summary>
         /// PayRemoveZeroViewModel with the store's remove-zero reasons: the list, OK with 0.50 and a picked reason
-        /// (required), then the pay screen's PAY_REMOVE line (HangeRemoveZeroMoney). Returns the reasons, whether a
-        /// reason is required, and the line's pay id, amount and remark.
+        /// (required), then the pay screen's PAY_REMOVE line (HangeRemoveZeroMoney). The pay ways, reasons and roles are
+        /// the store's download of the head office's shipped seed. Returns the reasons, whether a reason is required and
+        /// whether the cashier's role was not found, and the line's pay id, amount and remark.
         /// </summary>
-        public string[] RemoveZero()
+        public string[] RemoveZero(string url)
         {
-            int spid = CommBusiness.SPID, sid = CommBusiness.SID;
-            Sql("insert into t_bi_payway(spid, sid, payid, name, rate, status) values (@spid, @sid, @payid, '抹零', 1, 1)", new { spid, sid, payid = Constants.PAY_REMOVE });
-            Reason(Constants.ReasonRemoveZero, "regular guest");
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_payway", "t_bi_reason_type", "t_bi_reason_info", "sys_role");
 
             var reasons = new ReasonBusiness();
             var reasonList = reasons.QueryReasonList(Constants.ReasonRemoveZero);

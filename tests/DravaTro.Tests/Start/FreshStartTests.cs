@@ -36,7 +36,7 @@ namespace DravaTro.Tests.Start
                 var probe = folder.Create<FreshStartProbe>();
                 probe.Seed(_headOffice.Url, "t_bi_payway");
                 // the card valid, member pay switched on for the machine, the member pay way, paid, 25 off the balance
-                Assert.Equal("1|1|VIP|True |25", probe.MemberPays("V000002", 25m));
+                Assert.Equal("1|1|VIP|True |25", probe.MemberPays("V000001", 25m));
             }
         }
 

@@ -66,7 +66,7 @@ namespace DravaTro.Tests.WebApi
             Assert.Equal(3, Count("t_bi_product"));
             Assert.Equal(2, Count("t_table_area"));
             Assert.Equal(3, Count("t_table_info"));
-            Assert.Equal(2, Count("t_bi_payway"));
+            Assert.Equal(8, Count("t_bi_payway"));
             Assert.Equal("Demo Store", DbHelper.ExecuteScalar("SELECT value FROM t_bi_parameter WHERE code = @code",
                 new { code = "StoreName" }));
         }

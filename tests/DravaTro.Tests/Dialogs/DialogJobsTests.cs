@@ -29,7 +29,7 @@ namespace DravaTro.Tests.Dialogs
                 Assert.Equal("不出单," + department, r[0]);
                 // the line carries the picked departments (tpdishid, tpdishidzd) as a temporary dish
                 Assert.Equal("True True 1", r[1]);
-                Assert.Equal("guest asked 36", r[2]);
+                Assert.Equal("Guest asked 36", r[2]);
             }
         }
 
@@ -38,10 +38,10 @@ namespace DravaTro.Tests.Dialogs
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var r = folder.Create<DialogsProbe>().RemoveZero();
+                var r = folder.Create<DialogsProbe>().RemoveZero(headOffice.Url);
 
-                Assert.Equal(new[] { "regular guest", "True True" }, new[] { r[0], r[1] });
-                Assert.EndsWith(" 0.50 regular guest", r[2]);
+                Assert.Equal(new[] { "Round down for guest", "True False" }, new[] { r[0], r[1] });
+                Assert.EndsWith(" 0.50 Round down for guest", r[2]);
             }
         }
 
@@ -60,12 +60,12 @@ namespace DravaTro.Tests.Dialogs
             using (var folder = new ProgramFolderCopy())
             {
                 // no receipt printer: the print path is reached and says so
-                Assert.Contains("未设置打印机，打印单据失败！", folder.Create<DialogsProbe>().TakeOutPrint(false));
+                Assert.Contains("未设置打印机，打印单据失败！", folder.Create<DialogsProbe>().TakeOutPrint(headOffice.Url, false));
             }
             using (var folder = new ProgramFolderCopy())
             {
                 // the printer and the take-out template: the template is laid out for the printer's width, no failure
-                var log = folder.Create<DialogsProbe>().TakeOutPrint(true);
+                var log = folder.Create<DialogsProbe>().TakeOutPrint(headOffice.Url, true);
                 Assert.Contains("外卖订单，新外卖打印流程开始", log);
                 Assert.Contains("iLinSub=32", log);
                 Assert.DoesNotContain(log, l => l.Contains("失败") || l.Contains("异常") || l.Contains("出错"));

@@ -34,11 +34,6 @@ namespace DravaTro.Tests.Dialogs
             DbHelper.DbContext.Execute(sql, values);
         }
 
-        void Reason(string typeid, string value)
-        {
-            new ReasonBusiness().InsertReason(new t_bi_reason_infoDto { spid = CommBusiness.SPID, sid = CommBusiness.SID, code = CommBusiness.GetVarcharPrimaryID(), status = 1, typeid = typeid, value = value });
-        }
-
         /// <summary>
         /// PosAddTempProductViewModel: a print department saved as the print settings' dish dialog does, then the
         /// dialog's lists (categories, units, print departments with the no-print entry first, reasons), OK with the
@@ -47,11 +42,8 @@ namespace DravaTro.Tests.Dialogs
         /// </summary>
         public string[] TempDish(string url, string department)
         {
-            Constants.SERVER_URL = url;
-            int spid = CommBusiness.SPID;
-            Sql("insert into t_bi_type(spid, typeid, name, status, stopflag, pcshowflag) values (@spid, 'T1', 'hot', 1, 0, 1)", new { spid });
-            Sql("insert into t_bi_unit(spid, name, status) values (@spid, 'plate', 1)", new { spid });
-            Reason(Constants.ReasonDishRemark, "guest asked");
+            // the categories, units and dish-remark reasons: the store's download of the head office's shipped seed
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_type", "t_bi_unit", "t_bi_reason_type", "t_bi_reason_info");
             var print = new ApiPrintBusiness();
             print.kitchenadd(new Print_SignDto { name = department, areaids = "0", printdish = "a", opertype = "normal" });
 
@@ -89,14 +81,13 @@ namespace DravaTro.Tests.Dialogs
 
         /// <summary>
         /// PayRemoveZeroViewModel with the store's remove-zero reasons: the list, OK with 0.50 and a picked reason
-        /// (required), then the pay screen's PAY_REMOVE line (HangeRemoveZeroMoney). Returns the reasons, whether a
-        /// reason is required, and the line's pay id, amount and remark.
+        /// (required), then the pay screen's PAY_REMOVE line (HangeRemoveZeroMoney). The pay ways, reasons and roles are
+        /// the store's download of the head office's shipped seed. Returns the reasons, whether a reason is required and
+        /// whether the cashier's role was not found, and the line's pay id, amount and remark.
         /// </summary>
-        public string[] RemoveZero()
+        public string[] RemoveZero(string url)
         {
-            int spid = CommBusiness.SPID, sid = CommBusiness.SID;
-            Sql("insert into t_bi_payway(spid, sid, payid, name, rate, status) values (@spid, @sid, @payid, '抹零', 1, 1)", new { spid, sid, payid = Constants.PAY_REMOVE });
-            Reason(Constants.ReasonRemoveZero, "regular guest");
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_payway", "t_bi_reason_type", "t_bi_reason_info", "sys_role");
 
             var reasons = new ReasonBusiness();
             var reasonList = reasons.QueryReasonList(Constants.ReasonRemoveZero);
@@ -137,27 +128,23 @@ namespace DravaTro.Tests.Dialogs
         /// <summary>
         /// A Meituan take-out order (takeout 2, paid online) as AutoGenOrder prints it once confirmed: its auto
         /// print (GetOrderAutoPrintFlag, on by default), then PrintOrder, on this store's receipt printer (when
-        /// given) and its take-out template (16) as the store's download leaves them. Returns what the local print
-        /// path logged.
+        /// given), with its take-out template (16), dish and pay way as the store downloads them from the shipped seed.
+        /// Returns what the local print path logged.
         /// </summary>
-        public string[] TakeOutPrint(bool printer)
+        public string[] TakeOutPrint(string url, bool printer)
         {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_product", "t_bi_payway", "t_print_model", "t_print_detail");
             int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
             string machno = CommBusiness.GetMachNo();
-            Sql(@"insert into t_bi_product (spid, productid, name, barcode, typeid, typeid1, sellprice, status, stopflag, pcshowflag, saleflag, dishesflag)
-                values (@spid, 'P1', 'rice', '690001', '01', '01', 5, 1, 1, 1, 1, 1)", new { spid });
-            Sql("insert into t_bi_payway(spid, sid, payid, name, rate, status) values (@spid, @sid, @payid, '美团', 1, 1)", new { spid, sid, payid = Constants.PAY_METUAN });
             if (printer)
                 Sql("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag) values(@spid, @sid, @machno, 0, 'P1', '前台', 0, 3)", new { spid, sid, machno });
-            Sql("insert into t_print_model(spid, sid, code, name, reptype, useflag, printtype, printsize) values(@spid, @sid, '816', '外卖单', 16, 1, 1, '58')", new { spid, sid });
-            Sql("insert into t_print_detail(spid, sid, pcode, parea, field, text, autoline, isEnable, SORT) values(@spid, @sid, '816', 1, 'isort', '取餐号', 1, 1, 1)", new { spid, sid });
 
             var log = new log4net.Appender.MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log);
             var order = new t_takeout_order_master_ModelDto
             {
                 id = 903, orderid = "M903", orderview = "V903", takeout = 2, paytype = 0, sort = 7, amt = 10, rramt = 10, realamt = 10,
-                customer = "guest", detail = new ObservableCollection<t_takeout_order_detail_Model> { new t_takeout_order_detail_Model { code = "690001", name = "rice", qty = 2, price = 5, rrprice = 5, total = 10 } }
+                customer = "guest", detail = new ObservableCollection<t_takeout_order_detail_Model> { new t_takeout_order_detail_Model { code = "690000000001", name = "Fried rice", qty = 2, price = 5, rrprice = 5, total = 10 } }
             };
             var takeOut = new TakeOutBusiness();
             if (takeOut.GetOrderAutoPrintFlag())

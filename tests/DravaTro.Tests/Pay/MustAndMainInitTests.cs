@@ -44,12 +44,12 @@ namespace DravaTro.Tests.Pay
             using (var folder = new ProgramFolderCopy())
             {
                 var pos = folder.Create<PosProbe>();
-                pos.AddProduct("P1", "Fried rice", "690000000001", "T01", 12m, 1);
+                pos.Seed(headOffice.Url);
                 var probe = folder.Create<MustAndMainInitProbe>();
 
-                Assert.Equal("0|P1 1 12", probe.FirstTap("P1"));
-                Assert.Equal("True", probe.PayCheck(true, null, 1, new[] { "P1" }, new[] { 1m }));
-                Assert.Equal(new[] { "12", "8", "True", "Cash 12 8" }, pos.Settle("P1", 1, new[] { "Cash" }, new[] { 1 }, new[] { 20m }));
+                Assert.Equal("0|P0001 1 18", probe.FirstTap("P0001"));
+                Assert.Equal("True", probe.PayCheck(true, null, 1, new[] { "P0001" }, new[] { 1m }));
+                Assert.Equal(new[] { "18", "2", "True", "Cash 18 2" }, pos.Settle("P0001", 1, new[] { "Cash" }, new[] { 20m }));
             }
         }
 
@@ -62,15 +62,15 @@ namespace DravaTro.Tests.Pay
             using (var folder = new ProgramFolderCopy())
             {
                 var pos = folder.Create<PosProbe>();
-                pos.AddProduct("P1", "Rice", "690000000001", "T01", 2m, 1);
+                pos.Seed(headOffice.Url);
                 var probe = folder.Create<MustAndMainInitProbe>();
-                probe.DownloadRule("M1", "Rice for each guest", "A01", "P1");
+                probe.DownloadRule("M1", "Tea for each guest", "A01", "P0003");
 
-                Assert.Equal("False Rice for each guest", probe.PayCheck(false, "A01", 2, new[] { "P2" }, new[] { 1m }));
-                Assert.Equal("False Rice for each guest", probe.PayCheck(false, "A01", 2, new[] { "P1" }, new[] { 1m }));
-                Assert.Equal("True", probe.PayCheck(false, "A01", 2, new[] { "P1", "P2" }, new[] { 2m, 1m }));
-                Assert.Equal("True", probe.PayCheck(false, "A02", 2, new[] { "P2" }, new[] { 1m }));
-                Assert.Equal(new[] { "True ", "1", "2", "18", "True", "Cash 2 18" }, pos.OrderAndPay("P1", 20m));
+                Assert.Equal("False Tea for each guest", probe.PayCheck(false, "A01", 2, new[] { "P0001" }, new[] { 1m }));
+                Assert.Equal("False Tea for each guest", probe.PayCheck(false, "A01", 2, new[] { "P0003" }, new[] { 1m }));
+                Assert.Equal("True", probe.PayCheck(false, "A01", 2, new[] { "P0003", "P0001" }, new[] { 2m, 1m }));
+                Assert.Equal("True", probe.PayCheck(false, "A02", 2, new[] { "P0001" }, new[] { 1m }));
+                Assert.Equal(new[] { "True ", "1", "6", "14", "True", "Cash 6 14" }, pos.OrderAndPay("P0003", 20m));
             }
         }
 
@@ -80,11 +80,10 @@ namespace DravaTro.Tests.Pay
             using (var folder = new ProgramFolderCopy())
             {
                 var pos = folder.Create<PosProbe>();
-                pos.AddProduct("P1", "Fried rice", "690000000001", "T01", 12m, 2);
-                pos.AddProduct("P2", "Green tea", "690000000003", "T02", 6m, 1);
-                pos.AddSpec("P2", "S1", "Large", 8m, 1);
+                pos.Seed(headOffice.Url);
+                pos.AddSpec("P0003", "S1", "Large", 8m, 1);
 
-                Assert.Equal(new[] { "P1 ", "P2 S1" }, folder.Create<MustAndMainInitProbe>().SoldOutDishes());
+                Assert.Equal(new[] { "P0001 ", "P0002 ", "P0003 S1" }, folder.Create<MustAndMainInitProbe>().SoldOutDishes());
             }
         }
     }

@@ -58,6 +58,8 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<t_vip_type, t_vip_typeDto>();
                 cfg.CreateMap<t_vip_typeDto, t_vip_type>();
 
+                cfg.CreateMap<t_vip_infoDto, t_vip_info>();
+
                 #endregion
 
                 #region 餐饮
@@ -145,6 +147,7 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_masterDto, t_sale_master>();
                 cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_detailDto, t_sale_detail>();
                 cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_paywayDto, t_sale_payway>();
+                cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_paywayDto, t_sale_paywayDto>();
                 cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_cookDto, t_sale_cook>();
 
                 cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_detailDto, t_sale_detail_tmpDto>();
@@ -154,6 +157,7 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<Models.DtoModels.OnlineOrder.app_sale_cookDto, t_sale_cook_tmpDto>();
                 cfg.CreateMap<t_sale_cook_tmp, t_sale_cook_tmpDto>();
                 cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook_tmp>();
+                cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook>();
 
                 #endregion
 

@@ -29,7 +29,7 @@ namespace ComBusinessLayer.BaseBusiness
     {
         // The fields the sections of this class use under these names and that no section declares:
         // the collaborators and the order lists (PfoUpKtFCtF for GetOrderList, Uh0Up4qDZ5s for the
-        // auto-accept worker qNKUpOUmNf5, lm3j5b87XqS for the synced orders), the account uuid and
+        // auto-accept worker qNKUpOUmNf5; Syn refills PfoUpKtFCtF), the account uuid and
         // signature the service returns, and the cached JD merchant parameter.
         private IParamBusiness p5XUpt0ZLvP = new ParamBusiness();
         private IProductBusiness L9qUpaJtfKu = new ProductBusiness();
@@ -40,7 +40,6 @@ namespace ComBusinessLayer.BaseBusiness
         private System.ComponentModel.BackgroundWorker qNKUpOUmNf5;
         private List<t_takeout_order_master_ModelDto> PfoUpKtFCtF = new List<t_takeout_order_master_ModelDto>();
         private List<t_takeout_order_master_ModelDto> Uh0Up4qDZ5s = new List<t_takeout_order_master_ModelDto>();
-        private List<t_takeout_order_master_ModelDto> lm3j5b87XqS = new List<t_takeout_order_master_ModelDto>();
         private string GDjUpDNbmar;
         private string S0fUpuPxkPa;
         private string MfjUp3q4Jae;

@@ -1037,6 +1037,7 @@ namespace DravaTro.ViewModel
                         LoginBeforeSaveParam.Add(new Models.DBModels.t_bi_parameter(l_Sid, l_SPid, Constants.MACH_NO, machNo, ""));
                         LoginBeforeSaveParam.Add(new Models.DBModels.t_bi_parameter(l_Sid, l_SPid, Constants.MACH_GET_MALL_ORDER, mall_order, ""));
                         LoginBeforeSaveParam.Add(new Models.DBModels.t_bi_parameter(l_Sid, l_SPid, Constants.MACH_VIP_Money, vip_Money, "M_SYS_BMIX"));//会员调整金额不再使用，更改为使用param下相同键名的参数
+                        LoginBeforeSaveParam.Add(new Models.DBModels.t_bi_parameter(l_Sid, l_SPid, Constants.MACH_AddMoneyFlag, vip_Money, "M_SYS_BMIX"));//开启充值输入金额及赠送金额
                         LoginBeforeSaveParam.Add(new Models.DBModels.t_bi_parameter(l_Sid, l_SPid, Constants.MACH_VIP_Charge, vip_Charge, "M_SYS_BMIX"));//会员充值气泡参数，更改为使用param下相同键名的参数
 
                         CommBusiness.MachNo = machNo;

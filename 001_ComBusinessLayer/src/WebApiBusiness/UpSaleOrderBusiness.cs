@@ -464,8 +464,8 @@ namespace ComBusinessLayer.WebApiBusiness
         /// </summary>
         public static void UpLoadSaleTake()
         {
-            // Runs only when the pickup-call switch is "2".
-            if (CommBusiness.voiceCallParamDto.PickupCallSwitch != "2")
+            // Runs only when the pickup-call switch is "1" (open), as the pay and the sale save test it.
+            if (CommBusiness.voiceCallParamDto.PickupCallSwitch != "1")
             {
                 return;
             }

@@ -877,6 +877,19 @@ ROUTES.update({
 })
 
 
+# ---- update check (ClientSynBusiness.CheckVersion) --------------------------------------------
+RELEASES = []     # the program releases the office offers (appid, vcode, vname, updateaddress, ...); the seed has none
+
+
+def app_last_version(p):
+    """The releases of the appid sent that are newer than the vcode sent, under Result as CheckVersion reads them."""
+    vcode = int(p.get("vcode") or 0)
+    return ok(Result=[r for r in RELEASES if r.get("appid") == p.get("appid") and int(r["vcode"]) > vcode])
+
+
+ROUTES["getapplastversion"] = app_last_version
+
+
 def route(path, params):
     key = "/".join(s for s in path.split("/") if s).lower()
     handler = ROUTES.get(key) or LAST_SEGMENT.get(key.rsplit("/", 1)[-1])

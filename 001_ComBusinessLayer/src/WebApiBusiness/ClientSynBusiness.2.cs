@@ -648,12 +648,10 @@ namespace ComBusinessLayer.WebApiBusiness
             versioninfo info = null;
             try
             {
-                string deviceCode = "YOUR_DEVICE_CODE";
                 Dictionary<String, String> dic = new Dictionary<string, string>();
                 dic.Add("appid", appid);
                 dic.Add("os", "Windows");
                 dic.Add("vcode", version);
-                dic.Add(Constants.STOKEN, deviceCode);
 
 
                 string jsonBack = ZMHttpRequest(Constants.SERVER_URL + Constants.CheckUpDateUrl, dic, 0);

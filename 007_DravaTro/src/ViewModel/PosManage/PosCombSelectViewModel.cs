@@ -62,6 +62,8 @@ namespace DravaTro.ViewModel.PosManage
         private void ActionOk()
         {
             ReturnCombDetailList = CombGroupList.SelectMany(g => g.CombDetailList ?? new List<t_bi_comb_setDto>()).Where(c => c.IsSelected).ToList();
+            // each ticked item is added at its quantity in the set, as GetAutoCombDetailList gives the default items
+            ReturnCombDetailList.ForEach(c => c.inputqty = c.qty);
             this.BaseOKClose();
         }
     }

@@ -1,0 +1,202 @@
+// Test helper: jobs whose parts meet only through a shared name (a map, a list, a parameter, a switch),
+// run inside a ProgramFolderCopy set up as Program.Main does (AutoMapper, DB-model check); the business
+// calls are made in the order the view models make them; each returns plain values.
+using ComBusinessLayer.BaseBusiness;
+using ComBusinessLayer.WebApiBusiness;
+using Models.DBModels;
+using Models.DtoModels;
+using Models.DtoModels.ScanOrder;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using SeviceLayer.DbService;
+
+namespace DravaTro.Tests.Links
+{
+    public class LinkProbe : MarshalByRefObject
+    {
+        readonly log4net.Appender.MemoryAppender log = new log4net.Appender.MemoryAppender();
+
+        public LinkProbe()
+        {
+            DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
+            new DBModelHelper().CheckModelUpdate();
+            log4net.Config.BasicConfigurator.Configure(log);
+            CommBusiness.systemParam = new SystemParam { IsOnline = true, StoreInfo = new sys_store { id = 1001, spid = 1000, miniverflag = 1 },
+                SysUserModel = new sys_user { userid = "U0001", name = "Cashier One" } };
+        }
+
+        /// <summary>The lines logged so far with their exceptions.</summary>
+        public string[] Logged()
+        {
+            return log.GetEvents().Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToArray();
+        }
+
+        /// <summary>PosManageViewModel.10: RegisterBill (RegisterOrder) of a counter bill with a line that carries a cooking
+        /// request, the held bills (GetRegisterMasterList), then TakeBill into a new bill and the lines read back
+        /// (GetSaleDetailList, GetSaleDetailCookList): "held|line:qty|cook".</summary>
+        public string HoldAndRecall()
+        {
+            string saleid = "H" + Guid.NewGuid().ToString("N"), onlyid = "L" + Guid.NewGuid().ToString("N");
+            int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
+            var master = new t_sale_master_tmpDto { spid = spid, sid = sid, saleid = saleid, billno = saleid, amt = 18, billtype = 1 };
+            var line = new t_sale_detail_tmpDto { spid = spid, sid = sid, saleid = saleid, onlyid = onlyid, productid = "P0001", productname = "Fried rice", qty = 1, rramt = 18,
+                cooklist = new List<t_sale_cook_tmpDto> { new t_sale_cook_tmpDto { spid = spid, sid = sid, saleid = saleid, onlyid = onlyid, code = "K1", name = "less salt", qty = 1 } } };
+            var result = new SaleMasterBusiness().RegisterOrder(master, new List<t_sale_detail_tmpDto> { line });
+            if (!result.Success)
+                return "not held: " + result.Message;
+            var held = new SaleMasterBusiness().GetRegisterMasterList().Single(m => m.saleid == saleid);
+            string recalled = "R" + Guid.NewGuid().ToString("N");
+            new SaleMasterBusiness().TakeBill(recalled, held.saleid);
+            var details = new SaleDetailBusiness();
+            return held.status + "|" + string.Join(",", details.GetSaleDetailList(recalled).Select(d => d.productid + ":" + d.qty.ToString("0")))
+                + "|" + string.Join(",", details.GetSaleDetailCookList(recalled).Select(c => c.name));
+        }
+
+        /// <summary>MemberIssueViewModel's OK: MemberAdd at the head office, then the local copy (LocateVipUpdate); then the
+        /// member found at the head office and the local copy's name: "vipno|found name|local name".</summary>
+        public string IssueMember(string url)
+        {
+            Constants.SERVER_URL = url;
+            var vip = new t_vip_infoDto { vipno = "N" + Guid.NewGuid().ToString("N").Substring(0, 8), vipname = "Issued Member", typeid = "V1", mobile = "13900000019" };
+            var result = new ApiMemberBusiness().MemberAdd(vip, null, new sys_user { userid = "", name = "" }, new MemberBusinss().GetMemberBillNo(), 0m);
+            if (!result.Success)
+                return "not issued: " + result.Message;
+            var issued = (t_vip_infoDto)result.Data;
+            new MemberBusinss().LocateVipUpdate(issued);
+            return issued.vipno + "|" + new ApiMemberBusiness().GetMemberInfo(issued.vipid)?.vipname + "|"
+                + DbHelper.ExecuteScalar("SELECT vipname FROM t_vip_info WHERE vipid = @vipid", new { issued.vipid });
+        }
+
+        /// <summary>TakeoutOrderManageViewModel, scan tab: the store's phone orders, each not yet taken confirmed
+        /// (ConfirmScanOrder), then the reprint of each (ScanOrderRePrintCommandFun): the billnos reprinted.</summary>
+        public string[] ReprintScanOrders(string url)
+        {
+            Constants.SERVER_URL = url;
+            var scan = CommBusiness.scanCodeOrderBusiness;
+            var rows = ((ScanOrderDto)scan.GetAllScanOrderList("", DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, "").Data).ScanOrderList;
+            foreach (var order in rows.Where(o => o.autogenedflag == 0))
+                scan.ConfirmScanOrder(order);
+            var printed = new List<string>();
+            foreach (var order in rows)
+            {
+                scan.ReprintPrintScanOrder(order);
+                printed.Add(order.billno);
+            }
+            return printed.ToArray();
+        }
+
+        /// <summary>The take-out screen's timer: Syn from the platform (TakeOutURI, with the platform store id and password
+        /// stored as the take-out settings save them), then the list it shows (GetOrderList) and the tab counts
+        /// (GetStatusNums): "orderids|new take-out|new other".</summary>
+        public string SyncTakeOut(string takeOutUri, string storeId, string pwd)
+        {
+            Constants.TakeOutURI = takeOutUri;
+            new ParamBusiness().UpdateParameter(new List<t_bi_parameter>
+            {
+                new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutID, storeId, ""),
+                new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutPWD, pwd, ""),
+            });
+            var takeOut = new TakeOutBusiness();
+            takeOut.Syn();
+            return string.Join(",", takeOut.GetOrderList().Select(o => o.orderid)) + "|" + takeOut.GetStatusNums(1, 1) + "|" + takeOut.GetStatusNums(1, 0);
+        }
+
+        /// <summary>LoginViewModel.2's login: the machine's parameters from the reply (systemParam) stored as it stores them;
+        /// then MemberAddMoneyViewModel: the amount boxes' flag (GetMachAddmoneyFlag) and the recharge
+        /// (MemberAddMoney) of amt with gift: "flag sent|flag read|balance before|balance after".</summary>
+        public string LoginAndRecharge(string url, string vipid, decimal amt, decimal gift)
+        {
+            Constants.SERVER_URL = url;
+            var login = new ComBusinessLayer.WebApiBusiness.LoginBusiness();
+            JObject json = (JObject)JsonConvert.DeserializeObject(login.LoginSystem("demo", "0001", "1234", ""));
+            if (!ClientSynBusiness.isSuccess(json))
+                return "refused: " + json["message"];
+            int sid = int.Parse(json["sid"].ToString()), spid = int.Parse(json["spid"].ToString());
+            CommBusiness.stoken = json["data"]["stoken"].ToString();
+            JToken machine = json["data"]["systemParam"];
+            string vipMoney = machine["M_MACH_VIP_Money"]?.ToString();
+            new ParamBusiness().UpdateParameter(new List<t_bi_parameter>
+            {
+                new t_bi_parameter(sid, spid, Constants.MACH_NO, machine["MACH_NO"].ToString(), ""),
+                new t_bi_parameter(sid, spid, Constants.MACH_VIP_Money, vipMoney, "M_SYS_BMIX"),
+                new t_bi_parameter(sid, spid, Constants.MACH_AddMoneyFlag, vipMoney, "M_SYS_BMIX"),
+                new t_bi_parameter(sid, spid, Constants.MACH_VIP_Charge, machine["M_MACH_VIP_Charge"]?.ToString(), "M_SYS_BMIX"),
+            });
+            CommBusiness.systemParam.StoreInfo = new sys_store { id = sid, spid = spid };
+            string flag = ParameterManager.GetMachAddmoneyFlag();
+
+            var members = new ApiMemberBusiness();
+            var vip = members.GetMemberInfo(vipid);
+            var cash = new t_bi_paywayDto { payid = Constants.PAY_CASH, name = "Cash" };
+            var result = members.MemberAddMoney(vip, cash, new sys_user { userid = "", name = "" }, "R" + Guid.NewGuid().ToString("N"), amt, gift, 0m);
+            if (!result.Success)
+                return "not recharged: " + result.Message;
+            return vipMoney + "|" + flag + "|" + vip.nowmoney.ToString("0.##") + "|" + members.GetMemberInfo(vipid).nowmoney.ToString("0.##");
+        }
+
+        /// <summary>A fast-food bill paid with the pickup call switched on for dine-in (the voice-call settings): SavePayInfo gives
+        /// it its pickup code; the upload after the pay (UpLoadSaleTake); then VoiceCallManageViewModel: the waiting list by
+        /// that code (GetSaleTakeList 1), the call (UpdateSaleTakeStatus 2) and the called list (GetSaleTakeList 2):
+        /// "code|waiting|called".</summary>
+        public string PayAndCall(string url)
+        {
+            Constants.SERVER_URL = url;
+            CommBusiness.voiceCallParamDto.PickupCallSwitch = "1";
+            CommBusiness.voiceCallParamDto.SupportOrderTypes = "1";
+            string saleid = "S" + Guid.NewGuid().ToString("N");
+            int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
+            var master = new t_sale_master_tmpDto { spid = spid, sid = sid, saleid = saleid, billno = saleid, amt = 18, rate = 1, billtype = 1 };
+            var details = new ObservableCollection<t_sale_detail_tmpDto> { new t_sale_detail_tmpDto { spid = spid, sid = sid, saleid = saleid, onlyid = "D1", productid = "P0001", rramt = 18, qty = 1 } };
+            var pay = new PayBusiness();
+            var lines = pay.InsertSalePaywayDto(saleid, new t_bi_paywayDto { payid = Constants.PAY_CASH, name = "Cash", rate = 1, changeflag = 1 }, 18, 0, new ObservableCollection<t_sale_paywayDto>());
+            if (!pay.SavePayInfo(master, details, lines))
+                return "not paid";
+            UpSaleOrderBusiness.UpLoadSaleTake();
+
+            var takes = new ApiSaleTakeBusiness();
+            var waiting = (ObservableCollection<t_sale_takeDto>)((object[])takes.GetSaleTakeList(1, master.takecode, 10, 1).ArrayData)?[2] ?? new ObservableCollection<t_sale_takeDto>();
+            var take = waiting.FirstOrDefault(t => t.saleid == saleid);
+            if (take == null || !takes.UpdateSaleTakeStatus(take, 2).Success)
+                return master.takecode + "|not listed|";
+            var called = (ObservableCollection<t_sale_takeDto>)((object[])takes.GetSaleTakeList(2, master.takecode, 10, 1).ArrayData)[2];
+            return master.takecode + "|" + take.flowno + "|" + string.Join(",", called.Where(t => t.saleid == saleid).Select(t => t.flowno));
+        }
+
+        /// <summary>The login window's update check (CommBusiness.CheckUpdate with the version's digits): the newer version or
+        /// "none", and what it logged.</summary>
+        public string[] CheckUpdate(string url, string version)
+        {
+            Constants.SERVER_URL = url;
+            var info = CommBusiness.CheckUpdate(version);
+            return new[] { info == null ? "none" : info.vcode.ToString() }.Concat(Logged().Where(l => l.StartsWith("CheckVersion"))).ToArray();
+        }
+
+        /// <summary>A set meal with items I1 (1, the default), I2 (2) and I3 (3): PosCombSelectViewModel shows its groups, I2 and
+        /// I3 are ticked, OK hands back the ticked items, and AddCombDetail adds each as a line (NewSaleDetailTmpDto, qty
+        /// from inputqty): "item:qty,...".</summary>
+        public string PickSetMeal()
+        {
+            var sp = new[] { new System.Data.SQLite.SQLiteParameter("@spid", CommBusiness.GetSPID()), new System.Data.SQLite.SQLiteParameter("@sid", CommBusiness.GetSID()) };
+            DbHelper.ExecuteSql("insert into t_bi_comb (spid, sid, groupid, groupname, productid, status) values (@spid, @sid, 'G1', 'G1', 'C1', 1)", sp);
+            DbHelper.ExecuteSql(@"insert into t_bi_comb_set (spid, sid, combid, productid, qty, defflag, groupid, status) values
+                (@spid, @sid, 'C1', 'I1', 1, 1, 'G1', 1), (@spid, @sid, 'C1', 'I2', 2, 0, 'G1', 1), (@spid, @sid, 'C1', 'I3', 3, 0, 'G1', 1)", sp);
+            DbHelper.ExecuteSql(@"insert into t_bi_product (spid, productid, name, sellprice, status, stopflag, pcshowflag, saleflag, dishesflag) values
+                (@spid, 'C1', 'lunch set', 30, 1, 0, 1, 1, 1), (@spid, 'I1', 'rice', 5, 1, 0, 1, 1, 1), (@spid, 'I2', 'soup', 6, 1, 0, 1, 1, 1), (@spid, 'I3', 'tea', 3, 1, 0, 1, 1, 1)", sp);
+            var groups = new ProductBusiness().QueryProductCombGroupWithDtailList("C1");
+            foreach (var item in groups.SelectMany(g => g.CombDetailList))
+                item.IsSelected = item.productid != "I1";
+            var ticked = groups.SelectMany(g => g.CombDetailList).Where(c => c.IsSelected).ToList();
+            ticked.ForEach(c => c.inputqty = c.qty);
+            return string.Join(",", ticked.Select(c =>
+            {
+                var line = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(c);
+                line.qty = c.inputqty;
+                return line.productid + ":" + line.qty.ToString("0");
+            }));
+        }
+    }
+}

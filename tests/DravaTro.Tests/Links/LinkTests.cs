@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading.Tasks;
+using DravaTro.Tests.SeviceLayer;
+using DravaTro.Tests.WebApi;
+using Xunit;
+
+namespace DravaTro.Tests.Links
+{
+    /// <summary>Jobs whose parts meet through a shared name: the AutoMapper maps they convert by, the take-out list that the
+    /// sync fills and the screen reads, the recharge flag that login stores, the pickup-call switch, the update check's
+    /// token and the set meal's quantities; against the head-office stand-in as shipped.</summary>
+    [Collection("HeadOffice")]
+    public class LinkTests
+    {
+        readonly string _url;
+
+        public LinkTests(HeadOfficeFixture headOffice)
+        {
+            _url = headOffice.Url;
+        }
+
+        static T Run<T>(Func<LinkProbe, T> job)
+        {
+            using (var folder = new ProgramFolderCopy())
+                return job(folder.Create<LinkProbe>());
+        }
+
+        [Fact]
+        public void A_counter_bill_with_a_cooking_request_is_held_and_recalled_with_it()
+        {
+            Assert.Equal("2|P0001:1|less salt", Run(p => p.HoldAndRecall()));
+        }
+
+        [Fact]
+        public void A_member_issued_with_one_OK_is_kept_here_and_found()
+        {
+            string[] r = Run(p => p.IssueMember(_url)).Split('|');
+            Assert.StartsWith("N", r[0]);
+            Assert.Equal(new[] { "Issued Member", "Issued Member" }, r.Skip(1));
+        }
+
+        [Fact]
+        public void Confirmed_scan_orders_are_reprinted()
+        {
+            Assert.NotEmpty(Run(p => p.ReprintScanOrders(_url)));
+        }
+
+        [Fact]
+        public void Take_out_orders_synced_from_the_platform_are_listed_and_counted()
+        {
+            // the platform's order poll (yTakeOut/PollGetTakeOutList): the orders of the platform store the request names
+            int port = HeadOfficeFixture.FreePort();
+            var platform = new HttpListener();
+            platform.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            platform.Start();
+            Task.Run(() =>
+            {
+                var ctx = platform.GetContext();
+                string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                string sid = (string)Newtonsoft.Json.Linq.JObject.Parse(WebUtility.UrlDecode(form.Split('&').Select(f => f.Split('=')).First(f => f[0] == "jsonData")[1]))["sid"];
+                string orders = sid == "TS1" && ctx.Request.Url.AbsolutePath == "/yTakeOut/PollGetTakeOutList"
+                    ? "[{\"orderid\":\"MT1\",\"takeout\":2,\"orderstatus\":1},{\"orderid\":\"ELM2\",\"takeout\":1,\"orderstatus\":1},{\"orderid\":\"MT3\",\"takeout\":2,\"orderstatus\":4}]" : "[]";
+                byte[] body = Encoding.UTF8.GetBytes("{\"Result\":\"R0\",\"data\":" + orders + "}");
+                ctx.Response.OutputStream.Write(body, 0, body.Length);
+                ctx.Response.Close();
+            });
+            try
+            {
+                Assert.Equal("MT1,ELM2,MT3|2|0", Run(p => p.SyncTakeOut("http://127.0.0.1:" + port + "/", "TS1", "pw")));
+            }
+            finally
+            {
+                platform.Close();
+            }
+        }
+
+        [Fact]
+        public void Login_stores_the_recharge_flag_and_a_recharge_of_200_with_30_gift_gives_230()
+        {
+            string[] r = Run(p => p.LoginAndRecharge(_url, "V000002", 200m, 30m)).Split('|');
+            // the amount boxes follow the machine's flag the head office sends at login
+            Assert.Equal(r[0], r[1]);
+            Assert.Equal(decimal.Parse(r[2]) + 230m, decimal.Parse(r[3]));
+        }
+
+        [Fact]
+        public void A_paid_sale_with_its_pickup_code_is_on_the_voice_call_list_and_called()
+        {
+            string[] r = Run(p => p.PayAndCall(_url)).Split('|');
+            Assert.False(string.IsNullOrWhiteSpace(r[0]));
+            Assert.Equal(new[] { r[0], r[0] }, r.Skip(1));
+        }
+
+        [Fact]
+        public void The_update_check_reaches_the_head_office()
+        {
+            // the stand-in offers no release: no newer version, and nothing failed on the way
+            Assert.Equal(new[] { "none" }, Run(p => p.CheckUpdate(_url, "1000")));
+        }
+
+        [Fact]
+        public void A_set_meal_picked_on_the_dialog_adds_its_items_at_their_quantities()
+        {
+            Assert.Equal("I2:2,I3:3", Run(p => p.PickSetMeal()));
+        }
+    }
+}

@@ -71,15 +71,14 @@ namespace DravaTro.Tests.Links
                 + DbHelper.ExecuteScalar("SELECT vipname FROM t_vip_info WHERE vipid = @vipid", new { issued.vipid });
         }
 
-        /// <summary>TakeoutOrderManageViewModel, scan tab: the store's phone orders, each not yet taken confirmed
-        /// (ConfirmScanOrder), then the reprint of each (ScanOrderRePrintCommandFun): the billnos reprinted.</summary>
+        /// <summary>TakeoutOrderManageViewModel, scan tab: the store's phone orders listed (QueryScanOrder), then the reprint
+        /// of each (ScanOrderRePrintCommandFun; the orders are left as they stand, other tests confirm and refuse them):
+        /// the billnos reprinted.</summary>
         public string[] ReprintScanOrders(string url)
         {
             Constants.SERVER_URL = url;
             var scan = CommBusiness.scanCodeOrderBusiness;
             var rows = ((ScanOrderDto)scan.GetAllScanOrderList("", DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, "").Data).ScanOrderList;
-            foreach (var order in rows.Where(o => o.autogenedflag == 0))
-                scan.ConfirmScanOrder(order);
             var printed = new List<string>();
             foreach (var order in rows)
             {
@@ -106,9 +105,9 @@ namespace DravaTro.Tests.Links
         }
 
         /// <summary>LoginViewModel.2's login: the machine's parameters from the reply (systemParam) stored as it stores them;
-        /// then MemberAddMoneyViewModel: the amount boxes' flag (GetMachAddmoneyFlag) and the recharge
+        /// then MemberAddMoneyViewModel on a member just issued: the amount boxes' flag (GetMachAddmoneyFlag) and the recharge
         /// (MemberAddMoney) of amt with gift: "flag sent|flag read|balance before|balance after".</summary>
-        public string LoginAndRecharge(string url, string vipid, decimal amt, decimal gift)
+        public string LoginAndRecharge(string url, decimal amt, decimal gift)
         {
             Constants.SERVER_URL = url;
             var login = new ComBusinessLayer.WebApiBusiness.LoginBusiness();
@@ -130,12 +129,13 @@ namespace DravaTro.Tests.Links
             string flag = ParameterManager.GetMachAddmoneyFlag();
 
             var members = new ApiMemberBusiness();
-            var vip = members.GetMemberInfo(vipid);
+            var vip = (t_vip_infoDto)members.MemberAdd(new t_vip_infoDto { vipno = "N" + Guid.NewGuid().ToString("N").Substring(0, 8), vipname = "Recharged", typeid = "V1" },
+                null, new sys_user { userid = "", name = "" }, new MemberBusinss().GetMemberBillNo(), 0m).Data;
             var cash = new t_bi_paywayDto { payid = Constants.PAY_CASH, name = "Cash" };
             var result = members.MemberAddMoney(vip, cash, new sys_user { userid = "", name = "" }, "R" + Guid.NewGuid().ToString("N"), amt, gift, 0m);
             if (!result.Success)
                 return "not recharged: " + result.Message;
-            return vipMoney + "|" + flag + "|" + vip.nowmoney.ToString("0.##") + "|" + members.GetMemberInfo(vipid).nowmoney.ToString("0.##");
+            return vipMoney + "|" + flag + "|" + vip.nowmoney.ToString("0.##") + "|" + members.GetMemberInfo(vip.vipid).nowmoney.ToString("0.##");
         }
 
         /// <summary>A fast-food bill paid with the pickup call switched on for dine-in (the voice-call settings): SavePayInfo gives

@@ -44,7 +44,7 @@ namespace DravaTro.Tests.Links
         }
 
         [Fact]
-        public void Confirmed_scan_orders_are_reprinted()
+        public void Paid_scan_orders_are_reprinted_with_their_pay_lines()
         {
             Assert.NotEmpty(Run(p => p.ReprintScanOrders(_url)));
         }
@@ -81,7 +81,7 @@ namespace DravaTro.Tests.Links
         [Fact]
         public void Login_stores_the_recharge_flag_and_a_recharge_of_200_with_30_gift_gives_230()
         {
-            string[] r = Run(p => p.LoginAndRecharge(_url, "V000002", 200m, 30m)).Split('|');
+            string[] r = Run(p => p.LoginAndRecharge(_url, 200m, 30m)).Split('|');
             // the amount boxes follow the machine's flag the head office sends at login
             Assert.Equal(r[0], r[1]);
             Assert.Equal(decimal.Parse(r[2]) + 230m, decimal.Parse(r[3]));

@@ -86,6 +86,11 @@ def login_reply(user, store):
     stoken = uuid.uuid4().hex
     DATA.setdefault("sessions", {})[stoken] = user["userid"]
     params = [dict(p, sid=store["sid"], spid=store["spid"]) for p in DATA["login_parameters"]]
+    # the store's take-out platform account (seed takeout_platform), which TakeOutBusiness signs in with
+    for a in DATA["takeout_platform"]["accounts"]:
+        if a["store"] == store["sid"]:
+            params += [{"code": code, "value": a[key], "type": "SYS_PARAMETER", "sid": store["sid"], "spid": store["spid"]}
+                       for code, key in (("TakeOut_ID", "sid"), ("TakeOut_PWD", "pwd"))]
     data = {"stoken": stoken, "sysUserModel": user, "sysStoreModel": store, "companyModel": store,
             "systemParam": DATA["machine"], "modifyParams": params, "modifyParamComment": ""}
     return ok(sid=store["sid"], spid=store["spid"], millis=now(), data=data,
@@ -177,8 +182,14 @@ def keep_datas(p, kept, flow_id=lambda item: item.get("id") if isinstance(item, 
 
 
 def upload_sale(p):
-    # an order is named by its sale id, which the client marks as uploaded
-    return keep_datas(p, ORDERS, lambda o: (o.get("t_sale_master") or [{}])[0].get("saleid"))
+    # an order is named by its sale id, which the client marks as uploaded; a return bill (returnbillno)
+    # marks the bill it returns with its own billflag (1 part, 2 all returned)
+    reply = keep_datas(p, ORDERS, lambda o: (o.get("t_sale_master") or [{}])[0].get("saleid"))
+    for back in order_masters():
+        for m in order_masters():
+            if back.get("returnbillno") and m.get("billno") == back["returnbillno"] and back.get("billflag"):
+                m["billflag"] = max(int(m.get("billflag") or 0), int(back["billflag"]))
+    return reply
 
 
 def order_masters():
@@ -186,9 +197,16 @@ def order_masters():
 
 
 def order_list(p):
-    rows = order_masters()
+    """getOrderPageList: the uploaded bills made (datetype CreateTime) or dated (BillDate) within the days sent;
+    the search text (pccond) as the local list takes it: in the bill or card number, or the table or pickup code."""
+    day = "createtime" if p.get("datetype") in (None, "", "CreateTime") else "billdate"
+    rows = [m for m in order_masters() if p.get("startdate", "") <= str(m.get(day) or "")[:10] <= (p.get("enddate") or "9999")]
     if p.get("billno"):
         rows = [m for m in rows if p["billno"] in str(m.get("billno", ""))]
+    text = p.get("pccond")
+    if text:
+        rows = [m for m in rows if text in str(m.get("billno") or "") + "\n" + str(m.get("vipno") or "")
+                or text in (m.get("tableno"), m.get("takecode"))]
     part, pages, total = page_of(rows, p)
     return ok(RetData={"list": part, "pages": pages, "total": total})
 
@@ -207,7 +225,7 @@ def order_detail(p):
 
 def member_match(v, p):
     cond = p.get("cond") or ""
-    if cond and cond not in [str(v.get(k) or "") for k in ("vipid", "mobile", "vipname", "rfcardid", "jscardid")]:
+    if cond and cond not in [str(v.get(k) or "") for k in ("vipid", "vipno", "mobile", "vipname", "rfcardid", "jscardid")]:
         return False
     if p.get("typeid") and str(v.get("typeid")) != p["typeid"]:
         return False
@@ -283,11 +301,27 @@ def sale_detail_rows(p):
     return rows
 
 
+def sale_stats_rows(p):
+    """Product sale statistics: the detail rows summed per product and spec."""
+    stats = {}
+    for d in sale_detail_rows(p):
+        row = stats.setdefault((d.get("productid"), d.get("specname")), dict(
+            {k: d.get(k) for k in ("spid", "sid", "productcode", "productname", "typename", "unit", "spec", "specname", "sellprice")},
+            qty=0.0, rramt=0.0, reamt=0.0, discountamt=0.0))
+        row["qty"] += float(d.get("qty") or 0)
+        row["rramt"] += float(d.get("rramt") or 0)
+        row["reamt"] += float(d.get("rramt") or 0)
+        row["discountamt"] += float(d.get("dscamt") or 0)
+    return [{k: v for k, v in r.items() if v is not None} for r in stats.values()]
+
+
 def report(name):
     def handler(p):
         rows = list(DATA["reports"].get(name, []))
         if name == "queryPageProductSaleItemDetailMgrNew":
             rows += sale_detail_rows(p)
+        if name == "queryPageProductSaleStatsMgrNew":
+            rows += sale_stats_rows(p)
         part, pages, total = page_of(rows, p)
         return ok(body={"menus": part, "pages": pages, "total": total})
     return handler
@@ -300,6 +334,11 @@ LEAVES = []        # saved lendings (LeaveInfoDto) with their flow rows
 
 def product_name(productid):
     return next((r.get("name") for r in DATA["tables"]["t_bi_product"] if r.get("productid") == productid), productid)
+
+
+def whole(n):
+    n = float(n or 0)
+    return int(n) if n.is_integer() else n
 
 
 def leave_billno(p):
@@ -327,7 +366,7 @@ def leave_save(p):
     lines = []
     for pro in leave.get("prolist") or []:
         flow = [f for f in kept["flow"] if f["productid"] == pro.get("productid")]
-        lines.append(dict(pro, orderqty=sum(float(f["qty"]) for f in flow), decqty=sum(float(f["decqty"]) for f in flow)))
+        lines.append(dict(pro, orderqty=whole(sum(float(f["qty"]) for f in flow)), decqty=whole(sum(float(f["decqty"]) for f in flow))))
     return ok(data=lines)
 
 
@@ -354,9 +393,9 @@ def leave_detail(p):
             # one line per product: the quantity lent and the quantity taken away so far
             lines = {}
             for f in l["flow"]:
-                line = lines.setdefault(f["productid"], {"productid": f["productid"], "productname": f["productname"], "qty": 0, "decqty": 0})
-                line["qty"] += float(f["qty"])
-                line["decqty"] += float(f["decqty"])
+                line = lines.setdefault(f["productid"], {"productid": f["productid"], "productname": f["productname"], "decqty": 0, "qty": 0})
+                line["decqty"] = whole(line["decqty"] + float(f["decqty"]))
+                line["qty"] = whole(line["qty"] + float(f["qty"]))
             items = list(lines.values())
             info = {k: l.get(k) for k in ("billno", "createtime", "salename", "saleid", "name", "mobile", "memo", "validate")}
             info["detailList"] = {"count": len(items), "list": items}
@@ -542,7 +581,7 @@ UNIONS = {}        # main tableid -> the tableids merged into it
 def table_open(p):
     bill = {k: p.get(k) for k in ("saleid", "tableid", "tablecode", "tablename", "vipid", "vipno", "vipname", "vipmobile",
                                   "serverid", "servername", "remark", "machno")}
-    bill.update(spid=int(p.get("SPID") or 0), sid=int(p.get("SID") or 0), billtype=int(p.get("billtype") or 0),
+    bill.update(spid=int(p.get("SPID") or 0), sid=int(p.get("sid") or 0), billtype=int(p.get("billtype") or 0),
                 personnum=int(p.get("personnum") or 0), tablestatus=1, billdate=now(), createtime=now(),
                 unitableid="", unitableno="", unitablename="")
     TABLE_BILLS[bill["tableid"]] = bill
@@ -569,9 +608,32 @@ def table_union(p):
     return ok(list=[TABLE_BILLS[t] for t in members])
 
 
+def table_upload(p):
+    """UploadSaleMasterTmp (uploadcleartable): the open bill takes what the store's machine sends after saving
+    its dishes (status, amounts, ...), so that a union answers it as it stands; the union fields stay the office's."""
+    bill = json.loads(p.get("mastertmp") or "null") or {}
+    kept = TABLE_BILLS.get(bill.get("tableid"))
+    if kept is None or kept["saleid"] != bill.get("saleid"):
+        return fail(DATA["texts"]["no_order"], errormessage=DATA["texts"]["no_order"])
+    kept.update({k: v for k, v in bill.items() if k not in ("spid", "sid", "unitableid", "unitableno", "unitablename")})
+    return ok()
+
+
+def table_status(p):
+    """updateMasterTmpStatus: the bills of the tables sent (musttableid, ';'-joined for a union's pay) take the status sent."""
+    bills = [TABLE_BILLS[t] for t in (p.get("musttableid") or "").split(";") if t in TABLE_BILLS]
+    if not bills:
+        return fail(DATA["texts"]["no_order"], errormessage=DATA["texts"]["no_order"])
+    for bill in bills:
+        bill["tablestatus"] = int(p.get("tablestatus") or 0)
+    return ok()
+
+
 ROUTES.update({
     "api/tablemaster/open": table_open,
     "api/tablemaster/union": table_union,
+    "api/saletmp/master/uploadcleartable": table_upload,
+    "api/saletmp/master/updatestatus": table_status,
 })
 
 
@@ -787,11 +849,22 @@ def handover_data(p):
     ways = {}
     for o in bills:
         for w in o.get("t_sale_payway") or []:
-            # the sales' pay lines (itype 1), which the handover slip lists by pay way
-            way = ways.setdefault(w.get("payid"), {"payway": w.get("payname"), "paywayid": w.get("payid"), "itype": 1, "billnum": 0, "saleamt": 0.0})
+            # the sales' pay lines (itype 1), which the handover slip lists by pay way, with the pay way's
+            # handover flag (counted in the takings); a cash line's amount is what was kept, not the change
+            payway = next((x for x in DATA["tables"]["t_bi_payway"] if x.get("payid") == w.get("payid")), {})
+            way = ways.setdefault(w.get("payid"), {"payway": w.get("payname"), "paywayid": w.get("payid"), "itype": 1, "billnum": 0,
+                                                   "saleamt": 0.0, "handoverflag": int(payway.get("handoverflag") or 0)})
             way["billnum"] += 1
-            way["saleamt"] += float(w.get("payamt") or 0)
-    model = {"billnum": len(bills), "amt": amt, "saleamt": amt, "salecnt": len(bills), "logintime": p.get("logintime")}
+            way["saleamt"] += float(w.get("rramt") or 0) if w.get("rramt") is not None else float(w.get("payamt") or 0) - float(w.get("changeamt") or 0)
+    # the slip's flow number as the store numbers it (HandOverBusiness.GetFLowNo): SK, the store's code, the
+    # machine, the day and the store's handovers of the day kept here so far, plus one
+    store = next((s for s in DATA["tables"]["sys_store"] if s["sid"] == int(p.get("sid") or 0)), {})
+    day = time.strftime("%Y%m%d")
+    done = [j for kept in KEPT.get("multitableupdate", []) for part in json.loads(kept.get("content") or "[]")
+            if part.get("table") == "t_sale_jkd" for j in part.get("data") or []
+            if j.get("sid") == store.get("sid") and str(j.get("createtime") or "").replace("-", "")[:8] == day]
+    flowno = "SK%s%s%s%04d" % (store.get("code", ""), p.get("machno") or "", day, len(done) + 1)
+    model = {"flowno": flowno, "billnum": len(bills), "amt": amt, "saleamt": amt, "salecnt": len(bills), "logintime": p.get("logintime")}
     return ok(Data={"jkdModel": model, "jkdDetails": list(ways.values())})
 
 
@@ -1239,7 +1312,7 @@ def printer_rows(p):
     rows = []
     for x in PRINTERS:
         row = {k: v for k, v in x.items() if v not in (None, "")}
-        row.update(spid=int(p.get("SPID") or 0), sid=int(p.get("SID") or 0), machno=int(DATA["machine"]["MACH_NO"]), status=0)
+        row.update(spid=int(p.get("SPID") or 0), sid=int(p.get("sid") or 0), machno=int(DATA["machine"]["MACH_NO"]), status=0)
         rows.append(row)
     return rows
 
@@ -1264,20 +1337,20 @@ ROUTES.update({"print/restprint": rest_print})
 
 
 # --- sold-out limits of cloud stores (ApiProductWarnBusiness, miniverflag 1) ---
-WARNS = {}   # (SID, productid, specid) -> the limit the store set
+WARNS = {}   # (sid, productid, specid) -> the limit the store set
 
 
 def warn_update(p):
     """updateWarnPro: each limit of the list sent is set, or replaced, under the store that sends it."""
     for w in json.loads(p.get("list") or "[]"):
-        WARNS[(p.get("SID"), w.get("productid"), w.get("specid") or "")] = w
+        WARNS[(p.get("sid"), w.get("productid"), w.get("specid") or "")] = w
     return ok()
 
 
 def warn_delete(p):
     """delete: the limits of the list sent are taken away."""
     for w in json.loads(p.get("list") or "[]"):
-        WARNS.pop((p.get("SID"), w.get("productid"), w.get("specid") or ""), None)
+        WARNS.pop((p.get("sid"), w.get("productid"), w.get("specid") or ""), None)
     return ok()
 
 
@@ -1285,7 +1358,7 @@ def warn_list(p):
     """warnfindList: the store's limits, narrowed by the product and spec sent, as the sale lines the client reads."""
     rows = [dict(w, productname=w.get("name"), leftqty=float(w.get("warnqty") or 0) - float(w.get("saleqty") or 0))
             for (sid, productid, specid), w in WARNS.items()
-            if sid == p.get("SID") and p.get("productid") in (None, "", productid) and p.get("specid") in (None, "", specid)]
+            if sid == p.get("sid") and p.get("productid") in (None, "", productid) and p.get("specid") in (None, "", specid)]
     return ok(content={"list": rows})
 
 
@@ -1293,6 +1366,159 @@ ROUTES.update({
     "api/productwarn/updatewarnpro": warn_update,
     "api/productwarn/delete": warn_delete,
     "api/productwarn/warnfindlist": warn_list,
+})
+
+# --- reasons, authorisation, machines, recharge presets, take-out platform ---
+
+def store_of(p):
+    return int(p.get("sid") or 0)
+
+
+# The reason settings (SettingViewModel, ApiReasonBusiness): the store's reason types and reasons, the
+# rows the login download hands out (t_bi_reason_type, t_bi_reason_info), read under "result".
+def reason_rows(table, p):
+    return [r for r in DATA["tables"].setdefault(table, []) if r.get("sid") == store_of(p)]
+
+
+def reason_of(p):
+    return next((r for r in reason_rows("t_bi_reason_info", p)
+                 if str(r.get("id")) == p.get("id") and r.get("code") == p.get("code")), None)
+
+
+def reason_types(p):
+    return ok(result={"TypeList": reason_rows("t_bi_reason_type", p)})
+
+
+def reason_list(p):
+    return ok(result={"ReasonList": [r for r in reason_rows("t_bi_reason_info", p) if r.get("typeid") == p.get("typeid")]})
+
+
+def reason_add(p):
+    """AddReason: the text under its type, with the next id and code of the store."""
+    if not p.get("value") or p.get("typeid") not in [t.get("typeid") for t in reason_rows("t_bi_reason_type", p)]:
+        return fail(DATA["texts"]["no_reason"])
+    rows = DATA["tables"]["t_bi_reason_info"]
+    n = max([int(r.get("id") or 0) for r in rows] + [0]) + 1
+    rows.append({"id": n, "spid": int(p.get("SPID") or 0), "sid": store_of(p), "code": "%04d" % n,
+                 "value": p["value"], "typeid": p["typeid"]})
+    return ok()
+
+
+def reason_update(p):
+    reason = reason_of(p)
+    if reason is None or not p.get("value"):
+        return fail(DATA["texts"]["no_reason"])
+    reason["value"] = p["value"]
+    return ok()
+
+
+def reason_delete(p):
+    reason = reason_of(p)
+    if reason is None:
+        return fail(DATA["texts"]["no_reason"])
+    DATA["tables"]["t_bi_reason_info"].remove(reason)
+    return ok()
+
+
+def authority_check(p):
+    """AuthorityCheck (the authorise dialog's card, online): the store's user whose card (rfid) or code was
+    given, not stopped, whose role holds the right asked; for the discount rights within the role's
+    single-discount limit. The user comes back as data; a refusal under userMessage."""
+    texts = DATA["authority"]
+    sid = int(p.get("subid") or 0)
+    card = p.get("rfid") or ""
+    user = next((u for u in DATA["tables"]["sys_user"] if u.get("sid") == sid and card in (u.get("rfid"), u.get("code"))
+                 and str(u.get("stopflag") or 0) == "0"), None)
+    if not card or user is None:
+        return fail(texts["no_card"], userMessage=texts["no_card"])
+    menuid = p.get("menuid")
+    if menuid in ("Auth_MAX_REMOVE_AMT", "Auth_TOTAL_REMOVE_AMT"):
+        role = next((r for r in DATA["tables"]["sys_role"] if r.get("sid") == sid and r["roleid"] == user.get("roleid")), None)
+        if role is None:
+            return fail(texts["no_right"], userMessage=texts["no_right"])
+        limit = float(role.get("orderoncediscount") or 0)
+        if menuid == "Auth_MAX_REMOVE_AMT" and 0 < limit < float(p.get("amt") or 0):
+            return fail(texts["over_discount"], userMessage=texts["over_discount"])
+    elif not any(a.get("sid") == sid and a.get("roleid") == user.get("roleid") and a.get("menuid") == menuid
+                 for a in DATA["tables"]["sys_auth"]):
+        return fail(texts["no_right"], userMessage=texts["no_right"])
+    return ok(data={k: v for k, v in user.items() if k != "pwd"})
+
+
+def machine_list(p):
+    """App/GetMachineList: the store's cash registers (sys_machine), under result.datasource."""
+    store = next((s for s in DATA["tables"]["sys_store"] if s["sid"] == store_of(p)), {})
+    rows = [dict(m, storename=store.get("name")) for m in DATA["tables"]["sys_machine"] if m.get("sid") == store_of(p)]
+    return ok(result={"datasource": rows})
+
+
+def recharge_presets(p):
+    """GetDefaultAddMoneySet: the store's recharge presets for the member's type, smallest amount first."""
+    rows = [{k: r[k] for k in ("ruleid", "amt", "givemoney", "givepoint", "favstr")} for r in DATA["recharge_presets"]
+            if r["sid"] == store_of(p) and r["typeid"] == p.get("typeid")]
+    return ok(data=sorted(rows, key=lambda r: r["amt"]))
+
+
+def recharge_give(p):
+    """GetGiveMoney: the preset of the member's type with the largest amount the recharge reaches (none: no gift)."""
+    rows = [r for r in recharge_presets(p)["data"] if r["amt"] <= float(p.get("amt") or 0)]
+    return ok(data=rows[-1] if rows else "")
+
+
+ROUTES.update({
+    "reason/getreasontypelist": reason_types,
+    "reason/getreasonlist": reason_list,
+    "reason/addreason": reason_add,
+    "reason/updatereason": reason_update,
+    "reason/deletereason": reason_delete,
+    "api/authority/authoritycheck": authority_check,
+    "app/getmachinelist": machine_list,
+    "api/apimember/getdefaultaddmoneyset": recharge_presets,
+    "api/apimember/getgivemoney": recharge_give,
+})
+
+
+# The take-out platforms' service (Constants.TakeOutURI, TakeOutBusiness): the platform account sends its
+# take-out store id and password (the store's parameters TakeOut_ID / TakeOut_PWD, handed out at login);
+# its orders (seed takeout_platform) stand as accepted (1) or refused (10) here (TAKEOUTS) or as new.
+
+def platform_account(sid, pwd):
+    return next((a for a in DATA["takeout_platform"]["accounts"] if a["sid"] == sid and a["pwd"] == pwd), None)
+
+
+def platform_fail(**fields):
+    text = DATA["takeout_platform"]["wrong_account"]
+    return fail(text, Result="R1", summary=text, **fields)
+
+
+def platform_orders(p):
+    """PollGetTakeOutList: the account's orders, each at its status here."""
+    sent = json.loads(p.get("jsonData") or "{}")
+    account = platform_account(sent.get("sid"), sent.get("userpwd"))
+    if account is None:
+        return platform_fail()
+    rows = []
+    for o in DATA["takeout_platform"]["orders"]:
+        if o["sid"] == account["store"]:
+            o.setdefault("createtime", STARTED)
+            o.setdefault("ordercreatetime", o["createtime"])
+            status = TAKEOUTS.get(str(o["id"]), {}).get("orderstatus")
+            rows.append(dict(o, orderstatus=o["orderstatus"] if status is None else status))
+    return ok(Result="R0", data=rows)
+
+
+def platform_status(p):
+    """GetTakeOutStatus.rs: the account's open flags per platform, under record."""
+    sent = json.loads(p.get("header") or "{}")
+    account = platform_account(sent.get("sid"), sent.get("pwd"))
+    if account is None:
+        return platform_fail()
+    return ok(Result="R0", record=account["status"])
+
+
+ROUTES.update({
+    "ytakeout/pollgettakeoutlist": platform_orders,
+    "api/gettakeoutstatus.rs": platform_status,
 })
 
 if __name__ == "__main__":

@@ -141,10 +141,16 @@ namespace DravaTro.Tests.WebApi
         [Fact]
         public void Report_query_returns_the_rows_and_page_count_the_head_office_holds()
         {
-            var query = new ProductSaleStatisticsReportQueryParameter { startdate = DateTime.Today, enddate = DateTime.Today, currentpage = 1, pagesize = 1, bsid = -1 };
+            // two dishes of their own name sold and uploaded: the statistics list one row each, a page of one at a time
+            string name = "Stats " + Guid.NewGuid().ToString("N").Substring(0, 8);
+            LocalOrder("T" + Guid.NewGuid().ToString("N").Substring(0, 12), "P0001", name + " rice", 2, 18);
+            LocalOrder("T" + Guid.NewGuid().ToString("N").Substring(0, 12), "P0003", name + " tea", 1, 6);
+            UpSaleOrderBusiness.UpLoadSaleInfo(false);
+            var query = new ProductSaleStatisticsReportQueryParameter { startdate = DateTime.Today, enddate = DateTime.Today, productname = name, currentpage = 1, pagesize = 1, bsid = -1 };
             BusinessResult result = new ApiReportBusiness().GetProductSaleStatisticsReportList(query);
             Assert.True(result.Success, result.Message);
-            Assert.Single((ObservableCollection<ProductSaleStatisticsReportDto>)result.Data);
+            var row = Assert.Single((ObservableCollection<ProductSaleStatisticsReportDto>)result.Data);
+            Assert.Equal(new[] { 2m, 36m }, new[] { row.qty, row.rramt });
             Assert.Equal(2, query.pages);
             Assert.Equal(2, query.total);
         }

@@ -14,7 +14,8 @@ its data on the next call. The office's file server (FTP, --ftp-port, a free por
 keeps the archives that the log upload sends. Nothing is written to disk.
 
 Run:  python3 stubs/HeadOffice/headoffice.py --port 18081 [--ftp-port 18021] [--seed stubs/HeadOffice/seed.json]
-Point the program at it with the appSettings TestURL=http://127.0.0.1:18081/ (see Program.Main).
+Point the program at it with the appSettings TestURL=http://127.0.0.1:18081/ (see Program.Main), and
+TakeOutURI at the same address: it stands in for the take-out platforms' service too (seed takeout_platform).
 """
 import argparse
 import email.parser

@@ -88,44 +88,48 @@ namespace DravaTro.Tests.Links
             return printed.ToArray();
         }
 
-        /// <summary>The take-out screen's timer: Syn from the platform (TakeOutURI, with the platform store id and password
-        /// stored as the take-out settings save them), then the list it shows (GetOrderList) and the tab counts
-        /// (GetStatusNums): "orderids|new take-out|new other".</summary>
-        public string SyncTakeOut(string takeOutUri, string storeId, string pwd)
+        /// <summary>The take-out screen after LogIn (the platform account handed out then): Syn from the platform (TakeOutURI),
+        /// then the list it shows (GetOrderList) and the tab counts of take-out orders by status (GetStatusNums 0, 1, 10):
+        /// the orderids, then per status "counted listed".</summary>
+        public string[] SyncTakeOut(string takeOutUri)
         {
             Constants.TakeOutURI = takeOutUri;
-            new ParamBusiness().UpdateParameter(new List<t_bi_parameter>
-            {
-                new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutID, storeId, ""),
-                new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutPWD, pwd, ""),
-            });
             var takeOut = new TakeOutBusiness();
             takeOut.Syn();
-            return string.Join(",", takeOut.GetOrderList().Select(o => o.orderid)) + "|" + takeOut.GetStatusNums(1, 1) + "|" + takeOut.GetStatusNums(1, 0);
+            var listed = takeOut.GetOrderList();
+            return new[] { string.Join(",", listed.Select(o => o.orderid).OrderBy(o => o)) }
+                .Concat(new[] { 0, 1, 10 }.Select(st => takeOut.GetStatusNums(st, 1) + " " + listed.Count(o => o.orderstatus == st && o.takeout > 0))).ToArray();
         }
 
-        /// <summary>LoginViewModel.2's login: the machine's parameters from the reply (systemParam) stored as it stores them;
-        /// then MemberAddMoneyViewModel on a member just issued: the amount boxes' flag (GetMachAddmoneyFlag) and the recharge
-        /// (MemberAddMoney) of amt with gift: "flag sent|flag read|balance before|balance after".</summary>
-        public string LoginAndRecharge(string url, decimal amt, decimal gift)
+        /// <summary>LoginViewModel.2's login: the parameters the reply changes (modifyParams) and the machine's (systemParam)
+        /// stored as it stores them; the machine's recharge flag sent.</summary>
+        public string LogIn(string url)
         {
             Constants.SERVER_URL = url;
-            var login = new ComBusinessLayer.WebApiBusiness.LoginBusiness();
-            JObject json = (JObject)JsonConvert.DeserializeObject(login.LoginSystem("demo", "0001", "1234", ""));
+            JObject json = (JObject)JsonConvert.DeserializeObject(new LoginBusiness().LoginSystem("demo", "0001", "1234", ""));
             if (!ClientSynBusiness.isSuccess(json))
                 return "refused: " + json["message"];
             int sid = int.Parse(json["sid"].ToString()), spid = int.Parse(json["spid"].ToString());
             CommBusiness.stoken = json["data"]["stoken"].ToString();
+            CommBusiness.systemParam.StoreInfo = new sys_store { id = sid, spid = spid };
+            var param = new ParamBusiness();
+            param.UpdateSetParameter(JsonConvert.DeserializeObject<List<t_bi_parameter>>(json["data"]["modifyParams"].ToString()));
             JToken machine = json["data"]["systemParam"];
             string vipMoney = machine["M_MACH_VIP_Money"]?.ToString();
-            new ParamBusiness().UpdateParameter(new List<t_bi_parameter>
+            param.UpdateParameter(new List<t_bi_parameter>
             {
                 new t_bi_parameter(sid, spid, Constants.MACH_NO, machine["MACH_NO"].ToString(), ""),
                 new t_bi_parameter(sid, spid, Constants.MACH_VIP_Money, vipMoney, "M_SYS_BMIX"),
                 new t_bi_parameter(sid, spid, Constants.MACH_AddMoneyFlag, vipMoney, "M_SYS_BMIX"),
                 new t_bi_parameter(sid, spid, Constants.MACH_VIP_Charge, machine["M_MACH_VIP_Charge"]?.ToString(), "M_SYS_BMIX"),
             });
-            CommBusiness.systemParam.StoreInfo = new sys_store { id = sid, spid = spid };
+            return vipMoney;
+        }
+
+        /// <summary>After LogIn, MemberAddMoneyViewModel on a member just issued: the amount boxes' flag (GetMachAddmoneyFlag)
+        /// and the recharge (MemberAddMoney) of amt with gift: "flag read|balance before|balance after".</summary>
+        public string Recharge(decimal amt, decimal gift)
+        {
             string flag = ParameterManager.GetMachAddmoneyFlag();
 
             var members = new ApiMemberBusiness();
@@ -135,7 +139,7 @@ namespace DravaTro.Tests.Links
             var result = members.MemberAddMoney(vip, cash, new sys_user { userid = "", name = "" }, "R" + Guid.NewGuid().ToString("N"), amt, gift, 0m);
             if (!result.Success)
                 return "not recharged: " + result.Message;
-            return vipMoney + "|" + flag + "|" + vip.nowmoney.ToString("0.##") + "|" + members.GetMemberInfo(vip.vipid).nowmoney.ToString("0.##");
+            return flag + "|" + vip.nowmoney.ToString("0.##") + "|" + members.GetMemberInfo(vip.vipid).nowmoney.ToString("0.##");
         }
 
         /// <summary>A fast-food bill paid with the pickup call switched on for dine-in (the voice-call settings): SavePayInfo gives

@@ -1,9 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading.Tasks;
 using DravaTro.Tests.SeviceLayer;
 using DravaTro.Tests.WebApi;
 using Xunit;
@@ -52,38 +48,19 @@ namespace DravaTro.Tests.Links
         [Fact]
         public void Take_out_orders_synced_from_the_platform_are_listed_and_counted()
         {
-            // the platform's order poll (yTakeOut/PollGetTakeOutList): the orders of the platform store the request names
-            int port = HeadOfficeFixture.FreePort();
-            var platform = new HttpListener();
-            platform.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            platform.Start();
-            Task.Run(() =>
-            {
-                var ctx = platform.GetContext();
-                string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                string sid = (string)Newtonsoft.Json.Linq.JObject.Parse(WebUtility.UrlDecode(form.Split('&').Select(f => f.Split('=')).First(f => f[0] == "jsonData")[1]))["sid"];
-                string orders = sid == "TS1" && ctx.Request.Url.AbsolutePath == "/yTakeOut/PollGetTakeOutList"
-                    ? "[{\"orderid\":\"MT1\",\"takeout\":2,\"orderstatus\":1},{\"orderid\":\"ELM2\",\"takeout\":1,\"orderstatus\":1},{\"orderid\":\"MT3\",\"takeout\":2,\"orderstatus\":4}]" : "[]";
-                byte[] body = Encoding.UTF8.GetBytes("{\"Result\":\"R0\",\"data\":" + orders + "}");
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
-            });
-            try
-            {
-                Assert.Equal("MT1,ELM2,MT3|2|0", Run(p => p.SyncTakeOut("http://127.0.0.1:" + port + "/", "TS1", "pw")));
-            }
-            finally
-            {
-                platform.Close();
-            }
+            string[] r = Run(p => { p.LogIn(_url); return p.SyncTakeOut(_url); });
+            // the seeded platform orders, each counted under its status (other tests accept and refuse some)
+            Assert.Equal("ELM90003,MT90001,MT90002", r[0]);
+            Assert.All(r.Skip(1), c => Assert.Equal(c.Split(' ')[1], c.Split(' ')[0]));
+            Assert.Equal(3, r.Skip(1).Sum(c => int.Parse(c.Split(' ')[0])));
         }
 
         [Fact]
         public void Login_stores_the_recharge_flag_and_a_recharge_of_200_with_30_gift_gives_230()
         {
-            string[] r = Run(p => p.LoginAndRecharge(_url, 200m, 30m)).Split('|');
-            // the amount boxes follow the machine's flag the head office sends at login
-            Assert.Equal(r[0], r[1]);
+            string[] r = Run(p => p.LogIn(_url) + "|" + p.Recharge(200m, 30m)).Split('|');
+            // the amount boxes follow the machine's flag the head office sends at login (the seed's is on)
+            Assert.Equal(new[] { "1", "1" }, r.Take(2));
             Assert.Equal(decimal.Parse(r[2]) + 230m, decimal.Parse(r[3]));
         }
 

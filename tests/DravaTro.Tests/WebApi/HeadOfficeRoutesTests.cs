@@ -111,7 +111,7 @@ namespace DravaTro.Tests.WebApi
             {
                 var r = LoggedIn(folder).TakeOut(_headOffice.Url);
                 Assert.True(r.Length == 4, string.Join("\n", r));
-                Assert.Equal("True 1", r[0]);
+                Assert.Equal("True 0", r[0]);   // the screen shows the service running (any channel "1" reads as closed)
                 Assert.Equal("MT90001 2 0 1,MT90002 2 0 1,ELM90003 1 0 1", r[1]);
                 Assert.Equal("True True", r[2]);
                 Assert.Equal("MT90001 1,MT90002 10,ELM90003 0", r[3]);

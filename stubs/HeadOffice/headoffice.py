@@ -586,6 +586,11 @@ def table_open(p):
                 personnum=int(p.get("personnum") or 0), tablestatus=1, billdate=now(), createtime=now(),
                 unitableid="", unitableno="", unitablename="")
     TABLE_BILLS[bill["tableid"]] = bill
+    # a new bill stands in no union group of the table's earlier bill
+    UNIONS.pop(bill["tableid"], None)
+    for group in UNIONS.values():
+        if bill["tableid"] in group:
+            group.remove(bill["tableid"])
     return ok()
 
 

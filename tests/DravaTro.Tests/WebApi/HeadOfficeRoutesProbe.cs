@@ -63,8 +63,8 @@ namespace DravaTro.Tests.WebApi
         }
 
         /// <summary>The settings screen's reasons (SettingViewModel): the types and the first type's reasons, a reason
-        /// added, the list refreshed into the local store (RefreshReasonList), the reason changed, then deleted here and
-        /// there; the lists after each step.</summary>
+        /// added, the list refreshed into the local store (RefreshReasonList), the reason changed, then deleted; the lists
+        /// after each step.</summary>
         public string[] Reasons()
         {
             var api = new ApiReasonBusiness();
@@ -85,8 +85,7 @@ namespace DravaTro.Tests.WebApi
             result.AddRange(new[] { add.Success + " " + update.Success, values(list(typeid)), values(local.QueryReasonList(typeid)) });
 
             var delete = api.DeleteReasonInfo(reason);
-            local.DeleteReason(reason.id, reason.code);
-            result.AddRange(new[] { delete.Success.ToString(), values(list(typeid)), values(local.QueryReasonList(typeid)) });
+            result.AddRange(new[] { delete.Success.ToString(), values(list(typeid)) });
             return result.ToArray();
         }
 

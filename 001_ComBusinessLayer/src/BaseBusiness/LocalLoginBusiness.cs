@@ -63,7 +63,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public int GetMachineCount()
         {
-            return DbHelper.DbContext.From<sys_machine>().Count(m => m.spid == CommBusiness.SPID && m.sid == CommBusiness.SID && m.masterflag != 1);
+            return DbHelper.DbContext.From<sys_machine>().Where(m => m.spid == CommBusiness.SPID && m.sid == CommBusiness.SID && m.masterflag != 1).Count();
         }
     }
 }

@@ -650,12 +650,13 @@ def member_of(p):
 
 
 def member_add(p):
-    """MemberAdd: the member sent as JSON is kept (a new vipid when it brings none); a card number
-    already held by another member is refused."""
+    """MemberAdd: the member sent as JSON is kept (a new vipid when it brings none) under the store
+    that sends it; a card number already held by another member is refused."""
     v = json.loads(p.get("member") or "{}")
     if v.get("vipno") and any(m.get("vipno") == v["vipno"] for m in DATA["members"]):
         return fail(DATA["texts"]["member_exists"])
     v["vipid"] = v.get("vipid") or "V" + uuid.uuid4().hex[:10]
+    v.update(spid=v.get("spid") or int(p.get("SPID") or 0), sid=v.get("sid") or store_of(p))
     v["nowmoney"] = float(v.get("nowmoney") or 0)
     DATA["members"].append(v)
     return ok(data=dict(v))

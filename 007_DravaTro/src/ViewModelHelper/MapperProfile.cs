@@ -58,6 +58,7 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<t_vip_type, t_vip_typeDto>();
                 cfg.CreateMap<t_vip_typeDto, t_vip_type>();
 
+                cfg.CreateMap<t_vip_info, t_vip_infoDto>();
                 cfg.CreateMap<t_vip_infoDto, t_vip_info>();
 
                 #endregion

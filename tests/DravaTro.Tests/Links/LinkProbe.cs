@@ -57,7 +57,8 @@ namespace DravaTro.Tests.Links
         }
 
         /// <summary>MemberIssueViewModel's OK: MemberAdd at the head office, then the local copy (LocateVipUpdate); then the
-        /// member found at the head office and the local copy's name: "vipno|found name|local name".</summary>
+        /// member found at the head office and the local copy found as the table screens find it (QueryVIP, the store's
+        /// members): "vipno|found name|local name".</summary>
         public string IssueMember(string url)
         {
             Constants.SERVER_URL = url;
@@ -68,7 +69,7 @@ namespace DravaTro.Tests.Links
             var issued = (t_vip_infoDto)result.Data;
             new MemberBusinss().LocateVipUpdate(issued);
             return issued.vipno + "|" + new ApiMemberBusiness().GetMemberInfo(issued.vipid)?.vipname + "|"
-                + DbHelper.ExecuteScalar("SELECT vipname FROM t_vip_info WHERE vipid = @vipid", new { issued.vipid });
+                + new MemberBusinss().QueryVIP(issued.vipid).vipname;
         }
 
         /// <summary>TakeoutOrderManageViewModel, scan tab: the store's phone orders listed (QueryScanOrder), then the reprint

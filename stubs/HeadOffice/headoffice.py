@@ -527,7 +527,10 @@ def reserve_save(p):
         if kept is None or kept["status"] == 2:
             return fail(DATA["texts"]["no_order"])
     else:
-        kept = {"billid": uuid.uuid4().hex, "billno": "YD%s%04d" % (time.strftime("%Y%m%d"), len(RESERVES) + 1), "status": 0}
+        # the booking's id is its number: the client keeps the billid answered as the booking's billno (the down
+        # payment's shift row, which the seating deletes by billno, and the slip)
+        no = "YD%s%04d" % (time.strftime("%Y%m%d"), len(RESERVES) + 1)
+        kept = {"billid": no, "billno": no, "status": 0}
         RESERVES.append(kept)
     kept.update(fields, billid=kept["billid"], reservetable=tables, reserveproduct=products, tableqty=len(tables),
                 tablenames=",".join(t["name"] or "" for t in tables))

@@ -62,8 +62,10 @@ namespace DravaTro.Tests.Start
         /// as UpdateResevreView's selection allows), Init's new booking (down payment pay way "CA") with a down payment, saved
         /// (ReserveSave, which books the down payment to the shift). Then ResevreManageViewModel.OpenTableCommand: the booked
         /// table opened (TableOpeFullOrderDishes), the down payment moved to the table as a deposit under the booking's pay way
-        /// (QueryPayway, SaveDepositInfo) and the booking seated (OpenTable).
-        /// Returns the table picked, the shift's down-payment row, the table's standing deposit, the booking's status.
+        /// (QueryPayway, SaveDepositInfo), the shift's down payment deleted by the booking's billno (DeleteFlow) and the booking
+        /// seated (OpenTable).
+        /// Returns the table picked, the shift's down-payment row, the table's standing deposit, the booking's status, the
+        /// down-payment rows left on the shift.
         /// </summary>
         public string[] BookAndSeat(decimal downpayment)
         {
@@ -81,8 +83,9 @@ namespace DravaTro.Tests.Start
             if (!saved.Success)
                 return new[] { table.tableid, "not saved: " + saved.Message };
             string billid = (string)saved.Data;
-            var flow = DbHelper.ExecuteList<t_money_detail_pc>("SELECT * FROM t_money_detail_pc WHERE billno = @billid", new { billid })
-                .Select(m => m.payid + " " + m.rramt.ToString("0.##") + " " + m.itype);
+            Func<string> flow = () => string.Join(",", DbHelper.ExecuteList<t_money_detail_pc>("SELECT * FROM t_money_detail_pc WHERE billno = @billid", new { billid })
+                .Select(m => m.payid + " " + m.rramt.ToString("0.##") + " " + m.itype));
+            string booked = flow();
 
             var detail = (ResevreModelDto)reserves.GetReserveInfo(billid).Data;
             var item = detail.reservetable.First();
@@ -92,7 +95,7 @@ namespace DravaTro.Tests.Start
             item.tmp.machno = CommBusiness.MachNo;
             var opened = host.TableOpeFullOrderDishes(item, null, EnumTableStatus.ToBePay, true);
             if (!opened.Success)
-                return new[] { table.tableid, string.Join(",", flow), "not opened: " + opened.Message };
+                return new[] { table.tableid, booked, "not opened: " + opened.Message };
             var way = new PayBusiness().QueryPayway(detail.payid);
             decimal dec;
             decimal.TryParse(detail.downpayment, out dec);
@@ -105,9 +108,11 @@ namespace DravaTro.Tests.Start
             dto.rramt = dec * way.rate;
             var added = deposits.Add(dto, false);
             var standing = added.Success ? (t_deposit_flowDto)deposits.GetDepositListBySaleID(item.tmp.saleid).Data : null;
+            if (added.Success)
+                new PCMoneyDetailBusiness().DeleteFlow(detail.billno);
             var seated = reserves.OpenTable(billid);
-            return new[] { table.tableid, string.Join(",", flow), standing == null ? "no deposit: " + added.Message : standing.payid + " " + standing.rramt.ToString("0.##"),
-                seated.Success + " " + ((ResevreModelDto)reserves.GetReserveInfo(billid).Data).status };
+            return new[] { table.tableid, booked, standing == null ? "no deposit: " + added.Message : standing.payid + " " + standing.rramt.ToString("0.##"),
+                seated.Success + " " + ((ResevreModelDto)reserves.GetReserveInfo(billid).Data).status, flow() };
         }
     }
 }

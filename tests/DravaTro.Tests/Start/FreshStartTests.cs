@@ -48,8 +48,9 @@ namespace DravaTro.Tests.Start
                 var probe = folder.Create<FreshStartProbe>();
                 probe.Seed(_headOffice.Url, "t_bi_payway", "t_table_area", "t_table_info", "t_table_type");
                 var r = probe.BookAndSeat(200m);
-                // the booking's table | the down payment on the shift (EnumPCMoneyType.Reserve) | the table's deposit | seated
-                Assert.Equal(new[] { "TB01", "CA 200 " + (int)ComBusinessLayer.BaseBusiness.EnumPCMoneyType.Reserve, "CA 200", "True 1" }, r);
+                // the booking's table | the down payment on the shift (EnumPCMoneyType.Reserve) | the table's deposit | seated |
+                // the shift's down payment gone once it stands as the deposit
+                Assert.Equal(new[] { "TB01", "CA 200 " + (int)ComBusinessLayer.BaseBusiness.EnumPCMoneyType.Reserve, "CA 200", "True 1", "" }, r);
             }
         }
     }

@@ -5,6 +5,7 @@ using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.WebApiBusiness;
 using Models.DBModels;
 using Models.DtoModels;
+using Models.DtoModels.OnlineOrder;
 using Models.DtoModels.ScanOrder;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -72,21 +73,28 @@ namespace DravaTro.Tests.Links
                 + new MemberBusinss().QueryVIP(issued.vipid).vipname;
         }
 
-        /// <summary>TakeoutOrderManageViewModel, scan tab: the store's phone orders listed (QueryScanOrder), then the reprint
-        /// of each (ScanOrderRePrintCommandFun; the orders are left as they stand, other tests confirm and refuse them):
-        /// the billnos reprinted.</summary>
-        public string[] ReprintScanOrders(string url)
+        /// <summary>TakeoutOrderManageViewModel, scan tab, on a register with a receipt printer and the store's downloaded
+        /// templates: the store's phone orders listed (QueryScanOrder, all meal types), the order billno picked and confirmed
+        /// (CheckCanTakeMasterTableState, ConfirmScanOrder), the list again and its reprint (ScanOrderRePrintCommandFun, whose
+        /// receipt prints only for an order saved here): "billno status saved", then what the reprint logged as not printed.</summary>
+        public string[] ConfirmAndPrintScanOrder(string url, string billno)
         {
-            Constants.SERVER_URL = url;
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_print_model", "t_print_detail");
+            DbHelper.DbContext.Execute("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag) values(@spid, @sid, @machno, 0, 'P1', 'front', 0, 3)",
+                new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), machno = CommBusiness.GetMachNo() });
             var scan = CommBusiness.scanCodeOrderBusiness;
-            var rows = ((ScanOrderDto)scan.GetAllScanOrderList("", DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, "").Data).ScanOrderList;
-            var printed = new List<string>();
-            foreach (var order in rows)
-            {
-                scan.ReprintPrintScanOrder(order);
-                printed.Add(order.billno);
-            }
-            return printed.ToArray();
+            Func<app_sale_masterDto> picked = () => ((ScanOrderDto)scan.GetAllScanOrderList("", DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, "").Data)
+                .ScanOrderList.Single(o => o.billno == billno);
+            var order = picked();
+            if (new SaleMasterTmpBusiness().GetSaleMasterTmpDtoByTableID(order.tableid)?.tablestatus == EnumTableStatus.Free)
+                return new[] { "table taken: " + order.tableid };
+            var confirmed = scan.ConfirmScanOrder(order);
+            if (!confirmed.Success)
+                return new[] { "not confirmed: " + confirmed.Message };
+            order = picked();
+            scan.ReprintPrintScanOrder(order);
+            return new[] { order.billno + " " + order.orderstatus + " " + new SaleMasterBusiness().IsExistRCOrder(order.billno) }
+                .Concat(Logged().Where(l => l.StartsWith("PrintTicket"))).ToArray();
         }
 
         /// <summary>The take-out screen after LogIn (the platform account handed out then): Syn from the platform (TakeOutURI),

@@ -40,9 +40,10 @@ namespace DravaTro.Tests.Links
         }
 
         [Fact]
-        public void Paid_scan_orders_are_reprinted_with_their_pay_lines()
+        public void A_confirmed_scan_order_is_saved_here_and_its_receipt_printed()
         {
-            Assert.NotEmpty(Run(p => p.ReprintScanOrders(_url)));
+            // the seeded packed order (meal type 1) that no other test confirms or refuses
+            Assert.Equal(new[] { "SP1005 2 True" }, Run(p => p.ConfirmAndPrintScanOrder(_url, "SP1005")));
         }
 
         [Fact]

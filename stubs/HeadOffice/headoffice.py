@@ -1531,7 +1531,8 @@ def platform_orders(p):
 
 
 def platform_status(p):
-    """GetTakeOutStatus.rs: the account's open flags per platform, under record."""
+    """GetTakeOutStatus.rs: the account's flag per platform, under record ("1" where that platform's service
+    stands closed, as the take-out screen reads it; "0" open)."""
     sent = json.loads(p.get("header") or "{}")
     account = platform_account(sent.get("sid"), sent.get("pwd"))
     if account is None:

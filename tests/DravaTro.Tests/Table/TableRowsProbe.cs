@@ -98,8 +98,10 @@ namespace DravaTro.Tests.Table
 
             var bill = Bill(table);
             var master = bill.tableMaster.tmp;
-            var lines = new ObservableCollection<t_sale_paywayDto>(pay.ToSalePaywayList(((List<t_sale_payway_fornowDto>)new HostTablePayTmpBusiness()
-                .GetSalePayFornowList(master.saleid, true).Data).Where(c => c.paystatus == 1).ToList()));
+            var lines = new ObservableCollection<t_sale_paywayDto>();
+            if (master.tablestatus == EnumTableStatus.PrePaid) // InitReckon reloads the temporary payments of a prepaid table only
+                lines = new ObservableCollection<t_sale_paywayDto>(pay.ToSalePaywayList(((List<t_sale_payway_fornowDto>)new HostTablePayTmpBusiness()
+                    .GetSalePayFornowList(master.saleid, true).Data).Where(c => c.paystatus == 1).ToList()));
             master.payment += lines.Sum(c => c.rramt);
             var due = master.Dueinamt;
             lines = pay.InsertSalePaywayDto(master.saleid, cash, due, 0, lines);

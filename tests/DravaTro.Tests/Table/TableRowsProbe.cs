@@ -18,14 +18,6 @@ namespace DravaTro.Tests.Table
         private readonly HostTableMasterTmpBusiness _host = new HostTableMasterTmpBusiness();
         private readonly SaleMasterTmpBusiness _saleTmp = new SaleMasterTmpBusiness();
 
-        /// <summary>Login's store: the store's ids that every bill and table row carries.</summary>
-        public void Store(int sid, int spid)
-        {
-            CommBusiness.systemParam.StoreInfo = new sys_store { id = sid, spid = spid };
-            CommBusiness.GetSID();
-            CommBusiness.GetSPID();
-        }
-
         /// <summary>The combine dialog's rows (GetCanUniTables) ticked as CheckIsUnion ticks them: the codes.</summary>
         private List<tableMasterTmpDto> Ticked(t_table_infoDto main)
         {
@@ -48,26 +40,74 @@ namespace DravaTro.Tests.Table
                 _saleTmp.GetSaleMasterTmpDtoByTableID(b.tableid)?.unitableid };
         }
 
-        /// <summary>ResevreManageViewModel.OpenTableCommand for one booked table with its dishes (a new saleid, the dishes
-        /// stamped, MasterCalc, TableOpeFullOrderDishes), then the table screen's refresh (GetTableInfoList): the open's
-        /// result, whether the table shows the bill, its status, bill number and date.</summary>
-        public string[] Seat(tableMasterTmpDto booked, List<t_sale_detail_tmpDto> dishes)
+        /// <summary>A first start on the shipped seed (online), the seed's table booked with a dish on the booking dialog
+        /// (UpdateResevreViewModel's ReserveSave), its details read as the reservation screen shows them (GetReserveInfo),
+        /// then OpenTableCommand's calls for each booked table in its order (the free check, a new saleid, the dishes stamped
+        /// and their product's flags, MasterCalc, the cloud print task and print log, TableOpeFullOrderDishes, the deposit's
+        /// pay way, the sold-out check, the union of the tables, the reservation seated), then the table screen's refresh
+        /// (GetTableInfoList): the open's result, whether the table shows the bill, its status, bill number and date, the seat.</summary>
+        public string[] SeatBooking(string url, string code)
         {
-            booked.tmp.personnum = 4;
-            booked.tmp.saleid = CommBusiness.GetVarcharPrimaryID();
-            booked.tmp.tablecode = booked.code;
-            booked.tmp.machno = CommBusiness.MachNo;
-            foreach (var sale in dishes)
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_table_area", "t_table_info", "t_bi_type", "t_bi_product", "t_bi_payway");
+            var reserves = new ComBusinessLayer.WebApiBusiness.ApiResevreBusiness();
+            var table = ((MasterTableListDto)_host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.code == code);
+            var arrival = DateTime.Today.AddDays(200 + new Random().Next(300)).AddHours(19);
+            // the booking's dish as its ordering screen adds it (ResevrePosManageViewModel.ProductCommand: ReloadPrice, DetailCalc)
+            var dish = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct("P0001"));
+            new SaleDetailTmpBusiness().ReloadPrice(dish, null, dish.rramt, false);
+            new SaleDetailTmpBusiness().DetailCalc(dish);
+            var saved = reserves.ReserveSave(new ResevreModelDto { name = "Seated Wu", mobile = "13800000077", person = "3", downpayment = "0", arrivalmin = "60",
+                sex = "1", rtype = "0", arrivaltime = arrival, remindtime = arrival.AddHours(-1), tablelist = new List<tableMasterTmpDto> { table },
+                productlist = new List<t_sale_detail_tmpDto> { dish } });
+            if (!saved.Success)
+                return new[] { "booking: " + saved.Message };
+            var booking = (ResevreModelDto)reserves.GetReserveInfo((string)saved.Data).Data;
+
+            BusinessResult r = null;
+            foreach (var item in booking.reservetable)
             {
-                sale.saleid = booked.tmp.saleid;
-                sale.billno = CommBusiness.GetCurrentBillNo();
-                sale.onlyid = CommBusiness.GetPrimaryID();
+                if (_saleTmp.GetSaleMasterTmpDtoByTableID(item.tableid) is t_sale_master_tmpDto busy && busy.tablestatus != EnumTableStatus.Free)
+                    return new[] { "busy " + item.tableid };
+                item.tmp.personnum = int.Parse(booking.person);
+                item.tmp.saleid = CommBusiness.GetVarcharPrimaryID();
+                item.tmp.tablecode = item.code;
+                item.tmp.machno = CommBusiness.MachNo;
+                foreach (var sale in booking.reserveproduct)
+                {
+                    sale.saleid = item.tmp.saleid;
+                    sale.billno = CommBusiness.GetCurrentBillNo();
+                    sale.onlyid = CommBusiness.GetPrimaryID();
+                    var product = new SaleDetailTmpBusiness().GetDetailProductInfo(sale);
+                    if (product != null)
+                    {
+                        sale.printflag = product.printflag;
+                        sale.labelflag = product.labelflag;
+                    }
+                }
+                var list = booking.reserveproduct.ToList();
+                _saleTmp.MasterCalc(item, list, false);
+                new ComBusinessLayer.WebApiBusiness.ApiPrintBusiness().SendCloudPrintTask(item.tmp, list);
+                item.tmp.lastbilltype = 1;
+                new PrintService().SavePrintLog(item, list, true);
+                r = _host.TableOpeFullOrderDishes(item, booking.reserveproduct?.ToList(), EnumTableStatus.ToBePay, true);
+                if (!r.Success)
+                    break;
+                new PayBusiness().QueryPayway(booking.payid);
+                // the sold-out check (PosManageHelper.CheckProductWarn): the store's limits, then the dishes against them
+                var limits = new ProductWarnBusiness().GetProductWarnALL(true);
+                if (!limits.Success)
+                    return new[] { "sold-out limits: " + limits.Message };
+                if (limits.Data is ObservableCollection<t_sale_detail_tmpDto> warned && warned.Count > 0
+                    && !new ProductWarnBusiness().CheckProductWarn(booking.reserveproduct.Where(c => c.id == 0).ToList(), warned).Success)
+                    return new[] { "sold out" };
             }
-            _saleTmp.MasterCalc(booked, dishes, false);
-            var r = _host.TableOpeFullOrderDishes(booked, dishes, EnumTableStatus.ToBePay, true);
-            var shown = ((MasterTableListDto)_host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.tableid == booked.tableid);
-            return new[] { r.Success + " " + r.Message, (shown.tmp.saleid == booked.tmp.saleid).ToString(), ((int)shown.tmp.tablestatus).ToString(),
-                string.IsNullOrEmpty(shown.tmp.billno) ? "no number" : "numbered", (shown.tmp.billdate.Date == DateTime.Today).ToString() };
+            var first = booking.reservetable.First();
+            _host.TableUnion(first.tableid, booking.reservetable.Where(i => i.tableid != first.tableid).ToList(), new List<tableMasterTmpDto>());
+            var seated = reserves.OpenTable(booking.billid);
+            var shown = ((MasterTableListDto)_host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.tableid == table.tableid);
+            return new[] { r.Success + " " + r.Message, (shown.tmp.saleid == first.tmp.saleid).ToString(), ((int)shown.tmp.tablestatus).ToString(),
+                string.IsNullOrEmpty(shown.tmp.billno) ? "no number" : "numbered", (shown.tmp.billdate.Date == DateTime.Today).ToString(),
+                shown.tmp.amt.ToString("0.##"), seated.Success + " " + seated.Message };
         }
 
         /// <summary>pay(): the bill loaded (GetDetailList) and totalled (MasterCalc) as it goes to the pay dialog.</summary>

@@ -37,12 +37,8 @@ namespace DravaTro.Tests.Table
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var probe = folder.Create<TableRowsProbe>();
-                probe.Store(3, 2);
-                probe.Area("r", "R1");
-                var booked = new tableMasterTmpDto { tableid = "tR1", code = "R1", name = "TR1" };
-                var r = probe.Seat(booked, new List<t_sale_detail_tmpDto> { probe.NewDish("p1") });
-                Assert.Equal(new[] { "True ", "True", "2", "numbered", "True" }, r); // 2: EnumTableStatus.ToBePay
+                var r = folder.Create<TableRowsProbe>().SeatBooking(_headOffice.Url, "02");
+                Assert.Equal(new[] { "True ", "True", "2", "numbered", "True", "18", "True " }, r); // 2: EnumTableStatus.ToBePay; P0001 at 18
             }
         }
 

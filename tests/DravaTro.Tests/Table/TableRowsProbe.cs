@@ -119,23 +119,32 @@ namespace DravaTro.Tests.Table
             return bill;
         }
 
-        /// <summary>A table ordered p1 is paid temporarily (pay(2): the pay dialog's SavePayawyFornow, TableToBePrePaid),
-        /// then p2 is ordered (SaveProduct) and the table paid (pay(1): the whole bill; the dialog's InitReckon counts
-        /// the temporary payments as paid; the rest in cash: SavePayInfo, clearDesk): the bill's amount and due, the
-        /// sale's payments, the save and whether a bill still stands on the table.</summary>
-        public string[] PayAfterTempPay(string tableid, string code)
+        /// <summary>A first start on the shipped seed (tables, dishes, pay ways; online): the table of the code opened and
+        /// ordered P0001, paid temporarily (pay(2): the pay dialog's SavePayawyFornow, TableToBePrePaid), then P0002 is
+        /// ordered (SaveProduct) and the table paid (pay(1): no sale saved yet, the whole bill; the dialog's InitReckon counts
+        /// the temporary payments of the prepaid table as paid; the rest in cash: SavePayInfo, clearDesk): the bill's amount
+        /// and due, the sale's payments, the save and whether a bill still stands on the table.</summary>
+        public string[] PayAfterTempPay(string url, string code)
         {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_table_area", "t_table_info", "t_bi_type", "t_bi_product", "t_bi_payway");
             CommBusiness.tableParam.TableStopPay = "1";
             var pay = new PayBusiness();
-            var cash = new t_bi_paywayDto { payid = "01", name = "cash", rate = 1, changeflag = 1 };
-            var table = Opened(tableid, code);
-            _host.SaveProduct(table, new List<t_sale_detail_tmpDto> { Dish("p1") }, false, false);
+            var cash = pay.QueryPaywayList().Single(w => w.payid == Constants.PAY_CASH);
+            var table = ((MasterTableListDto)_host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.code == code);
+            string tableid = table.tableid;
+            table.person = 2;
+            _host.TableOpeFull(table, false);
+            table.tmp = _saleTmp.GetSaleMasterTmpDtoByTableID(tableid);
+            _host.SaveProduct(table, new List<t_sale_detail_tmpDto> { Dish("P0001") }, false, false);
             var temp = Bill(table);
             var tempPaid = pay.SavePayawyFornow(temp.tableMaster.tmp, CommBusiness.GetVarcharPrimaryID(), temp.detailList,
                 pay.InsertSalePaywayDto(temp.tableMaster.tmp.saleid, cash, temp.tableMaster.tmp.amt, 0, new ObservableCollection<t_sale_paywayDto>()));
             _host.TableToBePrePaid(table);
-            _host.SaveProduct(table, new List<t_sale_detail_tmpDto> { Dish("p2") }, false, false);
+            table.tmp = _saleTmp.GetSaleMasterTmpDtoByTableID(tableid);
+            _host.SaveProduct(table, new List<t_sale_detail_tmpDto> { Dish("P0002") }, false, false);
 
+            if (new SaleMasterBusiness().QuerySaleMaster(table.tmp.saleid) != null)
+                return new[] { "a sale already stands: the table is cleared unpaid" };
             var bill = Bill(table);
             var master = bill.tableMaster.tmp;
             var lines = new ObservableCollection<t_sale_paywayDto>();
@@ -145,6 +154,8 @@ namespace DravaTro.Tests.Table
             master.payment += lines.Sum(c => c.rramt);
             var due = master.Dueinamt;
             lines = pay.InsertSalePaywayDto(master.saleid, cash, due, 0, lines);
+            pay.PayCalculation(master, cash, due);
+            master.payment = lines.Where(c => c.payid != Constants.PAY_REMOVE).Sum(c => c.payamt);
             var saved = pay.SavePayInfo(master, new ObservableCollection<t_sale_detail_tmpDto>(bill.detailList), lines);
             _host.TableClear(bill.tableMaster, true);
             return new[] { tempPaid.Success + " " + tempPaid.Message, master.amt.ToString("0.##"), due.ToString("0.##"),
@@ -152,10 +163,12 @@ namespace DravaTro.Tests.Table
                 (_saleTmp.GetSaleMasterTmpDtoByTableID(tableid) != null).ToString() };
         }
 
+        /// <summary>A dish as the table's ordering screen adds it (ProductCommand: NewSaleDetailTmpDto, ReloadPrice, DetailCalc).</summary>
         private t_sale_detail_tmpDto Dish(string productid)
         {
-            var dish = NewDish(productid);
-            dish.rramt = 10;
+            var dish = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            new SaleDetailTmpBusiness().ReloadPrice(dish, null, dish.rramt, false);
+            new SaleDetailTmpBusiness().DetailCalc(dish);
             return dish;
         }
     }

@@ -2,6 +2,7 @@ using DravaTro.Tests.SeviceLayer;
 using DravaTro.Tests.WebApi;
 using Models.DtoModels;
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace DravaTro.Tests.Table
@@ -47,10 +48,9 @@ namespace DravaTro.Tests.Table
         {
             using (var folder = new ProgramFolderCopy())
             {
-                var probe = folder.Create<TableRowsProbe>();
-                var r = probe.PayAfterTempPay("tP1", "P1");
+                var r = folder.Create<TableRowsProbe>().PayAfterTempPay(_headOffice.Url, "03");
                 Assert.StartsWith("True", r[0]);
-                Assert.Equal(new[] { "20", "10", "20", "True", "False" }, new[] { r[1], r[2], r[3], r[4], r[5] });
+                Assert.Equal(new[] { "40", "22", "40", "True", "False" }, r.Skip(1)); // P0001 18 paid first, P0002 22
             }
         }
     }

@@ -9,9 +9,11 @@ using ComBusinessLayer.WebApiBusiness;
 using DravaTro.ViewModelHelper;
 using Models.DBModels;
 using Models.DtoModels;
+using Models.DtoModels.WabApi;
 using SeviceLayer.DbService;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace DravaTro.Tests.Pay
@@ -134,6 +136,65 @@ namespace DravaTro.Tests.Pay
             var lines = productids.Select((p, i) => new t_sale_detail_tmpDto { productid = p, qty = qtys[i] }).ToList();
             var result = MustHelper.PayCheckMust(counter ? 1 : 0, table, lines, counter ? 0 : 1);
             return (result.Success + " " + result.Message).Trim();
+        }
+
+        /// <summary>
+        /// The table screen on the seed's tables (downloaded as the loading window does): the table of the code opened for
+        /// the guests and ordered one of the dish (upSaleMasterTmp with the bill's lines), then the pay button as pay(1) runs it on the table the
+        /// refresh lists (its area from the seed): the must check (PayCheckMust on the bill's lines), and once it fails
+        /// another of the dish ordered and the check run again; then no sale saved yet, the bill loaded and totalled, the table
+        /// locked, the pay dialog's cash with change (InsertSalePaywayDto, PayCalculation, payment, SavePayInfo) and clearDesk.
+        /// "check|check again|amt change saved|bill left on the table".
+        /// </summary>
+        public string TablePay(string code, int guests, string productid, decimal cash)
+        {
+            CommBusiness.systemParam.IsOnline = true;
+            var login = new DravaTro.Tests.Start.LoginProbe();
+            login.Download("t_table_area");
+            login.Download("t_table_info");
+            CommBusiness.systemParam.IsOnline = false;
+            CommBusiness.MachGetMallOrder = "1"; // the store's host machine
+            var host = new ComBusinessLayer.HostBusiness.HostTableMasterTmpBusiness();
+            var saleTmp = new SaleMasterTmpBusiness();
+            Func<tableMasterTmpDto> listed = () => ((MasterTableListDto)host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.code == code);
+            var table = listed();
+            table.person = guests;
+            host.TableOpeFull(table, false);
+            table.tmp = saleTmp.GetSaleMasterTmpDtoByTableID(table.tableid);
+            var checks = new List<string>();
+            for (int i = 0; i < 2; i++)
+            {
+                var line = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+                line.saleid = table.tmp.saleid;
+                new SaleDetailTmpBusiness().ReloadPrice(line, null, table.tmp.amt + line.rramt, false);
+                new SaleDetailTmpBusiness().DetailCalc(line);
+                // the order button saves the bill's lines with the new one (upSaleMasterTmp replaces them all)
+                var ordered = new SaleDetailTmpBusiness().QuerySaleDetailList(table.tmp.saleid);
+                ordered.Add(line);
+                host.upSaleMasterTmp(table, ordered, false);
+                var current = listed();
+                var check = MustHelper.PayCheckMust(0, current, new SaleDetailTmpBusiness().QuerySaleDetailList(current.tmp.saleid), 1);
+                checks.Add((check.Success + " " + check.Message).Trim());
+                if (check.Success)
+                    break;
+            }
+            var payTable = listed();
+            if (new SaleMasterBusiness().QuerySaleMaster(payTable.tmp.saleid) != null)
+                return string.Join("|", checks) + "|a sale already stands";
+            var bill = (UpSaleMasterTmpParmDto)new ComBusinessLayer.HostBusiness.HostTableDetailTmpBusiness().GetDetailList(payTable, true).Data;
+            saleTmp.MasterCalc(payTable, bill.detailList);
+            var master = payTable.tmp;
+            master.billno = CommBusiness.GetCurrentBillNo();
+            host.TableLock(payTable, 1);
+            var pay = new PayBusiness();
+            var way = pay.QueryPaywayList().Single(w => w.payid == Constants.PAY_CASH);
+            var lines = pay.InsertSalePaywayDto(master.saleid, way, cash, cash - master.Dueinamt, new ObservableCollection<t_sale_paywayDto>());
+            pay.PayCalculation(master, way, cash);
+            master.payment = lines.Where(c => c.payid != Constants.PAY_REMOVE).Sum(c => c.payamt);
+            bool saved = pay.SavePayInfo(master, new ObservableCollection<t_sale_detail_tmpDto>(bill.detailList), lines);
+            host.TableClear(payTable, true);
+            return string.Join("|", checks) + "|" + master.amt.ToString("0.##") + " " + master.changeamt.ToString("0.##") + " " + saved
+                + "|" + (saleTmp.GetSaleMasterTmpDtoByTableID(payTable.tableid) != null);
         }
 
         /// <summary>The sold-out screen's dish list (SellOutManageViewModel.BindProductInfo, no category, page 1 of 10), with

@@ -54,8 +54,8 @@ namespace DravaTro.Tests.Pay
         }
 
         // A downloaded rule of area A01 wants one P1 per guest: the table screen's pay check names it while the
-        // table's two guests have one P1 (or the bill has none), and lets the bill through with two; the table's
-        // bill is then ordered and paid in cash with change.
+        // bill has none, and lets the bill through with two (or another area's table); the seed's
+        // table of that area is then refused its pay with one tea for two and paid in cash with change with two.
         [Fact]
         public void A_must_rule_per_guest_refuses_the_table_pay_without_its_dish_and_lets_it_through_with_it()
         {
@@ -67,10 +67,10 @@ namespace DravaTro.Tests.Pay
                 probe.DownloadRule("M1", "Tea for each guest", "A01", "P0003");
 
                 Assert.Equal("False Tea for each guest", probe.PayCheck(false, "A01", 2, new[] { "P0001" }, new[] { 1m }));
-                Assert.Equal("False Tea for each guest", probe.PayCheck(false, "A01", 2, new[] { "P0003" }, new[] { 1m }));
                 Assert.Equal("True", probe.PayCheck(false, "A01", 2, new[] { "P0003", "P0001" }, new[] { 2m, 1m }));
                 Assert.Equal("True", probe.PayCheck(false, "A02", 2, new[] { "P0001" }, new[] { 1m }));
-                Assert.Equal(new[] { "True ", "1", "6", "14", "True", "Cash 6 14" }, pos.OrderAndPay("P0003", 20m));
+                // the seed's table 01 (area A01) for two: one tea is refused, the second lets the pay through (2 x 6, 8 back)
+                Assert.Equal("False Tea for each guest|True|12 8 True|False", probe.TablePay("01", 2, "P0003", 20m));
             }
         }
 

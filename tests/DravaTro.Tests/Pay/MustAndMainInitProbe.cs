@@ -153,7 +153,7 @@ namespace DravaTro.Tests.Pay
             login.Download("t_table_area");
             login.Download("t_table_info");
             CommBusiness.systemParam.IsOnline = false;
-            CommBusiness.MachGetMallOrder = "1"; // the store's host machine
+            CommBusiness.MachGetMallOrder = "1"; // the store's host machine (the seed's login hands out "0")
             var host = new ComBusinessLayer.HostBusiness.HostTableMasterTmpBusiness();
             var saleTmp = new SaleMasterTmpBusiness();
             Func<tableMasterTmpDto> listed = () => ((MasterTableListDto)host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.code == code);

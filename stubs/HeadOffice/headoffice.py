@@ -721,16 +721,20 @@ def member_card_status(p):
 
 
 def member_pay(p):
-    """MemberPay: the amount comes off the member's balance (a negative amount gives it back);
-    a balance too small is refused."""
+    """MemberPay: the amount comes off the member's balance (a negative amount gives it back), its capital
+    part (salecapitalmoney sent; none: all capital) off the capital, the rest off the gift; a balance too
+    small is refused. The parts come back as salecapitalmoney/salegivemoney, as the pay screen reads them."""
     v = member_of(p)
     if v is None:
         return fail(DATA["texts"]["no_member"])
     amt = float(p.get("amt") or 0)
     if amt > float(v.get("nowmoney") or 0):
         return fail(DATA["texts"]["money_short"])
+    capital = float(p["salecapitalmoney"]) if p.get("salecapitalmoney") else amt
     v["nowmoney"] = float(v.get("nowmoney") or 0) - amt
-    return ok(data=dict(v))
+    v["capitalmoney"] = float(v.get("capitalmoney") or 0) - capital
+    v["givemoney"] = float(v.get("givemoney") or 0) - (amt - capital)
+    return ok(data=dict(v, salecapitalmoney=capital, salegivemoney=amt - capital))
 
 
 ROUTES.update({

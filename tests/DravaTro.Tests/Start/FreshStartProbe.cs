@@ -46,15 +46,25 @@ namespace DravaTro.Tests.Start
 
         /// <summary>The pay screen's member pay (PayManageViewModel's member button): the member found, the card's status as
         /// MemberManageHelper.CheckMemberOkStatus reads it, the machine's member-pay switch from the login (GetMachVipMoney),
-        /// the member pay way (QueryPayway of PAY_VIP), then MemberPay of the amount: "cardstatus|switch|payway|paid|balance".</summary>
+        /// the member pay way (QueryPayway of PAY_VIP), MemberPayCall's sale limit and capital split (CheckMemberSaleLimit,
+        /// CheckCapitalMoneyEnough), then MemberPrepaidPay's MemberPay of the amount with its capital part:
+        /// "cardstatus|switch|payway|paid|balance|capital+gift taken".</summary>
         public string MemberPays(string vipid, decimal amt)
         {
             var members = new ApiMemberBusiness();
             var vip = members.GetMemberInfo(vipid);
             var way = new PayBusiness().QueryPayway(Constants.PAY_VIP);
-            var paid = members.MemberPay("S" + Guid.NewGuid().ToString("N"), vip.vipid, vip.vipno, way.payid, way.name, amt);
+            var limit = new MemberBusinss().CheckMemberSaleLimit(vip, amt, amt);
+            // CheckCapitalMoneyEnough's shares (MemberManageHelper does not load under Mono): by the balances' ratio with
+            // salerateflag 1, else by the member's rates; with both shares 0 it refuses the pay
+            decimal capital = vip.salerateflag == 1 ? Math.Round(amt * vip.equalcapitalrate / 100, 2) : vip.capitalrate > 0 && vip.capitalrate <= 100 ? Math.Round(amt * vip.capitalrate / 100, 2) : 0;
+            decimal gift = vip.salerateflag == 1 ? Math.Round(amt * vip.equalgiverate / 100, 2) : vip.giverate > 0 && vip.giverate <= 100 ? Math.Round(amt * vip.giverate / 100, 2) : 0;
+            if (!limit.Success || capital == 0 && gift == 0)
+                return "refused: " + limit.Message;
+            var paid = members.MemberPay("S" + Guid.NewGuid().ToString("N"), vip.vipid, vip.vipno, way.payid, way.name, amt, "", capital);
+            var after = members.GetMemberInfo(vipid);
             return string.Join("|", vip.cardstatus, ParameterManager.GetMachVipMoney(), way.payid, paid.Success + " " + paid.Message,
-                (vip.nowmoney - members.GetMemberInfo(vipid).nowmoney).ToString("0.##"));
+                (vip.nowmoney - after.nowmoney).ToString("0.##"), (vip.capitalmoney - after.capitalmoney).ToString("0.##") + "+" + (vip.givemoney - after.givemoney).ToString("0.##"));
         }
 
         /// <summary>

@@ -235,12 +235,18 @@ def member_match(v, p):
     return True
 
 
+def member_view(v):
+    """A member as the office answers it, with its type's pay rates (how card pay splits capital and gift)."""
+    t = next((t for t in DATA["tables"]["t_vip_type"] if t.get("typeid") == v.get("typeid") and t.get("sid") == v.get("sid")), {})
+    return dict(v, **{k: t[k] for k in ("salerateflag", "capitalrate", "giverate", "usegivemoneyflag") if k in t})
+
+
 def member_list(p):
-    return ok(data={"vipList": [v for v in DATA["members"] if member_match(v, p)]})
+    return ok(data={"vipList": [member_view(v) for v in DATA["members"] if member_match(v, p)]})
 
 
 def member_info(p):
-    return ok(data={"vipList": [v for v in DATA["members"] if v.get("vipid") == p.get("vipid")]})
+    return ok(data={"vipList": [member_view(v) for v in DATA["members"] if v.get("vipid") == p.get("vipid")]})
 
 
 def member_change_money(p):

@@ -48,7 +48,7 @@ namespace DravaTro.Tests.Start
         /// MemberManageHelper.CheckMemberOkStatus reads it, the machine's member-pay switch from the login (GetMachVipMoney),
         /// the member pay way (QueryPayway of PAY_VIP), MemberPayCall's sale limit and capital split (CheckMemberSaleLimit,
         /// CheckCapitalMoneyEnough), then MemberPrepaidPay's MemberPay of the amount with its capital part:
-        /// "cardstatus|switch|payway|paid|balance|capital+gift taken".</summary>
+        /// "cardstatus|switch|payway|paid|balance|the capital part off the capital, the rest off the gift".</summary>
         public string MemberPays(string vipid, decimal amt)
         {
             var members = new ApiMemberBusiness();
@@ -64,7 +64,7 @@ namespace DravaTro.Tests.Start
             var paid = members.MemberPay("S" + Guid.NewGuid().ToString("N"), vip.vipid, vip.vipno, way.payid, way.name, amt, "", capital);
             var after = members.GetMemberInfo(vipid);
             return string.Join("|", vip.cardstatus, ParameterManager.GetMachVipMoney(), way.payid, paid.Success + " " + paid.Message,
-                (vip.nowmoney - after.nowmoney).ToString("0.##"), (vip.capitalmoney - after.capitalmoney).ToString("0.##") + "+" + (vip.givemoney - after.givemoney).ToString("0.##"));
+                (vip.nowmoney - after.nowmoney).ToString("0.##"), Math.Round(vip.capitalmoney - after.capitalmoney, 2) == capital && Math.Round(vip.givemoney - after.givemoney, 2) == amt - capital);
         }
 
         /// <summary>

@@ -36,8 +36,8 @@ namespace DravaTro.Tests.Start
                 var probe = folder.Create<FreshStartProbe>();
                 probe.Seed(_headOffice.Url, "t_bi_payway");
                 // the card valid, member pay switched on for the machine, the member pay way, its split allowed (the member pays
-                // capital and gift by its balances), paid, 25 off the balance, all of it capital
-                Assert.Equal("1|1|VIP|True |25|25+0", probe.MemberPays("V000001", 25m));
+                // capital and gift by its type's rate), paid, 25 off the balance, its capital part off the capital, the rest off the gift
+                Assert.Equal("1|1|VIP|True |25|True", probe.MemberPays("V000001", 25m));
             }
         }
 

@@ -487,6 +487,7 @@ namespace DravaTro.ViewModel
 
             if (BWLoading.CancellationPending) return;
             AddProcess("开始下载明细套餐设置");
+            List<t_bi_comb> listComb = GetTableData<t_bi_comb>("t_bi_comb", true);
             List<t_bi_comb_set> listDetailSet = GetTableData<t_bi_comb_set>("t_bi_comb_set", true);
 
             if (BWLoading.CancellationPending) return;

@@ -188,23 +188,23 @@ namespace DravaTro.Tests.Links
             return new[] { info == null ? "none" : info.vcode.ToString() }.Concat(Logged().Where(l => l.StartsWith("CheckVersion"))).ToArray();
         }
 
-        /// <summary>A set meal with items I1 (1, the default), I2 (2) and I3 (3): PosCombSelectViewModel shows its groups, I2 and
-        /// I3 are ticked, OK hands back the ticked items, and AddCombDetail adds each as a line (NewSaleDetailTmpDto, qty
-        /// from inputqty): "item:qty,...".</summary>
-        public string PickSetMeal()
+        /// <summary>The seed's set meal as the store downloads it (the dish, its groups t_bi_comb and their items t_bi_comb_set):
+        /// ProductCommand opens the dialog for a set meal picked on the dialog (combflag 1, combtype 0), PosCombSelectViewModel
+        /// shows its groups, every item but the first is ticked, OK hands back the ticked items, and AddCombDetail adds each as
+        /// a line (NewSaleDetailTmpDto, qty from inputqty): "groups|item:qty,...".</summary>
+        public string PickSetMeal(string url, string productid)
         {
-            var sp = new[] { new System.Data.SQLite.SQLiteParameter("@spid", CommBusiness.GetSPID()), new System.Data.SQLite.SQLiteParameter("@sid", CommBusiness.GetSID()) };
-            DbHelper.ExecuteSql("insert into t_bi_comb (spid, sid, groupid, groupname, productid, status) values (@spid, @sid, 'G1', 'G1', 'C1', 1)", sp);
-            DbHelper.ExecuteSql(@"insert into t_bi_comb_set (spid, sid, combid, productid, qty, defflag, groupid, status) values
-                (@spid, @sid, 'C1', 'I1', 1, 1, 'G1', 1), (@spid, @sid, 'C1', 'I2', 2, 0, 'G1', 1), (@spid, @sid, 'C1', 'I3', 3, 0, 'G1', 1)", sp);
-            DbHelper.ExecuteSql(@"insert into t_bi_product (spid, productid, name, sellprice, status, stopflag, pcshowflag, saleflag, dishesflag) values
-                (@spid, 'C1', 'lunch set', 30, 1, 0, 1, 1, 1), (@spid, 'I1', 'rice', 5, 1, 0, 1, 1, 1), (@spid, 'I2', 'soup', 6, 1, 0, 1, 1, 1), (@spid, 'I3', 'tea', 3, 1, 0, 1, 1, 1)", sp);
-            var groups = new ProductBusiness().QueryProductCombGroupWithDtailList("C1");
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_product", "t_bi_comb", "t_bi_comb_set");
+            var dish = new ProductBusiness().QueryProduct(productid);
+            if (dish.combflag != 1 || dish.combtype != 0)
+                return "no dialog: " + dish.combflag + "/" + dish.combtype;
+            var groups = new ProductBusiness().QueryProductCombGroupWithDtailList(productid);
+            var first = groups.SelectMany(g => g.CombDetailList).First();
             foreach (var item in groups.SelectMany(g => g.CombDetailList))
-                item.IsSelected = item.productid != "I1";
+                item.IsSelected = item != first;
             var ticked = groups.SelectMany(g => g.CombDetailList).Where(c => c.IsSelected).ToList();
             ticked.ForEach(c => c.inputqty = c.qty);
-            return string.Join(",", ticked.Select(c =>
+            return string.Join(",", groups.Select(g => g.groupname)) + "|" + string.Join(",", ticked.Select(c =>
             {
                 var line = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(c);
                 line.qty = c.inputqty;

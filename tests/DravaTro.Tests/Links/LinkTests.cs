@@ -83,7 +83,8 @@ namespace DravaTro.Tests.Links
         [Fact]
         public void A_set_meal_picked_on_the_dialog_adds_its_items_at_their_quantities()
         {
-            Assert.Equal("I2:2,I3:3", Run(p => p.PickSetMeal()));
+            // the seed's lunch set: noodle soup (1) and two teas ticked besides the fried rice
+            Assert.Equal("Main,Drink|P0002:1,P0003:2", Run(p => p.PickSetMeal(_url, "P0004")));
         }
     }
 }

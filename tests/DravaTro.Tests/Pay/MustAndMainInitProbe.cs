@@ -69,7 +69,12 @@ namespace DravaTro.Tests.Pay
                 {
                     UpdateProgram.Exit();
                 }
-                // (the take-out and scan-order start runs on the store's mall-order machine only: flag "1")
+                step = "take-out and scan orders";
+                // the store's host machine (mall-order flag "1", as the login hands it out) takes the platforms' orders
+                if (CommBusiness.GetMachGetMallOrderFlag() != "1")
+                    return "an extension: " + CommBusiness.GetMachGetMallOrderFlag();
+                CommBusiness.takeOutOrderBusiness.Init();
+                CommBusiness.scanCodeOrderBusiness.Init();
                 step = "scale";
                 new DigitalScaleBusiness(CommBusiness.digitalScaleParam);
                 step = "printers";
@@ -153,7 +158,6 @@ namespace DravaTro.Tests.Pay
             login.Download("t_table_area");
             login.Download("t_table_info");
             CommBusiness.systemParam.IsOnline = false;
-            CommBusiness.MachGetMallOrder = "1"; // the store's host machine (the seed's login hands out "0")
             var host = new ComBusinessLayer.HostBusiness.HostTableMasterTmpBusiness();
             var saleTmp = new SaleMasterTmpBusiness();
             Func<tableMasterTmpDto> listed = () => ((MasterTableListDto)host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList.First(t => t.code == code);

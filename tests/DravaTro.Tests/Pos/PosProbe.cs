@@ -263,7 +263,6 @@ namespace DravaTro.Tests.Pos
         /// dishes the bill then holds, then the pay (Settle) of the ordered bill.</summary>
         public string[] OrderAndPay(string productid, decimal cash)
         {
-            CommBusiness.MachGetMallOrder = "1";
             var host = new ComBusinessLayer.HostBusiness.HostTableMasterTmpBusiness();
             var table = new tableMasterTmpDto { tableid = "T1", code = "1", name = "T1", person = 2, tmp = new t_sale_master_tmpDto() };
             host.TableOpeFull(table, false);

@@ -79,7 +79,6 @@ namespace DravaTro.Tests.Start
         /// </summary>
         public string[] BookAndSeat(decimal downpayment)
         {
-            CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
             var host = new HostTableMasterTmpBusiness();
             var tables = ((MasterTableListDto)host.GetTableInfoList("", "", 35, 1, "99", 1).Data).tableMasterTmpList;
             var table = tables.First(t => t.reservationflag == 1);

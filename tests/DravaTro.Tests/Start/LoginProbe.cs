@@ -54,6 +54,7 @@ namespace DravaTro.Tests.Start
                 new t_bi_parameter(0, 0, Constants.LAST_LOGIN_PARENT_STORE_ID, store.spid.ToString(), ""),
                 new t_bi_parameter(0, 0, Constants.RabbitMQServerIP, json["rabbitmqip"]["localhost"]?.ToString(), ""),
                 new t_bi_parameter(sid, spid, Constants.MACH_NO, CommBusiness.MachNo, ""),
+                new t_bi_parameter(sid, spid, Constants.MACH_GET_MALL_ORDER, data["systemParam"]["M_MACH_GET_MALL_ORDER"]?.ToString(), ""),
                 new t_bi_parameter(sid, spid, Constants.MACH_VIP_Money, data["systemParam"]["M_MACH_VIP_Money"]?.ToString(), "M_SYS_BMIX"),
                 new t_bi_parameter(sid, spid, Constants.MACH_VIP_Charge, data["systemParam"]["M_MACH_VIP_Charge"]?.ToString(), "M_SYS_BMIX"),
             });

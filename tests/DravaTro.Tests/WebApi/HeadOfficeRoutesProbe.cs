@@ -34,7 +34,6 @@ namespace DravaTro.Tests.WebApi
         /// first bill's status, store and amount as stored after it, the union group's bills and the two bills opened.</summary>
         public string[] UnionAfterOrder()
         {
-            CommBusiness.MachGetMallOrder = "1";
             CommBusiness.GetSID();
             CommBusiness.GetSPID();
             var host = new HostTableMasterTmpBusiness();

@@ -61,6 +61,7 @@ namespace DravaTro.Tests.Links
         public string IssueMember(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var vip = new t_vip_infoDto { vipno = "N" + Guid.NewGuid().ToString("N").Substring(0, 8), vipname = "Issued Member", typeid = "V1", mobile = "13900000019" };
             var result = new ApiMemberBusiness().MemberAdd(vip, null, new sys_user { userid = "", name = "" }, new MemberBusinss().GetMemberBillNo(), 0m);
             if (!result.Success)
@@ -77,6 +78,7 @@ namespace DravaTro.Tests.Links
         public string[] ReprintScanOrders(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var scan = CommBusiness.scanCodeOrderBusiness;
             var rows = ((ScanOrderDto)scan.GetAllScanOrderList("", DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, "").Data).ScanOrderList;
             var printed = new List<string>();
@@ -106,6 +108,7 @@ namespace DravaTro.Tests.Links
         public string LogIn(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             JObject json = (JObject)JsonConvert.DeserializeObject(new LoginBusiness().LoginSystem("demo", "0001", "1234", ""));
             if (!ClientSynBusiness.isSuccess(json))
                 return "refused: " + json["message"];
@@ -149,6 +152,7 @@ namespace DravaTro.Tests.Links
         public string PayAndCall(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             CommBusiness.voiceCallParamDto.PickupCallSwitch = "1";
             CommBusiness.voiceCallParamDto.SupportOrderTypes = "1";
             string saleid = "S" + Guid.NewGuid().ToString("N");
@@ -175,6 +179,7 @@ namespace DravaTro.Tests.Links
         public string[] CheckUpdate(string url, string version)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var info = CommBusiness.CheckUpdate(version);
             return new[] { info == null ? "none" : info.vcode.ToString() }.Concat(Logged().Where(l => l.StartsWith("CheckVersion"))).ToArray();
         }

@@ -25,6 +25,7 @@ namespace DravaTro.Tests.Orders
         {
             Constants.SERVER_URL = url;
             Constants.TakeOutURI = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
         }
 
         static void Sql(string sql, object values)

@@ -55,6 +55,7 @@ namespace DravaTro.Tests.Orders
             Constants.SERVER_URL = url;
             CommBusiness.systemParam.StoreInfo.miniverflag = 1;
             CommBusiness.systemParam.IsOnline = true;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var saved = Save();
             var deleted = warns.DeleteProductWarnListEntrance(warns.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { Line("P2") }), true);
             var read = warns.GetProductWarnListEntrance(new warnfindListDto { is_page = "0", page = "0", pagesize = "0", productid = "", specid = "" });

@@ -29,6 +29,7 @@ namespace DravaTro.Tests.Orders
         public void HeadOffice(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
         }
 
         static string Bill(int billtype, decimal amt, DateTime createtime, DateTime billdate)

@@ -27,6 +27,7 @@ namespace DravaTro.Tests.Print
         {
             Constants.SERVER_URL = url;
             CommBusiness.systemParam.IsOnline = true;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var r = new ApiPrintBusiness().restPrint(new printTaskDto { billno = billno, jobcontent = saleid, opertype = "重打印" }, false);
             return new[] { r.Success.ToString(), r.Message };
         }

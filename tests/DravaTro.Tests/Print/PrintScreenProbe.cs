@@ -32,6 +32,7 @@ namespace DravaTro.Tests.Print
         public string[] PrintersAddedThenSynced(string url, string first, string second)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var api = new ApiPrintBusiness();
             string[] codes = new[] { first, second }.Select(name =>
             {

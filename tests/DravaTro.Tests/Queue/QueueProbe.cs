@@ -74,6 +74,7 @@ namespace DravaTro.Tests.Queue
             CommBusiness.systemParam.SysUserModel = new sys_user { userid = "u1", name = "cashier" };
             CommBusiness.systemParam.StoreInfo.id = sid;
             CommBusiness.systemParam.StoreInfo.spid = spid;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             CommBusiness.MachGetMallOrder = CommBusiness.MachGetMallOrder_PCCashRegister;
             MsgBusiness.UpdateTableAction = () => tableRefreshed = true;
         }

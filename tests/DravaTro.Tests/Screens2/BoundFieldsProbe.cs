@@ -68,6 +68,7 @@ namespace DravaTro.Tests.Screens2
         public string PrinterAddedThenSynced(string url, string name)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var api = new ApiPrintBusiness();
             var printer = new Printer_SignDto { name = name, printflag = "7", pcwidth = "58", ip = "127.0.0.1" };
             printer.labeltype = 1;

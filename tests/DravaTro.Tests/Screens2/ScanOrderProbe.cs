@@ -28,6 +28,7 @@ namespace DravaTro.Tests.Screens2
             Constants.SERVER_URL = url;
             CommBusiness.systemParam = new SystemParam { IsOnline = true, StoreInfo = new sys_store { id = 1001, spid = 1000, miniverflag = 1 },
                 SysUserModel = new sys_user { userid = "U0001", name = "Cashier One" } };
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var scan = CommBusiness.scanCodeOrderBusiness;
             ScanOrderDto Listed(string status) => (ScanOrderDto)scan.GetAllScanOrderList(status, DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1), 1, 8, mealtype).Data;
 

@@ -26,6 +26,7 @@ namespace DravaTro.Tests.Start
             DravaTro.ViewModelHelper.MapperProfile.InitMapperConfig();
             Constants.SERVER_URL = serverUrl;
             new DBModelHelper().CheckModelUpdate();
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(serverUrl);
         }
 
         /// <summary>LoginClick's store-code path (merchant list, login), then what LoginAfter reads and stores.</summary>

@@ -13,6 +13,7 @@ namespace DravaTro.Tests.Start
             Constants.SERVER_URL = url;
             // the login window opens with no one logged in (a probe's own offline cashier would keep the requests offline)
             CommBusiness.systemParam = null;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var login = new LoginProbe();
             string online = login.Online("demo", "0001", "1234");
             if (!online.StartsWith("in: "))

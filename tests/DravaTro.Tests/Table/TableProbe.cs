@@ -172,6 +172,7 @@ namespace DravaTro.Tests.Table
         {
             Constants.SERVER_URL = url;
             CommBusiness.systemParam.IsOnline = true;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
         }
 
         /// <summary>Open online, then wait until the head office has answered the table's open (the bill's upflag 1).</summary>

@@ -39,9 +39,18 @@ namespace DravaTro.Tests.WebApi
             Constants.SERVER_URL = Url;
             // the client signs its requests with the store read from the local database
             new DBModelHelper().CheckModelUpdate();
-            // a first request through the client's own path, so that the calls with a loading
-            // window (which show it after one second) do not pay for the first connection
-            ClientSynBusiness.ZMHttpRequest(Url + "ping", new Dictionary<string, string>(), 10);
+            WarmUp(Url);
+        }
+
+        /// <summary>
+        /// A first request through the client's own path, so that the calls with a loading window
+        /// (which show it, a WPF window, when the reply takes over one second) do not pay for the
+        /// first connection and compiling. Each AppDomain pays anew: a probe in a ProgramFolderCopy
+        /// calls this once its set-up is made, before its first head-office call.
+        /// </summary>
+        public static void WarmUp(string url)
+        {
+            ClientSynBusiness.ZMHttpRequest(url + "ping", new Dictionary<string, string>(), 10);
         }
 
         public static int FreePort()

@@ -1,6 +1,7 @@
 using DravaTro.Tests.SeviceLayer;
 using DravaTro.Tests.WebApi;
 using System;
+using System.Linq;
 using Xunit;
 
 namespace DravaTro.Tests.Start
@@ -103,7 +104,10 @@ namespace DravaTro.Tests.Start
         {
             using (var folder = new ProgramFolderCopy())
             {
-                Assert.Equal(new[] { "DataBase" + DateTime.Now.ToString("yyyyMMdd_HH") + ".db" }, LoggedIn(folder).BackupDB());
+                // named by the hour of the backup: the one at the start or, past the hour's turn, at the end of the login and backup
+                DateTime start = DateTime.Now;
+                string backup = Assert.Single(LoggedIn(folder).BackupDB());
+                Assert.Contains(backup, new[] { start, DateTime.Now }.Select(t => "DataBase" + t.ToString("yyyyMMdd_HH") + ".db"));
             }
         }
 

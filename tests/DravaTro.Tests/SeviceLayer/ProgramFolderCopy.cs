@@ -3,6 +3,7 @@
 // static connection is the copy's own.
 using System;
 using System.IO;
+using System.Threading;
 
 namespace DravaTro.Tests.SeviceLayer
 {
@@ -14,6 +15,7 @@ namespace DravaTro.Tests.SeviceLayer
 
         public ProgramFolderCopy()
         {
+            EnoughPoolThreads();
             Folder = Path.Combine(Path.GetTempPath(), "dravatro-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(Folder);
             foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory))
@@ -24,6 +26,20 @@ namespace DravaTro.Tests.SeviceLayer
                 }
             }
             _domain = AppDomain.CreateDomain("ProgramFolderCopy", null, new AppDomainSetup { ApplicationBase = Folder });
+        }
+
+        /// <summary>
+        /// The calls with a loading window run their request on a BackgroundWorker (a pool thread) and show the
+        /// window (WPF, absent under Mono) when the reply takes over one second; Mono's HttpWebRequest waits for
+        /// its reply on further pool threads. On a two-core machine the pool starts with two threads, and with
+        /// those the earlier tests' listeners and workers hold, a request waits for the pool to grow past that
+        /// second. The test process's pool (one for all its AppDomains) starts with enough threads.
+        /// </summary>
+        public static void EnoughPoolThreads()
+        {
+            int workers, ports;
+            ThreadPool.GetMinThreads(out workers, out ports);
+            ThreadPool.SetMinThreads(Math.Max(workers, 32), Math.Max(ports, 32));
         }
 
         public T Create<T>() where T : MarshalByRefObject

@@ -25,6 +25,7 @@ namespace DravaTro.Tests.WebApi
 
         public HeadOfficeFixture()
         {
+            DravaTro.Tests.SeviceLayer.ProgramFolderCopy.EnoughPoolThreads();
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "stubs", "HeadOffice", "headoffice.py")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));

@@ -35,6 +35,10 @@ namespace DravaTro.Tests.Lan
             HostCommBusiness.LocalHostServerURL = url;
             HostCommBusiness.InitHost();
             BusinessResult started = InitOwinHost.InitializeWebApi(url);
+            // a first request (the sync-time read) starts the host's pipeline, so that the extension's calls with a
+            // loading window (shown, a WPF window, when a reply takes over half a second) do not pay for it
+            if (started.Success)
+                HostOwinSynBusiness.OwinHttpRequest(url + "api/host/GetHostSyncTime", new Dictionary<string, string>(), 10);
             return started.Success ? "started" : started.Message;
         }
 

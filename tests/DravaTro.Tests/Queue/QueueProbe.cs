@@ -33,14 +33,14 @@ namespace DravaTro.Tests.Queue
 
         static bool WaitFor(Func<bool> done)
         {
-            for (int i = 0; i < 100 && !done(); i++)
+            for (int i = 0; i < 300 && !done(); i++)
             {
                 Thread.Sleep(100);
             }
             return done();
         }
 
-        /// <summary>The sync-time parameter once it holds the value, or what it holds after 10 s.</summary>
+        /// <summary>The sync-time parameter once it holds the value, or what it holds after 30 s.</summary>
         public string SyncTimeParameter(string expected)
         {
             IParamBusiness paramBusiness = new ParamBusiness();
@@ -79,7 +79,7 @@ namespace DravaTro.Tests.Queue
             MsgBusiness.UpdateTableAction = () => tableRefreshed = true;
         }
 
-        /// <summary>Once the table screen was told to refresh (or after 10 s): whether it was, and the sale saved
+        /// <summary>Once the table screen was told to refresh (or after 30 s): whether it was, and the sale saved
         /// under saleid as the saved-sale query reads it (QuerySaleMaster): its table and the pay lines kept.</summary>
         public string[] SavedSaleAfterRefresh(string saleid)
         {

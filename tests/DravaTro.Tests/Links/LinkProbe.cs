@@ -63,6 +63,7 @@ namespace DravaTro.Tests.Links
         public string IssueMember(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var vip = new t_vip_infoDto { vipno = "N" + Guid.NewGuid().ToString("N").Substring(0, 8), vipname = "Issued Member", typeid = "V1", mobile = "13900000019" };
             var result = new ApiMemberBusiness().MemberAdd(vip, null, new sys_user { userid = "", name = "" }, new MemberBusinss().GetMemberBillNo(), 0m);
             if (!result.Success)
@@ -115,6 +116,7 @@ namespace DravaTro.Tests.Links
         public string LogIn(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             JObject json = (JObject)JsonConvert.DeserializeObject(new LoginBusiness().LoginSystem("demo", "0001", "1234", ""));
             if (!ClientSynBusiness.isSuccess(json))
                 return "refused: " + json["message"];
@@ -158,6 +160,7 @@ namespace DravaTro.Tests.Links
         public string PayAndCall(string url)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             CommBusiness.voiceCallParamDto.PickupCallSwitch = "1";
             CommBusiness.voiceCallParamDto.SupportOrderTypes = "1";
             string saleid = "S" + Guid.NewGuid().ToString("N");
@@ -184,6 +187,7 @@ namespace DravaTro.Tests.Links
         public string[] CheckUpdate(string url, string version)
         {
             Constants.SERVER_URL = url;
+            DravaTro.Tests.WebApi.HeadOfficeFixture.WarmUp(url);
             var info = CommBusiness.CheckUpdate(version);
             return new[] { info == null ? "none" : info.vcode.ToString() }.Concat(Logged().Where(l => l.StartsWith("CheckVersion"))).ToArray();
         }

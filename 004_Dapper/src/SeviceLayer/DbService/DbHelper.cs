@@ -799,7 +799,7 @@ namespace SeviceLayer.DbService
         /// <param name="obj"></param>
         public static void ExecuteShortcutkeyParamModel(string Sqlstr, object obj)
         {
-            // Same as ExecuteParamModel, but the rows must carry value and valueName columns.
+            // Same as ExecuteParamModel, but the rows are t_bi_shortcutkey rows (code, modifierskeyshow, key).
             con = getConnection();
             SQLiteDataReader myReader = new SQLiteCommand(Sqlstr, con).ExecuteReader();
             ConvertToshortcutkeyParamModel(myReader, obj);
@@ -866,8 +866,9 @@ namespace SeviceLayer.DbService
         /// <returns></returns>
         public static void ConvertToshortcutkeyParamModel(IDataReader reader, object obj)
         {
-            // Same mapping as ConvertToParamModel, but the value column selects the property and
-            // valueName supplies what is stored.
+            // Same mapping as ConvertToParamModel, but the code column selects the property and the
+            // key is what is stored, joined again with its modifier as SetShortcutkeyParam split it
+            // (modifierskeyshow "Ctrl" and key "S" give "Ctrl+S").
             Type t = obj.GetType();
             string Name = "";
             PropertyInfo[] Propertys = t.GetProperties();
@@ -878,11 +879,11 @@ namespace SeviceLayer.DbService
                     Name = pi.Name;
                     if (pi.CanWrite && pi.PropertyType.Name != "List`1")
                     {
-                        if (reader["value"]?.ToString() == Name)
+                        if (reader["code"]?.ToString() == Name)
                         {
                             try
                             {
-                                object o = reader["valueName"];
+                                object o = string.IsNullOrEmpty(reader["modifierskeyshow"]?.ToString()) ? reader["key"] : reader["modifierskeyshow"] + "+" + reader["key"];
                                 // Empty, null or DBNull entries leave the property untouched, and
                                 // a failed conversion is logged without stopping later rows.
                                 if (o != DBNull.Value && o != null && o.ToString() != "")

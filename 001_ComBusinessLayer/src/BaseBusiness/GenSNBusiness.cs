@@ -56,7 +56,7 @@ namespace ComBusinessLayer.BaseBusiness {
 			SQLiteParameter[] parameterAdd = new SQLiteParameter[] { 
 			 new SQLiteParameter("sid", model.sid),
 			 new SQLiteParameter("spid", model.spid),
-			 new SQLiteParameter("sndate", model.sndate),
+			 new SQLiteParameter("sndate", model.sndate.ToString("yyyy-MM-dd")),
 			 new SQLiteParameter("value", model.value),
 			 new SQLiteParameter("type", model.type),
 			 new SQLiteParameter("status", model.status)

@@ -5,9 +5,14 @@ using System;
 
 namespace Models.DBModels
 {
-    [Model.Attributes.LastUpdateDateTime("2024-04-17 11:33:00")]
+    [Model.Attributes.LastUpdateDateTime("2024-08-22 10:00:00")]
     public class t_gen_sn
     {
+        /// <summary>
+        /// GenSNBusiness.GetSN takes the day's newest row by "id desc".
+        /// </summary>
+        [Model.Attributes.Identity]
+        public int id { get; set; }
         public int spid { get; set; }
         public int sid { get; set; }
         public DateTime sndate { get; set; }

@@ -50,8 +50,8 @@ namespace Models.DtoModels
         }
 
         /// <summary>
-        /// sndate is DateTime.MinValue when never assigned and is stored exactly as given,
-        /// including any time of day.
+        /// sndate is DateTime.MinValue when never assigned; GenSNBusiness.SaveSN stores its day
+        /// (yyyy-MM-dd), as GetSN compares it.
         /// </summary>
         private DateTime _sndate;
         public DateTime sndate

@@ -185,11 +185,21 @@ def keep_datas(p, kept, flow_id=lambda item: item.get("id") if isinstance(item, 
 def upload_sale(p):
     # an order is named by its sale id, which the client marks as uploaded; a return bill (returnbillno)
     # marks the bill it returns with its own billflag (1 part, 2 all returned)
+    sent = len(json.loads(p.get("datas") or "[]"))
     reply = keep_datas(p, ORDERS, lambda o: (o.get("t_sale_master") or [{}])[0].get("saleid"))
     for back in order_masters():
         for m in order_masters():
             if back.get("returnbillno") and m.get("billno") == back["returnbillno"] and back.get("billflag"):
                 m["billflag"] = max(int(m.get("billflag") or 0), int(back["billflag"]))
+    # each line of a return bill just sent adds its quantity to the returned count (subqty) of the line it returns
+    # (retonlyid), as the order list does to its own copy
+    for o in ORDERS[len(ORDERS) - sent:]:
+        billno = (o.get("t_sale_master") or [{}])[0].get("returnbillno")
+        lines = [d for b in ORDERS if billno and (b.get("t_sale_master") or [{}])[0].get("billno") == billno for d in b.get("t_sale_detail") or []]
+        for r in o.get("t_sale_detail") or [] if lines else []:
+            for d in lines:
+                if r.get("retonlyid") and d.get("onlyid") == r["retonlyid"]:
+                    d["subqty"] = float(d.get("subqty") or 0) + abs(float(r.get("qty") or 0))
     return reply
 
 
@@ -329,6 +339,8 @@ def report(name):
             rows += sale_detail_rows(p)
         if name == "queryPageProductSaleStatsMgrNew":
             rows += sale_stats_rows(p)
+        if name == "queryPageHandOverRecord":
+            rows += handover_rows(p)
         part, pages, total = page_of(rows, p)
         return ok(body={"menus": part, "pages": pages, "total": total})
     return handler
@@ -608,7 +620,7 @@ def table_union(p):
     joined = [t for t in (p.get("unitableid") or "").split(";") if t]
     released = [t for t in (p.get("canceltableid") or "").split(";") if t]
     if main not in TABLE_BILLS or any(t not in TABLE_BILLS for t in joined):
-        return fail(DATA["texts"]["no_order"])
+        return table_refused()
     group = [t for t in UNIONS.get(main, []) if t not in released]
     group += [t for t in joined if t not in group and t != main]
     UNIONS[main] = group
@@ -644,9 +656,78 @@ def table_status(p):
     return ok()
 
 
+def table_refused():
+    # a table without an open bill here (cleared, cancelled or moved away): refused under errormessage, the key the client reads
+    text = DATA["texts"]["table_not_open"]
+    return fail(text, errormessage=text)
+
+
+def bills_sent(p):
+    """The open bills a request names: by its sale ids (';'-joined for a union's clear), else by its table ids."""
+    saleids = [s for s in (p.get("saleid") or "").split(";") if s]
+    if saleids:
+        return [b for b in TABLE_BILLS.values() if b["saleid"] in saleids]
+    return [TABLE_BILLS[t] for t in (p.get("tableid") or "").split(";") if t in TABLE_BILLS]
+
+
+def table_lock(p):
+    """tablemaster/status: TableLock sends status 1, TableUnLock the free status's name; the table's bill takes the lock."""
+    bills = bills_sent(p)
+    if not bills:
+        return table_refused()
+    for bill in bills:
+        bill["lockflag"] = 1 if p.get("status") == "1" else 0
+    return ok()
+
+
+def table_close(p):
+    """tablemaster/clear (after the pay) and /cancel: the bills sent leave their tables and their union groups, so a
+    later union finds the tables free."""
+    bills = bills_sent(p)
+    if not bills:
+        return table_refused()
+    for bill in bills:
+        tableid = bill["tableid"]
+        del TABLE_BILLS[tableid]
+        for t in UNIONS.pop(tableid, []):
+            if t in TABLE_BILLS:
+                TABLE_BILLS[t].update(unitableid="", unitableno="", unitablename="")
+        for group in UNIONS.values():
+            if tableid in group:
+                group.remove(tableid)
+    return ok()
+
+
+def table_change(p):
+    """saleInfoChange: the bill of the sale sent takes the remark, guests and waiter sent; with a table (a move) it
+    stands on that table from now on, and its union group follows it."""
+    bill = next((b for b in TABLE_BILLS.values() if b["saleid"] == p.get("saleid")), None)
+    if bill is None:
+        return table_refused()
+    bill.update({k: p[k] for k in ("remark", "serverid", "servername") if k in p}, personnum=int(p.get("personnum") or 0))
+    old, new = bill["tableid"], p.get("tableid")
+    if new and new != old:
+        del TABLE_BILLS[old]
+        bill.update(tableid=new, tablecode=p.get("tablecode"), tablename=p.get("tablename"))
+        TABLE_BILLS[new] = bill
+        UNIONS.pop(new, None)   # the table moved to was free: no group of its own
+        if old in UNIONS:
+            UNIONS[new] = UNIONS.pop(old)
+        for group in UNIONS.values():
+            group[:] = [new if t == old else t for t in group]
+        for b in TABLE_BILLS.values():
+            if b.get("unitableid") == old:
+                b["unitableid"] = new
+    return ok()
+
+
 ROUTES.update({
     "api/tablemaster/open": table_open,
     "api/tablemaster/union": table_union,
+    "api/tablemaster/status": table_lock,
+    "api/tablemaster/clear": table_close,
+    "api/tablemaster/cancel": table_close,
+    "api/saletmp/master/saleinfochange": table_change,
     "api/saletmp/master/uploadcleartable": table_upload,
     "api/saletmp/master/updatestatus": table_status,
 })
@@ -823,7 +904,18 @@ def fav_unverify(p):
     return ok()
 
 
+def member_favs(p):
+    """GetVipFavList (the member screen's favourables tab): the member's favourables (seed member_favourables) and the
+    coupons sent to the member here (count: used once when a bill used it), one page."""
+    rows = [f for f in DATA["member_favourables"] if f["vipid"] == p.get("vipid")]
+    rows += [dict({k: c[k] for k in ("fno", "fid", "name", "favtype", "faceamt", "favbaseamt", "validstart", "validend")},
+                  count=1 if c["billno"] else 0) for c in COUPONS if c["vipid"] == p.get("vipid")]
+    part, pages, total = page_of(rows, p)
+    return ok(data={"dataList": part, "totalPage": pages, "totalRecords": total})
+
+
 ROUTES.update({
+    "api/apimember/getvipfavlist": member_favs,
     "favourable/getfavlist": fav_list,
     "favourable/membersendfav": fav_send,
     "favourable/verify": fav_verify,
@@ -854,6 +946,8 @@ def takeout_cancel(p):
     order, sent = takeout_order(p)
     if not sent.get("reason_desc"):
         return fail(DATA["texts"]["no_reason"])
+    if order.get("orderstatus") == 10:
+        return fail(DATA["texts"]["order_cancelled"])
     order.update(orderstatus=10, memo=sent["reason_desc"])
     return ok(Result="R0", data=order)
 
@@ -880,15 +974,44 @@ def handover_data(p):
     # machine, the day and the store's handovers of the day kept here so far, plus one
     store = next((s for s in DATA["tables"]["sys_store"] if s["sid"] == int(p.get("sid") or 0)), {})
     day = time.strftime("%Y%m%d")
-    done = [j for kept in KEPT.get("multitableupdate", []) for part in json.loads(kept.get("content") or "[]")
-            if part.get("table") == "t_sale_jkd" for j in part.get("data") or []
-            if j.get("sid") == store.get("sid") and str(j.get("createtime") or "").replace("-", "")[:8] == day]
+    done = [j for j in HANDOVERS if j.get("sid") == store.get("sid") and str(j.get("createtime") or "").replace("-", "")[:8] == day]
     flowno = "SK%s%s%s%04d" % (store.get("code", ""), p.get("machno") or "", day, len(done) + 1)
     model = {"flowno": flowno, "billnum": len(bills), "amt": amt, "saleamt": amt, "salecnt": len(bills), "logintime": p.get("logintime")}
     return ok(Data={"jkdModel": model, "jkdDetails": list(ways.values())})
 
 
+HANDOVERS = []     # uploaded handovers (t_sale_jkd rows), each with its pay lines (t_sale_jkd_detail) under details
+
+
+def multi_table_update(p):
+    """MultiTableUpdate (UpSaleOrderBusiness.UpLoadHandOver): content holds {table, data} parts; each handover
+    (t_sale_jkd) is kept, a resent one in place of its earlier copy, with its pay lines, and answered under
+    obj.t_sale_jkd as one row written (affectedRows 1) named by its flowid (insertId), which the client marks uploaded."""
+    parts = {part.get("table"): part.get("data") or [] for part in json.loads(p.get("content") or "[]")}
+    written = []
+    for j in parts.get("t_sale_jkd", []):
+        HANDOVERS[:] = [h for h in HANDOVERS if h.get("flowid") != j.get("flowid")]
+        HANDOVERS.append(dict(j, details=[d for d in parts.get("t_sale_jkd_detail", []) if d.get("flowid") == j.get("flowid")]))
+        written.append({"affectedRows": 1, "insertId": j.get("flowid")})
+    return ok(obj={"t_sale_jkd": written})
+
+
+def handover_rows(p):
+    """The shift-record report: the handovers kept, ended (logouttime) within the days sent, of the machine, operator
+    and store (bsid) sent, with the store's name."""
+    rows = []
+    for j in HANDOVERS:
+        day = str(j.get("logouttime") or "")[:10]
+        if not p.get("startdate", "") <= day <= (p.get("enddate") or "9999") or p.get("machno") and p["machno"] != j.get("machno") \
+                or p.get("operid") and p["operid"] != j.get("operid") or p.get("bsid") and p["bsid"] != str(j.get("sid")):
+            continue
+        store = next((s for s in DATA["tables"]["sys_store"] if s["sid"] == j.get("sid")), {})
+        rows.append(dict({k: v for k, v in j.items() if k != "details"}, storename=store.get("name")))
+    return rows
+
+
 ROUTES.update({
+    "multitableupdate": multi_table_update,
     "ytakeout/confirmorder": takeout_confirm,
     "ytakeout/cancelorder": takeout_cancel,
     "api/report/gethandoverdata": handover_data,

@@ -34,6 +34,10 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<Print_SignDto, t_print_infoDto>();
                 cfg.CreateMap<t_print_infoDto, Print_SignDto>();
 
+                cfg.CreateMap<t_bi_product_date, t_bi_product_dateDto>();
+
+                cfg.CreateMap<t_bi_comb_set, t_bi_comb_setDto>();
+
                 cfg.CreateMap<t_bi_product_spec, t_bi_product_specDto>();
                 cfg.CreateMap<t_bi_product_specDto, t_bi_product_spec>();
 
@@ -110,6 +114,8 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<t_bi_reason_type, t_bi_reason_typeDto>();
                 cfg.CreateMap<t_bi_reason_typeDto, t_bi_reason_type>();
 
+                cfg.CreateMap<t_bi_shortcutkeyDto, t_bi_shortcutkey>();
+
                 cfg.CreateMap<t_bi_displaycashbox, t_bi_displaycashboxDto>();
                 cfg.CreateMap<t_bi_displaycashboxDto, t_bi_displaycashbox>();
 
@@ -159,6 +165,10 @@ namespace DravaTro.ViewModelHelper
                 cfg.CreateMap<t_sale_cook_tmp, t_sale_cook_tmpDto>();
                 cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook_tmp>();
                 cfg.CreateMap<t_sale_cook_tmpDto, t_sale_cook>();
+                cfg.CreateMap<t_sale_cook, t_sale_cook_tmpDto>();
+
+                cfg.CreateMap<t_sale_detail_save, t_sale_detail_tmpDto>();
+                cfg.CreateMap<t_sale_cook_save, t_sale_cook_tmpDto>();
 
                 #endregion
 

@@ -426,10 +426,10 @@ namespace DravaTro.ViewModel.PosManage
         private void ReturnSubCombDetail(t_sale_detail_tmpDto detail, decimal Qty, t_sale_detail_tmpDto currentDetail)
         {
             //查询当前组合菜子菜清单
-            List<t_sale_detail_tmpDto> subCombList = DetailList.FindAll(t => t.onlyid == detail.combid && t.tpid == null);
-            // Sub-items are the rows whose onlyid equals the combo's combid and whose tpid is
-            // null; when none are found, only a log line is written and no sub-item refunds are
-            // made.
+            List<t_sale_detail_tmpDto> subCombList = DetailList.FindAll(t => t.combid == detail.onlyid && t.combflag == 0 && t.tpid == null);
+            // Sub-items are the rows whose combid is the combo's onlyid (combflag 0, as
+            // AddCombDetail adds them) and whose tpid is null; when none are found, only a log
+            // line is written and no sub-item refunds are made.
             if (subCombList == null || subCombList.Count <= 0)
             {
                 Log4NetService.NotesToFile($"组合菜{detail.productname}没有找到子菜明细:{detail.onlyid}");

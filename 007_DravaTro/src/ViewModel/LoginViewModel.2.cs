@@ -760,6 +760,9 @@ namespace DravaTro.ViewModel
             }
             else
             {
+                // Offline there is no loading view, so the function buttons are read (or first stored) here.
+                ViewModelHelper.FunctionButtonHelper.InitFunctionButton(true);
+                ViewModelHelper.FunctionButtonHelper.InsertNewButton();
                 MainWindow main = new MainWindow();
                 main.Show();
             }

@@ -39,9 +39,12 @@ namespace ComBusinessLayer.BaseBusiness
             }
         }
 
+        /// <summary>
+        /// Deletes the reason by its code, the key ReplaceReason stores it under (the local id is not the office's).
+        /// </summary>
         public void DeleteReason(int id, string code)
         {
-            DbHelper.DbContext.From<t_bi_reason_info>().Where(r => r.spid == CommBusiness.SPID && r.sid == CommBusiness.SID && r.id == id && r.code == code).Delete();
+            DbHelper.DbContext.From<t_bi_reason_info>().Where(r => r.spid == CommBusiness.SPID && r.sid == CommBusiness.SID && r.code == code).Delete();
         }
 
         public bool IsExistReason(string value, string typeid)

@@ -17,7 +17,7 @@ namespace ComBusinessLayer.IBaseBusiness
         List<t_bi_reason_typeDto> GetReasonTypeList();
         void ReplaceReason(List<t_bi_reason_infoDto> list);
         /// <summary>
-        /// Deletion needs both the numeric id and the code string.
+        /// Deletes by the code (the key ReplaceReason stores under); the id is the office's, not the local row's.
         /// </summary>
         void DeleteReason(int id, string code);
         /// <summary>

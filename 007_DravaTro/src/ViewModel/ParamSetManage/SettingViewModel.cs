@@ -2273,8 +2273,8 @@ namespace DravaTro.ViewModel.ParamSetManage
             if (businessResult.Success)
             {
                 CMessageBox.Show(Application.Current.Resources["SetStylDeleteSuc"]?.ToString());
-                // The local delete runs only after the cloud delete succeeds and is keyed by both
-                // id and code. The grid is then re-read from the cloud.
+                // The local delete runs only after the cloud delete succeeds and is keyed by the
+                // reason's code. The grid is then re-read from the cloud.
                 reasonBusiness.DeleteReason(reasonInfo.id, reasonInfo.code);
                 BusinessResult listResult = apiReasonBusiness.GetReasonList(SelectReasonType.typeid);
                 if (listResult.Success)

@@ -83,7 +83,7 @@ namespace DravaTro.Tests.Pay
                 pos.Seed(headOffice.Url);
                 pos.AddSpec("P0003", "S1", "Large", 8m, 1);
 
-                Assert.Equal(new[] { "P0001 ", "P0002 ", "P0003 S1", "P0004 " }, folder.Create<MustAndMainInitProbe>().SoldOutDishes());
+                Assert.Equal(new[] { "P0001 ", "P0002 ", "P0003 S1", "P0004 ", "P0005 " }, folder.Create<MustAndMainInitProbe>().SoldOutDishes());
             }
         }
     }

@@ -32,7 +32,7 @@ namespace DravaTro.Tests.Pos
                 probe.Seed(headOffice.Url);
 
                 // the categories, the first one's dishes, the lines of the first dish touched and of the scanned one
-                Assert.Equal("T01,T02|P0001,P0002,P0004|P0001,P0002", probe.TouchAndScan("690000000002"));
+                Assert.Equal("T01,T02|P0001,P0002,P0004,P0005|P0001,P0002", probe.TouchAndScan("690000000002"));
             }
         }
 

@@ -24,7 +24,7 @@ namespace DravaTro.Tests.Start
                 var probe = folder.Create<FreshStartProbe>();
                 probe.Seed(_headOffice.Url, "t_bi_payway");
                 // pay screen | deposit dialog | member recharge | the platform ways of Ele.me, Meituan and JD orders
-                Assert.Equal(new[] { "Cash,bank,VIP", "Cash,bank", "Cash,bank", "TakeOut_Elm,metuan,TakeOut_JdDj" }, probe.PayWays());
+                Assert.Equal(new[] { "Cash,bank,VIP,REMOVE", "Cash,bank", "Cash,bank", "TakeOut_Elm,metuan,TakeOut_JdDj" }, probe.PayWays());
             }
         }
 

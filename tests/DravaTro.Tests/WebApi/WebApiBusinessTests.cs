@@ -63,7 +63,7 @@ namespace DravaTro.Tests.WebApi
             Download<t_bi_payway>("t_bi_payway");
 
             Assert.Equal(2, Count("sys_user"));
-            Assert.Equal(4, Count("t_bi_product"));
+            Assert.Equal(5, Count("t_bi_product"));
             Assert.Equal(2, Count("t_table_area"));
             Assert.Equal(3, Count("t_table_info"));
             Assert.Equal(8, Count("t_bi_payway"));

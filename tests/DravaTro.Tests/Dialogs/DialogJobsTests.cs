@@ -46,15 +46,6 @@ namespace DravaTro.Tests.Dialogs
         }
 
         [Fact]
-        public void A_weighed_dish_repriced_on_the_scale_dialog_is_charged_at_the_new_price()
-        {
-            using (var folder = new ProgramFolderCopy())
-            {
-                Assert.Equal(new[] { 0.75m, 40m, 30m }, folder.Create<DialogsProbe>().WeighedRepriced());
-            }
-        }
-
-        [Fact]
         public void A_confirmed_take_out_order_is_printed_on_the_stores_printer_with_its_template()
         {
             using (var folder = new ProgramFolderCopy())

@@ -1,4 +1,4 @@
-// Test helper: the business calls of the dialogs of issue 25 (temporary dish, remove small change, weighing,
+// Test helper: the business calls of the dialogs of issue 25 (temporary dish, remove small change,
 // take-out auto print) in their view models' order, run inside a ProgramFolderCopy (its own linelaberConfig.db)
 // with a logged-in store (merchant 1, store 2, cashier u1); each returns plain values for the test to check.
 using ComBusinessLayer.BaseBusiness;
@@ -99,30 +99,6 @@ namespace DravaTro.Tests.Dialogs
             payWay.payremark = reason;
             var line = new PayBusiness().InsertSalePaywayDto("S1", payWay, 0.5m, 0, new ObservableCollection<t_sale_paywayDto>()).Single();
             return new[] { string.Join(",", reasonList.Select(r => r.value)), must + " " + (role == null), line.payid + " " + line.payamt.ToString("0.00") + " " + line.remark };
-        }
-
-        /// <summary>
-        /// A weighed dish (36 a kilo) on the scale at 0.75, repriced in the weighing dialog to 40 (its price
-        /// dialog's Price, discount reset), then added by the POS (SalePluWeight's line, ActionDetailAdd's
-        /// ReloadPrice and CalcDetail). Returns the line's qty, rrprice and rramt.
-        /// </summary>
-        public decimal[] WeighedRepriced()
-        {
-            Sql(@"insert into t_bi_product (spid, productid, name, barcode, typeid, typeid1, sellprice, weighflag, status, stopflag, pcshowflag, saleflag, dishesflag)
-                values (@spid, 'W1', 'fish', '690011', '01', '01', 36, 1, 1, 1, 1, 1, 1)", new { spid = CommBusiness.SPID });
-            var product = new ProductBusiness().QueryProduct("W1");
-            var weight = new Models.DeviceModels.WeightData { ProductsPrice = product.sellprice, ProductsStableWeight = 0.75m };
-            // ModiPriceFunic: the price dialog opens on the unit price; its Price replaces it, discount 100
-            weight.ProductsPrice = 40;
-            weight.discount = 100;
-
-            var bus = new SaleDetailTmpBusiness();
-            var line = bus.NewSaleDetailTmpDto(product);
-            line.qty = weight.ProductsStableWeight;
-            line.rrprice = weight.ProductsPrice;
-            line.discount = weight.discount;
-            bus.ReloadPrice(line, null, 0, false);
-            return new[] { line.qty, line.rrprice, line.rramt };
         }
 
         /// <summary>

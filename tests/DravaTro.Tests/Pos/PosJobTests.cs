@@ -1,4 +1,5 @@
 using DravaTro.Tests.SeviceLayer;
+using DravaTro.Tests.WebApi;
 using Xunit;
 
 namespace DravaTro.Tests.Pos
@@ -7,8 +8,16 @@ namespace DravaTro.Tests.Pos
     /// More POS jobs through the 001 calls the POS view model and its dialogs make: search, weighed
     /// dishes, specs, set meals and the bill remark.
     /// </summary>
+    [Collection("HeadOffice")]
     public class PosJobTests
     {
+        readonly HeadOfficeFixture headOffice;
+
+        public PosJobTests(HeadOfficeFixture headOffice)
+        {
+            this.headOffice = headOffice;
+        }
+
         [Fact]
         public void A_typed_code_narrows_the_dishes_of_the_selected_category()
         {
@@ -36,12 +45,12 @@ namespace DravaTro.Tests.Pos
             using (var folder = new ProgramFolderCopy())
             {
                 var probe = folder.Create<PosProbe>();
-                probe.AddProduct("W1", "fish", "690011", "01", 36, 1);
+                probe.Seed(headOffice.Url);
 
-                // weighflag, qty, rramt
-                Assert.Equal(new[] { 1m, 0.75m, 27m }, probe.WeighedLine("W1", "0.75"));
-                Assert.Equal(new[] { 1m, 0.333m, 11.99m }, probe.WeighedLine("W1", "0.333"));
-                Assert.Equal(new[] { 1m, 0m, 0m }, probe.WeighedLine("W1", " "));
+                // the seed's steamed fish, 36 a kilo: weighflag, qty, rramt
+                Assert.Equal(new[] { 1m, 0.75m, 27m }, probe.WeighedLine("P0005", "0.75"));
+                Assert.Equal(new[] { 1m, 0.333m, 11.99m }, probe.WeighedLine("P0005", "0.333"));
+                Assert.Equal(new[] { 1m, 0m, 0m }, probe.WeighedLine("P0005", " "));
             }
         }
 

@@ -133,7 +133,6 @@ namespace DravaTro.Tests.Pos
         /// <summary>A weighed product's line with the weight entered by hand (ProductCommand with no scale, then CalcDetail): weighflag, qty, rramt.</summary>
         public decimal[] WeighedLine(string productid, string entered)
         {
-            DbHelper.ExecuteSql("update t_bi_product set weighflag = 1 where productid = @productid", new[] { P("@productid", productid) });
             var bus = new SaleDetailTmpBusiness();
             var line = bus.NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
             line.qty = string.IsNullOrWhiteSpace(entered) ? 0 : Convert.ToDecimal(entered);

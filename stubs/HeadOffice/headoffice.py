@@ -80,10 +80,31 @@ def find_user(code=None, mobile=None, userid=None, spid=None):
 
 # ---- login (LoginBusiness) -------------------------------------------------------------------
 
-def login_reply(user, store):
+def lan_machine(store, p):
+    """The register of a store of the LAN version that logs in: the machine its hardware id (HANDWAREID) holds, else
+    the store's first machine that no hardware holds yet, which the hardware then holds (seed lan_store)."""
+    machines = sorted((m for m in DATA["tables"]["sys_machine"] if m.get("sid") == store["sid"]), key=lambda m: m["code"])
+    hardware = p.get("HANDWAREID") or ""
+    machine = next((m for m in machines if m.get("serialno") == hardware), None) \
+        or next((m for m in machines if not m.get("serialno")), None)
+    if machine is not None:
+        machine["serialno"] = hardware
+    return machine
+
+
+def login_reply(user, store, p):
     """The reply as the built LoginViewModel.LoginAfter reads it: the user, the store and the machine's
     parameters under data, and the queue broker's address, this machine's (the setting RABBITMQ_HOST
-    names another)."""
+    names another). A store of the LAN version (miniverflag 2) gets the parameters of the register that
+    logs in and its host machine's address (localhost)."""
+    machine, host = DATA["machine"], None
+    if store.get("miniverflag") == 2:
+        m = lan_machine(store, p)
+        if m is None:
+            return fail(DATA["lan_store"]["no_machine"])
+        machine = {"MACH_NO": m["code"], "M_MACH_GET_MALL_ORDER": m["getmallorder"],
+                   "M_MACH_VIP_Money": m.get("vipmoney"), "M_MACH_VIP_Charge": m.get("vipcharge")}
+        host = next(h["localhost"] for h in DATA["tables"]["sys_machine"] if h.get("sid") == store["sid"] and h.get("masterflag") == 1)
     stoken = uuid.uuid4().hex
     DATA.setdefault("sessions", {})[stoken] = user["userid"]
     params = [dict(p, sid=store["sid"], spid=store["spid"]) for p in DATA["login_parameters"]]
@@ -93,7 +114,9 @@ def login_reply(user, store):
             params += [{"code": code, "value": a[key], "type": "SYS_PARAMETER", "sid": store["sid"], "spid": store["spid"]}
                        for code, key in (("TakeOut_ID", "sid"), ("TakeOut_PWD", "pwd"))]
     data = {"stoken": stoken, "sysUserModel": user, "sysStoreModel": store, "companyModel": store,
-            "systemParam": DATA["machine"], "modifyParams": params, "modifyParamComment": ""}
+            "systemParam": machine, "modifyParams": params, "modifyParamComment": ""}
+    if host is not None:
+        data["localhost"] = host
     return ok(sid=store["sid"], spid=store["spid"], millis=now(), data=data,
               rabbitmqip={"localhost": os.environ.get("RABBITMQ_HOST", "127.0.0.1")})
 
@@ -105,7 +128,7 @@ def user_login(p):
         return fail(DATA["texts"]["wrong_password"])
     if str(user.get("stopflag", 0)) not in ("0", "", "None"):
         return fail(DATA["texts"]["user_stopped"])
-    return login_reply(user, store)
+    return login_reply(user, store, p)
 
 
 def user_mobilelogin(p):
@@ -113,7 +136,7 @@ def user_mobilelogin(p):
     if not user or user.get("pwd") != p.get("pwd"):
         return fail(DATA["texts"]["wrong_password"])
     store = next(s for s in DATA["tables"]["sys_store"] if s["spid"] == user["spid"])
-    return login_reply(user, store)
+    return login_reply(user, store, p)
 
 
 def user_merchantlist(p):
@@ -166,6 +189,10 @@ def user_updateuserpwd(p):
 
 def table_down(p):
     rows = printer_rows(p) if p.get("tablename") == "t_printer_kitchen_set" else DATA["tables"].get(p.get("tablename", ""), [])
+    # the LAN store's chain (seed lan_store) downloads its own rows and those that name no chain; the others the rest
+    lan = DATA["lan_store"]["tables"]["sys_store"][0]["spid"]
+    mine = str(p.get("SPID")) == str(lan)
+    rows = [r for r in rows if (r.get("spid", lan if mine else None) == lan) == mine]
     page = int(p.get("page") or 1)
     return ok(pageItem=rows[(page - 1) * 5000: page * 5000], total=len(rows))
 
@@ -1045,6 +1072,9 @@ def main():
     args = ap.parse_args()
     with open(args.seed, encoding="utf-8") as f:
         DATA.update(json.load(f))
+    # the LAN store's rows (seed lan_store) stand beside the chain's
+    for name, rows in DATA["lan_store"]["tables"].items():
+        DATA["tables"].setdefault(name, []).extend(rows)
     ftp_start(args.ftp_port)
     server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
     print("head-office stand-in on http://127.0.0.1:%d/" % args.port, flush=True)

@@ -59,6 +59,13 @@ namespace DravaTro.Tests.Start
                 new t_bi_parameter(sid, spid, Constants.MACH_VIP_Money, data["systemParam"]["M_MACH_VIP_Money"]?.ToString(), "M_SYS_BMIX"),
                 new t_bi_parameter(sid, spid, Constants.MACH_VIP_Charge, data["systemParam"]["M_MACH_VIP_Charge"]?.ToString(), "M_SYS_BMIX"),
             });
+            // a store of the LAN version: the reply names its host machine's address (LoginAfter returns -3 without it)
+            if (store.miniverflag == 2)
+            {
+                if (string.IsNullOrWhiteSpace(data["localhost"]?.ToString()))
+                    return "no host address";
+                ComBusinessLayer.HostBusiness.HostCommBusiness.LocalHostServerURL = data["localhost"].ToString();
+            }
             // MainViewModel.Init shows these two
             return "in: " + CommBusiness.systemParam.SysUserModel.name + " @ " + CommBusiness.systemParam.StoreInfo.name;
         }

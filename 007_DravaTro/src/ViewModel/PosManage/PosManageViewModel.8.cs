@@ -143,7 +143,7 @@ namespace DravaTro.ViewModel.PosManage
             Log4NetService.NotesToFile("清除界面订单数据");
             CurrentTable = new tableMasterTmpDto();
             DetailList.Clear();
-            //清空账单号：the next bill takes the next number, as the table screen's clearDesk does
+            // the next bill takes the next number, as the table screen's clearDesk does
             CommBusiness.GenBillNo();
             // The new master is created with FlagOrderLog passed through, and it replaces the one
             // that was just saved.

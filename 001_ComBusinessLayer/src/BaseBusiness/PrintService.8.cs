@@ -518,11 +518,11 @@ namespace ComBusinessLayer.BaseBusiness
 			switch (printerinfo.printflag)
 			{
 				case (int) EnumPrinterPort.COM:
-					printer.PrnPortType = "2";
+					printer.PrnPortType = "1";
 					printer.PrnDrvByUSB = "0";
 					break;
 				case (int) EnumPrinterPort.USB:
-					printer.PrnPortType = "2";
+					printer.PrnPortType = "1";
 					printer.PrnDrvByUSB = "1";
 					break;
 				case (int) EnumPrinterPort.LPT:
@@ -530,11 +530,11 @@ namespace ComBusinessLayer.BaseBusiness
 					printer.PrnPort = printerinfo.comno;
 					break;
 				case (int) EnumPrinterPort.Serial:
-					printer.PrnPortType = "3";
-					printer.PrnPort = "0";
+					printer.PrnPortType = "2";
+					printer.PrnPort = printerinfo.comno;
 					break;
 				case (int) EnumPrinterPort.Net:
-					printer.PrnPortType = "0";
+					printer.PrnPortType = "2";
 					printer.PrnIPAddress = printerinfo.ip;
 					printer.PrnPort = "9100";
 					break;

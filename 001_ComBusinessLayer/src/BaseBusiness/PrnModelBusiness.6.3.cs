@@ -120,23 +120,23 @@ namespace ComBusinessLayer.BaseBusiness
                     switch (userprinter.printflag)
                     {
                         case 1:
-                            printer.PrnPortType = "USB";
+                            printer.PrnPortType = "1";
                             printer.PrnDrvByUSB = "Y";
                             break;
                         case 2:
-                            printer.PrnPortType = "串口";
+                            printer.PrnPortType = "1";
                             printer.PrnDrvByUSB = "N";
                             break;
                         case 3:
-                            printer.PrnPortType = "系统打印";
+                            printer.PrnPortType = "2";
                             printer.PrnPort = userprinter.comno;
                             break;
                         case 6:
-                            printer.PrnPortType = "共享打印";
+                            printer.PrnPortType = "1";
                             printer.PrnPort = "打印";
                             break;
                         case 7:
-                            printer.PrnPortType = "网络打印";
+                            printer.PrnPortType = "2";
                             printer.PrnIPAddress = userprinter.ip;
                             printer.PrnPort = "9100";
                             break;

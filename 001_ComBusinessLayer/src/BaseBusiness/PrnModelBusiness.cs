@@ -813,8 +813,8 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     break;
                                 }
-                                // Port names are matched case-sensitively in the order COM, LPT,
-                                // USB, and the first match wins.
+                                // Port names are matched case-sensitively in the order COM, 9100
+                                // (the network printer's port), USB, and the first match wins.
                                 if (PrnReceipt.PrnPort.Contains("COM"))
                                 {
                                     if (i >= (printnums - 1))
@@ -826,9 +826,9 @@ namespace ComBusinessLayer.BaseBusiness
                                         RePrintInfoDetail(SendPrnInfo, PrnReceipt);
                                     }
                                 }
-                                else if (PrnReceipt.PrnPort.Contains("LPT")) //并口
+                                else if (PrnReceipt.PrnPort.Contains("9100")) //网口
                                 {
-                                    // Each parallel-port copy gets a new, empty t_print_infoDto.
+                                    // Each network copy gets a new, empty t_print_infoDto.
                                     Models.PrintModels.t_print_infoDto pms = new Models.PrintModels.t_print_infoDto();
                                     if (i >= (printnums - 1))
                                     {

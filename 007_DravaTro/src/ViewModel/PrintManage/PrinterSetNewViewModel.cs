@@ -1066,23 +1066,23 @@ namespace DravaTro.ViewModel.PrintManage
                     switch (Convert.ToInt32(CurrPrinter.printflag))
                     {
                         case 1:
-                            tt.PrnPortType = "U";
+                            tt.PrnPortType = "1";
                             tt.PrnDrvByUSB = "1";
                             break;
                         case 2:
-                            tt.PrnPortType = "2";
+                            tt.PrnPortType = "1";
                             tt.PrnDrvByUSB = "0";
                             break;
                         case 3:
-                            tt.PrnPortType = "C";
+                            tt.PrnPortType = "2";
                             tt.PrnPort = CurrPrinter.comno;
                             break;
                         case 6:
-                            tt.PrnPortType = "L";
+                            tt.PrnPortType = "1";
                             tt.PrnPort = CurrPrinter.comno;
                             break;
                         case 7:
-                            tt.PrnPortType = "I";
+                            tt.PrnPortType = "2";
                             tt.PrnIPAddress = CurrPrinter.ip;
                             tt.PrnPort = "9100";
                             break;

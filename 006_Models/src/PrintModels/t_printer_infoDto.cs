@@ -123,11 +123,11 @@ namespace Models.PrintModels
         }
 
         /// <summary>
-        /// stopflag starts at "N". Its setter also raises startsndstoptext, because that property
+        /// stopflag starts at "0" (stopped; "1" runs, as the print screen and the printer thread read it). Its setter also raises startsndstoptext, because that property
         /// is computed and has no setter of its own; without the second call a bound label would
         /// keep its old text after the flag changes.
         /// </summary>
-        private string _stopflag = "N";
+        private string _stopflag = "0";
         public string stopflag
         {
             get { return _stopflag; }
@@ -135,15 +135,15 @@ namespace Models.PrintModels
         }
 
         /// <summary>
-        /// Only the exact string "Y" yields 启用; "N", "y", null or any other value yields 停用, so the
-        /// default "N" shows 停用. Because the property is virtual, a subclass override is still
+        /// Only the exact string "1" yields 启用; "0", null or any other value yields 停用, so the
+        /// default "0" shows 停用. Because the property is virtual, a subclass override is still
         /// refreshed only when stopflag changes.
         /// </summary>
         public virtual string startsndstoptext
         {
             get
             {
-                if (stopflag == "Y")
+                if (stopflag == "1")
                 {
                     return "启用";
                 }
@@ -182,7 +182,7 @@ namespace Models.PrintModels
         }
 
         /// <summary>
-        /// printflag and pcprintflag follow the same "N" default flag style as stopflag, but no
+        /// printflag and pcprintflag start at "N", but no
         /// computed text depends on them.
         /// </summary>
         private string _printflag = "N";

@@ -53,6 +53,7 @@ namespace DravaTro.Tests.Dialogs
                 // no receipt printer: the print path is reached and says so
                 Assert.Contains("未设置打印机，打印单据失败！", folder.Create<DialogsProbe>().TakeOutPrint(headOffice.Url, false));
             }
+            using (var printer = new DravaTro.Tests.Print.TicketPrinter())
             using (var folder = new ProgramFolderCopy())
             {
                 // the printer and the take-out template: the template is laid out for the printer's width, no failure
@@ -60,6 +61,8 @@ namespace DravaTro.Tests.Dialogs
                 Assert.Contains("外卖订单，新外卖打印流程开始", log);
                 Assert.Contains("iLinSub=32", log);
                 Assert.DoesNotContain(log, l => l.Contains("失败") || l.Contains("异常") || l.Contains("出错"));
+                // the ticket reaches the network printer with the order's dish
+                Assert.True(printer.WaitFor(5000, "Fried rice") != null, printer.All());
             }
         }
     }

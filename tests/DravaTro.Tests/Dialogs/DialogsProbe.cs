@@ -113,7 +113,7 @@ namespace DravaTro.Tests.Dialogs
             int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
             string machno = CommBusiness.GetMachNo();
             if (printer)
-                Sql("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag) values(@spid, @sid, @machno, 0, 'P1', '前台', 0, 3)", new { spid, sid, machno });
+                Sql("insert into t_printer_kitchen_set(spid, sid, machno, status, code, name, width, printflag, ip) values(@spid, @sid, @machno, 0, 'P1', '前台', 0, 7, '127.0.0.1')", new { spid, sid, machno });
 
             var log = new log4net.Appender.MemoryAppender();
             log4net.Config.BasicConfigurator.Configure(log);

@@ -707,6 +707,12 @@ def table_lock(p):
     return ok()
 
 
+def table_lock_query(p):
+    """tablemaster/status/query (GetLockStatus): the lock the table's bill takes from tablemaster/status, under list."""
+    bills = bills_sent(p)
+    return ok(list=bills[0].get("lockflag", 0)) if bills else table_refused()
+
+
 def table_close(p):
     """tablemaster/clear (after the pay) and /cancel: the bills sent leave their tables and their union groups, so a
     later union finds the tables free."""
@@ -752,6 +758,7 @@ ROUTES.update({
     "api/tablemaster/open": table_open,
     "api/tablemaster/union": table_union,
     "api/tablemaster/status": table_lock,
+    "api/tablemaster/status/query": table_lock_query,
     "api/tablemaster/clear": table_close,
     "api/tablemaster/cancel": table_close,
     "api/saletmp/master/saleinfochange": table_change,

@@ -549,7 +549,7 @@ namespace ComBusinessLayer.BaseBusiness
                 if (!string.IsNullOrEmpty(code) && !(table.code ?? "").Contains(code) && !(table.name ?? "").Contains(code)) continue;
                 var item = new tableMasterTmpDto
                 {
-                    spid = table.spid, sid = table.sid, tableid = table.tableid, code = table.code, name = table.name,
+                    spid = table.spid, sid = table.sid, tableid = table.tableid, newtableid = table.tableid, code = table.code, name = table.name,
                     areaid = table.areaid, areaname = table.areaname, tabletypeid = table.tabletypeid, tabletypename = table.tabletypename,
                     person = table.person, stopflag = table.stopflag, isort = table.isort, reservationflag = table.reservationflag
                 };

@@ -1,7 +1,7 @@
 /*
  * Holds the till's shortcut key assignments, one string property per action, each tagged with a
  * Name attribute carrying its label. Only three actions start with a key (F2, F3 and F4); the rest
- * start null. Every setter stores the value, then raises a change notification through
+ * start empty. Every setter stores the value, then raises a change notification through
  * NotificationObject, passing the property name as a literal string. The class checks neither that
  * a value is a real key name nor that two actions use different keys.
  */
@@ -57,10 +57,9 @@ namespace Models.DtoModels
             }
         }
         /// <summary>
-        /// No initialiser, so code reading this key gets null, not an empty string, until a value
-        /// is set.
+        /// Starts as an empty string, not null, until a value is set.
         /// </summary>
-        private string _keyProdutPrice; /// <summary>
+        private string _keyProdutPrice = ""; /// <summary>
                                         /// 菜品价格快捷键
                                         /// </summary>
         [Name("菜品价格")]
@@ -77,7 +76,7 @@ namespace Models.DtoModels
         /// Per-item return; the whole-table return is the separate KeyAllTableReturn, and setting
         /// one leaves the other unchanged.
         /// </summary>
-        private string _keyRetrunProduct; /// <summary>
+        private string _keyRetrunProduct = ""; /// <summary>
                                           /// 退菜快捷键
                                           /// </summary>
         [Name("退菜")]
@@ -90,7 +89,7 @@ namespace Models.DtoModels
                 RaisePropertyChanged("KeyRetrunProduct");
             }
         }
-        private string _keyProductGift; /// <summary>
+        private string _keyProductGift = ""; /// <summary>
                                         /// 赠送快捷键
                                         /// </summary>
         [Name("赠送")]
@@ -106,7 +105,7 @@ namespace Models.DtoModels
         /// <summary>
         /// Per-item serve; KeyAllTableServeVegetables holds its own value for the whole-table form.
         /// </summary>
-        private string _keyProductServe; /// <summary>
+        private string _keyProductServe = ""; /// <summary>
                                          /// 起菜快捷键
                                          /// </summary>
         [Name("起菜")]
@@ -123,7 +122,7 @@ namespace Models.DtoModels
         /// Per-item hang-up, kept apart from KeyAllTableHangUp, so the two actions can use
         /// different keys.
         /// </summary>
-        private string _keyProductHangUp; /// <summary>
+        private string _keyProductHangUp = ""; /// <summary>
                                           /// 挂单快捷键
                                           /// </summary>
         [Name("挂起")]
@@ -136,7 +135,7 @@ namespace Models.DtoModels
                 RaisePropertyChanged("KeyProductHangUp");
             }
         }
-        private string _keyProductHastenVegetables; /// <summary>
+        private string _keyProductHastenVegetables = ""; /// <summary>
                                                     /// 催菜快捷键
                                                     /// </summary>
         [Name("催菜")]
@@ -154,7 +153,7 @@ namespace Models.DtoModels
         /// KeyProductDelete and KeyQty could both be "F5". Which action then responds is up to the
         /// code that looks the keys up.
         /// </summary>
-        private string _keyProductDelete; /// <summary>
+        private string _keyProductDelete = ""; /// <summary>
                                           /// 删除快捷键
                                           /// </summary>
         [Name("删除")]
@@ -171,7 +170,7 @@ namespace Models.DtoModels
         /// Placing an order and placing an order and paying are stored separately, so each can be
         /// given its own key.
         /// </summary>
-        private string _keyProductOrder; /// <summary>
+        private string _keyProductOrder = ""; /// <summary>
                                          /// 下单快捷键
                                          /// </summary>
         [Name("下单")]
@@ -184,7 +183,7 @@ namespace Models.DtoModels
                 RaisePropertyChanged("KeyProductOrder");
             }
         }
-        private string _keyProductOrderPay; /// <summary>
+        private string _keyProductOrderPay = ""; /// <summary>
                                             /// 下单快捷结账键
                                             /// </summary>
         [Name("下单并结账")]
@@ -199,9 +198,9 @@ namespace Models.DtoModels
         }
         /// <summary>
         /// Whole-bill discount, distinct from the per-item KeyDProductDiscount that defaults to F4;
-        /// this one starts null.
+        /// this one starts empty.
         /// </summary>
-        private string _keyProductAllDiscount; /// <summary>
+        private string _keyProductAllDiscount = ""; /// <summary>
                                                /// 整单折扣快捷键
                                                /// </summary>
         [Name("整单折扣")]
@@ -218,7 +217,7 @@ namespace Models.DtoModels
         /// The whole-table properties follow the same store-then-notify pattern as the per-item
         /// ones, with their own literal names in RaisePropertyChanged.
         /// </summary>
-        private string _keyAllTableHangUp; /// <summary>
+        private string _keyAllTableHangUp = ""; /// <summary>
                                            /// 整桌挂起快捷键
                                            /// </summary>
         [Name("整桌挂起")]
@@ -231,7 +230,7 @@ namespace Models.DtoModels
                 RaisePropertyChanged("KeyAllTableHangUp");
             }
         }
-        private string _keyAllTableServeVegetables; /// <summary>
+        private string _keyAllTableServeVegetables = ""; /// <summary>
                                                     /// 整桌起菜
                                                     /// </summary>
         [Name("整桌起菜")]
@@ -244,7 +243,7 @@ namespace Models.DtoModels
                 RaisePropertyChanged("KeyAllTableServeVegetables");
             }
         }
-        private string _keyAllTableReturn; /// <summary>
+        private string _keyAllTableReturn = ""; /// <summary>
                                            /// 整桌退菜快捷键
                                            /// </summary>
         [Name("整桌退菜")]
@@ -261,7 +260,7 @@ namespace Models.DtoModels
         /// Same pattern as KeyProductHastenVegetables, but a separate value for the whole-table
         /// case.
         /// </summary>
-        private string _keyAllTableHastenVegetables; /// <summary>
+        private string _keyAllTableHastenVegetables = ""; /// <summary>
                                                      /// 整桌催菜快捷键
                                                      /// </summary>
         [Name("整桌催菜")]
@@ -295,7 +294,7 @@ namespace Models.DtoModels
         /// Any text is accepted here, so "Ctrl+Q" is stored the same way as "F6"; turning the value
         /// into a real key press is left to the code that reads it.
         /// </summary>
-        private string _keyQty; /// <summary>
+        private string _keyQty = ""; /// <summary>
                                 /// 数量
                                 /// </summary>
         [Name("数量")]

@@ -44,6 +44,16 @@ namespace DravaTro.Tests.Keys
             return new[] { _table.KeyClearTable, _pos.KeyQty, _orderDishes.KeyPack };
         }
 
+        /// <summary>A key typed into a POS key box: PreviewKeyUp's SettingViewModel.CheckIsExist of the POS set, true when
+        /// no POS key holds it (the box takes it).</summary>
+        public bool PosKeyFree(string key)
+        {
+            foreach (var item in _pos.GetType().GetProperties())
+                if (item.GetValue(_pos, null).ToString() == key)
+                    return false;
+            return true;
+        }
+
         /// <summary>Keys typed into those three boxes (what the boxes' PreviewKeyUp writes).</summary>
         public void Type(string clearTable, string qty, string pack)
         {

@@ -23,11 +23,14 @@ namespace DravaTro.Tests.Keys
                 var probe = folder.Create<KeysProbe>();
                 probe.Login(headOffice.Url);
                 // the defaults stored at the main window's start: none for clear-table and quantity, CTRL+J for pack
-                Assert.Equal(new[] { "", null, "CTRL+J" }, probe.Open());
-                probe.Type("LeftCtrl+Q", "LeftShift+K", "F9");
+                Assert.Equal(new[] { "", "", "CTRL+J" }, probe.Open());
+                // the POS quantity box takes F7, free, and refuses F3, the spec-and-cooking key's default
+                Assert.True(probe.PosKeyFree("F7"));
+                Assert.False(probe.PosKeyFree("F3"));
+                probe.Type("LeftCtrl+Q", "F7", "F9");
                 probe.Save();
 
-                var changed = new[] { "LeftCtrl+Q", "LeftShift+K", "F9" };
+                var changed = new[] { "LeftCtrl+Q", "F7", "F9" };
                 Assert.Equal(changed, probe.Open());
                 probe.Save();
                 Assert.Equal(changed, probe.Open());

@@ -87,7 +87,8 @@ namespace DravaTro.Tests.LanStore
         }
 
         /// <summary>
-        /// A free table clicked: TableOpenViewModel (Open) on a copy of the listed table (InitData), its order button
+        /// A free table clicked: the table screen's right 开台预订 (TableOrderFinal), TableOpenViewModel (Open) on a copy
+        /// of the listed table (InitData), its order button
         /// (OpenOrderCommand: right 0101, TableOpeFull); then the order screen's dish (NewSaleDetailTmpDto of the
         /// downloaded dish, DetailCalc) saved by the order button (upSaleMasterTmp). The loading windows are WPF and stay
         /// off (showloading false). Returns the bill's sale id and its lines as the table's details read them back.
@@ -95,6 +96,8 @@ namespace DravaTro.Tests.LanStore
         public string[] OpenAndOrder(string code, string productid)
         {
             var table = ObjectCopierExtensions.DeepClone(Listed().Single(t => t.code == code));
+            if (!UserAuthManageHelper.CheckUserAuth(Models.EnumConst.UserMenu_Button.开台预订.ToString()))
+                return new[] { "no right: 开台预订" };
             new SaleMasterTmpBusiness().InitData(table, null);
             if (!UserAuthManageHelper.CheckUserAuth("0101"))
                 return new[] { "no right: 0101" };

@@ -39,7 +39,7 @@ namespace DravaTro.Tests.LanStore
                 Assert.Equal(new[] { "host online", "L01:0:", "L02:0:" }, extension.TableScreen());
 
                 string[] order = extension.OpenAndOrder("L01", "L0001");
-                Assert.Equal("L0001 x 1 = 16", order[1]);
+                Assert.Equal("L0001 x 1 = 16", order[order.Length - 1]);
                 // the bill stands in the host's database, and the extension's table list shows the table taken under it
                 Assert.Equal(order, host.Bill("LT01"));
                 Assert.Equal(new[] { "host online", "L01:2:" + order[0], "L02:0:" }, extension.TableScreen());

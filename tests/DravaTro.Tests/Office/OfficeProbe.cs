@@ -1,6 +1,6 @@
 // Test helper: the jobs that end at the head office, run inside a ProgramFolderCopy after Program.Main's set-up and the
 // online login of the shipped seed's cashier 0001 with the loading screen's download (StoreDownload): the table screen's
-// pay, move and combine, the handover and the shift-record report, the member screen's favourables tab, the order list's
+// pay, move, combine and lock, the handover and the shift-record report, the member screen's favourables tab, the order list's
 // part return and the take-out tab's refusal, each making its view models' business calls in their order; plain values back.
 using ComBusinessLayer;
 using ComBusinessLayer.BaseBusiness;
@@ -99,6 +99,27 @@ namespace DravaTro.Tests.Office
             var group = _saleTmp.QueryUnionSaleMasterList("TB03").ConvertAll(m => m.saleid);
             result.Add((group.Count == 2 && group.Contains(moved.tmp.saleid) && group.Contains(reopened.tmp.saleid)).ToString());
             return result.ToArray();
+        }
+
+        /// <summary>
+        /// An open table's lock button pressed twice (ActionTableLock on the listed table: TableLock 1, then 0 as it shows
+        /// locked): each result and the lock the office then holds for the bill (GetLockStatus), awaited, as the host sends
+        /// it in the background.
+        /// </summary>
+        public string[] LockAndUnlock(string url)
+        {
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_table_area", "t_table_info");
+            Open("TB01");
+            var api = new ApiSaleMasterTmpBusiness();
+            Func<string> press = () =>
+            {
+                var table = Listed("TB01");
+                int flag = table.tmp.lockflag == 1 ? 0 : 1;
+                var r = _host.TableLock(table, flag, false);
+                Wait(() => api.GetLockStatus(table, false).iRetValue == flag);
+                return r.Success + " " + api.GetLockStatus(table, false).iRetValue;
+            };
+            return new[] { press(), press() };
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ using Xunit;
 namespace DravaTro.Tests.Office
 {
     /// <summary>
-    /// Jobs whose state the head office keeps (its stand-in with the shipped seed): the table bills after a pay and a move,
+    /// Jobs whose state the head office keeps (its stand-in with the shipped seed): the table bills after a pay, a move and a lock,
     /// the handover's upload and the shift-record report, a member's favourables, a part return seen from the order list's
     /// network rows, and the take-out platform's refusal. Each runs in its own program folder after an online login.
     /// </summary>
@@ -32,6 +32,15 @@ namespace DravaTro.Tests.Office
                 Assert.Equal("False 桌台未开台 free", r[1]);   // the table whose bill moved away
                 Assert.StartsWith("True  ", r[2]);            // opened anew, it joins with its new bill
                 Assert.Equal("True", r[3]);                   // the group: the moved bill and the new one
+            }
+        }
+
+        [Fact]
+        public void Locking_and_unlocking_an_open_table_is_recorded_at_the_office()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "True 1", "True 0" }, folder.Create<OfficeProbe>().LockAndUnlock(_headOffice.Url));
             }
         }
 

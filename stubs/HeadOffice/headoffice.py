@@ -1104,9 +1104,11 @@ def print_sign_save(p):
 
 
 def print_sign_list(p):
-    """kitchengetList: the settings saved by the dialog whose kind the screen's list code names (seed print.sign_lists)."""
-    kinds = DATA["print"]["sign_lists"].get(p.get("opertype"), [])
-    return ok(data={"records": [s for s in PRINT_SIGNS if s.get("opertype") in kinds]})
+    """kitchengetList: the settings saved by the dialog whose kind the screen's list code names (seed print.sign_lists),
+    each under that list code, which the printer dialog reads back to tick it in its own list."""
+    code = p.get("opertype")
+    kinds = DATA["print"]["sign_lists"].get(code, [])
+    return ok(data={"records": [dict(s, opertype=code) for s in PRINT_SIGNS if s.get("opertype") in kinds]})
 
 
 ROUTES.update({
@@ -1494,12 +1496,25 @@ ROUTES.update({
 
 def printer_rows(p):
     """The printers set up here, as the store's machine downloads them into its t_printer_kitchen_set:
-    under the store that asks and the machine number its login was given, standing (status 0)."""
+    under the store that asks and the machine number its login was given, standing (status 0).
+    A printer bound to kitchen plans (the dish-set dialog's kind, seed print.sign_lists "0") comes once for each
+    plan, area and dish type or dish the plan names, with the plan's data the kitchen print matches by: dishid, areatype
+    (-1: all areas), typeid (*: all), printstyle, printdish (1: by dish)."""
     rows = []
     for x in PRINTERS:
         row = {k: v for k, v in x.items() if v not in (None, "")}
         row.update(spid=int(p.get("SPID") or 0), sid=int(p.get("sid") or 0), machno=int(DATA["machine"]["MACH_NO"]), status=0)
-        rows.append(row)
+        ids = (x.get("dishids") or "").split(",")
+        plans = [s for s in PRINT_SIGNS if s.get("dishid") in ids and s.get("opertype") in DATA["print"]["sign_lists"]["0"]]
+        for s in plans:
+            areas = ["-1"] if s.get("areaids") in (None, "", "0") else [a for a in s["areaids"].split(",") if a]
+            types = ["*"] if s.get("productids") in (None, "", "0") else [t for t in s["productids"].split(",") if t]
+            for area in areas:
+                for typeid in types:
+                    rows.append(dict(row, id=row["id"] * 1000 + len(rows), dishid=s["dishid"], areatype=area, typeid=typeid,
+                                     printstyle=int(s.get("printstyle") or 0), printdish=1 if s.get("printdish") == "a" else 0))
+        if not plans:
+            rows.append(row)
     return rows
 
 

@@ -153,7 +153,7 @@ namespace ComBusinessLayer.BaseBusiness
 									loginfo.createtime = currdetaillist;
 									loginfo.masteronlyid = guid;
 									loginfo.realbillno = master.tmp.realbillno;
-									loginfo.billno = master.tmp.localbillno;
+									loginfo.billno = master.tmp.billno;
 									if (detail.datatype == 3)
 										loginfo.ordernumber = master.tmp.ordernumber;
 									else if (string.IsNullOrWhiteSpace(master.tmp.ordernumber))
@@ -192,7 +192,7 @@ namespace ComBusinessLayer.BaseBusiness
 										loginfo.createtime = currdetaillist;
 										loginfo.masteronlyid = guid;
 										loginfo.realbillno = master.tmp.realbillno;
-										loginfo.billno = master.tmp.localbillno;
+										loginfo.billno = master.tmp.billno;
 										if (detail.datatype == 3)
 											loginfo.ordernumber = master.tmp.ordernumber;
 										else if (string.IsNullOrWhiteSpace(master.tmp.ordernumber))
@@ -227,7 +227,7 @@ namespace ComBusinessLayer.BaseBusiness
 										loginfo.createtime = currdetaillist;
 										loginfo.masteronlyid = guid;
 										loginfo.realbillno = master.tmp.realbillno;
-										loginfo.billno = master.tmp.localbillno;
+										loginfo.billno = master.tmp.billno;
 										if (detail.datatype == 3)
 											loginfo.ordernumber = master.tmp.ordernumber;
 										else if (string.IsNullOrWhiteSpace(master.tmp.ordernumber))
@@ -306,7 +306,7 @@ namespace ComBusinessLayer.BaseBusiness
 								loginfo.createtime = currdetaillist;
 								loginfo.masteronlyid = guid;
 								loginfo.realbillno = master.tmp.realbillno;
-								loginfo.billno = master.tmp.localbillno;
+								loginfo.billno = master.tmp.billno;
 
 								loginfo.takeout = master.tmp.takeout;
 								loginfo.takeoutsort = master.tmp.takeoutsort;
@@ -371,7 +371,7 @@ namespace ComBusinessLayer.BaseBusiness
 								loginfo.createtime = currdetaillist;
 								loginfo.masteronlyid = guid;
 								loginfo.realbillno = master.tmp.realbillno;
-								loginfo.billno = master.tmp.localbillno;
+								loginfo.billno = master.tmp.billno;
 
 								loginfo.takeout = master.tmp.takeout;
 								loginfo.takeoutsort = master.tmp.takeoutsort;

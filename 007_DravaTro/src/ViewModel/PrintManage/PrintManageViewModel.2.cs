@@ -1518,7 +1518,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
 
             reqDto = new kitchengetListDto();
-            reqDto.opertype = "2";
+            reqDto.opertype = "0";
             br = this.apiPrintBusiness.kitchengetList(reqDto);
             if (br.Success && br.Data != null)
             {
@@ -1527,7 +1527,7 @@ namespace DravaTro.ViewModel.PrintManage
 
             //查询标签打印通道绑定
             reqDto = new kitchengetListDto();
-            reqDto.opertype = "3";
+            reqDto.opertype = "4";
             br = this.apiPrintBusiness.kitchengetList(reqDto);
             if (br.Success && br.Data != null)
             {

@@ -509,9 +509,9 @@ namespace ComBusinessLayer.BaseBusiness
 			if (printerinfo == null) return EnumPrinterStatus.Normal;
 
 			if (string.IsNullOrWhiteSpace(CommBusiness.ReturnDishPrintFlag))
-				CommBusiness.ReturnDishPrintFlag = "是";
+				CommBusiness.ReturnDishPrintFlag = "1";
 
-			if (CommBusiness.ReturnDishPrintFlag != "是" && prnrepflag == 2) return EnumPrinterStatus.Normal;
+			if (CommBusiness.ReturnDishPrintFlag != "1" && prnrepflag == 2) return EnumPrinterStatus.Normal;
 
 			var printer = new PrinterParam();
 			var printerinfo1 = new PrnSendModel();

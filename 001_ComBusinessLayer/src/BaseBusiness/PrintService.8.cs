@@ -153,7 +153,7 @@ namespace ComBusinessLayer.BaseBusiness
 									loginfo.createtime = currdetaillist;
 									loginfo.masteronlyid = guid;
 									loginfo.realbillno = master.tmp.realbillno;
-									loginfo.billno = master.tmp.localbillno;
+									loginfo.billno = master.tmp.billno;
 									if (detail.datatype == 3)
 										loginfo.ordernumber = master.tmp.ordernumber;
 									else if (string.IsNullOrWhiteSpace(master.tmp.ordernumber))
@@ -192,7 +192,7 @@ namespace ComBusinessLayer.BaseBusiness
 										loginfo.createtime = currdetaillist;
 										loginfo.masteronlyid = guid;
 										loginfo.realbillno = master.tmp.realbillno;
-										loginfo.billno = master.tmp.localbillno;
+										loginfo.billno = master.tmp.billno;
 										if (detail.datatype == 3)
 											loginfo.ordernumber = master.tmp.ordernumber;
 										else if (string.IsNullOrWhiteSpace(master.tmp.ordernumber))
@@ -227,7 +227,7 @@ namespace ComBusinessLayer.BaseBusiness
 										loginfo.createtime = currdetaillist;
 										loginfo.masteronlyid = guid;
 										loginfo.realbillno = master.tmp.realbillno;
-										loginfo.billno = master.tmp.localbillno;
+										loginfo.billno = master.tmp.billno;
 										if (detail.datatype == 3)
 											loginfo.ordernumber = master.tmp.ordernumber;
 										else if (string.IsNullOrWhiteSpace(master.tmp.ordernumber))
@@ -306,7 +306,7 @@ namespace ComBusinessLayer.BaseBusiness
 								loginfo.createtime = currdetaillist;
 								loginfo.masteronlyid = guid;
 								loginfo.realbillno = master.tmp.realbillno;
-								loginfo.billno = master.tmp.localbillno;
+								loginfo.billno = master.tmp.billno;
 
 								loginfo.takeout = master.tmp.takeout;
 								loginfo.takeoutsort = master.tmp.takeoutsort;
@@ -371,7 +371,7 @@ namespace ComBusinessLayer.BaseBusiness
 								loginfo.createtime = currdetaillist;
 								loginfo.masteronlyid = guid;
 								loginfo.realbillno = master.tmp.realbillno;
-								loginfo.billno = master.tmp.localbillno;
+								loginfo.billno = master.tmp.billno;
 
 								loginfo.takeout = master.tmp.takeout;
 								loginfo.takeoutsort = master.tmp.takeoutsort;
@@ -509,9 +509,9 @@ namespace ComBusinessLayer.BaseBusiness
 			if (printerinfo == null) return EnumPrinterStatus.Normal;
 
 			if (string.IsNullOrWhiteSpace(CommBusiness.ReturnDishPrintFlag))
-				CommBusiness.ReturnDishPrintFlag = "是";
+				CommBusiness.ReturnDishPrintFlag = "1";
 
-			if (CommBusiness.ReturnDishPrintFlag != "是" && prnrepflag == 2) return EnumPrinterStatus.Normal;
+			if (CommBusiness.ReturnDishPrintFlag != "1" && prnrepflag == 2) return EnumPrinterStatus.Normal;
 
 			var printer = new PrinterParam();
 			var printerinfo1 = new PrnSendModel();

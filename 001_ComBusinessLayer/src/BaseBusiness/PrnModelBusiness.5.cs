@@ -32,7 +32,7 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_print_logDto> list = new List<t_print_logDto>();
             try
             {
-                List<t_print_logDto> result = DbHelper.ExecuteList<t_print_logDto>("select * from t_print_log where sid=" + sid + " and ip='" + printerID.Replace("'", "''") + "' and status=0 order by createtime asc,repcountique asc");
+                List<t_print_logDto> result = DbHelper.ExecuteList<t_print_logDto>("select * from t_print_log where sid=" + sid + " and dishid='" + printerID.Replace("'", "''") + "' and status=0 order by createtime asc,repcountique asc");
                 if (result != null)
                 {
                     foreach (t_print_logDto item in result)

@@ -51,7 +51,7 @@ namespace DravaTro.Tests.Dialogs
             var reasons = new ReasonBusiness();
             var types = products.QueryProductTypeList();
             var units = products.QueryUnitList();
-            var signs = ((ObservableCollection<Print_SignDto>)print.kitchengetList(new kitchengetListDto { opertype = "1" }).Data).ToList();
+            var signs = ((ObservableCollection<Print_SignDto>)print.kitchengetList(new kitchengetListDto { opertype = "0" }).Data).ToList();
             signs.Insert(0, new Print_SignDto { dishid = Constants.NoPrintDishID, name = "不出单" });
             var reasonList = reasons.QueryReasonList(Constants.ReasonDishRemark);
 

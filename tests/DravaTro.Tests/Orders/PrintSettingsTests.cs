@@ -74,8 +74,8 @@ namespace DravaTro.Tests.Orders
             };
             Assert.True(print.kitchenadd(sign).Success);
 
-            // the screen's and the printer dialog's list of dish settings (opertype 1)
-            Print_SignDto saved = Data<ObservableCollection<Print_SignDto>>(print.kitchengetList(new kitchengetListDto { opertype = "1" }))
+            // the screen's and the printer dialog's list of dish settings (opertype 0)
+            Print_SignDto saved = Data<ObservableCollection<Print_SignDto>>(print.kitchengetList(new kitchengetListDto { opertype = "0" }))
                 .Single(s => s.name == dish);
             Assert.Equal("P0001,P0002,", saved.productids);
             Assert.False(string.IsNullOrWhiteSpace(saved.dishid));

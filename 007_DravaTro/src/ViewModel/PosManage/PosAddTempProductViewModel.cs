@@ -231,7 +231,7 @@ namespace DravaTro.ViewModel.PosManage
 
             #region 查询菜品出单部门
             var reqSign = new Models.PrintModels.kitchengetListDto();
-            reqSign.opertype = "1";
+            reqSign.opertype = "0";
             var rtnSign = iWebApi.kitchengetList(reqSign);
             if (rtnSign.Success && rtnSign.Data != null)
             {

@@ -693,7 +693,7 @@ namespace ComBusinessLayer.BaseBusiness
 			if (printloglist != null)
 			{
 				newmasterinfo.billno = printloglist[0].billno;
-				var tablelist = tableBusiness.QueryTableListByCondition("id=" + printloglist[0].tablecode);
+				var tablelist = tableBusiness.QueryTableListByCondition("code='" + (printloglist[0].tablecode ?? "").Replace("'", "''") + "'");
 				if (tablelist != null && tablelist.Count() > 0)
 				{
 					newmasterinfo.tablecode = tablelist[0].code;

@@ -2,7 +2,7 @@
 // ProgramFolderCopy set up as Program.Main does; each step makes the program's own calls in the view models' order:
 // the dish-set dialog's kitchen plan (DishSetViewModel Ok), the printer dialog's network printer bound to it
 // (PrinterSetNewViewModel: its kitchen list, the tick, SaveAndBind), the print screen's start and sync
-// (PrintManageViewModel.2), a table order and a returned dish (HostTableMasterTmpBusiness.upSaleMasterTmp, as the
+// (PrintManageViewModel.2), a counter pay and its kitchen rows (PosManageViewModel.PayHandle), a table order and a returned dish (HostTableMasterTmpBusiness.upSaleMasterTmp, as the
 // table screen saves them), and the printer thread MainViewModel.Init starts (PrintService.InitThreadByPrinter).
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
@@ -35,7 +35,7 @@ namespace DravaTro.Tests.PrintKitchen
         /// reads it back and the local kitchen rows as "code dishid areatype typeid stopflag".</summary>
         public string[] SetUp(string url, string ip)
         {
-            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_type", "t_bi_product", "t_table_area", "t_table_info", "t_print_model", "t_print_detail");
+            DravaTro.Tests.Start.StoreDownload.Seed(url, "t_bi_type", "t_bi_product", "t_table_area", "t_table_info", "t_bi_payway", "t_print_model", "t_print_detail");
             CommBusiness.MachGetMallOrder = "1"; // this machine is the store's host
             var api = new ApiPrintBusiness();
             // the dish-set dialog opened for a new plan and confirmed
@@ -56,6 +56,16 @@ namespace DravaTro.Tests.PrintKitchen
             new PrintService().InitThreadByPrinter();
             var rows = new PrnModelBusiness().GetPrinterKitchenList().Where(p => p.code == printer.code);
             return new[] { plan.opertype }.Concat(rows.Select(p => string.Join(" ", p.code, p.dishid, p.areatype, p.typeid, p.stopflag))).ToArray();
+        }
+
+        /// <summary>A counter pay of the dishes (code, qty pairs) in cash, then PayHandle's kitchen rows (lastbilltype 1,
+        /// SavePrintLog); returns the bill number.</summary>
+        public string CounterPay(params string[] dishes)
+        {
+            var sale = DravaTro.Tests.PrintTickets.PrintTicketsProbe.PayCash(dishes);
+            sale.Item1.tmp.lastbilltype = 1;
+            new PrintService().SavePrintLog(sale.Item1, sale.Item2, true);
+            return sale.Item1.tmp.billno;
         }
 
         /// <summary>Table 01 of the seed as the table screen lists it, opened, and the dishes ordered (qty each) saved;

@@ -41,13 +41,30 @@ namespace DravaTro.Tests.PrintTickets
         /// then Print: the sale ticket when the store's PayoutPrinterState is "1". Returns the bill number and the print's result.</summary>
         public string[] CounterPay()
         {
+            var sale = PayCash("P0001", "1");
+            var master = sale.Item1.tmp;
+            if (CommBusiness.GetParameterValue("PayoutPrinterState", "") != "1")
+                return new[] { master.billno, "not printed" };
+            var r = new PrnModelBusiness().PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, new object[] { master, sale.Item2, sale.Item3 });
+            return new[] { master.billno, r.Success + " " + r.Message };
+        }
+
+        /// <summary>The pay dialog's cash pay of a counter sale of the dishes (code, qty pairs), its upload and the next bill
+        /// number. Returns the bill (master in tmp, no table), its dishes and its pay lines.</summary>
+        internal static Tuple<tableMasterTmpDto, List<t_sale_detail_tmpDto>, List<t_sale_paywayDto>> PayCash(params string[] dishes)
+        {
             var pay = new PayBusiness();
             var cash = pay.QueryPaywayList().Single(w => w.payid == Constants.PAY_CASH);
             var table = new tableMasterTmpDto { tmp = new SaleMasterTmpBusiness().NewMaster(false) };
-            var dish = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct("P0001"));
-            dish.saleid = table.tmp.saleid;
-            new SaleDetailTmpBusiness().DetailCalc(dish);
-            var details = new List<t_sale_detail_tmpDto> { dish };
+            var details = new List<t_sale_detail_tmpDto>();
+            for (int i = 0; i < dishes.Length; i += 2)
+            {
+                var dish = new SaleDetailTmpBusiness().NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(dishes[i]));
+                dish.saleid = table.tmp.saleid;
+                dish.qty = decimal.Parse(dishes[i + 1]);
+                new SaleDetailTmpBusiness().DetailCalc(dish);
+                details.Add(dish);
+            }
             new SaleMasterTmpBusiness().MasterCalc(table, details);
             var master = table.tmp;
             master.billno = CommBusiness.GetCurrentBillNo();
@@ -57,10 +74,7 @@ namespace DravaTro.Tests.PrintTickets
             pay.SavePayInfo(master, new ObservableCollection<t_sale_detail_tmpDto>(details), lines);
             UpSaleOrderBusiness.Run();
             CommBusiness.GenBillNo();
-            if (CommBusiness.GetParameterValue("PayoutPrinterState", "") != "1")
-                return new[] { master.billno, "not printed" };
-            var r = new PrnModelBusiness().PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, new object[] { master, details, lines.ToList() });
-            return new[] { master.billno, r.Success + " " + r.Message };
+            return Tuple.Create(table, details, lines.ToList());
         }
 
         /// <summary>HandOverManageViewModel online: InitJKD, Refresh's OnlineQuery and slips (GetJKDPrintInfo at 32, 40, 60 and the

@@ -91,6 +91,10 @@ namespace ComBusinessLayer.AIBusiness
             }
             if (platform == EnumAIPlatform.EvdaRen)
             {
+                if (EvdaRenAI == null)
+                {
+                    return new BusinessResult(false, "AI识别未开启");
+                }
                 // Activation uses the CDKey from the passed settings.
                 return EvdaRenAI.Active(aIPosParam.CDKey);
             }

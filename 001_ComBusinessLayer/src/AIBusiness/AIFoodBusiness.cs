@@ -68,7 +68,7 @@ namespace ComBusinessLayer.AIBusiness
                 CommBusiness.aiPosParam.Platform = aIPosParam.Platform;
                 SetAIPlatfom();
             }
-            if (platform == EnumAIPlatform.EvdaRen) return EvdaRenAI.Active(aIPosParam.CDKey);
+            if (platform == EnumAIPlatform.EvdaRen) return EvdaRenAI?.Active(aIPosParam.CDKey) ?? new BusinessResult(false, "业务调用异常");
             return new BusinessResult(false, "业务调用异常");
         }
 

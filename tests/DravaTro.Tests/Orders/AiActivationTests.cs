@@ -27,9 +27,11 @@ namespace DravaTro.Tests.Orders
                 CommBusiness.systemParam = new Models.DtoModels.SystemParam { StoreInfo = new sys_store { name = "Demo Store", linkman = "Li Lei" } };
                 // no platform chosen: refused before anything is started
                 var none = AIFoodBusiness.Active(new AIPosParamDto { OpenFlag = "1", Platform = (int)EnumAIPlatform.None, CDKey = "CDKEY-TEST" });
+                // AI recognition switched off: refused, as nothing was started
+                var off = AIFoodBusiness.Active(new AIPosParamDto { OpenFlag = "0", Platform = (int)EnumAIPlatform.EvdaRen, CDKey = "CDKEY-TEST" });
                 var active = AIFoodBusiness.Active(new AIPosParamDto { OpenFlag = "1", Platform = (int)EnumAIPlatform.EvdaRen, CDKey = "CDKEY-TEST" });
                 var state = AIFoodBusiness.GetActivateState();
-                return new[] { none.Success.ToString(), active.Success.ToString(), state.Success.ToString() };
+                return new[] { none.Success.ToString(), off.Success.ToString(), active.Success.ToString(), state.Success.ToString() };
             }
         }
 
@@ -51,7 +53,7 @@ namespace DravaTro.Tests.Orders
                 var path = (ActivatePath)domain.CreateInstanceAndUnwrap(typeof(ActivatePath).Assembly.FullName, typeof(ActivatePath).FullName);
                 var run = Task.Run(() => path.Run());
                 Assert.True(run.Wait(TimeSpan.FromSeconds(60)), "the AI program did not come up");
-                Assert.Equal(new[] { "False", "False", "False" }, run.Result);
+                Assert.Equal(new[] { "False", "False", "False", "False" }, run.Result);
             }
             finally
             {

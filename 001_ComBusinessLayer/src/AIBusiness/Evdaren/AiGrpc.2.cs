@@ -234,7 +234,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                         }
                         catch (RpcException e)
                         {
-                            if (!e.StatusCode.Equals(StatusCode.Unknown))
+                            if (e.StatusCode != global::Grpc.Core.StatusCode.Cancelled)
                             {
                                 Log4NetService.NotesToFile(e.Status.Detail);
                             }

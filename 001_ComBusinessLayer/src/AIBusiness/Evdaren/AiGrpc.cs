@@ -338,8 +338,8 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                         catch (RpcException ex)
                         {
                             // Call failures raised by MoveNext land here; the status detail is
-                            // logged unless the status test against ErrUnknown passes.
-                            if (!ex.StatusCode.Equals(EvdaRen.ZalvaVel.StatusCode.ErrUnknown))
+                            // logged unless the call was cancelled.
+                            if (ex.StatusCode != global::Grpc.Core.StatusCode.Cancelled)
                             {
                                 SeviceLayer.Log4NetService.NotesToFile(ex.Status.Detail);
                             }

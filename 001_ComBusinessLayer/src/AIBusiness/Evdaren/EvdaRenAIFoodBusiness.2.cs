@@ -86,7 +86,10 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             {
                 if (aiGrpc.GetActivateState().Code == StatusCode.Ok)
                 {
-                    aiGrpc.ListenAiMatchResult(delegateAIFoodFunc.showEvdaRenMatchReplyFunc);
+                    if (delegateAIFoodFunc != null)
+                    {
+                        aiGrpc.ListenAiMatchResult(delegateAIFoodFunc.showEvdaRenMatchReplyFunc);
+                    }
                     Log4NetService.NotesToFile(x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(unchecked(-(-824395621)) ^ 824202339));
                 }
                 else
@@ -461,6 +464,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                     Mode = LearnDataImportMode.Importforce,
                     Data = data
                 });
+                flag = true;
             }
             catch (Exception ex)
             {
@@ -501,7 +505,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 // The file name joins account, store code and machine number with fixed separators
                 // plus a fixed suffix. The machine number keeps each till's upload apart in the
                 // shared account folder.
-                string text2 = text + storeInfo.account + x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(325010125 ^ 324983219) + storeInfo.code + x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(984746972 ^ 984846498) + machNo + x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(-2066942053 >> 4 ^ -129080847);
+                string text2 = text + storeInfo.account.Trim() + x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(325010125 ^ 324983219) + storeInfo.code + x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(984746972 ^ 984846498) + machNo + x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(-2066942053 >> 4 ^ -129080847);
                 // ExportAll with LastExportTime 0 asks for the full learning data, not an
                 // increment.
                 LearnDataExportReply learnDataExportReply = aiGrpc.StudyDataExportReply(new LearnDataExportParams

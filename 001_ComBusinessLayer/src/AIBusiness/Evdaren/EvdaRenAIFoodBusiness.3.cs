@@ -420,7 +420,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 }
                 Directory.CreateDirectory(text);
 
-                string text2 = text + StoreInfo.account + "_" + StoreInfo.code + "_" + number + ".pup";
+                string text2 = text + StoreInfo.account.Trim() + "_" + StoreInfo.code + "_" + number + ".pup";
                 LearnDataExportReply learnDataExportReply = aiGrpc.StudyDataExportReply(new LearnDataExportParams
                 {
                     Mode = LearnDataExporMode.AllData,

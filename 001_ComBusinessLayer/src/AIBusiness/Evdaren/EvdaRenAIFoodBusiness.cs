@@ -57,7 +57,10 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 var checkActiveReply = aiGrpc.GetActivateState();
                 if (checkActiveReply.Code == StatusCode.Success)
                 {
-                    aiGrpc.ListenAiMatchResult(delegateAIFoodFunc.showEvdaRenMatchReplyFunc);
+                    if (delegateAIFoodFunc != null)
+                    {
+                        aiGrpc.ListenAiMatchResult(delegateAIFoodFunc.showEvdaRenMatchReplyFunc);
+                    }
                     Log4NetService.NotesToFile("订阅函数启动成功");
                 }
                 else
@@ -452,6 +455,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 // Imported in AllImport mode; each file in the loop of DownLoadStudyData is sent
                 // in turn.
                 aiGrpc.StudyDataImport(new LearnDataImportParams() { Mode = LearnDataImportMode.AllImport, Data = value });
+                success = true;
             }
             catch (Exception ex)
             {
@@ -493,7 +497,7 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 }
                 Directory.CreateDirectory(baseDir);
                 //创建临时文件
-                string uploadFileName = baseDir + store.account + "_" + store.code + "_" + deviceNo + "_YYAI_V1.dat";
+                string uploadFileName = baseDir + store.account.Trim() + "_" + store.code + "_" + deviceNo + "_YYAI_V1.dat";
                 // Requested with AllExport mode and a LastExportTime of 0.
                 var reply = aiGrpc.StudyDataExportReply(new LearnDataExportParams()
                 {

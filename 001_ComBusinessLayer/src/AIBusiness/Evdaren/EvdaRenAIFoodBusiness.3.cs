@@ -379,11 +379,14 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
                 {
                     byteString = ByteString.FromStream(fileStream);
                 }
-                aiGrpc.StudyDataImport(new LearnDataImportParams
+                var reply = aiGrpc.StudyDataImport(new LearnDataImportParams
                 {
                     Mode = LearnDataImportMode.WriteCover,
                     Data = byteString
                 });
+                Log4NetService.NotesToFile("StudyDataImport:" + JsonConvert.SerializeObject(reply));
+                flag = reply != null && reply.Code == StatusCode.Success;
+                text = reply?.Msg ?? "";
             }
             catch (Exception ex)
             {

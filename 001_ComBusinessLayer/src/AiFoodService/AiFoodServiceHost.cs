@@ -1,9 +1,9 @@
 /*
  * Keeps an external service process running and exposes a gRPC client to it. Start launches a
- * background loop and blocks until the channel reports Ready. Each pass of the loop kills leftover
- * instances, picks a free port, runs the process and connects to it. When the process exits or the
- * connection fails, the loop resets the client and port, raises Exited and starts again. This
- * repeats until stopped is set by Stop or by the session ending.
+ * background loop and blocks until the channel reports Ready or the first pass ends. Each pass of
+ * the loop kills leftover instances, picks a free port, runs the process and connects to it. When
+ * the process exits or the connection fails, the loop resets the client and port, raises Exited and
+ * starts again. This repeats until stopped is set by Stop or by the session ending.
  */
 using System;
 using System.Collections.Generic;
@@ -77,6 +77,13 @@ internal class AiFoodServiceHost
 	/// </summary>
 	private volatile bool stopped = true;
 
+	/// <summary>
+	/// Raised by each Start, so that a loop an earlier Start launched ends after its current run.
+	/// </summary>
+	private volatile int generation;
+
+	private volatile bool passEnded;
+
 	private void KillServiceProcesses()
 	{
 		try
@@ -99,11 +106,14 @@ internal class AiFoodServiceHost
 				{
 					process.Kill();
 					process.WaitForExit();
-					process.Dispose();
 				}
 				catch (Exception ex)
 				{
 					Log4NetService.NotesToFile(ex.Message);
+				}
+				finally
+				{
+					process.Dispose();
 				}
 			}
 		}
@@ -226,10 +236,11 @@ internal class AiFoodServiceHost
 
 	private void StartServiceLoop(string firstArgument, string secondArgument)
 	{
+		int loopGeneration = generation;
 		Task.Run(delegate
 		{
 			bool firstRun = true;
-			while (!stopped)
+			while (!stopped && loopGeneration == generation)
 			{
 				try
 				{
@@ -250,8 +261,13 @@ internal class AiFoodServiceHost
 					Port = randomPort;
 					RunService(randomPort, firstArgument, secondArgument);
 					// Reached whenever RunService returns, whether the process exited, failed to
-					// start or failed to connect, so Exited is raised in all these cases.
-					ResetConnection();
+					// start or failed to connect, so Exited is raised in all these cases. A loop
+					// that a later Start replaced leaves the new loop's connection alone.
+					if (loopGeneration == generation)
+					{
+						passEnded = true;
+						ResetConnection();
+					}
 					Exited?.Invoke();
 					Thread.Sleep(100);
 				}
@@ -280,8 +296,9 @@ internal class AiFoodServiceHost
 	}
 
 	/// <summary>
-	/// The wait has no time limit and returns only once some run of the loop reaches Ready. A call
-	/// while already running logs a message and returns true.
+	/// The wait returns true once the loop reaches Ready; if the first run ends before that, Start
+	/// stops the host again and returns false. A call while already running logs a message and
+	/// returns true.
 	/// </summary>
 	public bool Start(string firstArgument, string secondArgument, string serviceDirectory = ".")
 	{
@@ -290,13 +307,21 @@ internal class AiFoodServiceHost
 			if (stopped)
 			{
 				workingDirectory = serviceDirectory;
+				generation++;
+				passEnded = false;
 				stopped = false;
 				StartServiceLoop(firstArgument, secondArgument);
 				SystemEvents.SessionEnding += OnSessionEnding;
 				int interval = 10;
-				while (channelState != ChannelState.Ready)
+				while (channelState != ChannelState.Ready && !passEnded)
 				{
 					Thread.Sleep(interval);
+				}
+
+				if (channelState != ChannelState.Ready)
+				{
+					Stop();
+					return false;
 				}
 
 				return true;

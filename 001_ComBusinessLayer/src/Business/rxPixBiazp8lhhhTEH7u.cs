@@ -24,6 +24,9 @@ namespace ComBusinessLayer.Business
         private int port;
         private volatile ChannelState channelState;
         private EvdaRenAiFoodClient client;
+        private Channel grpcChannel;
+        private volatile int generation;
+        private volatile bool passEnded;
         private ServiceCallback onConnected;
         private ServiceCallback onServiceExited;
         private ServiceCallback onSessionEnding; //当关闭窗口时, 会调用中心的回调函数。
@@ -46,11 +49,14 @@ namespace ComBusinessLayer.Business
                     {
                         process.Kill();
                         process.WaitForExit();
-                        process.Dispose();
                     }
                     catch (Exception eex)
                     {
                         Log4NetService.NotesToFile(eex.Message);
+                    }
+                    finally
+                    {
+                        process.Dispose();
                     }
                 }
             }
@@ -66,6 +72,7 @@ namespace ComBusinessLayer.Business
             channelState = ChannelState.Idle;
             client = null;
             port = 0;
+            Interlocked.Exchange(ref grpcChannel, null)?.ShutdownAsync();
         }
         private bool ConnectClient(int p)
         {
@@ -78,6 +85,7 @@ namespace ComBusinessLayer.Business
                             };
                 String url = string.Format(Prinelio.PrinelioHelper.decStr("RspaW1fWK27fNCfY+C0Wtg", "Grpc", ""), p);
                 Channel channel = new Channel(url, ChannelCredentials.Insecure, lstOpts);
+                grpcChannel = channel;
                 channel.ConnectAsync();
                 for (int i = 0; i < 120 * 1000; i += 500)
                 {
@@ -121,7 +129,8 @@ namespace ComBusinessLayer.Business
                         FileName = grpcPath + Prinelio.PrinelioHelper.decStr("jUgHSf1uEw13NLdeTumZ4w", "Grpc", ""),
                         Arguments = arguments,
                         UseShellExecute = false,
-                        RedirectStandardOutput = false,
+                        RedirectStandardOutput = true,
+                        StandardOutputEncoding = Encoding.UTF8,
                         CreateNoWindow = true,
                         RedirectStandardError = true,
                         StandardErrorEncoding = Encoding.UTF8,
@@ -132,7 +141,7 @@ namespace ComBusinessLayer.Business
                     // 设置环境变量
                     startInfo.EnvironmentVariables.Add(Prinelio.PrinelioHelper.decStr("QpCpBqOzCvAvAn5Q2uuyu0/lLCpijilsOBSU7+rkNT8=", "Grpc", ""),Prinelio.PrinelioHelper.decStr("QpCpBqOzCvAvAn5Q2uuyu0/lLCpijilsOBSU7+rkNT8=", "Grpc", ""));
 
-                    Process process = new Process
+                    using Process process = new Process
                     {
                         StartInfo = startInfo
                     };
@@ -146,6 +155,7 @@ namespace ComBusinessLayer.Business
                     process.OutputDataReceived += (s, e) => Log4NetService.NotesToFile(Prinelio.PrinelioHelper.decStr("nRjr/tVVgq0U1X731UF0Qg", "Grpc", "") + e.Data);
                     process.ErrorDataReceived += updateErrorReceived;
                     process.BeginErrorReadLine();
+                    process.BeginOutputReadLine();
 
                     // 等待grpc服务端启动完成，就是客户端能连接到它。
                     if (!ConnectClient(aiServicePort))
@@ -165,10 +175,11 @@ namespace ComBusinessLayer.Business
         }
         private void StartMonitor(string hostIp, string port)
         {
+            int loopGeneration = generation;
             Task.Run(() =>
             {
                 bool firstRun = true;
-                while (!isStopped)
+                while (!isStopped && loopGeneration == generation)
                 {
                     try
                     {
@@ -186,7 +197,12 @@ namespace ComBusinessLayer.Business
                         int prot = AIBusiness.Evdaren.AiTools.GetRandomPort();
                         SetPort(prot);
                         RunGrpcServer(prot, hostIp, port);
-                        ResetState();
+                        // 被后一次Start取代的循环不再改动新循环的连接
+                        if (loopGeneration == generation)
+                        {
+                            passEnded = true;
+                            ResetState();
+                        }
 
                         onServiceExited?.Invoke();
 
@@ -224,15 +240,23 @@ namespace ComBusinessLayer.Business
                 }
                 this.grpcPath = grpcPath;
 
+                generation++;
+                passEnded = false;
                 isStopped = false;
                 StartMonitor(grpcIp, grpcPort);
                 //注册windows关机事件
+                SystemEvents.SessionEnding -= OnSessionEnding;
                 SystemEvents.SessionEnding += new SessionEndingEventHandler(OnSessionEnding);
-                // 处理事件需要时间，循环等待。
+                // 处理事件需要时间，循环等待，直到连接就绪或首轮结束。
                 int tween = 10;
-                while (channelState != ChannelState.Ready)
+                while (channelState != ChannelState.Ready && !passEnded)
                 {
                     Thread.Sleep(tween);
+                }
+                if (channelState != ChannelState.Ready)
+                {
+                    Stop();
+                    return false;
                 }
                 return true;
             }
@@ -246,6 +270,7 @@ namespace ComBusinessLayer.Business
         public void Stop()
         {
             isStopped = true;
+            SystemEvents.SessionEnding -= OnSessionEnding;
             ResetState();
             KillGrpcProcesses();
         }

@@ -51,9 +51,9 @@ namespace DravaTro.Tests.AI
             return null;
         }
 
-        private static string[] RunStartPath(string vendorKey)
+        private static string[] RunStartPath(string vendorKey, string program = null)
         {
-            string program = StandInProgram();
+            program = program ?? StandInProgram();
             Assert.True(program != null, "stubs/AiFoodServer is not built");
             string config = Path.GetTempFileName();
             File.WriteAllText(config, "<configuration><appSettings><add key=\"AIFoodProgram\" value=\"" + program + "\"/><add key=\"AIVendorCode\" value=\"pos-test\"/><add key=\"AIVendorKey\" value=\"" + vendorKey + "\"/></appSettings></configuration>");
@@ -81,6 +81,22 @@ namespace DravaTro.Tests.AI
         public void RunRefusesAVendorKeyThatIsNot32Characters()
         {
             Assert.Equal(new[] { "VendorKey is error." }, RunStartPath(new string('0', 31)));
+        }
+
+        [Fact]
+        public void RunReportsAFailureWhenTheAiProgramDoesNotStart()
+        {
+            // The file is there but is no program: its start fails, and Run must say so rather
+            // than wait for ever.
+            string notAProgram = Path.GetTempFileName();
+            try
+            {
+                Assert.Equal(new[] { "connect fail" }, RunStartPath(new string('0', 32), notAProgram));
+            }
+            finally
+            {
+                File.Delete(notAProgram);
+            }
         }
     }
 }

@@ -1,7 +1,8 @@
 /*
  * Runs an external helper executable in a restart loop on a background task and exposes a gRPC
  * client connected to it. Init marks the object open, starts the loop and then blocks until
- * GrpcConnect publishes the Ready channel state. Each pass of the loop ends any running copy of
+ * GrpcConnect publishes the Ready channel state, or until the first pass ends, when it closes the
+ * object again and returns false. Each pass of the loop ends any running copy of
  * the helper, picks a free port, and launches the helper with the port, key and device id. It then
  * connects and waits for the helper to exit before resetting state and invoking ExitCb. The
  * volatile _isClose flag ends the loop and gates each launch; Destory or the end of the session
@@ -74,6 +75,21 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
         private volatile bool _isClose = true;
 
         /// <summary>
+        /// 当前循环代数
+        /// </summary>
+        private volatile int _generation;
+
+        /// <summary>
+        /// 首轮结束
+        /// </summary>
+        private volatile bool _passEnded;
+
+        /// <summary>
+        /// 当前通道
+        /// </summary>
+        private Channel _channel;
+
+        /// <summary>
         /// 程序文件: the program that the AIFoodProgram setting names, else
         /// ThirdParty\LaseEvdaren\LaseEvdaren-V3.6.exe under the program root.
         /// </summary>
@@ -115,11 +131,14 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                         // Waiting here means the old instance is gone before the loop launches a
                         // new one.
                         item.WaitForExit();
-                        item.Dispose();
                     }
                     catch (Exception exception)
                     {
                         Log4NetService.NotesToFile(exception.Message);
+                    }
+                    finally
+                    {
+                        item.Dispose();
                     }
                 }
             }
@@ -135,10 +154,11 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
         private void InitInstance()
         {
             // This is the state after a helper exits: callers see no Client, ServerProcessId goes
-            // back to 0, and ChannelState is no longer Ready.
+            // back to 0, ChannelState is no longer Ready, and the connected channel is shut down.
             ChannelState = ChannelState.Idle;
             Client = null;
             ServerProcessId = 0;
+            Interlocked.Exchange(ref _channel, null)?.ShutdownAsync();
         }
 
         /// <summary>
@@ -168,6 +188,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 {
                     if (channel.State == ChannelState.Ready)
                     {
+                        _channel = channel;
                         Client = new EvdaRenAiFoodClient(channel);
                         // Client is assigned before the volatile state, so by the time Init's wait
                         // loop sees Ready, Client is already set.
@@ -181,6 +202,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 }
 
                 Log4NetService.NotesToFile(String.Format("channel.State:{0}", channel.State));
+                channel.ShutdownAsync();
                 // On timeout, ClientProcess closes its process handle and returns, and the loop
                 // starts another pass.
                 return false;
@@ -198,6 +220,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
         /// </summary>
         private void ClientProcess(int port, string authKey, string deviceId)
         {
+            Process myProcess = null;
             try
             {
                 // This is checked again because Destory or session ending may set _isClose after
@@ -226,7 +249,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 // already present, and the catch below logs that.
                 startInfo.EnvironmentVariables.Add("yahei", "on");
 
-                Process myProcess = new Process
+                myProcess = new Process
                 {
                     StartInfo = startInfo
                 };
@@ -268,6 +291,10 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 // Exceptions are logged and swallowed so that the restart loop keeps running.
                 Log4NetService.NotesToFile(String.Format("客户端启动进程出现异常！异常信息：<{0}>", ex));
             }
+            finally
+            {
+                myProcess?.Dispose();
+            }
         }
 
 
@@ -276,11 +303,13 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
         /// </summary>
         private void StartProcess(string authKey, string deviceId)
         {
-            // The loop occupies a thread-pool thread until _isClose becomes true.
+            // The loop occupies a thread-pool thread until _isClose becomes true or a later Init
+            // starts a new loop.
+            int generation = this._generation;
             Task.Run(() =>
             {
                 bool first = true;
-                while (!this._isClose)
+                while (!this._isClose && generation == this._generation)
                 {
                     try
                     {
@@ -307,8 +336,13 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
 
                         //实例化客户端进程对象
                         this.ClientProcess(port, authKey, deviceId);
-                        //初化客户端进程
-                        this.InitInstance();
+                        // A loop that a later Init has replaced leaves the new loop's state alone.
+                        if (generation == this._generation)
+                        {
+                            this._passEnded = true;
+                            //初化客户端进程
+                            this.InitInstance();
+                        }
 
                         // ExitCb fires after every pass, whether the helper exited, failed to
                         // start or failed to connect, including the final pass after closing.
@@ -367,19 +401,28 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 {
                     // 客户端进程能启动设置
                     _programRoot = programRoot;
+                    this._generation++;
+                    this._passEnded = false;
                     this._isClose = false;
 
                     StartProcess(authKey, deviceId);
-                    // The handler is subscribed on every start, so each Destory followed by Init
-                    // adds it once more.
+                    // The handler is subscribed on every start and removed again by Destory.
                     Microsoft.Win32.SystemEvents.SessionEnding += OnProcessExit;
 
                     // 等待连接与客户端启动进程同步     
                     int sleepTime = 10;
-                    // Polls every 10 ms until GrpcConnect sets the state to Ready.
-                    while (ChannelState != ChannelState.Ready)
+                    // Polls every 10 ms until GrpcConnect sets the state to Ready or the first pass ends.
+                    while (ChannelState != ChannelState.Ready && !this._passEnded)
                     {
                         Thread.Sleep(sleepTime);
+                    }
+
+                    if (ChannelState != ChannelState.Ready && this._passEnded)
+                    {
+                        Log4NetService.NotesToFile("服务连接未就绪！");
+                        // Stops the loop and the helper, so that a later Init starts them again.
+                        this.Destory();
+                        return false;
                     }
 
 
@@ -405,6 +448,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
             // The flag is set first so that when KillProcess ends the helper and WaitForExit
             // returns, the loop exits instead of relaunching.
             this._isClose = true;
+            Microsoft.Win32.SystemEvents.SessionEnding -= OnProcessExit;
             this.InitInstance();
             this.KillProcess();
         }

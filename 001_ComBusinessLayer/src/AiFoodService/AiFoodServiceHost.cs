@@ -33,6 +33,8 @@ internal class AiFoodServiceHost
 
 	private EvdaRenAiFoodClient client;
 
+	private Channel serviceChannel;
+
 	private ServiceEventHandler startedHandler;
 
 	private ServiceEventHandler exitedHandler;
@@ -132,6 +134,7 @@ internal class AiFoodServiceHost
 		channelState = ChannelState.Idle;
 		Client = null;
 		Port = 0;
+		Interlocked.Exchange(ref serviceChannel, null)?.ShutdownAsync();
 	}
 
 	private bool TryConnect(int servicePort)
@@ -145,6 +148,7 @@ internal class AiFoodServiceHost
 			];
 			Channel channel = new(string.Format(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(-1294168018 ^ -1293947420), servicePort),
 				ChannelCredentials.Insecure, options);
+			serviceChannel = channel;
 			channel.ConnectAsync();
 			// Checks every 500 ms while i runs from 0 to 29500, which is 60 checks or about 30
 			// seconds. channelState is refreshed each round for Start's wait loop.
@@ -193,10 +197,12 @@ internal class AiFoodServiceHost
 				CreateNoWindow = true,
 				RedirectStandardError = true,
 				StandardErrorEncoding = Encoding.UTF8,
+				RedirectStandardOutput = true,
+				StandardOutputEncoding = Encoding.UTF8,
 				WorkingDirectory = workingDirectory
 			};
 			processStartInfo.EnvironmentVariables.Add(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(unchecked(713948520 ^ 713982478)), sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(unchecked(397519797 ^ 397595711)));
-			Process process = new()
+			using Process process = new()
 			{
 				StartInfo = processStartInfo
 			};
@@ -214,6 +220,7 @@ internal class AiFoodServiceHost
 			// Standard error is read asynchronously so this thread can block in WaitForExit below
 			// while error lines keep being logged.
 			process.BeginErrorReadLine();
+			process.BeginOutputReadLine();
 			// If the channel is not Ready in time, the process handle is only closed, not killed.
 			// The next loop pass kills leftover instances by name.
 			if (!TryConnect(servicePort))
@@ -311,6 +318,7 @@ internal class AiFoodServiceHost
 				passEnded = false;
 				stopped = false;
 				StartServiceLoop(firstArgument, secondArgument);
+				SystemEvents.SessionEnding -= OnSessionEnding;
 				SystemEvents.SessionEnding += OnSessionEnding;
 				int interval = 10;
 				while (channelState != ChannelState.Ready && !passEnded)
@@ -344,6 +352,7 @@ internal class AiFoodServiceHost
 	public void Stop()
 	{
 		stopped = true;
+		SystemEvents.SessionEnding -= OnSessionEnding;
 		ResetConnection();
 		KillServiceProcesses();
 	}

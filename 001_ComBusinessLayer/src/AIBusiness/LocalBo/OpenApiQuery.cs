@@ -233,7 +233,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                 string arguments = $"{port} {authKey} {deviceId}";
 
                 Log4NetService.NotesToFile($"客户端启动参数：<{port} *** {deviceId}>");
-                // UseShellExecute must be false for the stderr redirection and the environment
+                // UseShellExecute must be false for the output redirection and the environment
                 // variables to take effect; the working directory is the program root.
                 ProcessStartInfo startInfo = new ProcessStartInfo
                 {
@@ -243,6 +243,8 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
                     CreateNoWindow = true,//不显示Exe窗口
                     RedirectStandardError = true,
                     StandardErrorEncoding = Encoding.UTF8,
+                    RedirectStandardOutput = true,
+                    StandardOutputEncoding = Encoding.UTF8,
                     WorkingDirectory = this._programRoot
                 };
                 // The variable is set for the child process only; Add throws if the name is
@@ -270,6 +272,7 @@ namespace ComBusinessLayer.AIBusiness.LocalBo
 
                 //开始读取操作系统的异常信息
                 myProcess.BeginErrorReadLine();
+                myProcess.BeginOutputReadLine();
                 //由客户端进程和服务端进程相互映射的端口，连接客户端进程
                 if (!GrpcConnect(port))
                 {

@@ -84,7 +84,7 @@ namespace ComBusinessLayer.BaseBusiness
                 case EnumAmountHandleDetail.MoFen:
                     // Shifting to jiao and truncating through int drops the fen digit: 12.78 gives
                     // 127, then 12.7, difference 0.08.
-                    amount = (decimal)((int)(amount * 10) / 10f);//舍去分
+                    amount = (decimal)((int)(amount * 10) / 10M);//舍去分
                     break;
                 case EnumAmountHandleDetail.MoToFiveJiao:
                     {
@@ -160,10 +160,9 @@ namespace ComBusinessLayer.BaseBusiness
         {
             if (value < 0)
             {
-                // Negatives are shifted up by half a unit of the next digit before rounding. With
-                // decimals 1, -1.25 becomes -1.20 and rounds to -1.2, so negative midpoints move
-                // toward zero.
-                return Math.Round(value + 5 / (decimal)Math.Pow(10, decimals + 1), decimals, MidpointRounding.AwayFromZero);
+                // Negatives are scaled, shifted up by half a unit and floored. With decimals 1,
+                // -1.25 becomes -12.0 and gives -1.2, so negative midpoints move toward zero.
+                return Math.Floor(value * (decimal)Math.Pow(10, decimals) + 0.5M) / (decimal)Math.Pow(10, decimals);
             }
             else
             {

@@ -137,15 +137,15 @@ namespace ComBusinessLayer.BaseBusiness
                     amount = jaojf / 100M;//进角
                     break;
                 case EnumAmountHandleDetail.JinYuan:
-                    // The amount is held in jiao, so fen are dropped before the check: 12.3 gives
-                    // 123, then 130, then 13, difference -0.7, while 12.05 gives 120 and becomes
-                    // 12.
-                    int yuan = (int)(amount * 10);
-                    if (yuan % 10 > 0)
+                    // The amount is held in fen, and any nonzero jiao or fen pushes it up to the
+                    // next yuan: 12.3 gives 1230, then 1300, then 13, difference -0.7, and 12.05
+                    // gives 1205 and also becomes 13.
+                    int yuan = (int)(amount * 100);
+                    if (yuan % 100 > 0)
                     {
-                        yuan = yuan - (yuan % 10) + 10;
+                        yuan = yuan - (yuan % 100) + 100;
                     }
-                    amount = yuan / 10M;//进元
+                    amount = yuan / 100M;//进元
                     break;
                 default:
 

@@ -112,7 +112,7 @@ namespace ComBusinessLayer.BaseBusiness
             //负数修改为-0.55 判断五的时机不成立，修改判断规则
             if (value < 0)
             {
-                return Math.Round(value + 5 / (decimal)Math.Pow(10, decimals + 1), decimals, MidpointRounding.AwayFromZero);
+                return Math.Floor(value * (decimal)Math.Pow(10, decimals) + 0.5M) / (decimal)Math.Pow(10, decimals);
             }
 
             return Math.Round(value, decimals, MidpointRounding.AwayFromZero);

@@ -126,28 +126,28 @@ namespace ComBusinessLayer.BaseBusiness
                     amount = (decimal)tempStr / 100;
                     break;
                 case EnumAmountHandleDetail.JinYuan://进到元
-                    // Works in tenths, so hundredths are cut first: 12.34 gives 123, raised to
-                    // 130, that is 13.0; 12.04 gives 120 and stays 12.0.
-                    int tempStr1 = (int)(amount * 10);
-                    if (tempStr1 % 10 > 0)
+                    // Works in hundredths: 12.34 gives 1234, raised to 1300, that is 13.00;
+                    // 12.04 gives 1204 and is also raised to 13.00.
+                    int tempStr1 = (int)(amount * 100);
+                    if (tempStr1 % 100 > 0)
                     {
-                        tempStr1 = tempStr1 - tempStr1 % 10 + 10;
+                        tempStr1 = tempStr1 - tempStr1 % 100 + 100;
                     }
-                    amount = (decimal)tempStr1 / 10;
+                    amount = (decimal)tempStr1 / 100;
                     break;
             }
 
             return (temp - amount) * flag;
         }
         /// <summary>
-        /// Rounds half away from zero; a negative value first gets half of the next digit place
-        /// added, 5/100 when decimals is 1.
+        /// A positive value rounds half away from zero; a negative value is scaled, raised by half
+        /// a unit and floored, so with one decimal -0.56 gives -0.6 and the midpoint -0.55 gives -0.5.
         /// </summary>
         public static decimal Round(decimal value, int decimals)
         {
             if (value < 0)
             {
-                return System.Math.Round(value + (5M / (decimal)System.Math.Pow(10, decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+                return System.Math.Floor(value * (decimal)System.Math.Pow(10, decimals) + 0.5M) / (decimal)System.Math.Pow(10, decimals);
             }
             else
             {

@@ -31,13 +31,13 @@ namespace ComBusinessLayer.BaseBusiness
                 return -1;
             }
 
-            if (Regex.IsMatch(sPreStr, "^2[0-1].$"))
+            if (Regex.IsMatch(sPreStr, "^2[0-1]$"))
             {
                 return -2;
             }
 
             ///不属于价签前缀条码 33年份 同意写死
-            if (Regex.IsMatch(sPreStr, "^33.$"))
+            if (Regex.IsMatch(sPreStr, "^33$"))
             {
                 return -3;
             }
@@ -143,14 +143,14 @@ namespace ComBusinessLayer.BaseBusiness
         }
 
         /// <summary>
-        /// 是否是银联码 根据读一卡通的风格 网上之前取的前缀BarCode.搜了下网上好多是6228加14位银行卡号的形式，有23,24位的也有的。用BarCode能兼容
+        /// 是否是银联码 根据读一卡通的风格 网上之前取的前缀62.搜了下网上好多是6228加14位银行卡号的形式，有23,24位的也有的。用62能兼容
         /// 我看原商米领取也未区分厂商，先兼容这两种格式
         /// </summary>
         /// <param name="code"></param>
         /// <returns></returns>
         public bool IsUnionPayBarCode(string code)
         {
-            if (code.StartsWith("BarCode") && code.Length >= 18)
+            if (code.StartsWith("62") && code.Length >= 18)
             {
                 return true;
             }

@@ -331,7 +331,7 @@ namespace ComBusinessLayer.BaseBusiness
             string result = null;
             for (int i = 0; i < length; i++)
             {
-                result += tmpstr.Substring(random.Next(0, (tmpstr.Length - 1)), 1);
+                result += tmpstr.Substring(random.Next(0, tmpstr.Length), 1);
             }
             return result;
         }
@@ -686,7 +686,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (ExternalIPAddress == null)
             {
                 var parametermodel = CommBusiness.GetParameter(SID, Constants.ExternalIPAddress);
-                if (parametermodel != null)
+                if (parametermodel != null && !string.IsNullOrWhiteSpace(parametermodel.value))
                 {
                     ExternalIPAddress = parametermodel.value;
                 }
@@ -727,7 +727,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (!string.IsNullOrWhiteSpace(IpAddress))
             {
                 ExternalIPAddress = IpAddress;
-                var tBi_ParameterModel = new t_bi_parameter(SPID, SID, Constants.ExternalIPAddress, IpAddress, "");
+                var tBi_ParameterModel = new t_bi_parameter(SID, SPID, Constants.ExternalIPAddress, IpAddress, "");
                 IParamBusiness updateParamBusiness = new ParamBusiness();
                 updateParamBusiness.UpdateParameter(tBi_ParameterModel);
             }
@@ -1112,7 +1112,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             else
             {
-                TempStr = Input.Substring(0, 1);
+                TempStr3 = Input.Substring(0, 1);
                 TempStr2 = new String('*', Input.Length - 1);
             }
             if (Input.Length == 1)
@@ -1460,7 +1460,7 @@ namespace ComBusinessLayer.BaseBusiness
             bool blnFlag = true;
             try
             {
-                blnFlag = Regex.IsMatch(str, @"^(\d+|\d+.\d+)$");
+                blnFlag = Regex.IsMatch(str, @"^(\d+|\d+\.\d+)$");
             }
             catch
             {

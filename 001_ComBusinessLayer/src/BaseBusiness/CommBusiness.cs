@@ -1152,7 +1152,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (!string.IsNullOrWhiteSpace(resultIP))
             {
                 ExternalIPAddress = resultIP;
-                var Parameter = new t_bi_parameter(SPID, SID, Constants.ExternalIPAddress, resultIP);
+                var Parameter = new t_bi_parameter(SID, SPID, Constants.ExternalIPAddress, resultIP);
                 new ParamBusiness().UpdateParameter(Parameter);
             }
             Log4NetService.NotesToFile("IP地址:" + resultIP);

@@ -593,7 +593,7 @@ namespace ComBusinessLayer.BaseBusiness
 			string text2 = null;
 			for (int i = 0; i < length; i++)
 			{
-				text2 += text.Substring(random.Next(0, text.Length - 1), 1);
+				text2 += text.Substring(random.Next(0, text.Length), 1);
 			}
 			return text2;
 		}
@@ -996,8 +996,8 @@ namespace ComBusinessLayer.BaseBusiness
 
 		/// <summary>
 		/// Tries the in-memory cache first, then the stored parameter, then a live fetch.
-		/// GetParameter never returns null, so the fetch runs only when the stored value itself is
-		/// null, and a failed fetch caches an empty string. With innerIPFlag set, a blank external
+		/// A blank stored value counts as missing, so the fetch runs then, and a failed fetch
+		/// caches an empty string. With innerIPFlag set, a blank external
 		/// address falls back to the machine's own IP.
 		/// </summary>
 		public static string GetExternalIPAddress(bool innerIPFlag)
@@ -1007,7 +1007,7 @@ namespace ComBusinessLayer.BaseBusiness
 				t_bi_parameter parameter = CommBusiness.GetParameter(CommBusiness.SID, Constants.ExternalIPAddress, "", "");
 				if (parameter != null)
 				{
-					CommBusiness.ExternalIPAddress = parameter.value;
+					CommBusiness.ExternalIPAddress = (string.IsNullOrWhiteSpace(parameter.value) ? null : parameter.value);
 				}
 			}
 			if (CommBusiness.ExternalIPAddress == null)
@@ -1053,7 +1053,7 @@ namespace ComBusinessLayer.BaseBusiness
 			if (!string.IsNullOrWhiteSpace(iPFromHtml))
 			{
 				CommBusiness.ExternalIPAddress = iPFromHtml;
-				t_bi_parameter parameter = new t_bi_parameter(CommBusiness.SPID, CommBusiness.SID, Constants.ExternalIPAddress, iPFromHtml, "");
+				t_bi_parameter parameter = new t_bi_parameter(CommBusiness.SID, CommBusiness.SPID, Constants.ExternalIPAddress, iPFromHtml, "");
 				((IParamBusiness)new ParamBusiness()).UpdateParameter(parameter);
 			}
 			Log4NetService.NotesToFile(x0WVcOjzuL4x0C98sgdj.l3Qh7IjzwK7esjk5sKIW.TsYjzacZO71(-1666065449 ^ -1666094377) + iPFromHtml);

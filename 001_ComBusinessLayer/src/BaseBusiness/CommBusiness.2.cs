@@ -1421,7 +1421,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             if (value < decimal.Zero)
             {
-                return Math.Round(value + (new decimal(5) / (decimal)Math.Pow(10, decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+                return Math.Floor(value * (decimal)Math.Pow(10, decimals) + 0.5m) / (decimal)Math.Pow(10, decimals);
             }
             else
             {

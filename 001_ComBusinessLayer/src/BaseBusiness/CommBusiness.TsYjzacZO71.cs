@@ -1455,7 +1455,7 @@ namespace ComBusinessLayer.BaseBusiness
 			}
 			else
 			{
-				str = Input.Substring(0, 1);
+				str2 = Input.Substring(0, 1);
 				text = new string('*', Input.Length - 1);
 			}
 			if (Input.Length == 1)
@@ -1800,15 +1800,15 @@ namespace ComBusinessLayer.BaseBusiness
 		}
 
 		/// <summary>
-		/// Rounds half away from zero, but negative values first get half a unit of the next digit
-		/// added. With decimals 2, 5/10^3 is 0.005, so -1.236 becomes -1.231 and rounds to -1.23.
+		/// Rounds half away from zero, but negative values are scaled, raised by half a unit and
+		/// floored. With decimals 2, -1.236 rounds to -1.24 and the midpoint -1.235 to -1.23.
 		/// Positive 1.235 rounds to 1.24.
 		/// </summary>
 		public static decimal Round(decimal value, int decimals)
 		{
 			if (value < decimal.Zero)
 			{
-				return Math.Round(value + new decimal(5) / (decimal)Math.Pow(10.0, (double)(decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+				return Math.Floor(value * (decimal)Math.Pow(10.0, (double)decimals) + 0.5m) / (decimal)Math.Pow(10.0, (double)decimals);
 			}
 			return Math.Round(value, decimals, MidpointRounding.AwayFromZero);
 		}

@@ -644,7 +644,7 @@ namespace ComBusinessLayer.BaseBusiness
             // length of 0 or less returns null, because s starts as null and the loop never runs.
             for (int i = 0; i < length; i++)
             {
-                s += str.Substring(random.Next(0, str.Length - 1), 1);
+                s += str.Substring(random.Next(0, str.Length), 1);
             }
             return s;
         }
@@ -1102,7 +1102,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (ExternalIPAddress == null)
             {
                 var optimizeHardwearparam = CommBusiness.GetParameter(SID, Constants.ExternalIPAddress);
-                if (optimizeHardwearparam != null)
+                if (optimizeHardwearparam != null && !string.IsNullOrWhiteSpace(optimizeHardwearparam.value))
                     ExternalIPAddress = optimizeHardwearparam.value;
             }
             if (ExternalIPAddress == null)
@@ -1615,7 +1615,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             else
             {
-                LastFourLenstr = Input.Substring(0, 1);
+                FirstTwoLenstr = Input.Substring(0, 1);
                 ThreeToSevenLenstr = new string('*', Input.Length - 1);
             }
             if (Input.Length == 1)
@@ -1994,11 +1994,11 @@ namespace ComBusinessLayer.BaseBusiness
         public static decimal Round(decimal value, int decimals)
         {
             // Positive values round half away from zero: 2.345 at 2 decimals gives 2.35. Negative
-            // values first get 5 × 10^-(decimals+1) added and then round away from zero: -2.345
-            // becomes -2.340 and gives -2.34, while -2.355 becomes -2.350 and gives -2.35.
+            // values round half upward, toward zero: -2.345 gives -2.34, while -2.355 gives -2.35.
             if (value < 0)
             {
-                return Math.Round(value + (new decimal(5) / (decimal)Math.Pow(10, decimals + 1)), decimals, MidpointRounding.AwayFromZero);
+                decimal factor = (decimal)Math.Pow(10, decimals);
+                return Math.Floor(value * factor + 0.5m) / factor;
             }
             else
             {
@@ -2190,11 +2190,11 @@ namespace ComBusinessLayer.BaseBusiness
                 if (!string.IsNullOrWhiteSpace(result.Message))
                 {
                     DateTime serverDateTime;
-                    DateTime.TryParse(result.Message, out serverDateTime);
+                    bool parsed = DateTime.TryParse(result.Message, out serverDateTime);
                     // The clock is reset only when it differs from the server by more than 3
                     // minutes. With the server at 10:05:00 and local time at 10:01:30, the
                     // difference is 3.5 minutes and the local time is set.
-                    if (Math.Abs((serverDateTime - GetNow()).TotalMinutes) > 3)
+                    if (parsed && Math.Abs((serverDateTime - GetNow()).TotalMinutes) > 3)
                     {
                         string serverdateTimelocal = Convert.ToDateTime(serverDateTime).ToString("yyyy-MM-dd HH:mm:ss");
                         SetLocalTimeBusiness.SetLocalTimeByStr(serverdateTimelocal);

@@ -23,7 +23,7 @@ namespace ComBusinessLayer.BaseBusiness
             try
             {
                 var tsfs = Assembly.LoadFrom(@"Model.dll").GetTypes();
-                var DataBaseType = Assembly.LoadFrom("SeviceLayer.dll").GetType("SeviceLayer.DbService.DbHelper");
+                var DataBaseType = typeof(Table.Model.t_tableupdate_state);
                 List<Table.Model.t_tableupdate_state> tablelist = null;
                 if (!IsExistsTable(DataBaseType.Name))
                 {
@@ -84,7 +84,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                             string defaultvalue = string.Empty;
                                                             if (item.GetCustomAttributes(typeof(DefaultValueAttribute), true).FirstOrDefault() is DefaultValueAttribute attr)
                                                             {
-                                                                defaultvalue = "default " + attr.Value?.ToString();
+                                                                defaultvalue = attr.Value?.ToString();
                                                             }
                                                             AddColumn(tsfs[i].Name, item.Name, dbType1, defaultvalue, lastUpdateDateTime);
                                                         }
@@ -211,7 +211,7 @@ namespace ComBusinessLayer.BaseBusiness
                 columns.Append("UNIQUE (XCDrawerNumber)");
             }
 
-            return string.Format(createSql, a, columns.ToString().Substring(0, columns.Length - 1));
+            return string.Format(createSql, a, columns.ToString().TrimEnd(','));
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace ComBusinessLayer.BaseBusiness
             try
             {
                 //判断某表某字段是否存在
-                string Sql = "select name from sqlite_master where name=@TableName and sql like '%' || @FieldName || '%' ";
+                string Sql = "select name from pragma_table_info(@TableName) where name = @FieldName COLLATE NOCASE ";
 
                 return DbHelper.DbContext.ExecuteScalar<object>(Sql, new { TableName = sTableName, FieldName = sFieldName }) != null;
             }
@@ -378,6 +378,7 @@ namespace ComBusinessLayer.BaseBusiness
                         }
                     }
                 }
+                DbHelper.DbContext.RollbackTransaction();
                 return false;
             }
             catch (Exception ex)

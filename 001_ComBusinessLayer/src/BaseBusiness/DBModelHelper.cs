@@ -170,10 +170,10 @@ namespace ComBusinessLayer.BaseBusiness
                         
                                                             if (defaultDectAttr != null)
                                                             {
-                                                                // Value is written unquoted through ToString, so
-                                                                // DefaultValue(0) gives " DEFAULT 0". A null value
-                                                                // leaves only the keyword.
-                                                                deValue = " DEFAULT " + defaultDectAttr.Value?.ToString();
+                                                                // Value is passed unquoted through ToString, and
+                                                                // AddColumn adds the keyword, so DefaultValue(0)
+                                                                // gives " DEFAULT 0". A null value adds no default.
+                                                                deValue = defaultDectAttr.Value?.ToString();
                                                             }
                                                             // Each successful add also writes latestDateTime
                                                             // into this table's state row.
@@ -643,7 +643,9 @@ namespace ComBusinessLayer.BaseBusiness
                         }
                     }
                 }
-                // Reached when the original table is missing or a step reports false.
+                // Reached when the original table is missing or a step reports false; the
+                // transaction is rolled back.
+                DbHelper.DbContext.RollbackTransaction();
                 return false;
             }
             catch (Exception ex)

@@ -16,6 +16,14 @@ namespace DravaTro.Tests.Business
             return Tables();
         }
 
+        /// <summary>A till whose table predates a model column: the column is dropped, then the next start's check runs.</summary>
+        public string[] ColumnsAfterLaterStart(string table, string column)
+        {
+            DbHelper.ExecuteSql("ALTER TABLE " + table + " DROP COLUMN " + column);
+            new DBModelHelper().CheckModelUpdate();
+            return Columns(table);
+        }
+
         public string[] Tables()
         {
             return DbHelper.ExecuteList<NameRow>("SELECT name FROM sqlite_master WHERE type = 'table'").Select(t => t.name).ToArray();

@@ -24,5 +24,17 @@ namespace DravaTro.Tests.Business
                 Assert.Contains("Index_sale_master_tmp_saleid", probe.Indexes("t_sale_master_tmp"));
             }
         }
+
+        [Fact]
+        public void A_later_start_adds_a_model_column_that_has_a_default()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<BusinessProbe>();
+                probe.CheckModelUpdate();
+                // t_must_area.isdeled carries DefaultValue(0)
+                Assert.Contains("isdeled", probe.ColumnsAfterLaterStart("t_must_area", "isdeled"));
+            }
+        }
     }
 }

@@ -96,8 +96,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile("串口打开钱箱异常原因：" + ex.Message);
+                if (SerialPort != null && SerialPort.IsOpen)
+                {
+                    SerialPort.Close();
+                }
             }
         }
 
@@ -125,9 +130,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     _iDigitalScaleBusiness.NewACSOpenDrawer();
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Log4NetService.NotesToFile("电子秤打开钱箱异常原因：" + ex.Message);
             }
         }
 

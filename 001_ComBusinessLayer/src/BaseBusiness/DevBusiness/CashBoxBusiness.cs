@@ -22,6 +22,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         private static System.IO.Ports.SerialPort sp;
 
+        private static readonly object spLock = new object();
+
         #region 带电子台秤的打开钱箱
 
         /// <summary>
@@ -93,8 +95,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     digitalScaleBusiness.NewACSOpenDrawer();
                 }
             }
-            catch
+            catch (Exception exc)
             {
+                SeviceLayer.Log4NetService.NotesToFile("电子秤开启钱箱异常:" + exc.Message);
             }
         }
         #endregion
@@ -131,6 +134,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         private void PrintComSerialPortCmd()
         {
+            lock (spLock)
+            {
             try
             {
                 if (sp == null)
@@ -184,9 +189,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                 }
             }
-            catch
+            catch (Exception exc)
             {
-
+                SeviceLayer.Log4NetService.NotesToFile("串口钱箱异常:" + exc.Message);
+                if (sp != null && sp.IsOpen)
+                {
+                    sp.Close();
+                }
+            }
             }
         }
         #endregion

@@ -107,11 +107,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         if (!driver_status)
                                         {
                                             int portNum;
-                                            // The port number is the last character of the port
-                                            // name: "COM3" gives "3" and portNum 3. If the
-                                            // character is not a digit, TryParse leaves portNum at
+                                            // The port number is made of the digits in the port
+                                            // name: "COM12" gives "12" and portNum 12. If there
+                                            // are no digits, TryParse leaves portNum at
                                             // 0.
-                                            int.TryParse(PConfig_Business.ElecPort.Substring(PConfig_Business.ElecPort.Length - 1), out portNum);
+                                            int.TryParse(new string(PConfig_Business.ElecPort.Where(char.IsDigit).ToArray()), out portNum);
                                             // The driver reports success as 1. Any other return
                                             // value leaves driver_status false.
                                             driver_status = pcbox_OpenComm(portNum, int.Parse(PConfig_Business.ElecBaud)) == 1;
@@ -124,9 +124,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                             // Same port-number derivation as above, opened at a
                                             // fixed 9600 baud.
                                             int portNum;
-                                            int.TryParse(PConfig_Business.ElecPort.Substring(PConfig_Business.ElecPort.Length - 1), out portNum);
+                                            int.TryParse(new string(PConfig_Business.ElecPort.Where(char.IsDigit).ToArray()), out portNum);
                                             driver_status = OpenADCom(portNum, 9600);
-                                            driver_status = true;
                                             if (driver_status)
                                             {
                                                 Log4NetService.NotesToFile("4444444444444");
@@ -169,7 +168,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         if (!driver_status)
                                         {
                                             int portNum;
-                                            int.TryParse(PConfig_Business.ElecPort.Substring(PConfig_Business.ElecPort.Length - 1), out portNum);
+                                            int.TryParse(new string(PConfig_Business.ElecPort.Where(char.IsDigit).ToArray()), out portNum);
                                             driver_status = OpenADCom(portNum, 9600);
                                         }
                                         break;
@@ -177,7 +176,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         if (!driver_status)
                                         {
                                             int portNum;
-                                            int.TryParse(PConfig_Business.ElecPort.Substring(PConfig_Business.ElecPort.Length - 1), out portNum);
+                                            int.TryParse(new string(PConfig_Business.ElecPort.Where(char.IsDigit).ToArray()), out portNum);
 
                                             // Opens by port number at a fixed 9600 baud.
                                             driver_status = OpenDevice(portNum, 9600);
@@ -194,7 +193,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         if (!driver_status)
                                         {
                                             int portNum;
-                                            int.TryParse(PConfig_Business.ElecPort.Substring(PConfig_Business.ElecPort.Length - 1), out portNum);
+                                            int.TryParse(new string(PConfig_Business.ElecPort.Where(char.IsDigit).ToArray()), out portNum);
 
                                             // The driver takes unsigned values. A failed parse
                                             // passes port 0.
@@ -214,7 +213,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         if (!driver_status)
                                         {
                                             int portNum;
-                                            int.TryParse(PConfig_Business.ElecPort.Substring(PConfig_Business.ElecPort.Length - 1), out portNum);
+                                            int.TryParse(new string(PConfig_Business.ElecPort.Where(char.IsDigit).ToArray()), out portNum);
 
                                             driver_status = OpenACS373Com((uint)portNum, (uint)9600);
                                         }
@@ -350,6 +349,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     // The receive handler is attached after the start command is
                                     // written, so any reply to it goes through Sp_DataReceived
                                     // only if it arrives after this line.
+                                    sp.DataReceived -= Sp_DataReceived;
                                     sp.DataReceived += Sp_DataReceived;
                                 }
                             }
@@ -457,14 +457,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             case "JWT连接品川":
                                 if (driver_status)
                                 {
-                                    driver_status = Disconnect_pc();
+                                    close_driver = Disconnect_pc();
                                     driver_status = false;
                                 }
                                 break;
                             case "东芝称重EB-LC2秤（通饮模式）":
                                 if (driver_status)
                                 {
-                                    driver_status = EB_Disconnect();
+                                    close_driver = EB_Disconnect();
                                     driver_status = false;
                                 }
                                 break;
@@ -547,6 +547,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 sp.DiscardInBuffer();
                                 sp.DiscardOutBuffer();
                                 sp.Close();
+                                driver_status = false;
+                                close_driver = true;
                             }
 
 

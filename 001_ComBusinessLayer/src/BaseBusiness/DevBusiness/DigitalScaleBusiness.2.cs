@@ -90,9 +90,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "鍏嬬綏閺堟緳SBT93":
                                     if (!isOpenEle)
                                     {
-                                        // The port number is the last character of ElecPort, so
-                                        // "COM3" gives 3, and a non-digit ending gives 0.
-                                        int.TryParse(ElecParam.ElecPort.Substring(ElecParam.ElecPort.Length - 1), out port);
+                                        // The port number is made of the digits in ElecPort, so
+                                        // "COM12" gives 12, and a name without digits gives 0.
+                                        int.TryParse(new string(ElecParam.ElecPort.Where(char.IsDigit).ToArray()), out port);
                                         // pcbox_OpenComm reports success as an int, and only the
                                         // value 1 counts as connected.
                                         isOpenEle = pcbox_OpenComm(port, int.Parse(ElecParam.ElecBaud)) == 1;
@@ -102,9 +102,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "ACS8201":
                                     if (!isOpenEle)
                                     {
-                                        int.TryParse(ElecParam.ElecPort.Substring(ElecParam.ElecPort.Length - 1), out port);
+                                        int.TryParse(new string(ElecParam.ElecPort.Where(char.IsDigit).ToArray()), out port);
                                         isOpenEle = OpenADCom(port, 9600);
-                                        isOpenEle = true;
                                     }
                                     // This case logs its own result in addition to the shared log
                                     // written after the switch.
@@ -149,7 +148,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "SKH-ACS":
                                     if (!isOpenEle)
                                     {
-                                        int.TryParse(ElecParam.ElecPort.Substring(ElecParam.ElecPort.Length - 1), out port);
+                                        int.TryParse(new string(ElecParam.ElecPort.Where(char.IsDigit).ToArray()), out port);
                                         isOpenEle = OpenADCom(port, 9600);
                                     }
                                     break;
@@ -157,7 +156,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "ACS_TCS":
                                     if (!isOpenEle)
                                     {
-                                        int.TryParse(ElecParam.ElecPort.Substring(ElecParam.ElecPort.Length - 1), out port);
+                                        int.TryParse(new string(ElecParam.ElecPort.Where(char.IsDigit).ToArray()), out port);
                                         isOpenEle = OpenDevice(port, 9600);
                                         // InitImplement runs only after OpenDevice has succeeded,
                                         // so a failed open never reaches it.
@@ -171,7 +170,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "DTP鎵归噺鍑哄簱椤归閫氫俊":
                                     if (!isOpenEle)
                                     {
-                                        int.TryParse(ElecParam.ElecPort.Substring(ElecParam.ElecPort.Length - 1), out port);
+                                        int.TryParse(new string(ElecParam.ElecPort.Where(char.IsDigit).ToArray()), out port);
                                         // The parsed port is never negative, so the cast to UInt32
                                         // keeps its value.
                                         isOpenEle = OpenACSSCom((UInt32)port, 9600);
@@ -191,7 +190,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "ACS_V9":
                                     if (!isOpenEle)
                                     {
-                                        int.TryParse(ElecParam.ElecPort.Substring(ElecParam.ElecPort.Length - 1), out port);
+                                        int.TryParse(new string(ElecParam.ElecPort.Where(char.IsDigit).ToArray()), out port);
                                         isOpenEle = OpenACS373Com((UInt32)port, 9600);
                                     }
                                     break;
@@ -325,6 +324,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 isOpenEle = true;
                                 // The handler is attached only after the initialisation command
                                 // has been sent.
+                                _serialPort.DataReceived -= new SerialDataReceivedEventHandler(port_DataReceiveds);
                                 _serialPort.DataReceived += new SerialDataReceivedEventHandler(port_DataReceiveds);
                             }
                         }

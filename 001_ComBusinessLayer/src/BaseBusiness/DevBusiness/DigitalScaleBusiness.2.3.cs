@@ -1,5 +1,6 @@
 using System;
 using System.IO.Ports;
+using System.Linq;
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using SeviceLayer;
 using SeviceLayer.ServiceHelper;
@@ -46,16 +47,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "worldElecWorld":
                                     if (!isScaleOpen)
                                     {
-                                        int.TryParse(scaleConfig.ElecPort.Substring(scaleConfig.ElecPort.Length - 1), out num);
+                                        int.TryParse(new string(scaleConfig.ElecPort.Where(char.IsDigit).ToArray()), out num);
                                         isScaleOpen = pcbox_OpenComm(num, int.Parse(scaleConfig.ElecBaud)) == 1;
                                     }
                                     break;
                                 case "北克":
                                     if (!isScaleOpen)
                                     {
-                                        int.TryParse(scaleConfig.ElecPort.Substring(scaleConfig.ElecPort.Length - 1), out num);
+                                        int.TryParse(new string(scaleConfig.ElecPort.Where(char.IsDigit).ToArray()), out num);
                                         isScaleOpen = OpenADCom(num, 9600);
-                                        isScaleOpen = true;
                                         if (isScaleOpen)
                                         {
                                             Log4NetService.NotesToFile("对应的电子称打开成功");
@@ -92,14 +92,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "KeliEK-03":
                                     if (!isScaleOpen)
                                     {
-                                        int.TryParse(scaleConfig.ElecPort.Substring(scaleConfig.ElecPort.Length - 1), out num);
+                                        int.TryParse(new string(scaleConfig.ElecPort.Where(char.IsDigit).ToArray()), out num);
                                         isScaleOpen = OpenADCom(num, 9600);
                                     }
                                     break;
                                 case "绑定成功绑定成功":
                                     if (!isScaleOpen)
                                     {
-                                        int.TryParse(scaleConfig.ElecPort.Substring(scaleConfig.ElecPort.Length - 1), out num);
+                                        int.TryParse(new string(scaleConfig.ElecPort.Where(char.IsDigit).ToArray()), out num);
                                         isScaleOpen = OpenDevice(num, 9600L);
                                         if (isScaleOpen)
                                         {
@@ -110,7 +110,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "DAJING02电子磅1":
                                     if (!isScaleOpen)
                                     {
-                                        int.TryParse(scaleConfig.ElecPort.Substring(scaleConfig.ElecPort.Length - 1), out num);
+                                        int.TryParse(new string(scaleConfig.ElecPort.Where(char.IsDigit).ToArray()), out num);
                                         isScaleOpen = OpenACSSCom((uint)num, 9600u);
                                     }
                                     break;
@@ -123,7 +123,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "shengjiang电子秤":
                                     if (!isScaleOpen)
                                     {
-                                        int.TryParse(scaleConfig.ElecPort.Substring(scaleConfig.ElecPort.Length - 1), out num);
+                                        int.TryParse(new string(scaleConfig.ElecPort.Where(char.IsDigit).ToArray()), out num);
                                         isScaleOpen = OpenACS373Com((uint)num, 9600u);
                                     }
                                     break;
@@ -206,6 +206,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     scalePort.Write(text5);
                                 Log4NetService.NotesToFile3("写电子秤的CMD命令" + text5, scaleConfig.ElecComLog);
                                 isScaleOpen = true;
+                                scalePort.DataReceived -= CollectWeight;
                                 scalePort.DataReceived += CollectWeight;
                             }
                         }
@@ -267,7 +268,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             case "DAHUA A7":
                                 if (isScaleOpen)
                                 {
-                                    isScaleOpen = Disconnect_pc();
+                                    closeResult = Disconnect_pc();
                                     isScaleOpen = false;
                                 }
                                 break;
@@ -275,7 +276,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             case "桂冠A2":
                                 if (isScaleOpen)
                                 {
-                                    isScaleOpen = EB_Disconnect();
+                                    closeResult = EB_Disconnect();
                                     isScaleOpen = false;
                                 }
                                 break;
@@ -294,14 +295,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 break;
                             case "绑定成功绑定成功":
-                                if (!isScaleOpen)
+                                if (isScaleOpen)
                                 {
                                     closeResult = CloseDevice();
                                     isScaleOpen = false;
                                 }
                                 break;
                             case "DAJING02电子磅1":
-                                if (!isScaleOpen)
+                                if (isScaleOpen)
                                 {
                                     CloseACSSCom();
                                     isScaleOpen = false;
@@ -309,14 +310,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 break;
                             case "DAHUA AD24":
-                                if (!isScaleOpen)
+                                if (isScaleOpen)
                                 {
                                     isScaleOpen = false;
                                     closeResult = true;
                                 }
                                 break;
                             case "shengjiang电子秤":
-                                if (!isScaleOpen)
+                                if (isScaleOpen)
                                 {
                                     CloseACS373Com();
                                     isScaleOpen = false;
@@ -324,7 +325,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 break;
                             case "is880":
-                                if (!isScaleOpen)
+                                if (isScaleOpen)
                                 {
                                     OPO_Close();
                                     isScaleOpen = false;
@@ -340,6 +341,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             scalePort.DiscardInBuffer();
                             scalePort.DiscardOutBuffer();
                             scalePort.Close();
+                            isScaleOpen = false;
+                            closeResult = true;
                         }
                     }
                 }

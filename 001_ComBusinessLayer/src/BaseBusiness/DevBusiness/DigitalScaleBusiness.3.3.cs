@@ -20,6 +20,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
     public partial class DigitalScaleBusiness : IDigitalScaleBusiness
     {
         #region 重量电子秤业务
+        private decimal _lastRawWeight;
+        private decimal? _lastScaledWeight;
         /// <summary>
         /// 通过串口获取数字重量数据
         /// </summary>
@@ -42,6 +44,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     #endregion
                 }
             }
+            if (_lastScaledWeight.HasValue && VhjiaM1y8He.ProductsWeight == _lastScaledWeight.Value)
+            {
+                VhjiaM1y8He.ProductsWeight = _lastRawWeight;
+            }
+            _lastRawWeight = VhjiaM1y8He.ProductsWeight;
             if (cGVia1KweLv.ElecName.Contains("友测"))
             {
                 if (cGVia1KweLv.WeightUnit == "千克")
@@ -60,6 +67,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     VhjiaM1y8He.ProductsWeight = VhjiaM1y8He.ProductsWeight * 2;
                 }
             }
+            _lastScaledWeight = VhjiaM1y8He.ProductsWeight;
             return VhjiaM1y8He;
         }
         #endregion

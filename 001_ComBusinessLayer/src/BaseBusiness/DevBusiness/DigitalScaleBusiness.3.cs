@@ -108,14 +108,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 break;
                             case "AICS3260智能电子秤":
-                                if (isOpenEle == false)
+                                if (isOpenEle)
                                 {
                                     ElecPortOk = CloseDevice();
                                     isOpenEle = false;
                                 }
                                 break;
                             case "天瑞AD-DA转换器-标准型(Demo)":
-                                if (isOpenEle == false)
+                                if (isOpenEle)
                                 {
                                     CloseACSSCom();
                                     isOpenEle = false;
@@ -123,14 +123,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 break;
                             case "天瑞AD-DA转换器-带透传(Demo)":
-                                if (isOpenEle == false)
+                                if (isOpenEle)
                                 {
                                     isOpenEle = false;
                                     ElecPortOk = true;
                                 }
                                 break;
                             case "天瑞AD-DA转换器-标准型电子秤":
-                                if (isOpenEle == false)
+                                if (isOpenEle)
                                 {
                                     CloseACS373Com();
                                     isOpenEle = false;
@@ -138,7 +138,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                                 break;
                             case "未知型号4":
-                                if (isOpenEle == false)
+                                if (isOpenEle)
                                 {
                                     OPO_Close();
                                     isOpenEle = false;
@@ -150,7 +150,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     else
                     {
                         // Both buffers are emptied before Close, so unsent and unread bytes are
-                        // dropped. This branch leaves ElecPortOk at its previous value.
+                        // dropped, and the flags record the close.
                         if (_serialPort != null)
                         {
                             if (_serialPort.IsOpen)
@@ -158,6 +158,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 _serialPort.DiscardInBuffer();
                                 _serialPort.DiscardOutBuffer();
                                 _serialPort.Close();
+                                isOpenEle = false;
+                                ElecPortOk = true;
                             }
 
                         }

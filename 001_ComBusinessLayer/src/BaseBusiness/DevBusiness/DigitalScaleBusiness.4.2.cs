@@ -24,6 +24,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 {
     public partial class DigitalScaleBusiness: IDigitalScaleBusiness
     {
+        private decimal lastKgWeight;
+        private decimal lastUnitWeight;
+
         #region 获取电子秤重量
 
         /// <summary>
@@ -49,6 +52,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             // The configured scale name is logged on every poll, before dispatch, so the log shows
             // which branch handled each reading.
             SeviceLayer.Log4NetService.NotesToFile3("电子称=" + ElecConfig.ElecName, ElecConfig.ElecComLog);
+            if (ScaleWeightData.ProductsWeight == lastUnitWeight)
+            {
+                ScaleWeightData.ProductsWeight = lastKgWeight;
+            }
             // The name must match a case exactly, including letter case. An unknown name falls to
             // default, which leaves the weight and flag as the switch found them.
             switch (ElecConfig.ElecName)
@@ -308,7 +315,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // The driver fills bufferArray in place, and the bytes are decoded back
                         // with the system default ANSI code page. Success requires a return value
                         // of 0 and a "kg" marker in the text.
-                        byte[] bufferArray = System.Text.Encoding.Default.GetBytes(buffer);
+                        byte[] bufferArray = new byte[1024];
                         lsWeight = 0;
                         int resultLength = EB_GetWeight(true, bufferArray);
                         buffer = System.Text.Encoding.Default.GetString(bufferArray);
@@ -343,7 +350,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     lsWeight = 0;
                     try
                     {
-                        byte[] bufferArray = System.Text.Encoding.Default.GetBytes(buffer);
+                        byte[] bufferArray = new byte[1024];
                         lsWeight = 0;
                         // Follows the same flow as DingJianEB but through ZQGetWeight, except that
                         // the number runs right up to "kg". "1.250kg" parses directly, and "1.250
@@ -376,8 +383,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     lsWeight = 0;
                     try
                     {
-                        byte[] bufferArray = System.Text.Encoding.Default.GetBytes(buffer);
-                        byte[] bufferArray1 = System.Text.Encoding.Default.GetBytes(buffer);
+                        byte[] bufferArray = new byte[1024];
+                        byte[] bufferArray1 = new byte[1024];
                         lsWeight = 0;
                         // ZhiQiGetWeightOne receives two buffers, but only the first is decoded
                         // and parsed. The parsing, clamping and success rules match ZQALCSS.
@@ -512,7 +519,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // ReadWeight returns the weight as a double through echoWeight and a
                         // second value through weighGang, which must be positive. The double is
                         // converted to decimal before rounding.
-                        ReadWeight(ref echoWeight, ref weighGang);
+                        iRetVal = ReadWeight(ref echoWeight, ref weighGang);
                         SeviceLayer.Log4NetService.NotesToFile2("酒石达称→" + iRetVal.ToString() + ",结果=" + echoWeight.ToString() + ",weighGang=" + weighGang.ToString());
                         if (iRetVal == 0 && weighGang > 0)
                         {
@@ -760,6 +767,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             {
                 SeviceLayer.Log4NetService.NotesToFile2("重量=" + ScaleWeightData.ProductsWeight.ToString());
             }
+            lastKgWeight = ScaleWeightData.ProductsWeight;
             // Converts from kilograms. 斤 doubles the value for every scale, so 1.250 kg becomes
             // 2.500. 克 multiplies by 1000 only for names containing "KG", so 1.250 becomes 1250
             // for cosmosKG but stays 1.250 for cosmos. Any other unit keeps the kilogram value.
@@ -782,6 +790,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 }
             }
 
+            lastUnitWeight = ScaleWeightData.ProductsWeight;
             // The shared record is returned after being updated in place. Callers see the
             // converted value, while TemporaryWeight keeps the unconverted kilogram figure that
             // the next stability check compares against.

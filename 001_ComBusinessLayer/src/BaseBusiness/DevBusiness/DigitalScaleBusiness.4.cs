@@ -26,6 +26,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
     /// </summary>
     public partial class DigitalScaleBusiness : IDigitalScaleBusiness
     {
+        private decimal lastKgWeight;
+        private decimal lastUnitWeight;
+
         /// <summary>
         /// 通过驱动DLL获取电子秤重量值
         /// </summary>
@@ -54,6 +57,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             // The request is logged before any driver call, so a driver call that never returns
             // still leaves this entry in the log.
             Log4NetService.NotesToFile3("微型电子秤:" + ElecParam.ElecName + "|请求重量数值..", ElecParam.ElecComLog);
+            if (WeightDataTarget.ProductsWeight == lastUnitWeight)
+            {
+                WeightDataTarget.ProductsWeight = lastKgWeight;
+            }
 
             // Case labels are exact, case-sensitive string matches on the configured name. A name
             // that matches none falls to default and leaves WeightDataTarget with the values from
@@ -598,7 +605,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             status = 0;
                             // The driver returns the weight as a double and a status code through
                             // its ref arguments.
-                            ReadWeight(ref dWeight, ref status);
+                            ret = (int)ReadWeight(ref dWeight, ref status);
                             Log4NetService.NotesToFile2("「重量」|返回值" + ret.ToString() + "|重量及单位" + dWeight.ToString() +"|状态"+ status.ToString());
                             if (ret == 0 && status > 0)
                             {
@@ -883,6 +890,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             }
 
 
+            lastKgWeight = WeightDataTarget.ProductsWeight;
             // Every branch produces kilograms. For names containing "jin", 斤 doubles the value (1
             // kg = 2 jin) and 克 multiplies by 1000, so 1.25 kg becomes 2.5 jin or 1250 g.
             if (ElecParam.ElecName.Contains("jin"))
@@ -905,6 +913,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
             // The unit in force is published so that other code reading the returned weight knows
             // which unit it is in.
+            lastUnitWeight = WeightDataTarget.ProductsWeight;
             CommBusiness.GlobalCurrWeightUnit = ElecParam.WeightUnit;
 
             // The same shared instance is returned on every call. Callers holding an earlier

@@ -143,9 +143,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // Logs the whole buffer, tagged with the mode, before any decoding,
                             // each time the size threshold is met.
                             SeviceLayer.Log4NetService.NotesToFile3("电子秤模式二" + balanceHexstr, GlobalParams.ElecComLog);
-                            // IndexOf searches characters, not byte pairs, so the match is simply
-                            // the first place the two characters "00" appear.
+                            // IndexOf searches characters, not byte pairs, so matches at odd
+                            // offsets are skipped and the first pair-aligned "00" is used.
                             nBeginIndex = balanceHexstr.IndexOf("00");
+                            while (nBeginIndex > 0 && nBeginIndex % 2 != 0)
+                            {
+                                nBeginIndex = balanceHexstr.IndexOf("00", nBeginIndex + 1);
+                            }
                             // With no start found, the call returns 1 with a weight of 0 and keeps
                             // the buffer. Only the 200-character cap then clears it.
                             if (nBeginIndex < 0)
@@ -411,7 +415,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // Logs the buffer, tagged with the mode, on every call before the size
                         // check.
                         SeviceLayer.Log4NetService.NotesToFile3("电子秤模式六" + balanceHexstr, GlobalParams.ElecComLog);
-                        balanceHexstr += totalString;
                         // Nothing is decoded until 62 characters are buffered.
                         if (balanceHexstr.Length >= 62)
                         {
@@ -426,7 +429,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 weight = 0;
                                 result = 1;
                             }
-                            else if (balanceHexstr.Length >= 62 && nEndIndex >= 0)
+                            else if (nEndIndex >= 0 && balanceHexstr.Length >= nEndIndex + 36)
                             {
                                 // This inner try turns any substring or hex failure into a weight
                                 // of 0 with result 1, so these errors never reach the logging
@@ -548,7 +551,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                     // Keeps the text from 58 characters past the anchor on,
                                     // discarding the rest of this frame.
-                                    balanceHexstr=balanceHexstr.Substring(nBeginIndex + 58);
+                                    balanceHexstr=balanceHexstr.Substring(Math.Min(nBeginIndex + 58, balanceHexstr.Length));
                                 }
                             }
                         }
@@ -564,7 +567,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         balanceHexstr += totalString;
                         // Logs the buffer, tagged with the mode, before the size check.
                         SeviceLayer.Log4NetService.NotesToFile3("电子秤模式八" + balanceHexstr, GlobalParams.ElecComLog);
-                        balanceHexstr += totalString;
                         // Nothing is decoded until 42 characters are buffered.
                         if (balanceHexstr.Length >= 42)
                         {
@@ -655,7 +657,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         // Logs the buffer, tagged with the mode, before the size check.
                         SeviceLayer.Log4NetService.NotesToFile3("电子秤模式九" + balanceHexstr, GlobalParams.ElecComLog);
-                        balanceHexstr += totalString;
                         // Nothing is decoded until 36 characters are buffered.
                         if (balanceHexstr.Length >= 36)
                         {
@@ -667,7 +668,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (balanceHexstr.Length >= 36)
+                                if (balanceHexstr.Length >= nBeginIndex + 28)
                                 {
                                     try
                                     {

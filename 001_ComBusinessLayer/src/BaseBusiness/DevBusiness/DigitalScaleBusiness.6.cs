@@ -401,7 +401,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     weight = 0;
                                     e = 1;
                                 }
-                                this.pendingData = this.pendingData.Substring(i + 30+28);
+                                this.pendingData = this.pendingData.Substring(Math.Min(i + 58, this.pendingData.Length));
                             }
 
                         }
@@ -419,7 +419,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
 
-                        this.pendingData = this.pendingData + recestr;
                         if (this.pendingData.Length >= 62)
                         {
                             // The weight is located from the "wn" marker. "ST" only has to be
@@ -433,7 +432,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (this.pendingData.Length >= 62 && n >= 0)
+                                if (n >= 0 && this.pendingData.Length >= n + 36)
                                 {
                                     // This inner try turns any substring or hex-conversion failure
                                     // into a decided zero, so the exception never reaches the
@@ -510,7 +509,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         this.pendingData = this.pendingData + recestr;
                         Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
 
-                        this.pendingData = this.pendingData + recestr;
                         if (this.pendingData.Length >= 42)
                         {
                             i = this.pendingData.IndexOf("ST");
@@ -600,7 +598,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         Log4NetService.NotesToFile3("通讯日志：" + this.pendingData, ElecParam.ElecComLog);
 
-                        this.pendingData = this.pendingData + recestr;
                         if (this.pendingData.Length >= 36)
                         {
                             i = this.pendingData.IndexOf("HD");
@@ -611,7 +608,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (this.pendingData.Length >= 36)
+                                if (this.pendingData.Length >= i + 28)
                                 {
                                     try
                                     {

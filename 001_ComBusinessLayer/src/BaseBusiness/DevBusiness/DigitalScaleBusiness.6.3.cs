@@ -49,6 +49,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         if (DigitalScaleBalData.Length >= 50)
                         {
                             int num3 = DigitalScaleBalData.IndexOf("FRAME_HEAD");
+                            if (num3 < 0 || DigitalScaleBalData.Length < num3 + 22)
+                            {
+                                DigitalScaleBalData = num3 < 0 ? "" : DigitalScaleBalData.Substring(num3);
+                                return num;
+                            }
+
                             text = DigitalScaleBalData.Substring(num3 + 12, 10);
                             weiBytes[0] = byte.Parse(text.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
                             weiBytes[1] = byte.Parse(text.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
@@ -290,7 +296,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     num = 1;
                                 }
 
-                                DigitalScaleBalData = DigitalScaleBalData.Substring(num3 + 58);
+                                DigitalScaleBalData = DigitalScaleBalData.Length >= num3 + 58 ? DigitalScaleBalData.Substring(num3 + 58) : "";
                             }
                         }
                     }
@@ -306,7 +312,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
 
                         SeviceLayer.Log4NetService.NotesToFile3("electronic scale tolyS2:" + DigitalScaleBalData, GlobalBaseData.ElecComLog);
-                        DigitalScaleBalData = DigitalScaleBalData + balancehexstr;
                         if (DigitalScaleBalData.Length >= 62)
                         {
                             int num5 = DigitalScaleBalData.IndexOf("AA06A10D010000000006A");
@@ -318,7 +323,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (DigitalScaleBalData.Length >= 62 && num5 >= 0)
+                                if (num5 >= 0 && DigitalScaleBalData.Length >= num5 + 36)
                                 {
                                     try
                                     {
@@ -385,7 +390,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                         DigitalScaleBalData += balancehexstr;
                         SeviceLayer.Log4NetService.NotesToFile3("electronic scale QP:" + DigitalScaleBalData, GlobalBaseData.ElecComLog);
-                        DigitalScaleBalData += balancehexstr;
                         if (DigitalScaleBalData.Length >= 42)
                         {
                             int num3 = DigitalScaleBalData.IndexOf("3D B4 00");
@@ -466,7 +470,6 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
 
                         SeviceLayer.Log4NetService.NotesToFile3("electronic scale VAS2000A:" + DigitalScaleBalData, GlobalBaseData.ElecComLog);
-                        DigitalScaleBalData = DigitalScaleBalData + balancehexstr;
                         if (DigitalScaleBalData.Length >= 36)
                         {
                             int num3 = DigitalScaleBalData.IndexOf("5D 0D 0A ");
@@ -477,7 +480,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else
                             {
-                                if (DigitalScaleBalData.Length >= 36)
+                                if (DigitalScaleBalData.Length >= num3 + 28)
                                 {
                                     try
                                     {
@@ -613,6 +616,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                         num = 1;
                                     }
                                 }
+
+                                DigitalScaleBalData = "";
                             }
                         }
                     }

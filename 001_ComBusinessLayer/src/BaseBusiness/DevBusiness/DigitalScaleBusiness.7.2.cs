@@ -115,7 +115,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             {
                                 if (stable)
                                 {
-                                    if (WeightBuffer.IndexOf("kg") >= 0 && WeightBuffer.IndexOf("g") < 0)
+                                    if (WeightBuffer.IndexOf("kg") < 0 && WeightBuffer.IndexOf("g") >= 0)
                                     {
                                         // Math.Round defaults to banker's rounding: 1234.5 / 1000
                                         // = 1.2345 rounds to 1.234.
@@ -374,6 +374,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // Works on the current chunk alone and never uses WeightBuffer: a decimal point is
                 // inserted before the last three characters, so "12345" becomes "12.345".
                 case "友声":
+                    balanceinput = balanceinput.PadLeft(3, '0');
                     myString = balanceinput.Substring(0, balanceinput.Length - 3) + "." + balanceinput.Substring(balanceinput.Length - 3);
                     Log4NetService.NotesToFile2("称重数据：" + myString);
                     if (decimal.TryParse(myString, out temweight16))
@@ -405,9 +406,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (WeightBuffer.IndexOf(stxS) >= 0 && WeightBuffer.IndexOf(stxSpeSpe) >= 0)
                     {
                         startIndex = WeightBuffer.IndexOf(stxS);
-                        // The 12-character minimum counts the whole buffer, not the characters
-                        // after 'S'; shorter buffers are emptied rather than kept.
-                        if (WeightBuffer.Length >= 12)
+                        // The 12-character minimum counts the whole buffer, and eight characters
+                        // must also start at the 'S'; other buffers are emptied rather than kept.
+                        if (WeightBuffer.Length >= 12 && WeightBuffer.Length - startIndex >= 8)
                         {
                             //S S      +0  2 5     g  03020 f
                             myString = WeightBuffer.Substring(startIndex + 3, 5);
@@ -473,9 +474,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         WeightBuffer = WeightBuffer + balanceinput;
                     }
                     break;
-                // Nine characters are cut starting at the \x02 marker itself; the check of eight
-                // characters after the marker guarantees all nine exist. A parsed value is divided
-                // by 100.
+                // The eight characters after the \x02 marker are cut once the check finds that
+                // many after it. A parsed value is divided by 100.
                 case "双杰A":
                     if (WeightBuffer.Length >= 50)
                     {
@@ -487,7 +487,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         if (WeightBuffer.Length - startIndex3 - 1 >= 8)
                         {
-                            myString = WeightBuffer.Substring(startIndex3, 9);
+                            myString = WeightBuffer.Substring(startIndex3 + 1, 8);
                             Log4NetService.NotesToFile3("称重数据：" + myString, P_COM.ElecComLog);
                             if (decimal.TryParse(myString, out temweight16))
                             {
@@ -511,9 +511,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     else
                     {
-                        if (balanceinput.IndexOf('\x06') <= 0)
+                        if (balanceinput.IndexOf('\x02') <= 0)
                         {
-                            balanceinput = balanceinput + "\x06";
+                            balanceinput = balanceinput + "\x02";
                         }
                         WeightBuffer = WeightBuffer + balanceinput;
                     }
@@ -552,9 +552,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     else
                     {
-                        if (balanceinput.IndexOf('\x08') <= 0)
+                        if (balanceinput.IndexOf('\x02') <= 0)
                         {
-                            balanceinput = balanceinput + "\x08";
+                            balanceinput = balanceinput + "\x02";
                         }
                         WeightBuffer = WeightBuffer + balanceinput;
                     }
@@ -593,9 +593,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     else
                     {
-                        if (balanceinput.IndexOf('\x08') <= 0)
+                        if (balanceinput.IndexOf('\x02') <= 0)
                         {
-                            balanceinput = balanceinput + "\x08";
+                            balanceinput = balanceinput + "\x02";
                         }
                         WeightBuffer = WeightBuffer + balanceinput;
                     }
@@ -607,7 +607,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         WeightBuffer = "";
                     }
-                    if (string.IsNullOrWhiteSpace(WeightBuffer))
+                    bool bufferWasEmpty = string.IsNullOrWhiteSpace(WeightBuffer);
+                    if (bufferWasEmpty)
                     {
                         WeightBuffer = balanceinput;
                     }
@@ -638,7 +639,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput = balanceinput + "=";
                         }
-                        WeightBuffer = WeightBuffer + balanceinput;
+                        WeightBuffer = (bufferWasEmpty ? "" : WeightBuffer) + balanceinput;
                     }
                     break;
                 // A \x08 marker with five characters after it, divided by 1000; for example
@@ -725,7 +726,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         WeightBuffer = WeightBuffer + balanceinput;
                     }
                     break;
-                // Seven characters are cut starting at the \x08 marker itself once seven or more
+                // Seven characters are cut after the \x08 marker once seven or more
                 // characters follow it; the parsed value is divided by 1000.
                 case "汉信BC-8Dz":
                     if (WeightBuffer.Length >= 50)
@@ -738,7 +739,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         if (WeightBuffer.Length - startIndex3 - 1 >= 7)
                         {
-                            myString = WeightBuffer.Substring(startIndex3, 7);
+                            myString = WeightBuffer.Substring(startIndex3 + 1, 7);
                             Log4NetService.NotesToFile3("称重数据：" + myString, P_COM.ElecComLog);
                             if (decimal.TryParse(myString, out temweight16))
                             {
@@ -874,7 +875,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     break;
                 case "思计硕":
                     startIndex3 = balanceinput.IndexOf('-');
-                    if (startIndex3 >= 0)
+                    if (startIndex3 >= 0 && balanceinput.Length - startIndex3 - 1 >= 8)
                     {
                         // The eight characters after the first '-' are reversed. A leading '-'
                         // after reversal makes the weight negative, and the first character is
@@ -955,6 +956,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         WeightBuffer = WeightBuffer + balanceinput;
                         startIndex3 = WeightBuffer.IndexOf(stxLF.ToString() + stxCR.ToString());
+                        if (WeightBuffer.Length - startIndex3 - 2 < 8)
+                        {
+                            break;
+                        }
                         myString = WeightBuffer.Substring(startIndex3 + 2, 8);
                         Log4NetService.NotesToFile3("称重数据：" + myString, P_COM.ElecComLog);
                         if (decimal.TryParse(myString, out temweight16))
@@ -996,6 +1001,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             e = 1;
                             WeightBuffer = "";
                         }
+                        else
+                        {
+                            WeightBuffer = "";
+                        }
                     }
                     else
                     {
@@ -1018,6 +1027,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             weight = temweight16;
                             e = 1;
+                            WeightBuffer = "";
+                        }
+                        else
+                        {
                             WeightBuffer = "";
                         }
                     }
@@ -1062,7 +1075,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         break;
                     }
                     myString = balanceinput.Substring(startIndex3);
-                    if (string.IsNullOrWhiteSpace(myString))
+                    if (string.IsNullOrWhiteSpace(myString) || myString.Length < 14)
                     {
                         break;
                     }
@@ -1078,10 +1091,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     weight = temweight16;
                     e = 1;
                     break;
-                // Waits for an 'S' and at least 11 characters in the buffer, then parses six
-                // characters from index 4 of the first 11 when the stable flag is present.
+                // Waits for an 'S' or \x06 and at least 11 characters in the buffer, then parses
+                // six characters from index 4 of the first 11 when the stable flag is present.
                 case "XS205":
-                    if (WeightBuffer.IndexOf(stxS.ToString()) >= 0 && WeightBuffer.Length >= 11)
+                    if ((WeightBuffer.IndexOf(stxS.ToString()) >= 0 || WeightBuffer.IndexOf('\x06') >= 0) && WeightBuffer.Length >= 11)
                     {
                         if (P_COM.GetWeightStabilizeMode == "1")
                         {
@@ -1134,10 +1147,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         WeightBuffer = WeightBuffer + balanceinput;
                     }
                     break;
-                // Needs an 'S' and at least 19 buffered characters; eight characters from index 6
-                // of the first 17 are parsed.
+                // Needs an 'S' or \x06 and at least 19 buffered characters; eight characters from
+                // index 6 of the first 17 are parsed.
                 case "A9Zi":
-                    if (WeightBuffer.IndexOf(stxS.ToString()) >= 0 && WeightBuffer.Length >= 19)
+                    if ((WeightBuffer.IndexOf(stxS.ToString()) >= 0 || WeightBuffer.IndexOf('\x06') >= 0) && WeightBuffer.Length >= 19)
                     {
                         if (P_COM.GetWeightStabilizeMode == "1")
                         {
@@ -1356,7 +1369,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (startIndex3 >= 0)
                     {
                         WeightBuffer = WeightBuffer + balanceinput;
-                        myString = WeightBuffer.Substring(6, 5);
+                        myString = WeightBuffer.Length >= 11 ? WeightBuffer.Substring(6, 5) : "";
                         Log4NetService.NotesToFile3("称重数据：" + myString, P_COM.ElecComLog);
                         if (decimal.TryParse(myString, out temweight16))
                         {
@@ -1378,7 +1391,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (startIndex3 >= 0)
                     {
                         WeightBuffer = WeightBuffer + balanceinput;
-                        myString = WeightBuffer.Substring(6, 5);
+                        myString = WeightBuffer.Length >= 11 ? WeightBuffer.Substring(6, 5) : "";
                         Log4NetService.NotesToFile3("称重数据：" + myString, P_COM.ElecComLog);
                         if (decimal.TryParse(myString, out temweight16))
                         {
@@ -1399,9 +1412,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (startIndex3 >= 0)
                     {
                         WeightBuffer = WeightBuffer + balanceinput;
-                        if (balanceinput.Substring(4, 1) == "1")
+                        if (balanceinput.Length > 4 && balanceinput.Substring(4, 1) == "1")
                         {
-                            myString = WeightBuffer.Substring(6, 5);
+                            myString = WeightBuffer.Length >= 11 ? WeightBuffer.Substring(6, 5) : "";
                             Log4NetService.NotesToFile2("称重数据：" + myString);
                             if (decimal.TryParse(myString, out temweight16))
                             {

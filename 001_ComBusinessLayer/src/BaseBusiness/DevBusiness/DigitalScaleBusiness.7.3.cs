@@ -328,6 +328,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 case "DCB808-01-A":
 
                     #region DCB808-01-A
+                    balanceinput = balanceinput.PadLeft(3, '0');
                     weights = balanceinput.Substring(0, balanceinput.Length - 3) + "." + balanceinput.Substring(balanceinput.Length - 3);
                     SeviceLayer.Log4NetService.NotesToFile2(" weights:" + weights);
                     if (decimal.TryParse(weights, out r))
@@ -360,7 +361,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (balanceBuffer.IndexOf(unit) >= 0 && balanceBuffer.IndexOf(kg) >= 0)
                     {
                         endIdx = balanceBuffer.IndexOf(unit);
-                        if (balanceBuffer.Length >= 12)
+                        if (balanceBuffer.Length >= 12 && balanceBuffer.Length - endIdx - 3 >= 5)
                         {
                             weights = balanceBuffer.Substring(endIdx + 3, 5);
                             if (decimal.TryParse(weights, out r))
@@ -449,7 +450,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         if (balanceBuffer.Length - idx - 1 >= 8)
                         {
-                            weights = balanceBuffer.Substring(idx, 9);
+                            weights = balanceBuffer.Substring(idx + 1, 8);
                             SeviceLayer.Log4NetService.NotesToFile3($"[GetBalWeight]-{weights}", sysConfig.ElecComLog);
                             if (decimal.TryParse(weights, out r))
                             {
@@ -594,9 +595,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         balanceBuffer = "";
                     }
 
+                    bool whyFirstChunk = false;
                     if (string.IsNullOrWhiteSpace(balanceBuffer))
                     {
                         balanceBuffer = balanceinput;
+                        whyFirstChunk = true;
                     }
 
                     if (balanceBuffer.IndexOf("OL\r\n") >= 0)
@@ -623,6 +626,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     else
                     {
+                        if (whyFirstChunk)
+                        {
+                            balanceBuffer = "";
+                        }
                         if (balanceinput.IndexOf("\r\n") <= 0)
                         {
                             balanceinput += "\r\n";
@@ -697,7 +704,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     if (idx >= 0)
                     {
-                        if (balanceBuffer.Length - idx - 1 >= 5)
+                        if (balanceBuffer.Length - idx - 1 >= 6)
                         {
                             weights = balanceBuffer.Substring(idx + 1, 6);
                             SeviceLayer.Log4NetService.NotesToFile3($"[GetBalWeight]-CP2202S-C原重量{weights}", sysConfig.ElecComLog);
@@ -749,7 +756,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         if (balanceBuffer.Length - idx - 1 >= 7)
                         {
-                            weights = balanceBuffer.Substring(idx, 7);
+                            weights = balanceBuffer.Substring(idx + 1, 7);
                             SeviceLayer.Log4NetService.NotesToFile3($"[GetBalWeight]-CP2202S-D原重量{weights}", sysConfig.ElecComLog);
 
                             if (decimal.TryParse(weights, out r))
@@ -1007,7 +1014,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                         idx = balanceBuffer.IndexOf(LF.ToString() + CR.ToString());
 
-                        weights = balanceBuffer.Substring(idx + 2, 8);
+                        weights = balanceBuffer.Length - idx - 2 >= 8 ? balanceBuffer.Substring(idx + 2, 8) : "";
 
                         SeviceLayer.Log4NetService.NotesToFile3($"[GetBalWeight]-weights:{weights}", sysConfig.ElecComLog);
                         if (decimal.TryParse(weights, out r))
@@ -1052,6 +1059,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             result = 1;
                             balanceBuffer = "";
                         }
+                        else
+                        {
+                            balanceBuffer = "";
+                        }
 
                     }
                     else
@@ -1081,6 +1092,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             weight = r;
                             result = 1;
+                            balanceBuffer = "";
+                        }
+                        else
+                        {
                             balanceBuffer = "";
                         }
 
@@ -1136,7 +1151,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (idx >= 0)
                     {
                         weights = balanceinput.Substring(idx);
-                        if (!string.IsNullOrWhiteSpace(weights))
+                        if (!string.IsNullOrWhiteSpace(weights) && weights.Length >= 14)
                         {
                             weights = weights.Substring(6, 8);
 
@@ -1158,7 +1173,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     #region 2008-V11-ZR5P6A-01-A
 
-                    if (balanceBuffer.IndexOf("NS") >= 0 && balanceBuffer.Length >= 11)
+                    if ((balanceBuffer.IndexOf("NS") >= 0 || balanceBuffer.IndexOf("N ") >= 0) && balanceBuffer.Length >= 11)
                     {
                         if (sysConfig.GetWeightStabilizeMode == "否")
                         {
@@ -1217,7 +1232,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     #region DDSI-A
 
-                    if (balanceBuffer.IndexOf("NS") >= 0 && balanceBuffer.Length >= 19)
+                    if ((balanceBuffer.IndexOf("NS") >= 0 || balanceBuffer.IndexOf("N ") >= 0) && balanceBuffer.Length >= 19)
                     {
                         if (sysConfig.GetWeightStabilizeMode == "否")
                         {
@@ -1462,7 +1477,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (idx >= 0)
                     {
                         balanceBuffer += balanceinput;
-                        weights = balanceBuffer.Substring(6, 5);
+                        weights = balanceBuffer.Length >= 11 ? balanceBuffer.Substring(6, 5) : "";
                         SeviceLayer.Log4NetService.NotesToFile3($"[GetBalWeight]-{weights}", sysConfig.ElecComLog);
                         if (decimal.TryParse(weights, out r))
                         {
@@ -1487,7 +1502,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (idx >= 0)
                     {
                         balanceBuffer += balanceinput;
-                        weights = balanceBuffer.Substring(6, 5);
+                        weights = balanceBuffer.Length >= 11 ? balanceBuffer.Substring(6, 5) : "";
                         SeviceLayer.Log4NetService.NotesToFile3($"[GetBalWeight]-TY-9B:{weights}", sysConfig.ElecComLog);
                         if (decimal.TryParse(weights, out r))
                         {
@@ -1512,9 +1527,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (idx >= 0)
                     {
                         balanceBuffer += balanceinput;
-                        if (balanceinput.Substring(4, 1) == "0")
+                        if (balanceinput.Length > 4 && balanceinput.Substring(4, 1) == "0")
                         {
-                            weights = balanceBuffer.Substring(6, 5);
+                            weights = balanceBuffer.Length >= 11 ? balanceBuffer.Substring(6, 5) : "";
                             SeviceLayer.Log4NetService.NotesToFile2("读取电子秤到的weights(YHL-1):" + weights);
                             if (decimal.TryParse(weights, out r))
                             {

@@ -55,6 +55,20 @@ namespace DravaTro.Tests.Pos
         }
 
         [Fact]
+        public void A_weighed_dish_is_priced_by_the_scale_s_reading()
+        {
+            // APollo116 sends grams as digits; a point before the last three gives kilograms.
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<PosProbe>();
+                probe.Seed(headOffice.Url);
+
+                // the seed's steamed fish, 36 a kilo: result, qty, rramt
+                Assert.Equal(new[] { 1m, 0.75m, 27m }, probe.ScaleLine("P0005", "APollo116", "00750"));
+            }
+        }
+
+        [Fact]
         public void A_chosen_spec_prices_the_line_and_comes_back_with_it()
         {
             using (var folder = new ProgramFolderCopy())

@@ -140,6 +140,23 @@ namespace DravaTro.Tests.Pos
             return new[] { line.weighflag, line.qty, line.rramt };
         }
 
+        /// <summary>
+        /// A weighed product's line with the weight a serial scale sends: the settings screen's scale name, the POS's
+        /// InitElecDev, then the port handler's GetBalWeight of the text received; result, qty, rramt.
+        /// </summary>
+        public decimal[] ScaleLine(string productid, string scale, string received)
+        {
+            CommBusiness.digitalScaleParam.ElecName = scale;
+            var digitalScale = new ComBusinessLayer.BaseBusiness.DevBusiness.DigitalScaleBusiness(CommBusiness.digitalScaleParam);
+            digitalScale.InitElecDev();
+            int result = digitalScale.GetBalWeight(received, out decimal weight);
+            var bus = new SaleDetailTmpBusiness();
+            var line = bus.NewSaleDetailTmpDto(new ProductBusiness().QueryProduct(productid));
+            line.qty = weight;
+            bus.DetailCalc(line);
+            return new[] { result, line.qty, line.rramt };
+        }
+
         public void AddSpec(string productid, string specid, string specname, decimal sellprice, int status)
         {
             DbHelper.ExecuteSql(@"insert into t_bi_product_spec (spid, sid, productid, specid, specname, sellprice, status)

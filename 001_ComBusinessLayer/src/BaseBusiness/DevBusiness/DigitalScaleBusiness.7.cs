@@ -13,6 +13,7 @@ using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using Models;
 using SeviceLayer;
 using System;
+using System.Globalization;
 using System.IO.Ports;
 using System.Linq;
 using System.Windows;
@@ -234,15 +235,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                 #region APollo116
                 case "APollo116":
-                    // Works on the chunk alone, with no buffering: it puts a comma before the last
-                    // three characters, so "12345" becomes "12,345". decimal.TryParse with its
-                    // default number style reads that comma with the separators of the thread's
-                    // current culture, either as a group separator or as a decimal separator.
-                    weightInput = balanceinput.Substring(0, balanceinput.Length - 3) + "," + balanceinput.Substring(balanceinput.Length - 3);
+                    // Works on the chunk alone, with no buffering: it puts a decimal point before the
+                    // last three characters, so "12345" becomes "12.345". decimal.TryParse reads
+                    // that point with the invariant culture, whatever the thread's current culture.
+                    balanceinput = balanceinput.PadLeft(3, '0');
+                    weightInput = balanceinput.Substring(0, balanceinput.Length - 3) + "." + balanceinput.Substring(balanceinput.Length - 3);
                     Log4NetService.NotesToFile2("weight:" + weightInput);
                     // Every chunk counts as a success here: text that does not parse still returns
                     // 1, with a weight of 0, as the existing comment describes.
-                    if (decimal.TryParse(weightInput, out weightValue))
+                    if (decimal.TryParse(weightInput, NumberStyles.Number, CultureInfo.InvariantCulture, out weightValue))
                     {
                         weight = weightValue;
                         isResult = 1;
@@ -274,10 +275,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (pendingData.IndexOf(ch53) >= 0 && pendingData.IndexOf(ch20) >= 0)
                     {
                         nIndex = pendingData.IndexOf(ch53);
-                        // Only the total length of the buffer is checked, not the length after the
-                        // 'S'. The weight is the five characters starting three past the 'S': with
-                        // 'S' at index 0, characters 3 to 7 are parsed as the raw value.
-                        if (pendingData.Length >= 12)
+                        // The buffer must hold 12 characters, and eight must start at the 'S'. The
+                        // weight is the five characters starting three past the 'S': with 'S' at
+                        // index 0, characters 3 to 7 are parsed as the raw value.
+                        if (pendingData.Length >= 12 && pendingData.Length - nIndex >= 8)
                         {
                             weightInput = pendingData.Substring(nIndex + 3, 5);
                             if (decimal.TryParse(weightInput, out weightValue))
@@ -295,7 +296,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         }
                         else
                         {
-                            // A buffer shorter than 12 characters is thrown away even though it
+                            // A buffer too short for the frame is thrown away even though it
                             // contains the 'S' and the space, so this model needs the whole frame
                             // within the buffered text.
                             pendingData = "";
@@ -560,7 +561,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                     // An empty or whitespace-only buffer is seeded with the current chunk, so a
                     // one-chunk frame can be parsed on the same call.
-                    if (string.IsNullOrWhiteSpace(pendingData))
+                    bool bufferWasEmpty = string.IsNullOrWhiteSpace(pendingData);
+                    if (bufferWasEmpty)
                     {
                         pendingData = balanceinput;
                     }
@@ -593,7 +595,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             balanceinput += '!';
                         }
-                        pendingData += balanceinput;
+                        pendingData = (bufferWasEmpty ? "" : pendingData) + balanceinput;
                         break;
                     }
                 #endregion
@@ -644,9 +646,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 #endregion
 
                 #region SomnetSM838
-                // The length check allows five characters after the match start, but the slice
-                // taken is six long; the parsed value is divided by 1000, and a parse failure
-                // returns 1 with weight 0.
+                // Six characters after the match start are taken once the buffer holds them; the
+                // parsed value is divided by 1000, and a parse failure returns 1 with weight 0.
                 case "SomnetSM838"://SomnetSM838新型号电子秤
                     if (pendingData.Length >= 50)
                     {
@@ -656,7 +657,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     nIndex = pendingData.IndexOf("kg,gu");
                     if (nIndex >= 0)
                     {
-                        if (pendingData.Length - nIndex - 1 >= 5)
+                        if (pendingData.Length - nIndex - 1 >= 6)
                         {
                             weightInput = pendingData.Substring(nIndex + 1, 6);
                             Log4NetService.NotesToFile3("weight:" + weightInput, ElecParam.ElecComLog);
@@ -695,7 +696,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 case "SomnetSM839"://SomnetSM839新型号电子秤
                     nIndex = balanceinput.IndexOf("G");
                     decimal dir;
-                    if (nIndex >= 0)
+                    if (nIndex >= 0 && balanceinput.Length - nIndex - 1 >= 8)
                     {
                         weightInput = balanceinput.Substring(nIndex + 1, 8);
                         char[] arrChar = weightInput.ToCharArray();
@@ -719,8 +720,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             isResult = 1;
                         }
                     }
-                    // The buffer only mirrors the latest chunk for this model; a parse failure or
-                    // a missing 'G' leaves isResult at 0 and weight at 0.
+                    // The buffer only mirrors the latest chunk for this model; a parse failure, a
+                    // missing 'G' or fewer than eight characters after it leaves isResult at 0 and
+                    // weight at 0.
                     pendingData = balanceinput;
                     break;
                 #endregion
@@ -790,7 +792,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // after it are the weight; with the pair at index 0, characters 2 to 9 are
                         // read.
                         nIndex = pendingData.IndexOf(ch0a.ToString() + ch0d.ToString());
-
+                        if (pendingData.Length - nIndex - 2 < 8)
+                        {
+                            break;
+                        }
                         weightInput = pendingData.Substring(nIndex + 2, 8);
                         Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
 
@@ -840,6 +845,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             isResult = 1;
                             pendingData = "";
                         }
+                        else
+                        {
+                            pendingData = "";
+                        }
                         break;
                     }
                     else
@@ -866,6 +875,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             weight = weightValue;
                             isResult = 1;
+                            pendingData = "";
+                        }
+                        else
+                        {
                             pendingData = "";
                         }
                         break;
@@ -914,11 +927,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (nIndex >= 0)
                     {
                         weightInput = balanceinput.Substring(nIndex);
-                        if (!string.IsNullOrWhiteSpace(weightInput))
+                        // A marker near the end of the chunk gives fewer than 14 characters after
+                        // nIndex, six for the marker plus eight for the weight, and is skipped.
+                        if (!string.IsNullOrWhiteSpace(weightInput) && weightInput.Length >= 14)
                         {
-                            // A marker near the end of the chunk gives fewer than 14 characters
-                            // after nIndex, and this call then needs at least six for the marker
-                            // plus eight for the weight.
                             weightInput = weightInput.Substring(6, 8);
                             Log4NetService.NotesToFile2("weightStr:" + weightInput);
                             if (weightInput.Length == 8 && decimal.TryParse(weightInput, out weightValue))
@@ -933,12 +945,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                 #region YASAA
                 // Tests the text buffered by earlier calls, before this chunk is added. A frame
-                // needs "010200" somewhere and at least 11 characters in all.
+                // needs "010200" or "010300" somewhere and at least 11 characters in all.
                 case "YASAA":
-                    if (pendingData.IndexOf("010200") >= 0 && pendingData.Length >= 11)
+                    if ((pendingData.IndexOf("010200") >= 0 || pendingData.IndexOf("010300") >= 0) && pendingData.Length >= 11)
                     {
-                        // Because the outer test already requires "010200", both branches find it
-                        // and isStable is always true here, whatever the stabilize mode.
+                        // Stabilize mode "0" also takes a "010300" frame; any other mode takes
+                        // only "010200".
                         if (ElecParam.GetWeightStabilizeMode == "0")
                         {
                             nIndex = pendingData.IndexOf("010200");
@@ -996,10 +1008,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 #endregion
 
                 #region QS3600
-                // Same structure as YASAA, with a 19-character minimum. Here too the outer
-                // "010200" test makes isStable always true.
+                // Same structure as YASAA, with a 19-character minimum.
                 case "QS3600":
-                    if (pendingData.IndexOf("010200") >= 0 && pendingData.Length >= 19)
+                    if ((pendingData.IndexOf("010200") >= 0 || pendingData.IndexOf("010300") >= 0) && pendingData.Length >= 19)
                     {
                         if (ElecParam.GetWeightStabilizeMode == "0")
                         {
@@ -1241,7 +1252,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (nIndex >= 0)
                     {
                         pendingData += balanceinput;
-                        weightInput = pendingData.Substring(6, 5);
+                        weightInput = pendingData.Length >= 11 ? pendingData.Substring(6, 5) : "";
                         Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
@@ -1269,7 +1280,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (nIndex >= 0)
                     {
                         pendingData += balanceinput;
-                        weightInput = pendingData.Substring(6, 5);
+                        weightInput = pendingData.Length >= 11 ? pendingData.Substring(6, 5) : "";
                         Log4NetService.NotesToFile3("weightStr:" + weightInput, ElecParam.ElecComLog);
                         if (decimal.TryParse(weightInput, out weightValue))
                         {
@@ -1295,9 +1306,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     if (nIndex >= 0)
                     {
                         pendingData += balanceinput;
-                        if (balanceinput.Substring(4, 1) == "w")
+                        if (balanceinput.Length > 4 && balanceinput.Substring(4, 1) == "w")
                         {
-                            weightInput = pendingData.Substring(6, 5);
+                            weightInput = pendingData.Length >= 11 ? pendingData.Substring(6, 5) : "";
                             Log4NetService.NotesToFile2("weightStr:" + weightInput);
                             if (decimal.TryParse(weightInput, out weightValue))
                             {

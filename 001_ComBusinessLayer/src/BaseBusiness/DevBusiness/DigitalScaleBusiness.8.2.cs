@@ -57,7 +57,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         public bool closeElecDev()
         {
-            if (!"COMB".Equals(scaleParam.ElecPort.ToLower()) && !"shuzicheng".Equals(scaleParam.ElecName.ToLower()))
+            if (!"comb".Equals(scaleParam.ElecPort.ToLower()) && !"shuzicheng".Equals(scaleParam.ElecName.ToLower()))
             {
                 try
                 {
@@ -123,7 +123,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     {
                                         if (isPortOpen)
                                         {
-                                            isPortOpen = Disconnect_pc();
+                                            isReleased = Disconnect_pc();
                                             isPortOpen = false;
                                         }
                                         break;
@@ -133,7 +133,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     {
                                         if (isPortOpen)
                                         {
-                                            isPortOpen = EB_Disconnect();
+                                            isReleased = EB_Disconnect();
                                             isPortOpen = false;
                                         }
                                         break;
@@ -151,7 +151,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                 case "数字度量":
                                     {
-                                        if (!isPortOpen)
+                                        if (isPortOpen)
                                         {
                                             isReleased = CloseDevice();
                                             isPortOpen = false;
@@ -161,7 +161,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                 case "计通":
                                     {
-                                        if (!isPortOpen)
+                                        if (isPortOpen)
                                         {
                                             CloseACSSCom();
                                             isPortOpen = false;
@@ -174,7 +174,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     {
                                         // This branch changes only the flags and makes no driver
                                         // call.
-                                        if (!isPortOpen)
+                                        if (isPortOpen)
                                         {
                                             isPortOpen = false;
                                             isReleased = true;
@@ -184,7 +184,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                 case "艾慧精工":
                                     {
-                                        if (!isPortOpen)
+                                        if (isPortOpen)
                                         {
                                             CloseACS373Com();
                                             isPortOpen = false;
@@ -227,7 +227,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             byte[] buf;
 
             byte checkcode = 0;
-            if (!"COMB".Equals(scaleParam.ElecPort.ToLower()))
+            if (!"comb".Equals(scaleParam.ElecPort.ToLower()))
             {
                 string elecName = scaleName;
                 switch (elecName)
@@ -336,7 +336,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             byte[] buf;
             string req = "";
             byte checkcode = 0;
-            if (!"COMB".Equals(scaleParam.ElecPort.ToLower()))
+            if (!"comb".Equals(scaleParam.ElecPort.ToLower()))
             {
                 switch (scaleName)
                 {

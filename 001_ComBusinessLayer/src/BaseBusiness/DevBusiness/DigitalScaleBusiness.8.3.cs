@@ -99,7 +99,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     {
                                         if (bIsElecScaleOpen)
                                         {
-                                            bIsElecScaleOpen = Disconnect_pc();
+                                            bCloseResult = Disconnect_pc();
                                             bIsElecScaleOpen = false;
                                         }
                                         break;
@@ -108,7 +108,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     {
                                         if (bIsElecScaleOpen)
                                         {
-                                            bIsElecScaleOpen = EB_Disconnect();
+                                            bCloseResult = EB_Disconnect();
                                             bIsElecScaleOpen = false;
                                         }
                                         break;
@@ -125,7 +125,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                 case string s when s == GetString.Instance.scaleName[9]:
                                     {
-                                        if (!bIsElecScaleOpen)
+                                        if (bIsElecScaleOpen)
                                         {
                                             bCloseResult = CloseDevice();
                                             bIsElecScaleOpen = false;
@@ -134,7 +134,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                 case string s when s == GetString.Instance.scaleName[10]:
                                     {
-                                        if (!bIsElecScaleOpen)
+                                        if (bIsElecScaleOpen)
                                         {
                                             CloseACSSCom();
                                             bIsElecScaleOpen = false;
@@ -144,7 +144,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                 case string s when s == GetString.Instance.scaleName[11]:
                                     {
-                                        if (!bIsElecScaleOpen)
+                                        if (bIsElecScaleOpen)
                                         {
                                             bIsElecScaleOpen = false;
                                             bCloseResult = true;
@@ -153,7 +153,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                 case string s when s == GetString.Instance.scaleName[12]:
                                     {
-                                        if (!bIsElecScaleOpen)
+                                        if (bIsElecScaleOpen)
                                         {
                                             CloseACS373Com();
                                             bIsElecScaleOpen = false;
@@ -169,6 +169,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             if (serialObj != null && serialObj.IsOpen)
                             {
                                 serialObj?.Close();
+                                bIsElecScaleOpen = false;
+                                bCloseResult = true;
                             }
                         }
 

@@ -42,7 +42,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         {
             // The port check lowercases the configured value, so both COM0 and com0 skip closing
             // and fall through to return false.
-            if (!"com0".Equals(ElecParam.ElecPort.ToLower()) && !"nolinkScale".Equals(ElecParam.ElecName.ToLower()))
+            if (!"com0".Equals(ElecParam.ElecPort.ToLower()) && !"nolinkscale".Equals(ElecParam.ElecName.ToLower()))
             {
                 try
                 {
@@ -109,14 +109,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 case "PC标准电子秤":
                                     if (isOpenEle == true)
                                     {
-                                        isOpenEle = Disconnect_pc();
+                                        ElecPortOk = Disconnect_pc();
                                         isOpenEle = false;
                                     }
                                     break;
                                 case "EB标准电子秤":
                                     if (isOpenEle == true)
                                     {
-                                        isOpenEle = EB_Disconnect();
+                                        ElecPortOk = EB_Disconnect();
                                         isOpenEle = false;
                                     }
                                     break;
@@ -129,14 +129,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                     break;
                                 case "bx电子秤5.3M":
-                                     if (!isOpenEle)
+                                     if (isOpenEle)
                                     {
                                         ElecPortOk = CloseDevice();
                                         isOpenEle = false;
                                     }
                                     break;
                                 case "惠侨DM-D":
-                                    if (!isOpenEle)
+                                    if (isOpenEle)
                                     {
                                         CloseACSSCom();
                                         isOpenEle = false;
@@ -144,14 +144,14 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     }
                                     break;
                                 case "惠侨ISmartEvo":
-                                    if (!isOpenEle)
+                                    if (isOpenEle)
                                     {
                                         isOpenEle = false;
                                         ElecPortOk = true;
                                     }
                                     break;
                                 case "舜蕾科技(静默)":
-                                    if (!isOpenEle)
+                                    if (isOpenEle)
                                     {
                                         CloseACS373Com();
                                         isOpenEle = false;

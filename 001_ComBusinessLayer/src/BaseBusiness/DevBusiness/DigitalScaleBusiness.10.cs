@@ -48,10 +48,18 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         public static extern void destoryPS1Comm();
 
         [DllImport("PS1DLL.dll", EntryPoint = "GetWeight")]
-        public static extern string getPS1Weight();
+        private static extern IntPtr getPS1WeightPtr();
+        public static string getPS1Weight()
+        {
+            return Marshal.PtrToStringAnsi(getPS1WeightPtr());
+        }
 
         [DllImport("PS1DLL.dll", EntryPoint = "GetAllValue")]
-        public static extern string GetAllValue();
+        private static extern IntPtr GetAllValuePtr();
+        public static string GetAllValue()
+        {
+            return Marshal.PtrToStringAnsi(GetAllValuePtr());
+        }
 
         [DllImport("PS1DLL.dll", EntryPoint = "openport")]
         public static extern bool openPS1Port(string iCom, int iBaud);
@@ -66,7 +74,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         public static extern void destoryPS1XCComm();
 
         [DllImport("PS1XCDLL.dll", EntryPoint = "GetWeight")]
-        public static extern string getPS1XCWeight();
+        private static extern IntPtr getPS1XCWeightPtr();
+        public static string getPS1XCWeight()
+        {
+            return Marshal.PtrToStringAnsi(getPS1XCWeightPtr());
+        }
 
         [DllImport("PS1XCDLL.dll", EntryPoint = "GetAllValue")]
         public static extern IntPtr GetAllXCValue();
@@ -120,14 +132,29 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         //=====验钞机=============================================
 
-        [DllImport("pos_ad_dll.dll", EntryPoint = "OpenADCom")]
+        [DllImport("pos_ad_dll.dll", EntryPoint = "OpenADCom", CallingConvention = CallingConvention.Cdecl)]
         public static extern bool OpenADCom(int port, int iBaud);
 
-        [DllImport("pos_ad_dll.dll", EntryPoint = "CloseADCom")]
+        [DllImport("pos_ad_dll.dll", EntryPoint = "CloseADCom", CallingConvention = CallingConvention.Cdecl)]
         public static extern bool CloseADCom();
 
         [DllImport("pos_ad_dll.dll", EntryPoint = "read_standard", CallingConvention = CallingConvention.Cdecl)]
-        public extern static int read_standard(ref string buf);
+        private extern static int read_standard_raw(IntPtr buf);
+        public static int read_standard(ref string buf)
+        {
+            IntPtr raw = Marshal.AllocHGlobal(64);
+            try
+            {
+                Marshal.Copy(new byte[64], 0, raw, 64);
+                int ret = read_standard_raw(raw);
+                buf = Marshal.PtrToStringAnsi(raw);
+                return ret;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(raw);
+            }
+        }
 
         //====衡立=====
 
@@ -142,15 +169,34 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         //=======电子秤==================================================
         [DllImport("ElectronBalance.dll", EntryPoint = "OpenDevice")]
-        public static extern bool OpenDevice(long APort, long ABaudRate);
+        private static extern bool OpenDeviceNative(int APort, int ABaudRate);
+        public static bool OpenDevice(long APort, long ABaudRate)
+        {
+            return OpenDeviceNative((int)APort, (int)ABaudRate);
+        }
         [DllImport("ElectronBalance.dll", EntryPoint = "CloseDevice")]
         public static extern bool CloseDevice();
         [DllImport("ElectronBalance.dll", EntryPoint = "InitImplement")]
-        public static extern long InitImplement();
+        private static extern int InitImplementNative();
+        public static long InitImplement()
+        {
+            return InitImplementNative();
+        }
         [DllImport("ElectronBalance.dll", EntryPoint = "ForceInitImplement")]
-        public static extern long ForceInitImplement();
+        private static extern int ForceInitImplementNative();
+        public static long ForceInitImplement()
+        {
+            return ForceInitImplementNative();
+        }
         [DllImport("ElectronBalance.dll", EntryPoint = "ReadWeight")]
-        public static extern long ReadWeight(ref double Weight, ref long ALight);
+        private static extern int ReadWeightNative(ref double Weight, ref int ALight);
+        public static long ReadWeight(ref double Weight, ref long ALight)
+        {
+            int light = (int)ALight;
+            int ret = ReadWeightNative(ref Weight, ref light);
+            ALight = light;
+            return ret;
+        }
 
 
 

@@ -77,10 +77,18 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         public static extern void destoryPS1Comm();
 
         [DllImport(@"PS1DLL.dll", EntryPoint = "GetWeight")]
-        public static extern string getPS1Weight();
+        private static extern IntPtr getPS1WeightPtr();
+        public static string getPS1Weight()
+        {
+            return Marshal.PtrToStringAnsi(getPS1WeightPtr());
+        }
 
-        [DllImport(@"PS1DLL.dll")]
-        public static extern string GetAllValue();
+        [DllImport(@"PS1DLL.dll", EntryPoint = "GetAllValue")]
+        private static extern IntPtr GetAllValuePtr();
+        public static string GetAllValue()
+        {
+            return Marshal.PtrToStringAnsi(GetAllValuePtr());
+        }
         [DllImport(@"PS1DLL.dll", EntryPoint = "openport")]
         public static extern bool openPS1Port(string iCom, int iBaud);
 
@@ -96,7 +104,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         public static extern void destoryPS1XCComm();
 
         [DllImport(@"PS1XCDLL.dll", EntryPoint = "GetWeight")]
-        public static extern string getPS1XCWeight();
+        private static extern IntPtr getPS1XCWeightPtr();
+        public static string getPS1XCWeight()
+        {
+            return Marshal.PtrToStringAnsi(getPS1XCWeightPtr());
+        }
 
         /// <summary>
         /// Unlike the reads that return string, this returns a raw pointer, so the caller must turn
@@ -146,14 +158,29 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         [DllImport(@"ZQEBSDK.dll", EntryPoint = "EB_GetWeight")]
         public static extern int ZhiQiGetWeightOne(byte[] pstrWeight, byte[] pstrTare);
 
-        [DllImport("pos_ad_dll.dll")]
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern bool OpenADCom(int port, int iBaud);
-        [DllImport("pos_ad_dll.dll")]
+        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.Cdecl)]
         public static extern bool CloseADCom();
 
         //直接获取重量值,不带单位，直接转化为浮点数
-        [DllImport("pos_ad_dll.dll", CallingConvention = CallingConvention.Cdecl)]
-        public static extern int read_standard(ref string buf);
+        [DllImport("pos_ad_dll.dll", EntryPoint = "read_standard", CallingConvention = CallingConvention.Cdecl)]
+        private static extern int read_standard_raw(IntPtr buf);
+        public static int read_standard(ref string buf)
+        {
+            IntPtr raw = Marshal.AllocHGlobal(64);
+            try
+            {
+                Marshal.Copy(new byte[64], 0, raw, 64);
+                int ret = read_standard_raw(raw);
+                buf = Marshal.PtrToStringAnsi(raw);
+                return ret;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(raw);
+            }
+        }
         //置零操作
         [DllImport("lf_pos_dll.dll", EntryPoint = "send_zero", CallingConvention = CallingConvention.StdCall)]
         public static extern int LFsend_zero();
@@ -167,24 +194,43 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         [DllImport("lf_pos_dll.dll", EntryPoint = "read_standard", CallingConvention = CallingConvention.StdCall)]
         public static extern int LFread_standard(byte[] buf);
 
-        [DllImport("ElectronBalance.dll")]
-       public static extern bool OpenDevice(long APort, long ABaudRate);
+        [DllImport("ElectronBalance.dll", EntryPoint = "OpenDevice")]
+        private static extern bool OpenDeviceNative(int APort, int ABaudRate);
+        public static bool OpenDevice(long APort, long ABaudRate)
+        {
+            return OpenDeviceNative((int)APort, (int)ABaudRate);
+        }
 
         [DllImport("ElectronBalance.dll")]
         public static extern bool CloseDevice();
 
-        [DllImport("ElectronBalance.dll")]
-        public static extern long InitImplement();
+        [DllImport("ElectronBalance.dll", EntryPoint = "InitImplement")]
+        private static extern int InitImplementNative();
+        public static long InitImplement()
+        {
+            return InitImplementNative();
+        }
 
-        [DllImport("ElectronBalance.dll")]
-        public static extern long ForceInitImplement();
+        [DllImport("ElectronBalance.dll", EntryPoint = "ForceInitImplement")]
+        private static extern int ForceInitImplementNative();
+        public static long ForceInitImplement()
+        {
+            return ForceInitImplementNative();
+        }
 
         /// <summary>
         /// Both the reading and ALight come back through the refs, which the native side writes;
         /// the long return value is separate from them.
         /// </summary>
-        [DllImport("ElectronBalance.dll")]
-        public static extern long ReadWeight(ref double Weight, ref long ALight);
+        [DllImport("ElectronBalance.dll", EntryPoint = "ReadWeight")]
+        private static extern int ReadWeightNative(ref double Weight, ref int ALight);
+        public static long ReadWeight(ref double Weight, ref long ALight)
+        {
+            int light = (int)ALight;
+            int ret = ReadWeightNative(ref Weight, ref light);
+            ALight = light;
+            return ret;
+        }
 
         /// <summary>
         /// These bind the _stdcall-suffixed exports of pos_ad_dll with StdCall and take unsigned

@@ -330,19 +330,29 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
 
         /// <summary>
-        /// A string return value makes the marshaler copy the native char* as ANSI and then free
-        /// that pointer with CoTaskMemFree. GetAllXCValue below instead returns the raw IntPtr,
+        /// The native char* is taken as a raw IntPtr and copied here as ANSI, leaving the
+        /// library's buffer untouched. GetAllXCValue below also returns the raw IntPtr,
         /// which callers convert themselves.
         /// </summary>
         [DllImport("PS1DLL.dll", EntryPoint = "GetWeight")]
 
-        public static extern string getPS1Weight();
+        private static extern IntPtr getPS1WeightPtr();
+
+        public static string getPS1Weight()
+        {
+            return Marshal.PtrToStringAnsi(getPS1WeightPtr());
+        }
 
 
 
         [DllImport("PS1DLL.dll", EntryPoint = "GetAllValue")]
 
-        public static extern string GetAllValue();
+        private static extern IntPtr GetAllValuePtr();
+
+        public static string GetAllValue()
+        {
+            return Marshal.PtrToStringAnsi(GetAllValuePtr());
+        }
 
 
 
@@ -379,7 +389,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         [DllImport("PS1XCDLL.dll", EntryPoint = "GetWeight")]
 
-        public static extern string getPS1XCWeight();
+        private static extern IntPtr getPS1XCWeightPtr();
+
+        public static string getPS1XCWeight()
+        {
+            return Marshal.PtrToStringAnsi(getPS1XCWeightPtr());
+        }
 
 
 
@@ -517,13 +532,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
 
 
-        [DllImport("pos_ad_dll.dll", EntryPoint = "OpenADCom")]
+        [DllImport("pos_ad_dll.dll", EntryPoint = "OpenADCom", CallingConvention = CallingConvention.Cdecl)]
 
         public static extern bool OpenADCom(int port, int iBaud);
 
 
 
-        [DllImport("pos_ad_dll.dll", EntryPoint = "CloseADCom")]
+        [DllImport("pos_ad_dll.dll", EntryPoint = "CloseADCom", CallingConvention = CallingConvention.Cdecl)]
 
         public static extern bool CloseADCom();
 
@@ -545,7 +560,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         [DllImport("pos_ad_dll.dll", EntryPoint = "read_standard", CallingConvention = CallingConvention.Cdecl)]
 
-        public static extern int read_standard(ref string buf);
+        private static extern int read_standard_raw(IntPtr buf);
+
+        public static int read_standard(ref string buf)
+        {
+            IntPtr raw = Marshal.AllocHGlobal(64);
+            try
+            {
+                Marshal.Copy(new byte[64], 0, raw, 64);
+                int ret = read_standard_raw(raw);
+                buf = Marshal.PtrToStringAnsi(raw);
+                return ret;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(raw);
+            }
+        }
 
 
 
@@ -611,7 +642,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         [DllImport("ElectronBalance.dll", EntryPoint = "OpenDevice")]
 
-        public static extern bool OpenDevice(long APort, long ABaudRate);
+        private static extern bool OpenDeviceNative(int APort, int ABaudRate);
+
+        public static bool OpenDevice(long APort, long ABaudRate)
+        {
+            return OpenDeviceNative((int)APort, (int)ABaudRate);
+        }
 
 
 
@@ -623,13 +659,23 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
         [DllImport("ElectronBalance.dll", EntryPoint = "InitImplement")]
 
-        public static extern long InitImplement();
+        private static extern int InitImplementNative();
+
+        public static long InitImplement()
+        {
+            return InitImplementNative();
+        }
 
 
 
         [DllImport("ElectronBalance.dll", EntryPoint = "ForceInitImplement")]
 
-        public static extern long ForceInitImplement();
+        private static extern int ForceInitImplementNative();
+
+        public static long ForceInitImplement()
+        {
+            return ForceInitImplementNative();
+        }
 
 
 
@@ -639,7 +685,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         [DllImport("ElectronBalance.dll", EntryPoint = "ReadWeight")]
 
-        public static extern long ReadWeight(ref double Weight, ref long ALight);
+        private static extern int ReadWeightNative(ref double Weight, ref int ALight);
+
+        public static long ReadWeight(ref double Weight, ref long ALight)
+        {
+            int light = (int)ALight;
+            int ret = ReadWeightNative(ref Weight, ref light);
+            ALight = light;
+            return ret;
+        }
 
 
 

@@ -82,9 +82,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 if (CommBusiness.displayCashboxParam.DisplayType == "桦升")
                 {
                     int port = 1;
-                    // Only the last character of the port name is parsed, so "COM3" gives 3; when
-                    // that character is not a digit, TryParse writes 0 over the initial 1.
-                    int.TryParse(CommBusiness.displayCashboxParam.DisplayPort.Substring(CommBusiness.displayCashboxParam.DisplayPort.Length - 1), out port);
+                    // All digits of the port name are parsed, so "COM3" gives 3 and "COM12" gives
+                    // 12; when the name has no digit, TryParse writes 0 over the initial 1.
+                    int.TryParse(new string(CommBusiness.displayCashboxParam.DisplayPort.Where(char.IsDigit).ToArray()), out port);
                     int baudrate = 9600;
                     // A non-numeric setting makes TryParse leave 0, not 9600.
                     int.TryParse(CommBusiness.displayCashboxParam.DisplayBaudRate, out baudrate);
@@ -110,11 +110,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             lowTime = 100;
                         }
                         System.Threading.Thread.Sleep(lowTime);
-                        // The text is sent only if it contains the mapped digit. For example, type
-                        // 2 maps to "1", and "12.50" contains it, so it is sent. An unmapped type
-                        // gives an empty pattern, which every string contains.
-                        string strDisplayType = GetDisplayPattern(Convert.ToInt32(iDisplayType));
-                        if (sDisplayContent.Contains(strDisplayType))
+                        // The text is sent whenever it is not null, whatever digits it holds.
+                        if (sDisplayContent != null)
                         {
                             if (VC110_Display(Convert.ToInt32(iDisplayType), sDisplayContent, sDisplayContent.Length))
                             {

@@ -50,7 +50,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 if (CommBusiness.displayCashboxParam.DisplayType == DisplayType.HsDisplay)
                 {
                     int iCom = 1;
-                    int.TryParse(CommBusiness.displayCashboxParam.DisplayPort.Substring(CommBusiness.displayCashboxParam.DisplayPort.Length - 1), out iCom);
+                    int.TryParse(new string(CommBusiness.displayCashboxParam.DisplayPort.Where(char.IsDigit).ToArray()), out iCom);
                     int iBaud = 9600;
                     int.TryParse(CommBusiness.displayCashboxParam.DisplayBaudRate, out iBaud);
                     if (HSOpenDComm(iCom, iBaud))             //打开VFD通讯端口
@@ -157,7 +157,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             {
                                 if (!string.IsNullOrEmpty(sDisplayContent))
                                 {
-                                    FerboField51(sDisplayContent);
+                                    sDisplayContent = FerboField51(sDisplayContent);
                                     vfsaFre.Write(ch.ToString() + 'Q' + 'A' + sDisplayContent + '\x000D');
                                     vfsaFre.Write(ch.ToString() + 's'+Convert.ToInt32(iDisplayType).ToString());
                                 }
@@ -168,7 +168,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 vfsaFre.Write(ch.ToString() +'(');
                                 if (!string.IsNullOrEmpty(sDisplayContent))
                                 {
-                                    FerboField51(sDisplayContent);
+                                    sDisplayContent = FerboField51(sDisplayContent);
                                     vfsaFre.Write(ch.ToString() + 'Q' + 'A' + sDisplayContent + '\x000D');
                                     vfsaFre.Write(ch.ToString() + 's' + Convert.ToInt32(iDisplayType).ToString());
                                 }

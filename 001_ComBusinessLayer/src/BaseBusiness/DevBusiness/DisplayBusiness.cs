@@ -29,6 +29,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         static SerialPort serialPort;
 
+        static readonly object serialPortLock = new object();
+
         #region 旧的顶尖
 
         [DllImport("HSDisplay.dll", EntryPoint = "HSOpenDComm")]
@@ -89,9 +91,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 if (CommBusiness.displayCashboxParam.DisplayType == "TOPCHOPE")  //顶尖顾客显示器二线制
                 {
                     int nPort = 1;
-                    // Takes only the last character of the port name as the port number, so "COM3"
-                    // gives 3.
-                    int.TryParse(CommBusiness.displayCashboxParam.DisplayPort?.Substring(CommBusiness.displayCashboxParam.DisplayPort.Length - 1), out nPort);
+                    // Takes the digits of the port name as the port number, so "COM3" gives 3 and
+                    // "COM12" gives 12.
+                    int.TryParse(new string(CommBusiness.displayCashboxParam.DisplayPort.Where(char.IsDigit).ToArray()), out nPort);
                     int nBaud = 9600;
                     int.TryParse(CommBusiness.displayCashboxParam.DisplayBaudRate, out nBaud);
                     // If the DLL fails to open the port, nothing else in the method runs. The
@@ -138,6 +140,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 }
                 else
                 {
+                    lock (serialPortLock)
+                    {
                     if (serialPort == null)
                     {
                         // int.Parse throws on a missing or non-numeric baud setting. The exception
@@ -289,6 +293,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 serialPort.WriteLine(char.ToString((char)0x1b) + "QA" + NumberAutofill(sDisplayContent) + char.ToString((char)13));
                             }
                         }
+                    }
                     }
                 }
             }

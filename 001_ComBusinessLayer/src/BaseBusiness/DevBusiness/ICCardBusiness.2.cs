@@ -95,10 +95,10 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 Port = CommBusiness.displayCashboxParam.CardReaderPort;
-                // The port number comes from the last character of the setting. For "COM3" that is
-                // 3, which the decrement below turns into 2. If the last character is not a digit,
-                // TryParse leaves 0.
-                Int16.TryParse(Port.Substring(Port.Length - 1), out cardReaderPortNo);
+                // The port number comes from the trailing digits of the setting. For "COM3" that is
+                // 3, which the decrement below turns into 2, and "COM12" gives 12. Without a
+                // trailing digit, TryParse leaves 0.
+                Int16.TryParse(Port.Substring(Port.TrimEnd("0123456789".ToCharArray()).Length), out cardReaderPortNo);
                 cardReaderBuadRateNo = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 // The reader expects a zero-based index: "USB1" gives 0, and a non-digit ending
                 // gives -1.
@@ -126,8 +126,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 memberNo = getICCardSNR();
                 Log4NetService.NotesToFile("ICCard read ok SNR:" + memberNo);
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile("ICCard read failure" + ex.ToString());
             }
             finally
             {
@@ -153,7 +154,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     return false;
                 }
                 Port = CommBusiness.displayCashboxParam.CardReaderPort;
-                Int16.TryParse(Port.Substring(Port.Length - 1), out cardReaderPortNo);
+                Int16.TryParse(Port.Substring(Port.TrimEnd("0123456789".ToCharArray()).Length), out cardReaderPortNo);
                 cardReaderBuadRateNo = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 cardReaderPortNo--;
                 // Here only a handle greater than zero counts as an open reader; zero or below
@@ -233,7 +234,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         return false;
                     }
                     byte[] b3 = new byte[17];
-                    b3 = Encoding.ASCII.GetBytes("64ed7b444a37f16bcf4064ed7b444a37");
+                    b3 = key;
                     // Runs only after authentication succeeded. It passes sector 2, the b3 bytes,
                     // the fixed arguments 0, 0, 0, 1, 0 and the loaded key; a non-zero status ends
                     // with failure 4.
@@ -248,9 +249,16 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     byte[] b4 = new byte[16];
                     byte[] buf4 = new byte[32];
                     string str1 = memberNo;
+                    // The 16-byte block holds at most 16 characters, so a longer number is refused.
+                    if (str1.Length > 16)
+                    {
+                        Log4NetService.NotesToFile("write memberNo failure 5");
+                        this.ExitCard();
+                        return false;
+                    }
                     // Short member numbers are padded on the right with 'f' to 32 characters, so
                     // "123456" becomes "123456" followed by 26 'f'. NKSRead_Card strips this
-                    // padding again. Input of 32 characters or more is left unchanged.
+                    // padding again.
                     if (str1.Length < 32)
                     {
                         str1 = str1.PadRight(32, 'f');
@@ -317,7 +325,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 Port = CommBusiness.displayCashboxParam.CardReaderPort;
-                Int16.TryParse(Port.Substring(Port.Length - 1), out cardReaderPortNo);
+                Int16.TryParse(Port.Substring(Port.TrimEnd("0123456789".ToCharArray()).Length), out cardReaderPortNo);
                 cardReaderBuadRateNo = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 cardReaderPortNo--;
                 icdev = ServiceHelper.iccardcommon.rf_init(cardReaderPortNo, cardReaderBuadRateNo);
@@ -329,9 +337,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     // Order here: load the key into slot 0, detect the card with rf_card, then
                     // authenticate sector 2 against slot 0. Each failure returns its own reason
                     // text.
-                    readbuf = Encoding.ASCII.GetBytes(_key);
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(_key), key, 12);
                     //读卡器装载密码
-                    st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, readbuf);
+                    st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, key);
                     if (st != 0)
                     {
                         this.ExitCard();
@@ -418,7 +426,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 Port = CommBusiness.displayCashboxParam.CardReaderPort;
-                Int16.TryParse(Port.Substring(Port.Length - 1), out cardReaderPortNo);
+                Int16.TryParse(Port.Substring(Port.TrimEnd("0123456789".ToCharArray()).Length), out cardReaderPortNo);
                 cardReaderBuadRateNo = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 cardReaderPortNo--;
                 icdev = ServiceHelper.iccardcommon.rf_init(cardReaderPortNo, cardReaderBuadRateNo);
@@ -462,7 +470,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         this.ExitCard();
                         return false;
                     }
-                    readbuf = Encoding.ASCII.GetBytes(_key);
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(_key), readbuf, 12);
                     st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, readbuf);
                     if (st != 0)
                     {
@@ -489,7 +497,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     string str1 = "";
                     if (str1.Length < 32)
                     {
-                        str1.PadRight(32);
+                        str1 = str1.PadRight(32);
                     }
                     for (i = 0; i < str1.Length; i++)
                     {

@@ -48,7 +48,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 _DevPortStr = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(_DevPortStr.Substring(_DevPortStr.Length - 1), out _DevPort);
+                short.TryParse(_DevPortStr.Substring(_DevPortStr.TrimEnd("0123456789".ToCharArray()).Length), out _DevPort);
                 _Baud = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 _DevPort--;
                 //先进行初始化初始化
@@ -75,9 +75,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 Log4NetService.NotesToFile("当前卡片编号为：" + strData);
 
             }
-            catch
+            catch (Exception ex)
             {
-
+                Log4NetService.NotesToFile("系统异常：" + ex);
             }
             finally
             {
@@ -98,7 +98,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     return false;
                 }
                 _DevPortStr = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(_DevPortStr.Substring(_DevPortStr.Length - 1), out _DevPort);
+                short.TryParse(_DevPortStr.Substring(_DevPortStr.TrimEnd("0123456789".ToCharArray()).Length), out _DevPort);
                 _Baud = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 _DevPort--;
                 //先进行初始化初始化
@@ -181,7 +181,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     byte[] BackData = new byte[17];
                     byte[] pkeya = new byte[7];
 
-                    BackData = System.Text.Encoding.ASCII.GetBytes("000000000000");
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(str), BackData, 12);
 
                     //设置密码
                     st = ServiceHelper.iccardcommon.rf_changeb3(icdev, sec, BackData, 0, 0, 0, 1, 0, B3);
@@ -198,6 +198,12 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     byte[] buffer = new byte[16];
                     byte[] snr1 = new byte[32];
                     string straa = memberNo;
+                    if (straa.Length > 16)
+                    {
+                        Log4NetService.NotesToFile("卡号不符合规则");
+                        ExitCard();
+                        return false;
+                    }
                     if (straa.Length < 32)//保证是32，写入到卡片中
                     {
                         straa = straa.PadRight(32, 'f');
@@ -271,7 +277,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 _DevPortStr = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(_DevPortStr.Substring(_DevPortStr.Length - 1), out _DevPort);
+                short.TryParse(_DevPortStr.Substring(_DevPortStr.TrimEnd("0123456789".ToCharArray()).Length), out _DevPort);
                 _Baud = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 _DevPort--;
                 //先进行初始化初始化
@@ -285,7 +291,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     string str = "123123123123";
 
-                    snr = System.Text.ASCIIEncoding.ASCII.GetBytes(str);
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(str), snr, 12);
 
                     st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, snr);
                     if (st != 0)
@@ -370,7 +376,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 _DevPortStr = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(_DevPortStr.Substring(_DevPortStr.Length - 1), out _DevPort);
+                short.TryParse(_DevPortStr.Substring(_DevPortStr.TrimEnd("0123456789".ToCharArray()).Length), out _DevPort);
                 _Baud = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
 
                 _DevPort--;
@@ -435,7 +441,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
 
 
-                    snr = Encoding.ASCII.GetBytes(str);
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(str), snr, 12);
 
                     //进行初始化（装载密码）
                     st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, snr);
@@ -470,7 +476,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     byte[] buffer = new byte[16];
                     byte[] snr1 = new byte[32];
                     string straa = "";
-                    if (straa.Length < 32) straa.PadRight(32);
+                    if (straa.Length < 32) straa = straa.PadRight(32, 'f');
 
                     for (i = 0; i < straa.Length; i++)
                     {

@@ -32,9 +32,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         /// </summary>
         int rate = 4;
         /// <summary>
-        /// Zero-based port index, taken from the last character of the port name minus one; for
-        /// example "COM3" gives 3-1=2. Only one character is read, so "COM12" gives 1, and a
-        /// non-digit leaves 0, which becomes -1.
+        /// Zero-based port index, taken from the trailing digits of the port name minus one; for
+        /// example "COM3" gives 3-1=2 and "COM12" gives 11. A name without trailing digits
+        /// leaves 0, which becomes -1.
         /// </summary>
         short pN;
         /// <summary>
@@ -88,9 +88,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 port = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(port.Substring(port.Length - 1), out pN);
-                // A baud setting that is not a number makes int.Parse throw; the empty catch
-                // swallows it and the empty membertno is returned.
+                short.TryParse(port.Substring(port.TrimEnd("0123456789".ToCharArray()).Length), out pN);
+                // A baud setting that is not a number makes int.Parse throw; the catch logs it
+                // and the empty membertno is returned.
                 rate = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 pN -= 1;
                 // Here only a negative handle counts as an open failure; the other operations
@@ -115,8 +115,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 membertno = getICCardSNR();
                 Log4NetService.NotesToFile($"读卡成功{membertno}");
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile($"读卡失败{ex.ToString()}");
             }
             finally
             {
@@ -141,7 +142,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     return false;
                 }
                 port = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(port.Substring(port.Length - 1), out pN);
+                short.TryParse(port.Substring(port.TrimEnd("0123456789".ToCharArray()).Length), out pN);
                 rate = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 pN -= 1;
                 icdev = ServiceHelper.iccardcommon.rf_init(pN, rate);
@@ -216,7 +217,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         return false;
                     }
                     byte[] FCCkey = new byte[17];
-                    FCCkey = Encoding.ASCII.GetBytes("021698");//这里写入的是扇区密钥
+                    FCCkey = lKey;//这里写入的是扇区密钥
                     // Rewrites the key settings of sector sec using FCCkey and lKey; a failure
                     // stops the operation before any member data is written.
                     st = ServiceHelper.iccardcommon.rf_changeb3(icdev, sec, FCCkey, 0, 0, 0, 1, 0, lKey);
@@ -230,8 +231,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     i = 0;
                     byte[] writeStr = new byte[32];
                     string txt=memberNo;
+                    // The 16-byte block holds at most 16 characters, so a longer number is refused.
+                    if (txt.Length > 16)
+                    {
+                        Log4NetService.NotesToFile("写入卡号格式有误");
+                        ExitCard();
+                        return false;
+                    }
                     // Pads short numbers with 'f' up to 32 characters, so "123" becomes "123"
-                    // followed by 29 'f'. Longer input is not cut.
+                    // followed by 29 'f'.
                     if (txt.Length < writeStr.Length)
                     {
                         txt= txt.PadRight(writeStr.Length, 'f');
@@ -252,8 +260,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         ExitCard();
                         return false;
                     }
-                    // For input up to 32 characters this gives 32 ASCII bytes, which are written
-                    // to block sec*4 (block 8).
+                    // The padded text gives 32 ASCII bytes, which are written to block sec*4
+                    // (block 8).
                     writeStr = Encoding.ASCII.GetBytes(txt);                   
                     st = ServiceHelper.mifareone.rf_write(icdev, sec * 4, writeStr);
                     if (st != 0)
@@ -297,7 +305,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 port = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(port.Substring(port.Length - 1), out pN);
+                short.TryParse(port.Substring(port.TrimEnd("0123456789".ToCharArray()).Length), out pN);
                 rate = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 pN -= 1;
                 icdev = ServiceHelper.iccardcommon.rf_init(pN, rate);
@@ -307,7 +315,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     int i;
 
                     string password = "715D7ABBBF99";
-                    lKey = Encoding.ASCII.GetBytes(password);
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(password), lKey, 12);
                     st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, lKey);
                     if (st != 0)
                     {
@@ -392,7 +400,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             try
             {
                 port = CommBusiness.displayCashboxParam.CardReaderPort;
-                short.TryParse(port.Substring(port.Length - 1), out pN);
+                short.TryParse(port.Substring(port.TrimEnd("0123456789".ToCharArray()).Length), out pN);
                 rate = int.Parse(CommBusiness.displayCashboxParam.CardReaderBaudRate);
                 pN -= 1;
                 icdev = ServiceHelper.iccardcommon.rf_init(pN, rate);
@@ -437,9 +445,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         ExitCard();
                         return false;
                     }
-                    _Buffer = Encoding.ASCII.GetBytes(password);
-                    // Unlike Write_Card, this loads the key from the ASCII bytes of the password
-                    // and does not convert it with a_hex first.
+                    ServiceHelper.iccardcommon.a_hex(Encoding.ASCII.GetBytes(password), _Buffer, 12);
+                    // Like Write_Card, this converts the password with a_hex before loading the
+                    // key.
                     st = ServiceHelper.iccardcommon.rf_load_key(icdev, 0, sec, _Buffer);
                     if (st != 0)
                     {
@@ -468,7 +476,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     string txt = "";
                     if (txt.Length < 32)
                     {
-                        txt.PadRight(32);
+                        txt = txt.PadRight(32, 'f');
                     }
                     for (i = 0; i < txt.Length; i++)
                     {

@@ -40,7 +40,7 @@ namespace ComBusinessLayer.BaseBusiness
             // Separator rows give paperByte - 2 as the width of the empty prefix, so the trailing
             // "--" completes a 42-character row.
             printList.Add($"{"".SubStringByCharRight(paperByte - 2, " ")}--\r");
-            printList.Add($"机器号：{info.title.storeName}\r");
+            printList.Add($"门店：{info.title.storeName}\r");
             printList.Add($"机器号：{info.title.machno}\r");
             printList.Add($"当班时间：{info.title.logintime.ToString("MM月dd日 HH:mm:ss")}\r");
             printList.Add($"交班时间：{info.title.logouttime.ToString("MM月dd日 HH:mm:ss")}\r");
@@ -79,9 +79,9 @@ namespace ComBusinessLayer.BaseBusiness
                 // These summary rows sit inside the null check, so they appear only when info.list
                 // exists; their figures come from LINQ sums over every entry, including skipped
                 // ones.
-                printList.Add($"{"总计 账单数：".SubStringByCharRight(16, " ")}原金额： {info.sumdata.saleamt.ToString("f2")}元\r");
-                printList.Add($"总计 退款数：{info.list.Sum(o => o.billnum).ToString()}".SubStringByCharRight(16, " ") + $"退款额： {info.list.Sum(o => o.resaleamt).ToString("f2")}".SubStringByCharRight(paperByte - 16, " ") + $"元\r");
-                printList.Add($"优惠款数：{info.list.Sum(o => o.rebillnum).ToString()}".SubStringByCharRight(16, " ") + $"优惠额： {info.list.Sum(o => o.feeamt).ToString("f2")}".SubStringByCharRight(paperByte - 16, " ") + $"元\r");
+                printList.Add($"{("总计 账单数：" + info.list.Sum(o => o.billnum).ToString()).SubStringByCharRight(16, " ")}原金额： {info.sumdata.saleamt.ToString("f2")}元\r");
+                printList.Add($"总计 退款数：{info.list.Sum(o => o.rebillnum).ToString()}".SubStringByCharRight(16, " ") + $"退款额： {info.list.Sum(o => o.resaleamt).ToString("f2")}".SubStringByCharRight(paperByte - 16, " ") + $"元\r");
+                printList.Add($"优惠款数：{info.title.billnum.ToString()}".SubStringByCharRight(16, " ") + $"优惠额： {info.list.Sum(o => o.feeamt).ToString("f2")}".SubStringByCharRight(paperByte - 16, " ") + $"元\r");
 
                 printList.Add($"{"".SubStringByCharRight(paperByte - 2, " ")}--\r");
 
@@ -108,7 +108,7 @@ namespace ComBusinessLayer.BaseBusiness
 
             // Printed even when info.list is null, which is why info.sumdata must always be
             // present.
-            printList.Add($"优惠总数：{info.sumdata.saleamt.ToString("f2")}元\r");
+            printList.Add($"优惠总数：{info.title.amt.ToString("f2")}元\r");
             printList.Add($"实际销售额：{info.sumdata.payableamt.ToString("f2")}元\r");
             printList.Add($"{"".SubStringByCharRight(paperByte - 2, " ")}--\r");
             printList.Add("--\r");

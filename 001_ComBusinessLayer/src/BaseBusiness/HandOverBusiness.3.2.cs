@@ -176,7 +176,7 @@ namespace ComBusinessLayer.BaseBusiness
 			// the deduction line.
 			if (list033.Count > 0 || info.depositdedamt != 0 || info.lastdepositremamt != 0)//则是房费中包含抵扣金额,或是舍弃金额中包含抵扣,或是共享上次余额
 			{
-				returnStringList.Add("1234567");
+				returnStringList.Add("房费");
 				if (list033.Count > 0)
 				{
 					foreach (var mr in list033)

@@ -60,7 +60,7 @@ namespace ComBusinessLayer.BaseBusiness
         public string GetFLowNo()
         {
             int count = 0;
-            object value= DbHelper.ExecuteScalar(string.Format(Sql.SqlJkdCtrMax, CommBusiness.GetSID(), DateTime.Now.ToShortDateString()));
+            object value= DbHelper.ExecuteScalar(string.Format(Sql.SqlJkdCtrMax, CommBusiness.GetSID(), DateTime.Now.ToString("yyyy-MM-dd")));
             if (value != null)
             {
                 count = Convert.ToInt32(value);

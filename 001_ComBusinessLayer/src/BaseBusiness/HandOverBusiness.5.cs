@@ -49,10 +49,9 @@ namespace ComBusinessLayer.BaseBusiness
         public string GetFLowNo()
         {
             int result = 0;
-            // Counts the slips created today whose first nine flowno characters equal GetSID().
-            // SPID and SID values are formatted into the SQL text rather than passed as
-            // parameters.
-            object v = DbHelper.ExecuteScalar(string.Format("select count(*) from t_sale_jkd where left(flowno,9)='{0}' and to_days(createtime)=to_days('{1}');", CommBusiness.GetSID(), DateTime.Now.ToShortDateString()));
+            // Counts the slips created today whose flowno starts with this store and machine prefix.
+            string prefix = "SK" + CommBusiness.systemParam.StoreInfo.code.Trim() + CommBusiness.GetMachNo();
+            object v = DbHelper.ExecuteScalar("select count(*) from t_sale_jkd where substr(flowno,1,@len)=@prefix and date(createtime)=@day;", new { len = prefix.Length, prefix, day = DateTime.Now.ToString("yyyy-MM-dd") });
             if (v != null)
             {
                 result = Convert.ToInt32(v);

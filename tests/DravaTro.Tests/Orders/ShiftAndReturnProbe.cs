@@ -126,6 +126,19 @@ namespace DravaTro.Tests.Orders
                 .Concat(kept).Concat(new[] { "--" }).Concat(lines).ToArray();
         }
 
+        /// <summary>
+        /// Two handovers on one day: the first from InitJKD, confirmed and saved as SaveHandOver stamps it,
+        /// then the next InitJKD. Returns both flow numbers.
+        /// </summary>
+        public string[] HandoverFlowNumbers()
+        {
+            var handOver = new HandOverBusiness();
+            t_sale_jkdDto first = handOver.InitJKD();
+            first.createtime = CommBusiness.GetNow();
+            handOver.SaveHandOver(first, new List<t_sale_jkd_detailDto>(), false);
+            return new[] { first.flowno, handOver.InitJKD().flowno };
+        }
+
         /// <summary>The report screen's shift records (ShiftRecordReportViewModel's query) for today.</summary>
         public string ShiftRecords()
         {

@@ -80,6 +80,18 @@ namespace DravaTro.Tests.Orders
         }
 
         [Fact]
+        public void Second_handover_of_the_day_takes_the_next_flow_number()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                var r = folder.Create<ShiftAndReturnProbe>().HandoverFlowNumbers();
+
+                Assert.EndsWith("0001", r[0]);
+                Assert.Equal(r[0].Substring(0, r[0].Length - 4) + "0002", r[1]);
+            }
+        }
+
+        [Fact]
         public void Shift_record_report_answers()
         {
             using (var folder = new ProgramFolderCopy())

@@ -76,8 +76,8 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // Both {0} placeholders receive the same inList, so one parameter set binds every
                 // @id in the statement; the subqueries only match rows still at upflag=0.
-                conn.Execute(string.Format("update t_sale_jkd set upflag=1 where ormid in (select fowid from t_sale_jkd where flowid in ({0}) and upflag=0)" +
-                   " union select fowid from t_sale_jkd_detail where flowid in ({0}) and upflag=0", inList), param);
+                conn.Execute(string.Format("update t_sale_jkd set upflag=1 where ormid in (select fowid from t_sale_jkd where flowid in ({0}) and upflag=0" +
+                   " union select fowid from t_sale_jkd_detail where flowid in ({0}) and upflag=0)", inList), param);
             }
         }
 

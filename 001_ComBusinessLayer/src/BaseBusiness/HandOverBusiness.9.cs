@@ -98,9 +98,9 @@ namespace ComBusinessLayer.BaseBusiness
 
             printList.Add("收银机：" + storename + "\n");
             printList.Add("单机号：" + info.machno + "\n");
-            printList.Add("上班时间：" + info.logintime?.ToString("yyyy-MM-dd hh:mm:ss") + "\n");
-            printList.Add("下班时间：" + info.logouttime.ToString("yyyy-MM-dd hh:mm:ss") + "\n");
-            printList.Add("打印时间：" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss") + "\n");
+            printList.Add("上班时间：" + info.logintime?.ToString("yyyy-MM-dd HH:mm:ss") + "\n");
+            printList.Add("下班时间：" + info.logouttime.ToString("yyyy-MM-dd HH:mm:ss") + "\n");
+            printList.Add("打印时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "\n");
             printList.Add("记录收银员：" + info.opername + "\n");
             printList.Add("\n");
             printList.Add("当班人数：" + info.personnum.ToString() + "*人均价：" + info.perpersonprice.ToString("N2") + "\n");
@@ -219,7 +219,7 @@ namespace ComBusinessLayer.BaseBusiness
                 }
 
                 printList.Add(string.Empty.SubStringByCharRight(printWidth - 2) + "\n");
-                printList.Add(string.Format("冲值开卡：合计：    {0}", info.reservecnt,
+                printList.Add(string.Format("冲值开卡：{0}张 合计：    {1}", info.reservecnt,
                     info.reserveamt.ToString("N2")));
 
                 printList.Add(string.Empty.SubStringByCharRight(printWidth - 2) + "\n");
@@ -243,7 +243,7 @@ namespace ComBusinessLayer.BaseBusiness
             printList.Add(string.Format("交款金额： {0}  溢余金额： {1}", info.payableamt, info.rechargesubmitamt.ToString("N2")));
             if (info.reservepayamt != 0)
             {
-                printList.Add("定金返回： {0}" + info.reservepayamt.ToString("N2") + "\n");
+                printList.Add("定金返回： " + info.reservepayamt.ToString("N2") + "\n");
             }
             printList.Add("营业合计：     " + list.Sum(c => c.payableamt).ToString("N2") + "\n");
             printList.Add(string.Empty.SubStringByCharRight(printWidth - 2) + "\n");
@@ -462,7 +462,7 @@ namespace ComBusinessLayer.BaseBusiness
         public string GetFLowNo()
         {
             int sFlow = 0;
-            object scnt = DbHelper.ExecuteScalar(string.Format(@"SELECT count(1) cnt FROM t_sale_jkd where sid='{0}' and date(createtime)='{1}'", CommBusiness.GetSID(), DateTime.Now.ToShortDateString()));
+            object scnt = DbHelper.ExecuteScalar(string.Format(@"SELECT count(1) cnt FROM t_sale_jkd where sid='{0}' and date(createtime)='{1}'", CommBusiness.GetSID(), DateTime.Now.ToString("yyyy-MM-dd")));
             if (scnt != null)
             {
                 sFlow = Convert.ToInt32(scnt);
@@ -542,7 +542,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             List<t_type_handover_prnDto> list = GetTypeHandOverPrnSetList(1);
 
-            string sqlStr = @"select c.productid typeid,c.productname typename,
+            string sqlStr = @"select c.classid typeid,c.classname typename,
                                             a.productid,a.productname,
                                             sum(a.opnum * a.isflag) qty,
                                             sum(a.realamt) rramt from t_sale_pos a

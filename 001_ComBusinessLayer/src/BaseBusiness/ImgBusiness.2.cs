@@ -73,6 +73,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public void DownLoad(string sourcefile, string destfile)
         {
+            bool fileCreated = false;
             try
             {
                 string directory = destfile.Substring(0, destfile.LastIndexOf('\\'));
@@ -84,16 +85,20 @@ namespace ComBusinessLayer.BaseBusiness
                 // sent.
                 using (FileStream fileStream = new FileStream(destfile, FileMode.Create, FileAccess.Write))
                 {
+                    fileCreated = true;
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(sourcefile);
                     request.Referer = "";
-                    Stream responseStream = ((HttpWebResponse)request.GetResponse()).GetResponseStream();
-                    byte[] buffer = new byte[10000];
-                    int read;
-                    // Copies in 10000-byte chunks until Read returns 0, the end of the response
-                    // body.
-                    while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
+                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                    using (Stream responseStream = response.GetResponseStream())
                     {
-                        fileStream.Write(buffer, 0, read);
+                        byte[] buffer = new byte[10000];
+                        int read;
+                        // Copies in 10000-byte chunks until Read returns 0, the end of the response
+                        // body.
+                        while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            fileStream.Write(buffer, 0, read);
+                        }
                     }
                     fileStream.Flush();
                     fileStream.Close();
@@ -101,6 +106,16 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch
             {
+                if (fileCreated)
+                {
+                    try
+                    {
+                        File.Delete(destfile);
+                    }
+                    catch
+                    {
+                    }
+                }
             }
         }
 
@@ -236,7 +251,10 @@ namespace ComBusinessLayer.BaseBusiness
             try
             {
                 MemoryStream stream = new MemoryStream(Convert.FromBase64String(txtContent));
-                bitmap = new System.Drawing.Bitmap(stream);
+                using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(stream))
+                {
+                    bitmap = new System.Drawing.Bitmap(source);
+                }
                 stream.Close();
             }
             catch (Exception ex)
@@ -284,12 +302,15 @@ namespace ComBusinessLayer.BaseBusiness
                 using (FileStream fileStream = new FileStream(destfile, FileMode.Create, FileAccess.Write))
                 {
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(sourcefile);
-                    Stream responseStream = ((HttpWebResponse)request.GetResponse()).GetResponseStream();
-                    byte[] buffer = new byte[10000];
-                    int read;
-                    while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
+                    using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                    using (Stream responseStream = response.GetResponseStream())
                     {
-                        fileStream.Write(buffer, 0, read);
+                        byte[] buffer = new byte[10000];
+                        int read;
+                        while ((read = responseStream.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            fileStream.Write(buffer, 0, read);
+                        }
                     }
                     fileStream.Flush();
                     fileStream.Close();

@@ -86,12 +86,15 @@ namespace ComBusinessLayer.BaseBusiness
                     req.Referer = "http://ss.csdn.net/p";
                     // Copies the response in chunks of up to 10000 bytes until Read returns 0.
                     // Failures are swallowed without logging, unlike DownLoad2.
-                    Stream read = ((HttpWebResponse)req.GetResponse()).GetResponseStream();
-                    byte[] buffer = new byte[10000];
-                    int len = -1;
-                    while ((len = read.Read(buffer, 0, buffer.Length)) > 0)
+                    using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+                    using (Stream read = resp.GetResponseStream())
                     {
-                        @out.Write(buffer, 0, len);
+                        byte[] buffer = new byte[10000];
+                        int len = -1;
+                        while ((len = read.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            @out.Write(buffer, 0, len);
+                        }
                     }
                     @out.Flush();
                     @out.Close();
@@ -99,6 +102,13 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch
             {
+                try
+                {
+                    File.Delete(destfile);
+                }
+                catch
+                {
+                }
             }
 
         }
@@ -268,7 +278,10 @@ namespace ComBusinessLayer.BaseBusiness
                 // a null result.
                 byte[] bitmapData = Convert.FromBase64String(txtContent);
                 System.IO.MemoryStream stream = new System.IO.MemoryStream(bitmapData);
-                bitmap = new System.Drawing.Bitmap(stream);
+                using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(stream))
+                {
+                    bitmap = new System.Drawing.Bitmap(source);
+                }
                 stream.Close();
             }
             catch (Exception ex)
@@ -296,12 +309,15 @@ namespace ComBusinessLayer.BaseBusiness
                 using (FileStream @out = new FileStream(destfile, FileMode.Create, FileAccess.Write))
                 {
                     var req = (HttpWebRequest)WebRequest.Create(sourcefile);
-                    Stream read = ((HttpWebResponse)req.GetResponse()).GetResponseStream();
-                    byte[] buffer = new byte[10000];
-                    int len = -1;
-                    while ((len = read.Read(buffer, 0, buffer.Length)) > 0)
+                    using (HttpWebResponse resp = (HttpWebResponse)req.GetResponse())
+                    using (Stream read = resp.GetResponseStream())
                     {
-                        @out.Write(buffer, 0, len);
+                        byte[] buffer = new byte[10000];
+                        int len = -1;
+                        while ((len = read.Read(buffer, 0, buffer.Length)) > 0)
+                        {
+                            @out.Write(buffer, 0, len);
+                        }
                     }
                     @out.Flush();
                     @out.Close();

@@ -88,7 +88,7 @@ namespace ComBusinessLayer.BaseBusiness
                 }
                 goods_detail_string = JsonConvert.SerializeObject(goods_details);
             }
-            string sn = client_sn + "-" + DateTime.Now.TimeOfDay.ToString("HHmmssfff");
+            string sn = client_sn + "-" + DateTime.Now.TimeOfDay.ToString("hhmmssfff");
             _lastClientSN = sn;
             Dictionary<object, object> data = new Dictionary<object, object>();
             data.Add("sn", terminalsn);

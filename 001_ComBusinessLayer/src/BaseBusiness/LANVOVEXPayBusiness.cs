@@ -319,8 +319,9 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch (Exception ex)
             {
-                // Only Message is set here. IsException and IsWebException stay false, unlike in
-                // Pay.
+                // The exception flags mark the outcome as unknown rather than unpaid.
+                paymentResult.IsException = true;
+                paymentResult.IsWebException = ex is WebException;
                 paymentResult.Message = ex.Message;
                 Log4NetService.NotesToFile("秒啦付请求异常," + ex.ToString());
             }
@@ -401,8 +402,10 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch (Exception ex)
             {
-                // Any failure, including a network error, comes back as a plain message with
-                // Success false and no exception flags.
+                // Any failure, including a network error, comes back with Success false and the
+                // exception flags set, since the refund may already have been processed.
+                paymentResult.IsException = true;
+                paymentResult.IsWebException = ex is WebException;
                 paymentResult.Message = ex.Message;
                 Log4NetService.NotesToFile("秒啦付请求异常," + ex.ToString());
             }

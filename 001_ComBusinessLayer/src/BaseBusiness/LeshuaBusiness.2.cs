@@ -417,7 +417,7 @@ namespace ComBusinessLayer.BaseBusiness
                 }
                 dicParams.Add("accept", "1");
                 dicParams.Add("nonce_str", tmpRandomStr);
-                dicParams.Add("accept", GetAccept());
+                dicParams["accept"] = GetAccept();
 
                 // The digest covers every field added so far, so a field added after this line
                 // would be posted unsigned.
@@ -530,7 +530,7 @@ namespace ComBusinessLayer.BaseBusiness
                 dicParams.Add("accept", "1");
                 dicParams.Add("auth_code", auth_code);
                 dicParams.Add("nonce_str", tmpRandomStr);
-                dicParams.Add("accept", GetAccept());
+                dicParams["accept"] = GetAccept();
                 // extra is a JSON string from GetExtra with the system code, the device address
                 // unless it is "::1", and the shop id when known.
                 dicParams.Add("extra", GetExtra(tmpIpAddress));
@@ -1171,7 +1171,7 @@ namespace ComBusinessLayer.BaseBusiness
             // empty and a null stays null.
             if (!string.IsNullOrWhiteSpace(a))
             {
-                return a + "  超时时间：" + CommBusiness.systemParam.StoreInfo.terminalsn + "秒";
+                return a + "  超时时间：" + GetRequestTimeout() + "秒";
             }
             return a;
         }
@@ -1398,20 +1398,24 @@ namespace ComBusinessLayer.BaseBusiness
                 }
             }
             // A failure caught within that window is rethrown here, so PayBarcode's WebException
-            // handling sees it; this check runs only once, before the dialog is shown.
+            // handling sees it; the same check runs again after the dialog closes.
             if (requestException != null)
             {
                 throw requestException;
             }
             // If the post is still running, the modal dialog blocks until BusLoadingWait closes
-            // it; a false result returns an empty string, and any other result returns whatever
-            // ret holds at that moment.
+            // it; a false result returns an empty string, and any other result rethrows a failure
+            // caught meanwhile or returns whatever ret holds at that moment.
             if (ret == null)
             {
                 bool? result = loadingWait.ShowDialog();
                 if (result == false)
                 {
                     return "";
+                }
+                if (requestException != null)
+                {
+                    throw requestException;
                 }
             }
             return ret;

@@ -192,7 +192,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             string s1 = sb.ToString();
             string s = GetTerminalKey();
-            return EncryptionUtils.Md5(s1 + "key" + s).ToUpper();
+            return EncryptionUtils.Md5(s1 + "key=" + s).ToUpper();
         }
 
         //替换支付方式
@@ -1044,35 +1044,35 @@ namespace ComBusinessLayer.BaseBusiness
             }
 
             //删除特殊产品名称中的促销描述
-            if (name.IndexOf("-525ml款") > 0)
+            if (name.IndexOf("-525ml款") >= 0)
             {
                 name = name.Replace("-525ml款", "");
             }
 
-            if (name.IndexOf("-芯悠白男士洗发露 L-F") > 0)
+            if (name.IndexOf("-芯悠白男士洗发露 L-F") >= 0)
             {
                 name = name.Replace("-芯悠白男士洗发露 L-F", "");
             }
 
-            if (name.IndexOf("（清新保湿）头发水露ippp") > 0)
+            if (name.IndexOf("（清新保湿）头发水露ippp") >= 0)
             {
                 name = name.Replace("（清新保湿）头发水露ippp", "");
             }
-            if (name.IndexOf("-芯悠白洗发露（清爽控油）1") > 0)
+            if (name.IndexOf("-芯悠白洗发露（清爽控油）1") >= 0)
             {
                 name = name.Replace("-芯悠白洗发露（清爽控油）1", "");
             }
 
-            if (name.IndexOf("（无硅油，男士专研）") > 0)
+            if (name.IndexOf("（无硅油，男士专研）") >= 0)
             {
                 name = name.Replace("（无硅油，男士专研）", "");
             }
-            if (name.IndexOf("-省6元更高49元") > 0)
+            if (name.IndexOf("-省6元更高49元") >= 0)
             {
                 name = name.Replace("-省6元更高49元", "");
             }
 
-            if (name.IndexOf("（活炭净透去屑） ") > 0)
+            if (name.IndexOf("（活炭净透去屑） ") >= 0)
             {
                 name = name.Replace("（活炭净透去屑） ", "");
             }
@@ -1119,7 +1119,12 @@ namespace ComBusinessLayer.BaseBusiness
             }
             if (result == null)
             {
-                if (loadwin.ShowDialog() == false)
+                var dialogResult = loadwin.ShowDialog();
+                if (threadEx != null)
+                {
+                    throw threadEx;
+                }
+                if (dialogResult == false)
                 {
                     return "";
                 }

@@ -1373,31 +1373,31 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 return str;
             }
-            if (str.IndexOf(Constants.LeShuaBanZiDingZhi) > 0)
+            if (str.IndexOf(Constants.LeShuaBanZiDingZhi) >= 0)
             {
                 str = str.Replace(Constants.LeShuaBanZiDingZhi, "");
             }
-            if (str.IndexOf(Constants.LeShuaZhiTiaoShengChan) > 0)
+            if (str.IndexOf(Constants.LeShuaZhiTiaoShengChan) >= 0)
             {
                 str = str.Replace(Constants.LeShuaZhiTiaoShengChan, "");
             }
-            if (str.IndexOf(Constants.LeShuaBianZiDingZhi) > 0)
+            if (str.IndexOf(Constants.LeShuaBianZiDingZhi) >= 0)
             {
                 str = str.Replace(Constants.LeShuaBianZiDingZhi, "");
             }
-            if (str.IndexOf(Constants.LeShuaBanZhiTiaoShengChan) > 0)
+            if (str.IndexOf(Constants.LeShuaBanZhiTiaoShengChan) >= 0)
             {
                 str = str.Replace(Constants.LeShuaBanZhiTiaoShengChan, "");
             }
-            if (str.IndexOf(Constants.LeShuaBianZiZhiTiaoShengChan) > 0)
+            if (str.IndexOf(Constants.LeShuaBianZiZhiTiaoShengChan) >= 0)
             {
                 str = str.Replace(Constants.LeShuaBianZiZhiTiaoShengChan, "");
             }
-            if (str.IndexOf("&") > 0)
+            if (str.IndexOf("&") >= 0)
             {
                 str = str.Replace("&", "");
             }
-            if (str.IndexOf("=") > 0)
+            if (str.IndexOf("=") >= 0)
             {
                 str = str.Replace("=", "");
             }
@@ -1458,6 +1458,10 @@ namespace ComBusinessLayer.BaseBusiness
             if (result == null)
             {
                 bool? ss = wait.ShowDialog();
+                if (exception != null)
+                {
+                    throw exception;
+                }
                 if (ss == false)
                 {
                     return "";

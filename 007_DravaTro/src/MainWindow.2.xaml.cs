@@ -347,6 +347,7 @@ namespace DravaTro
                                 t_sale_detail_tmpDto model;
 
                                 string sQryResult = "";
+                                bool bDishMissing = false;
                                 //解析
                                 mealOrderResList.Add(sTmpList[0]);
                                 sQryResult = sTmpList[1];
@@ -404,6 +405,7 @@ namespace DravaTro
                                             if (posSysCosDishList.FirstOrDefault(g => g.code == sTableNo) == null)
                                             {
                                                 sQryResult = sTableNo + "单的菜品没有对应上";
+                                                bDishMissing = true;
                                             }
                                             else
                                             {
@@ -467,7 +469,11 @@ namespace DravaTro
 
                                 if (modelList.Count() > 0)
                                 {
-                                    sQryResult = mealOrderBusiness.MealOrder(storeNo, modelList, sPackageCode).mealretstr + "\r\n";
+                                    string sOrderRet = mealOrderBusiness.MealOrder(storeNo, modelList, sPackageCode).mealretstr + "\r\n";
+                                    if (!bDishMissing)
+                                    {
+                                        sQryResult = sOrderRet;
+                                    }
 
                                 }
 

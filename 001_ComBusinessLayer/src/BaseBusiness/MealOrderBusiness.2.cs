@@ -143,7 +143,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public MealResult MealPrePrint(string TableNo)
         {
-            t_table_infoDto table = new List<t_table_infoDto>().FirstOrDefault(c => c.code == TableNo);
+            t_table_infoDto table = new TableBusiness().QueryTableByCode(TableNo);
             if (table != null)
             {
                 ShortCutPrePrint(table);

@@ -160,9 +160,9 @@ namespace ComBusinessLayer.BaseBusiness
 
                                     break;
                                 }
-                                CommBusiness.currentMealOrderUser = user;
                                 if (sLocalUserCode == user.code && sPassWord == user.pwd)
                                 {
+                                    CommBusiness.currentMealOrderUser = user;
                                     relist.Add("User" + StringExtensions.SubStringByCharLeft(user.name, 8, "..."));
 
                                     break;
@@ -306,30 +306,32 @@ namespace ComBusinessLayer.BaseBusiness
                                         {
                                             sMultibuff = result2.Message;
                                         }
-
-                                        //转台打印
-                                        try
+                                        else
                                         {
-                                            List<t_sale_detail_tmpDto> bfList = null;
-                                            bfList = TransferTableDetail(nowtable);
-                                            tableMasterTmpDto tableMasterTmp = nowtable.DeepClone();
-                                            tableMasterTmp.tmp.newtablecode = oldtable.code;
-                                            tableMasterTmp.tmp.newtablename = oldtable.name;
-                                            tableMasterTmp.tmp.tablecode = tableMasterTmp.code;
-                                            tableMasterTmp.tmp.tablename = tableMasterTmp.name;
-                                            tableMasterTmp.tmp.prodchgflag = (int)Models.EnumHelper.KTVPrintEnum.MealChangeEnum.TransTable;
-                                            //任务发送给服务器
-                                            if (CommBusiness.systemParam.IsOnline && tableMasterTmp.tmp != null)
+                                            //转台打印
+                                            try
                                             {
-                                                apiPrintBusiness.SendCloudPrintTask(tableMasterTmp.tmp, bfList != null ? bfList.ToList() : null, false);
+                                                List<t_sale_detail_tmpDto> bfList = null;
+                                                bfList = TransferTableDetail(nowtable);
+                                                tableMasterTmpDto tableMasterTmp = nowtable.DeepClone();
+                                                tableMasterTmp.tmp.newtablecode = oldtable.code;
+                                                tableMasterTmp.tmp.newtablename = oldtable.name;
+                                                tableMasterTmp.tmp.tablecode = tableMasterTmp.code;
+                                                tableMasterTmp.tmp.tablename = tableMasterTmp.name;
+                                                tableMasterTmp.tmp.prodchgflag = (int)Models.EnumHelper.KTVPrintEnum.MealChangeEnum.TransTable;
+                                                //任务发送给服务器
+                                                if (CommBusiness.systemParam.IsOnline && tableMasterTmp.tmp != null)
+                                                {
+                                                    apiPrintBusiness.SendCloudPrintTask(tableMasterTmp.tmp, bfList != null ? bfList.ToList() : null, false);
+                                                }
+
+                                                //转台打印保存格式
+                                                printService.SavePrintLog(tableMasterTmp, bfList, true);
                                             }
+                                            catch { }
 
-                                            //转台打印保存格式
-                                            printService.SavePrintLog(tableMasterTmp, bfList, true);
+                                            sMultibuff = "转台成功";
                                         }
-                                        catch { }
-
-                                        sMultibuff = "转台成功";
                                     }
                                 }
 
@@ -365,6 +367,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 t_bi_productDto product = new t_bi_productDto();
                                 orderMeal.tablemaster = master;
                                 List<t_product_cookDto> cooklist = new List<t_product_cookDto>();
+                                bool bDishMissing = false;
 
                                 BusinessResult result = hostTableDetailTmpBusiness.GetDetailListByTableid(tab?.tableid); //获取桌台详情数据
                                 if (!result.Success)
@@ -409,6 +412,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                 if (product == null)
                                                 {
                                                     sMultibuff = sBarcode + "响应失败，菜品信息不存在";
+                                                    bDishMissing = true;
                                                 }
                                                 else
                                                 {
@@ -463,7 +467,10 @@ namespace ComBusinessLayer.BaseBusiness
                                     orderMeal.tabledetaillist = currentDetailTmpSum;
                                     saleMasterTmpBusiness.MasterCalc(orderMeal.tablemaster, orderMeal.tabledetaillist, false);
                                     GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(orderMeal, MessageToken.RECEIVED_MEAL_DISPOSE_TOKEN);
-                                    sMultibuff = "OK";
+                                    if (!bDishMissing)
+                                    {
+                                        sMultibuff = "OK";
+                                    }
                                 }
 
                                 SeviceLayer.Log4NetService.NotesToFile("点菜宝下单原始数据：\r\n" + sTmpAllMsg + "\r\n点菜宝下单cmd状态：" + sMultibuff);
@@ -1030,8 +1037,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
 
             MealResult mr = new MealResult();
-            List<t_table_infoDto> tableList = new List<t_table_infoDto>();
-            t_table_infoDto table = tableList.FirstOrDefault(c => c.code == TableNo);
+            t_table_infoDto table = tableBusiness.QueryTableByCode(TableNo);
             if (table != null)
             {
                 ShortCutPrePrint(table);

@@ -229,10 +229,14 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 DateTime bir = (DateTime)member.birthdaylan;
                 // The month and day stored in birthdaylan are compared directly with today's lunar
-                // month and day, without converting them; in a year with a leap month GetMonth
-                // counts it as its own month and can return 13.
+                // month and day; in a year with a leap month, months from the leap month on are
+                // numbered back by one so they match the ordinary month numbers.
                 System.Globalization.ChineseLunisolarCalendar chineseLunisolarCalendar = new System.Globalization.ChineseLunisolarCalendar();
-                if (chineseLunisolarCalendar.GetMonth(now) == bir.Month && chineseLunisolarCalendar.GetDayOfMonth(now) == bir.Day)
+                int lunarMonth = chineseLunisolarCalendar.GetMonth(now);
+                int leapMonth = chineseLunisolarCalendar.GetLeapMonth(chineseLunisolarCalendar.GetYear(now));
+                if (leapMonth > 0 && lunarMonth >= leapMonth)
+                    lunarMonth--;
+                if (lunarMonth == bir.Month && chineseLunisolarCalendar.GetDayOfMonth(now) == bir.Day)
                     return true;
             }
 

@@ -240,9 +240,15 @@ namespace ComBusinessLayer.BaseBusiness
                     //判断农历生日
                     var birthdaylan = member.birthdaylan.Value;
                     System.Globalization.ChineseLunisolarCalendar cc = new System.Globalization.ChineseLunisolarCalendar();
+                    int lunarMonth = cc.GetMonth(now);
+                    int leapMonth = cc.GetLeapMonth(cc.GetYear(now));
+                    if (leapMonth > 0 && lunarMonth >= leapMonth)
+                    {
+                        lunarMonth--;
+                    }
 
                     //如果存在农历生日，则用农历和当前日期比较，否则用阳历生日
-                    if (cc.GetMonth(now) == birthdaylan.Month && cc.GetDayOfMonth(now) == birthdaylan.Day)
+                    if (lunarMonth == birthdaylan.Month && cc.GetDayOfMonth(now) == birthdaylan.Day)
                     {
                         return true;
                     }

@@ -276,8 +276,14 @@ namespace ComBusinessLayer.BaseBusiness
                 // date is converted to the Chinese lunisolar month and day and compared field by
                 // field.
                 ChineseLunisolarCalendar chineseLunisolar = new ChineseLunisolarCalendar();
+                int lunarMonth = chineseLunisolar.GetMonth(now);
+                int leapMonth = chineseLunisolar.GetLeapMonth(chineseLunisolar.GetYear(now));
+                if (leapMonth > 0 && lunarMonth >= leapMonth)
+                {
+                    lunarMonth--;
+                }
                 if(
-                    chineseLunisolar.GetMonth(now) == member.birthdaylan.Value.Month 
+                    lunarMonth == member.birthdaylan.Value.Month 
                     && chineseLunisolar.GetDayOfMonth(now) == member.birthdaylan.Value.Day)
                 {
                     return true;
@@ -441,12 +447,12 @@ namespace ComBusinessLayer.BaseBusiness
         public string GetShareVIPSql(string prefix = "")
         {
             // Builds the vipflag condition that scopes members: rows are compared with the SPID
-            // when the store's vipflag is 1, otherwise with the SID. The optional prefix goes in
-            // front of the expression for a joined alias.
+            // when the store's vipflag is 1, otherwise with the SID. The optional prefix qualifies
+            // the vipflag column for a joined alias.
             string spidSql = "isnull(vipflag,1) ";
             if (!string.IsNullOrWhiteSpace(prefix))
             {
-                spidSql = prefix + ".isnull(vipflag,1) ";
+                spidSql = "isnull(" + prefix + ".vipflag,1) ";
             }
             if (CommBusiness.systemParam.StoreInfo.vipflag == 1)
             {

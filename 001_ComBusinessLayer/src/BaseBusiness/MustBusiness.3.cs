@@ -33,10 +33,10 @@ namespace ComBusinessLayer.BaseBusiness
         }
         public int GetMustMasterCount(string areaid, int type)
         {
-            string sql = "SELECT count(*) FROM \"t_must_master\" WHERE isview=1";
+            string sql = string.Format("SELECT count(*) FROM \"t_must_master\" WHERE sysid={0} and spid={1} and isview=1 and state~\"delete\"", CommBusiness.SID, CommBusiness.SPID);
             if (type == 0)
             {
-                sql += " and state~\"delete\" and areaid=@areaid" + "  and adddate>=now()-7";
+                sql += " and state~\"delete\" and areaid=@areaid";
             }
             else if (type == 1)
             {

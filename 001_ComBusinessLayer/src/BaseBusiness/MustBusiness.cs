@@ -1,7 +1,7 @@
 /*
  * Loads active must-master rows for the current store, using sid and spid from CommBusiness, and
- * attaches each bill's product rows as DTOs. A companion count joins masters to active area rows
- * and applies the same type-based filters.
+ * attaches each bill's product rows as DTOs. A companion count reads the same masters for the current
+ * store and applies the same type-based filters.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -54,20 +54,20 @@ namespace ComBusinessLayer.BaseBusiness
 
         public int GetMustMasterCount(string areaid, int type)
         {
-            // The inner join counts a master once per active area row.
+            // Each active master of the current store is counted once.
             string sql =
-                $@"select count(*) from  t_must_master a inner join  t_must_area b on a.billid = b.billid where a.isdeled=0 and b.isdeled=0";
+                $@"select count(*) from  t_must_master a where a.isdeled=0 and a.sid=@sid and a.spid=@spid";
             if (type == 0)
             {
                 sql += $@" and areaid like @areaid";
             }
             else if (type == 1)
             {
-                // In the count, type 1 excludes only bills that have food steps.
+                // In the count, type 1 excludes bills that have area rows or food steps.
                 sql +=
-                    $@" and a.billid not in(select x.billid from t_must_food_step x )";
+                    $@" and a.billid not in(select billid from t_must_area) and a.billid not in(select x.billid from t_must_food_step x )";
             }
-            return DbHelper.DbContext.ExecuteScalar<int>(sql, new { areaid = "%" + areaid + "%" });
+            return DbHelper.DbContext.ExecuteScalar<int>(sql, new { sid = CommBusiness.SID, spid = CommBusiness.SPID, areaid = "%" + areaid + "%" });
         }
     }
 }

@@ -1,6 +1,6 @@
 /*
  * The table areas a must-order rule is bound to, by billid: MustBusiness.GetMustMaster (type 1, the
- * fast-food rules, are those with no area row) and GetMustMasterCount (active rows, isdeled 0) read
+ * fast-food rules, are those with no area row) and GetMustMasterCount (type 1 likewise) read
  * it. Written from those queries; the table had no model. Nothing downloads it, so it stays empty.
  */
 using Model.Attributes;

@@ -19,19 +19,21 @@ namespace ComBusinessLayer.BaseBusiness
         {
             if (string.IsNullOrWhiteSpace(strIP))
                 return false;
-            var pingSender = new Ping();
-            var options = new PingOptions();
-            // Use the default Ttl value which is 128,
-            // but change the fragmentation behavior.
-            options.DontFragment = true;
+            using (var pingSender = new Ping())
+            {
+                var options = new PingOptions();
+                // Use the default Ttl value which is 128,
+                // but change the fragmentation behavior.
+                options.DontFragment = true;
 
-            const string data = "aaaaaaaaaaaaaaaa";
-            var buffer = Encoding.ASCII.GetBytes(data);
-            // The timeout is in milliseconds, so a reply slower than 120 ms counts as unreachable.
-            const int timeout = 120;
-            var reply = pingSender.Send(strIP, timeout, buffer, options);
-            // Only a Success status counts; timeouts and unreachable statuses return false.
-            return (reply != null) && (reply.Status == IPStatus.Success);
+                const string data = "aaaaaaaaaaaaaaaa";
+                var buffer = Encoding.ASCII.GetBytes(data);
+                // The timeout is in milliseconds, so a reply slower than 120 ms counts as unreachable.
+                const int timeout = 120;
+                var reply = pingSender.Send(strIP, timeout, buffer, options);
+                // Only a Success status counts; timeouts and unreachable statuses return false.
+                return (reply != null) && (reply.Status == IPStatus.Success);
+            }
         }
     }
 }

@@ -45,7 +45,15 @@ namespace ComBusinessLayer.BaseBusiness
             const int timeout = 120;
 
             //使用Send方法时，任何超时为-1时使用此Send方法向远程主机发送Internet控制消息的协议(ICMP)回应报文，并接收相应的ICMP回应答复报文。
-            var reply = ping.Send(strIP, timeout, buffer, options);
+            PingReply reply;
+            try
+            {
+                reply = ping.Send(strIP, timeout, buffer, options);
+            }
+            finally
+            {
+                ping.Dispose();
+            }
 
             // Only a Success reply counts as reachable. A timeout after 120 ms or any other status
             // gives false, and exceptions thrown by Send are not caught here.

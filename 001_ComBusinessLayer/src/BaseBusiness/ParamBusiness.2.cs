@@ -95,7 +95,7 @@ namespace ComBusinessLayer.BaseBusiness
                 .Single();
             if (model == null)
             {
-                model = new t_bi_parameter(spid, sid, code, defaultvalue);
+                model = new t_bi_parameter(sid, spid, code, defaultvalue);
             }
             return model;
         }
@@ -287,14 +287,14 @@ namespace ComBusinessLayer.BaseBusiness
                 discountType = "Discount";///单场折扣规则
                 length = 3;
             }
-            // The length filter uses the prefix's own length, so the LIKE and length pair selects
-            // only rows whose code is exactly discountType. The values come from CommBusiness and
+            // The length filter uses the prefix's length plus one, so the LIKE and length pair selects
+            // only rows whose code is discountType followed by one character. The values come from CommBusiness and
             // fixed strings, not from callers.
             string Strsql = string.Format("select * from t_bi_parameter where spid={0} and sid={1} and code like '{2}%' and length(code)={3};",
                 CommBusiness.GetSPID(),
                 CommBusiness.GetSID(),
                 discountType,
-                discountType.Length);
+                discountType.Length + 1);
             List<t_bi_parameter> paramList = new List<t_bi_parameter>();
             paramList = DbHelper.ExecuteList<t_bi_parameter>(Strsql);
             if (paramList == null)

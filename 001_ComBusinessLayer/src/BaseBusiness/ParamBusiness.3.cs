@@ -54,7 +54,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 .Where(x => x.spid == spid && x.sid == sid && x.code == code).Single();
             if (model == null)
             {
-                model = new t_bi_parameter(spid, sid, code, defaultvalue, "");
+                model = new t_bi_parameter(sid, spid, code, defaultvalue, "");
             }
             return model;
         }

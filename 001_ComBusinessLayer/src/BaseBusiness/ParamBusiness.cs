@@ -86,7 +86,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // Unlike the other overloads, the fallback takes the ids that were passed in
                 // rather than the current store ids from CommBusiness.
-                model = new t_bi_parameter(spid, sid, code, defaultvalue, "");
+                model = new t_bi_parameter(sid, spid, code, defaultvalue, "");
             }
             return model;
         }

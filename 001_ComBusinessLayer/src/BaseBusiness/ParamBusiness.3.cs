@@ -68,7 +68,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 return;
             }
-            string delsql = @"update t_bi_parameter set sid=@sid,spid=@spid,code=@code,value=@value,createtime=@createtime,updatetime=@updatetime,operid=@operid,opername=@opername,type=@type";
+            string delsql = @"update t_bi_parameter set sid=@sid,spid=@spid,code=@code,value=@value,createtime=@createtime,updatetime=@updatetime,operid=@operid,opername=@opername,type=@type where sid=@sid and code=@code";
             SQLiteParameter[] parameterDelete = new SQLiteParameter[]
             {
                 new SQLiteParameter("@sid",model.sid),
@@ -133,7 +133,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 return;
             }
-            string delsql = @"update t_bi_parameter set sid=@sid,spid=@spid,code=@code,value=@value,createtime=@createtime,updatetime=@updatetime,operid=@operid,opername=@opername where type=@type";
+            string delsql = @"update t_bi_parameter set sid=@sid,spid=@spid,code=@code,value=@value,createtime=@createtime,updatetime=@updatetime,operid=@operid,opername=@opername where type=@type and sid=@sid and code=@code";
             List<SQLiteParameter[]> paraList = new List<SQLiteParameter[]>();
             foreach (t_bi_parameter rv in list)
             {
@@ -353,9 +353,10 @@ namespace ComBusinessLayer.BaseBusiness
             }
             try
             {
-                string delsql = @"update t_bi_shortcutkey set id=@id,sid=@sid,spid=@spid,name=@name,value=@value,key=@key,
+                string delsql = @"update t_bi_shortcutkey set sid=@sid,spid=@spid,name=@name,value=@value,key=@key,
                                    shortcutkeytype=@shortcutkeytype,modifierskeyshow=@modifierskeyshow,createtime=@createtime,
-                                   updatetime=@updatetime,operid=@operid,opername=@opername,code=@code";
+                                   updatetime=@updatetime,operid=@operid,opername=@opername,code=@code
+                                   where sid=@sid and code=@code and shortcutkeytype=@shortcutkeytype";
                 List<SQLiteParameter[]> paraList = new List<SQLiteParameter[]>();
                 foreach (t_bi_shortcutkey rv in list)
                 {

@@ -309,7 +309,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             // Rows must belong to the current spid and sid and have type SYS_PARAMETER, with a
             // null type treated as empty. They must also match the code pattern built from key.
-            string sql = $"select * from t_bi_parameter where spid={CommBusiness.GetSPID()} and sid={CommBusiness.GetSID()} and ifnull(type,'')='{Constants.SYS_PARAMETER}' and code like '{key}%' and length(code)={key.Length}";
+            string sql = $"select * from t_bi_parameter where spid={CommBusiness.GetSPID()} and sid={CommBusiness.GetSID()} and ifnull(type,'')='{Constants.SYS_PARAMETER}' and code like '{key}%' and length(code)={key.Length + 1}";
             var list = new List<t_bi_parameter>();
             list = DbHelper.ExecuteList<t_bi_parameter>(sql);
             if (list == null) list = new List<t_bi_parameter>();
@@ -681,8 +681,8 @@ namespace ComBusinessLayer.BaseBusiness
             // payway are dropped.
             string sql = string.Format(@"Select a.key,d.payway,e.code,e.name, a.defflag from t_bi_shortcutkey a 
             left join t_bd_dish_groups b on a.code=b.value 
-            left join t_bd_dish_group_dish c on c.dish_group_id=b.id and (case when b.sid>0 then c.sid={0} else true end) and (case when b.spid>0 then c.spid={1} else true end)
-            left join t_bd_dish d on d.id=c.dish_id and (case when d.sid>0 then d.sid={0} else true end) and (case when d.spid>0 then d.spid={1} else true end)
+            left join t_bd_dish_group_dish c on c.dish_group_id=b.id and (case when b.sid>0 then c.sid={1} else true end) and (case when b.spid>0 then c.spid={0} else true end)
+            left join t_bd_dish d on d.id=c.dish_id and (case when d.sid>0 then d.sid={1} else true end) and (case when d.spid>0 then d.spid={0} else true end)
             left join t_bi_payway e on e.sid=d.sid and e.spid=d.spid and e.code=d.payway 
             where a.spid={0} and a.sid={1} and a.shortcutkeytype='{2}' and e.code!=''  and e.spid={3}",spid,sid,Constants.SYS_PayKeyPARAMETER,CommBusiness.GetSPID());
             // Returns an empty list when no shortcut resolves, not null.

@@ -52,10 +52,9 @@ namespace ComBusinessLayer.BaseBusiness
         ///<returns>返回值 成功:机器终端号(机器商家号) 失败:空串""</returns>
         public static string GetMachTerminalSNLeshua()
         {
-            // Only null triggers a lookup; because the normalization below turns a missing or
-            // blank value into an empty string, the store is consulted at most once unless the
-            // field is reset to null.
-            if (MachTerminalSNLeshua == null)
+            // A null or blank field triggers a lookup, so while the key is unset every call
+            // consults the store again.
+            if (string.IsNullOrWhiteSpace(MachTerminalSNLeshua))
             {
                 t_bi_parameter lParam = paramBusiness.GetParameter(CommBusiness.SID, Constants.MACH_TERMINAL_SN_LESHUA);
                 if (lParam != null)

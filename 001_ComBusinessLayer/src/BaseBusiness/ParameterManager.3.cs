@@ -9,7 +9,7 @@ namespace ComBusinessLayer.BaseBusiness
         public static string MachTerminalSNLeshua = null;
         public static string GetMachTerminalSNLeshua() 
         {
-            if (MachTerminalSNLeshua == null)
+            if (string.IsNullOrWhiteSpace(MachTerminalSNLeshua))
             {
                 t_bi_parameter t_Bi_Category = paramBusiness.GetParameter(CommBusiness.SID, Constants.MACH_TERMINAL_SN_LESHUA, "");
                 if (t_Bi_Category != null)

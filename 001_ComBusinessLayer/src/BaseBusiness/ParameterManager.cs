@@ -21,10 +21,9 @@ namespace ComBusinessLayer.BaseBusiness
         public static string MachTerminalSNLeshua = null;
         public static string GetMachTerminalSNLeshua()
         {
-            // The cache test is on null, not blank. After the first call the field holds at least
-            // an empty string, so the store is not queried again unless the field is set back to
-            // null.
-            if (MachTerminalSNLeshua == null)
+            // The cache test is on blank. The default is empty, so while the key is unset every
+            // call queries the store again.
+            if (string.IsNullOrWhiteSpace(MachTerminalSNLeshua))
             {
                 t_bi_parameter obj =  paramBusiness.GetParameter(CommBusiness.SID, Constants.MACH_TERMINAL_SN_LESHUA,"");
                 if (obj != null)

@@ -928,7 +928,7 @@ namespace ComBusinessLayer.BaseBusiness
             //5个
             if (list.Count < 5)
             {
-                for (int j = list.Count; j <= 5; j++)
+                for (int j = list.Count; j < 5; j++)
                 {
                     list.Add(defaultValue.ToString());
                 }

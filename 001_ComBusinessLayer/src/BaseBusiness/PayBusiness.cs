@@ -1192,10 +1192,9 @@ a.spid = d.spid AND a.sid = d.sid AND a.saleid = d.saleid WHERE a.spid = {0} AND
 
             if (resultList.Count < 5)
             {
-                // The loop runs through index 5 inclusive, so a short list is padded to six
-                // entries. For 10 the distinct values 10, 20, 50, 100 become 10, 20, 50, 100, 100,
-                // 100.
-                for (int i = resultList.Count; i <= 5; i++)
+                // A short list is padded to five entries. For 10 the distinct values 10, 20, 50,
+                // 100 become 10, 20, 50, 100, 100.
+                for (int i = resultList.Count; i < 5; i++)
                 {
                     resultList.Add(highOldAmount.ToString());
                 }

@@ -136,7 +136,27 @@ namespace ComBusinessLayer.BaseBusiness
             }
         }
         static SpeechSynthesizer speechSynthesizer = null;
+        static readonly object speechLock = new object();
         static List<SoundCacheItem> soundCache = new List<SoundCacheItem>();
+
+        private static SoundCacheItem FindSound(string name)
+        {
+            lock (soundCache)
+            {
+                return soundCache.FirstOrDefault(c => c.name.Equals(name));
+            }
+        }
+
+        private static void AddSound(string name, SoundPlayer player)
+        {
+            lock (soundCache)
+            {
+                if (!soundCache.Any(c => c.name.Equals(name)))
+                {
+                    soundCache.Add(new SoundCacheItem { name = name, Player = player });
+                }
+            }
+        }
         public static void PlaySoundWithMoney(string iCalleNoType, decimal mplaytotal)
         {
 
@@ -216,7 +236,7 @@ namespace ComBusinessLayer.BaseBusiness
                             name = "xiexie";// 会员卡和储值卡
                             sWavFileName = AppDomain.CurrentDomain.BaseDirectory + "data\\Voice\\xiexie.wav";
                         }
-                        var soundPlyer_Type = soundCache.FirstOrDefault(c => c.name.Equals(name));
+                        var soundPlyer_Type = FindSound(name);
                         if (soundPlyer_Type != null)
                         {
                             try
@@ -237,7 +257,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     SoundPlayer simpleSound = new SoundPlayer(sWavFileName);
                                     simpleSound.Play();
-                                    soundCache.Add(new SoundCacheItem { name = name, Player = simpleSound });
+                                    AddSound(name, simpleSound);
                                     Log4NetService.NotesToFile("add sond:" + sWavFileName + ",name:" + name);
                                     Thread.Sleep(1800);
                                 }
@@ -264,7 +284,7 @@ namespace ComBusinessLayer.BaseBusiness
                         for (int i = 0; i < money.Length; i++)
                         {
                             var jff = money.Substring(i, 1);// 金额
-                            var soundPlyer_jff = soundCache.FirstOrDefault(c => c.name.Equals(jff));
+                            var soundPlyer_jff = FindSound(jff);
                             if (soundPlyer_jff != null)
                             {
                                 try
@@ -285,7 +305,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     {
                                         SoundPlayer simpleSound = new SoundPlayer(sWavFileName);
                                         simpleSound.Play();
-                                        soundCache.Add(new SoundCacheItem { name = jff, Player = simpleSound });
+                                        AddSound(jff, simpleSound);
                                         Log4NetService.NotesToFile("add sond:" + sWavFileName + ",name:" + jff);
                                     }
                                     catch (Exception ex)
@@ -393,9 +413,13 @@ namespace ComBusinessLayer.BaseBusiness
                             {
                                 mediaPlayer = null;
                             }
-                            mediaPlayer = new System.Windows.Media.MediaPlayer();
-                            mediaPlayer.Open(new Uri(sWavFilePath, UriKind.RelativeOrAbsolute));
-                            mediaPlayer.Play();
+                            var player = new System.Windows.Media.MediaPlayer();
+                            player.MediaEnded += (s, e) => { player.Close(); System.Windows.Threading.Dispatcher.CurrentDispatcher.InvokeShutdown(); };
+                            player.MediaFailed += (s, e) => { player.Close(); System.Windows.Threading.Dispatcher.CurrentDispatcher.InvokeShutdown(); };
+                            mediaPlayer = player;
+                            player.Open(new Uri(sWavFilePath, UriKind.RelativeOrAbsolute));
+                            player.Play();
+                            System.Windows.Threading.Dispatcher.Run();
                         }
                         catch (Exception ex)
                         {
@@ -489,7 +513,7 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         try
                         {                            
-                            var soundPlyer_Type = soundCache.FirstOrDefault(c => c.name.Equals(sWavFileName));
+                            var soundPlyer_Type = FindSound(sWavFileName);
                             if (soundPlyer_Type != null)
                             {
                                 soundPlyer_Type.Player.Play();
@@ -503,7 +527,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     {
                                         SoundPlayer simpleSound = new SoundPlayer(sWavFileName);
                                         simpleSound.Play();
-                                        soundCache.Add(new SoundCacheItem { name = sWavFileName, Player = simpleSound });
+                                        AddSound(sWavFileName, simpleSound);
                                         Thread.Sleep(2000);
                                     }
                                     catch { }
@@ -525,7 +549,7 @@ namespace ComBusinessLayer.BaseBusiness
                     for (int i = 0; i < moneyText.Length; i++)
                     {
                         var jff = moneyText.Substring(i, 1);// 金额
-                        var soundPlyer_jff = soundCache.FirstOrDefault(c => c.name.Equals(jff));
+                        var soundPlyer_jff = FindSound(jff);
                         if (soundPlyer_jff != null)
                         {
                             try
@@ -543,7 +567,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     SoundPlayer simpleSound = new SoundPlayer(digitFileName);
                                     simpleSound.Play();
-                                    soundCache.Add(new SoundCacheItem { name = jff, Player = simpleSound });
+                                    AddSound(jff, simpleSound);
                                 }
                                 catch { }
                             }
@@ -558,7 +582,7 @@ namespace ComBusinessLayer.BaseBusiness
                         sWavFileName = AppDomain.CurrentDomain.BaseDirectory + "data\\Voice\\jynys.wav";
                         if (File.Exists(sWavFileName))
                         {
-                            var soundPlyer_Type = soundCache.FirstOrDefault(c => c.name.Equals(sWavFileName));
+                            var soundPlyer_Type = FindSound(sWavFileName);
                             if (soundPlyer_Type != null)
                             {
 
@@ -577,7 +601,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     {
                                         SoundPlayer simpleSound = new SoundPlayer(sWavFileName);
                                         simpleSound.Play();
-                                        soundCache.Add(new SoundCacheItem { name = sWavFileName, Player = simpleSound });
+                                        AddSound(sWavFileName, simpleSound);
                                         Thread.Sleep(2000);
                                     }
                                     catch { }
@@ -597,7 +621,7 @@ namespace ComBusinessLayer.BaseBusiness
                         for (int i = 0; i < economyText.Length; i++)
                         {
                             var jff = economyText.Substring(i, 1);// 金额
-                            var soundPlyer_jff = soundCache.FirstOrDefault(c => c.name.Equals(jff));
+                            var soundPlyer_jff = FindSound(jff);
                             if (soundPlyer_jff != null)
                             {
                                 try
@@ -615,7 +639,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     {
                                         SoundPlayer simpleSound = new SoundPlayer(digitFileName);
                                         simpleSound.Play();
-                                        soundCache.Add(new SoundCacheItem { name = jff, Player = simpleSound });
+                                        AddSound(jff, simpleSound);
                                     }
                                     catch { }
                                 }
@@ -683,14 +707,17 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 try
                 {
-                    if (speechSynthesizer == null)
+                    lock (speechLock)
                     {
-                        speechSynthesizer = new SpeechSynthesizer();
-                        speechSynthesizer.SelectVoiceByHints(VoiceGender.NotSet);
-                        speechSynthesizer.Rate = -1;
-                        speechSynthesizer.Volume = 100;
+                        if (speechSynthesizer == null)
+                        {
+                            speechSynthesizer = new SpeechSynthesizer();
+                            speechSynthesizer.SelectVoiceByHints(VoiceGender.NotSet);
+                            speechSynthesizer.Rate = -1;
+                            speechSynthesizer.Volume = 100;
+                        }
+                        speechSynthesizer.Speak(voiceText);
                     }
-                    speechSynthesizer.Speak(voiceText);
                 }
                 catch (Exception ex)
                 {
@@ -750,11 +777,13 @@ namespace ComBusinessLayer.BaseBusiness
         {
             try
             {
-                SpeechSynthesizer synth = new SpeechSynthesizer();
-                synth.SelectVoiceByHints(VoiceGender.NotSet);
-                synth.Rate = rate;
-                synth.Volume = 100;
-                synth.Speak(text);
+                using (SpeechSynthesizer synth = new SpeechSynthesizer())
+                {
+                    synth.SelectVoiceByHints(VoiceGender.NotSet);
+                    synth.Rate = rate;
+                    synth.Volume = 100;
+                    synth.Speak(text);
+                }
             }
             catch(Exception ex)
             {

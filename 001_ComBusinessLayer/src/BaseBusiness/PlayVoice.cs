@@ -55,6 +55,17 @@ namespace ComBusinessLayer.BaseBusiness
         /// sentence; Speak builds its own synthesizer instead of using this one.
         /// </summary>
         static System.Speech.Synthesis.SpeechSynthesizer speech = null;
+        static readonly object speechLock = new object();
+        /// <summary>
+        /// Returns the first cached clip with the given name, or null.
+        /// </summary>
+        private static VoicePlayer FindVoicePlayer(string name)
+        {
+            lock (ColonVoiceList)
+            {
+                return ColonVoiceList.Where(c => c.name.Equals(name)).FirstOrDefault();
+            }
+        }
         /// <summary>
         /// 判断支付方式是否存在
         /// </summary>
@@ -157,10 +168,9 @@ namespace ComBusinessLayer.BaseBusiness
                             Log4NetService.NotesToFile("进来播报语音2012" + ex.Message);
                         }
                         string sMoneyFileName = "";
-                        // The check runs on the reformatted text. Once the last branch has added
-                        // 收款 and 分, a converted 零 becomes 收款零分 and is announced, so this only
-                        // matches text that none of the branches altered.
-                        if (sPlyMoney != "零")
+                        // The check runs on the amount itself, so a zero amount is never
+                        // announced, whatever the reformatted text became.
+                        if (mplaytotal != 0)
                         {
                             // Playback runs on its own background thread so the sleeps that pace
                             // the clips never block the caller; as a background thread, it does
@@ -196,7 +206,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 // a first-time load waits 1800 ms instead. If the file is missing,
                                 // the lead is skipped and logged, but the amount is still spelled
                                 // out.
-                                var headPlayer = ColonVoiceList.Where(c => c.name.Equals(sVipPayMedel)).FirstOrDefault();
+                                var headPlayer = FindVoicePlayer(sVipPayMedel);
                                 if (headPlayer != null)
                                 {
                                     try
@@ -218,7 +228,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                                         player.name = sVipPayMedel;
                                         player.Player.Play();
-                                        ColonVoiceList.Add(player);
+                                        lock (ColonVoiceList) { ColonVoiceList.Add(player); }
                                         Log4NetService.NotesToFile(sMoneyFileName + "  " + sVipPayMedel);
                                         Thread.Sleep(1800);
                                     }
@@ -250,7 +260,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     // from CHARREG_PATH, the character and WAV_FILE_NAME; that
                                     // clip is then loaded, played and cached so the next
                                     // announcement skips the disk check.
-                                    var player = ColonVoiceList.Where(c => c.name.Equals(sCharValue)).FirstOrDefault();
+                                    var player = FindVoicePlayer(sCharValue);
                                     if (player != null)
                                     {
                                         try
@@ -277,7 +287,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                 VoicePlayer addplayer = new VoicePlayer();
                                                 addplayer.Player = perpay;
                                                 addplayer.name = sCharValue;
-                                                ColonVoiceList.Add(addplayer);
+                                                lock (ColonVoiceList) { ColonVoiceList.Add(addplayer); }
                                                 Log4NetService.NotesToFile(sMoneyFileName + "  " + sCharValue);
                                             }
                                             catch (Exception ex)
@@ -365,6 +375,8 @@ namespace ComBusinessLayer.BaseBusiness
                     // The synthesizer is built once with the default voice, a rate one step slower
                     // than normal on the -10 to 10 scale, and full volume, then kept in the static
                     // field.
+                    lock (speechLock)
+                    {
                     if(speech == null)
                     {
                         speech = new System.Speech.Synthesis.SpeechSynthesizer();
@@ -373,6 +385,7 @@ namespace ComBusinessLayer.BaseBusiness
                         speech.Volume = 100;
                     }
                     speech.Speak(speechContent);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -475,8 +488,8 @@ namespace ComBusinessLayer.BaseBusiness
                 if (System.IO.File.Exists(sVoiceFileName))
                 {
                     // Each cue gets a fresh MediaPlayer on its own background thread, stored in
-                    // the static field in place of any earlier one. Open and Play return without
-                    // waiting for the sound, so the thread does little more than start it.
+                    // the static field in place of any earlier one. The thread runs its dispatcher
+                    // until the sound ends or fails, then closes the player and ends.
                     Thread objPlyThrd = new Thread(new ThreadStart(delegate ()
                     {
                         try
@@ -485,11 +498,15 @@ namespace ComBusinessLayer.BaseBusiness
                             {
                                 mediaPlayer = null;
                             }
-                            mediaPlayer = new System.Windows.Media.MediaPlayer();
+                            var player = new System.Windows.Media.MediaPlayer();
+                            player.MediaEnded += (s, e) => { player.Close(); System.Windows.Threading.Dispatcher.CurrentDispatcher.InvokeShutdown(); };
+                            player.MediaFailed += (s, e) => { player.Close(); System.Windows.Threading.Dispatcher.CurrentDispatcher.InvokeShutdown(); };
+                            mediaPlayer = player;
                             // BaseDirectory is an absolute path, so the Uri built here is
                             // absolute.
-                            mediaPlayer.Open(new Uri(sVoiceFileName, UriKind.RelativeOrAbsolute));
-                            mediaPlayer.Play();
+                            player.Open(new Uri(sVoiceFileName, UriKind.RelativeOrAbsolute));
+                            player.Play();
+                            System.Windows.Threading.Dispatcher.Run();
                         }
                         catch (Exception ex)
                         {
@@ -586,9 +603,9 @@ namespace ComBusinessLayer.BaseBusiness
             }
             string sMoneyFileName = "";
 
-            // If the received amount text equals 零, nothing plays at all, not even a positive
+            // If the received amount is zero, nothing plays at all, not even a positive
             // discount.
-            if (sPlyMpney != "零")
+            if (mplaytotal != 0)
             {
                 Thread objPlyMonyThrd = new Thread(new ThreadStart(delegate ()
                 {
@@ -601,7 +618,7 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         try
                         {
-                            var headPlayer = ColonVoiceList.Where(c => c.name.Equals(sMoneyFileName)).FirstOrDefault();
+                            var headPlayer = FindVoicePlayer(sMoneyFileName);
                             if (headPlayer != null)
                             {
                                 try
@@ -623,7 +640,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     VoicePlayer addplayer = new VoicePlayer();
                                     addplayer.Player = perpay;
                                     addplayer.name = sMoneyFileName;
-                                    ColonVoiceList.Add(addplayer);
+                                    lock (ColonVoiceList) { ColonVoiceList.Add(addplayer); }
                                     Thread.Sleep(2000);//循环间歇
                                 }
                                 catch
@@ -651,7 +668,7 @@ namespace ComBusinessLayer.BaseBusiness
                     for (int i = 0; i < sPlyMpney.Length; i++)
                     {
                         string sCharValue = sPlyMpney.Substring(i, 1);//为单个值
-                        var player = ColonVoiceList.Where(c => c.name.Equals(sCharValue)).FirstOrDefault();
+                        var player = FindVoicePlayer(sCharValue);
                         if (player != null)
                         {
                             try
@@ -675,7 +692,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     VoicePlayer addplayer = new VoicePlayer();
                                     addplayer.Player = perpay;
                                     addplayer.name = sCharValue;
-                                    ColonVoiceList.Add(addplayer);
+                                    lock (ColonVoiceList) { ColonVoiceList.Add(addplayer); }
                                 }
                                 catch
                                 {
@@ -696,7 +713,7 @@ namespace ComBusinessLayer.BaseBusiness
                         sMoneyFileName = System.AppDomain.CurrentDomain.BaseDirectory + Constants.CHARREG_PATH + "会员卡优惠折扣.wav";
                         if (System.IO.File.Exists(sMoneyFileName))
                         {
-                            var player = ColonVoiceList.Where(c => c.name.Equals(sMoneyFileName)).FirstOrDefault();
+                            var player = FindVoicePlayer(sMoneyFileName);
                             if (player != null)
                             {
                                 try
@@ -718,7 +735,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     VoicePlayer addplayer = new VoicePlayer();
                                     addplayer.Player = perpay;
                                     addplayer.name = sMoneyFileName;
-                                    ColonVoiceList.Add(addplayer);
+                                    lock (ColonVoiceList) { ColonVoiceList.Add(addplayer); }
                                     Thread.Sleep(2000);//循环间歇
                                 }
                                 catch
@@ -740,7 +757,7 @@ namespace ComBusinessLayer.BaseBusiness
                         for (int i = 0; i < sPlyEcMpney.Length; i++)
                         {
                             string sCharValue = sPlyEcMpney.Substring(i, 1);//为单个值
-                            var player = ColonVoiceList.Where(c => c.name.Equals(sCharValue)).FirstOrDefault();
+                            var player = FindVoicePlayer(sCharValue);
                             if (player != null)
                             {
                                 try
@@ -764,7 +781,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         VoicePlayer addplayer = new VoicePlayer();
                                         addplayer.Player = perpay;
                                         addplayer.name = sCharValue;
-                                        ColonVoiceList.Add(addplayer);
+                                        lock (ColonVoiceList) { ColonVoiceList.Add(addplayer); }
                                     }
                                     catch
                                     {
@@ -854,11 +871,13 @@ namespace ComBusinessLayer.BaseBusiness
                 // Speak blocks the calling thread until the text has been spoken. The rate must
                 // lie between -10 and 10; the default -1 matches PlaySoundWithMoneyTwo, and an
                 // out-of-range value throws inside the try and is only logged.
-                var speech = new System.Speech.Synthesis.SpeechSynthesizer();
+                using (var speech = new System.Speech.Synthesis.SpeechSynthesizer())
+                {
                 speech.SelectVoiceByHints(System.Speech.Synthesis.VoiceGender.NotSet);
                 speech.Rate = rate;
                 speech.Volume = 100;
                 speech.Speak(text);
+                }
             }
             catch (Exception ex)
             {

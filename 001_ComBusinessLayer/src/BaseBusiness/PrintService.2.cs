@@ -108,6 +108,10 @@ namespace ComBusinessLayer.BaseBusiness
                 return;
             }
 
+            if (tmpdetaillist == null)
+            {
+                return;
+            }
             // typesort is assigned here, before any filtering, because it drives both the optional
             // ordering of details just below and the ordering of the finished jobs at the end.
             List<t_bi_typeDto> typelist = dataBLL.QueryAllType();
@@ -1434,6 +1438,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 // bigtypeidlist and the id are fresh for each printer row, so
                                 // category grouping restarts for every row of this pass.
                                 var masteronlyid = System.Guid.NewGuid().ToString().Replace(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(-1910391437 ^ -1910381881), "");
+                                DateTime rowprintingdatetime = CommBusiness.GetNowWithMillisecond();
                                 foreach (t_sale_detail_tmpDto tmpDetail in listtmpdetailtemp)
                                 {
                                     // A new id is made only when a bigtypeid not seen before
@@ -1460,11 +1465,11 @@ namespace ComBusinessLayer.BaseBusiness
                                             // between the lookup delimiters.
                                             if (item.typeid == sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(-1781418102 ^ -1781417252) || item.alltypeid.Contains(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(-512849076 ^ -512844502) + tmpDetail.productid + sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(~-287026242 ^ 287029799)))
                                             {
-                                                // Each job takes its own timestamp, while
+                                                // Each job takes the printer row's timestamp, while
                                                 // masteronlyid is shared within a category group.
                                                 // The final count only joins jobs whose timestamps
                                                 // are also equal.
-                                                DateTime printingdatetime = CommBusiness.GetNowWithMillisecond();
+                                                DateTime printingdatetime = rowprintingdatetime;
                                                 var printlogdto = new t_print_logDto(strareatype, CommBusiness.GetMachNo(),
                                                 master.tmp, tmpDetail, item);
                                                 //打包信息
@@ -1524,7 +1529,7 @@ namespace ComBusinessLayer.BaseBusiness
                                             // the same category id.
                                             if (item.typeid == sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(1928929754 - 2058441276 ^ -129514808) || item.alltypeid.Contains(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(1687982253 ^ 1687979723) + tmpDetail.productid + sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(2050236836 ^ 2050242498)))
                                             {
-                                                DateTime printingdatetime = CommBusiness.GetNowWithMillisecond();
+                                                DateTime printingdatetime = rowprintingdatetime;
                                                 var printlogdto = new t_print_logDto(strareatype, CommBusiness.GetMachNo(),
                                                 master.tmp, tmpDetail, item);
                                                 //打包信息
@@ -1579,7 +1584,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     {
                                         // Non-set details need only the productid or fixed-typeid
                                         // match; printflag is not read here either.
-                                        DateTime printingdatetime = CommBusiness.GetNowWithMillisecond();
+                                        DateTime printingdatetime = rowprintingdatetime;
                                         var printlogdto = new t_print_logDto(strareatype, CommBusiness.GetMachNo(),
                                         master.tmp, tmpDetail, item);
                                         //打包信息

@@ -250,9 +250,9 @@ namespace ComBusinessLayer.BaseBusiness
                                                     var sendinfoTag = GetPrintText(printerinfo.printSolutionsList.First(x => x.code == printerinfo.code),
                                                        printlogTag);
 
-                                                    // printResult is overwritten here, so for a mixed
-                                                    // batch it reflects only the tag ticket.
-                                                    printResult = PrintHelper.PrintFormat(sendinfoTag, printerinfo.PrinterPortType);
+                                                    // printResult combines both tickets, so for a mixed
+                                                    // batch it is true only when both print.
+                                                    printResult = PrintHelper.PrintFormat(sendinfoTag, printerinfo.PrinterPortType) && printResult;
                                                 }
                                             }
                                         }
@@ -260,7 +260,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         {
                                             // Same split as for tags, keyed on iseating.
                                             // Non-eating entries print first and eating entries
-                                            // second, and the second call decides printResult.
+                                            // second, and printResult is true only when both print.
                                             if (printlog.Where(p => p.iseating).ToList().Count == printlog.ToList().Count)
                                             {
                                                 printResult = PrintHelper.PrintFormat(sendinfo, printerinfo.PrinterPortType);
@@ -282,7 +282,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                     var sendinfoTag = GetPrintText(printerinfo.printSolutionsList.First(x => x.code == printerinfo.code),
                                                        printlogTag);
 
-                                                    printResult = PrintHelper.PrintFormat(sendinfoTag, printerinfo.PrinterPortType);
+                                                    printResult = PrintHelper.PrintFormat(sendinfoTag, printerinfo.PrinterPortType) && printResult;
                                                 }
                                             }
                                         }
@@ -291,7 +291,11 @@ namespace ComBusinessLayer.BaseBusiness
                                         // SuccessLogList, which is shared by all printer threads.
                                         if (printResult)
                                         {
-                                            SuccessLogList.AddRange(printlog);
+                                            var successList = SuccessLogList;
+                                            lock (successList)
+                                            {
+                                                successList.AddRange(printlog);
+                                            }
 
                                             UpdatePrinterStauts(EnumPrinterStatus.Normal, printerinfo.printSolutionsList.First(x => x.code == printerinfo.code));
                                         }
@@ -503,9 +507,9 @@ namespace ComBusinessLayer.BaseBusiness
                                     // The pending entries are fetched again rather than reusing
                                     // the cycle's batch, and all of them, unfiltered by dishid,
                                     // are marked as timed out.
-                                    var logList = PrintLogService.GetPrintLog(printerinfo.PrinterPortType, printerinfo.code);
                                     try
                                     {
+                                        var logList = PrintLogService.GetPrintLog(printerinfo.PrinterPortType, printerinfo.code);
                                         if (logList != null && logList.Count > 0)
                                         {
                                             pMWUL7QNih5.UpdatePrintLogTimeOut(string.Join(",", logList.Select(x => x.id).ToArray()));

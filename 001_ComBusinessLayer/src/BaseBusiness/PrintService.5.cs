@@ -40,10 +40,9 @@ namespace ComBusinessLayer.BaseBusiness
             List<print_send_infoDto> sendlist = new List<print_send_infoDto>();//打印组列表
             try
             {
-                // ptype, pflag and aflag are declared once, outside every loop, so their values
-                // carry over from one group to the next. If a group's first record has a
-                // prodchgflag outside 1 to 7, ptype keeps the previous group's value, and the
-                // first such group keeps the initial 1, which selects yjorder.
+                // ptype, pflag and aflag are declared once, outside every loop. ptype is reset to
+                // 1 before each group, so a group whose first record has a prodchgflag outside
+                // 1 to 7 uses 1, which selects yjorder.
                 int ptype = 1;//打印类型 默认1
                 int pflag = 1; //打印标识
                 int aflag = 0; //追加标识
@@ -109,9 +108,7 @@ namespace ComBusinessLayer.BaseBusiness
                     printerParam.PrnName = printer.divername;
                     printerParam.PrnWordWidth = txtwidth.ToString();
                     printerParam.PrnBaud = printer.baudname;
-                    // Starts the copy count at 1. Because SendModel is shared, a group whose ptype
-                    // matches no case in the table below keeps whatever count the previous group
-                    // set.
+                    // Starts the copy count at 1.
                     SendModel.PrnTicketNums = 1;
 
 
@@ -149,6 +146,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 pflag = tempprintLogList[0].prodchgflag;
                                 aflag = tempprintLogList[0].addflag;
                             }
+                            ptype = 1;
                             switch (pflag)
                             {
                                 case 1: ptype = 3; break;//添加
@@ -241,11 +239,11 @@ namespace ComBusinessLayer.BaseBusiness
                             //此处返回的单数个数要根据打印个数，判断拆分打印
                             var sendNums = 0;
                             // The repeat count is taken before qty is overwritten below, so the
-                            // loop still runs the full original count. Convert.ToInt16 rounds a
-                            // fractional quantity, a quantity of 0 yields no groups at all, and a
+                            // loop still runs the full original count. A fractional quantity is
+                            // rounded up, a quantity of 0 yields no groups at all, and a
                             // value above 32767 throws OverflowException, which ends the whole
                             // method through the outer catch.
-                            sendNums = Convert.ToInt16(Math.Abs(cellprintdata.qty));
+                            sendNums = Convert.ToInt16(Math.Ceiling(Math.Abs(cellprintdata.qty)));
                             for (var iflg = 0; iflg < sendNums; iflg++)
                             {
                                 print_send_infoDto PrnAnalyInfo = new print_send_infoDto();
@@ -283,6 +281,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     pflag = tempprintLogList[0].prodchgflag;
                                     aflag = tempprintLogList[0].addflag;
                                 }
+                                ptype = 1;
                                 switch (pflag)
                                 {
                                     case 1: ptype = 3; break;//添加
@@ -421,6 +420,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     pflag = PrintDataList[0].prodchgflag;
                                     aflag = PrintDataList[0].addflag;
                                 }
+                                ptype = 1;
                                 switch (pflag)
                                 {
                                     case 1: ptype = 3; break;//添加
@@ -543,6 +543,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     pflag = PrintDataList[0].prodchgflag;
                                     aflag = PrintDataList[0].addflag;
                                 }
+                                ptype = 1;
                                 switch (pflag)
                                 {
                                     case 1: ptype = 3; break;//添加

@@ -1956,8 +1956,8 @@ namespace ComBusinessLayer.BaseBusiness
                             printProdStatus = garray[0].prodchgflag;
 
                             // Maps the row's status to a template type in the same way as
-                            // MakeCDDTicket. A status outside these six keeps the type left from
-                            // the previous row, which is Print_Yj for the first row.
+                            // MakeCDDTicket. A status outside these six gives Print_Yj.
+                            printmodeltype = (int)EnumPrintModelType.Print_Yj;
                             switch (printProdStatus)
                             {
                                 case (int)EnumIndentStatus.IndentX:
@@ -1982,8 +1982,7 @@ namespace ComBusinessLayer.BaseBusiness
                             }
 
                             // The copy count comes from the printer's setting for that template
-                            // type. A type not listed keeps the count from the previous row, which
-                            // is 1 at the start.
+                            // type.
                             switch (printmodeltype)
                             {
                                 case (int)EnumPrintModelType.Print_Yj:
@@ -2076,6 +2075,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     // first row of the group.
                                     printProdStatus = filterLogList[0].prodchgflag;
 
+                                    printmodeltype = (int)EnumPrintModelType.Print_Yj;
                                     switch (printProdStatus)
                                     {
                                         case (int)EnumIndentStatus.IndentX:

@@ -96,7 +96,7 @@ namespace ComBusinessLayer.BaseBusiness
 
             }
             param.PrnName = printerinfo.divername;
-            param.PrnWordWidth = printerinfo.ToString();
+            param.PrnWordWidth = (printerinfo.width == 76 ? 40 : printerinfo.width == 80 ? 42 : 32).ToString();
             param.PrnBaud = printerinfo.baudname;
 
             // The job is always set to one ticket here, while the printnums argument is passed to

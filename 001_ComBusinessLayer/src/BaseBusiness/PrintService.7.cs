@@ -2162,9 +2162,9 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                 }
             }
-            catch
+            catch (Exception e)
             {
-
+                SeviceLayer.Log4NetService.NotesToFile("拆分打印数据异常:" + e.Message);
             }
             return sendlist;
         }
@@ -2407,7 +2407,7 @@ namespace ComBusinessLayer.BaseBusiness
                     break;
             }
             prnpara.PrnName = printerinfo.divername;
-            prnpara.PrnWordWidth = printerinfo.ToString();
+            prnpara.PrnWordWidth = (printerinfo.width == 76 ? 40 : printerinfo.width == 80 ? 42 : 32).ToString();
             prnpara.PrnBaud = printerinfo.baudname;
             sendmodel.PrnTicketNums = 1;
             // The fm settings are copied from the printer row unchanged for the send call.

@@ -541,7 +541,7 @@ namespace ComBusinessLayer.BaseBusiness
 			}
 
 			printer.PrnName = printerinfo.divername;
-			printer.PrnWordWidth = printerinfo.ToString();
+			printer.PrnWordWidth = (printerinfo.width == 76 ? 40 : printerinfo.width == 80 ? 42 : 32).ToString();
 			printer.PrnBaud = printerinfo.baudname;
 			printerinfo1.PrnTicketNums = 1;
 
@@ -787,8 +787,9 @@ namespace ComBusinessLayer.BaseBusiness
 						}
 				}
 			}
-			catch
+			catch (Exception ex)
 			{
+				Log4NetService.NotesToFile("拆分打印数据异常:" + ex.Message);
 			}
 
 			return sendlist;

@@ -48,6 +48,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch
             {
+                throw;
             }
         }
     }

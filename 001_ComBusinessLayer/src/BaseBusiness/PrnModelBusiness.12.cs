@@ -267,9 +267,9 @@ namespace ComBusinessLayer.BaseBusiness
             if (i > 0)
             {
                 sClr = Encoding.Unicode.GetString(bytes, 0, i);
-                // Replace removes every occurrence of the prefix text, not only the leading one.
-                // For "ab中" the result is "中", the part to the right of the cut.
-                return str.Replace(sClr, "");
+                // Only the leading prefix is removed. For "ab中" the result is "中", the part to
+                // the right of the cut.
+                return str.Substring(sClr.Length);
             }
             else
             {
@@ -466,9 +466,9 @@ namespace ComBusinessLayer.BaseBusiness
                 // still runs exactly lines times.
                 if (detailstrsplit.Length > 0)
                 {
-                    // The chunk is removed with Replace, which strips every occurrence of that
-                    // text from the remainder, not only the leading one.
-                    s = s.Replace(detailstrsplit, "");
+                    // Only the first occurrence of the chunk is removed from the remainder.
+                    int iCut = s.IndexOf(detailstrsplit, StringComparison.Ordinal);
+                    if (iCut >= 0) s = s.Remove(iCut, detailstrsplit.Length);
                 }
 
             }
@@ -591,9 +591,8 @@ namespace ComBusinessLayer.BaseBusiness
                     lReturnnew.Add("* 買單減 " + string.Format("{0:N2}", promotenum - paynum));
                     if (iIndexPay >= 0)
                     {
-                        // The paid figure here is the raw segment text, including its marker, not
-                        // the parsed paynum.
-                        lReturnnew.Add("* 應收 " + string.Format("{0:N2}", promotenum) + "; 實收 " + lReturn[iIndexPay]);
+                        // The paid figure here is the parsed paynum in N2 format.
+                        lReturnnew.Add("* 應收 " + string.Format("{0:N2}", promotenum) + "; 實收 " + string.Format("{0:N2}", paynum));
                     }
                     else //实付未录入付款方式
                     {
@@ -607,7 +606,7 @@ namespace ComBusinessLayer.BaseBusiness
                     lReturnnew.Add("* 买单减 " + string.Format("{0:N2}", promotenum - paynum));
                     if (iIndexPay >= 0)
                     {
-                        lReturnnew.Add("* 应收 " + string.Format("{0:N2}", promotenum) + "; 实收 " + lReturn[iIndexPay]);
+                        lReturnnew.Add("* 应收 " + string.Format("{0:N2}", promotenum) + "; 实收 " + string.Format("{0:N2}", paynum));
                     }
                     else //实付未录入付款方式
                     {
@@ -619,7 +618,7 @@ namespace ComBusinessLayer.BaseBusiness
                     lReturnnew.Add("* 买单减 " + string.Format("{0:N2}", promotenum - paynum));
                     if (iIndexPay >= 0)
                     {
-                        lReturnnew.Add("* 应收 " + string.Format("{0:N2}", promotenum) + "; 实收 " + lReturn[iIndexPay]);
+                        lReturnnew.Add("* 应收 " + string.Format("{0:N2}", promotenum) + "; 实收 " + string.Format("{0:N2}", paynum));
                     }
                     else //实付未录入付款方式
                     {

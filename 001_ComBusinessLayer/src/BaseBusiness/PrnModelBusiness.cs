@@ -243,15 +243,15 @@ namespace ComBusinessLayer.BaseBusiness
 
             }
             
-            // The first i bytes are decoded as a prefix and removed, so the method drops the
-            // leading length columns and keeps the rest. Examples: "ab你好" with length 2 returns
-            // "你好"; "你好ab" with length 2 returns "好ab". A length that covers the whole width
-            // returns an empty string.
+            // The first i bytes are decoded as a prefix and only that leading prefix is removed,
+            // so the method drops the leading length columns and keeps the rest. Examples:
+            // "ab你好" with length 2 returns "你好"; "你好ab" with length 2 returns "好ab". A length
+            // that covers the whole width returns an empty string.
             if (i > 0)
             {
                 //将char[]转换成字符串
                 string result = System.Text.Encoding.Unicode.GetString(chars, 0, i);
-                return str.Replace(result, "");
+                return str.Substring(result.Length);
             }
             else
             {
@@ -385,8 +385,8 @@ namespace ComBusinessLayer.BaseBusiness
                 return as_str;
             }
             // Each pass takes the piece SubStringByCharRight returns for width iLen, trims
-            // trailing spaces, adds an aligned copy, then removes that piece's text from the
-            // remainder. The number of passes is fixed by the original byte length.
+            // trailing spaces, adds an aligned copy, then removes the first occurrence of that
+            // piece from the remainder. The number of passes is fixed by the original byte length.
             for (int i = 0; i < i_len; i++)
             {
                 t_str = s_str.SubStringByCharRight(iLen, "");
@@ -408,7 +408,8 @@ namespace ComBusinessLayer.BaseBusiness
                 }
                 if (t_str.Length > 0)
                 {
-                    s_str = s_str.Replace(t_str, "");
+                    int iCut = s_str.IndexOf(t_str, StringComparison.Ordinal);
+                    if (iCut >= 0) s_str = s_str.Remove(iCut, t_str.Length);
                 }
             }
             return as_str;

@@ -135,7 +135,7 @@ namespace ComBusinessLayer.BaseBusiness
 				if (flag6)
 				{
 					text = Encoding.Unicode.GetString(bytes, 0, num2);
-					result = str.Replace(text, "");
+					result = str.Substring(text.Length);
 				}
 				else
 				{
@@ -281,7 +281,7 @@ namespace ComBusinessLayer.BaseBusiness
 					bool flag4 = text2.Length > 0;
 					if (flag4)
 					{
-						text = text.Replace(text2, "");
+						text = new Regex(Regex.Escape(text2)).Replace(text, "", 1);
 					}
 				}
 				result = list;
@@ -687,7 +687,7 @@ namespace ComBusinessLayer.BaseBusiness
 			catch
 			{
 			}
-			bool isOpen2 = this.serialPort.IsOpen;
+			bool isOpen2 = this.serialPort != null && this.serialPort.IsOpen;
 			EnumPrinterStatus result;
 			if (isOpen2)
 			{
@@ -697,8 +697,9 @@ namespace ComBusinessLayer.BaseBusiness
 				{
 					bool flag2 = File.Exists(PrnP.HeadLogoUrl) && !string.IsNullOrWhiteSpace(PrnP.HeadLogoUrl);
 					if (flag2)
+					using (System.Drawing.Image image = System.Drawing.Image.FromFile(PrnP.HeadLogoUrl))
+					using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(image))
 					{
-						System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PrnP.HeadLogoUrl));
 						byte[] array = null;
 						byte[] array2 = null;
 						array = PrinterCmdUtilsHelper.bmpToByte(bitmap);
@@ -716,7 +717,7 @@ namespace ComBusinessLayer.BaseBusiness
 					try
 					{
 						int num = 3;
-						num = int.Parse(PrnP.FeedingEndLines);
+						if (!int.TryParse(PrnP.FeedingEndLines, out num)) { num = 3; }
 						list.Add(PrinterCmdUtilsHelper.nextLine(num + 3));
 					}
 					catch
@@ -748,8 +749,9 @@ namespace ComBusinessLayer.BaseBusiness
 					}
 					bool flag4 = File.Exists(PrnP.EndLogoUrl) && !string.IsNullOrWhiteSpace(PrnP.EndLogoUrl);
 					if (flag4)
+					using (System.Drawing.Image image2 = System.Drawing.Image.FromFile(PrnP.EndLogoUrl))
+					using (System.Drawing.Bitmap bitmap2 = new System.Drawing.Bitmap(image2))
 					{
-						System.Drawing.Bitmap bitmap2 = new System.Drawing.Bitmap(System.Drawing.Image.FromFile(PrnP.EndLogoUrl));
 						byte[] array7 = null;
 						byte[] array8 = null;
 						array7 = PrinterCmdUtilsHelper.bmpToByte(bitmap2);

@@ -235,10 +235,13 @@ namespace ComBusinessLayer.BaseBusiness
                     // ticket lines are buffered and sent later.
                     if (System.IO.File.Exists(prnParam.HeadLogoUrl) && !string.IsNullOrWhiteSpace(prnParam.HeadLogoUrl))
                     {
-                        Bitmap headLogoUrl = new Bitmap(Image.FromFile(prnParam.HeadLogoUrl));
+                        Image headImage = Image.FromFile(prnParam.HeadLogoUrl);
+                        Bitmap headLogoUrl = new Bitmap(headImage);
+                        headImage.Dispose();
                         byte[] btLogo = null;
                         byte[] nwLogo = null;
                         btLogo = PrinterCmdUtilsHelper.bmpToByte(headLogoUrl);
+                        headLogoUrl.Dispose();
                         nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
                         curPrnSerialPort.Write(btLogo, 0, btLogo.Length);
                         curPrnSerialPort.Write(nwLogo, 0, nwLogo.Length);
@@ -253,18 +256,6 @@ namespace ComBusinessLayer.BaseBusiness
                         byteList.Add(System.Text.Encoding.Default.GetBytes(lineStr + "\r\n"));
                     }
 
-                    try
-                    {
-                        // FeedingEndLines "2" yields nextLine(5). A null or non-numeric value
-                        // throws inside int.Parse, and the empty catch then adds no feed command
-                        // at all.
-                        int feedLines = 3;
-                        feedLines = int.Parse(prnParam.FeedingEndLines);
-                        byteList.Add(PrinterCmdUtilsHelper.nextLine(feedLines + 3));
-                    }
-                    catch
-                    { }
-                    byteList.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
                     sendData = PrinterCmdUtilsHelper.byteMerger(byteList);
                     // The merged buffer is decoded, split on '\n', and each piece is re-encoded
                     // and written with a single byte 10 after it, except after the last piece. For
@@ -285,18 +276,34 @@ namespace ComBusinessLayer.BaseBusiness
                         }
                     }
 
-                    // The footer logo is written after the feed and cut commands have already gone
-                    // out.
+                    // The footer logo is written after the text and before the feed and cut.
                     if (System.IO.File.Exists(prnParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(prnParam.EndLogoUrl))
                     {
-                        Bitmap endLogoUrl = new Bitmap(Image.FromFile(prnParam.EndLogoUrl));
+                        Image endImage = Image.FromFile(prnParam.EndLogoUrl);
+                        Bitmap endLogoUrl = new Bitmap(endImage);
+                        endImage.Dispose();
                         byte[] btLogo = null;
                         byte[] nwLogo = null;
                         btLogo = PrinterCmdUtilsHelper.bmpToByte(endLogoUrl);
+                        endLogoUrl.Dispose();
                         nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
                         curPrnSerialPort.Write(btLogo, 0, btLogo.Length);
                         curPrnSerialPort.Write(nwLogo, 0, nwLogo.Length);
                     }
+                    byteList.Clear();
+                    try
+                    {
+                        // FeedingEndLines "2" yields nextLine(5). A null or non-numeric value
+                        // keeps the default 3, which yields nextLine(6).
+                        int feedLines = 3;
+                        if (!int.TryParse(prnParam.FeedingEndLines, out feedLines)) { feedLines = 3; }
+                        byteList.Add(PrinterCmdUtilsHelper.nextLine(feedLines + 3));
+                    }
+                    catch
+                    { }
+                    byteList.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
+                    sendData = PrinterCmdUtilsHelper.byteMerger(byteList);
+                    curPrnSerialPort.Write(sendData, 0, sendData.Length);
                 }
                 catch (Exception e)
                 {
@@ -483,10 +490,13 @@ namespace ComBusinessLayer.BaseBusiness
                 // prnParam argument. The header is scaled to 600x600.
                 if (System.IO.File.Exists(CommBusiness.sysPrnParam.HeadLogoUrl) && !string.IsNullOrWhiteSpace(CommBusiness.sysPrnParam.HeadLogoUrl))
                 {
-                    Bitmap headLogoUrl = new Bitmap(Image.FromFile(CommBusiness.sysPrnParam.HeadLogoUrl), 600, 600);
+                    Image headImage = Image.FromFile(CommBusiness.sysPrnParam.HeadLogoUrl);
+                    Bitmap headLogoUrl = new Bitmap(headImage, 600, 600);
+                    headImage.Dispose();
                     byte[] btLogo = null;
                     byte[] nwLogo = null;
                     btLogo = PrinterCmdUtilsHelper.bmpToByte(headLogoUrl);
+                    headLogoUrl.Dispose();
                     nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
                     byteList.Add(btLogo);
                     byteList.Add(nwLogo);
@@ -499,10 +509,13 @@ namespace ComBusinessLayer.BaseBusiness
                     // throws and fails the whole ticket.
                     if (!string.IsNullOrWhiteSpace(model.sPrnLogoPath) && model.sPrnLogoPath.Length > 5)
                     {
-                        Bitmap headLogoUrl = new Bitmap(Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + @"\" + model.sPrnLogoPath), model.imagewidth, model.imageheigth);
+                        Image lineImage = Image.FromFile(AppDomain.CurrentDomain.BaseDirectory + @"\" + model.sPrnLogoPath);
+                        Bitmap headLogoUrl = new Bitmap(lineImage, model.imagewidth, model.imageheigth);
+                        lineImage.Dispose();
                         byte[] btLogo = null;
                         byte[] nwLogo = null;
                         btLogo = PrinterCmdUtilsHelper.bmpToByte(headLogoUrl);
+                        headLogoUrl.Dispose();
                         nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
                         byteList.Add(btLogo);
                         byteList.Add(nwLogo);
@@ -547,7 +560,9 @@ namespace ComBusinessLayer.BaseBusiness
                 // and two.
                 if (System.IO.File.Exists(prnLogUrl) && !string.IsNullOrWhiteSpace(prnLogUrl))
                 {
-                    Bitmap headLogoUrl = new Bitmap(Image.FromFile(prnLogUrl));
+                    Image qrImage = Image.FromFile(prnLogUrl);
+                    Bitmap headLogoUrl = new Bitmap(qrImage);
+                    qrImage.Dispose();
                     byte[] btLogo = null;
                     byte[] enLogo = null;
                     if (prnParam.PrnPageType.Contains("自达58"))
@@ -562,6 +577,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                         enLogo = System.Text.Encoding.Default.GetBytes("\r\n\r\n");
                     }
+                    headLogoUrl.Dispose();
                     byteList.Add(btLogo);
                     byteList.Add(enLogo);
                 }
@@ -573,10 +589,13 @@ namespace ComBusinessLayer.BaseBusiness
                 if (System.IO.File.Exists(CommBusiness.sysPrnParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(CommBusiness.sysPrnParam.EndLogoUrl))
                 {
                     // The footer logo is scaled to 300x300.
-                    Bitmap endLogoUrl = new Bitmap(Image.FromFile(CommBusiness.sysPrnParam.EndLogoUrl), 300, 300);
+                    Image endImage = Image.FromFile(CommBusiness.sysPrnParam.EndLogoUrl);
+                    Bitmap endLogoUrl = new Bitmap(endImage, 300, 300);
+                    endImage.Dispose();
                     byte[] btLogo = null;
                     byte[] nwLogo = null;
                     btLogo = PrinterCmdUtilsHelper.bmpToByte(endLogoUrl);
+                    endLogoUrl.Dispose();
                     nwLogo = System.Text.Encoding.Default.GetBytes("\r\n");
                     byteList.Add(btLogo);
                     byteList.Add(nwLogo);
@@ -584,9 +603,9 @@ namespace ComBusinessLayer.BaseBusiness
                 try
                 {
                     // Same parsing rule as the serial path: "0" gives nextLine(3), and a bad value
-                    // adds no feed.
+                    // keeps the default 3.
                     int feedLines = 3;
-                    feedLines = int.Parse(prnParam.FeedingEndLines);
+                    if (!int.TryParse(prnParam.FeedingEndLines, out feedLines)) { feedLines = 3; }
                     byteList.Add(PrinterCmdUtilsHelper.nextLine(feedLines + 3));
                 }
                 catch

@@ -100,10 +100,10 @@ namespace ComBusinessLayer.BaseBusiness
             string printData = "";
             string prnLineStr = "";
             string dataServerIPAddress = printerParam.PrnIPAddress;
-            IPAddress ip = IPAddress.Parse(dataServerIPAddress);
             Socket sock = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
             try
             {
+                IPAddress ip = IPAddress.Parse(dataServerIPAddress);
                 List<byte[]> datas = new List<byte[]>();
                 byte[] dataTypes = null;
                 foreach (var item in prnTicketTemplates)
@@ -176,10 +176,13 @@ namespace ComBusinessLayer.BaseBusiness
 
                 if (File.Exists(CommBusiness.sysPrnParam.HeadLogoUrl) && !string.IsNullOrWhiteSpace(CommBusiness.sysPrnParam.HeadLogoUrl))
                 {
-                    Bitmap bitmap1 = new Bitmap(Image.FromFile(CommBusiness.sysPrnParam.HeadLogoUrl), 600, 600);
+                    Image headImage = Image.FromFile(CommBusiness.sysPrnParam.HeadLogoUrl);
+                    Bitmap bitmap1 = new Bitmap(headImage, 600, 600);
+                    headImage.Dispose();
                     byte[] logoBytes1 = null;
                     byte[] logoBytes2 = null;
                     logoBytes1 = PrinterCmdUtilsHelper.bmpToByte(bitmap1);
+                    bitmap1.Dispose();
                     logoBytes2 = Encoding.Default.GetBytes("\n");
                     datas.Add(logoBytes1);
                     datas.Add(logoBytes2);
@@ -214,7 +217,9 @@ namespace ComBusinessLayer.BaseBusiness
 
                 if (File.Exists(qrcodeImgBase64) && !string.IsNullOrWhiteSpace(qrcodeImgBase64))
                 {
-                    Bitmap bitmap9 = new Bitmap(Image.FromFile(qrcodeImgBase64));
+                    Image qrImage = Image.FromFile(qrcodeImgBase64);
+                    Bitmap bitmap9 = new Bitmap(qrImage);
+                    qrImage.Dispose();
                     byte[] logoBytes = null;
                     byte[] logoBytes9 = null;
                     if (printerParam.PrnPageType.Contains("#58XHY"))
@@ -227,6 +232,7 @@ namespace ComBusinessLayer.BaseBusiness
                         logoBytes = PrinterCmdUtilsHelper.qrCodeBmpToByte(bitmap9);
                         logoBytes9 = Encoding.Default.GetBytes("\n");
                     }
+                    bitmap9.Dispose();
                     //图片转字节集
                     datas.Add(logoBytes);
                     datas.Add(logoBytes9);
@@ -241,10 +247,13 @@ namespace ComBusinessLayer.BaseBusiness
 
                 if (File.Exists(CommBusiness.sysPrnParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(CommBusiness.sysPrnParam.EndLogoUrl))
                 {
-                    Bitmap bitmap9 = new Bitmap(Image.FromFile(CommBusiness.sysPrnParam.EndLogoUrl), 300, 300);
+                    Image endImage = Image.FromFile(CommBusiness.sysPrnParam.EndLogoUrl);
+                    Bitmap bitmap9 = new Bitmap(endImage, 300, 300);
+                    endImage.Dispose();
                     byte[] logoBytes1 = null;
                     byte[] logoBytes2 = null;
                     logoBytes1 = PrinterCmdUtilsHelper.bmpToByte(bitmap9);
+                    bitmap9.Dispose();
                     logoBytes2 = Encoding.Default.GetBytes("\n");
                     datas.Add(logoBytes1);
                     datas.Add(logoBytes2);
@@ -254,7 +263,11 @@ namespace ComBusinessLayer.BaseBusiness
                 try
                 {
                     int iEndRows = 3;
-                    iEndRows = int.Parse(printerParam.FeedingEndLines);
+                    int parsedRows;
+                    if (int.TryParse(printerParam.FeedingEndLines, out parsedRows))
+                    {
+                        iEndRows = parsedRows;
+                    }
                     datas.Add(PrinterCmdUtilsHelper.nextLine(iEndRows + 3));
                 }
                 catch { }
@@ -375,10 +388,13 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 if (File.Exists(printerParam.HeadLogoUrl) && !string.IsNullOrWhiteSpace(printerParam.HeadLogoUrl))
                 {
-                    Bitmap bitmap1 = new Bitmap(Image.FromFile(printerParam.HeadLogoUrl));
+                    Image headImage = Image.FromFile(printerParam.HeadLogoUrl);
+                    Bitmap bitmap1 = new Bitmap(headImage);
+                    headImage.Dispose();
                     byte[] logoBytes = null;
                     byte[] logoEnd9 = null;
                     logoBytes = PrinterCmdUtilsHelper.bmpToByte(bitmap1);
+                    bitmap1.Dispose();
                     logoEnd9 = Encoding.Default.GetBytes("\n");
                     datas.Add(logoBytes);
                     datas.Add(logoEnd9);
@@ -421,10 +437,29 @@ namespace ComBusinessLayer.BaseBusiness
 
                 }
 
+                //结尾图片
+                if (File.Exists(printerParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(printerParam.EndLogoUrl))
+                {
+                    Image endImage = Image.FromFile(printerParam.EndLogoUrl);
+                    Bitmap bitmap9 = new Bitmap(endImage);
+                    endImage.Dispose();
+                    byte[] logoBytes = null;
+                    byte[] logoEnd9 = null;
+                    logoBytes = PrinterCmdUtilsHelper.bmpToByte(bitmap9);
+                    bitmap9.Dispose();
+                    logoEnd9 = Encoding.Default.GetBytes("\n");
+                    datas.Add(logoBytes);
+                    datas.Add(logoEnd9);
+                }
+
                 try
                 {
                     int iEndRows = 3;
-                    iEndRows = int.Parse(printerParam.FeedingEndLines);
+                    int parsedRows;
+                    if (int.TryParse(printerParam.FeedingEndLines, out parsedRows))
+                    {
+                        iEndRows = parsedRows;
+                    }
                     datas.Add(PrinterCmdUtilsHelper.nextLine(iEndRows + 3));
                 }
                 catch { }
@@ -449,21 +484,13 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                 }
 
-                //结尾图片
-                if (File.Exists(printerParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(printerParam.EndLogoUrl))
-                {
-                    Bitmap bitmap9 = new Bitmap(Image.FromFile(printerParam.EndLogoUrl));
-                    byte[] logoBytes = null;
-                    byte[] logoEnd9 = null;
-                    logoBytes = PrinterCmdUtilsHelper.bmpToByte(bitmap9);
-                    logoEnd9 = Encoding.Default.GetBytes("\n");
-                    datas.Add(logoBytes);
-                    datas.Add(logoEnd9);
-                }
-
                 dataTypes = PrinterCmdUtilsHelper.byteMerger(datas);
 
-                WriteByte(dataTypes);
+                if (!WriteByte(dataTypes))
+                {
+                    Log4NetService.NotesToFile("打印机串口打印异常");
+                    return EnumPrinterStatus.PrnError;
+                }
             }
             catch (Exception ex)
             {
@@ -715,10 +742,13 @@ namespace ComBusinessLayer.BaseBusiness
             }
             var panel = new System.Windows.Forms.Panel();
             var graphics = System.Drawing.Graphics.FromHwnd(panel.Handle);
-            var size = graphics.MeasureString(sTemp, new System.Drawing.Font("Microsoft YaHei", actFontNo));
+            var font = new System.Drawing.Font("Microsoft YaHei", actFontNo);
+            var size = graphics.MeasureString(sTemp, font);
             double result = size.Height;
 
+            font.Dispose();
             graphics.Dispose();
+            panel.Dispose();
             return result;
         }
 

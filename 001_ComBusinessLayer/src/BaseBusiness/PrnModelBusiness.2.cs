@@ -3,7 +3,7 @@
  * a shared SerialPort, a raw port handle held in YJuUhMQv8Dc, a TCP socket on port 9100, or
  * RawPrinterHelper with a printer name. Each print method works in the same order: optional head
  * logo bitmap, then for every line a font-size command chosen by the page type followed by the
- * text in Encoding.Default plus a newline, then paper feed, cut and an optional end logo or beep.
+ * text in Encoding.Default plus a newline, then an optional end logo, feed, cut and an optional beep.
  * The parts are merged with byteMerger before sending. Failures are logged and returned as
  * PrnError rather than thrown, and the cash drawer is driven on its own background thread.
  */
@@ -56,10 +56,13 @@ namespace ComBusinessLayer.BaseBusiness
 					// being merged into the command list.
 					if (File.Exists(prnPara.HeadLogoUrl) && !string.IsNullOrWhiteSpace(prnPara.HeadLogoUrl))
 					{
-						Bitmap printImage = new Bitmap(Image.FromFile(prnPara.HeadLogoUrl));
+						Image headImage = Image.FromFile(prnPara.HeadLogoUrl);
+						Bitmap printImage = new Bitmap(headImage);
+						headImage.Dispose();
 						byte[] buffer = null;
 						byte[] array2 = null;
 						buffer = PrinterCmdUtilsHelper.bmpToByte(printImage);
+						printImage.Dispose();
 						array2 = Encoding.Default.GetBytes("\n");
 						this.V1pUhZ9ues6.Write(buffer, 0, buffer.Length);
 						this.V1pUhZ9ues6.Write(array2, 0, array2.Length);
@@ -71,19 +74,6 @@ namespace ComBusinessLayer.BaseBusiness
 						list.Add(PrinterCmdUtilsHelper.fontSetTimes(PrnLine.iHeigtTimes.Value));
 						list.Add(Encoding.Default.GetBytes(text + "\n"));
 					}
-					try
-					{
-						// The starting 3 is always overwritten; if FeedingEndLines is not an
-						// integer, int.Parse throws and no feed command is added. For example, "2"
-						// gives nextLine(5).
-						int num = 3;
-						num = int.Parse(prnPara.FeedingEndLines);
-						list.Add(PrinterCmdUtilsHelper.nextLine(num + 3));
-					}
-					catch
-					{
-					}
-					list.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
 					array = PrinterCmdUtilsHelper.byteMerger(list);
 					// The merged bytes are decoded to text, split on '\n' and each piece is
 					// re-encoded and written. A 0x0A is written after every piece but the last, so
@@ -103,18 +93,35 @@ namespace ComBusinessLayer.BaseBusiness
 							this.V1pUhZ9ues6.Write(array6, 0, 1);
 						}
 					}
-					// The end logo follows the cut command, so it is written after the partial
-					// cut.
+					// The end logo is written after the text and before the feed and the cut.
 					if (File.Exists(prnPara.EndLogoUrl) && !string.IsNullOrWhiteSpace(prnPara.EndLogoUrl))
 					{
-						Bitmap printImage2 = new Bitmap(Image.FromFile(prnPara.EndLogoUrl));
+						Image endImage = Image.FromFile(prnPara.EndLogoUrl);
+						Bitmap printImage2 = new Bitmap(endImage);
+						endImage.Dispose();
 						byte[] buffer2 = null;
 						byte[] array7 = null;
 						buffer2 = PrinterCmdUtilsHelper.bmpToByte(printImage2);
+						printImage2.Dispose();
 						array7 = Encoding.Default.GetBytes("\n");
 						this.V1pUhZ9ues6.Write(buffer2, 0, buffer2.Length);
 						this.V1pUhZ9ues6.Write(array7, 0, array7.Length);
 					}
+					list.Clear();
+					try
+					{
+						// A FeedingEndLines that is not an integer keeps the default 3. For
+						// example, "2" gives nextLine(5).
+						int num = 3;
+						if (!int.TryParse(prnPara.FeedingEndLines, out num)) { num = 3; }
+						list.Add(PrinterCmdUtilsHelper.nextLine(num + 3));
+					}
+					catch
+					{
+					}
+					list.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
+					array = PrinterCmdUtilsHelper.byteMerger(list);
+					this.V1pUhZ9ues6.Write(array, 0, array.Length);
 				}
 				catch (Exception ex)
 				{
@@ -246,10 +253,13 @@ namespace ComBusinessLayer.BaseBusiness
 				// scaled to 600 by 600 and the end logo to 300 by 300.
 				if (File.Exists(CommBusiness.sysPrnParam.HeadLogoUrl) && !string.IsNullOrWhiteSpace(CommBusiness.sysPrnParam.HeadLogoUrl))
 				{
-					Bitmap printImage = new Bitmap(Image.FromFile(CommBusiness.sysPrnParam.HeadLogoUrl), 600, 600);
+					Image headImage = Image.FromFile(CommBusiness.sysPrnParam.HeadLogoUrl);
+					Bitmap printImage = new Bitmap(headImage, 600, 600);
+					headImage.Dispose();
 					byte[] value2 = null;
 					byte[] value3 = null;
 					value2 = PrinterCmdUtilsHelper.bmpToByte(printImage);
+					printImage.Dispose();
 					value3 = Encoding.Default.GetBytes("\n");
 					list.Add(value2);
 					list.Add(value3);
@@ -262,10 +272,13 @@ namespace ComBusinessLayer.BaseBusiness
 					// backslashes.
 					if (!string.IsNullOrWhiteSpace(PrnLine.sPrnLogoPath) && PrnLine.sPrnLogoPath.Length > 5)
 					{
-						Bitmap printImage2 = new Bitmap(Image.FromFile((AppDomain.CurrentDomain.BaseDirectory + PrnLine.sPrnLogoPath).Replace("//", "\\\\")), PrnLine.imagewidth, PrnLine.imageheigth);
+						Image lineImage = Image.FromFile((AppDomain.CurrentDomain.BaseDirectory + PrnLine.sPrnLogoPath).Replace("//", "\\\\"));
+						Bitmap printImage2 = new Bitmap(lineImage, PrnLine.imagewidth, PrnLine.imageheigth);
+						lineImage.Dispose();
 						byte[] array2 = null;
 						byte[] value = null;
 						array2 = PrinterCmdUtilsHelper.bmpToByte(printImage2);
+						printImage2.Dispose();
 						value = Encoding.Default.GetBytes("\n");
 						list.Add(array2);
 						list.Add(value);
@@ -301,7 +314,9 @@ namespace ComBusinessLayer.BaseBusiness
 				}
 				if (File.Exists(sFilePath) && !string.IsNullOrWhiteSpace(sFilePath))
 				{
-					Bitmap printImage3 = new Bitmap(Image.FromFile(sFilePath));
+					Image qrImage = Image.FromFile(sFilePath);
+					Bitmap printImage3 = new Bitmap(qrImage);
+					qrImage.Dispose();
 					byte[] array3 = null;
 					byte[] value4 = null;
 					// A QR image file is converted with the 58mm variant for 58mm pages; the empty
@@ -316,6 +331,7 @@ namespace ComBusinessLayer.BaseBusiness
 						array3 = PrinterCmdUtilsHelper.qrCodeBmpToByte(printImage3);
 						value4 = Encoding.Default.GetBytes("");
 					}
+					printImage3.Dispose();
 					list.Add(array3);
 					list.Add(value4);
 				}
@@ -328,10 +344,13 @@ namespace ComBusinessLayer.BaseBusiness
 				}
 				if (File.Exists(CommBusiness.sysPrnParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(CommBusiness.sysPrnParam.EndLogoUrl))
 				{
-					Bitmap printImage4 = new Bitmap(Image.FromFile(CommBusiness.sysPrnParam.EndLogoUrl), 300, 300);
+					Image endImage = Image.FromFile(CommBusiness.sysPrnParam.EndLogoUrl);
+					Bitmap printImage4 = new Bitmap(endImage, 300, 300);
+					endImage.Dispose();
 					byte[] value5 = null;
 					byte[] value6 = null;
 					value5 = PrinterCmdUtilsHelper.bmpToByte(printImage4);
+					printImage4.Dispose();
 					value6 = Encoding.Default.GetBytes("\n");
 					list.Add(value5);
 					list.Add(value6);
@@ -339,7 +358,7 @@ namespace ComBusinessLayer.BaseBusiness
 				try
 				{
 					int num = 3;
-					num = int.Parse(prnPara.FeedingEndLines);
+					if (!int.TryParse(prnPara.FeedingEndLines, out num)) { num = 3; }
 					list.Add(PrinterCmdUtilsHelper.nextLine(num + 3));
 				}
 				catch
@@ -456,10 +475,13 @@ namespace ComBusinessLayer.BaseBusiness
 			{
 				if (File.Exists(prnPara.HeadLogoUrl) && !string.IsNullOrWhiteSpace(prnPara.HeadLogoUrl))
 				{
-					Bitmap printImage = new Bitmap(Image.FromFile(prnPara.HeadLogoUrl));
+					Image headImage = Image.FromFile(prnPara.HeadLogoUrl);
+					Bitmap printImage = new Bitmap(headImage);
+					headImage.Dispose();
 					byte[] value = null;
 					byte[] value2 = null;
 					value = PrinterCmdUtilsHelper.bmpToByte(printImage);
+					printImage.Dispose();
 					value2 = Encoding.Default.GetBytes("\n");
 					list.Add(value);
 					list.Add(value2);
@@ -500,10 +522,24 @@ namespace ComBusinessLayer.BaseBusiness
 						list.Add(Encoding.Default.GetBytes("\n"));
 					}
 				}
+				// Here the end logo comes before the feed and the cut and is followed by ten newlines.
+				if (File.Exists(prnPara.EndLogoUrl) && !string.IsNullOrWhiteSpace(prnPara.EndLogoUrl))
+				{
+					Image endImage = Image.FromFile(prnPara.EndLogoUrl);
+					Bitmap printImage2 = new Bitmap(endImage);
+					endImage.Dispose();
+					byte[] value3 = null;
+					byte[] value4 = null;
+					value3 = PrinterCmdUtilsHelper.bmpToByte(printImage2);
+					printImage2.Dispose();
+					value4 = Encoding.Default.GetBytes("\n\n\n\n\n\n\n\n\n\n");
+					list.Add(value3);
+					list.Add(value4);
+				}
 				try
 				{
 					int num = 3;
-					num = int.Parse(prnPara.FeedingEndLines);
+					if (!int.TryParse(prnPara.FeedingEndLines, out num)) { num = 3; }
 					list.Add(PrinterCmdUtilsHelper.nextLine(num + 3));
 				}
 				catch
@@ -524,21 +560,12 @@ namespace ComBusinessLayer.BaseBusiness
 						list.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
 					}
 				}
-				// Here the end logo comes after the cut and is followed by ten newlines.
-				if (File.Exists(prnPara.EndLogoUrl) && !string.IsNullOrWhiteSpace(prnPara.EndLogoUrl))
-				{
-					Bitmap printImage2 = new Bitmap(Image.FromFile(prnPara.EndLogoUrl));
-					byte[] value3 = null;
-					byte[] value4 = null;
-					value3 = PrinterCmdUtilsHelper.bmpToByte(printImage2);
-					value4 = Encoding.Default.GetBytes("\n\n\n\n\n\n\n\n\n\n");
-					list.Add(value3);
-					list.Add(value4);
-				}
 				array = PrinterCmdUtilsHelper.byteMerger(list);
-				// The return value of WritePort is not checked, so a failed write still yields
-				// Normal.
-				WritePort(array);
+				if (!WritePort(array))
+				{
+					SeviceLayer.Log4NetService.NotesToFile("打印异常");
+					return EnumPrinterStatus.PrnError;
+				}
 			}
 			catch (Exception ex)
 			{

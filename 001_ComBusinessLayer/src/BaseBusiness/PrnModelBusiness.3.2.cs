@@ -2,7 +2,7 @@
  * Turns receipt lines and printer settings into one printer byte stream and sends it, opens the
  * cash drawer on a background thread, and reads and writes receipt template rows and print models
  * in the local database. Printing goes through one path: an optional header logo, then a font-size
- * command and text for each line, then paper feed, an optional cut and an optional footer logo,
+ * command and text for each line, then an optional footer logo, paper feed and an optional cut,
  * all merged by byteMerger and sent by sendCmdToPrintPro. Drawer and template methods read shared
  * settings from CommBusiness, such as the printer name, drawer port and command, and the store
  * sid. The other members measure text and millimetres for the layout designer, or return fixed
@@ -57,8 +57,11 @@ namespace ComBusinessLayer.BaseBusiness
                 // starts below it.
                 if (File.Exists(sPrnParam.HeadLogoUrl) && !string.IsNullOrWhiteSpace(sPrnParam.HeadLogoUrl))
                 {
-                    Bitmap bitmap = new Bitmap(Image.FromFile(sPrnParam.HeadLogoUrl));
+                    Image headImage = Image.FromFile(sPrnParam.HeadLogoUrl);
+                    Bitmap bitmap = new Bitmap(headImage);
+                    headImage.Dispose();
                     byte[] item = PrinterCmdUtilsHelper.bmpToByte(bitmap);
+                    bitmap.Dispose();
                     byte[] item2 = System.Text.Encoding.Default.GetBytes("\n");
                     list.Add(item);
                     list.Add(item2);
@@ -105,13 +108,24 @@ namespace ComBusinessLayer.BaseBusiness
                         list.Add(System.Text.Encoding.Default.GetBytes("　"));
                     }
                 }
+                // The footer logo bytes come before the feed and the cut in the stream.
+                if (File.Exists(sPrnParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(sPrnParam.EndLogoUrl))
+                {
+                    Image endImage = Image.FromFile(sPrnParam.EndLogoUrl);
+                    Bitmap bitmap2 = new Bitmap(endImage);
+                    endImage.Dispose();
+                    byte[] item = PrinterCmdUtilsHelper.bmpToByte(bitmap2);
+                    bitmap2.Dispose();
+                    byte[] item2 = System.Text.Encoding.Default.GetBytes("\n");
+                    list.Add(item);
+                    list.Add(item2);
+                }
                 try
                 {
-                    // If FeedingEndLines does not parse, the exception is swallowed and no feed
-                    // command is added at all; the initial 3 is never used. For example, "2"
+                    // If FeedingEndLines does not parse, the default 3 is kept. For example, "2"
                     // becomes nextLine(5).
                     int num = 3;
-                    num = int.Parse(sPrnParam.FeedingEndLines);
+                    if (!int.TryParse(sPrnParam.FeedingEndLines, out num)) { num = 3; }
                     list.Add(PrinterCmdUtilsHelper.nextLine(num + 3));
                 }
                 catch
@@ -134,15 +148,6 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         list.Add(PrinterCmdUtilsHelper.feedPaperCutPartial());
                     }
-                }
-                // The footer logo bytes come after the cut command in the stream.
-                if (File.Exists(sPrnParam.EndLogoUrl) && !string.IsNullOrWhiteSpace(sPrnParam.EndLogoUrl))
-                {
-                    Bitmap bitmap2 = new Bitmap(Image.FromFile(sPrnParam.EndLogoUrl));
-                    byte[] item = PrinterCmdUtilsHelper.bmpToByte(bitmap2);
-                    byte[] item2 = System.Text.Encoding.Default.GetBytes("\n");
-                    list.Add(item);
-                    list.Add(item2);
                 }
                 array = PrinterCmdUtilsHelper.byteMerger(list);
                 sendCmdToPrintPro(array);
@@ -369,9 +374,12 @@ namespace ComBusinessLayer.BaseBusiness
             }
             System.Windows.Forms.Panel panel = new System.Windows.Forms.Panel();
             System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(panel.Handle);
-            SizeF sizeF = graphics.MeasureString(text, new System.Drawing.Font("宋体", actFontNo));
+            System.Drawing.Font font = new System.Drawing.Font("宋体", actFontNo);
+            SizeF sizeF = graphics.MeasureString(text, font);
             double height = sizeF.Height;
+            font.Dispose();
             graphics.Dispose();
+            panel.Dispose();
             return height;
         }
         /// <summary>

@@ -107,11 +107,14 @@ namespace ComBusinessLayer.BaseBusiness
             Graphics g = Graphics.FromHwnd(_panelForReference.Handle);
 
             // 测量字符串.x,y就是我们想要的数据  
-            SizeF calc_rect = g.MeasureString(strTestString, new Font("宋体", actFontNo));
+            Font font = new Font("宋体", actFontNo);
+            SizeF calc_rect = g.MeasureString(strTestString, font);
             // 获取高度
             double actItemLinesPix = calc_rect.Height;
             // 释放  
+            font.Dispose();
             g.Dispose();
+            _panelForReference.Dispose();
             return actItemLinesPix;
         }
 

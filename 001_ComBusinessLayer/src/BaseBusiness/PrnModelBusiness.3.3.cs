@@ -96,6 +96,7 @@ namespace ComBusinessLayer.BaseBusiness
             catch (Exception ex)
             {
                 Log4NetService.NotesToFile("创建模板失败，获取点菜打印设置" + ex.Message);
+                throw;
             }
         }
         /// <summary>

@@ -135,11 +135,11 @@ namespace ComBusinessLayer.BaseBusiness
                 // modelthree and modelfour, and the in-place align remapping below is exactly what
                 // the main loop later reads from tpdi.
                 modelall = printmodeldetails.ToList();
-                // For report type 14, every row in every section is remapped here first. The
-                // per-section passes below then run on their own sections as well.
+                // For report type 14, rows outside sections 1, 3 and 4 are remapped here. The
+                // per-section passes below remap sections 1, 3 and 4 once each.
                 if (iRepType == 14)
                 { //二维码
-                    foreach (var item in modelall)
+                    foreach (var item in modelall.Where(o => o.parea != 1 && o.parea != 3 && o.parea != 4))
                     {
                         int iAlignTmp = 0;
                         // Stored align codes are translated in place: 1 becomes 0, 2 stays 2, 3
@@ -2047,10 +2047,9 @@ namespace ComBusinessLayer.BaseBusiness
                                             if (tpd3.downline == 1)
                                             {
                                                 PrnTicketInfo pti1 = new PrnTicketInfo();
-                                                // Section 3 passes a space as the fill string for
-                                                // this separator, while every other section passes a
-                                                // dash.
-                                                pti1.sPrnLineStr = StringExtensions.SubStringByCharCenter("--------", iLinePrnWordWidth, " ", 1);
+                                                // Section 3 passes a dash as the fill string for
+                                                // this separator, like every other section.
+                                                pti1.sPrnLineStr = StringExtensions.SubStringByCharCenter("--------", iLinePrnWordWidth, "-", 1);
                                                 pti1.iUnderLine = 0;
                                                 pti1.iPrnFontNo = 9;
                                                 pti1.iSolid = 0;

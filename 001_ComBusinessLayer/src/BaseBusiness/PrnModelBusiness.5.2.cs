@@ -632,17 +632,17 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     if (iRepType == ((int)NetDataTransferTypeEnum.staffunionfoodmanageropermodelbyidResp))
                                     {
-                                        // For totalsum and sendsum, a value that converts to Int16
-                                        // and is 0 or less is blanked: 0 and -3 print nothing,
-                                        // while 5 stays. A value that Convert.ToInt16 rejects, for
-                                        // example 12.50 or anything above 32767, throws and is
+                                        // For totalsum and sendsum, a value whose decimal value
+                                        // is 0 or less is blanked: 0 and -3 print nothing,
+                                        // while 5 stays, and 12.50 keeps its amount. A value that
+                                        // cannot be read throws and is
                                         // replaced by 0.00. That replacement still prints, because
                                         // suppression was decided before this step.
                                         if (item1.field == "totalsum" || item1.field == "sendsum")
                                         {
                                             try
                                             {
-                                                if (Convert.ToInt16(tmpstrval) <= 0)
+                                                if (GetDecimalValue(tmpstrval) <= 0)
                                                 {
                                                     tmpstrval = "";
                                                 }
@@ -690,7 +690,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         {
                                             try
                                             {
-                                                if (Convert.ToInt16(tmpstrval) <= 0)
+                                                if (GetDecimalValue(tmpstrval) <= 0)
                                                 {
                                                     tmpstrval = "";
                                                 }

@@ -246,6 +246,8 @@ namespace ComBusinessLayer.BaseBusiness
         {
             try
             {
+                if (list == null || list.Count == 0)
+                    return;
                 string tmpgroup = "";
                 foreach (var item in list)
                 {

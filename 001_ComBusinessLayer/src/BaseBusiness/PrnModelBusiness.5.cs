@@ -165,11 +165,11 @@ namespace ComBusinessLayer.BaseBusiness
                 string qryStr = "";
                 if (!string.IsNullOrWhiteSpace(sqrystr))
                 {
-                    qryStr = "select top 500 * from t_print_log where 1=1 " + sqrystr;
+                    qryStr = "select * from t_print_log where 1=1 " + sqrystr + " limit 500";
                 }
                 else
                 {
-                    qryStr = "select top 500 * from t_print_log where createtime='2100-01-01'";
+                    qryStr = "select * from t_print_log where createtime='2100-01-01' limit 500";
                 }
 
                 List<t_print_logDto> result = DbHelper.ExecuteList<t_print_logDto>(qryStr);

@@ -58,7 +58,8 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     // Each line's printflag and labelflag are overwritten from the product found
                     // by productid; a line whose product is not found keeps the flags it arrived
-                    // with. Of these, only labelflag is read later, in the counting passes.
+                    // with. Of these, only labelflag is read later, in the counting and printing
+                    // passes.
                     foreach (t_sale_detail_tmpDto detail in detaillist)
                     {
                         t_bi_productDto dtoinfo = productBusiness.QueryProduct(detail.productid);
@@ -297,7 +298,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         Log4NetService.NotesToFile("打印标签方法开始：" + detail.productname + "桌子：" + tableflag + "areatype:"
                                             + tequery.areatype + "typeid" + tequery.typeid + "alltypeid" + tequery.alltypeid + "productid" + detail.typeid);
 
-                                        if (tequery.typeid == "0" || (tequery.alltypeid.Contains("-" + detail.productid + "-")))
+                                        if (detail.labelflag == 1 && (tequery.typeid == "0" || (tequery.alltypeid.Contains("-" + detail.productid + "-"))))
                                         {
                                             if (tequery.printtypeorder == 0)
                                             {
@@ -325,12 +326,13 @@ namespace ComBusinessLayer.BaseBusiness
                                                     for (int i = (int)detail.qty; i > 0; i--)
                                                     {
                                                         detail.slabelsortno = preorder.ToString() + "#" + count.ToString();
-                                                        // qty is set to 1 before each unit is printed, so
+                                                        // qty is set to 1 on the copy that is printed, so
                                                         // every printed label describes a single unit.
-                                                        detail.qty = 1;
+                                                        t_sale_detail_tmpDto unitdetail = detail.DeepClone();
+                                                        unitdetail.qty = 1;
                                                         preorder = preorder + 1;
 
-                                                        object[] paramlist = { salemasterLabel, detail.DeepClone() };
+                                                        object[] paramlist = { salemasterLabel, unitdetail };
                                                         this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                                     }
 
@@ -489,7 +491,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         // The line-matching test must stay the same as in the
                                         // counting pass above, or the printed sequence would not
                                         // reach the counted total.
-                                        if (tequery.typeid == "0" || (tequery.alltypeid.Contains("-" + detail.typeid + "-")))
+                                        if (detail.labelflag == 1 && (tequery.typeid == "0" || (tequery.alltypeid.Contains("-" + detail.typeid + "-"))))
                                         {
                                             if (tequery.printtypeorder == 0)
                                             {
@@ -510,11 +512,12 @@ namespace ComBusinessLayer.BaseBusiness
                                                     for (int i = (int)detail.qty; i > 0; i--)
                                                     {
                                                         detail.slabelsortno = preorder.ToString() + "#" + count.ToString();
-                                                        detail.qty = 1;
+                                                        t_sale_detail_tmpDto unitdetail = detail.DeepClone();
+                                                        unitdetail.qty = 1;
                                                         preorder = preorder + 1;
 
 
-                                                        object[] paramlist = { salemasterLabel, detail.DeepClone() };
+                                                        object[] paramlist = { salemasterLabel, unitdetail };
                                                         this.PrintAllTicketInfo(null, 14, tequery, null, paramlist, 0);
                                                     }
 
@@ -541,9 +544,9 @@ namespace ComBusinessLayer.BaseBusiness
 
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                Log4NetService.NotesToFile("打印标签异常:" + ex.ToString());
             }
         }
     }

@@ -105,7 +105,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     else if (!string.IsNullOrEmpty(salemaster.tableid) && tableinfodto != null)
                     {
-                        tableflag = tableinfodto.areaid;
+                        tableflag = string.IsNullOrEmpty(tableinfodto.areaid) ? tableflag : tableinfodto.areaid;
                     }
                 }
 

@@ -49,7 +49,7 @@ namespace ComBusinessLayer.BaseBusiness
                 var tablemodel = tf4jfG3JWRU.QueryTable(salemaster.tableid);
 
                 // transpottype is matched against each printer setting's areatype. It stays "0"
-                // only for a non-special table id whose lookup returned nothing.
+                // only for a non-special table id whose lookup gave no areaid.
                 var transpottype = "0";
 
                 // An empty or whitespace table id skips the table lookup result and takes "23".
@@ -78,7 +78,7 @@ namespace ComBusinessLayer.BaseBusiness
                         }
                     else if (!string.IsNullOrEmpty(salemaster.tableid) && tablemodel != null)
                         {
-                        transpottype = tablemodel.areaid;
+                        transpottype = string.IsNullOrEmpty(tablemodel.areaid) ? transpottype : tablemodel.areaid;
                         }
                     }
 
@@ -120,12 +120,14 @@ namespace ComBusinessLayer.BaseBusiness
 
 
 
-                // Only settings with printtypeorder 3 take part in printing. Every later list is
-                // filtered from this one.
+                // Settings with printtypeorder 3 take part in the first block's printing. Its
+                // later lists are filtered from this one.
                 var typelist = printerdallist.Where(x => x.printtypeorder == 3).ToList();
 
                 var newtypelist = new List<t_area_typeunionDto>();
-                if (typelist != null && typelist != null && typelist.Count() > 0)
+                // The block also opens when only printtypeorder 2 settings exist, so the second
+                // block below runs for them.
+                if (typelist != null && (typelist.Count() > 0 || printerdallist.Any(x => x.printtypeorder == 2)))
                     {
 
                     // Drops settings whose typeid equals the enum value converted to Int16 and
@@ -308,7 +310,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                         }
                                                     }
                                                 }
-                                            else
+                                            else if (dttmp.labelflag == 1)
                                                 {
                                                 // Other print orders number against labelallcount,
                                                 // the line total, and print one label per line.
@@ -329,9 +331,9 @@ namespace ComBusinessLayer.BaseBusiness
                         }
 
                     // This is a second block for settings with printtypeorder 2, taken from the
-                    // printtypeorder 3 list above. Unlike the first block, its item match below
+                    // full printer list. Unlike the first block, its item match below
                     // uses the detail's typeid, not its productid.
-                    var typelist3 = typelist.Where(x => x.printtypeorder == 2).ToList();
+                    var typelist3 = printerdallist.Where(x => x.printtypeorder == 2).ToList();
 
 
                     // 以下为所有单打印一张标签
@@ -505,7 +507,7 @@ namespace ComBusinessLayer.BaseBusiness
                                                         }
                                                     }
                                                 }
-                                            else
+                                            else if (dttmp.labelflag == 1)
                                                 {
                                                 // One label per line, numbered against this block's
                                                 // line total.

@@ -80,6 +80,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 new SQLiteParameter("@areaid",dto.areaid),
                                 new SQLiteParameter("@masteronlyid",dto.masteronlyid)
                             };
+                            command.Parameters.Clear();
                             command.Parameters.AddRange(parameters);
                             command.ExecuteNonQuery();
                         }
@@ -166,7 +167,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     if (comKU.IsOpen)
                     {
-                        string[] mcode = CommBusiness.sysCashBoxScreenParam.OpenCashierBoxCmd.Split(',');
+                        string[] mcode = strMsg.Split(',');
                         if (mcode.Length > 1)
                         {
                             string msg = string.Empty;
@@ -210,7 +211,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     CloseHandle(hPrinter);
                 }
-                else if (PrintMode == "No Set")
+                else if (PrintMode == "No Set" && CommBusiness.sysElecParam.ElecName != "智能pos主板钱箱")
                 {
                     if (!System.IO.File.Exists(AppDomain.CurrentDomain.BaseDirectory + "123.txt"))
                     {

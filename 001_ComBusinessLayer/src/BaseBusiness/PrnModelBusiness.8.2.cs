@@ -222,6 +222,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     new SQLiteParameter("@unit", item.unit),
                                     new SQLiteParameter("@prnretflag", item.prnretflag), new SQLiteParameter("@mealtype", item.mealtype), new SQLiteParameter("@billtype", item.billtype)
                                 };
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.AddRange(parameters);
                                 cmd.ExecuteNonQuery();
                             }

@@ -195,6 +195,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     new SQLiteParameter("@imageheigth",detail.imageheigth),
                                     new SQLiteParameter("@repvaluetype",detail.repvaluetype)
                                 };
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.AddRange(parametersdetetail);
                                 cmd.ExecuteNonQuery();
                             }
@@ -332,6 +333,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 new SQLiteParameter("@prnbatchnums",logdto.prnbatchnums),
                                 new SQLiteParameter("@lssubqty",logdto.lssubqty)
                                 };
+                                cmd.Parameters.Clear();
                                 cmd.Parameters.AddRange(parameters);
                                 cmd.ExecuteNonQuery();
                             }

@@ -70,14 +70,17 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         if (detail.cooktext.Contains("#"))
                         {
-                            // The returned string is not used, so this call and the next two
-                            // append nothing to builder.
+                            // The product name and the cook note are written first, then
+                            // the line ends.
                             if (LisLeftMoren != "1")
                             {
-                                PrnString(detail.productname, ProductShortLen);
+                                builder.Append(PrnString(detail.productname, ProductShortLen));
                             }
-                            PrnString(detail.productname, ProductLen);
-                            PrnString(detail.cooktext, ProductLen);
+                            else
+                            {
+                                builder.Append(PrnString(detail.productname, ProductLen));
+                            }
+                            builder.AppendLine(PrnString(detail.cooktext, ProductLen));
                             // Quantity uses "#0.#", so 3 prints as "3" and 1.5 prints as "1.5".
                             // The spec text then follows on the same line.
                             builder.Append("  " + detail.qty.ToString("#0.#"));
@@ -155,10 +158,13 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             if (LisLeftMoren != "1")
                             {
-                                PrnString(detail.productname, ProductShortLen);
+                                builder2.Append(PrnString(detail.productname, ProductShortLen));
                             }
-                            PrnString(detail.productname, ProductLen);
-                            PrnString(detail.cooktext, ProductLen);
+                            else
+                            {
+                                builder2.Append(PrnString(detail.productname, ProductLen));
+                            }
+                            builder2.AppendLine(PrnString(detail.cooktext, ProductLen));
                             // Same quantity and spec line as the receipt, but appended to
                             // builder2.
                             builder2.Append("  " + detail.qty.ToString("#0.#"));

@@ -13,6 +13,7 @@ namespace ComBusinessLayer.BaseBusiness
     using System.Drawing.Printing;
     using System.IO.Ports;
     using System.Runtime.InteropServices;
+    using System.Text;
 
     public partial class PrnModelBusiness : IPrnModelBusiness
     {
@@ -127,9 +128,17 @@ namespace ComBusinessLayer.BaseBusiness
                 string printContent = string.Empty;
                 if (strMsg != "No Content")
                 {
-                    foreach (string str in mCode)
+                    try
                     {
-                        printContent += ((char)int.Parse(str)).ToString();
+                        foreach (string str in mCode)
+                        {
+                            printContent += ((char)int.Parse(str)).ToString();
+                        }
+                    }
+                    catch (FormatException ex)
+                    {
+                        printContent = string.Empty;
+                        Log4NetService.NotesToFile("打印失败" + ex.Message);
                     }
                 }
                 if (PrintMode == "TCP/IP")
@@ -144,8 +153,9 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             System.Diagnostics.Process.Start(mCode[0]);
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            Log4NetService.NotesToFile("打印错误:" + ex.Message);
                         }
                     }
                     else
@@ -167,31 +177,39 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     if (comKU.IsOpen)
                     {
-                        string[] mcode = strMsg.Split(',');
-                        if (mcode.Length > 1)
+                        try
                         {
-                            string msg = string.Empty;
-                            foreach (string str in mcode)
+                            string[] mcode = strMsg.Split(',');
+                            if (mcode.Length > 1)
                             {
-                                msg += ((char)int.Parse(str)).ToString();
+                                string msg = string.Empty;
+                                foreach (string str in mcode)
+                                {
+                                    msg += ((char)int.Parse(str)).ToString();
+                                }
+                                // Latin-1 sends each code up to 255 as one byte.
+                                comKU.Encoding = Encoding.GetEncoding(28591);
+                                comKU.Write(msg);
+                                Log4NetService.NotesToFile("钱箱端口指令:" + msg);
                             }
-                            comKU.Write(msg);
-                            Log4NetService.NotesToFile("钱箱端口指令:" + msg);
+                            else if (mcode.Length == 1)
+                            {
+                                try
+                                {
+                                    System.Diagnostics.Process.Start(mcode[0]);
+                                }
+                                catch (Exception ex)
+                                {
+                                    Log4NetService.NotesToFile("打印错误:" + ex.Message);
+                                }
+                            }
                         }
-                        else if (mcode.Length == 1)
+                        finally
                         {
-                            try
+                            if (comKU != null)
                             {
-                                System.Diagnostics.Process.Start(mcode[0]);
+                                comKU.Close();
                             }
-                            catch (Exception ex)
-                            {
-                                Log4NetService.NotesToFile("打印错误:" + ex.Message);
-                            }
-                        }
-                        if (comKU != null)
-                        {
-                            comKU.Close();
                         }
                     }
                 }

@@ -12,6 +12,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
+using System.Text;
 
 namespace ComBusinessLayer.BaseBusiness
 {
@@ -31,14 +32,22 @@ namespace ComBusinessLayer.BaseBusiness
                     string[] cmdParts = OwoA8wLM7ti.Split(new char[] { ',' });
                     string cmd = string.Empty;
                     // When OwoA8wLM7ti equals this configured value, cmd stays empty; a
-                    // non-numeric part makes int.Parse throw into the outer catch.
+                    // non-numeric part is logged and leaves cmd empty.
                     if (OwoA8wLM7ti != sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(-1948111527 ^ -1948147305))
                     {
+                        try
+                        {
                         foreach (string part in cmdParts)
                         {
                             // Each number becomes one char, so "27,112" yields a two-character
                             // string with codes 27 and 112.
                             cmd += ((char)int.Parse(part)).ToString();
+                        }
+                        }
+                        catch (FormatException ex)
+                        {
+                            cmd = string.Empty;
+                            SeviceLayer.Log4NetService.NotesToFile(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(871537072 ^ 871437440) + ex.Message);
                         }
                     }
 
@@ -54,11 +63,12 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             try
                             {
-                                // A failed launch on this route is swallowed without logging.
+                                // A failed launch on this route is logged.
                                 Process.Start(cmdParts[0]);
                             }
-                            catch
+                            catch (Exception ex)
                             {
+                                SeviceLayer.Log4NetService.NotesToFile(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(1692260050 ^ 1692319208) + ex.Message);
                             }
                         }
                         else
@@ -85,6 +95,8 @@ namespace ComBusinessLayer.BaseBusiness
                         }
                         if (muDA8lnr7Tm.V1pUhZ9ues6.IsOpen)
                         {
+                            try
+                            {
                             // This route reads its own code list from OpenCashierBoxCmd, not
                             // OwoA8wLM7ti.
                             string[] boxCmdParts = CommBusiness.sysCashBoxScreenParam.OpenCashierBoxCmd.Split(new char[] { ',' });
@@ -95,8 +107,9 @@ namespace ComBusinessLayer.BaseBusiness
                                 {
                                     boxCmd += ((char)int.Parse(part)).ToString();
                                 }
-                                // Write(string) encodes with the port's Encoding, which is ASCII
-                                // unless changed, so codes above 127 are sent as '?'.
+                                // Write(string) encodes with the port's Encoding, set to Latin-1
+                                // so each code up to 255 is sent as one byte.
+                                muDA8lnr7Tm.V1pUhZ9ues6.Encoding = Encoding.GetEncoding(28591);
                                 muDA8lnr7Tm.V1pUhZ9ues6.Write(boxCmd);
                                 SeviceLayer.Log4NetService.NotesToFile(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(-932806319 ^ -932844935) + boxCmd);
                             }
@@ -111,11 +124,15 @@ namespace ComBusinessLayer.BaseBusiness
                                     SeviceLayer.Log4NetService.NotesToFile(sFZHoXAlGc9DaFUNueWp.E7HyiKAl11L0ST9ALMyx.N72Aq8HB82u(1692260050 ^ 1692319208) + ex.Message);
                                 }
                             }
+                            }
+                            finally
+                            {
                             if (muDA8lnr7Tm.V1pUhZ9ues6 != null)
                             {
                                 // Closing after each use frees the port, and the next call reopens
                                 // the same object.
                                 muDA8lnr7Tm.V1pUhZ9ues6.Close();
+                            }
                             }
                         }
                     }

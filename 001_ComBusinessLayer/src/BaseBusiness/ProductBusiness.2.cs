@@ -107,6 +107,7 @@ namespace ComBusinessLayer.BaseBusiness
                 countsql += " and aiflag=1";
             }
             sql += " and ifnulL(isaidishflag,1)=1";
+            countsql += " and ifnulL(isaidishflag,1)=1";
             if (pagetype == 1)//滚动
             {
                 //计算位置
@@ -178,7 +179,7 @@ namespace ComBusinessLayer.BaseBusiness
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start(); //  开始监视
             var sql = $"SELECT * from t_bi_productwarn where spid={CommBusiness.GetSPID()} and sid={CommBusiness.GetSID()}";
-            var countsql = $"SELECT count(1) from t_bi_product where spid={CommBusiness.GetSPID()}";
+            var countsql = $"SELECT count(1) from t_bi_productwarn where spid={CommBusiness.GetSPID()} and sid={CommBusiness.GetSID()}";
             var param = new { code, typeid = typeDto != null ? typeDto.typeid : null };
             //编号 助记码
             if (!string.IsNullOrWhiteSpace(code))
@@ -503,7 +504,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public int CheckHasLevel2Types()
         {
-            var sql = $"select count(1)  from t_bi_type where spid={CommBusiness.GetSPID()} and stopflag=0 and status=1";
+            var sql = $"select count(1)  from t_bi_type where spid={CommBusiness.GetSPID()} and stopflag=0 and status=1 and level=2";
             var obj = DbHelper.DbContext.ExecuteScalar(sql);
             if (obj != null)
             {

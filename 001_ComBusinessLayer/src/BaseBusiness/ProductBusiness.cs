@@ -202,7 +202,7 @@ namespace ComBusinessLayer.BaseBusiness
             Stopwatch sw = new Stopwatch();
             sw.Start(); //  开始监视代码运行时间
             string sql = string.Format(@"select * from t_bi_productwarn where status=1 and stopflag!=1 and pcshowflag=1 and saleflag=1 and dishesflag=1 and spid={0} and sid = {1}", CommBusiness.GetSPID(), CommBusiness.GetSID());
-            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_product where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0}", CommBusiness.GetSPID());
+            string sqlCount = string.Format(@"select count(*) as productcount from t_bi_productwarn where status=1 and stopflag!=1 and saleflag=1 and pcshowflag=1 and dishesflag=1 and spid={0} and sid = {1}", CommBusiness.GetSPID(), CommBusiness.GetSID());
             if (!string.IsNullOrWhiteSpace(code))
             {
                 sql += string.Format(@" and typeid like '{0}%' ", SqlText(code));

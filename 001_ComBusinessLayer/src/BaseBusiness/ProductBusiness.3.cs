@@ -349,7 +349,7 @@ namespace ComBusinessLayer.BaseBusiness
         public List<T> GetData<T>(string FormName,string AndCondition = null,string Groupby =null)
         {
             List<T> List = new List<T>();
-            List = DbHelper.ExecuteList<T>("Select * From " + FormName + " where " + AndCondition + " And spid =" + CommBusiness.systemParam.spid +" "+  Groupby);
+            List = DbHelper.ExecuteList<T>("Select * From " + FormName + " where " + (string.IsNullOrWhiteSpace(AndCondition) ? "" : AndCondition + " And ") + "spid =" + CommBusiness.systemParam.spid +" "+  Groupby);
             return List;
         }
 

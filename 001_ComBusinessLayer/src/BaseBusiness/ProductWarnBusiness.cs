@@ -140,10 +140,13 @@ namespace ComBusinessLayer.BaseBusiness
                         saleqty = one.saleqty
                     };
                     // The projected total is the quantity the limit already records as sold plus
-                    // this order's merged quantity; continuing the example, a limit with saleqty 4
-                    // and a merged qty of 8 gives 12, and the DTO's leftqty decides whether that
-                    // is over.
+                    // this order's merged quantity, and for the check also the quantity of other
+                    // specs that fall under the same limit; continuing the example, a limit with
+                    // saleqty 4 and a merged qty of 8 gives 12, and the DTO's leftqty decides
+                    // whether that is over.
                     temp.saleqty += detail.qty;
+                    var otherqty = detailList.Where(d => (d.productid != detail.productid || d.specid != detail.specid) && warnList.FirstOrDefault(c => d.productid == c.productid && (d.specid == c.specid || string.IsNullOrEmpty(c.specid))) == one).Sum(d => d.qty);
+                    temp.saleqty += otherqty;
                     // An overrun does not stop the loop: every offending product adds its own line
                     // to the message, separated by \r\n, and the whole result fails, so all
                     // offenders are reported at once.
@@ -152,6 +155,7 @@ namespace ComBusinessLayer.BaseBusiness
                         message = message + detail.productname + "-" + detail.specname + "超出预警数量,请更改！\r\n";
                         success = false;
                     }
+                    temp.saleqty -= otherqty;
                     // A later merged line that matches an entry already collected, by product and
                     // either an equal spec or an entry whose spec is empty, is folded into that
                     // entry by adding its quantity instead of creating a second entry.

@@ -25,7 +25,7 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
             PromMasters = null;
             // Masters are limited to this SPID, an end date not yet passed, status 1, and either
             // this store's SID or sflag 1.
-            PromMasters = DbHelper.ExecuteList<t_mp_pt_masterDto>("select * from t_mp_pt_master where(spid = " + CommBusiness.SPID + ") and enddate >= '" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "' and status = 1 and(sid = " + CommBusiness.SID + " or sflag = 1)");
+            PromMasters = DbHelper.ExecuteList<t_mp_pt_masterDto>("select * from t_mp_pt_master where(spid = " + CommBusiness.SPID + ") and enddate >= '" + DateTime.Today.ToString("yyyy-MM-dd") + "' and status = 1 and(sid = " + CommBusiness.SID + " or sflag = 1)");
 
             // Builds a quoted, comma-separated list with single quotes doubled: bills A and B give
             // 'A','B'. Each child query uses it in its IN clause.

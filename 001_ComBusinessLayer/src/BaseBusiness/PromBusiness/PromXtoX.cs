@@ -155,14 +155,9 @@ namespace ComBusinessLayer.BaseBusiness.PromBusiness
                     }
                     else
                     {
-                        detail.qty = giveqty;
-                        detail.bxxpxxflag = 1;
-                        detail.presentprice = detail.rrprice;
-                        detail.rrprice = 0;
-                        detail.presentflag = 1;
-                        detail.cxmbillid = promotion.promMaster.billid;
-                        giveqty = 0;
-
+                        detail.qty -= giveqty;
+                        detailTmpBusiness.DetailCalc(detail);
+                        break;
                     }
                     detailTmpBusiness.DetailCalc(detail);
                 }

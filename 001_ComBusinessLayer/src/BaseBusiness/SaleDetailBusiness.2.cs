@@ -308,12 +308,12 @@ namespace ComBusinessLayer.BaseBusiness
         }
 
         /// <summary>
-        /// Counts the rows of t_sale_detail_tmp that carry this saleid under the current spid and
+        /// Counts the rows of t_sale_detail that carry this saleid under the current spid and
         /// sid from CommBusiness. It returns 0 when the scalar comes back null.
         /// </summary>
         public int GetSaleDetailCount(string saleid)
         {
-            var maxNum = DbHelper.ExecuteScalar(string.Format("select count(1) from t_sale_detail_tmp where spid={0} and sid={1} and saleid='{2}'", CommBusiness.GetSPID(), CommBusiness.GetSID(), SqlText(saleid)));
+            var maxNum = DbHelper.ExecuteScalar(string.Format("select count(1) from t_sale_detail where spid={0} and sid={1} and saleid='{2}'", CommBusiness.GetSPID(), CommBusiness.GetSID(), SqlText(saleid)));
             if (maxNum != null)
             {
                 // Convert.ToInt32 accepts whichever boxed integer type the scalar arrives as, and

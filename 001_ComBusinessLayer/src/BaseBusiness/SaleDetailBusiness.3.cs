@@ -257,7 +257,8 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                 }
 
-                int count = GetSaleDetailCount(master.saleid);
+                int count = Convert.ToInt32(DbHelper.ExecuteScalar(@"select count(1) from t_sale_detail_tmp where spid = @spid and sid = @sid and saleid = @saleid",
+                                           new { master.spid, master.sid, saleid = master.saleid ?? string.Empty }));
 
                 if (count != detailList.Count())
                 {

@@ -272,7 +272,6 @@ namespace ComBusinessLayer.BaseBusiness
                                                                 new System.Data.SQLite.SQLiteParameter("@opertype",dto.opertype),
                                                                 new System.Data.SQLite.SQLiteParameter("@operremark",dto.operremark),
                                                                 new System.Data.SQLite.SQLiteParameter("@operamt",dto.operamt),
-                                                                new System.Data.SQLite.SQLiteParameter("@opertime",dto.opertime),
                                                                 new System.Data.SQLite.SQLiteParameter("@costprice",dto.costprice),
                                                                 new System.Data.SQLite.SQLiteParameter("@retonlyid",dto.retonlyid),
                                                                 new System.Data.SQLite.SQLiteParameter("@roundamt",dto.roundamt),

@@ -77,7 +77,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     // Cooking notes are matched to lines by onlyid; a line with no matching notes
                     // keeps its existing cooklist.
-                    if (cookList.Any(c => c.onlyid.Equals(saleDetailTmpDto.onlyid)))
+                    if (cookList != null && cookList.Any(c => c.onlyid.Equals(saleDetailTmpDto.onlyid)))
                     {
                         saleDetailTmpDto.cooklist = cookList.Where(c => c.onlyid.Equals(saleDetailTmpDto.onlyid)).ToList();
                     }

@@ -538,8 +538,8 @@ namespace ComBusinessLayer.BaseBusiness
         #region 预结提取
         public List<t_sale_detail_tmpDto> QueryUnionSaleDetailList(string unitableid)
         {
-            string sql = @"SELECT saleid from t_sale_master_tmp WHERE unitableid = @unitableid and spid = @spid
-                                    and sid = @sid ; ";
+            string sql = @"SELECT * from t_sale_detail_tmp WHERE saleid in (SELECT saleid from t_sale_master_tmp WHERE unitableid = @unitableid and spid = @spid
+                                    and sid = @sid) and spid = @spid and sid = @sid ; ";
 
             var list = SeviceLayer.DbService.DbHelper.DbContext.Query<t_sale_detail_tmpDto>(sql, new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), unitableid = unitableid }).ToList();
 
@@ -548,8 +548,8 @@ namespace ComBusinessLayer.BaseBusiness
 
         public List<t_sale_cook_tmpDto> QueryUnionSaleCookList(string unitableid)
         {
-            string sql = @"SELECT saleid from t_sale_master_tmp WHERE unitableid = @unitableid and spid = @spid 
-                                    and sid = @sid;";
+            string sql = @"SELECT * from t_sale_cook_tmp WHERE saleid in (SELECT saleid from t_sale_master_tmp WHERE unitableid = @unitableid and spid = @spid 
+                                    and sid = @sid) and spid = @spid and sid = @sid;";
 
             var list = SeviceLayer.DbService.DbHelper.DbContext.Query<t_sale_cook_tmpDto>(sql, new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), unitableid = unitableid }).ToList();
 

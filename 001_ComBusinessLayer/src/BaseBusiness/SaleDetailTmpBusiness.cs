@@ -922,11 +922,12 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                 }
 
-                // The stored rramt is the scaled line total minus its scaled extras, and rrprice
-                // is derived from it by dividing by qty, so qty must not be zero here.
+                // The stored rramt is the scaled line total with its scaled extras, and rrprice
+                // is derived from the base part by dividing by qty, so qty must not be zero here.
                 decimal rramt = newrramt - newcookaddamt;
 
-                itemList[i].rramt = rramt;
+                itemList[i].rramt = newrramt;
+                itemList[i].cookaddamt = newcookaddamt;
                 itemList[i].rrprice = Math.Round(rramt / itemList[i].qty, 6);
                 itemList[i].roundamt = newroundamt;
 

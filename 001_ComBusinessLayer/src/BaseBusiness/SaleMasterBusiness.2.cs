@@ -37,8 +37,8 @@ namespace ComBusinessLayer.BaseBusiness
         /// Retry counter shared by SaveOrder and both TestSaveMaster overloads. Each retried
         /// database error adds one, and a fully written save resets it to 0. The give-up check is
         /// equality with 5, so attempt 1 fails (0→1) and so on until attempt 6 fails with the count
-        /// at 5 and returns false: six attempts in all. Giving up leaves the count at 5; only a
-        /// successful save sets it back to 0. Calls on the same instance share this count.
+        /// at 5 and returns false: six attempts in all. Giving up in SaveOrder, like a successful
+        /// save, sets it back to 0. Calls on the same instance share this count.
         /// </summary>
         private int tmpTryCount = 0;
 
@@ -329,7 +329,7 @@ namespace ComBusinessLayer.BaseBusiness
             // window is rows whose createtime compares at or after today's date formatted
             // yyyy-MM-dd.
             int maxco = 0;
-            var ret = DbHelper.ExecuteScalar(string.Format("Select max(convert(int,localbillno)) from t_sale_master where sid={0} and createtime>='{1}'",
+            var ret = DbHelper.ExecuteScalar(string.Format("Select max(cast(localbillno as integer)) from t_sale_master where sid={0} and createtime>='{1}'",
                 sid, DateTime.Now.ToString("yyyy-MM-dd")));
 
             if (ret != null)
@@ -561,6 +561,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (tmpTryCount == 5)
                         {
                             Log4NetService.NotesToFile("保存" + overtype + "信息多次未成功!失败，已重试5次，放弃。");
+                            tmpTryCount = 0;
                             return false;
                         }
 
@@ -705,7 +706,7 @@ namespace ComBusinessLayer.BaseBusiness
                         Thread.Sleep(2000);//此数据库操作异常，2秒后再试
                         tmpTryCount += 1;
                         Log4NetService.NotesToFile("保存主单信息失败,重试第" + tmpTryCount);
-                        TestSaveMaster(salemaster, string.Format("{0},重试第{1}次", count, tmpTryCount));
+                        return TestSaveMaster(salemaster, string.Format("{0},重试第{1}次", count, tmpTryCount));
                     }
                     else
                     {
@@ -771,7 +772,7 @@ namespace ComBusinessLayer.BaseBusiness
                         Thread.Sleep(2000);//此数据库操作异常，2秒后再试
                         tmpTryCount += 1;
                         Log4NetService.NotesToFile("保存主单信息失败,重试第" + tmpTryCount);
-                        TestSaveMaster(list, billno, string.Format("{0},重试第{1}次", count, tmpTryCount));
+                        return TestSaveMaster(list, billno, string.Format("{0},重试第{1}次", count, tmpTryCount));
                     }
                     else
                     {
@@ -857,7 +858,7 @@ namespace ComBusinessLayer.BaseBusiness
                     .OrderByDescending(it => it.createtime).Page(queryOrderParameter.currentpage, queryOrderParameter.pagesize, true).Select().ToList();
 
                 int count = DbHelper.DbContext.From<t_sale_master>().
-                    Where(it => it.status == 1).Where(predicate).Count();
+                    Where(it => it.status == 1 && it.opertype != 2).Where(predicate).Count();
 
                 // Page count rounds up, e.g. 45 rows with pagesize 20 gives 2.25, which becomes 3
                 // pages.

@@ -397,6 +397,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (i == 5)
                         {
                             Log4NetService.NotesToFile(string.Format(CommBusiness.LangMsg("保存订单流程失败__{0}_{1}_{2}"), modeStr, salemaster.billno, "数据库删除/锁死，5次保存失败，订单保存失败"));
+                            i = 0;
                             return false;
                         }
                         else
@@ -406,7 +407,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                             i++;
                             Log4NetService.NotesToFile(string.Format(CommBusiness.LangMsg("保存订单遇到意外错误__{0}_{1}_{2}"), modeStr, salemaster.billno, "重试第" + i + "次"));
-                            SaveOrder(salemaster, saledetailList, salePayWayList, saletakeout, salecookList);
+                            return SaveOrder(salemaster, saledetailList, salePayWayList, saletakeout, salecookList);
                         }
 
 
@@ -535,7 +536,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                             i++;
                             Log4NetService.NotesToFile($"{modeStr}__保存重试_{i}");
-                            TestSaveMaster(salemaster, $"{count}_{i}");
+                            return TestSaveMaster(salemaster, $"{count}_{i}");
                         }
 
 
@@ -608,7 +609,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                             i++;
                             Log4NetService.NotesToFile($"{modeStr}__保存重试_{i}");
-                            TestSaveMaster(list, billno, $"{count}_{i}");
+                            return TestSaveMaster(list, billno, $"{count}_{i}");
                         }
 
 

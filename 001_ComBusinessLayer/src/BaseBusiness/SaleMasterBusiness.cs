@@ -35,8 +35,8 @@ namespace ComBusinessLayer.BaseBusiness
         /// <summary>
         /// Retry counter shared by SaveOrder, both TestSaveMaster overloads, DeleteRegister and
         /// TakeBill. Each retry on a lock-type exception adds one, and the next retry is not
-        /// attempted once the counter is 5. Any successful commit in any of these methods resets it
-        /// to 0, so concurrent callers on one instance affect each other's counts.
+        /// attempted once the counter is 5. Any successful commit, or giving up, in any of these
+        /// methods resets it to 0, so concurrent callers on one instance affect each other's counts.
         /// </summary>
         private int exceptionCount = 0;
 
@@ -494,6 +494,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (exceptionCount == 5)
                         {
                             Log4NetService.NotesToFile("保存" + salemaster.billno + "，类型=" + remark + "，第2次在插入时出现异常：" + e.Message + e.StackTrace);
+                            exceptionCount = 0;
                             return false;
                         }
 
@@ -506,7 +507,7 @@ namespace ComBusinessLayer.BaseBusiness
                         exceptionCount++;
                         //递归调用
                         Log4NetService.NotesToFile("保存" + salemaster.billno + "，类型=" + remark + "，这是第" + exceptionCount + "次重试");
-                        SaveOrder(salemaster, saledetailList, salePayWayList, saletakeout, salecookList);
+                        return SaveOrder(salemaster, saledetailList, salePayWayList, saletakeout, salecookList);
 
                     }
                     else
@@ -631,6 +632,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (exceptionCount == 5)
                         {
                             Log4NetService.NotesToFile(count+"次" +remark + "，单号=" + salemaster.billno + "，第2次在插入时出现异常：" + e.Message + e.StackTrace);
+                            exceptionCount = 0;
                             return false;
                         }
 
@@ -641,7 +643,7 @@ namespace ComBusinessLayer.BaseBusiness
                         exceptionCount++;
                         //递归调用
                         Log4NetService.NotesToFile(count+"次" +remark + "，单号=" + salemaster.billno + "，这是第" + exceptionCount + "次重试");
-                        TestSaveMaster(salemaster, string.Format("{0}次,第{1}次重试",count, exceptionCount));
+                        return TestSaveMaster(salemaster, string.Format("{0}次,第{1}次重试",count, exceptionCount));
                     }
                     else
                     {
@@ -707,6 +709,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (exceptionCount == 5)
                         {
                             Log4NetService.NotesToFile("锁" + remark + "，单号=" + billno + "，第2次在插入时出现异常：" + e.Message + e.StackTrace);
+                            exceptionCount = 0;
                             return false;
                         }
 
@@ -717,7 +720,7 @@ namespace ComBusinessLayer.BaseBusiness
                         exceptionCount++;
                         //递归调用
                         Log4NetService.NotesToFile("未知原因" + remark + "，单号=" + billno + "，这是第" + exceptionCount + "次重试");
-                        TestSaveMaster(list, billno, string.Format("{0}次重试 停顿时间{1}", count, exceptionCount));
+                        return TestSaveMaster(list, billno, string.Format("{0}次重试 停顿时间{1}", count, exceptionCount));
                     }
                     else
                     {
@@ -983,6 +986,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (exceptionCount == 5)
                         {
                             Log4NetService.NotesToFile("批量付款时，删除记录，单号" + saleid + "，第2次在插入时出现异常：" + e.Message + e.StackTrace);
+                            exceptionCount = 0;
                             return false;
                         }
 
@@ -993,7 +997,7 @@ namespace ComBusinessLayer.BaseBusiness
                         exceptionCount++;
                         //递归调用
                         Log4NetService.NotesToFile("批量付款时，删除记录，单号" + saleid + "，这是第" + exceptionCount + "次重试");
-                        DeleteRegister(saleid);
+                        return DeleteRegister(saleid);
                     }
                     else
                     {
@@ -1055,6 +1059,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (exceptionCount == 5)
                         {
                             Log4NetService.NotesToFile("取单时，修改订单号，将挂单记录:" + OldSaleid + "修改为使用记录:" + NewSaleid + "，第2次在插入时出现异常：" + e.Message + e.StackTrace);
+                            exceptionCount = 0;
                             return false;
                         }
 
@@ -1064,7 +1069,7 @@ namespace ComBusinessLayer.BaseBusiness
                         exceptionCount++;
                         //递归调用
                         Log4NetService.NotesToFile("取单时，修改订单号，将挂单记录:" + OldSaleid + "修改为使用记录:" + NewSaleid + "，这是第" + exceptionCount + "次重试");
-                        TakeBill(NewSaleid, OldSaleid);
+                        return TakeBill(NewSaleid, OldSaleid);
                     }
                     else
                     {

@@ -126,7 +126,11 @@ namespace ComBusinessLayer.BaseBusiness
                     // qualify. Both handlers set orderstatus to 2 on the same object once they get
                     // far enough, and the flag update below sets autogenedflag to 1 or -1, so a
                     // handled order drops out of the next scan.
-                    List<app_sale_masterDto> Finishlist = list.FindAll(c => c.orderstatus == 1 && c.autogenedflag == 0);
+                    List<app_sale_masterDto> Finishlist;
+                    lock (list)
+                    {
+                        Finishlist = list.FindAll(c => c.orderstatus == 1 && c.autogenedflag == 0);
+                    }
                     if (Finishlist != null && Finishlist.Count() > 0)
                     {
                         int k = 0;
@@ -151,7 +155,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 if (item.paystatus == 1)
                                 {
                                     //已支付订单处理
-                                    HavePaidOrder(item);
+                                    sale = HavePaidOrder(item);
                                 }
                                 else
                                 if (item.paystatus == 0)
@@ -165,7 +169,11 @@ namespace ComBusinessLayer.BaseBusiness
 
                                 // The lookup requires autogenedflag 0, so only an entry not yet
                                 // marked by another pass gets the result written to it.
-                                app_sale_masterDto model = list.FirstOrDefault(c => c.saleid == item.saleid && c.autogenedflag == 0);
+                                app_sale_masterDto model;
+                                lock (list)
+                                {
+                                    model = list.FirstOrDefault(c => c.saleid == item.saleid && c.autogenedflag == 0);
+                                }
                                 if (model != null)
                                 {
                                     if (sale)
@@ -965,7 +973,11 @@ namespace ComBusinessLayer.BaseBusiness
             if (appmodel != null && !string.IsNullOrWhiteSpace(appmodel.saleid))
             {
                 //判断下是否已经存在,不存在新增
-                var modelsalename = list.FirstOrDefault(c => c.saleid == appmodel.saleid);
+                app_sale_masterDto modelsalename;
+                lock (list)
+                {
+                    modelsalename = list.FirstOrDefault(c => c.saleid == appmodel.saleid);
+                }
                 // An order is added only when its saleid is not cached and no local sale already
                 // carries its online bill number. This keeps a repeated callback from booking the
                 // same order twice.
@@ -981,7 +993,13 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     // New orders go to the front of the list. The worker sorts by createtime
                     // anyway, so their position in the list does not decide the handling order.
-                    list.Insert(0, appmodel);
+                    lock (list)
+                    {
+                        if (!list.Any(c => c.saleid == appmodel.saleid))
+                        {
+                            list.Insert(0, appmodel);
+                        }
+                    }
                 }
                 else
                 {
@@ -1053,13 +1071,16 @@ namespace ComBusinessLayer.BaseBusiness
                             sale_Master = JsonConvert.DeserializeObject<List<app_sale_masterDto>>(obj_result["Data"]["appOrderDetailDtoList"].ToString());
                             if (sale_Master != null && sale_Master.Count > 0)
                             {
-                                foreach (var item in sale_Master)
+                                lock (list)
                                 {
-                                    // Orders are merged by saleid. An order already in the cache
-                                    // keeps its local flags and status.
-                                    if (!list.Any(c => c.saleid == item.saleid))
+                                    foreach (var item in sale_Master)
                                     {
-                                        list.Insert(0, item);
+                                        // Orders are merged by saleid. An order already in the cache
+                                        // keeps its local flags and status.
+                                        if (!list.Any(c => c.saleid == item.saleid))
+                                        {
+                                            list.Insert(0, item);
+                                        }
                                     }
                                 }
                                 if (list.Count > i)
@@ -1163,10 +1184,11 @@ namespace ComBusinessLayer.BaseBusiness
                 }
 
                 // Save mode 2 is used here, compared with 1 in HavePaidOrder. A failed save is
-                // only logged.
+                // logged and the bill is skipped, so its table is not cleared.
                 if (!saleMasterBusiness.SaveOrder(sale_master, detail, paymodel, null, t_Sale_Cooks, 2))
                 {
                     Log4NetService.NotesToFile(sale_master.billno + "保存订单成功 " + sale_master.saleid);
+                    continue;
                 }
 
                 //上传

@@ -56,10 +56,11 @@ namespace ComBusinessLayer.BaseBusiness
     /// <summary>
     /// Cache of cloud orders shared by the worker thread and the UI-facing methods. Update and
     /// GetUnFinishOrder insert at index 0, so the newest arrivals come first. GetAllScanOrderList
-    /// swaps in a whole new list, and no lock guards any of these accesses. An entry's
+    /// swaps in a whole new list; reads and inserts are taken under scanOrderLock. An entry's
     /// autogenedflag decides whether the worker still picks it up.
     /// </summary>
     private List<app_sale_masterDto> scanOrderList = new List<app_sale_masterDto>();
+    private readonly object scanOrderLock = new object();
     private IApiPrintBusiness apiPrintBusi = (IApiPrintBusiness) new ApiPrintBusiness();
     private IPayBusiness payBusi = (IPayBusiness) new PayBusiness();
     private ISaleDetailTmpBusiness saleDetailTmpBusi = (ISaleDetailTmpBusiness) new SaleDetailTmpBusiness();
@@ -211,12 +212,14 @@ namespace ComBusinessLayer.BaseBusiness
         {
           // Picks orders in status 1 that no one has tried yet. Entries marked 1 (done) or -1
           // (failed) are left out, so a failed order is not retried automatically.
-          List<app_sale_masterDto> list = this.scanOrderList.FindAll((Predicate<app_sale_masterDto>) (a =>
-         {
-            if (a.orderstatus == 1)
-              return a.autogenedflag == 0;
-            return false;
-          }));
+          List<app_sale_masterDto> list;
+          lock (this.scanOrderLock)
+            list = this.scanOrderList.FindAll((Predicate<app_sale_masterDto>) (a =>
+           {
+              if (a.orderstatus == 1)
+                return a.autogenedflag == 0;
+              return false;
+            }));
           if (list != null && list.Count<app_sale_masterDto>() > 0)
           {
             int num = 0;
@@ -253,12 +256,14 @@ namespace ComBusinessLayer.BaseBusiness
                   // Looks the order up again by saleid among the entries still marked 0. If
                   // GetAllScanOrderList has swapped the list in the meantime, the entry in the
                   // current list is the one that gets updated.
-                  app_sale_masterDto appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
-                 {
-                   if (c.saleid == app.saleid)
-                     return c.autogenedflag == 0;
-                   return false;
-                 }));
+                  app_sale_masterDto appSaleMasterDto;
+                  lock (this.scanOrderLock)
+                    appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
+                   {
+                     if (c.saleid == app.saleid)
+                       return c.autogenedflag == 0;
+                     return false;
+                   }));
                   if (appSaleMasterDto != null)
                   {
                     if (flag)
@@ -1037,17 +1042,20 @@ namespace ComBusinessLayer.BaseBusiness
       // A message that does not parse to an order with a saleid is dropped.
       if (sMaster == null || string.IsNullOrWhiteSpace(sMaster.saleid))
         return;
-      if (this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c => c.saleid == sMaster.saleid)) == null)
+      lock (this.scanOrderLock)
       {
-        // An order already saved locally is not cached again, so the worker cannot generate it a
-        // second time.
-        if (this.getLocalBillCount(sMaster.billno) > 0)
+        if (this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c => c.saleid == sMaster.saleid)) == null)
         {
-          Log4NetService.NotesToFile("扫码点单WebSocket推消息：" + sMaster.billno + "已生成本地订单");
+          // An order already saved locally is not cached again, so the worker cannot generate it a
+          // second time.
+          if (this.getLocalBillCount(sMaster.billno) > 0)
+          {
+            Log4NetService.NotesToFile("扫码点单WebSocket推消息：" + sMaster.billno + "已生成本地订单");
+            return;
+          }
+          this.scanOrderList.Insert(0, sMaster);
           return;
         }
-        this.scanOrderList.Insert(0, sMaster);
-        return;
       }
       Log4NetService.NotesToFile("扫码点单WebSocket推消息：" + sMaster.billno + "已存在,saleid:" + sMaster.saleid);
     }
@@ -1104,8 +1112,11 @@ namespace ComBusinessLayer.BaseBusiness
                     app_sale_masterDto current = enumerator.Current;
                     // Merging by saleid keeps orders already cached, together with their
                     // autogenedflag, and does not overwrite them with the server copy.
-                    if (!this.scanOrderList.Any<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c => c.saleid == current.saleid)))
-                      this.scanOrderList.Insert(0, current);
+                    lock (this.scanOrderLock)
+                    {
+                      if (!this.scanOrderList.Any<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c => c.saleid == current.saleid)))
+                        this.scanOrderList.Insert(0, current);
+                    }
                   }
                 }
                 if (this.scanOrderList.Count > count)
@@ -1213,10 +1224,11 @@ namespace ComBusinessLayer.BaseBusiness
                   cookList.AddRange((IEnumerable<Models.DBModels.t_sale_cook>) detailCookList);
               }
               // SaveOrder is called here with 2 as its last argument, where HavePaidOrder passes
-              // 1. A failed save is only logged; the upload and table clearing below still run.
+              // 1. A failed save is logged and the bill is skipped, so its table is not cleared.
               if (!this.saleMasterBusi.SaveOrder(saleMaster, source, list, (Models.DBModels.t_takeout_flow) null, cookList, 2))
               {
                 Log4NetService.NotesToFile(string.Format("SaveOrder SaveSanCodePaySaleMaster：billno={0},saleid={1}", (object) saleMaster.billno, (object) saleMaster.saleid));
+                continue;
               }
               else if (dto.payways.Count<t_sale_paywayDto>() > 0)
               {
@@ -1231,7 +1243,7 @@ namespace ComBusinessLayer.BaseBusiness
                 if (!businessResult.Success)
                   Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单 打印失败：" + businessResult.Message);
               }
-              // Runs after every attempt in this branch, whether or not the save succeeded.
+              // Runs after every successful save in this branch.
               UpSaleOrderBusiness.Run();
               dto.newtableid = dto.tmp.tableid;
               dto.tableid = dto.tmp.tableid;
@@ -1420,12 +1432,14 @@ namespace ComBusinessLayer.BaseBusiness
           flag = true;
         // Only a cached entry still at autogenedflag 0 is updated; an entry already marked 1 or -1
         // is left as it is.
-        app_sale_masterDto appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
-       {
-         if (c.saleid == appsaleMaster.saleid)
-           return c.autogenedflag == 0;
-         return false;
-       }));
+        app_sale_masterDto appSaleMasterDto;
+        lock (this.scanOrderLock)
+          appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
+         {
+           if (c.saleid == appsaleMaster.saleid)
+             return c.autogenedflag == 0;
+           return false;
+         }));
         if (appSaleMasterDto != null)
         {
           if (flag)
@@ -1575,12 +1589,13 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public int GetStatusNums(int status)
     {
-      return this.scanOrderList.Where<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
-     {
-       if (c.orderstatus == status)
-         return c.autogenedflag == 0;
-       return false;
-     })).Count<app_sale_masterDto>();
+      lock (this.scanOrderLock)
+        return this.scanOrderList.Where<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
+       {
+         if (c.orderstatus == status)
+           return c.autogenedflag == 0;
+         return false;
+       })).Count<app_sale_masterDto>();
     }
 
     public void RefreshScanOrder(Action action)

@@ -63,7 +63,11 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 if (UnFinishList != null)
                 {
-                    List<app_sale_masterDto> allUnPayOrder = this.UnFinishList.FindAll(u => u.orderstatus == 1 && u.autogenedflag == 0);
+                    List<app_sale_masterDto> allUnPayOrder;
+                    lock (UnFinishList)
+                    {
+                        allUnPayOrder = this.UnFinishList.FindAll(u => u.orderstatus == 1 && u.autogenedflag == 0);
+                    }
                     if (allUnPayOrder != null && allUnPayOrder.Count() > 0)
                     {
                         int allcount = 0;
@@ -91,7 +95,11 @@ namespace ComBusinessLayer.BaseBusiness
                                     }
                                 }
 
-                                app_sale_masterDto localonlineOrder = UnFinishList.FirstOrDefault(c => c.saleid == item.saleid && c.autogenedflag == 0);
+                                app_sale_masterDto localonlineOrder;
+                                lock (UnFinishList)
+                                {
+                                    localonlineOrder = UnFinishList.FirstOrDefault(c => c.saleid == item.saleid && c.autogenedflag == 0);
+                                }
 
                                 if (localonlineOrder != null)
                                 {
@@ -103,7 +111,7 @@ namespace ComBusinessLayer.BaseBusiness
                                     }
                                     else
                                     {
-                                        localonlineOrder.autogenedflag = -1;
+                                        localonlineOrder.autogenedflag = 0;
                                         Log4NetService.NotesToFile("【扫码点单】" + item.billno + "处理完成，扫码点单处理失败失败，下次会继续处理！");
                                     }
                                 }
@@ -253,6 +261,11 @@ namespace ComBusinessLayer.BaseBusiness
                 }
                 ComBusinessLayer.WebApiBusiness.UpSaleOrderBusiness.Run();//提交到服务器
                 appsaleMaster.orderstatus = 2;   //订单完成处理
+            }
+            else
+            {
+                Log4NetService.NotesToFile("【扫码点单】【保存扫码点单订单到本地失败】" + appsaleMaster.billno);
+                return false;
             }
 
             #region  打印机日志
@@ -419,7 +432,7 @@ namespace ComBusinessLayer.BaseBusiness
                         {
                             comb_detail.cooklist = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(achild.cookList);
                             comb_detail.cooklist.ForEach(i => i.saleid = tableMasterNew.tmp.saleid);
-                            master_detail.cooktext = SaleDetailTmpBus.GetCookDesc(comb_detail.cooklist);
+                            comb_detail.cooktext = SaleDetailTmpBus.GetCookDesc(comb_detail.cooklist);
                         }
                         SaleDetailTmpDtoList.Add(comb_detail);
                     }
@@ -530,7 +543,11 @@ namespace ComBusinessLayer.BaseBusiness
             app_sale_masterDto orderData = Newtonsoft.Json.JsonConvert.DeserializeObject<app_sale_masterDto>(data, ClientSynBusiness.JsonSeriSetting);
             if (orderData != null && !string.IsNullOrWhiteSpace(orderData.saleid))
             {
-                app_sale_masterDto localonlineOrder = UnFinishList.FirstOrDefault(c => c.saleid == orderData.saleid);
+                app_sale_masterDto localonlineOrder;
+                lock (UnFinishList)
+                {
+                    localonlineOrder = UnFinishList.FirstOrDefault(c => c.saleid == orderData.saleid);
+                }
                 if (localonlineOrder == null)
                 {
                     //临时单异常情况
@@ -541,7 +558,13 @@ namespace ComBusinessLayer.BaseBusiness
                         Log4NetService.NotesToFile("【扫码点单】收到扫码点单推送订单" + orderData.billno + "该单已在本地存在获取已经处理过，不重复的处理！");
                         return;
                     }
-                    UnFinishList.Insert(0, orderData);
+                    lock (UnFinishList)
+                    {
+                        if (!UnFinishList.Any(c => c.saleid == orderData.saleid))
+                        {
+                            UnFinishList.Insert(0, orderData);
+                        }
+                    }
                 }
                 else
                 {
@@ -591,11 +614,14 @@ namespace ComBusinessLayer.BaseBusiness
                             dataRows = Newtonsoft.Json.JsonConvert.DeserializeObject<List<app_sale_masterDto>>(o[CmdConstants.BODY][CmdConstants.DATAROWS].ToString());
                             if (dataRows != null && dataRows.Count > 0)
                             {
-                                foreach (var item in dataRows)
+                                lock (UnFinishList)
                                 {
-                                    if (!this.UnFinishList.Any(i => i.saleid == item.saleid))
+                                    foreach (var item in dataRows)
                                     {
-                                        UnFinishList.Insert(0, item);
+                                        if (!this.UnFinishList.Any(i => i.saleid == item.saleid))
+                                        {
+                                            UnFinishList.Insert(0, item);
+                                        }
                                     }
                                 }
                                 //有新单播放下

@@ -87,7 +87,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
 			
 			    //客户端生成的订单号，如果有一样的则会被拒绝
-                string clientSN = client_sn + "SEP" + DateTime.Now.TimeOfDay.ToString("HHmmssffff");
+                string clientSN = client_sn + "SEP" + DateTime.Now.ToString("HHmmssffff");
                 clientSNCheck = clientSN;
                 StringBuilder builder = new StringBuilder();
                 builder.Append("{");
@@ -470,7 +470,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
 		
 		//客户端生成的订单号，如果有一样的则会被拒绝
-            string clientSN = client_sn + "SEP" + DateTime.Now.TimeOfDay.ToString("HHmmssms");
+            string clientSN = client_sn + "SEP" + DateTime.Now.ToString("HHmmssffff");
             StringBuilder builder = new StringBuilder();
             builder.Append("{");
             builder.Append("\"terminal_sn\":" + JsonString(terminalsn) + ",");
@@ -529,6 +529,8 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch (Exception ex)
             {
+                rs.IsWebException = ex is WebException;
+                rs.Message = ex.Message;
                 Log4NetService.NotesToFile("网络异常等出错情况：" + ex.ToString());
             }
             return rs;
@@ -603,6 +605,10 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     return "";
                 }
+            }
+            if (exception != null)
+            {
+                throw exception;
             }
 
             return responseData;

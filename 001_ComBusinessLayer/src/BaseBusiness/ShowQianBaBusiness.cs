@@ -618,8 +618,10 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch (Exception err)
             {
-                // Exceptions are only logged: Message stays empty, Success false, and
-                // IsWebException unset, so a failed pre-create shows no error text to the caller.
+                // Exceptions are logged and their text goes to Message; a WebException also sets
+                // IsWebException.
+                payment.IsWebException = err is WebException;
+                payment.Message = err.Message;
                 Log4NetService.NotesToFile("Precreate请求-响应-异常：" + err.ToString());
             }
             // ResultCode and ErrorCode reflect whatever was parsed before any exception.
@@ -692,8 +694,8 @@ namespace ComBusinessLayer.BaseBusiness
                     break;
                 }
             }
-            // The exception is checked only once, right after the wait. An exception raised later
-            // leaves aliResult null, and Pay treats that like a blank reply.
+            // The exception is checked right after the wait, and again after the dialog for one
+            // raised later.
             if (ex != null)
             {
                 // Rethrowing on the calling thread lets Pay's catch clauses flag a WebException as
@@ -708,6 +710,10 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     return "";
                 }
+            }
+            if (ex != null)
+            {
+                throw ex;
             }
             // Returns the worker's reply, or null if the dialog closed without false before any
             // reply was stored.

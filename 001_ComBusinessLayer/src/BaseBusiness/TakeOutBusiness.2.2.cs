@@ -119,11 +119,11 @@ namespace ComBusinessLayer.BaseBusiness
                             {
                                 if (ResultJson2["item_account"] != null)
                                 {
-                                    userName = ResultJson2["username"].ToString();
+                                    userName = ResultJson2["item_account"].ToString();
                                 }
                                 if (ResultJson2["item_password"] != null)
                                 {
-                                    Password = ResultJson2["password"].ToString();
+                                    Password = ResultJson2["item_password"].ToString();
                                 }
                             }
                         }

@@ -326,6 +326,10 @@ namespace ComBusinessLayer.BaseBusiness
             foreach (var item in orderMaster.detail)
             {
                 t_bi_productDto product = prodBusiness.QueryProductByBarcode(item.code);
+                if (product == null)
+                {
+                    continue;
+                }
 
                 t_sale_detail detailmodel = new t_sale_detail();
                 // The billno, saleid, sid, spid and createtime fields link the line to its master,
@@ -480,6 +484,10 @@ namespace ComBusinessLayer.BaseBusiness
             foreach (var item in orderMaster.detail)
             {
                 t_bi_productDto product = prodBusiness.QueryProductByBarcode(item.code);
+                if (product == null)
+                {
+                    continue;
+                }
 
                 t_sale_detail detailmodel = new t_sale_detail();
                 detailmodel.billno = salemaster.billno;

@@ -226,6 +226,10 @@ namespace ComBusinessLayer.BaseBusiness
             foreach (var item in takeOutInfo.detail)
             {
                 t_bi_productDto product = f1YioC3KZ2g.QueryProductByBarcode(item.code);
+                if (product == null)
+                {
+                    continue;
+                }
 
                 t_sale_detail detail = new t_sale_detail();
                 detail.billno = master.billno;
@@ -348,6 +352,10 @@ namespace ComBusinessLayer.BaseBusiness
             foreach (var item in takeOutInfo.detail)
             {
                 t_bi_productDto product = f1YioC3KZ2g.QueryProductByBarcode(item.code);
+                if (product == null)
+                {
+                    continue;
+                }
 
                 t_sale_detail detail = new t_sale_detail();
                 detail.billno = master.billno;

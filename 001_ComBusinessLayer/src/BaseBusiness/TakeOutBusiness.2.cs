@@ -413,8 +413,12 @@ namespace ComBusinessLayer.BaseBusiness
             List<t_sale_detail> retlist = new List<t_sale_detail>();
             foreach (var d in orderMaster.detail)
             {
-                // Every order line is turned into a detail here; no line is skipped.
+                // Lines with no matching product are skipped, as in the sale path.
                 t_bi_productDto product = L9qUpaJtfKu.QueryProductByBarcode(d.code);
+                if (product == null)
+                {
+                    continue;
+                }
                 t_sale_detail detail = new t_sale_detail()
                 {
                     billno = salemaster.billno,

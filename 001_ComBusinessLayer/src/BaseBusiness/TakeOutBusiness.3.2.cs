@@ -160,10 +160,10 @@ namespace ComBusinessLayer.BaseBusiness
             }
             else
             {
-                // On a failed check the message is logged and the method returns true without
+                // On a failed check the message is logged and the method returns false without
                 // reaching SaveOrder.
                 Log4NetService.NotesToFile("零售首单" + jugdeResult.Message);
-                return true;
+                return false;
             }
 
             #endregion 扫描库存预警
@@ -276,7 +276,11 @@ namespace ComBusinessLayer.BaseBusiness
                     {
                         // Only pending entries are taken, so an order already marked 1 or -1 is
                         // never accepted again by this loop.
-                        var list = lm3j5b87XqS.FindAll(n => n.autogenedflag == 0);
+                        List<t_takeout_order_master_ModelDto> list;
+                        lock (lm3j5b87XqS)
+                        {
+                            list = lm3j5b87XqS.FindAll(n => n.autogenedflag == 0);
+                        }
 
                         if (list != null && list.Count > 0)
                         {
@@ -300,9 +304,13 @@ namespace ComBusinessLayer.BaseBusiness
 
                                     
                                     // 更新订单
-                                    var model = lm3j5b87XqS.FirstOrDefault(n => n.orderid == item.orderview);
+                                    t_takeout_order_master_ModelDto model;
+                                    lock (lm3j5b87XqS)
+                                    {
+                                        model = lm3j5b87XqS.FirstOrDefault(n => n.orderid == item.orderid);
+                                    }
                                     // The entry is found again by comparing orderid with
-                                    // item.orderview. When nothing matches, only a log line is
+                                    // item.orderid. When nothing matches, only a log line is
                                     // written and the entry's flag stays 0, so it is tried again
                                     // on a later pass.
                                     if (model != null)
@@ -536,7 +544,10 @@ namespace ComBusinessLayer.BaseBusiness
                     // The newest order goes to the head of the queue, but the loop re-sorts
                     // pending orders by ordercreatetime, so queue position does not decide
                     // processing order.
-                    lm3j5b87XqS.Insert(0, order);
+                    lock (lm3j5b87XqS)
+                    {
+                        lm3j5b87XqS.Insert(0, order);
+                    }
                 }
                 else
                 {

@@ -152,7 +152,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (!Result1.Success)
             {
                 SeviceLayer.Log4NetService.NotesToFile(@"【商品预警】" + Result1.Message);
-                return true;
+                return bqxio0hAIV3.SaveOrder(saleMaster, saleDetail, salePayway, takeFlow, cookList);
             }
 
             #endregion

@@ -161,7 +161,7 @@ namespace ComBusinessLayer.BaseBusiness
             else
             {
                 Log4NetService.NotesToFile("[预警判断异常]" + productWarnRslt.Message);
-                return true;
+                return lwmUpVxj688.SaveOrder(saleMaster, saleDetailList, saleSaleePayway, takeOutFlow, saleCook);
             }
 
             #endregion
@@ -290,7 +290,8 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // Duplicates are matched by orderid against the queue, and a repeated push is only
                 // logged.
-                var ors = PfoUpKtFCtF.FirstOrDefault(otm => otm.orderid == data.orderid);
+                t_takeout_order_master_ModelDto ors;
+                lock (PfoUpKtFCtF) ors = PfoUpKtFCtF.FirstOrDefault(otm => otm.orderid == data.orderid);
                 if (ors == null)/**判重**/
                 {
                     int gettype = 0;
@@ -325,7 +326,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                     // Inserting at index 0 keeps the newest order first in the list, while the
                     // worker re-sorts by createtime so it processes the oldest first.
-                    PfoUpKtFCtF.Insert(0, data);
+                    lock (PfoUpKtFCtF) PfoUpKtFCtF.Insert(0, data);
                 }
                 else
                 {
@@ -358,7 +359,8 @@ namespace ComBusinessLayer.BaseBusiness
                 // becomes 1 or -1, so it is not picked again.
                 if (GetOrderAutoGetFlag() && PfoUpKtFCtF != null)
                 {
-                    var orderList = PfoUpKtFCtF.FindAll(otm => otm.orderconfirmtime == null && otm.orderstatus == 1 && otm.autogenedflag == 0);
+                    List<t_takeout_order_master_ModelDto> orderList;
+                    lock (PfoUpKtFCtF) orderList = PfoUpKtFCtF.FindAll(otm => otm.orderconfirmtime == null && otm.orderstatus == 1 && otm.autogenedflag == 0);
                     if (orderList != null && orderList.Count() > 0)
                     {
                         int n = 0;
@@ -379,7 +381,8 @@ namespace ComBusinessLayer.BaseBusiness
                                 // success it takes the status and confirm time from ssm, then
                                 // triggers an upload and the list refresh when
                                 // RefreshOutOrderAction is set.
-                                t_takeout_order_master_ModelDto takeOurOrderReceived = PfoUpKtFCtF.FirstOrDefault(otm => (otm.orderid == ssm.orderid));
+                                t_takeout_order_master_ModelDto takeOurOrderReceived;
+                                lock (PfoUpKtFCtF) takeOurOrderReceived = PfoUpKtFCtF.FirstOrDefault(otm => (otm.orderid == ssm.orderid));
                                 if (takeOurOrderReceived != null)
                                 {
                                     if (flag > 0)

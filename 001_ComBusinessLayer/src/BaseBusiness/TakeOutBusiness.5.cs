@@ -233,6 +233,7 @@ namespace ComBusinessLayer.BaseBusiness
                         });
                         thread.SetApartmentState(ApartmentState.STA); //重点
                         thread.IsBackground = true;
+                        thread.Start();
                     }
                     catch (Exception Ex)
                     {
@@ -456,6 +457,7 @@ namespace ComBusinessLayer.BaseBusiness
                         });
                         thread.SetApartmentState(ApartmentState.STA); //重点
                         thread.IsBackground = true;
+                        thread.Start();
                     }
                     catch (Exception Ex)
                     {

@@ -102,6 +102,7 @@ namespace ComBusinessLayer.BaseBusiness
                         Thread thread = new Thread(() => UpdateUIOrderStatusNotFound(orderModel));
                         thread.SetApartmentState(ApartmentState.STA);
                         thread.IsBackground = true;
+                        thread.Start();
                     }
                     catch(Exception ex)
                     {
@@ -333,7 +334,7 @@ namespace ComBusinessLayer.BaseBusiness
                 Log4NetService.NotesToFile("外卖退货接收结果失败");
                 return;
             }
-            if (AddSaveReturnBill(returnOrder) < 0)
+            if (AddSaveReturnBill(returnOrder) <= 0)
             {
                 Log4NetService.NotesToFile("sort:" + returnOrder.sort.ToString() + "Refund order failed;" + returnOrder.orderview + "already exists Or Save data fail");
             }

@@ -109,14 +109,16 @@ namespace ComBusinessLayer.BaseBusiness
                 }
                 else
                 {
-                    // An order that is not held in memory is not inserted here; the push is only
-                    // logged with its sort and orderview values.
+                    // An order that is not held in memory is not inserted here; the push is
+                    // logged with its sort and orderview values and today's orders are queried
+                    // on a background thread.
                     Log4NetService.NotesToFile("Main|UpdateOrderStatus|pagesize|" + takeoutMaster.sort.ToString() + ",view=" + takeoutMaster.orderview + ",不是当前页，不处理更新订单！");
                     try
                     {
                         Thread winCompressThread = new Thread(AddQueryMasterReadyToHistory);
                         winCompressThread.SetApartmentState(ApartmentState.STA);
                         winCompressThread.IsBackground = true;
+                        winCompressThread.Start();
                     }
                     catch (Exception exception)
                     {
@@ -368,7 +370,7 @@ namespace ComBusinessLayer.BaseBusiness
             // AddSaveReturnBill returns 1 when it adds the order and 0 when the order is already
             // held. A repeated return push for the same orderid therefore leaves the stored list
             // unchanged.
-            if (AddSaveReturnBill(takeoutMaster) < 0)
+            if (AddSaveReturnBill(takeoutMaster) <= 0)
             {
                 Log4NetService.NotesToFile("Main|UpdateReturnOK|pagesize|" + takeoutMaster.sort.ToString() + "," + takeoutMaster.orderview + "不是当前页，不处理更新订单！");
             }

@@ -328,14 +328,13 @@ namespace ComBusinessLayer.BaseBusiness
 
         #region 366
         /// <summary>
-        /// Looks up a non-deleted, paid (paystatus=1) local sale for the current sid whose billno
-        /// matches. Single quotes are doubled before the value goes into the SQL, and ExecuteObject
-        /// yields a single t_sale_master.
+        /// Looks up the local take-out sale (not a refund, opertype 3) for the current sid whose
+        /// mallbillid, where GetSaleMaster keeps the order's orderview, matches. The values go in
+        /// as parameters, and ExecuteObject yields a single t_sale_master.
         /// </summary>
         public t_sale_master getTakeOutLocalBill(string billno)
         {
-            string safeBillno = billno == null ? null : billno.Replace("'", "''");
-            return DbHelper.ExecuteObject<t_sale_master>(string.Format("select * from t_sale_master where delflag=0 and sid={0} and billno='{1}' and billstatus in(state.bill_state.CREATE_BILL,state.bill_state.SELL_PAID,state.bill_state.DELIVERY,state.bill_state.SELL_COMPLETE) and paystatus=1", CommBusiness.GetSID(), safeBillno));
+            return DbHelper.ExecuteObject<t_sale_master>("select * from t_sale_master where sid=@sid and mallbillid=@billno and opertype<>3", new { sid = CommBusiness.GetSID(), billno = billno });
         }
         #endregion
 

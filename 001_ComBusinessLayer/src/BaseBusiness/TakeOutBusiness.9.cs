@@ -261,7 +261,7 @@ namespace ComBusinessLayer.BaseBusiness
                         if (oj["result"] != null && !string.IsNullOrWhiteSpace(oj["result"].ToString()))
                         {
                             JObject json = (Newtonsoft.Json.Linq.JObject)JsonConvert.DeserializeObject(oj["result"].ToString(), ClientSynBusiness.JsonSeriSetting);
-                            if(json["1"].ToString()=="2" || json["ElmSTS"].ToString() == "2" || json["MtSTS"].ToString() == "2"|| json["JDDJSTS"].ToString() == "2")
+                            if((string)json["1"]=="2" || json["ElmSTS"].ToString() == "2" || json["MtSTS"].ToString() == "2"|| json["JDDJSTS"].ToString() == "2")
                             {
                                 flag = 1;
                             }

@@ -76,7 +76,7 @@ namespace ComBusinessLayer.BaseBusiness
                 SeviceLayer.Log4NetService.NotesToFile("云端上传日志数据出错" + e.Message);
                 return -1;
             }
-            return 1;
+            return -1;
         }
         #endregion
 
@@ -253,17 +253,19 @@ namespace ComBusinessLayer.BaseBusiness
 
             try
             {
-                Stream streamRequest = request.GetRequestStream();
-
-                int intReadLen = 0;
-                while ((intReadLen = fileStream.Read(buffer, 0, buffer.Length)) != 0)
+                using (Stream streamRequest = request.GetRequestStream())
                 {
-                    streamRequest.Write(buffer, 0, intReadLen);
+                    int intReadLen = 0;
+                    while ((intReadLen = fileStream.Read(buffer, 0, buffer.Length)) != 0)
+                    {
+                        streamRequest.Write(buffer, 0, intReadLen);
+                    }
                 }
                 fileStream.Close();
             }
             catch (Exception ex)
             {
+                fileStream.Close();
                 SeviceLayer.Log4NetService.NotesToFile("上传包裹出错" + ex.ToString());
 
                 if (request != null)

@@ -7,7 +7,7 @@
  * Voice folder beside the application, and log and return null when the file is missing. Every
  * route repeats the announcement VoiceCallTimes times, once when that setting is zero or not a
  * number. A parallel set of SoundPlayer methods uses .wav files and blocking playback instead of
- * MediaPlayer with fixed pauses.
+ * MediaPlayer with timed pauses.
  */
 using System;
 using System.Collections.Generic;
@@ -80,10 +80,11 @@ namespace ComBusinessLayer.BaseBusiness
             // dropped even though the other clips were already opened.
             var fixVoice2 = GetVoiceByMediaPlayer("在兼职窗口");
             if (fixVoice2 == null)
-            { return; }
+            { voiceList.ForEach(p => p.Close()); return; }
             voiceList.Add(fixVoice2);
 
             Play(voiceList);
+            voiceList.ForEach(p => p.Close());
         }
 
         /// <summary>
@@ -100,10 +101,11 @@ namespace ComBusinessLayer.BaseBusiness
 
             var fixVoice2 = GetVoiceByMediaPlayer("还要铅笔和橡皮擦吗");
             if (fixVoice2 == null)
-            { return; }
+            { voiceList.ForEach(p => p.Close()); return; }
             voiceList.Add(fixVoice2);
 
             Play(voiceList);
+            voiceList.ForEach(p => p.Close());
         }
 
         /// <summary>
@@ -316,10 +318,14 @@ namespace ComBusinessLayer.BaseBusiness
                     player.Position = new TimeSpan(0);//设置当前播放点为音频文件开始
                     player.Play();
 
-                    // MediaPlayer.Play returns without waiting for the clip, so this fixed 400 ms
-                    // pause is what spaces the clips: the next one starts 400 ms later whatever
-                    // the clip's length.
+                    // MediaPlayer.Play returns without waiting for the clip, so this 400 ms
+                    // pause, extended by whatever remains of the clip, is what spaces the clips:
+                    // the next one starts only after the current one has finished.
                     System.Threading.Thread.Sleep(400);
+                    if (player.NaturalDuration.HasTimeSpan && player.NaturalDuration.TimeSpan > player.Position)
+                    {
+                        Thread.Sleep(player.NaturalDuration.TimeSpan - player.Position);
+                    }
                 }
 
                 times--;

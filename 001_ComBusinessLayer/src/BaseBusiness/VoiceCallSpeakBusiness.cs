@@ -88,6 +88,7 @@ namespace ComBusinessLayer.BaseBusiness
             // start and character players were already created.
             if (endPlayer == null)
             {
+                VoiceCallSpeakBusiness.ClosePlayers(playerList);
                 return;
             }
             playerList.Add(endPlayer);
@@ -95,6 +96,7 @@ namespace ComBusinessLayer.BaseBusiness
             // Example: flowno "A12" with all clips present gives start, A, 1, 2 and end, five
             // players that Play runs in that order.
             VoiceCallSpeakBusiness.Play(playerList);
+            VoiceCallSpeakBusiness.ClosePlayers(playerList);
         }
         #endregion
 
@@ -117,11 +119,21 @@ namespace ComBusinessLayer.BaseBusiness
             // Without the end tone nothing is played.
             if (endPlayer == null)
             {
+                VoiceCallSpeakBusiness.ClosePlayers(playerList);
                 return;
             }
             playerList.Add(endPlayer);
 
             VoiceCallSpeakBusiness.Play(playerList);
+            VoiceCallSpeakBusiness.ClosePlayers(playerList);
+        }
+
+        private static void ClosePlayers(List<MediaPlayer> playerList)
+        {
+            foreach (MediaPlayer player in playerList)
+            {
+                player.Close();
+            }
         }
         #endregion
 
@@ -352,16 +364,21 @@ namespace ComBusinessLayer.BaseBusiness
                     // its end.
                     player.Position = new TimeSpan(0);
                     player.Play();
-                    // MediaPlayer.Play returns at once, so each clip gets a fixed 600 ms slot
-                    // before the next one starts, whatever its real length.
+                    // MediaPlayer.Play returns at once, so each clip gets a 600 ms slot, extended
+                    // by whatever remains of the clip, before the next one starts (and before the
+                    // players are closed after the last one).
                     Thread.Sleep(600);
+                    if (player.NaturalDuration.HasTimeSpan && player.NaturalDuration.TimeSpan > player.Position)
+                    {
+                        Thread.Sleep(player.NaturalDuration.TimeSpan - player.Position);
+                    }
                 }
 
                 playTimes--;
                 if (playTimes > 0)
                 {
                     // The 1000 ms gap falls only between passes. Example: VoiceCallTimes "2" with
-                    // five players blocks for 5 × 600 + 1000 + 5 × 600 = 7000 ms.
+                    // five players blocks for at least 5 × 600 + 1000 + 5 × 600 = 7000 ms.
                     Thread.Sleep(1000);
                 }
             }

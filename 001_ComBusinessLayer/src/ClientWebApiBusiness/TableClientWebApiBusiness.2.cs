@@ -48,6 +48,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 // given and does all slicing itself.
                 Dictionary<string, string> param = new Dictionary<string, string>();
                 param.Add("areaid", areaid);
+                param.Add("code", code);
                 param.Add("page", page.ToString());
                 param.Add("pagesize", pagesize.ToString());
                 // tablestatus defaults to "99" and pagetype to 0. Both are sent as they stand, and
@@ -159,7 +160,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 {
                     // The null-conditional reads mean that a resp of null still gives a successful
                     // result, with tableMaster and detailList both null.
-                    var resp = JsonConvert.DeserializeObject<Models.DtoModels.WabApi.UpSaleMasterTmpParmDto>(br.Data.ToString());
+                    var resp = br.Data == null ? null : JsonConvert.DeserializeObject<Models.DtoModels.WabApi.UpSaleMasterTmpParmDto>(br.Data.ToString());
                     // A new DTO is built instead of returning resp, so any other members of
                     // UpSaleMasterTmpParmDto, such as dicUnionList or unionFlag, are not passed on
                     // to the caller.

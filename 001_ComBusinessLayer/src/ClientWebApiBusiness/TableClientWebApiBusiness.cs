@@ -30,7 +30,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
     public class TableClientWebApiBusiness : ITableClientWebApiBusiness
     {
         /// <summary>
-        /// Fetches one page of tables from FindGetMasterTableList. areaid, page, pagesize,
+        /// Fetches one page of tables from FindGetMasterTableList. areaid, code, page, pagesize,
         /// tablestatus and pagetype each go as a separate form value, not as a JSON object. On
         /// success the reply is parsed into a MasterTableListDto.
         /// </summary>
@@ -43,6 +43,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
                 // host action reads another key send that key by name.
                 Dictionary<string, string> sArray = new Dictionary<string, string>();
                 sArray.Add(nameof(areaid),areaid);
+                sArray.Add(nameof(code), code);
                 sArray.Add(nameof(page), page.ToString());
                 sArray.Add(nameof(pagesize), pagesize.ToString());
                 sArray.Add(nameof(tablestatus), tablestatus.ToString());

@@ -29,6 +29,7 @@ namespace ComBusinessLayer.ClientWebApiBusiness
             {
                 Dictionary<string, string> dicPar = new Dictionary<string, string>();
                 dicPar.Add("areaid", areaid);
+                dicPar.Add("code", code);
                 dicPar.Add("page", page.ToString());
                 dicPar.Add("pagesize", pagesize.ToString());
                 dicPar.Add("tablestatus", tablestatus.ToString());

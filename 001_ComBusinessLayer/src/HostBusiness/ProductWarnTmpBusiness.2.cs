@@ -2,8 +2,8 @@
  * Reads, saves and deletes product sales-limit warnings in the local SQLite database and mirrors
  * saves and deletes to the server. Reads return rows of t_sale_detail_tmp for the current sid with
  * tranType 10, optionally narrowed by product and spec. Saving stamps each warning with the
- * terminal's sid and spid, sorts the rows into inserts and updates by matching them against those
- * same sale-detail rows, and writes both with parameterized batch SQL. Saves and deletes finish
+ * terminal's sid and spid, sorts the rows into inserts and updates by matching them against the
+ * stored warn rows, and writes both with parameterized batch SQL. Saves and deletes finish
  * locally first; only when the system parameters say the terminal is online is the list sent to
  * the server, on a background task whose errors are ignored. A full download pages t_product_warn
  * from the server and writes every row in one batch.
@@ -111,16 +111,16 @@ namespace ComBusinessLayer.HostBusiness
                 item.spid = CommBusiness.GetSPID();
                 item.sid = CommBusiness.GetSID();
             }
-            // The sale-detail rows for this sid are loaded once to sort the batch. If ExecuteList
+            // The stored warn rows for this sid are loaded once to sort the batch. If ExecuteList
             // returns null, saleDetails stays null and every item is inserted.
-            List<t_sale_detail_tmpDto> saleDetails = DbHelper.ExecuteList<t_sale_detail_tmpDto>(string.Format(@"SELECT * FROM t_sale_detail_tmp WHERE sid = '{0}' and tranType = 10 ", CommBusiness.GetSID()))?.ToList();
+            List<t_productwarn_detail_tmpDto> saleDetails = DbHelper.ExecuteList<t_productwarn_detail_tmpDto>(string.Format(@"SELECT * FROM t_productwarn_detail_tmp WHERE sid = '{0}' ", CommBusiness.GetSID()))?.ToList();
 
             // OR REPLACE makes a row whose key already exists overwrite the old row instead of
             // failing.
             string insertSql = @"INSERT OR REPLACE INTO t_productwarn_detail_tmp(sid,spid,onlyid,productid,specid,warnqty,saleqty,leftqty,status,createtime,updatetime,opertime,createid,createname,operid,opername)
                                  VALUES(@sid,@spid,@onlyid,@productid,@specid,@warnqty,@saleqty,@leftqty,@status,@createtime,@updatetime,@opertime,@createid,@createname,@operid,@opername);";
             string updateSql = @"UPDATE t_productwarn_detail_tmp
-                                 SET warnqty = @warnqty, saleqty = @saleqty, leftqty = @leftqty, status = @status, updatetime = @updatetime WHERE sid = @sid and @spid = @spid and onlyid = @onlyid and productid = @productid and specid = @specid;";
+                                 SET warnqty = @warnqty, saleqty = @saleqty, leftqty = @leftqty, status = @status, updatetime = @updatetime WHERE sid = @sid and spid = @spid and onlyid = @onlyid and productid = @productid and specid = @specid;";
 
             List<SQLiteParameter[]> lstInsertPara = new List<SQLiteParameter[]>();
             List<SQLiteParameter[]> lstUpdatePara = new List<SQLiteParameter[]>();
@@ -128,10 +128,10 @@ namespace ComBusinessLayer.HostBusiness
             List<t_productwarn_detail_tmpDto> updateList = new List<t_productwarn_detail_tmpDto>();
             foreach (t_productwarn_detail_tmpDto item in list)
             {
-                // A row counts as existing only if specid, productid, spid and sid all match. For
-                // example, product 12 with spec "3" updates only when a sale-detail row has those
-                // same four values.
-                if (saleDetails?.FirstOrDefault(c => c.specid == item.specid && c.productid == item.productid && c.spid == item.spid && c.sid == item.sid) != null)
+                // A row counts as existing only if specid, productid, onlyid, spid and sid all match. For
+                // example, product 12 with spec "3" updates only when a stored warn row has those
+                // same values.
+                if (saleDetails?.FirstOrDefault(c => c.specid == item.specid && c.productid == item.productid && c.onlyid == item.onlyid && c.spid == item.spid && c.sid == item.sid) != null)
                 {
                     updateList.Add(item);
                 }
@@ -190,6 +190,7 @@ namespace ComBusinessLayer.HostBusiness
                     SQLiteParameter[] para = {
                         new SQLiteParameter("@sid", item.sid),
                     new SQLiteParameter("@spid", item.spid),
+                    new SQLiteParameter("@onlyid", item.onlyid),
                     new SQLiteParameter("@productid", item.productid),
                     new SQLiteParameter("@specid",specid),
                     new SQLiteParameter("@warnqty", item.warnqty),
@@ -347,7 +348,7 @@ namespace ComBusinessLayer.HostBusiness
             }
             // Creates the table if it is missing, so the DELETE below does not fail on a fresh
             // database.
-            DbHelper.ExecuteSql(@"CREATE TABLE IF NOT EXISTS t_productwarn_detail_tmp(onlyid INT, productid INT,specid INT,warnqty INT,saleqty INT,leftqty INT,status INT,updatetime TimeStamp,createtime TimeStamp,opertime TimeStamp,createid INT,createname VARCHAR(200),operid INT ,opername varchar(200),sid INT, spid INT, PRIMARY KEY(sid,spid, onlyid,order by productid, specid) ON CONFLICT REPLACE);")
+            DbHelper.ExecuteSql(@"CREATE TABLE IF NOT EXISTS t_productwarn_detail_tmp(onlyid INT, productid INT,specid INT,warnqty INT,saleqty INT,leftqty INT,status INT,updatetime TimeStamp,createtime TimeStamp,opertime TimeStamp,createid INT,createname VARCHAR(200),operid INT ,opername varchar(200),sid INT, spid INT, PRIMARY KEY(sid,spid, onlyid, productid, specid) ON CONFLICT REPLACE);")
 ;
 
             // Matches only productid and specid, so matching rows go for every sid, spid and

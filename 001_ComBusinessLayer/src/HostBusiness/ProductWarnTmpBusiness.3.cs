@@ -80,7 +80,7 @@ namespace ComBusinessLayer.HostBusiness
                 item.spid = CommBusiness.GetSPID();
                 item.sid = CommBusiness.GetSID();
             }
-            var saledatalist = DbHelper.ExecuteList<t_sale_detail_tmpDto>($"select * from `t_sale_detail_tmp` where status = 0  and sid = '{CommBusiness.GetSID()}' ")?.ToList();
+            var saledatalist = DbHelper.ExecuteList<t_productwarn_detail_tmpDto>($"select * from `t_productwarn_detail_tmp` where status = 0  and sid = '{CommBusiness.GetSID()}' ")?.ToList() ?? new List<t_productwarn_detail_tmpDto>();
             string addsql = "INSERT INTO `t_productwarn_detail_tmp` (`sid`,`spid`,`onlyid`,`productid`,`specid`,`warnqty`,`saleqty`,`leftqty`,`status`,`createtime`,`updatetime`,`opertime`,`createid`,`createname`,`operid`,`opername`) VALUES (@sid,@spid,@onlyid,@productid,@specid,@warnqty,@saleqty,@leftqty,@status,@createtime,@updatetime,@opertime,@createid,@createname,@operid,@opername)";
             string updatasql = "UPDATE `t_productwarn_detail_tmp` set `warnqty` = @warnqty,`saleqty` = @saleqty , `leftqty` = @leftqty  , `updatetime` = @updatetime where `sid` = @sid and `productid` = @productid and `specid` = @specid ";
             List<t_productwarn_detail_tmpDto> updatelist = new List<t_productwarn_detail_tmpDto>();
@@ -278,7 +278,7 @@ new SQLiteParameter("@opername",item.opername)
             }
             bool success = false;
             string mesg = "";
-            DbHelper.ExecuteSql("delete from `t_productwarn_detail_tmp` where status = 0 ");
+            DbHelper.ExecuteSql("delete from `t_productwarn_detail_tmp` where status = 1 and sid = @sid ", new SQLiteParameter[] { new SQLiteParameter("@sid", CommBusiness.GetSID()) });
             //update status
             string updsql = "UPDATE `t_productwarn_detail_tmp` set `status` = '1'  where `sid` = @sid and `productid` = @productid and `specid` = @specid ";
             List<SQLiteParameter[]> updparams = new List<SQLiteParameter[]>();
@@ -289,6 +289,7 @@ new SQLiteParameter("@opername",item.opername)
                 {
                     string _specid = string.IsNullOrWhiteSpace(item.specid) ? CommBusiness.Def_SpecItemZeroId : item.specid;
                     SQLiteParameter[] sQLiteParameters = new SQLiteParameter[] {
+                        new SQLiteParameter("@sid",CommBusiness.GetSID()),
                         new SQLiteParameter("@productid",item.productid),
                         new SQLiteParameter("@specid",_specid),
                       };

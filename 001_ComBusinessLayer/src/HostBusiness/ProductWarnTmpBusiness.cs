@@ -397,9 +397,6 @@ where productid=@productid and specid=@specid";
             }
 
 
-            DbHelper.ExecuteSql(@"delete from t_product_warn");
-
-
             string deletesql = @"delete from t_product_warn where productid=@productid and specid=@specid";
 
             List<SQLiteParameter[]> inserts = new List<SQLiteParameter[]>();

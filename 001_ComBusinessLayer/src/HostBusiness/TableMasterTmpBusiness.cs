@@ -322,17 +322,19 @@ namespace ComBusinessLayer.HostBusiness
             #region WebApi接口
             if (CommBusiness.systemParam.IsOnline)
             {
-                // The background upload works on the same tableMaster and detailList objects that
-                // the printing below keeps using and changing.
+                // The background upload works on copies taken here, so the printing below cannot
+                // change what it sends.
+                var upTableMaster = tableMaster.DeepClone();
+                var upDetailList = detailList.DeepClone();
                 Task.Run(() =>
                 {
-                    apiSaleMasterTmpBusiness.UploadSaleMasterTmp(tableMaster, detailList, false);
+                    apiSaleMasterTmpBusiness.UploadSaleMasterTmp(upTableMaster, upDetailList, false);
                 });
             }
 
             #endregion
 
-            // The empty catch swallows printing errors, so a successful save always returns
+            // The catch logs printing errors, so a successful save always returns
             // success; exceptions thrown inside the Task.Run branch never reach this catch.
             try
             {
@@ -523,7 +525,10 @@ namespace ComBusinessLayer.HostBusiness
                     printService.SavePrintLog(tableMaster, detailList.Where(c => c.id == 0 && c.hangflag != (int)The_BOOLEAN.是).ToList(), true);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                Log4NetService.NotesToFile("下单打印失败" + ex.Message);
+            }
             // Reached once the local save has succeeded, whatever happened to the cloud upload or
             // the printing.
             return new BusinessResult(true, "");

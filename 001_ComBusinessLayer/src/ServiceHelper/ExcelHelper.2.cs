@@ -22,6 +22,8 @@ namespace ComBusinessLayer.ServiceHelper
                 System.IO.FileInfo file = new System.IO.FileInfo(msaveFile.FileName);
                 //实例化excel对象
                 Excel.Application excel = (Excel.Application)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                try
+                {
                 Excel.Workbook workBook = excel.Workbooks.Add(Type.Missing);
                 Excel.Worksheet worksheet = (Excel.Worksheet)workBook.Worksheets[1];
 
@@ -40,7 +42,7 @@ namespace ComBusinessLayer.ServiceHelper
                         if (b != null)
                         {
                             string columnName = b.Path.Path;//得到绑定路径
-                            object columnValue = item.GetType().GetProperty(columnName).GetValue(item, null);////根据反射获取实体类对应属性名的值
+                            object columnValue = item.GetType().GetProperty(columnName)?.GetValue(item, null);////根据反射获取实体类对应属性名的值
                             dynamic r = worksheet.Cells[i + 2, u + 1];
                             r.NumberFormatLocal = "@";
                             worksheet.Cells[i + 2, u + 1] = columnValue;
@@ -52,8 +54,12 @@ namespace ComBusinessLayer.ServiceHelper
                 workBook.SaveAs(file.FullName, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value,
                     Excel.XlSaveAsAccessMode.xlNoChange, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                 workBook.Close(System.Reflection.Missing.Value, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
-
-                excel.Quit();
+                }
+                finally
+                {
+                    excel.Quit();
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
+                }
             }
         }
     }

@@ -30,6 +30,8 @@ namespace ComBusinessLayer.ServiceHelper
                 // Starts Excel from its COM class id rather than by a typed constructor, then
                 // casts it to the interop Application type.
                 Microsoft.Office.Interop.Excel.Application xlApp = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(Marshal.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046")));
+                try
+                {
                 //创建Excel应用
                 Microsoft.Office.Interop.Excel.Workbook xlWorkBook = xlApp.Workbooks.Add(Type.Missing);
                 //创建一个工作簿
@@ -49,7 +51,7 @@ namespace ComBusinessLayer.ServiceHelper
                     for (int j = 0; j < dataGrid.Columns.Count - 1; j++)
                     {
                         //通过绑定路径获取绑定到列的属性
-                        var binding = (dataGrid.Columns[j + 1] as DataGridBoundColumn).Binding as Binding;
+                        var binding = (dataGrid.Columns[j + 1] as DataGridBoundColumn)?.Binding as Binding;
                         // Columns whose binding isn't a plain Binding are left empty in the sheet.
                         if (binding != null)
                         {
@@ -73,7 +75,12 @@ namespace ComBusinessLayer.ServiceHelper
                 // The workbook is closed before Quit so the Excel process is asked to end with no
                 // open documents.
                 xlWorkBook.Close(Type.Missing, Type.Missing, Type.Missing);
-                xlApp.Quit();
+                }
+                finally
+                {
+                    xlApp.Quit();
+                    Marshal.ReleaseComObject(xlApp);
+                }
             }
         }
     }

@@ -90,6 +90,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // The exception text goes to the caller while the full stack trace goes to the log
                 // file.
                 msg = e.Message; 
+                bL = false;
                 Log4NetService.NotesToFile(EncryptHelper.XORDecrypt("sIbcwY/QjMe7ycmFm/Q=") + e.ToString());
             }
 

@@ -111,6 +111,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     }
                 }
             } catch (Exception ex) {
+                strMsg = ex.Message;
                 Log4NetService.NotesToFile("ExceptionHandler:" + ex.Message);                
             }
 

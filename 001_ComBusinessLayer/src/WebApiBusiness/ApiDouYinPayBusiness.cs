@@ -87,7 +87,7 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception ex)
             {
                 SeviceLayer.Log4NetService.NotesToFile("查询获取团购券信息" + ex.Message);
-                // Unlike Verify and UnVerify, Query hands the exception message back to the caller
+                // Unlike UnVerify, Query hands the exception message back to the caller
                 // as the tip text.
                 tipstr = ex.Message;
             }
@@ -111,7 +111,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 dic.Add("verify_token", douYinFavourableModel.verify_token);
                 dic.Add("order_id", douYinFavourableModel.order_id);
                 // Only the first certificate is sent. An empty certificates list throws here, and
-                // the catch only logs it, so the caller gets false with an empty message.
+                // the catch returns false with the exception message.
                 dic.Add("encrypted_code", douYinFavourableModel.certificates[0]);
                 dic.Add("code", douYinFavourableModel.code);
                 dic.Add("name", douYinFavourableModel.name);
@@ -146,6 +146,7 @@ namespace ComBusinessLayer.WebApiBusiness
             }
             catch (Exception ex)
             {
+                tipstr = ex.Message;
                 SeviceLayer.Log4NetService.NotesToFile("申请" + douYinFavourableModel.businesstypeName + "核销异常:" + ex.Message);
             }
             // The result carries no data. Success is true only when the server reply passed

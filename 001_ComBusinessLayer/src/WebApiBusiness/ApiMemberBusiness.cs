@@ -300,16 +300,17 @@ namespace ComBusinessLayer.WebApiBusiness
         /// Charges or refunds a member's stored value for a bill; payamt is sent as amt with its
         /// sign. The optional rfbillno links the entry to another bill, and salecapitalmoney uses
         /// -1 to mean "not given". On success the payload is the member read from data, or null if
-        /// data is empty. Only a missing reply or an exception counts as a network failure and
-        /// starts an automatic reversal; a reply in which the server refuses the payment does not.
+        /// data is empty. Only a missing reply or an exception before the server accepts the
+        /// payment counts as a network failure and starts an automatic reversal; a reply in which
+        /// the server refuses the payment does not.
         /// </summary>
         public BusinessResult MemberPay(string billno, string vipid, string vipno, string payid, string payname, decimal payamt, string rfbillno = "",decimal salecapitalmoney=-1)
         {
             bool isSuccess = false;
             string message = "";
-            // Set only when no usable reply exists, that is, an empty response or any exception in
-            // the try block. It decides whether the reversal below runs, independently of
-            // isSuccess.
+            // Set only when no usable reply exists, that is, an empty response or an exception in
+            // the try block before the server accepted the payment. It decides whether the
+            // reversal below runs.
             bool isNetFail = false;
             t_vip_infoDto vipDto = null;
             try
@@ -375,8 +376,9 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception e)
             {
                 // Exceptions also count as network failure, including a reply that fails to parse,
-                // so such a reply triggers a reversal as well.
-                isNetFail = true;
+                // so such a reply triggers a reversal as well, unless the server already accepted
+                // the payment.
+                isNetFail = !isSuccess;
                 message = e.Message;
                 SeviceLayer.Log4NetService.NotesToFile("ApiMemberBusiness.MemberPay错误：" + e.ToString());
             }

@@ -162,7 +162,7 @@ namespace ComBusinessLayer.WebApiBusiness
             param.Add("billid", saleid);
             string strJson = ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/appinterface/sward/reverse/orderlog/", param, 0);
             JObject jsondata = (JObject)JsonConvert.DeserializeObject(strJson, ClientSynBusiness.JsonSeriSetting);
-            if (jsondata != null && (jsondata["message"]).ToString() == "成功" && (jsondata["content"]) != null)
+            if (jsondata != null && jsondata["message"] != null && (jsondata["message"]).ToString() == "成功" && (jsondata["content"]) != null)
             {
                 issuccess = true;
                 ObservableCollection<t_order_logDto> order_logs = JsonConvert.DeserializeObject<ObservableCollection<t_order_logDto>>(jsondata["content"].ToString());
@@ -188,7 +188,7 @@ namespace ComBusinessLayer.WebApiBusiness
             param.Add("saleid", saleid);
             string strJson = ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/appinterface/vipbase/PCReveCheckout/", param, 0);
             JObject jsondata = (JObject)JsonConvert.DeserializeObject(strJson, ClientSynBusiness.JsonSeriSetting);
-            if (jsondata != null && (jsondata["message"]).ToString() == "成功" && (jsondata["content"]) != null)
+            if (jsondata != null && jsondata["message"] != null && (jsondata["message"]).ToString() == "成功" && (jsondata["content"]) != null)
             {
                 issuccess = true;
                 return new BusinessResult(issuccess, "");

@@ -529,6 +529,8 @@ namespace ComBusinessLayer.WebApiBusiness
             // pagecount and sumqty start at zero and stay zero unless the reply carries head_info.
             var pagecount = 0;
             var sumqty = 0;
+            var success = false;
+            var message = "";
             // page and pagesize are converted before the try block, so a non-numeric string throws
             // FormatException out of this method instead of being logged; a null string converts
             // to 0.
@@ -576,22 +578,23 @@ namespace ComBusinessLayer.WebApiBusiness
                             sumqty = Convert.ToInt32(jo["ext_params"]["head_info"]["sumqty"].ToString());
                             pagecount = sumqty * Convert.ToInt32(QryPrinter.pagesize);
                         }
+                        success = true;
                     }
                     else
-                        jo["errmsg"].ToString();
+                        message = jo["errmsg"].ToString();
                 }
             }
             catch (Exception ex)
             {
-                // The exception message is kept only in a local, and the full exception text is
+                // The exception message becomes the returned message, and the full exception text is
                 // written to the log.
-                var message = ex.Message;
+                message = ex.Message;
                 Log4NetService.NotesToFile("获取本地打印任务：" + ex.ToString());
             }
 
-            // The result is built with success true and an empty message on every path, together
+            // The result carries success and message, together
             // with pagecount, sumqty and the job list, which is null when tprint_list was absent.
-            return new BusinessResult(true, "", pagecount, sumqty, printlist);
+            return new BusinessResult(success, message, pagecount, sumqty, printlist);
         }
 
         /// <summary>

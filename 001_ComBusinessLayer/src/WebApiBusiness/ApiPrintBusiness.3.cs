@@ -475,6 +475,7 @@ namespace ComBusinessLayer.WebApiBusiness
 
                     if (ClientSynBusiness.isSuccess(respon))
                     {
+                        flag = true;
                         if (respon[MsgKeys.Result] != null
                             && !String.IsNullOrWhiteSpace(respon[MsgKeys.Result].ToString())
                             && respon[MsgKeys.Result]["list"] != null
@@ -484,7 +485,7 @@ namespace ComBusinessLayer.WebApiBusiness
                             results = JsonConvert.DeserializeObject<ObservableCollection<printTaskDto>>(respon[MsgKeys.Result]["list"].ToString());
                         }
 
-                        if (respon[MsgKeys.Result]["totalpageramount"] != null)
+                        if (respon[MsgKeys.Result] is JObject && respon[MsgKeys.Result]["totalpageramount"] != null)
                         {
                             totalpageramount = Convert.ToInt32(respon[MsgKeys.Result]["totalpageramount"].ToString());
                             totalcount = totalpageramount * Convert.ToInt32(QryPrinter.pagesize);
@@ -492,18 +493,18 @@ namespace ComBusinessLayer.WebApiBusiness
                     }
                     else
                     {
-                        String msgstr = respon[MsgKeys.Msg].ToString();
+                        msg = respon[MsgKeys.Msg].ToString();
                     }
                 }
             }
             catch (Exception ex)
             {
-                String str = ex.Message;
+                msg = ex.Message;
 
                 SeviceLayer.Log4NetService.NotesToFile("获取本地打印队列操作：" + ex.ToString());
             }
 
-            return new BusinessResult(true, "", totalcount, totalpageramount, results);
+            return new BusinessResult(flag, msg, totalcount, totalpageramount, results);
         }
 
         public BusinessResult printTask(printTaskDto printTask, bool isShowLoading = false)

@@ -481,12 +481,13 @@ namespace ComBusinessLayer.WebApiBusiness
 
         /// <summary>
         /// Queries print-job history for one pono, filtered by bill number and a start and end
-        /// time, one page at a time. The returned BusinessResult always carries true and an empty
-        /// message, even when the request fails or throws; a failure shows only as zero totals and
-        /// a null task list.
+        /// time, one page at a time. When the request fails or throws, the returned BusinessResult
+        /// carries false and the error text, with zero totals and a null task list.
         /// </summary>
         public BusinessResult printTaskListForLocal(QueryPrinterParameter QryPrinter, bool isShowLoading = false)
         {
+            bool isSuccess = false;
+            string result = "";
             int totalCount = 0;
             int totalPage = 0;
             // page and pagesize are parsed before the try block, so a non-numeric string throws
@@ -519,6 +520,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     JObject jsonResult = (JObject)JsonConvert.DeserializeObject(strJsonResult, ClientSynBusiness.JsonSeriSetting);
                     if (ClientSynBusiness.isSuccess(jsonResult))
                     {
+                        isSuccess = true;
                         // Records and total are checked independently. A reply with total but no
                         // records yields counts with a null list, and a reply with records but no
                         // total yields a list with both counts at zero.
@@ -540,19 +542,19 @@ namespace ComBusinessLayer.WebApiBusiness
                     }
                     else
                     {
-                        string result = jsonResult["userMessage"].ToString();
+                        result = jsonResult["userMessage"].ToString();
                     }
                 }
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
+                result = ex.Message;
                 Log4NetService.NotesToFile("打印日志查询_http请求失败:" + ex.ToString());
             }
 
-            // The counts and list are passed after the fixed true and empty message, as
+            // The counts and list are passed after the success flag and message, as
             // totalCount, totalPage and taskList.
-            return new BusinessResult(true, "", totalCount, totalPage, taskList);
+            return new BusinessResult(isSuccess, result, totalCount, totalPage, taskList);
         }
 
         public BusinessResult printTask(printTaskDto printTask, bool isShowLoading = false)

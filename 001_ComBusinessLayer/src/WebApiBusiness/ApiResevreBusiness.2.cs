@@ -111,6 +111,13 @@ namespace ComBusinessLayer.WebApiBusiness
                     if (ClientSynBusiness.isSuccess(jo))
                     {
                         bRet = true;
+                        // Every level is checked in turn (data present, data non-blank, rsvno
+                        // present, rsvno non-blank) before rsvno is read as the reservation
+                        // number; otherwise dataVal stays empty.
+                        if (jo["data"] != null && !string.IsNullOrWhiteSpace(jo["data"].ToString()) && jo["data"]["rsvno"] != null && !string.IsNullOrWhiteSpace(jo["data"]["rsvno"].ToString()))
+                        {
+                            dataVal = jo["data"]["rsvno"].ToString();
+                        }
                         //如果成功则保存支付数据推送到酒馆,如果失败可以等酒馆启动同步数据时记账,只记录现金支付,手机支付需要在线判断是否到帐
                         decimal payMoney;
                         // All three conditions must hold for the deposit to be recorded. With a
@@ -120,16 +127,9 @@ namespace ComBusinessLayer.WebApiBusiness
                         if (isDownpayment && !string.IsNullOrWhiteSpace(resevreModelDto.payid) && decimal.TryParse(resevreModelDto.downpayment, out payMoney))
                         {
                             t_bi_paywayDto payModel = this.payBus.QueryPayway(resevreModelDto.payid);
-                            // The flow is keyed by billno, not billid, and uses the payment-way
-                            // record fetched just above.
-                            this.pmBus.SaveFlow(ComBusinessLayer.BaseBusiness.EnumPCMoneyType.Reserve, resevreModelDto.billno, payModel, payMoney);
-                        }
-                        // Every level is checked in turn (data present, data non-blank, rsvno
-                        // present, rsvno non-blank) before rsvno is read as the reservation
-                        // number; otherwise dataVal stays empty.
-                        if (jo["data"] != null && !string.IsNullOrWhiteSpace(jo["data"].ToString()) && jo["data"]["rsvno"] != null && !string.IsNullOrWhiteSpace(jo["data"]["rsvno"].ToString()))
-                        {
-                            dataVal = jo["data"]["rsvno"].ToString();
+                            // The flow is keyed by the reservation number the server just returned
+                            // and uses the payment-way record fetched just above.
+                            this.pmBus.SaveFlow(ComBusinessLayer.BaseBusiness.EnumPCMoneyType.Reserve, dataVal, payModel, payMoney);
                         }
                         return new Models.DtoModels.BusinessResult(bRet, strMsg, dataVal);
                     }

@@ -36,7 +36,7 @@ namespace ComBusinessLayer.WebApiBusiness
             bool isSuccess = false;
             String errMsg = "";
             string billno = "";
-            bool isFirstReserve = string.IsNullOrWhiteSpace(resevreModelDto.saleid);
+            bool isFirstReserve = string.IsNullOrWhiteSpace(resevreModelDto.billid);
             try
             {
                 Dictionary<string, string> paramdictionary = new Dictionary<string, string>
@@ -80,16 +80,16 @@ namespace ComBusinessLayer.WebApiBusiness
                     if (ClientSynBusiness.isSuccess(obj))
                     {
                         isSuccess = true;
+                        if (obj[Constants.RESULT_DATA] != null && !string.IsNullOrWhiteSpace(obj[Constants.RESULT_DATA].ToString()) && obj[Constants.RESULT_DATA][Constants.BILL_NO] != null && !string.IsNullOrWhiteSpace(obj[Constants.RESULT_DATA][Constants.BILL_NO].ToString()))
+                        {
+                            billno = obj[Constants.RESULT_DATA][Constants.BILL_NO].ToString();
+                        }
                         decimal payamt;
                         if (isFirstReserve && !string.IsNullOrWhiteSpace(resevreModelDto.payid) && decimal.TryParse(resevreModelDto.downpayment, out payamt))
                         {
                             // 查询支付方式
                             t_bi_paywayDto t_Bi_PaywayDto = _payBusiness.QueryPayway(resevreModelDto.payid);
-                            _pCMoneyDetailBusiness.SaveFlow(EnumPCMoneyType.Reserve, resevreModelDto.billno, t_Bi_PaywayDto, payamt);
-                        }
-                        if (obj[Constants.RESULT_DATA] != null && !string.IsNullOrWhiteSpace(obj[Constants.RESULT_DATA].ToString()) && obj[Constants.RESULT_DATA][Constants.BILL_NO] != null && !string.IsNullOrWhiteSpace(obj[Constants.RESULT_DATA][Constants.BILL_NO].ToString()))
-                        {
-                            billno = obj[Constants.RESULT_DATA][Constants.BILL_NO].ToString();
+                            _pCMoneyDetailBusiness.SaveFlow(EnumPCMoneyType.Reserve, billno, t_Bi_PaywayDto, payamt);
                         }
                         return new BusinessResult(isSuccess, errMsg, billno);
                     }

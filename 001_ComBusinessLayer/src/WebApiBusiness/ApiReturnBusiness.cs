@@ -67,13 +67,16 @@ namespace ComBusinessLayer.WebApiBusiness
                 //微信退款
                 if (m.payid == Constants.PAY_WECHAT || m.payid == Constants.PAY_ALIPAY || m.payid == Constants.PAY_UNIONPAY)
                 {
-                    // A zero rramt returns at once with the array's initial values, so entries
+                    // A zero rramt returns at once with the results gathered so far, so entries
                     // before this one keep their results and entries after it are never processed.
                     if (m.rramt == 0)
                     {
                         bl = false;
                         withDrawDesc = m.payname + "收款金额小于1分钱不可退款";
                         resultObj[1] = withDrawDesc;
+                        resultObj[2] = pr;
+                        resultObj[3] = isWXReturnOk;
+                        resultObj[4] = wxtrade;
                         return resultObj;
                     }
                     isWXReturnOk = true;
@@ -107,14 +110,14 @@ namespace ComBusinessLayer.WebApiBusiness
                     {
                         nowmoney = minfo.nowmoney;
                     }
-                    // A non-empty wxclientid replaces rfbillno. Because the parameter itself is
-                    // reassigned, later member lines in the same call also receive this value.
+                    // A non-empty wxclientid replaces rfbillno for this line only.
+                    var linerfbillno = rfbillno;
                     if (!string.IsNullOrWhiteSpace(m.wxclientid))
                     {
-                        rfbillno = m.wxclientid;
+                        linerfbillno = m.wxclientid;
                     }
                     // The amount is negated to credit the balance, so a 50 payment is sent as -50.
-                    BusinessResult bR = memberapi.MemberPay(billno, m.vipid, m.vipno, m.payid, m.payname, payamt * -1, rfbillno, -1);
+                    BusinessResult bR = memberapi.MemberPay(billno, m.vipid, m.vipno, m.payid, m.payname, payamt * -1, linerfbillno, -1);
                     if (!bR.Success)
                     {
                         bl = false;
@@ -204,9 +207,9 @@ namespace ComBusinessLayer.WebApiBusiness
                 //退款会员储值
                 else if (m.payid == Constants.PAY_VIPOVERPAY)
                 {
-                    // This branch negates m.payamt directly instead of payamt, and puts billno
+                    // This branch negates payamt, and puts billno
                     // after a fixed text in the description.
-                    var result = memberapi.MemberOverMoney(m.vipid, m.vipno, m.payamt * -1, "POS消费免扫码退款单号" + billno, "");
+                    var result = memberapi.MemberOverMoney(m.vipid, m.vipno, payamt * -1, "POS消费免扫码退款单号" + billno, "");
                     if (!result.Success)
                     {
                         bl = false;

@@ -53,7 +53,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         success = true;
                         if (resultObj["data"] != null && !string.IsNullOrWhiteSpace(resultObj["data"].ToString()))
                         {
-                            detailPayList = JsonConvert.DeserializeObject<List<t_sale_payway_fornowDto>>(resultObj["detailPayList"].ToString());
+                            detailPayList = JsonConvert.DeserializeObject<List<t_sale_payway_fornowDto>>(resultObj["data"].ToString());
                         }
                     }
                     else
@@ -66,6 +66,7 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 // Any exception, including a parse error, is logged in full. Only its message is
                 // returned, with success false.
+                success = false;
                 message = ex.Message;
                 Log4NetService.NotesToFile("获取菜品关联金额信息出错：" + ex.ToString());
             }

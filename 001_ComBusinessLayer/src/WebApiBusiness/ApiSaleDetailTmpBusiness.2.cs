@@ -164,7 +164,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         // Here the master sits under data.saleMaster and its dishes under
                         // saleMaster.details. When no master comes back, both stay null but the
                         // call still reports success.
-                        if (resultObj["data"]["saleMaster"] != null && !string.IsNullOrWhiteSpace(resultObj["data"]["saleMaster"].ToString()))
+                        if (resultObj["data"] is JObject && resultObj["data"]["saleMaster"] != null && !string.IsNullOrWhiteSpace(resultObj["data"]["saleMaster"].ToString()))
                         {
                             saleMaster = JsonConvert.DeserializeObject<t_sale_master_tmpDto>(resultObj["data"]["saleMaster"].ToString());
                             if (resultObj["data"]["saleMaster"]["details"] != null && !string.IsNullOrWhiteSpace(resultObj["data"]["saleMaster"]["details"].ToString()))

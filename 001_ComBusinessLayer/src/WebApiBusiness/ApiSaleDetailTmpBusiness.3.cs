@@ -162,7 +162,8 @@ namespace ComBusinessLayer.WebApiBusiness
                     {
                         isSuccess = true;
 
-                        if (jsonObj[CommandKey.data]["t_sale_master_tmpModelToJson"] != null && !string.IsNullOrWhiteSpace(jsonObj[CommandKey.data]["t_sale_master_tmpModelToJson"].ToString()))
+                        if (jsonObj[CommandKey.data] != null && !string.IsNullOrWhiteSpace(jsonObj[CommandKey.data].ToString()) &&
+                            jsonObj[CommandKey.data]["t_sale_master_tmpModelToJson"] != null && !string.IsNullOrWhiteSpace(jsonObj[CommandKey.data]["t_sale_master_tmpModelToJson"].ToString()))
                         {
                             retMaster = JsonConvert.DeserializeObject<t_sale_master_tmpDto>(jsonObj[CommandKey.data]["t_sale_master_tmpModelToJson"].ToString());
 

@@ -155,10 +155,9 @@ namespace ComBusinessLayer.WebApiBusiness
                     if (ClientSynBusiness.isSuccess(jb))
                     {
                         bl = true;
-                        // bl is already true at this point. If the reply lacks tableorder, this
-                        // indexing throws, and the result reports success together with an
-                        // exception message.
-                        if (jb["tableorder"]["tmp"] != null && !string.IsNullOrWhiteSpace(jb["tableorder"]["tmp"].ToString()))
+                        // bl is already true at this point. If the reply lacks tableorder, the
+                        // result reports success with no master and no details.
+                        if (jb["tableorder"] is JObject && jb["tableorder"]["tmp"] != null && !string.IsNullOrWhiteSpace(jb["tableorder"]["tmp"].ToString()))
                         {
                             tableMaster = JsonConvert.DeserializeObject<t_sale_master_tmpDto>(jb["tableorder"]["tmp"].ToString());
                             // Details are nested one level deeper here, under

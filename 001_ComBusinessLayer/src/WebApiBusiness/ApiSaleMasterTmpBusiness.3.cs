@@ -282,7 +282,7 @@ namespace ComBusinessLayer.WebApiBusiness
             try
             {
                 var parameters = new Dictionary<string, string> {
-                   { "saleid",tableMaster.newtableid }
+                   { "saleid",tableMaster.tmp?.saleid }
                 };
 
                 var url = Constants.SERVER_URL + "tableMasterTmp/SaleCancel";
@@ -989,8 +989,10 @@ namespace ComBusinessLayer.WebApiBusiness
                                 localNet.TableUpdateUpFlag(saleids, 1);
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            msg = ex.Message;
+                            Log4NetService.NotesToFile("[Web2]upUnionSaleMasterTmp UpFlag:\n" + ex.ToString());
                         }
 
                     }

@@ -9,7 +9,7 @@ using SeviceLayer;
 
 namespace ComBusinessLayer.WebApiBusiness
 {
-    public class ApiTableBusiness : IWebApiBusiness.IApiTableBusiness
+    public partial class ApiTableBusiness : IWebApiBusiness.IApiTableBusiness
     {
 
     }

@@ -58,6 +58,10 @@ namespace ComBusinessLayer.WebApiBusiness
 			if (state.Result == null)
 			{
 				bool? flag = busLoadingWait.ShowDialog();
+				if (state.Error != null)
+				{
+					throw state.Error;
+				}
 				bool flag2 = false;
 				if (flag.GetValueOrDefault() == flag2 & flag.HasValue)
 				{
@@ -125,31 +129,31 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 return productName2;
             }
-            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1225514553 ^ 1225504555)) > 0)
+            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1225514553 ^ 1225504555)) >= 0)
             {
                 productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(1759342281)) ^ -1759315931), "");
             }
-            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1898262083 ^ 1898268507)) > 0)
+            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1898262083 ^ 1898268507)) >= 0)
             {
                 productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(-1607226211 ^ -1607219835), "");
             }
-            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(674239548)) ^ -674266406)) > 0)
+            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(674239548)) ^ -674266406)) >= 0)
             {
                 productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(35748347 ^ 35721445), "");
             }
-            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(-801922747 ^ -801912735)) > 0)
+            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(-801922747 ^ -801912735)) >= 0)
             {
                 productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(293509115)) ^ -293535455), "");
             }
-            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(1441233587)) ^ -1441207193)) > 0)
+            if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(1441233587)) ^ -1441207193)) >= 0)
             {
                 productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(-301494309 ^ -301472015), "");
             }
-			if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1898262083 ^ 1898278957)) > 0)
+			if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1898262083 ^ 1898278957)) >= 0)
 			{
 				productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(1788571084 ^ -847550021 ^ -1478469095), "");
 			}
-			if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(934707642 ^ 934723724)) > 0)
+			if (productName2.IndexOf(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(934707642 ^ 934723724)) >= 0)
 			{
 				productName2 = productName2.Replace(OYS34Qir39fVIag8bL9K.SMZPqUirM3vrxaSxkkKc.APwirJgW2OJ(unchecked(-(949818471)) ^ -949835089), "");
 			}

@@ -846,37 +846,37 @@ namespace ComBusinessLayer.WebApiBusiness
                 return retVal;
             }
 
-            if (retVal.IndexOf("红酒") > 0)
+            if (retVal.IndexOf("红酒") >= 0)
             {
                 retVal = retVal.Replace("红酒", "");
             }
 
-            if (retVal.IndexOf("啤酒") > 0)
+            if (retVal.IndexOf("啤酒") >= 0)
             {
                 retVal = retVal.Replace("啤酒", "");
             }
 
-            if (retVal.IndexOf("矿泉") > 0)
+            if (retVal.IndexOf("矿泉") >= 0)
             {
                 retVal = retVal.Replace("矿泉", "");
             }
 
-            if (retVal.IndexOf("免费") > 0)
+            if (retVal.IndexOf("免费") >= 0)
             {
                 retVal = retVal.Replace("免费", "");
             }
 
-            if (retVal.IndexOf("优惠") > 0)
+            if (retVal.IndexOf("优惠") >= 0)
             {
                 retVal = retVal.Replace("优惠", "");
             }
      
-            if(retVal.IndexOf("返")>0)
+            if(retVal.IndexOf("返")>=0)
             {
                 retVal = retVal.Replace("返", "");
             }
 
-            if (retVal.IndexOf("折扣") > 0)
+            if (retVal.IndexOf("折扣") >= 0)
             {
                 retVal = retVal.Replace("折扣", "");
             }
@@ -952,11 +952,15 @@ namespace ComBusinessLayer.WebApiBusiness
             //如果获取结果前，窗口被关闭,默认返回空
             if (result == null)
             {
-                if (waitWin.ShowDialog() == false)
+                if (waitWin.ShowDialog() == false && exception == null)
                 {
                     return "";
                 }
             }        
+            if (exception != null)
+            {
+                throw exception;
+            }
             return result;
         }
 

@@ -901,7 +901,10 @@ namespace ComBusinessLayer.WebApiBusiness
                         }
                         else
                         {
-                            pr.ErrorCode = xn.SelectSingleNode("errorCode").InnerText;
+                            if (xn.SelectSingleNode("errorCode") != null)
+                            {
+                                pr.ErrorCode = xn.SelectSingleNode("errorCode").InnerText;
+                            }
                             pr.Message = xn.SelectSingleNode("errorMessage").InnerText;
 
                             if (xn.SelectSingleNode("thirdOrderNo") != null)
@@ -1126,6 +1129,10 @@ namespace ComBusinessLayer.WebApiBusiness
             if (retstr == null)
             {
                 var result = wait.ShowDialog();
+                if (exp != null)
+                {
+                    throw exp;
+                }
                 if (result == false)
                 {
                     return "";

@@ -312,8 +312,8 @@ namespace ComBusinessLayer.WebApiBusiness
             //添加公用的参数
             dicTmpCopy.Add(Constants.SLIP, Constants.ConstVersion);
             // Dictionary.Add throws ArgumentException on a duplicate key, so the version, SPID,
-            // hardware, machine-name and token keys must not already be in the caller's
-            // dictionary; user id, SID and built-in version are checked first, and a
+            // hardware and machine-name keys must not already be in the caller's
+            // dictionary; user id, SID, token and built-in version are checked first, and a
             // caller-supplied value for them is kept.
             dicTmpCopy.Add(Constants.SPID, CommBusiness.GetSPID().ToString());
             if (!dicTmpCopy.ContainsKey(Constants.UserIdString))
@@ -327,7 +327,10 @@ namespace ComBusinessLayer.WebApiBusiness
             dicTmpCopy.Add(Constants.HANDWAREID, CommBusiness.GetHWUniqueID());
             dicTmpCopy.Add(Constants.HANDWAREIDNEW, CommBusiness.GetHWUniqueIDNew());
             dicTmpCopy.Add(Constants.MACHINENAME, CommBusiness.GetMachineName());
-            dicTmpCopy.Add(Constants.STOKEN, CommBusiness.stoken);
+            if (!dicTmpCopy.ContainsKey(Constants.STOKEN))
+            {
+                dicTmpCopy.Add(Constants.STOKEN, CommBusiness.stoken);
+            }
             if (!dicTmpCopy.ContainsKey(Constants.BUILTINVERSION))
             {
                 string version = CommBusiness.BuiltinVersion;

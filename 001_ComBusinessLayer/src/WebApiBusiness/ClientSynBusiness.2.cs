@@ -676,14 +676,13 @@ namespace ComBusinessLayer.WebApiBusiness
                                 // which the catch turns into a logged error. Each entry newer than
                                 // version overwrites info, so the last newer entry in the array is
                                 // returned, not necessarily the highest vcode.
-                                if (vcode != null && Convert.ToInt32(vcode) > Convert.ToInt32(version))
+                                if (vcode != null && m["vname"] != null && m["updateaddress"] != null && Convert.ToInt32(vcode) > Convert.ToInt32(version))
                                 {
                                     info = new versioninfo();
 
                                     info.vcode = Convert.ToInt32(vcode);
                                     // vname and updateaddress are required: a newer entry missing
-                                    // either throws, the catch only logs, and the partly filled
-                                    // info built so far is returned.
+                                    // either is skipped.
                                     info.vname = m["vname"].ToString();
                                     info.updateaddress = m["updateaddress"].ToString();
                                     // forceupdate, cname and size keep their defaults when missing

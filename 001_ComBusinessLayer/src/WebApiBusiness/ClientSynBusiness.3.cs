@@ -460,7 +460,7 @@ namespace ComBusinessLayer.WebApiBusiness
                             {
                                 JObject objmsg = (JObject)v;
                                 var vcode = objmsg["version"];
-                                if (vcode != null && Convert.ToInt32(vcode) > Convert.ToInt32(version))
+                                if (vcode != null && objmsg["fconName"] != null && objmsg["flinkUrl"] != null && Convert.ToInt32(vcode) > Convert.ToInt32(version))
                                 {
                                     nBean = new versioninfo();
                                     nBean.vcode = Convert.ToInt32(vcode);

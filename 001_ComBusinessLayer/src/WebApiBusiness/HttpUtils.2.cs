@@ -95,7 +95,9 @@ namespace ComBusinessLayer.WebApiBusiness
 
         public static int UseSecurityProtocolFlag = 0;
         private static readonly String UserAgent = "XF_POS_WINAPP";
+        [ThreadStatic]
         private static System.Net.HttpWebRequest webRequest = null;
+        [ThreadStatic]
         private static string Headers = null;
         private static readonly String FacePayUserAgent = "XF_POS_WINAPP";
 
@@ -129,7 +131,7 @@ namespace ComBusinessLayer.WebApiBusiness
             webRequest.ProtocolVersion = System.Net.HttpVersion.Version11;
             webRequest.Method = "POST";
             webRequest.Proxy = null;
-            if (parameters.ContainsKey("body"))
+            if (parameters != null && parameters.ContainsKey("body"))
             {
                 webRequest.ContentType = "application/json; charset=utf-8";
             }
@@ -315,8 +317,18 @@ namespace ComBusinessLayer.WebApiBusiness
 
             if (hwr != null)
             {
-                Stream stream = hwr.GetResponseStream();
-                string responseB = new StreamReader(stream).ReadToEnd();
+                Stream stream = null;
+                string responseB;
+                try
+                {
+                    stream = hwr.GetResponseStream();
+                    responseB = new StreamReader(stream).ReadToEnd();
+                }
+                finally
+                {
+                    if (stream != null) stream.Close();
+                    hwr.Close();
+                }
                 byte[] bytesB = encoding.GetBytes(responseB);
                 stream.Close();
                 stream.Dispose();
@@ -384,20 +396,24 @@ namespace ComBusinessLayer.WebApiBusiness
                 client.ContentType = "application/json; charset=utf-8";
 
                 //做数据提交
-                System.IO.Stream stream = client.GetRequestStream();
-                byte[] bs = System.Text.UTF8Encoding.UTF8.GetBytes(data);
-                stream.Write(bs, 0, bs.Length);
-                stream.Flush();
-                stream.Close();
+                using (System.IO.Stream stream = client.GetRequestStream())
+                {
+                    byte[] bs = System.Text.UTF8Encoding.UTF8.GetBytes(data);
+                    stream.Write(bs, 0, bs.Length);
+                    stream.Flush();
+                    stream.Close();
+                }
 
                 //获取请求响应
-                HttpWebResponse response = (HttpWebResponse)client.GetResponse();
-                //StreamReader读取响应内容
-                string text = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                //关闭响应
-                response.Close();
+                using (HttpWebResponse response = (HttpWebResponse)client.GetResponse())
+                {
+                    //StreamReader读取响应内容
+                    string text = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                    //关闭响应
+                    response.Close();
 
-                return text;
+                    return text;
+                }
             }
             catch (Exception)
             {
@@ -517,7 +533,8 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception ex)
             {
                 DateTime.Now.ToString();
-                return ex.ToString();
+                SeviceLayer.Log4NetService.NotesToFile("请求" + url + "发生异常,值为:" + ex.ToString());
+                return "错误:" + ex.Message;
             }
         }
 
@@ -549,7 +566,10 @@ namespace ComBusinessLayer.WebApiBusiness
                 request.ClientCertificates.Add(cert); //新增证书
                 request.ContentType = "application/x-www-form-urlencoded";
                 request.Method = method;
-                request.ContentLength = bs.Length;
+                if (!string.Equals(method, "GET", StringComparison.OrdinalIgnoreCase))
+                {
+                    request.ContentLength = bs.Length;
+                }
 
                 if (headers != null && headers.Count > 0)
                 {
@@ -559,10 +579,13 @@ namespace ComBusinessLayer.WebApiBusiness
                     }
                 }
 
-                using (Stream requestStream = request.GetRequestStream())
+                if (!string.Equals(method, "GET", StringComparison.OrdinalIgnoreCase))
                 {
-                    requestStream.Write(bs, 0, bs.Length);
-                    requestStream.Close();
+                    using (Stream requestStream = request.GetRequestStream())
+                    {
+                        requestStream.Write(bs, 0, bs.Length);
+                        requestStream.Close();
+                    }
                 }
 
                 HttpWebResponse httpWebResponse = (HttpWebResponse)request.GetResponse();
@@ -580,7 +603,8 @@ namespace ComBusinessLayer.WebApiBusiness
             }
             catch (Exception ex)
             {
-                return ex.Message + ex.StackTrace;
+                SeviceLayer.Log4NetService.NotesToFile("请求" + url + "发生异常,值为:" + ex.ToString());
+                return "错误:" + ex.Message;
             }
 
             return result;
@@ -690,11 +714,11 @@ namespace ComBusinessLayer.WebApiBusiness
                         {
                             if (j > 0)
                             {
-                                buffer.AppendFormat("&{0}={1}", key, parameters[key]);
+                                buffer.AppendFormat("&{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                             }
                             else
                             {
-                                buffer.AppendFormat("{0}={1}", key, parameters[key]);
+                                buffer.AppendFormat("{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                             }
                         }
                         j++;
@@ -759,11 +783,11 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 if (j > 0)
                 {
-                    buffer.AppendFormat("&{0}={1}", key, parameters[key]);
+                    buffer.AppendFormat("&{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                 }
                 else
                 {
-                    buffer.AppendFormat("{0}={1}", key, parameters[key]);
+                    buffer.AppendFormat("{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                 }
 
                 j++;

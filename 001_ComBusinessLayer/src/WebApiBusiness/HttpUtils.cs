@@ -357,12 +357,13 @@ namespace ComBusinessLayer.WebApiBusiness
 
             if (rp != null)
             {
-                Stream stream = rp.GetResponseStream();
-                string result = new StreamReader(stream).ReadToEnd();
+                string result;
+                using (rp)
+                using (Stream stream = rp.GetResponseStream())
+                {
+                    result = new StreamReader(stream).ReadToEnd();
+                }
                 byte[] data = encoding.GetBytes(result);
-                stream.Close();
-                stream.Dispose();
-                rp.Close();
                 rp = null;
 
                 if (webRequest != null)
@@ -389,12 +390,13 @@ namespace ComBusinessLayer.WebApiBusiness
             HttpWebResponse rp = CreatePostHttpResponse(url, parameters, encoding, timeout);
             if (rp != null)
             {
-                Stream stream = rp.GetResponseStream();
-                string result = new StreamReader(stream).ReadToEnd();
+                string result;
+                using (rp)
+                using (Stream stream = rp.GetResponseStream())
+                {
+                    result = new StreamReader(stream).ReadToEnd();
+                }
                 byte[] data = encoding.GetBytes(result);
-                stream.Close();
-                stream.Dispose();
-                rp.Close();
                 rp = null;
 
                 if (webRequest != null)
@@ -423,15 +425,15 @@ namespace ComBusinessLayer.WebApiBusiness
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded";
-                Stream stream = request.GetRequestStream();
-                byte[] postData = Encoding.UTF8.GetBytes(data);
-                stream.Write(postData, 0, postData.Length);
-                stream.Flush();
-                stream.Close();
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                String responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                response.Close();
-                return responseString;
+                using (Stream stream = request.GetRequestStream())
+                {
+                    byte[] postData = Encoding.UTF8.GetBytes(data);
+                    stream.Write(postData, 0, postData.Length);
+                }
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    return new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                }
             }
             catch (Exception)
             {
@@ -457,15 +459,15 @@ namespace ComBusinessLayer.WebApiBusiness
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
                 request.Method = "POST";
                 request.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
-                Stream stream = request.GetRequestStream();
-                byte[] postData = Encoding.UTF8.GetBytes(data);
-                stream.Write(postData, 0, postData.Length);
-                stream.Flush();
-                stream.Close();
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                String responseString = new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                response.Close();
-                return responseString;
+                using (Stream stream = request.GetRequestStream())
+                {
+                    byte[] postData = Encoding.UTF8.GetBytes(data);
+                    stream.Write(postData, 0, postData.Length);
+                }
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                {
+                    return new StreamReader(response.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                }
             }
             catch (Exception exp)
             {
@@ -564,7 +566,11 @@ namespace ComBusinessLayer.WebApiBusiness
                 req.ClientCertificates.Add(cert);
                 req.ContentType = "application/json";
                 req.Method = method;
-                req.ContentLength = byteData.Length;
+                bool isGet = string.Equals(method, "GET", StringComparison.OrdinalIgnoreCase);
+                if (!isGet)
+                {
+                    req.ContentLength = byteData.Length;
+                }
 
                 //add headers
                 if (headers != null && headers.Count > 0)
@@ -576,7 +582,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 }
 
                 //post
-                using (Stream postStream = req.GetRequestStream())
+                using (Stream postStream = isGet ? Stream.Null : req.GetRequestStream())
                 {
                     postStream.Write(byteData, 0, byteData.Length);
                     postStream.Close();
@@ -699,11 +705,11 @@ namespace ComBusinessLayer.WebApiBusiness
                         {
                             if (i > 0)
                             {
-                                buffer.AppendFormat("&{0}={1}", key, parameters[key]);
+                                buffer.AppendFormat("&{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                             }
                             else
                             {
-                                buffer.AppendFormat("{0}={1}", key, parameters[key]);
+                                buffer.AppendFormat("{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                             }
                         }
 
@@ -770,11 +776,11 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 if (i > 0)
                 {
-                    buffer.AppendFormat("&{0}={1}", key, parameters[key]);
+                    buffer.AppendFormat("&{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                 }
                 else
                 {
-                    buffer.AppendFormat("{0}={1}", key, parameters[key]);
+                    buffer.AppendFormat("{0}={1}", HttpUtility.UrlEncode(key), HttpUtility.UrlEncode(parameters[key]));
                 }
 
                 i++;

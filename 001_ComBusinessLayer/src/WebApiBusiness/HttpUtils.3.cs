@@ -90,8 +90,10 @@ namespace ComBusinessLayer.WebApiBusiness
         #region HttpPost请求
 
         //静态Http对象
+        [ThreadStatic]
         static HttpWebRequest staticRequest = null;
         //静态状态字符串
+        [ThreadStatic]
         static string headerSignature = null;
         public static int UseSecurityProtocolFlag = 0;//指定SecurityProtocol,允许写入辅助文件, 默认不指定
 
@@ -306,7 +308,15 @@ namespace ComBusinessLayer.WebApiBusiness
             HttpWebResponse HttpWebResponse = CreatePostHttpResponseWXFacePay(url, parameters, charset, ContentType, stime, nonce_str, sign);
             if (HttpWebResponse != null)
             {
-                string responseText = new StreamReader(HttpWebResponse.GetResponseStream()).ReadToEnd();
+                string responseText;
+                try
+                {
+                    responseText = new StreamReader(HttpWebResponse.GetResponseStream()).ReadToEnd();
+                }
+                finally
+                {
+                    HttpWebResponse.Close();
+                }
 
                 //注意：默认是UTF-8\Unicode编码
                 byte[] responseBytes = charset.GetBytes(responseText);
@@ -387,7 +397,16 @@ namespace ComBusinessLayer.WebApiBusiness
             {
 
                 System.IO.Stream ReceiveStream = HttpWebResponse.GetResponseStream();
-                string responseText = new StreamReader(ReceiveStream).ReadToEnd();
+                string responseText;
+                try
+                {
+                    responseText = new StreamReader(ReceiveStream).ReadToEnd();
+                }
+                finally
+                {
+                    ReceiveStream.Close();
+                    HttpWebResponse.Close();
+                }
 
                 //注意：默认是UTF-8\Unicode编码
                 byte[] responseBytes = charset.GetBytes(responseText);
@@ -470,15 +489,19 @@ namespace ComBusinessLayer.WebApiBusiness
                 var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
                 httpWebRequest.Method = "POST";
                 httpWebRequest.ContentType = "application/json";
-                var stream = httpWebRequest.GetRequestStream();
-                var bys = Encoding.UTF8.GetBytes(data);
-                stream.Write(bys, 0, bys.Length);
-                stream.Flush();
-                stream.Close();
-                var res = (HttpWebResponse)httpWebRequest.GetResponse();
-                var result = new StreamReader(res.GetResponseStream(), Encoding.UTF8).ReadToEnd();
-                res.Close();
-                return result;
+                using (var stream = httpWebRequest.GetRequestStream())
+                {
+                    var bys = Encoding.UTF8.GetBytes(data);
+                    stream.Write(bys, 0, bys.Length);
+                    stream.Flush();
+                    stream.Close();
+                }
+                using (var res = (HttpWebResponse)httpWebRequest.GetResponse())
+                {
+                    var result = new StreamReader(res.GetResponseStream(), Encoding.UTF8).ReadToEnd();
+                    res.Close();
+                    return result;
+                }
             }
             catch (Exception)
             {
@@ -553,9 +576,11 @@ namespace ComBusinessLayer.WebApiBusiness
                 sPrWebRequest.Method = "POST";
                 sPrWebRequest.ContentType = "application/x-www-form-urlencoded";
                 sPrWebRequest.ContentLength = bytes.Length;
-                Stream outstream = sPrWebRequest.GetRequestStream();
-                outstream.Write(bytes, 0, bytes.Length);
-                outstream.Close();
+                using (Stream outstream = sPrWebRequest.GetRequestStream())
+                {
+                    outstream.Write(bytes, 0, bytes.Length);
+                    outstream.Close();
+                }
                 winXinResponse = sPrWebRequest.GetResponse() as HttpWebResponse;
                 StreamReader sr = new StreamReader(winXinResponse.GetResponseStream(), encoding);
                 string content1 = sr.ReadToEnd();
@@ -565,7 +590,15 @@ namespace ComBusinessLayer.WebApiBusiness
             }
             catch (Exception ex)
             {
-                return ex.ToString();
+                Log4NetService.NotesToFile("HttpUtils.GetPage:" + ex.ToString());
+                return string.Empty;
+            }
+            finally
+            {
+                if (winXinResponse != null)
+                {
+                    winXinResponse.Close();
+                }
             }
         }
 
@@ -596,7 +629,11 @@ namespace ComBusinessLayer.WebApiBusiness
                 webRequest.ClientCertificates.Add(cert);
                 webRequest.ContentType = "application/json;charset=utf-8";
                 webRequest.Method = method;
-                webRequest.ContentLength = bts.Length;
+                bool isGet = string.Equals(method, "GET", StringComparison.OrdinalIgnoreCase);
+                if (!isGet)
+                {
+                    webRequest.ContentLength = bts.Length;
+                }
 
                 //添加自定义http请求头
                 if (headers != null && headers.Count > 0)
@@ -608,7 +645,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 }
 
                 //发送求情  
-                using (Stream reqstream = webRequest.GetRequestStream())
+                using (Stream reqstream = isGet ? Stream.Null : webRequest.GetRequestStream())
                 {
                     //写入数据  
                     reqstream.Write(bts, 0, bts.Length);
@@ -632,7 +669,8 @@ namespace ComBusinessLayer.WebApiBusiness
             }
             catch (Exception ex)
             {
-                result = ex.Message + ex.StackTrace;
+                Log4NetService.NotesToFile("HttpUtils.HttpWebRequestWithCertificate:" + ex.ToString());
+                result = string.Empty;
                 return result;
             }
             return result;

@@ -291,9 +291,12 @@ namespace ComBusinessLayer.WebApiBusiness
 
             if (rp != null)
             {
-                string result = new StreamReader(rp.GetResponseStream()).ReadToEnd();
+                string result;
+                using (rp)
+                {
+                    result = new StreamReader(rp.GetResponseStream()).ReadToEnd();
+                }
                 byte[] data = encoding.GetBytes(result);
-                rp.Close();
                 rp = null;
                 return Encoding.UTF8.GetString(data);
             }

@@ -20,7 +20,9 @@ namespace ComBusinessLayer.WebApiBusiness
         public static int UseSecurityProtocolFlag = 0;
 
         private static readonly string userAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1; SV1; .NET CLR 1.1.4322)";
+        [ThreadStatic]
         private static HttpWebRequest webRequest = null;
+        [ThreadStatic]
         private static string paramString = null;
         private static readonly string textType = "text/xml; charset=utf-8";
 
@@ -231,8 +233,8 @@ namespace ComBusinessLayer.WebApiBusiness
             req.KeepAlive = false;
             req.ProtocolVersion = HttpVersion.Version11;
             req.Method = "POST";
-            req.ContentType = "application/x-www-form-urlencoded";
-            req.UserAgent = textType;
+            req.ContentType = string.IsNullOrEmpty(ContentType) ? "application/x-www-form-urlencoded" : ContentType;
+            req.UserAgent = userAgent;
 
 
             #region 添加Post 参数
@@ -539,7 +541,8 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception e)
             {
                 string t = DateTime.Now.ToString();
-                return e.ToString();
+                Log4NetService.NotesToFile("http返回错误！ :" + e.ToString());
+                return string.Empty;
             }
         }
 
@@ -562,7 +565,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 ServicePointManager.ServerCertificateValidationCallback = CheckValidationResult;
 
-                var cert = new X509Certificate2(certificatePath, certPassword, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+                var cert = new X509Certificate2(certificatePath, certPassword, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable);
                 String postString = content;
                 byte[] byteData = UTF8Encoding.UTF8.GetBytes(postString);
                 var req = (HttpWebRequest)HttpWebRequest.Create(url);
@@ -606,7 +609,8 @@ namespace ComBusinessLayer.WebApiBusiness
             }
             catch (Exception ex)
             {
-                return ex.Message + ex.StackTrace;
+                Log4NetService.NotesToFile("http返回错误！ :" + ex.Message + ex.StackTrace);
+                return string.Empty;
             }
             return responseBody;
         }
@@ -621,7 +625,7 @@ namespace ComBusinessLayer.WebApiBusiness
             try
             {
                 X509Certificate2 ce = new X509Certificate2(cerFileName);//证书集合2           
-                X509Store store = new X509Store(StoreName.TrustedPublisher, StoreLocation.LocalMachine);//创建证书存储区 LocalMachine 对所有用户所有程序有效
+                X509Store store = new X509Store(StoreName.Root, StoreLocation.LocalMachine);//创建证书存储区 LocalMachine 对所有用户所有程序有效
                 store.Open(OpenFlags.ReadWrite);
                 store.Add(ce);
                 store.Close();
@@ -643,7 +647,7 @@ namespace ComBusinessLayer.WebApiBusiness
         {
             try
             {
-                X509Certificate2 cert = new X509Certificate2(certPath, certPass);
+                X509Certificate2 cert = new X509Certificate2(certPath, certPass, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.PersistKeySet);
                 X509Store vStor = new X509Store(StoreName.TrustedPublisher, StoreLocation.LocalMachine);//建证书存储区LocalMachine 对所有用户所有程序有效
                 vStor.Open(OpenFlags.ReadWrite);
                 vStor.Add(cert);
@@ -691,7 +695,7 @@ namespace ComBusinessLayer.WebApiBusiness
         public static string httpGet(string url, IDictionary<string, string> parameters)
         {
             String strRet = string.Empty;
-            if (parameters != null && parameters.Count != 0)
+            parameters = parameters ?? new Dictionary<string, string>();
             {
                 try
                 {

@@ -227,9 +227,13 @@ namespace ComBusinessLayer.WebApiBusiness
                     if (ClientSynBusiness.isSuccess(resObj))
                     {
                         isSuccess = true;
-                        // Returns at once on success. A failed status skips the "message" key, so
-                        // the caller gets failure with an empty message.
+                        // Returns at once on success. A failed status takes the server's "message"
+                        // text, so the caller can show why.
                         return new BusunessResult(isSuccess, mesage);
+                    }
+                    else
+                    {
+                        mesage = resObj["message"].ToString();
                     }
                 }
             }

@@ -192,6 +192,10 @@ namespace ComBusinessLayer.WebApiBusiness
                         isok = true;
                         return new BusunessResult(isok, errinfo);
                     }
+                    else
+                    {
+                        errinfo = StateJsonObj["ErrorMsg"].ToString();
+                    }
                 }
             }
             catch (Exception e)

@@ -244,6 +244,10 @@ namespace ComBusinessLayer.WebApiBusiness
                         // any Data in the reply is ignored.
                         return new BusunessResult(result, msg);
                     }
+                    else
+                    {
+                        msg = loginResult["Msg"].ToString();
+                    }
                 }
             }
             catch (System.Exception e)
@@ -251,8 +255,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 msg = e.Message;
                 Log4NetService.NotesToFile("UpdateUserPwd:" + e.ToString());
             }
-            // A failed reply leaves msg empty because Msg is not read here; only an exception
-            // fills it.
+            // A failed reply carries the server's Msg; an exception fills msg with its own text.
             return new BusunessResult(result, msg);
         }
     }

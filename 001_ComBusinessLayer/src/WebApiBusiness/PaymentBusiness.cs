@@ -212,9 +212,11 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public PaymentResult PrecreateByCode(string client_sn, string total_amount, string subject, string PayCode)
         {
-            // PayCode is forwarded as Precreate's payway argument, so it goes through
-            // ConvertPayWay and the same provider dispatch.
-            return Precreate(client_sn, total_amount, subject, PayCode);
+            // A scanned PayCode is mapped to a pay method by CheckPayWay; one it does not know (a
+            // pay method itself) goes on unchanged. Either is Precreate's payway argument, so it goes
+            // through ConvertPayWay and the same provider dispatch.
+            string payway = CheckPayWay(PayCode);
+            return Precreate(client_sn, total_amount, subject, payway == "" ? PayCode : payway);
         }
 
         /// <summary>

@@ -252,6 +252,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         if (upFlags.Length > 0)
                         {
                             iSaleMasterBiz.UpdateSaleMasterUpFlag(upFlags);
+                            if (upLoadNums.Length > 0) iSaleMasterBiz.UpdateSaleMasterUpLoadNums(upLoadNums);
                             return true;
                         }
 

@@ -175,7 +175,7 @@ namespace ComBusinessLayer.WebApiBusiness
         {
             // Same read-and-post flow as UpLoadSaleInfo, but against the reverse endpoint, and it
             // tells the caller whether the upload took effect. It returns true only when at least
-            // one bill was accepted; the failure-count update runs only when no bill was accepted.
+            // one bill was accepted; rejected bills get their failure counts raised either way.
             ISaleMasterBusiness _saleBusiness = new SaleMasterBusiness();
             List<UploadSaleBillDto> uploadSaleBillDtos = _saleBusiness.GetUpLoadSaleInfo(auto);
             if (uploadSaleBillDtos == null || uploadSaleBillDtos.Count <= 0)
@@ -226,11 +226,11 @@ namespace ComBusinessLayer.WebApiBusiness
                             }
                         }
 
-                        // Returning here means failed bills from the same reply do not get their
-                        // counts raised.
+                        // Failed bills from the same reply get their counts raised too.
                         if (upFlagIds.Length > 0)
                         {
                             _saleBusiness.UpdateSaleMasterUpFlag(upFlagIds);
+                            if (upFlagsIds.Length > 0) _saleBusiness.UpdateSaleMasterUpLoadNums(upFlagsIds);
                             return true;
                         }
 

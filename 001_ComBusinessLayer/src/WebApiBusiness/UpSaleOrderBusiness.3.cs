@@ -186,14 +186,13 @@ namespace ComBusinessLayer.WebApiBusiness
                         {
                             //修改已上传状态
                             saleMasterBusiness.UpdateSaleMasterUpFlag(upOKIds);
-                            return true;
                         }
                         if (upFailIds.Length > 0)
                         {
                             //修改已上传次数
                             saleMasterBusiness.UpdateSaleMasterUpLoadNums(upFailIds);
-                            return false;
                         }
+                        return upOKIds.Length > 0;
                     }
                     else
                     {

@@ -110,10 +110,25 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 DbHelper.DbContext.Execute(string.Format("drop table {0}", paramTablename), null, null, null);
             }
-            if (DbHelper.DbContext.ExecuteBool(string.Format("CREATE TABLE {0} as SELECT * FROM {1}", paramTablename, table), null, null, null) && this.ReplaceData<T>(paramTablename, "", updateList))
+            DataTable schema = DbHelper.DbContext.QueryDataTable("SELECT sql FROM sqlite_master WHERE type='table' AND name=@name COLLATE NOCASE", new { name = table }, null, null);
+            DataTable indexes = DbHelper.DbContext.QueryDataTable("SELECT sql FROM sqlite_master WHERE type='index' AND tbl_name=@name COLLATE NOCASE AND sql IS NOT NULL", new { name = table }, null, null);
+            if ((schema == null) || (schema.Rows.Count <= 0))
+            {
+                return false;
+            }
+            string createSql = schema.Rows[0][0].ToString();
+            createSql = string.Format("CREATE TABLE {0} {1}", paramTablename, createSql.Substring(createSql.IndexOf('(')));
+            if (DbHelper.DbContext.ExecuteBool(createSql, null, null, null) && DbHelper.DbContext.ExecuteBool(string.Format("INSERT INTO {0} SELECT * FROM {1}", paramTablename, table), null, null, null) && this.ReplaceData<T>(paramTablename, "", updateList))
             {
                 if (DbHelper.DbContext.ExecuteBool(string.Format("DROP TABLE {0}", table), null, null, null) && DbHelper.DbContext.ExecuteBool(string.Format("ALTER TABLE {0} RENAME TO {1}", paramTablename, table), null, null, null))
                 {
+                    if (indexes != null)
+                    {
+                        foreach (DataRow row in indexes.Rows)
+                        {
+                            DbHelper.DbContext.ExecuteBool(row[0].ToString(), null, null, null);
+                        }
+                    }
                     DbHelper.DbContext.ExecuteBool(string.Format("drop table {0}", paramTablename), null, null, null);
                     return true;
                 }
@@ -296,6 +311,7 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception exception)
             {
                 Log4NetService.NotesToFile("连接服务器失败:" + exception.ToString());
+                client.Close();
                 // A refused or failed connection is logged and reported as offline.
                 return false;
             }

@@ -68,6 +68,7 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception e)
             {
                 Log4NetService.NotesToFile("CheckUpDateData更新数据失败：" + e.ToString());
+                return null;
             }
             return list;
         }
@@ -102,7 +103,7 @@ create table {0} as select * from {1} limit 0;
             {
                 return false;
             }
-            DbHelper.DbContext.ExecuteBool(string.Format("analyze {0}", tableReplace));
+            DbHelper.DbContext.ExecuteBool(string.Format("analyze {0}", table));
             return true;
 
         }
@@ -246,8 +247,6 @@ create table {0} as select * from {1} limit 0;
         public bool IsHttpOnline()
         {
             bool reuslt = false;
-            TcpClient tc = new TcpClient();
-            tc.SendTimeout = 5000;
             string serverurl = "";
             if (BelvaVo.AppSettings["SERVER_URL"] == null)
             {
@@ -259,6 +258,8 @@ create table {0} as select * from {1} limit 0;
             }
             Uri uri = new Uri(serverurl);
             string host = uri.Host;
+            TcpClient tc = new TcpClient();
+            tc.SendTimeout = 5000;
             try
             {
                 tc.Connect(host, uri.Port);
@@ -266,6 +267,7 @@ create table {0} as select * from {1} limit 0;
             catch (Exception e)
             {
                 Log4NetService.NotesToFile("heartbeat中IsHttpOnline：" + e.ToString());
+                tc.Close();
                 return false;
 
             }

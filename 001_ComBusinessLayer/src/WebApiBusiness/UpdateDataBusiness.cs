@@ -321,9 +321,6 @@ namespace ComBusinessLayer.WebApiBusiness
         {
             bool _isOnline = false;
 
-            TcpClient tcpClient = new TcpClient();
-            tcpClient.SendTimeout = 5000;
-
             string _url = "";
 
             // The ServerAction app setting, when present, takes the place of Constants.SERVER_URL
@@ -342,6 +339,8 @@ namespace ComBusinessLayer.WebApiBusiness
             // scheme's default (80 for http, 443 for https).
             Uri uri = new Uri(_url);
             string host = uri.Host;
+            TcpClient tcpClient = new TcpClient();
+            tcpClient.SendTimeout = 5000;
             try
             {
                 // Reachability means a TCP connection can be opened; no HTTP request is sent. A

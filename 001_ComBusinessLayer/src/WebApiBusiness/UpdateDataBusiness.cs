@@ -350,6 +350,7 @@ namespace ComBusinessLayer.WebApiBusiness
             catch (Exception ex)
             {
                 Log4NetService.NotesToFile("检查网络是否通畅 异常 TcpClient连接服务器异常：" + ex.ToString());
+                tcpClient.Close();
                 return false;
             }
 

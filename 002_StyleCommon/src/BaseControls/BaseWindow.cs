@@ -49,8 +49,8 @@ namespace StyleCommon.BaseControls
             {
                 this.WindowState = System.Windows.WindowState.Normal;
                 this.WindowStartupLocation = System.Windows.WindowStartupLocation.Manual;
-                this.Left = StyleCommon.CommControls.SELDERAAppInfo.AppWinTop + 588 + 3;
-                this.Top = StyleCommon.CommControls.SELDERAAppInfo.AppWinLeft + 47;
+                this.Left = StyleCommon.CommControls.SELDERAAppInfo.AppWinLeft + 588 + 3;
+                this.Top = StyleCommon.CommControls.SELDERAAppInfo.AppWinTop + 47;
 
             }
         }

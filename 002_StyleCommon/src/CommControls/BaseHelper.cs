@@ -43,10 +43,10 @@ namespace StyleCommon.CommControls
         /// <returns></returns>
         public static List<T> ListmMrge<T>(List<T> list1, List<T> list2)
         {
-            // list1 itself is changed, because list2 is appended to it before the union, so the
-            // caller's first list grows. Union then drops duplicates by default equality and keeps
+            // A copy of list1 with list2 appended is taken before the union, so the caller's first
+            // list is left as it is. Union then drops duplicates by default equality and keeps
             // first-seen order: [1,2] and [2,3] give [1,2,3].
-            list1.AddRange(list2);
+            list1 = list1.Concat(list2).ToList();
 
             var linq = list1.Union(list2).ToList();
             return linq;

@@ -68,11 +68,11 @@ namespace DravaTro.ViewModelHelper
         /// <returns></returns>
         public static List<T> ListmMrge<T>(List<T> list1, List<T> list2)
         {
-            // list1 is extended in place with list2's items, and the returned new list drops
-            // repeats using default equality. Example: {1,2} and {2,3} leave list1 as {1,2,2,3}
+            // A copy of list1 with list2's items is taken, and the returned new list drops
+            // repeats using default equality. Example: {1,2} and {2,3} leave list1 as {1,2}
             // and return {1,2,3}. For classes without an overridden Equals, only the same instance
             // counts as a repeat.
-            list1.AddRange(list2);
+            list1 = list1.Concat(list2).ToList();
             var listTemp = list1.Union(list2).ToList();
             return listTemp;
         }

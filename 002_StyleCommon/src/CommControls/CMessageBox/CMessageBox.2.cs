@@ -134,15 +134,18 @@ namespace StyleCommon.CommControls.CMessageBox
             cmessageBoxWindow.ImgeStyle = "icon_tishi";
             // ImgHeight 74 together with centered text is the same layout setting the payment
             // overload uses for its picture.
-            cmessageBoxWindow.ImgHeight = 74;
             cmessageBoxWindow.textAlignment = HorizontalAlignment.Center;
-            img.Stretch = Stretch.None;
-            img.VerticalAlignment = VerticalAlignment.Center;
-            img.HorizontalAlignment = HorizontalAlignment.Center;
-            cmessageBoxWindow.GM.Children.Add(img);
-            // Grid.Row is an attached property, so setting it after the Add still moves the image
-            // into the second row of GM.
-            Grid.SetRow(img, 1);
+            Application.Current.Dispatcher.Invoke((System.Action)(() =>
+            {
+                cmessageBoxWindow.ImgHeight = 74;
+                img.Stretch = Stretch.None;
+                img.VerticalAlignment = VerticalAlignment.Center;
+                img.HorizontalAlignment = HorizontalAlignment.Center;
+                cmessageBoxWindow.GM.Children.Add(img);
+                // Grid.Row is an attached property, so setting it after the Add still moves the image
+                // into the second row of GM.
+                Grid.SetRow(img, 1);
+            }));
             cmessageBoxWindow.OKButtonVisibility = Visibility.Visible;
             cmessageBoxWindow.CancelButtonVisibility = Visibility.Collapsed;
             cmessageBoxWindow.YesButtonVisibility = Visibility.Collapsed;
@@ -173,8 +176,10 @@ namespace StyleCommon.CommControls.CMessageBox
             cmessageBoxWindow.PayMessageBoxText = cmessageBoxText;
             cmessageBoxWindow.MessageBoxTitle = caption;
             cmessageBoxWindow.ImgeStyle = "icon_tishi";
-            cmessageBoxWindow.ImgHeight = 74;
             cmessageBoxWindow.textAlignment = HorizontalAlignment.Center;
+            Application.Current.Dispatcher.Invoke((System.Action)(() =>
+            {
+            cmessageBoxWindow.ImgHeight = 74;
             Image img = new Image();
             // Success fills IsPayMessageOKBoxText and failure fills IsPayMessageBoxText, so this
             // method never sets both status fields on the same window.
@@ -199,6 +204,7 @@ namespace StyleCommon.CommControls.CMessageBox
             img.Margin = new Thickness(0, 0, 0, 7);
             cmessageBoxWindow.GM.Children.Add(img);
             Grid.SetRow(img, 1);
+            }));
             // Only button visibility is set here. OrdinaryMsgVisibility and InquiryVisibility keep
             // whatever values the window starts with.
             cmessageBoxWindow.OKButtonVisibility = Visibility.Visible;
@@ -634,7 +640,7 @@ namespace StyleCommon.CommControls.CMessageBox
             {
                 ttl = new ToolTipWindow();
             }));
-            ttl.txtTips.Text = cmessageBoxText;
+            Application.Current.Dispatcher.Invoke((System.Action)(() => ttl.txtTips.Text = cmessageBoxText));
             // Only _control is set; _textBlock is left untouched. The TextBlock overload below
             // does the reverse.
             ttl._control = control;
@@ -659,7 +665,7 @@ namespace StyleCommon.CommControls.CMessageBox
             {
                 ttl = new ToolTipWindow();
             }));
-            ttl.txtTips.Text = cmessageBoxText;
+            Application.Current.Dispatcher.Invoke((System.Action)(() => ttl.txtTips.Text = cmessageBoxText));
             ttl._textBlock = control;
             Application.Current.Dispatcher.Invoke((System.Action)(() =>
             {

@@ -121,15 +121,18 @@ namespace StyleCommon.CommControls.CMessageBox
             // Uses style "1", an ImgHeight of 74 and the inquiry panel. This is the reverse of the
             // panel choice in the two-string overload.
             Xmsgbox.ImgeStyle = "1";
-            Xmsgbox.ImgHeight = 74;
             Xmsgbox.textAlignment = HorizontalAlignment.Center;//设置文字居中
-            img.Stretch = Stretch.None;
-            img.VerticalAlignment = VerticalAlignment.Center;
-            img.HorizontalAlignment = HorizontalAlignment.Center;
-            Xmsgbox.GM.Children.Add(img);
-            // SetRow can follow Add because the row is an attached property that the grid reads
-            // during layout.
-            Grid.SetRow(img, 1);
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                Xmsgbox.ImgHeight = 74;
+                img.Stretch = Stretch.None;
+                img.VerticalAlignment = VerticalAlignment.Center;
+                img.HorizontalAlignment = HorizontalAlignment.Center;
+                Xmsgbox.GM.Children.Add(img);
+                // SetRow can follow Add because the row is an attached property that the grid reads
+                // during layout.
+                Grid.SetRow(img, 1);
+            }));
             Xmsgbox.OKButtonVisibility = Visibility.Visible;
             Xmsgbox.CancelButtonVisibility = Visibility.Collapsed;
             Xmsgbox.YesButtonVisibility = Visibility.Collapsed;

@@ -155,11 +155,13 @@ namespace StyleCommon.CommControls.CMessageBox
             messageBoxWindow.MessageBoxTitle = caption;
 
             messageBoxWindow.ImgeStyle = StringResources.Lookup.HVoiXl7LUPs(unchecked(-(949818471)) ^ -949818507);
-            messageBoxWindow.ImgHeight = 74;
             messageBoxWindow.textAlignment = HorizontalAlignment.Center;
 
             // The Image is created here rather than taken from the caller, so unlike the overload
             // above, no caller element is changed or re-parented.
+            Application.Current.Dispatcher.Invoke((Action)(() =>
+            {
+            messageBoxWindow.ImgHeight = 74;
             Image img = new Image();
             // Success fills IsPayMessageOKBoxText and failure fills IsPayMessageBoxText; each call
             // writes only one of the two. Each branch builds its BitmapImage from a relative URI
@@ -184,6 +186,7 @@ namespace StyleCommon.CommControls.CMessageBox
 
             messageBoxWindow.GM.Children.Add(img);
             Grid.SetRow(img, 1);
+            }));
 
             messageBoxWindow.OKButtonVisibility = Visibility.Visible;
             messageBoxWindow.CancelButtonVisibility = Visibility.Collapsed;
@@ -553,10 +556,9 @@ namespace StyleCommon.CommControls.CMessageBox
                 return ;
 
             ToolTipWindow tooltipWindow= null;
-            // The window is built on the dispatcher. Its txtTips text and its target are then set
-            // on the calling thread before a second Invoke shows it.
-            Application.Current.Dispatcher.Invoke((Action)(() => tooltipWindow = new ToolTipWindow()));
-            tooltipWindow.txtTips.Text = cmessageBoxText;
+            // The window is built and its txtTips text set on the dispatcher. Its target is then
+            // set on the calling thread before a second Invoke shows it.
+            Application.Current.Dispatcher.Invoke((Action)(() => { tooltipWindow = new ToolTipWindow(); tooltipWindow.txtTips.Text = cmessageBoxText; }));
             // Only _control is filled here; the TextBlock overload fills _textBlock instead, so
             // each tooltip from these helpers has exactly one of the two set.
             tooltipWindow._control = control;
@@ -573,8 +575,7 @@ namespace StyleCommon.CommControls.CMessageBox
                 return;
 
             ToolTipWindow tooltipWindow = null;
-            Application.Current.Dispatcher.Invoke((Action)(() => tooltipWindow = new ToolTipWindow()));
-            tooltipWindow.txtTips.Text = cmessageBoxText;
+            Application.Current.Dispatcher.Invoke((Action)(() => { tooltipWindow = new ToolTipWindow(); tooltipWindow.txtTips.Text = cmessageBoxText; }));
             tooltipWindow._textBlock = control;
             Application.Current.Dispatcher.Invoke((Action)(() => tooltipWindow.Show()));
         }

@@ -160,30 +160,33 @@ namespace StyleCommon.CommControls.CMessageBox
             Xmsgbox.PayMessageBoxText = cmessageBoxText;
             Xmsgbox.MessageBoxTitle = caption;
             Xmsgbox.ImgeStyle = "3";
-            Xmsgbox.ImgHeight = 74;
             Xmsgbox.textAlignment = HorizontalAlignment.Center;//设置文字居中
-            Image img = new Image();
-            // Success and failure differ only in the image file and in which button-text property
-            // receives a label. The other property is left untouched.
-            if (IsPaySuccess)
+            Application.Current.Dispatcher.Invoke(new Action(() =>
             {
-                Xmsgbox.IsPayMessageOKBoxText = "完  成";
-                // The image is loaded from a relative URI, so it depends on where that path
-                // resolves at run time.
-                img.Source = new BitmapImage(new Uri("../../Images/支付成功.png", UriKind.Relative));
-            }
-            else
-            {
-                Xmsgbox.IsPayMessageBoxText = "重新收款";
-                img.Source = new BitmapImage(new Uri("../../Images/支付失败.png", UriKind.Relative));
-            }
-            img.Stretch = Stretch.None;
-            // The picture sits at the bottom of row 1, centred, with a 7-unit bottom margin.
-            img.VerticalAlignment = VerticalAlignment.Bottom;
-            img.HorizontalAlignment = HorizontalAlignment.Center;
-            img.Margin = new Thickness(0, 0, 0, 7);
-            Xmsgbox.GM.Children.Add(img);
-            Grid.SetRow(img, 1);
+                Xmsgbox.ImgHeight = 74;
+                Image img = new Image();
+                // Success and failure differ only in the image file and in which button-text property
+                // receives a label. The other property is left untouched.
+                if (IsPaySuccess)
+                {
+                    Xmsgbox.IsPayMessageOKBoxText = "完  成";
+                    // The image is loaded from a relative URI, so it depends on where that path
+                    // resolves at run time.
+                    img.Source = new BitmapImage(new Uri("../../Images/支付成功.png", UriKind.Relative));
+                }
+                else
+                {
+                    Xmsgbox.IsPayMessageBoxText = "重新收款";
+                    img.Source = new BitmapImage(new Uri("../../Images/支付失败.png", UriKind.Relative));
+                }
+                img.Stretch = Stretch.None;
+                // The picture sits at the bottom of row 1, centred, with a 7-unit bottom margin.
+                img.VerticalAlignment = VerticalAlignment.Bottom;
+                img.HorizontalAlignment = HorizontalAlignment.Center;
+                img.Margin = new Thickness(0, 0, 0, 7);
+                Xmsgbox.GM.Children.Add(img);
+                Grid.SetRow(img, 1);
+            }));
             // The message panel visibilities are not set here, so they keep whatever value the
             // window already holds.
             Xmsgbox.OKButtonVisibility = Visibility.Visible;
@@ -589,9 +592,12 @@ namespace StyleCommon.CommControls.CMessageBox
             {
                 tooltip = new ToolTipWindow();
             }));
-            // The text and target are assigned outside the dispatcher call, after construction and
+            // The text is set on the UI thread and the target is assigned, after construction and
             // before Show.
-            tooltip.txtTips.Text = cmessageBoxText;
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                tooltip.txtTips.Text = cmessageBoxText;
+            }));
             tooltip._control = control;
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
@@ -614,7 +620,10 @@ namespace StyleCommon.CommControls.CMessageBox
             {
                 tooltip = new ToolTipWindow();
             }));
-            tooltip.txtTips.Text = cmessageBoxText;
+            Application.Current.Dispatcher.Invoke(new Action(() =>
+            {
+                tooltip.txtTips.Text = cmessageBoxText;
+            }));
             tooltip._textBlock = control;
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {

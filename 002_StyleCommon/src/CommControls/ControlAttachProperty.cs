@@ -38,11 +38,18 @@ namespace StyleCommon.CommControls
         private static void IsClearTextButtonBehaviorEnabledChanged(DependencyObject s, DependencyPropertyChangedEventArgs e)
         {
             Button button = s as Button;
-            // Any change of the value on a Button adds the shared binding; nothing here removes
+            // Turning the value on for a Button adds the shared binding; turning it off removes
             // it.
             if (e.OldValue != e.NewValue && button != null)
             {
-                button.CommandBindings.Add(_clearTextCommandBinding);
+                if ((bool)e.NewValue)
+                {
+                    button.CommandBindings.Add(_clearTextCommandBinding);
+                }
+                else
+                {
+                    button.CommandBindings.Remove(_clearTextCommandBinding);
+                }
             }
         }
 

@@ -64,19 +64,28 @@ namespace StyleCommon.CommControls
       hourList.SelectedItem = t.Hour.ToString().PadLeft(2, '0');
       timeList.SelectedItem = t.Minute.ToString().PadLeft(2, '0');
       this.seconds.SelectedItem = t.Second.ToString().PadLeft(2, '0');
-      hourList.Loaded += (a, c) =>
-      {
-        hourList.ScrollIntoView(hourList.SelectedItem);
-      };
-      timeList.Loaded += (a, c) =>
-      {
-        timeList.ScrollIntoView(timeList.SelectedItem);
-      };
-      this.seconds.Loaded += (a, c) =>
-      {
-        this.seconds.ScrollIntoView(this.seconds.SelectedItem);
-      };
+      hourList.Loaded -= HourList_ScrollLoaded;
+      hourList.Loaded += HourList_ScrollLoaded;
+      timeList.Loaded -= TimeList_ScrollLoaded;
+      timeList.Loaded += TimeList_ScrollLoaded;
+      this.seconds.Loaded -= Seconds_ScrollLoaded;
+      this.seconds.Loaded += Seconds_ScrollLoaded;
       datapicker.SelectedDate = t;
+    }
+
+    private void HourList_ScrollLoaded(object sender, RoutedEventArgs e)
+    {
+      hourList.ScrollIntoView(hourList.SelectedItem);
+    }
+
+    private void TimeList_ScrollLoaded(object sender, RoutedEventArgs e)
+    {
+      timeList.ScrollIntoView(timeList.SelectedItem);
+    }
+
+    private void Seconds_ScrollLoaded(object sender, RoutedEventArgs e)
+    {
+      this.seconds.ScrollIntoView(this.seconds.SelectedItem);
     }
 
     private void hourList_SelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -230,10 +230,13 @@ namespace StyleCommon.CommControls
                     seconds.SelectedItem = selectedDateTime.Value.Second.ToString().PadLeft(2, '0');
 
 
-                    // Each call adds another Loaded handler. When a list loads, its selected entry
-                    // is scrolled into view.
+                    // Each list keeps one Loaded handler, however often this runs. When a list
+                    // loads, its selected entry is scrolled into view.
+                    hourList.Loaded -= new RoutedEventHandler(hourList_Loaded);
                     hourList.Loaded += new RoutedEventHandler(hourList_Loaded);
+                    timeList.Loaded -= new RoutedEventHandler(timeList_Loaded);
                     timeList.Loaded += new RoutedEventHandler(timeList_Loaded);
+                    seconds.Loaded -= new RoutedEventHandler(seconds_Loaded);
                     seconds.Loaded += new RoutedEventHandler(seconds_Loaded);
                 }
                 // The calendar is set last, so its SelectedDatesChanged handler joins the new date

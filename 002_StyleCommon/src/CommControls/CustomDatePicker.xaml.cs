@@ -223,11 +223,14 @@ namespace StyleCommon.CommControls
                 {
                     // Selecting an entry fires that list's SelectionChanged handler, which
                     // rebuilds SelectDateTime from its current value with one part replaced: a
-                    // current 08:30:15 with hour "14" gives 14:30:15. When ShowTimesFlag is true,
-                    // selectedDateTime must have a value.
-                    hourList.SelectedItem = selectedDateTime.Value.Hour.ToString().PadLeft(2, '0');
-                    timeList.SelectedItem = selectedDateTime.Value.Minute.ToString().PadLeft(2, '0');
-                    seconds.SelectedItem = selectedDateTime.Value.Second.ToString().PadLeft(2, '0');
+                    // current 08:30:15 with hour "14" gives 14:30:15. The lists are set only when
+                    // selectedDateTime has a value.
+                    if (selectedDateTime.HasValue)
+                    {
+                        hourList.SelectedItem = selectedDateTime.Value.Hour.ToString().PadLeft(2, '0');
+                        timeList.SelectedItem = selectedDateTime.Value.Minute.ToString().PadLeft(2, '0');
+                        seconds.SelectedItem = selectedDateTime.Value.Second.ToString().PadLeft(2, '0');
+                    }
 
 
                     // Each list keeps one Loaded handler, however often this runs. When a list
@@ -260,8 +263,9 @@ namespace StyleCommon.CommControls
 
         private void hourList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Convert.ToInt32 turns "07" into 7 and a null SelectedItem into 0. SelectDateTime
-            // must already hold a value, because its date, minute and second are reused.
+            // Convert.ToInt32 turns "07" into 7 and a null SelectedItem into 0. Without a value in
+            // SelectDateTime there is no date, minute or second to reuse, so nothing is rebuilt.
+            if (this.SelectDateTime == null) return;
             int hour = Convert.ToInt32(this.hourList.SelectedItem);
             DateTime dt = new DateTime(this.SelectDateTime.Value.Year, this.SelectDateTime.Value.Month, this.SelectDateTime.Value.Day, hour, this.SelectDateTime.Value.Minute, this.SelectDateTime.Value.Second);
             this.datetime.Text = dt.ToString("yyyy-MM-dd HH:mm:ss");
@@ -273,6 +277,7 @@ namespace StyleCommon.CommControls
         {
             // Same rebuild as for hours, but only the minute is replaced: 08:30:15 with "45" gives
             // 08:45:15.
+            if (this.SelectDateTime == null) return;
             int minuti = Convert.ToInt32(this.timeList.SelectedItem);
             DateTime dt = new DateTime(this.SelectDateTime.Value.Year, this.SelectDateTime.Value.Month, this.SelectDateTime.Value.Day, this.SelectDateTime.Value.Hour, minuti, this.SelectDateTime.Value.Second);
             this.datetime.Text = dt.ToString("yyyy-MM-dd HH:mm:ss");
@@ -283,6 +288,7 @@ namespace StyleCommon.CommControls
         private void seconds_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Replaces only the second: 08:30:15 with "05" gives 08:30:05.
+            if (this.SelectDateTime == null) return;
             int second = Convert.ToInt32(this.seconds.SelectedItem);
             DateTime dt = new DateTime(this.SelectDateTime.Value.Year, this.SelectDateTime.Value.Month, this.SelectDateTime.Value.Day, this.SelectDateTime.Value.Hour, this.SelectDateTime.Value.Minute, second);
             this.datetime.Text = dt.ToString("yyyy-MM-dd HH:mm:ss");
@@ -338,7 +344,8 @@ namespace StyleCommon.CommControls
                     s = Convert.ToInt32(seconds.SelectedItem);
                 }
             }
-            // The calendar must have a selected date here, because .Value is read without a check.
+            // Without a selected date on the calendar there is nothing to join with the time.
+            if (!datapicker.SelectedDate.HasValue) return;
             DateTime select = datapicker.SelectedDate.Value;
             DateTime dt = new DateTime(select.Year, select.Month, select.Day, h, m, s);
             //根据要求显示内容

@@ -32,7 +32,8 @@ namespace StyleCommon.CommControls
         DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(row);
         if (presenter == null)
         {
-          grid.ScrollIntoView(row, grid.Columns[column]);
+          grid.ScrollIntoView(row.Item, grid.Columns[column]);
+          grid.UpdateLayout();
           presenter = GetVisualChild<DataGridCellsPresenter>(row);
         }
         return (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
@@ -47,7 +48,8 @@ namespace StyleCommon.CommControls
         DataGridCellsPresenter presenter = GetVisualChild<DataGridCellsPresenter>(row);
         if (presenter == null)
         {
-          grid.ScrollIntoView(row, grid.Columns[column]);
+          grid.ScrollIntoView(row.Item, grid.Columns[column]);
+          grid.UpdateLayout();
           presenter = GetVisualChild<DataGridCellsPresenter>(row);
         }
         return (DataGridCell)presenter.ItemContainerGenerator.ContainerFromIndex(column);
@@ -90,8 +92,9 @@ namespace StyleCommon.CommControls
       {
         grid.UpdateLayout();
         grid.ScrollIntoView(grid.Items[index]);
-        ((DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(index)).IsSelected = true;
+        dataGridRow = (DataGridRow)grid.ItemContainerGenerator.ContainerFromIndex(index);
       }
+      dataGridRow.IsSelected = true;
     }
 
     public static void ScrollToBottom(this DataGrid grid)
@@ -150,6 +153,8 @@ namespace StyleCommon.CommControls
     public static T FindVisualParent<T>(this DependencyObject obj) where T : DependencyObject
     {
       DependencyObject parent = VisualTreeHelper.GetParent(obj);
+      if (parent == null)
+        return null;
       if (parent is T)
         return parent as T;
       return parent.FindVisualParent<T>();
@@ -214,6 +219,8 @@ namespace StyleCommon.CommControls
     public static void NextColumn(DataGrid DatagridDetail, int index)
     {
       var idx = DatagridDetail.Items.IndexOf(DatagridDetail.SelectedItem);
+      if (idx < 0)
+        return;
       DataGridCell lastCell = FindVisualChild(GetRow(DatagridDetail, idx), index);
       if (lastCell != null)
       {

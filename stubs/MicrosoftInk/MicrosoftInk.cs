@@ -17,12 +17,20 @@ namespace Microsoft.Ink
         ProcessFailed = 2,
     }
 
-    public class InkCollector
+    public class InkCollector : IDisposable
     {
+        public void Dispose()
+        {
+        }
     }
 
-    public class Ink
+    public class Ink : IDisposable
     {
+        public void Dispose()
+        {
+        }
+
+
         public StrokeCollection Strokes { get; private set; } = new StrokeCollection();
 
         public void Load(byte[] inkdata)

@@ -97,8 +97,9 @@ namespace StyleCommon.CommControls.HandInput
 			StrokeCollection allStrokes = WritingCanvas.Strokes;
 			MemoryStream ms = new MemoryStream();
 			WritingCanvas.Strokes.Save( ms );
-			InkCollector inkCollector = new InkCollector();
-			Microsoft.Ink.Ink ink = new Microsoft.Ink.Ink();
+			using ( InkCollector inkCollector = new InkCollector() )
+			using ( Microsoft.Ink.Ink ink = new Microsoft.Ink.Ink() )
+			{
 			ink.Load( ms.ToArray() );
 			using ( RecognizerContext rc = new RecognizerContext() )
 			{
@@ -114,6 +115,7 @@ namespace StyleCommon.CommControls.HandInput
 					Alternates.Insert(0, res.TopString);
 					SeviceLayer.Log4NetService.NotesToFile(string.Format("{1}笔画记录:{0}小时{1}", allStrokes.Count, res.TopString));
 				}
+			}
 			}
 		}
 

@@ -214,9 +214,9 @@ namespace StyleCommon.CommControls
 		private string autoCounterText = "";
 		private void OnWorkCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
 		{
-			// Cancelled is true only when DoWork set e.Cancel; in that case the window closes
-			// without setting a result.
-			if (!e.Cancelled)
+			// Cancelled is true only when DoWork set e.Cancel; in that case, or when the work
+			// threw, the window closes without setting a result.
+			if (!e.Cancelled && e.Error == null)
 			{
 				try
 				{

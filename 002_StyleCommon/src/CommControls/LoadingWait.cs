@@ -1,7 +1,7 @@
 /*
  * A modal busy window that runs work on a BackgroundWorker while a nine-dot spinner turns and an
  * optional countdown ticks. When the worker completes, the window closes itself with DialogResult
- * true unless the work was cancelled. The close button, Escape, a click (in one mode) and the
+ * true unless the work was cancelled or failed. The close button, Escape, a click (in one mode) and the
  * timeout prompt instead ask first, request cancellation and close with DialogResult false. The
  * window is its own DataContext, and its properties raise change notifications so the XAML
  * bindings follow them.
@@ -232,7 +232,7 @@ namespace StyleCommon.CommControls
 
 		void BWAsyn_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-			if (!e.Cancelled)
+			if (!e.Cancelled && e.Error == null)
 			{
 				try
 				{
@@ -340,13 +340,13 @@ namespace StyleCommon.CommControls
 		void _timer_Tick(object sender, EventArgs e)
 		{
 			AutoCounter--;
-			// At zero the timer stops and asks. Yes cancels the worker and closes with false,
-			// while No leaves the window open with the countdown stopped and its label blank.
+			// At zero the timer stops and asks. No cancels the worker and closes with false,
+			// while Yes leaves the window open with the countdown stopped and its label blank.
 			if (AutoCounter == 0)
 			{
 				_countDownTimer.Stop();
 				var result = CMessageBox.CMessageBox.Show("已经超时，是否继续等待?", "", CMessageBoxButton.YesNO);
-				if (result == CMessageBoxResult.Yes)
+				if (result == CMessageBoxResult.No)
 				{
 					if (BWAsyn != null && BWAsyn.IsBusy)
 					{

@@ -48,13 +48,13 @@ namespace StyleCommon.CommControls
           int.TryParse(xValue, out i);
           var selectedtext = txtSlott.SelectedText;
           if (selectedtext.Length > 1)
-            txtSlott.Text = txtSlott.Text.Replace(selectedtext, xValue);
+            txtSlott.SelectedText = xValue;
           else
           {
             if (txtSlott.Text.Contains(".") || txtSlott.Text.StartsWith("0"))
               txtSlott.Text = txtSlott.Text + xValue;
             else
-              txtSlott.Text = (xVal * 10 + i).ToString();
+              txtSlott.Text = (xVal * 10 + (xVal < 0 ? -i : i)).ToString();
           }
         }
         txtSlott.SelectionStart = txtSlott.Text.Length;

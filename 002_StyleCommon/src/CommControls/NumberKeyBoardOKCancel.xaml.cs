@@ -65,7 +65,7 @@ namespace StyleCommon.CommControls
                     string SelectedText = TB.SelectedText;
                     if (SelectedText.Length > 1)
                     {
-                        TB.Text = TB.Text.Replace(SelectedText, content);
+                        TB.Text = TB.Text.Remove(TB.SelectionStart, TB.SelectionLength).Insert(TB.SelectionStart, content);
                     }
                     else if (TB.Text.Contains(StyleCommon.Resources.StringResources.StrDot) || TB.Text.StartsWith(StyleCommon.Resources.StringResources.StrZero))
                     {
@@ -73,7 +73,7 @@ namespace StyleCommon.CommControls
                     }
                     else
                     {
-                        TB.Text = (sum * 10 + integerConten).ToString();
+                        TB.Text = (sum * 10 + (sum < 0 ? -integerConten : integerConten)).ToString();
                     }
                 }
                 TB.SelectionStart = TB.Text.Length;//光标位置

@@ -53,7 +53,7 @@ namespace StyleCommon.CommControls
                     var selectedText = m_TextBox.SelectedText;
                     if (selectedText.Length > 0) //已选择文本
                     {
-                        m_TextBox.Text = m_TextBox.Text.Replace(selectedText, getNum);
+                        m_TextBox.Text = m_TextBox.Text.Remove(m_TextBox.SelectionStart, selectedText.Length).Insert(m_TextBox.SelectionStart, getNum);
                     }
                     else if (m_TextBox.Text.Contains(".") || m_TextBox.Text.StartsWith("-")) //包含点或负号位数 不能使用 LastIndexOf(".")  get decimal places in C#
                     {

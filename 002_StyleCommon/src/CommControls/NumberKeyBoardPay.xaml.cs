@@ -63,9 +63,10 @@ namespace StyleCommon.CommControls
                     int integerConten = 0;
                     int.TryParse(content, out integerConten);
                     string SelectedText = TB.SelectedText;
-                    if (SelectedText.Length > 1)
+                    if (SelectedText.Length > 0)
                     {
-                        TB.Text = TB.Text.Replace(SelectedText, content);
+                        int selectionStart = TB.SelectionStart;
+                        TB.Text = TB.Text.Remove(selectionStart, TB.SelectionLength).Insert(selectionStart, content);
                     }
                     else if (TB.Text.Contains(StyleCommon.Resources.StringResources.StrDot) || TB.Text.StartsWith(StyleCommon.Resources.StringResources.StrZero))
                     {

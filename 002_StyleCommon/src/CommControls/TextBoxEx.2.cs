@@ -469,11 +469,11 @@ namespace StyleCommon.CommControls
 					base.SelectionStart = Text.Length;
 				}
 			}
-			// On the second change, with InitialReload on and the flag unset, Text is cut to its
-			// last AddedLength characters. For example, loaded "10" plus a typed "5" at the end
-			// gives "105", so Remove(0, 2) leaves "5". A deletion as the second change leaves the
-			// flag unset, and because the count has then passed 2, the replacement never happens
-			// later.
+			// On the second change, with InitialReload on and the flag unset, Text is cut to the
+			// AddedLength characters inserted at the change offset. For example, loaded "10" plus
+			// a typed "5" at the start gives "510", so Substring(0, 1) leaves "5". A deletion as
+			// the second change leaves the flag unset, and because the count has then passed 2,
+			// the replacement never happens later.
 			if (InitialReload && !GetReloadValue(this) && textChangedCount == 2)
 			{
 				TextChange[] array = new TextChange[e.Changes.Count];
@@ -482,7 +482,7 @@ namespace StyleCommon.CommControls
 				{
 					if (Text.Length > array[0].AddedLength)
 					{
-						Text = Text.Remove(0, Text.Length - array[0].AddedLength);
+						Text = Text.Substring(array[0].Offset, array[0].AddedLength);
 					}
 					SetReloadValue(this, value: true);
 				}
@@ -582,7 +582,7 @@ namespace StyleCommon.CommControls
 						result = Minimum;
 						Value = result;
 					}
-					else if (result > Maximum)
+					else if (result > Maximum && Maximum >= Minimum)
 					{
 						result = Maximum;
 						Value = result;

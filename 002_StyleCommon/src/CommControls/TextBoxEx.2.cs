@@ -554,9 +554,9 @@ namespace StyleCommon.CommControls
 				{
 					return true;
 				}
-				// A failed parse leaves result at 0, and result is taken before the decimal
-				// trimming below, so clamping sees the untrimmed number.
-				decimal.TryParse(Text.Trim(), out var result);
+				// A failed parse leaves result at 0 and skips the range clamp; result is taken
+				// before the decimal trimming below, so clamping sees the untrimmed number.
+				bool parsed = decimal.TryParse(Text.Trim(), out var result);
 				// Extra decimals are cut, not rounded. With DecimalPlaces 2, "3.14159" has its
 				// point at index 1 and 1 < 7 - 1 - 2, so Text becomes its first 1 + 2 + 1
 				// characters, "3.14". A trailing point or a point at index 0 is left alone.
@@ -575,7 +575,7 @@ namespace StyleCommon.CommControls
 				// Both limits at 0 mean no range. Otherwise an out-of-range number is replaced by
 				// the limit through Value, which CoerceValue writes into Text; with Minimum 0 and
 				// Maximum 100, typing "150" leaves Text as "100".
-				if (!(Minimum == 0m) || !(Maximum == 0m))
+				if (parsed && (!(Minimum == 0m) || !(Maximum == 0m)))
 				{
 					if (result < Minimum)
 					{

@@ -415,9 +415,9 @@ typeof(bool), typeof(TextBoxEx), new PropertyMetadata(true));
                 }
 
             }
-            // The second change is treated as the first user edit. The method keeps only the last
-            // AddedLength characters, wherever the insertion happened. Example: loaded text of 3
-            // characters plus 1 typed at the end gives 4; Remove(0, 3) leaves the typed character.
+            // The second change is treated as the first user edit. The method keeps only the
+            // AddedLength characters inserted at the change offset. Example: loaded text of 3
+            // characters plus 1 typed at the end gives 4; Substring(3, 1) leaves the typed character.
             // The assignment re-enters this method as call 3, so this block does not run again.
             if (InitialReload && !GetReloadValue(this) && _numCode == 2)
             {
@@ -428,7 +428,7 @@ typeof(bool), typeof(TextBoxEx), new PropertyMetadata(true));
                 {
                     if (this.Text.Length > change[0].AddedLength)
                     {
-                        this.Text = this.Text.Remove(0, this.Text.Length - change[0].AddedLength);
+                        this.Text = this.Text.Substring(offset, change[0].AddedLength);
                     }
                     SetReloadValue(this, true);
                 }
@@ -510,9 +510,9 @@ typeof(bool), typeof(TextBoxEx), new PropertyMetadata(true));
                     return true;
                 }
                 decimal v;
-                // The TryParse result is ignored. On failure v stays 0, so unparsable text is
-                // clamped and sign-checked as if it were 0.
-                decimal.TryParse(this.Text.Trim(), out v);
+                // On failure v stays 0 and the range clamp is skipped, so unparsable text is only
+                // sign-checked as if it were 0.
+                bool parsed = decimal.TryParse(this.Text.Trim(), out v);
 
                 // Truncation needs the separator after index 0, text that does not end with the
                 // second marker, and more than DecimalPlaces characters after the separator.
@@ -542,7 +542,7 @@ typeof(bool), typeof(TextBoxEx), new PropertyMetadata(true));
                 }
                 // v was parsed before any truncation above, so the comparison uses the text as it
                 // was typed.
-                if (this.Minimum != 0 || this.Maximum != 0)
+                if (parsed && (this.Minimum != 0 || this.Maximum != 0))
                 {
                     if (v < this.Minimum)
                     {
@@ -551,7 +551,7 @@ typeof(bool), typeof(TextBoxEx), new PropertyMetadata(true));
                         // callback.
                         this.Value = v;
                     }
-                    else if (v > this.Maximum)
+                    else if (v > this.Maximum && this.Maximum >= this.Minimum)
                     {
                         v = this.Maximum;
                         this.Value = v;

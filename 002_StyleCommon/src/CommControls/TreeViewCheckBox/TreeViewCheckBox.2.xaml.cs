@@ -360,11 +360,28 @@ namespace StyleCommon.CommControls.TreeViewCheckBox
         //删除
         private void MenuItemDelete_Click(object sender, RoutedEventArgs e)
         {
-            // Removal goes through the parent's children collection, so it depends on the node's
-            // parent having been set.
+            // Removal goes through the parent's children collection; a node without a parent link
+            // has its parent found by searching from the root.
             TreeItem treeitem = treeViewMine.SelectedItem as TreeItem;
+            if (treeitem == null) { return; }
 
-            treeitem.parent.children.Remove(treeitem);
+            TreeItem parentitem = treeitem.parent ?? FindParentItem(root, treeitem);
+            if (parentitem != null)
+            {
+                parentitem.children.Remove(treeitem);
+            }
+        }
+
+        private static TreeItem FindParentItem(TreeItem node, TreeItem target)
+        {
+            if (node == null) { return null; }
+            foreach (TreeItem child in node.children)
+            {
+                if (child == target) { return node; }
+                TreeItem found = FindParentItem(child, target);
+                if (found != null) { return found; }
+            }
+            return null;
         }
 
 

@@ -318,7 +318,21 @@ namespace StyleCommon.CommControls.TreeViewCheckBox
         private void MenuItem_Click_1(object sender, RoutedEventArgs e)
         {
             TreeItem treeitem = treeViewMine.SelectedItem as TreeItem;
-            treeitem.parent.children.Remove(treeitem);
+            TreeItem parentitem = treeitem == null ? null : treeitem.parent ?? FindParentItem(list, treeitem);
+            if (parentitem != null)
+                parentitem.children.Remove(treeitem);
+        }
+
+        private static TreeItem FindParentItem(TreeItem node, TreeItem target)
+        {
+            if (node == null) { return null; }
+            foreach (TreeItem child in node.children)
+            {
+                if (child == target) { return node; }
+                TreeItem found = FindParentItem(child, target);
+                if (found != null) { return found; }
+            }
+            return null;
         }
 
         private void MenuItem_Click_2(object sender, RoutedEventArgs e)
@@ -349,10 +363,11 @@ namespace StyleCommon.CommControls.TreeViewCheckBox
             if (item.IsChecked != null)
             {
                 // 判断是否叶子并已选中
-                if (item.IsChecked == true && item.parent != null)
+                TreeItem parentitem = item.parent ?? FindParentItem(list, item);
+                if (item.IsChecked == true && parentitem != null)
                 {
                     // 移除自己
-                    item.parent.children.Remove(item);
+                    parentitem.children.Remove(item);
                     return true;
                 }
             }

@@ -374,10 +374,37 @@ namespace StyleCommon.CommControls.TreeViewCheckBox
         private void Remove(object sender, RoutedEventArgs e)
         {
             // Detaches the selected node from its parent's children, which removes it and its
-            // subtree from the view through the binding.
+            // subtree from the view through the binding. A node loaded by InitTree has no parent
+            // link, so its parent is found by a search from the root.
             var curItem = this.treeViewMine.SelectedItem as TreeItem;
-            curItem.parent.children.Remove(curItem);
+            var parentItem = curItem == null ? null : curItem.parent ?? FindParentItem(_root, curItem);
+            if (parentItem == null)
+            {
+                return;
+            }
+            parentItem.children.Remove(curItem);
 
+        }
+
+        private static TreeItem FindParentItem(TreeItem node, TreeItem target)
+        {
+            if (node == null)
+            {
+                return null;
+            }
+            foreach (TreeItem child in node.children)
+            {
+                if (child == target)
+                {
+                    return node;
+                }
+                TreeItem found = FindParentItem(child, target);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
         /// <summary>
         /// 测试
@@ -408,9 +435,10 @@ namespace StyleCommon.CommControls.TreeViewCheckBox
             // An indeterminate (null) check state counts as unchecked, so such nodes are kept.
             if (item.IsChecked.HasValue)
             {
-                if (item.IsChecked.Value && item.parent != null)
+                var parentItem = item.parent ?? FindParentItem(_root, item);
+                if (item.IsChecked.Value && parentItem != null)
                 {
-                    item.parent.children.Remove(item);
+                    parentItem.children.Remove(item);
                     return true;
                 }
                 else

@@ -67,6 +67,7 @@ namespace StyleCommon.CommControls
 			//获取wnd 相对于屏幕的坐标
 
 			Point p = m_TextBox.PointToScreen(new Point(0, 0));
+			p = PresentationSource.FromVisual(m_TextBox).CompositionTarget.TransformFromDevice.Transform(p);
             double wW = m_TextBox.ActualWidth;
             double wH = m_TextBox.ActualHeight;
 			Point p2;
@@ -123,7 +124,7 @@ namespace StyleCommon.CommControls
                     var selectedText = m_TextBox.SelectedText;
                     if (selectedText.Length > 0) //已选择文本
                     {
-                        m_TextBox.Text = m_TextBox.Text.Replace(selectedText, getNum);
+                        m_TextBox.SelectedText = getNum;
                     }
                     else if (m_TextBox.Text.Contains(".") || m_TextBox.Text.StartsWith("-")) //包含点或负号位数 不能使用 LastIndexOf(".")  get decimal places in C#
                     {

@@ -51,6 +51,7 @@ namespace StyleCommon.CommControls
         private void InitializeWindowPosition()
         {
             Point textBoxPoint = TB.PointToScreen(new Point(0, 0));//点击的输入框坐标
+            textBoxPoint = PresentationSource.FromVisual(TB).CompositionTarget.TransformFromDevice.Transform(textBoxPoint);
             double textBoxWidth = TB.ActualWidth;//输入框宽度
             double textBoxHeight = TB.ActualHeight;//输入框高度
             Point pos;

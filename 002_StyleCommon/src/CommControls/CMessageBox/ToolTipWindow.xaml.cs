@@ -28,6 +28,7 @@ namespace StyleCommon.CommControls.CMessageBox
             if (target != null && PresentationSource.FromVisual(target) != null)
             {
                 Point p = target.PointToScreen(new Point(0, target.ActualHeight));
+                p = PresentationSource.FromVisual(target).CompositionTarget.TransformFromDevice.Transform(p);
                 Left = p.X;
                 Top = p.Y + 2;
             }

@@ -180,6 +180,7 @@ namespace StyleCommon.CommControls.HandInput
         private void SetPos()
 		{
 			Point pnt = txtBoxOutPut.PointToScreen( new Point( 0, 0 ) );
+			pnt = PresentationSource.FromVisual( txtBoxOutPut ).CompositionTarget.TransformFromDevice.Transform( pnt );
 			double w = txtBoxOutPut.ActualWidth;
 			double h = txtBoxOutPut.ActualHeight;
 

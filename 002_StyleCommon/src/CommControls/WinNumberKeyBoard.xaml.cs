@@ -116,7 +116,7 @@ namespace StyleCommon.CommControls
                     string SelectedText = TB.SelectedText;
                     if (SelectedText.Length > 1)
                     {
-                        TB.Text = TB.Text.Replace(SelectedText, content);
+                        TB.SelectedText = content;
                     }
                     else if (TB.Text.Contains(StyleCommon.Resources.StringResources.StrDot) || TB.Text.StartsWith(StyleCommon.Resources.StringResources.StrZero))
                     {
@@ -124,7 +124,7 @@ namespace StyleCommon.CommControls
                     }
                     else
                     {
-                        TB.Text = (sum * 10 + integerConten).ToString();
+                        TB.Text = (sum * 10 + (sum < 0 ? -integerConten : integerConten)).ToString();
                     }
                 }
                 TB.SelectionStart = TB.Text.Length;//光标位置

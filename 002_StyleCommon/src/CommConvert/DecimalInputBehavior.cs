@@ -20,7 +20,9 @@ namespace StyleCommon.CommConvert
 
         void PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            if (!BindPropChanged(e.Text))
+            var tb = AssociatedObject;
+            string text = tb.Text.Remove(tb.SelectionStart, tb.SelectionLength).Insert(tb.SelectionStart, e.Text);
+            if (!BindPropChanged(text))
             {
                 e.Handled = true;
             }
@@ -29,7 +31,7 @@ namespace StyleCommon.CommConvert
         bool BindPropChanged(string s)
         {
             decimal d;
-            bool result = decimal.TryParse(s, out d);
+            bool result = decimal.TryParse(s + "0", out d);
             return result;
         }
     }

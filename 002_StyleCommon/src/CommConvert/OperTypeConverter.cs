@@ -56,7 +56,7 @@ namespace StyleCommon.CommConvert
             }
             if (value.ToString() == "DC")
             {
-                return "复制为A";
+                return "复制为C";
             }
             if (value.ToString() == "P")
             {

@@ -48,7 +48,7 @@ namespace StyleCommon.CommConvert
                 return name;
             }
 
-            return "关联【" + name;
+            return "关联【" + name + "】";
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -15,7 +15,7 @@ namespace BelvaVo.Controller
     /// 主机与配置软件指令集
     /// </summary>
     [RoutePrefix("api/host")]
-    public class HostController : ApiController
+    public partial class HostController : ApiController
     {
         [HttpPost]
         [Route("GetHostSyncTime")]

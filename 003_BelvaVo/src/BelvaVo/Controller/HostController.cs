@@ -26,7 +26,7 @@ namespace BelvaVo.Controller
         public IHttpActionResult GetHostSyncTime()
         {
             DateTime sytime = hMasterControllerBusiness.GetSyncDateTime();
-            var data = new { sid = CommBusiness.SID, spid = CommBusiness.SPID, synctime = sytime.ToString("yyyy/MM/dd") };
+            var data = new { sid = CommBusiness.SID, spid = CommBusiness.SPID, synctime = sytime.ToString("yyyy/MM/dd HH:mm:ss") };
             return Json(new BusinessResult(true, "", data));
         }
     }

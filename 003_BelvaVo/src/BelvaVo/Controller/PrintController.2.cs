@@ -78,6 +78,8 @@ namespace BelvaVo.Controller
             Thread thread = new System.Threading.Thread(() =>
             {
                 //è·å–äº¤æ¥ç­æ‰“å°ä¿¡æ¯
+                try
+                {
                 AndroidPrintInfoDto data = Newtonsoft.Json.JsonConvert.DeserializeObject<AndroidPrintInfoDto>(requestData[ConstantStrings.StringLookup.Get(1456)].ToString());
                 // Each string returned here becomes exactly one printed line.
                 List<string> hoTxt = _handOverBusiness.GetAndroidHandOverInfo(data);
@@ -122,6 +124,11 @@ namespace BelvaVo.Controller
                 {
                     SeviceLayer.Log4NetService.NotesToFile(ConstantStrings.StringLookup.Get(2494) + result.Message);
                 }
+                }
+                catch (Exception E)
+                {
+                    SeviceLayer.Log4NetService.NotesToFile(ConstantStrings.StringLookup.Get(2494) + E.Message);
+                }
             });
             // The apartment state has to be set before Start, because .NET rejects the change once
             // the thread is running; IsBackground lets the process exit without waiting for a
@@ -148,6 +155,8 @@ namespace BelvaVo.Controller
             {
                 // This reads the same property name that PrintHandOver uses, but parses its value
                 // as PrintPayInfoDto.
+                try
+                {
                 PrintPayInfoDto data = Newtonsoft.Json.JsonConvert.DeserializeObject<PrintPayInfoDto>(requestData[ConstantStrings.StringLookup.Get(1456)].ToString());
                 // The extra content for mode 2 is master, detail list, payment list and print
                 // mode, in that order.
@@ -208,6 +217,11 @@ namespace BelvaVo.Controller
                         _printService.SavePrintLog(mastertmp, data.detailList.Where(a => a.id == 0)?.ToList());
                     }
                 }
+                }
+                catch (Exception E)
+                {
+                    SeviceLayer.Log4NetService.NotesToFile(ConstantStrings.StringLookup.Get(2518) + E.Message);
+                }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.IsBackground = true;
@@ -230,6 +244,8 @@ namespace BelvaVo.Controller
             {
                 // The payload sits under a different property name from the other print actions
                 // and parses into UpSaleMasterTmpParmDto.
+                try
+                {
                 UpSaleMasterTmpParmDto data = Newtonsoft.Json.JsonConvert.DeserializeObject<UpSaleMasterTmpParmDto>(requestData[ConstantStrings.StringLookup.Get(968)].ToString());
                 // Mode 8 receives the inner tmp master plus a List copy of the detail lines.
                 object[] moreCon = new object[] { data.tableMaster.tmp, data.detailList.ToList() };
@@ -237,6 +253,11 @@ namespace BelvaVo.Controller
                 if (result.Success == false)
                 {
                     SeviceLayer.Log4NetService.NotesToFile(ConstantStrings.StringLookup.Get(2588) + result.Message);
+                }
+                }
+                catch (Exception E)
+                {
+                    SeviceLayer.Log4NetService.NotesToFile(ConstantStrings.StringLookup.Get(2588) + E.Message);
                 }
             });
             thread.SetApartmentState(ApartmentState.STA);

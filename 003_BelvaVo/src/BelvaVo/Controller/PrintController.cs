@@ -75,6 +75,8 @@ namespace BelvaVo.Controller
             Log4NetService.NotesToFile("交班打印" + requestData.ToString());
             Task.Run(() =>
             {
+              try
+              {
                 string androidMasterInfo = requestData["data"].ToString();
                 AndroidPrintInfoDto printDto = JsonConvert.DeserializeObject<AndroidPrintInfoDto>(androidMasterInfo);
                 List<string> _printStrList = handOverService.GetAndroidHandOverInfo(printDto);
@@ -136,6 +138,11 @@ namespace BelvaVo.Controller
                 {
                     Log4NetService.NotesToFile("PrintAndroidMasterInfo打印预结账单报错" + result.Message);
                 }
+              }
+              catch (Exception ex)
+              {
+                Log4NetService.NotesToFile("PrintHandOver交班打印失败" + ex.ToString());
+              }
             });
 
             return Json(new BusinessResult(true, ""));
@@ -155,6 +162,8 @@ namespace BelvaVo.Controller
             Log4NetService.NotesToFile("结账打印Info" + requestData.ToString());
             Task.Run(() =>
             {
+              try
+              {
                 string printInfo = requestData["data"].ToString();
                 PrintPayInfoDto dtoInfo = JsonConvert.DeserializeObject<PrintPayInfoDto>(printInfo);
 
@@ -212,6 +221,11 @@ namespace BelvaVo.Controller
 
                     }
                 }
+              }
+              catch (Exception ex)
+              {
+                Log4NetService.NotesToFile("PrintPayInfo结账打印失败" + ex.ToString());
+              }
             });
 
             return Json(new BusinessResult(true, ""));
@@ -228,6 +242,8 @@ namespace BelvaVo.Controller
         {
             Task.Run(() =>
             {
+              try
+              {
                 UpSaleMasterTmpParmDto resultInfo = JsonConvert.DeserializeObject<UpSaleMasterTmpParmDto>(requestData["data"].ToString());
 
                 object[] objarray = new object[]
@@ -245,6 +261,11 @@ namespace BelvaVo.Controller
                 {
                     Log4NetService.NotesToFile("RePrintLog打印预结账单报错" + printresult.Message);
                 }
+              }
+              catch (Exception ex)
+              {
+                Log4NetService.NotesToFile("RePrint重新打印失败" + ex.ToString());
+              }
             });
             return Json(new BusinessResult(true, ""));
         }

@@ -662,7 +662,7 @@ namespace BelvaVo.Controller
                 bool saleflag=false;
                 if(requestData["saleflag"]!=null)
                 {
-                    saleflag =requestData["saleflag"].ToString()=="true"?true:false;
+                    saleflag =string.Equals(requestData["saleflag"].ToString(), "true", StringComparison.OrdinalIgnoreCase)?true:false;
                 }
                 BusinessResult response = tableDetailTmpBusiness.GetSaveProductList(tableMasterTmpDto, saleflag,false);
                 if (tableMasterTmpDto != null)

@@ -368,7 +368,7 @@ namespace BelvaVo.Controller
                 try
                 {
            
-                    if (dto.masterTmpDto.tmp.billtype==7|| dto.masterTmpDto.tmp.billtype==8)
+                    if (response.Success && (dto.masterTmpDto.tmp.billtype==7|| dto.masterTmpDto.tmp.billtype==8))
                     {
                         List<t_sale_detail_tmpDto> saleDetailTmpDtos = null;
                         saleDetailTmpDtos = GetDetailList(dto.masterTmpDto);
@@ -385,8 +385,9 @@ namespace BelvaVo.Controller
 
                     Log4NetService.NotesToFile("GetData:" +   dto.masterTmpDto.tmp.billtype.ToString());
                 }
-                catch
+                catch (Exception e)
                 {
+                    Log4NetService.NotesToFile("TableChange打印错误：" + e.Message);
                 }
                 return Json(response, settings);
             }

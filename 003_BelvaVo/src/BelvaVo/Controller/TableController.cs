@@ -393,7 +393,7 @@ namespace BelvaVo.Controller
                 BusinessResult result = tableMasterTmpBussiness.TableChange(parm.masterTmpDto, parm.inTableDto);
                 try
                 {
-                    if (parm.masterTmpDto.tmp.billtype == BillTypeEnum.外卖 || parm.masterTmpDto.tmp.billtype == BillTypeEnum.外带)
+                    if (result.Success && (parm.masterTmpDto.tmp.billtype == BillTypeEnum.外卖 || parm.masterTmpDto.tmp.billtype == BillTypeEnum.外带))
                     {
                         List<t_sale_detail_tmpDto> list = null;
                         //获得菜品列表
@@ -408,7 +408,10 @@ namespace BelvaVo.Controller
                     }
                     Log4NetService.NotesToFile("转台threForm2:" + parm.masterTmpDto.tmp.billtype.ToString());
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Log4NetService.NotesToFile("转台打印 错误：" + ex.Message);
+                }
                 return Json(result, _settings);
             }
             catch (Exception ex)

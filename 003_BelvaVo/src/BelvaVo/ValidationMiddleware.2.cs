@@ -32,7 +32,15 @@ namespace BelvaVo
                 var url = HttpUtility.ParseQueryString(strRetbody).Get("lan-server-address");
                 if (string.IsNullOrWhiteSpace(url))
                 {
-                    JObject jo = JsonConvert.DeserializeObject<JObject>(strRetbody);
+                    JObject jo = null;
+                    try
+                    {
+                        jo = JsonConvert.DeserializeObject<JObject>(strRetbody);
+                    }
+                    catch (JsonException)
+                    {
+                        jo = new JObject();
+                    }
                     if (jo != null && jo["lan-server-address"]?.ToString() != HostCommBusiness.LocalHostServerURL)
                     {
                         context.Response.StatusCode = 400;

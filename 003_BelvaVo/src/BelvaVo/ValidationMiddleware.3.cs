@@ -45,7 +45,15 @@ namespace BelvaVo
                 }
                 else
                 {
-                    var jsonObject = JsonConvert.DeserializeObject<JObject>(body);
+                    JObject jsonObject;
+                    try
+                    {
+                        jsonObject = JsonConvert.DeserializeObject<JObject>(body);
+                    }
+                    catch (JsonException)
+                    {
+                        jsonObject = new JObject();
+                    }
 
                     if (jsonObject != null && jsonObject["ServerUrl"]?.ToString() != HostCommBusiness.LocalHostServerURL)
                     {

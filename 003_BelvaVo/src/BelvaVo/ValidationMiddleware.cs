@@ -59,9 +59,18 @@ namespace BelvaVo
                 {
                     // An empty body gives null and passes; text that is not a JSON object makes
                     // this call throw.
-                    JObject jObject = JsonConvert.DeserializeObject<JObject>(body1);
+                    JObject jObject = null;
+                    bool invalidJson = false;
+                    try
+                    {
+                        jObject = JsonConvert.DeserializeObject<JObject>(body1);
+                    }
+                    catch (JsonException)
+                    {
+                        invalidJson = true;
+                    }
                     // A JSON object lacking serverUrl compares null here, so it is rejected.
-                    if (jObject != null && jObject["serverUrl"]?.ToString() != HostCommBusiness.LocalHostServerURL)
+                    if (invalidJson || (jObject != null && jObject["serverUrl"]?.ToString() != HostCommBusiness.LocalHostServerURL))
                     {
                         context.Response.StatusCode = 400;
                         BusinessResult result = new BusinessResult(false, "ServerUrl中的主机IP，必须是当前运行的主机IP");

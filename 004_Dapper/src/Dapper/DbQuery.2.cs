@@ -215,16 +215,17 @@ namespace Dapper
             var order = BuildOrderExpression();
             // Turns the hint text from With into a WITH (...) clause before it is placed into the
             // statement.
+            var withText = string.Empty;
             if (_with != string.Empty)
             {
-                _with = " WITH (" + _with + ") ";
+                withText = " WITH (" + _with + ") ";
             }
             string sql;
             // Index 0 comes from Take, Single or the first page on SQLite; SQL Server then takes
             // the first rows with TOP. Example: Take(10) gives SELECT TOP 10 ... FROM table ....
             if (_page.Index == 0 && _context.DbContextType == DbContextType.SqlServer)
             {
-                sql = string.Format("SELECT TOP {0} {1} FROM {2}{3}{4}{5}{6}{7}", _page.Count, column, table, _with, where, group, having, order);
+                sql = string.Format("SELECT TOP {0} {1} FROM {2}{3}{4}{5}{6}{7}", _page.Count, column, table, withText, where, group, having, order);
             }
             else if (_page.Index == 0 && _context.DbContextType == DbContextType.Sqlite)
             {
@@ -232,11 +233,11 @@ namespace Dapper
                 // than every row.
                 if (_page.Count == 0)
                 {
-                    sql = "SELECT " + column + " FROM " + table + _with + where + group + having + order + " LIMIT 0";
+                    sql = "SELECT " + column + " FROM " + table + withText + where + group + having + order + " LIMIT 0";
                 }
                 else
                 {
-                    sql = string.Format("SELECT {0} FROM {1}{2}{3}{4}{5}{6} LIMIT {7}", column, table, _with, where, group, having, order, _page.Count);
+                    sql = string.Format("SELECT {0} FROM {1}{2}{3}{4}{5}{6} LIMIT {7}", column, table, withText, where, group, having, order, _page.Count);
                 }
             }
             else if (_page.Index > 0 && _context.DbContextType == DbContextType.SqlServer)
@@ -250,7 +251,7 @@ namespace Dapper
                     order = " ORDER BY (SELECT 0)";
                 }
                 string number = string.Format(" OFFSET {0} ROWS FETCH NEXT {1} ROWS ONLY", _page.Index, _page.Count);
-                sql = "SELECT " + column + " FROM " + _with + table + where + group + having + order + number;
+                sql = "SELECT " + column + " FROM " + table + withText + where + group + having + order + number;
             }
             else if (_page.Index > 0 && _context.DbContextType == DbContextType.Sqlite)
             {
@@ -264,13 +265,13 @@ namespace Dapper
                 // passes Skip(2, 20), giving LIMIT 20 OFFSET 40. A direct Skip call on SQLite
                 // therefore takes a page number, not a row count.
                 string number = string.Format(" LIMIT {0} OFFSET {1}", _page.Count, _page.Index * _page.Count);
-                sql = "SELECT " + column + " FROM " + _with + table + where + group + having + order + number;
+                sql = "SELECT " + column + " FROM " + table + withText + where + group + having + order + number;
             }
             else
             {
                 // An Index below 0, the starting -1 when no paging was set, returns every matching
                 // row with no limit.
-                sql = "SELECT " + column + " FROM " + _with + table + where + group + having + order;
+                sql = "SELECT " + column + " FROM " + table + withText + where + group + having + order;
             }
             return sql;
         }
@@ -313,9 +314,9 @@ namespace Dapper
             var sql = $"INSERT INTO {toTableName} ({keys}) VALUES ({vals})";
             if (isReturnId)
             {
-                // LAST_INSERT_ROWID() returns the rowid of the row just inserted on this
-                // connection, so the scalar result of the two-statement batch is the new key.
-                sql += ";SELECT LAST_INSERT_ROWID()";
+                // SCOPE_IDENTITY() on SQL Server and LAST_INSERT_ROWID() otherwise return the key
+                // of the row just inserted, so the scalar result of the two-statement batch is the new key.
+                sql += _context.DbContextType == DbContextType.SqlServer ? ";SELECT CAST(SCOPE_IDENTITY() AS INT)" : ";SELECT LAST_INSERT_ROWID()";
             }
             return sql;
         }
@@ -350,10 +351,10 @@ namespace Dapper
             List<DbColumnMetaInfo> columns = GetColumnInfo().Where(c => c.IsComplexType == false).ToList().Where((DbColumnMetaInfo c) => !filters.Contains(c.ColumnName) && c.IsNotMapped == false && c.IsIdentity == false).ToList();
             string keys = string.Join(",", from p in columns
                                            select p.ColumnName);
-            // Placeholders are @ plus the database column name; each parameter below takes its
+            // Placeholders are @ plus the C# property name; each parameter below takes its
             // name from the deserializer's key.
             string keystr = string.Join(",", from p in columns
-                                           select "@" + p.ColumnName);
+                                           select "@" + p.CsharpName);
             StringBuilder builder = new StringBuilder();
             // With isReplace the statement is SQLite's REPLACE INTO, which deletes any row that
             // conflicts on a unique or primary key before inserting the new one; plain INSERT
@@ -516,18 +517,18 @@ namespace Dapper
                 // The concurrency column is set to a new value under the parameter New plus its C#
                 // name, while the WHERE still compares the old value. Value types get whole
                 // seconds since the Unix epoch in UTC, other types a 32-character GUID string.
-                // Dictionary.Add requires that this key is not yet in _parameters.
+                // A value left under this key by an earlier update is overwritten.
                 var concurrency = columns.Where(c => c.IsConcurrencyCheck).FirstOrDefault();
                 sql = sql + "," + concurrency.ColumnName + " = @New" + concurrency.CsharpName;
                 if (concurrency.CsharpType.IsValueType)
                 {
                     int timestamp = Convert.ToInt32((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
-                    _parameters.Add("New" + concurrency.CsharpName, timestamp);
+                    _parameters["New" + concurrency.CsharpName] = timestamp;
                 }
                 else
                 {
                     string version = Guid.NewGuid().ToString("N");
-                    _parameters.Add("New" + concurrency.CsharpName, version);
+                    _parameters["New" + concurrency.CsharpName] = version;
                 }
             }
             // The WHERE text goes last, after every SET pair.
@@ -589,8 +590,9 @@ namespace Dapper
         /// <returns></returns>
         private string EscapeString(string value)
         {
-            // Single quotes are doubled, which is how SQL writes a quote inside a literal, and a
-            // backslash is put before '-', '\', '*' and '@'. Example: O'Neil-2 becomes O''Neil\-2.
+            // Single quotes are doubled, which is how SQL writes a quote inside a literal, and
+            // outside SQL Server a backslash is put before '-', '\', '*' and '@'. Example: on SQL
+            // Server O'Neil-2 becomes O''Neil-2.
             var sb = new StringBuilder();
             foreach (var ch in value)
             {
@@ -599,7 +601,7 @@ namespace Dapper
                     sb.Append("''");
                     continue;
                 }
-                if (ch == '-' || ch == '\\' || ch == '*' || ch == '@')
+                if (_context.DbContextType != DbContextType.SqlServer && (ch == '-' || ch == '\\' || ch == '*' || ch == '@'))
                 {
                     sb.Append('\\');
                 }
@@ -620,8 +622,8 @@ namespace Dapper
             var having = BuildHavingExpression();
             // The inner SELECT 1 carries WHERE, GROUP BY and HAVING, so with grouping it tests
             // whether any group passes HAVING; sort terms and paging are ignored. The CASE turns
-            // EXISTS into one true/false value for ExecuteScalar<bool>.
-            return $"SELECT (CASE WHEN EXISTS (SELECT 1 FROM {toTable}{where}{group}{having}) THEN  true ELSE false END)";
+            // EXISTS into one 1/0 value read by ExecuteScalar<bool>.
+            return $"SELECT (CASE WHEN EXISTS (SELECT 1 FROM {toTable}{where}{group}{having}) THEN  1 ELSE 0 END)";
         }
 
         /// <summary>
@@ -902,7 +904,7 @@ namespace Dapper
         /// <returns></returns>
         public Task<int> InsertReturnIdAsync(T entity)
         {
-            // The scalar result is the rowid from LAST_INSERT_ROWID(), read as an int.
+            // The scalar result is the new key from the query BuildInsertExpression appends, read as an int.
             AddParameters(entity);
             var sqlStr = BuildInsertExpression(true);
             return _context.ExecuteScalarAsync<int>(sqlStr, _parameters);
@@ -1048,7 +1050,7 @@ namespace Dapper
         {
             AddParameters(entity);
 
-            // Appends LAST_INSERT_ROWID() and reads the new rowid as the scalar result.
+            // Appends the new-key query and reads the new key as the scalar result.
             var commandText = BuildInsertExpression(true);
 
             return _context.ExecuteScalar<int>(commandText, _parameters, null, null, true);
@@ -1216,7 +1218,7 @@ namespace Dapper
                     if (_context.ExecuteBool(clearDataSql, null))
                     {
                         // 从B表写回原表
-                        var insertSql = string.Format("insert into {0} select * from {1}", tableName, subTabName);
+                        var insertSql = string.Format("insert or replace into {0} select * from {1} order by rowid", tableName, subTabName);
                         if (_context.ExecuteBool(insertSql, null))
                         {
                             // 清空B表
@@ -1312,7 +1314,16 @@ namespace Dapper
                     // less is rolled back and the method returns false, while batches committed
                     // before it stay written.
                     _context.BeginTransaction();
-                    int iCount = _context.Execute(sqlStr, parameter);
+                    int iCount;
+                    try
+                    {
+                        iCount = _context.Execute(sqlStr, parameter);
+                    }
+                    catch
+                    {
+                        _context.RollbackTransaction();
+                        throw;
+                    }
                     if (iCount <= 0)
                     {
                         _context.RollbackTransaction();
@@ -1411,7 +1422,10 @@ namespace Dapper
         {
             // The value is wrapped as a constant expression so BuildSetExpression resolves both
             // Set overloads the same way.
-            _setExpressions.Add(new ExpressionPair { Column = column, Result = Expression.Constant(value) });
+            if (condition)
+            {
+                _setExpressions.Add(new ExpressionPair { Column = column, Result = Expression.Constant(value) });
+            }
             return this;
         }
 
@@ -1426,7 +1440,10 @@ namespace Dapper
         {
             // The value side is a lambda over T, so it can compute the new value from the row's
             // own columns.
-            _setExpressions.Add(new ExpressionPair { Column = column, Result = expression });
+            if (condition)
+            {
+                _setExpressions.Add(new ExpressionPair { Column = column, Result = expression });
+            }
             return this;
         }
 

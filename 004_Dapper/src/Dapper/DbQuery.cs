@@ -110,25 +110,26 @@ namespace Dapper
             var having = GetHavingExpressionSql();
             var orderBy = GetOrderByExpressionSql();
 
+            var withData = String.Empty;
             if (_withData != String.Empty)
             {
-                _withData = " WITH ( " + _withData + " ) ";
+                withData = " WITH ( " + _withData + " ) ";
             }
             //SqlServer && 取第一页( 效率高)
             string Page = "";
             if (_pages.PageIndex == 0 && _context.DbContextType == DbContextType.SqlServer)
             {
-                Page = string.Format(@" SELECT TOP {0} {1} FROM {2}{3}{4}{5}{6}{7}", _pages.PageCount, select, tableName, _withData, where, groupBy, having, orderBy);
+                Page = string.Format(@" SELECT TOP {0} {1} FROM {2}{3}{4}{5}{6}{7}", _pages.PageCount, select, tableName, withData, where, groupBy, having, orderBy);
             }
             else if (_pages.PageIndex == 0 && _context.DbContextType == DbContextType.Sqlite)
             {
                 if (_pages.PageCount == 0)
                 {
-                    Page = " SELECT  " + select + " FROM " + tableName + _withData + where + groupBy + having + orderBy + "limit @pageCount";
+                    Page = " SELECT  " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy + "limit @pageCount";
                 }
                 else
                 {
-                    Page = string.Format(@"SELECT {0} FROM {1} {2} {3} {4} {5} {6} limit  @pageCount", select, tableName, _withData, where, groupBy, having, orderBy, _pages.PageCount);
+                    Page = string.Format(@"SELECT {0} FROM {1} {2} {3} {4} {5} {6} limit  @pageCount", select, tableName, withData, where, groupBy, having, orderBy, _pages.PageCount);
                 }
 
             }
@@ -139,7 +140,7 @@ namespace Dapper
                     orderBy = " \t ";
                 }
                 string sqlPage = string.Format(@" TOP (@pageIndex * @pageCount) ", this._pages.PageIndex, _pages.PageCount);
-                Page = " SELECT  " + select + " FROM " + _withData + tableName + where + groupBy + having + orderBy + sqlPage;
+                Page = " SELECT  " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy + sqlPage;
             }
             else if (_pages.PageIndex > 0 && _context.DbContextType == DbContextType.Sqlite)
             {
@@ -148,11 +149,11 @@ namespace Dapper
                     orderBy = " \t ";
                 }
                 var limit = string.Format(@"limit {0} offset {1}", _pages.PageCount, _pages.PageIndex * _pages.PageCount);
-                Page = " SELECT " + select + " FROM " + _withData + tableName + where + groupBy + having + orderBy + limit;
+                Page = " SELECT " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy + limit;
             }
             else
             {
-                Page = " SELECT " + select + " FROM " + _withData + tableName + where + groupBy + having + orderBy;
+                Page = " SELECT " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy;
             }
             return Page;
         }
@@ -780,11 +781,14 @@ namespace Dapper
         /// </summary>
         public IDbQuery<T> Set<TResult>(Expression<Func<T, TResult>> column, TResult value, bool condition = true)
         {
-            _setExpressions.Add(new SetExpressionModel
+            if (condition)
             {
-                Column = column,
-                Value = Expression.Constant((object)value)
-            });
+                _setExpressions.Add(new SetExpressionModel
+                {
+                    Column = column,
+                    Value = Expression.Constant((object)value)
+                });
+            }
             return this;
         }
 
@@ -793,11 +797,14 @@ namespace Dapper
         /// </summary>
         public IDbQuery<T> Set<TResult>(Expression<Func<T, TResult>> column, Expression<Func<T, TResult>> expression, bool condition = true)
         {
-            _setExpressions.Add(new SetExpressionModel
+            if (condition)
             {
-                Column = column,
-                Value = expression
-            });
+                _setExpressions.Add(new SetExpressionModel
+                {
+                    Column = column,
+                    Value = expression
+                });
+            }
             return this;
         }
 

@@ -638,11 +638,11 @@ namespace ComBusinessLayer.BaseBusiness
         {
             try
             {
-                // Clearing the flag on the other models in the same reportstyle, printsize and
-                // printtype group first leaves only the chosen id flagged. If the second statement
-                // fails, the error is logged and no model in the group stays flagged.
-                DbHelper.ExecuteSql(string.Format("update t_print_model set useflag=0 where reportstyle={1} and printsize='{3}' and printtype={2} and id!='{0}'", (id ?? "").Replace("'", "''"), ireptype.ToString(), printtype, (printsize ?? "").Replace("'", "''")));
-                DbHelper.ExecuteSql(string.Format("update t_print_model set useflag=1 where reportstyle={1} and printsize='{3}' and printtype={2} and id='{0}'", (id ?? "").Replace("'", "''"), ireptype.ToString(), printtype, (printsize ?? "").Replace("'", "''")));
+                // One statement flags the chosen id and clears the other models of this store in
+                // the same reportstyle, printsize and printtype group.
+                DbHelper.ExecuteSql("update t_print_model set useflag = case when id = @id then 1 else 0 end where reportstyle = @reportstyle and printsize = @printsize and printtype = @printtype and sid = @sid",
+                    new System.Data.SQLite.SQLiteParameter[] { new System.Data.SQLite.SQLiteParameter("@id", id ?? ""), new System.Data.SQLite.SQLiteParameter("@reportstyle", ireptype), new System.Data.SQLite.SQLiteParameter("@printsize", printsize ?? ""),
+                        new System.Data.SQLite.SQLiteParameter("@printtype", printtype), new System.Data.SQLite.SQLiteParameter("@sid", CommBusiness.systemParam.sid) });
             }
             catch (Exception e)
             {

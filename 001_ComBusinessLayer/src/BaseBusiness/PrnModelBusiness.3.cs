@@ -18,6 +18,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Data;
+using System.Data.SQLite;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;
@@ -369,7 +370,8 @@ namespace ComBusinessLayer.BaseBusiness
                 if (prnItemSets != null && prnItemSets.Count() > 0)
                 {
                     sRepName = prnItemSets[0].sRepName;
-                    DbHelper.ExecuteSql(string.Format("delete from [t_print_item] where sRepName ='{0}'", EscapeSqlText(sRepName)));
+                    DbHelper.ExecuteSql(string.Format("delete from [t_print_item] where sRepName ='{0}' and sid = @sid", EscapeSqlText(sRepName)),
+                        new SQLiteParameter[] { new SQLiteParameter("@sid", CommBusiness.systemParam.sid) });
                 }
 
                 foreach (PrnItemSet tmpPrnItemSet in prnItemSets)
@@ -473,7 +475,9 @@ namespace ComBusinessLayer.BaseBusiness
             try 
             {
                 //更新 同服务类型  同服务规格
-                DbHelper.ExecuteSql(string.Format("update t_print_model set useflag = 0 where reptype = '{1}' and printtype = '{2}' and printsize='{3}'", EscapeSqlText(id), ireptype.ToString(), printtype, EscapeSqlText(printsize)));
+                DbHelper.ExecuteSql("update t_print_model set useflag = case when id = @id then 1 else 0 end where reptype = @reptype and printtype = @printtype and printsize = @printsize and sid = @sid",
+                    new SQLiteParameter[] { new SQLiteParameter("@id", id ?? ""), new SQLiteParameter("@reptype", ireptype.ToString()), new SQLiteParameter("@printtype", printtype.ToString()),
+                        new SQLiteParameter("@printsize", printsize ?? ""), new SQLiteParameter("@sid", CommBusiness.GetSID()) });
 
                 //更新 指定打印模板
                 DbHelper.ExecuteSql(string.Format("update t_print_model set useflag = 1 where id = '{0}' and reptype = '{1}' and printtype = '{2}' and printsize='{3}'", EscapeSqlText(id), ireptype.ToString(), printtype, EscapeSqlText(printsize)));
@@ -481,8 +485,8 @@ namespace ComBusinessLayer.BaseBusiness
             }
             catch (Exception ex)
             {
-                // Errors are only logged, so if the second statement fails the whole group is left
-                // inactive.
+                // Errors are only logged; the first statement sets the whole group of this store
+                // in one step, so a failing second statement leaves the chosen template active.
                 Log4NetService.NotesToFile("下载打印模板处理异常：" + ex.Message);
             }
 

@@ -926,7 +926,7 @@ namespace ComBusinessLayer.BaseBusiness
             // it replaces the form just set.
             foreach (PaperSize ps in documents.PrinterSettings.PaperSizes)
             {
-                if (ps.PaperName == "TLDLABEL0100300" && ps.Height == width && ps.Height == height)
+                if (ps.PaperName == "TLDLABEL0100300" && ps.Width == width && ps.Height == height)
                 {
                     documents.DefaultPageSettings.PaperSize = ps;
                     break;

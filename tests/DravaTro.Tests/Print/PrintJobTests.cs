@@ -48,5 +48,15 @@ namespace DravaTro.Tests.Print
                 Assert.Equal(new[] { "1", "dishx2" }, r);
             }
         }
+
+        [Fact]
+        public void Choosing_a_bill_template_leaves_another_stores_active_template_alone()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                // this store: the old template off, the chosen one on; the other store's stays on
+                Assert.Equal("0,1,1", folder.Create<PrintProbe>().TemplateChoice());
+            }
+        }
     }
 }

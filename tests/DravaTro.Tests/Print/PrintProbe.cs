@@ -62,5 +62,19 @@ namespace DravaTro.Tests.Print
             var back = bus.GetPrintLogListByMasterOnlyID(CommBusiness.GetSID(), masteronlyid);
             return new[] { back.Count.ToString(), string.Join(",", back.Select(l => l.productname + "x" + l.qty.ToString("0"))) };
         }
+
+        /// <summary>The print screen's choice of a bill template (PrintManageViewModel.2 ActionBillRepOperateCommand:
+        /// UpdatePrintModelUseFlag with the template id the office returns), where the local database also holds another
+        /// store's template of the same kind; returns the useflag of this store's old and new template and the other store's.</summary>
+        public string TemplateChoice()
+        {
+            int spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID();
+            foreach (var row in new[] { new { sid, code = "T1", useflag = 1 }, new { sid, code = "T2", useflag = 0 }, new { sid = sid + 1, code = "T3", useflag = 1 } })
+                DbHelper.DbContext.Execute("insert into t_print_model(spid, sid, code, name, type, useflag, printtype, printsize, reptype) values(@spid, @sid, @code, @code, 1, @useflag, 1, '80', 1)",
+                    new { spid, row.sid, row.code, row.useflag });
+            int id = DbHelper.DbContext.Query<int>("select id from t_print_model where code = 'T2'").Single();
+            new PrnModelBusiness().UpdatePrintModelUseFlag(id.ToString(), 1, 1, "80");
+            return string.Join(",", DbHelper.DbContext.Query<int>("select useflag from t_print_model where code in ('T1', 'T2', 'T3') order by code"));
+        }
     }
 }

@@ -43,5 +43,14 @@ namespace DravaTro.Tests.Start
                 login.UpdateUserPwd("U0002", "8765", "5678", "5678");
             }
         }
+
+        [Fact]
+        public void A_refused_change_shows_the_offices_reason()
+        {
+            var result = new LoginBusiness().UpdateUserPwd("U0002", "0000", "8765", "8765");
+
+            Assert.False(result.Success);
+            Assert.Equal("用户名或密码错误", result.Message);
+        }
     }
 }

@@ -51,6 +51,15 @@ namespace DravaTro.Tests.SeviceLayer
         }
 
         [Fact]
+        public void Table_downloaded_again_with_a_unique_key_under_a_new_id_keeps_its_rows()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "F1:开台:3", "F2:点菜:2" }, folder.Create<DbProbe>().ShortcutKeysDownloadedTwice());
+            }
+        }
+
+        [Fact]
         public void NotesToFile_writes_a_line_to_the_log()
         {
             using (var folder = new ProgramFolderCopy())

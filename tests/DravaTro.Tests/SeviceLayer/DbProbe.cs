@@ -1,9 +1,11 @@
 // Test helper: the calls the program makes on its local database, run inside a ProgramFolderCopy;
 // each returns plain values for the test to check.
+using ComBusinessLayer.BaseBusiness;
 using Dapper;
 using Models.DBModels;
 using SeviceLayer.DbService;
 using System;
+using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Linq;
 
@@ -60,6 +62,26 @@ namespace DravaTro.Tests.SeviceLayer
                 db.RollbackTransaction();
                 return db.From<t_bi_payway_store>().Count();
             }
+        }
+
+        /// <summary>
+        /// A download of the shortcut keys (BatchUpdateList, as LoginLoadingViewModel stores a table), then a second one
+        /// that brings the key F1 of the same store and type under a new id; "code:name:id" of the rows left.
+        /// </summary>
+        public string[] ShortcutKeysDownloadedTwice()
+        {
+            new DBModelHelper().CheckModelUpdate();
+            var db = DbHelper.DbContext;
+            db.From<t_bi_shortcutkey>().BatchUpdateList(new List<t_bi_shortcutkey>
+            {
+                new t_bi_shortcutkey { id = 1, spid = 1, sid = 1, shortcutkeytype = "1", code = "F1", name = "开台" },
+                new t_bi_shortcutkey { id = 2, spid = 1, sid = 1, shortcutkeytype = "1", code = "F2", name = "点菜" },
+            }, 1, 1);
+            db.From<t_bi_shortcutkey>().BatchUpdateList(new List<t_bi_shortcutkey>
+            {
+                new t_bi_shortcutkey { id = 3, spid = 1, sid = 1, shortcutkeytype = "1", code = "F1", name = "开台" },
+            }, 1, 1);
+            return db.From<t_bi_shortcutkey>().Select().OrderBy(k => k.code).Select(k => k.code + ":" + k.name + ":" + k.id).ToArray();
         }
 
         public void Log(string configXml, string line)

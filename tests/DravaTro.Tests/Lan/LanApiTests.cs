@@ -51,6 +51,22 @@ namespace DravaTro.Tests.Lan
         }
 
         [Fact]
+        public void Request_whose_body_is_plain_text_is_refused_by_the_middleware()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                string url = Url();
+                var host = folder.Create<LanProbe>();
+                Assert.Equal("started", host.StartHost(url));
+
+                var reply = host.PostText(url + "api/host/GetHostSyncTime", "hello");
+
+                Assert.Equal("400", reply[0]);
+                Assert.Contains("消息参数错误,拒绝转发.", reply[1]);
+            }
+        }
+
+        [Fact]
         public void Extension_lists_opens_orders_reads_moves_and_clears_a_table_on_the_host()
         {
             using (var folder = new ProgramFolderCopy())

@@ -56,6 +56,29 @@ namespace DravaTro.Tests.Lan
             return new[] { result.Success.ToString(), result.Message, synctime, HostCommBusiness.GetSyncTime().ToString("yyyy-MM-dd HH:mm:ss.fff") };
         }
 
+        /// <summary>Status code and reply of a POST whose body is plain text, not form pairs nor a JSON object.</summary>
+        public string[] PostText(string url, string text)
+        {
+            var request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(url);
+            request.Method = "POST";
+            request.ContentType = "text/plain";
+            request.Proxy = null;
+            byte[] data = System.Text.Encoding.UTF8.GetBytes(text);
+            using (var stream = request.GetRequestStream())
+                stream.Write(data, 0, data.Length);
+            System.Net.HttpWebResponse response;
+            try
+            {
+                response = (System.Net.HttpWebResponse)request.GetResponse();
+            }
+            catch (System.Net.WebException ex) when (ex.Response != null)
+            {
+                response = (System.Net.HttpWebResponse)ex.Response;
+            }
+            using (response)
+                return new[] { ((int)response.StatusCode).ToString(), new System.IO.StreamReader(response.GetResponseStream()).ReadToEnd() };
+        }
+
         tableMasterTmpDto Table(string code)
         {
             BusinessResult result = client.GetMasterTableList("", "", 50, 1);

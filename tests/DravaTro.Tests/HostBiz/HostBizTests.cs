@@ -1,0 +1,28 @@
+using DravaTro.Tests.SeviceLayer;
+using DravaTro.Tests.WebApi;
+using Xunit;
+
+namespace DravaTro.Tests.HostBiz
+{
+    public class HostBizTests
+    {
+        [Fact]
+        public void Extension_searching_the_hosts_table_list_by_code_gets_that_table_only()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                string url = "http://127.0.0.1:" + HeadOfficeFixture.FreePort() + "/";
+                Assert.Equal(new[] { "A02" }, folder.Create<HostBizProbe>().SearchTables(url, "A02"));
+            }
+        }
+
+        [Fact]
+        public void Deleting_one_sold_out_limit_on_the_main_machine_keeps_the_others()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "True True True", "True True", "P1 S1 3" }, folder.Create<HostBizProbe>().DeleteOne());
+            }
+        }
+    }
+}

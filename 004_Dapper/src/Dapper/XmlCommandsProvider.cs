@@ -264,7 +264,10 @@ namespace Dapper
                 // XML document.
                 if (item.EndsWith(".sql", StringComparison.OrdinalIgnoreCase))
                 {
-                    this.Load(assembly.GetManifestResourceStream(item));
+                    using (var stream = assembly.GetManifestResourceStream(item))
+                    {
+                        this.Load(stream);
+                    }
                 }
             }
         }
@@ -278,7 +281,10 @@ namespace Dapper
                 // name.
                 if (Regex.IsMatch(item, pattern))
                 {
-                    this.Load(assembly.GetManifestResourceStream(item));
+                    using (var stream = assembly.GetManifestResourceStream(item))
+                    {
+                        this.Load(stream);
+                    }
                 }
             }
         }

@@ -18,7 +18,7 @@ namespace DravaTro.Update
         {
             var aciton = obj["action"].ToString();
             var time = obj["time"].ToString();
-            var ss = obj["data"].ToString();
+            var ss = obj["data"] != null ? obj["data"].ToString() : null;
             if (aciton != "1")
             {
                 Log4NetService.NotesToFile("接收指令:" + aciton.ToString() + "内容:" + obj.ToString());

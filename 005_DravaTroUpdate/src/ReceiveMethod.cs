@@ -109,13 +109,15 @@ namespace DravaTro.Update
                         List<ReceivePrintInfoDto> forms = new List<ReceivePrintInfoDto>();
                         try
                         {
-                            // A malformed payload does not throw here: forms becomes null and is
-                            // still passed to the print callback, so that callback receives null.
+                            // A malformed payload does not throw here: it is logged and the print
+                            // callback is not called.
                             forms = JsonConvert.DeserializeObject<List<ReceivePrintInfoDto>>(obj["Data"].ToString());
                         }
-                        catch
+                        catch (Exception ex)
                         {
                             forms = null;
+                            Log4NetService.NotesToFile("解析打印指令数据错误" + ex.Message);
+                            break;
                         }
                         //收到打印指令的业务
                         if (MsgBusiness.PrintTicketAction != null)

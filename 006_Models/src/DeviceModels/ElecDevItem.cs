@@ -87,7 +87,7 @@ namespace Models.DeviceModels
 
         public ElecDevItem()
         {
-            logpath = AppDomain.CurrentDomain.BaseDirectory + "Log\\Elec\\" + "Log"+ DateTime.Now.ToShortDateString() + ".txt";//日志文件目录
+            logpath = AppDomain.CurrentDomain.BaseDirectory + "Log\\Elec\\" + "Log"+ DateTime.Now.ToShortDateString().Replace('/', '-') + ".txt";//日志文件目录
         }
 
         public ElecDevItem(string sElecName)
@@ -103,7 +103,7 @@ namespace Models.DeviceModels
             this._showtype = "";
             this._part = "";
             this._groupno = "";
-            this._logpath = AppDomain.CurrentDomain.BaseDirectory + "Log\\Elec\\" + "Log"+ DateTime.Now.ToShortDateString() + ".txt";
+            this._logpath = AppDomain.CurrentDomain.BaseDirectory + "Log\\Elec\\" + "Log"+ DateTime.Now.ToShortDateString().Replace('/', '-') + ".txt";
             this._logpathPinYin = "";
             this._transremark = "";
 

@@ -120,7 +120,7 @@ namespace Models.DtoModels
             set
             {
                 _printSolutionsList = value;
-                RaisePropertyChanged("printsolutionsList");
+                RaisePropertyChanged("printSolutionsList");
             }
         }
     }

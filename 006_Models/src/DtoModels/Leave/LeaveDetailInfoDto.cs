@@ -73,9 +73,9 @@ namespace Models.DtoModels.Leave
                 // Writes the backing field directly, so the cap is skipped and no Displayqty
                 // change is raised; with qty 10 and decqty 4 the text becomes "6".
                 this._displayqty = (value - this.decqty).ToString();
-                // The number starts at the full qty rather than the remainder, and stays so until
+                // The number starts at the same remainder as the text, and stays so until
                 // Displayqty is next set.
-                this.displayqty = value;
+                this.displayqty = value - this.decqty;
                 RaisePropertyChanged("qty");
             }
         }

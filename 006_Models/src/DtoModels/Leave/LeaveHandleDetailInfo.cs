@@ -21,7 +21,7 @@ namespace Models.DtoModels.Leave
             set
             {
                 this.detailInfo = value;
-                base.RaisePropertyChanged("DetailList");
+                base.RaisePropertyChanged("detailList");
             }
         }
         public string memo { get; set; }
@@ -45,7 +45,7 @@ namespace Models.DtoModels.Leave
             set
             {
                 this.p = value;
-                base.RaisePropertyChanged("List");
+                base.RaisePropertyChanged("list");
             }
         }
     }

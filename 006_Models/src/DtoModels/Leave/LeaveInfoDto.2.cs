@@ -62,12 +62,12 @@ namespace Models.DtoModels.Leave
                 // With opertype 1, a time of tomorrow gives the not-signed-in label in grey, and a
                 // time of yesterday gives the overdue label in pink. Type 2 gives signed in and
                 // type 3 gives left. Any other type keeps the earlier label and colour.
-                if (opertype == 1 && DateTime.Now <= DateTime.Parse(value))
+                if (opertype == 1 && !string.IsNullOrWhiteSpace(value) && DateTime.Now <= DateTime.Parse(value))
                 {
                     displayopertype = "未签到";
                     displayopertypecolor = "#979797";
                 }
-                else if (opertype == 1 && DateTime.Now > DateTime.Parse(value))
+                else if (opertype == 1 && !string.IsNullOrWhiteSpace(value) && DateTime.Now > DateTime.Parse(value))
                 {
                     displayopertype = "已超时";
 

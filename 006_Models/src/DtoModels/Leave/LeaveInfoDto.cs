@@ -72,12 +72,12 @@ namespace Models.DtoModels.Leave
                     _validate = value;
                 // A date-only value parses to midnight, so from the start of the due day onward
                 // Now is later and an opertype 1 bill shows the overdue label.
-                if ((this.opertype == 1)&&(DateTime.Now<=DateTime.Parse(value)))
+                if ((this.opertype == 1) && !string.IsNullOrWhiteSpace(value) && (DateTime.Now<=DateTime.Parse(value)))
                 {
                     this.displayopertype = "进行中";
                     this.displayopertypecolor = "#ff009877";
                 }
-                else if ((this.opertype == 1) && (DateTime.Now > DateTime.Parse(value)))
+                else if ((this.opertype == 1) && !string.IsNullOrWhiteSpace(value) && (DateTime.Now > DateTime.Parse(value)))
                 {
                     this.displayopertype = "逾期";
                     this.displayopertypecolor = "#ffff3333";

@@ -37,6 +37,7 @@ namespace Models.DtoModels.Leave
                 _Displayqty = (value - decqty).ToString();
                 displayqty = value;
                 this.RaisePropertyChanged("qty");
+                this.RaisePropertyChanged("Displayqty");
             }
         }
         /// <summary>

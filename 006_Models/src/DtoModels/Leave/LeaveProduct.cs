@@ -24,7 +24,7 @@ namespace Models.DtoModels.Leave
             {
                 _qty = value;
                 displayqty1 = (value - decqty).ToString();
-                displayqty = value;
+                displayqty = value - decqty;
                 this.RaisePropertyChanged("Displayqty");
             }
         }
@@ -51,6 +51,7 @@ namespace Models.DtoModels.Leave
                     {
                         displayqty1 = (qty - decqty).ToString();
                         displayqty = qty - decqty;
+                        this.RaisePropertyChanged("Displayqty");
                     }
                 }
                 this.RaisePropertyChanged("displayqty");

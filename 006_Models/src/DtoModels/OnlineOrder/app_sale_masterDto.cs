@@ -165,11 +165,11 @@ namespace Models.DtoModels.OnlineOrder
         {
             get
             {
-                // Starts empty, so any code without a case below, including 3 and 5, shows as an
+                // Starts empty, so any code without a case below, including 5, shows as an
                 // empty label.
                 var str = string.Empty;
                 // For example, orderstatus 10 yields the restaurant-rejected label, while
-                // orderstatus 3 matches no case and returns the empty string.
+                // orderstatus 3 yields the completed label.
                 switch (orderstatus)
                 {
                     case 0:
@@ -180,6 +180,9 @@ namespace Models.DtoModels.OnlineOrder
                         break;
                     case 2:
                         str = "已出单";
+                        break;
+                    case 3:
+                        str = "已完成";
                         break;
                     case 10:
                         str = "餐厅拒绝接单";

@@ -107,18 +107,18 @@ namespace Models.DtoModels
             get
             {
                 // Each case fills a fixed text with rule values. For billtype 6 with amt 100,
-                // reduceamt 10 and totalReduceAmt 30 it returns 满100元大杯套装(5003)立减10元，优惠总金额30. Any
+                // reduceamt 10 and totalReduceAmt 30 it returns 满100元立减10元，优惠总金额30. Any
                 // type outside 4 to 8, including an unset 0, returns an empty string.
                 switch (promMaster.billtype)
                 {
                     case 4://买A送B
-                        return string.Format("买A01美式咖啡送{0}个同类商品", totalGiveQty);
+                        return string.Format("买指定商品送{0}个同类商品", totalGiveQty);
                     case 5://买A送价格最便宜的B
-                        return string.Format("买A01美式咖啡满{0}赠送价格最便宜的{1}，赠送数量{2}", promRule.qty, promRule.discount, totalGiveQty);
+                        return string.Format("买指定商品满{0}赠送价格最便宜的商品，赠送数量{1}", promRule.qty, totalGiveQty);
                     case 6://满X元商品优惠Y元
-                        return string.Format("满{0}元大杯套装(5003)立减{1}元，优惠总金额{2}", promRule.amt, promRule.reduceamt, totalReduceAmt);
+                        return string.Format("满{0}元立减{1}元，优惠总金额{2}", promRule.amt, promRule.reduceamt, totalReduceAmt);
                     case 7://满X赠Y
-                        return string.Format("消费{0}元以上，加赠{1}%的积分,核销时通知客户领取", promRule.amt, promRule.giveqty, totalGiveQty);
+                        return string.Format("消费{0}元以上，赠送{1}个赠品，赠送数量{2}", promRule.amt, promRule.giveqty, totalGiveQty);
                     case 8://消费满X元打折
                         return string.Format("消费满{0}元，全场打{1}折", promRule.amt, promRule.discount);
                     default:

@@ -1,7 +1,7 @@
 /*
  * Holds the order search criteria and paging state that a view binds to, with most filter setters
  * raising PropertyChanged through BaseModel. The constructor chooses the date range. When
- * CommonParameter.queryflag is 1 and a saved start or end time exists, it reuses the saved range.
+ * CommonParameter.queryflag is 1 and both saved start and end times exist, it reuses the saved range.
  * Otherwise it uses today from midnight to 23:59:59. Both values go through the startdate and
  * enddate setters, so enddate's end-of-day rule and the notifications apply from the start. The
  * total setter rebuilds the page caption from currentpage and pages, so those two must be set
@@ -38,9 +38,9 @@ namespace Models.DtoModels
         private string _datetype = "下单时间";
         public QueryOrderParameter()
         {
-            // Both saved times are cast to DateTime once either one is present, so the saved range
+            // Both saved times are cast to DateTime only when both are present, so the saved range
             // is taken as a pair.
-            if (CommonParameter.queryflag == 1 && (CommonParameter.querystarttime != null || CommonParameter.queryendtime != null))
+            if (CommonParameter.queryflag == 1 && (CommonParameter.querystarttime != null && CommonParameter.queryendtime != null))
             {
                 startdate = (DateTime)CommonParameter.querystarttime;
                 enddate = (DateTime)CommonParameter.queryendtime;

@@ -75,7 +75,7 @@ namespace Models.DtoModels
             get { return _key; }
             // keyshow is also raised because its getter recomputes the label from _key, so
             // bindings must reread it whenever key changes.
-            set { _key = value; RaisePropertyChanged("key"); RaisePropertyChanged("keyshow"); }
+            set { _key = value; RaisePropertyChanged("key"); RaisePropertyChanged("keyshow"); RaisePropertyChanged("showcombokey"); }
 
         }
 
@@ -88,7 +88,7 @@ namespace Models.DtoModels
         public string modifierskey
         {
             get { return _modifierskey; }
-            set { _modifierskey = value; RaisePropertyChanged("modifierskey"); RaisePropertyChanged("modifierskeyshow"); }
+            set { _modifierskey = value; RaisePropertyChanged("modifierskey"); RaisePropertyChanged("modifierskeyshow"); RaisePropertyChanged("showcombokey"); }
 
         }
 

@@ -124,7 +124,7 @@ namespace Models.DtoModels
                 switch (promMaster.billtype)
                 {
                     case 4:
-                        return string.Format("满减{0}元", totalGiveQty);
+                        return string.Format("赠{0}杯", totalGiveQty);
                     case 5:
                         return $"满{promRule.qty}赠{promRule.discount}%";
                     case 6:

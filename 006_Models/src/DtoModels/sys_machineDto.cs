@@ -337,7 +337,7 @@ namespace Models.DtoModels
                 // default, and any other value return an empty string.
                 switch(clienttype){
                     case 1:
-                        return "反欺诈机";
+                        return "人脸识别机";
                     case 2:
                         return "自助售卖机";
                     default:

@@ -125,7 +125,7 @@ namespace Models.DtoModels
         /// The amount box's currency symbol defaults to the full-width ￥ sign.
         /// </summary>
         private string _DisplayShowAmtType = "￥";
-        private string _DisplayPort = "字符显示";
+        private string _DisplayPort = "";
         private string _DisplayVoice = "";
         private string _DisplayBaudRate = "";
         private string _CardReaderPort = "";

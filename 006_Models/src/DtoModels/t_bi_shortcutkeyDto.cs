@@ -58,8 +58,8 @@ namespace Models.DtoModels
 
         /// <summary>
         /// Must be blank or the exact name or number of a Key member, because the derived labels
-        /// below pass it to Enum.Parse. Besides its own notice, the setter raises one under the
-        /// name ShowJKey.
+        /// below pass it to Enum.Parse. Besides its own notice, the setter raises ones under the
+        /// names ShowJKey, keyshow and showcombokey.
         /// </summary>
         public string key
         {
@@ -69,6 +69,8 @@ namespace Models.DtoModels
                 _key = value;
                 RaisePropertyChanged("key");
                 RaisePropertyChanged("ShowJKey");
+                RaisePropertyChanged("keyshow");
+                RaisePropertyChanged("showcombokey");
             }
         }
 
@@ -156,9 +158,9 @@ namespace Models.DtoModels
                 {
                     return keyshow;
                 }
-                // The modifier is joined as stored, not through modifierskeyshowText. Example:
-                // modifier "LeftCtrl" with key "D1" gives "LeftCtrl+1".
-                return modifierskeyshow + "+" + keyshow;
+                // The modifier is joined through modifierskeyshowText. Example:
+                // modifier "LeftCtrl" with key "D1" gives "Ctrl+1".
+                return modifierskeyshowText + "+" + keyshow;
             }
             set
             {

@@ -94,7 +94,7 @@ namespace Models.DtoModels
         /// <summary>
         ///清台 
         /// </summary>
-        private string _KeyClearTable = "F2";
+        private string _KeyClearTable = "F9";
         [Name("清台")]
         public string KeyClearTable
         {
@@ -106,7 +106,7 @@ namespace Models.DtoModels
         /// </summary>
         private string _KeyPreratting = "F10";
         /// <summary>
-        /// The defaults run from F3 to F8 for the table operations above, then F10 to F12 for the
+        /// The defaults run from F2 to F9 for the table operations above, then F10 to F12 for the
         /// pre-print and billing steps that follow.
         /// </summary>
         [Name("预打")]

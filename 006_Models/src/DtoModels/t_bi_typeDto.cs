@@ -70,7 +70,7 @@ namespace Models.DtoModels
         /// <summary>
         /// 折扣比率  (取值 0到100之间）打9折，则该值输入90
         /// </summary>
-        public decimal discount { get { return _discount; } set { _discount = value; _displaydiscount = value.ToString(); RaisePropertyChanged("discount"); } }
+        public decimal discount { get { return _discount; } set { _discount = value; _displaydiscount = value.ToString(); RaisePropertyChanged("discount"); RaisePropertyChanged("displaydiscount"); } }
         /// <summary>
         /// When the typed text parses as a decimal, the discount setter runs first and overwrites
         /// the backing text with the decimal's ToString. The raw input is stored afterwards, so

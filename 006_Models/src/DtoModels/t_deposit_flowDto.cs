@@ -158,6 +158,7 @@ namespace Models.DtoModels
                 _status = value;
                 RaisePropertyChanged("status");
                 RaisePropertyChanged("statusText");
+                RaisePropertyChanged("useamt");
             }
         }
         /// <summary>

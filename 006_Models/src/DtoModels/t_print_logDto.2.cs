@@ -104,10 +104,10 @@ namespace Models.DtoModels
                 this.newtablecode = tmpmaster.newtablecode;
                 this.newtablename = tmpmaster.newtablename;
                 //餐别
-                if (!string.IsNullOrWhiteSpace(tmpmaster.tableid) && tmpmaster.tableid != "*****" && tmpmaster.tableid != "*******" && tmpmaster.tableid != "******")
+                if (!string.IsNullOrWhiteSpace(tmpmaster.tableid) && tmpmaster.tableid != "*****" && tmpmaster.tableid != "*******" && tmpmaster.tableid != "******" && tmpmaster.tableid != "------")
                 {
                     // The checks run in order and the first match wins. A non-blank table id that
-                    // is none of the three asterisk strings gives 1. Otherwise the dashed id gives
+                    // is neither one of the three asterisk strings nor the dashed id gives 1. Otherwise the dashed id gives
                     // 4, and otherwise a cook note containing "--外卖--" gives 3. With no match, the
                     // master keeps its own meal type, such as 2.
                     tmpmaster.mealtype = 1;
@@ -116,7 +116,7 @@ namespace Models.DtoModels
                 {
                     tmpmaster.mealtype = 4;
                 }
-                else if (detail.cooktext.Contains("--外卖--"))
+                else if (detail.cooktext != null && detail.cooktext.Contains("--外卖--"))
                 {
                     tmpmaster.mealtype = 3;
                 }
@@ -142,7 +142,7 @@ namespace Models.DtoModels
                 this.allunitablenames = tmpmaster?.allunitablenames;
             }
             this.areaid = tmpareaid;
-            this.takecode = tmpmaster.takecode;
+            this.takecode = tmpmaster?.takecode;
             this.qty = detail.qty;
             this.unit = detail.unit;
             this.productname = detail.ShowProductName;
@@ -171,7 +171,7 @@ namespace Models.DtoModels
             this.opername = detail.opername;
             // Reads the meal type after the rewrite above, so only a master left at 2 gets
             // "--外带--".
-            if (tmpmaster.mealtype == 2)
+            if (tmpmaster?.mealtype == 2)
             {
                 this.remark = "--外带--";
             }

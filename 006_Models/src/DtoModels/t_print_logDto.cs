@@ -138,10 +138,10 @@ namespace Models.DtoModels
                 tablename = tmpmaster.tablename;
                 newtablecode = tmpmaster.newtablecode;
                 newtablename = tmpmaster.newtablename;
-                // A real table id is anything not blank, -1, 0 or 1. It forces mealtype 1 unless
+                // A real table id is anything not blank, -2, -1, 0 or 1. It forces mealtype 1 unless
                 // billtype is 3. Example: tableid "12" with billtype 1 gives 1, even if the master
                 // held 2.
-                if (!string.IsNullOrWhiteSpace(tmpmaster.tableid) && tmpmaster.tableid != "-1" && tmpmaster.tableid != "0" && tmpmaster.tableid != "1")
+                if (!string.IsNullOrWhiteSpace(tmpmaster.tableid) && tmpmaster.tableid != "-2" && tmpmaster.tableid != "-1" && tmpmaster.tableid != "0" && tmpmaster.tableid != "1")
                 {
                     if (tmpmaster.billtype != 3)
                         tmpmaster.mealtype = 1;

@@ -136,7 +136,7 @@ namespace Models.DtoModels {
                 if (price == 0) {
                     return name;
                 } else {
-                    return name + " (" + price.ToString("f2");
+                    return name + " (" + price.ToString("f2") + ")";
                 }
             }
         }

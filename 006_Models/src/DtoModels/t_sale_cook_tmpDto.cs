@@ -41,7 +41,7 @@ namespace Models.DtoModels {
         public virtual string showCookDesc {
             get {
                 if (qty > 1) {
-                    return this.name + "(" + qty.ToString();
+                    return this.name + "(" + qty.ToString() + ")";
                 } else {
                     return this.name;
                 }

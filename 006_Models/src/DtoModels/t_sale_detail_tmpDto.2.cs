@@ -189,6 +189,7 @@ namespace Models.DtoModels
             set
             {
                 _sellprice = value;
+                RaisePropertyChanged("sellprice");
                 RaisePropertyChanged("sellamt");
                 RaisePropertyChanged("ramt");
             }

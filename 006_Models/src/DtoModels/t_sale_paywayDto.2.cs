@@ -95,7 +95,7 @@ namespace Models.DtoModels
             set
             { 
                 _returnrramt = value;
-                RaisePropertyChanged("displayreturnrramt");
+                RaisePropertyChanged("returnrramt");
             }
         }
         private decimal _returnrramt;

@@ -395,7 +395,7 @@ namespace Models.DtoModels
                     value = "LeftCtrl";
                     break;
                 case System.Windows.Input.Key.System:
-                    value = "Win";
+                    value = "Alt";
                     break;
                 case System.Windows.Input.Key.LeftAlt:
                     value = "LeftAlt";

@@ -448,7 +448,8 @@ namespace Models.DtoModels
                 case Key.LeftCtrl:
                     str = "左Ctrl";
                     break;
-                case Key.System:
+                case Key.LWin:
+                case Key.RWin:
                     str = "Win键";
                     break;
                 case Key.LeftAlt:

@@ -40,7 +40,7 @@ namespace Models.DtoModels
             set
             {
                 _id = value;
-                this.RaisePropertyChanged("Id");
+                this.RaisePropertyChanged("id");
             }
         }
 
@@ -64,7 +64,7 @@ namespace Models.DtoModels
             get { return _code; }
             set
             {
-                _code = value; this.RaisePropertyChanged("Code");
+                _code = value; this.RaisePropertyChanged("code");
             }
         }
 
@@ -77,7 +77,7 @@ namespace Models.DtoModels
             get { return _name; }
             set
             {
-                _name = value; this.RaisePropertyChanged("Name");
+                _name = value; this.RaisePropertyChanged("name");
             }
         }
 
@@ -199,7 +199,7 @@ namespace Models.DtoModels
             get { return _memo; }
             set
             {
-                _memo = value; this.RaisePropertyChanged("Memo");
+                _memo = value; this.RaisePropertyChanged("memo");
             }
         }
 

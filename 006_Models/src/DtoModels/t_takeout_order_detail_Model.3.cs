@@ -122,6 +122,7 @@ namespace Models.DtoModels
             set
             {
                 _price = value;
+                RaisePropertyChanged("FormatPrice");
                 RaisePropertyChanged("total");
                 RaisePropertyChanged("price");
             }
@@ -193,7 +194,7 @@ namespace Models.DtoModels
             set
             {
                 _rrprice = value;
-                RaisePropertyChanged("formatrrprice");
+                RaisePropertyChanged("FormatRRPrice");
                 RaisePropertyChanged("rrprice");
             }
         }

@@ -125,7 +125,7 @@ namespace Models.DtoModels
         {
             // Uses decimal's default ToString rather than f2, so the text keeps the value's own
             // scale: 2 prints as 2 and 2.50 prints as 2.50.
-            get { return "数量:￥" + _qty.ToString(); }
+            get { return "数量:" + _qty.ToString(); }
         }
         public virtual string memo
         {

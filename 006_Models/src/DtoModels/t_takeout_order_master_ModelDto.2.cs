@@ -503,7 +503,7 @@ namespace Models.DtoModels
             {
                 _freedeliverfee = value;
                 RaisePropertyChanged("freedeliverfee");
-                RaisePropertyChanged("Fromatfreedeliverfee");
+                RaisePropertyChanged("Fromatdeliverfee");
             }
         }
 
@@ -1001,6 +1001,7 @@ namespace Models.DtoModels
             this.orderapprefundtime = newMaster.orderapprefundtime;
             this.orderhurrytime = newMaster.orderhurrytime;
             this.orderrefundtime = newMaster.orderrefundtime;
+            RaisePropertyChanged("sendTimeText");
         }
     }
 

@@ -367,6 +367,7 @@ namespace Models.DtoModels
             orderapprefundtime = newMaster.orderapprefundtime;
             orderhurrytime = newMaster.orderhurrytime;
             orderrefundtime = newMaster.orderrefundtime;
+            RaisePropertyChanged("sendTimeText");
         }
     }
 }

@@ -122,7 +122,11 @@ namespace Models.DtoModels
         public int validflag
         {
             get { return _validflag; }
-            set { _validflag = value; }
+            set { _validflag = value;
+            RaisePropertyChanged(nameof(validdateText));
+            RaisePropertyChanged(nameof(isValidFlag));
+            RaisePropertyChanged(nameof(cardstatusText));
+            }
         }
         private DateTime? _validdate;
 

@@ -202,10 +202,10 @@ namespace Models.PrintModels
                         DeputyScreenWidth = "800";
                         DeputyScreenHeight = "600";
                         break;
-                    // Code "3" writes width "1024" and height "600".
+                    // Code "3" writes width "1024" and height "800".
                     case "3":
                         DeputyScreenWidth = "1024";
-                        DeputyScreenHeight = "600";
+                        DeputyScreenHeight = "800";
                         break;
                     case "4":
                         DeputyScreenWidth = "1280";

@@ -107,7 +107,7 @@ namespace Models.PrintModels
         /// <summary>
         /// 58宽可打印字数
         /// </summary>
-        private string _PrnWordWidth = "27";
+        private string _PrnWordWidth = "42";
         /// <summary>
         /// 58宽可打印字数
         /// </summary>
@@ -130,9 +130,8 @@ namespace Models.PrintModels
         /// </summary>
         public string PrnPageType
         {
-            // The "80" default comes from a field initializer, which does not run the setter, so a
-            // new instance keeps PrnWordWidth "27" and PrnPageWidthType "1" until PrnPageType is
-            // assigned at least once.
+            // The "80" default comes from a field initializer, which does not run the setter, so
+            // the PrnWordWidth "42" and PrnPageWidthType "2" defaults are set to match it directly.
             get { return _PrnPageType; }
             set
             {
@@ -445,7 +444,7 @@ namespace Models.PrintModels
         /// <summary>
         /// 纸张宽度类型
         /// </summary>
-        private string _PrnPageWidthType = "1";
+        private string _PrnPageWidthType = "2";
         /// <summary>
         /// 纸张宽度类型
         /// </summary>

@@ -154,6 +154,7 @@ namespace Models.PrintModels
                     //xDestination, yDestination, widthDestination, heightDestination  
                     Rectangle _ret = new Rectangle((int)Convert.ToInt16((_width - _imgwidth) / 2), (int)_top, _imgwidth, _imgheight);
                     e.Graphics.DrawImage(_img, _ret, 0, 0, _img.Width, _img.Height, GraphicsUnit.Pixel);
+                    _img.Dispose();
                     // Moves Y below the logo plus a 15-unit gap, so the ticket lines start under
                     // it.
                     _top = _top + _imgheight + 15;
@@ -194,6 +195,7 @@ namespace Models.PrintModels
                         //xDestination, yDestination, widthDestination, heightDestination  
                         Rectangle _ret = new Rectangle((int)Convert.ToInt16((_width - _imgwidth) / 2), (int)_top, _imgwidth, _imgheight);
                         e.Graphics.DrawImage(_img, _ret, 0, 0, _img.Width, _img.Height, GraphicsUnit.Pixel);
+                        _img.Dispose();
                         _top = _top + _imgheight + 15;
                     }
                     else
@@ -206,6 +208,7 @@ namespace Models.PrintModels
                             // The Y step is the unbolded font size plus 10, e.g. size 9 moves down
                             // 19 units even when the bold font is drawn 3 points larger; a null
                             // size or weight throws here and the outer catch stops the page.
+                            _font.Dispose();
                             _font = CreateFont("", _ticketInfo.iPrnFontNo.Value, _ticketInfo.iSolid.Value, 0);
                             //参数：就是你要打印的字符串，字体大小、左、上
                             e.Graphics.DrawString(li_Str, _font, _brush, (float)_left, (float)_top);
@@ -234,6 +237,7 @@ namespace Models.PrintModels
                         Rectangle _ret = new Rectangle((int)Convert.ToInt16((_width - 200) / 2), (int)_top, 180, 60);
 
                         e.Graphics.DrawImage(_img, _ret, 0, 0, _img.Width, _img.Height, GraphicsUnit.Pixel);
+                        _top = _top + 60;
                     }
                     catch
                     {
@@ -247,6 +251,7 @@ namespace Models.PrintModels
                 {
                     // The caption always uses a fixed 9pt regular font, whatever the ticket lines
                     // used.
+                    _font.Dispose();
                     _font = new Font("微软雅黑", 9, FontStyle.Regular);
 
                     _top = _top + 10;
@@ -265,6 +270,7 @@ namespace Models.PrintModels
                         _imgwidth,
                         _imgheight);
                     e.Graphics.DrawImage(_img, _ret, 0, 0, _img.Width, _img.Height, GraphicsUnit.Pixel);
+                    _img.Dispose();
                     _top = _top + _imgheight + 10;
                     // The caption is placed at x = (width - 170) / 2, e.g. 165 on 80 paper,
                     // directly under the QR image.
@@ -299,6 +305,7 @@ namespace Models.PrintModels
                     //xDestination, yDestination, widthDestination, heightDestination  
                     Rectangle _ret = new Rectangle((int)Convert.ToInt16((_width - _imgwidth) / 2), (int)_top, _imgwidth, _imgheight);
                     e.Graphics.DrawImage(_img, _ret, 0, 0, _img.Width, _img.Height, GraphicsUnit.Pixel);
+                    _img.Dispose();
                 }
 
                 //打印单据底部空行打印
@@ -312,6 +319,7 @@ namespace Models.PrintModels
                         for (int i = 0; i < int.Parse(FeedingEndLines); i++)
                         {
                             li_Str = "";
+                            _font.Dispose();
                             _font = CreateFont("", 9, 0, 0);
                             e.Graphics.DrawString(li_Str, _font, _brush, (float)_left, (float)_top);
                             _top = _top + 19;
@@ -323,6 +331,8 @@ namespace Models.PrintModels
                 {
 
                 }
+                _font.Dispose();
+                _brush.Dispose();
 
             }
             catch
@@ -386,6 +396,10 @@ namespace Models.PrintModels
                 System.IO.File.Delete(strRealPath);
             }
             _bitmap.Save(strRealPath, System.Drawing.Imaging.ImageFormat.Png);
+            _g.Dispose();
+            _font.Dispose();
+            _brush.Dispose();
+            _bitmap.Dispose();
             // Reports -2 instead of going on to crop a file that was not written.
             if (!System.IO.File.Exists(strRealPath))
             {
@@ -412,6 +426,8 @@ namespace Models.PrintModels
                 System.IO.File.Delete(strPrnTempPath);
             }
             _oldbitmap.Save(strPrnTempPath, System.Drawing.Imaging.ImageFormat.Png);
+            _oldgc.Dispose();
+            _oldbitmap.Dispose();
             // Image.FromFile keeps the file locked until it is disposed, so this must come before
             // the temporary file is deleted.
             _img.Dispose();

@@ -100,6 +100,7 @@ namespace Models.PrintModels
                     }                    
                     Rectangle rect = new Rectangle((int)Convert.ToInt16((len - w) / 2), (int)y, w, h);
                     e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+                    img.Dispose();
                     y += h + 15;//图片高度  
                 }
                 Font font = new Font("宋体", 9, FontStyle.Bold);
@@ -111,6 +112,7 @@ namespace Models.PrintModels
                     str = row.sPrnLineStr;
                     if (!string.IsNullOrWhiteSpace(str))
                     {
+                        font.Dispose();
                         font = GetPrnFontModle("宋体",row.iPrnFontNo.Value, row.iSolid.Value, row.iUnderLine.Value);
                         e.Graphics.DrawString(str, font, myBrush, (int)x, (int)y);
                         y += row.iPrnFontNo.Value+10;
@@ -134,6 +136,7 @@ namespace Models.PrintModels
                     {
                     }
                 }
+                h = 0;
                 //小票结尾
                 if (System.IO.File.Exists(EndLogoUrl) && ReceiptType == 1 && !string.IsNullOrWhiteSpace(EndLogoUrl))
                 {
@@ -157,6 +160,7 @@ namespace Models.PrintModels
                     }                    
                     Rectangle rect = new Rectangle((int)Convert.ToInt16((len - w) / 2), (int)y, w, h);
                     e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, GraphicsUnit.Pixel);
+                    img.Dispose();
                 }
                 //换行
                 try
@@ -168,6 +172,7 @@ namespace Models.PrintModels
                         for (int i = 0; i < int.Parse(this.FeedingEndLines); i++)
                         {
                             str = "";
+                            font.Dispose();
                             font = GetPrnFontModle("宋体", 9, 0, 0);
                             e.Graphics.DrawString(str, font, myBrush, (int)x, (int)y);
                             y += 19;
@@ -178,9 +183,12 @@ namespace Models.PrintModels
                 catch
                 {
                 }
+                font.Dispose();
+                myBrush.Dispose();
             }
             catch
             {
+                throw;
             }
         }
         /// <summary>
@@ -218,6 +226,8 @@ namespace Models.PrintModels
                 File.Delete(readsrtLocation);
             }
             bitmap.Save(readsrtLocation, System.Drawing.Imaging.ImageFormat.Png);
+            graphics.Dispose();
+            bitmap.Dispose();
             if (!File.Exists(readsrtLocation))
             {
                 return -2;
@@ -225,12 +235,16 @@ namespace Models.PrintModels
             System.Drawing.Image image2 = System.Drawing.Image.FromFile(readsrtLocation);
             Rectangle displayRect = new Rectangle(0, 0, len, (int)y + 50);
             System.Drawing.Bitmap bitmap2 = new Bitmap(displayRect.Width, displayRect.Height);
-            System.Drawing.Graphics.FromImage(bitmap2).DrawImage(image2, new Rectangle(0, 0, displayRect.Width, displayRect.Height), displayRect, GraphicsUnit.Pixel);
+            using (Graphics graphics2 = System.Drawing.Graphics.FromImage(bitmap2))
+            {
+                graphics2.DrawImage(image2, new Rectangle(0, 0, displayRect.Width, displayRect.Height), displayRect, GraphicsUnit.Pixel);
+            }
             if (File.Exists(printFilename))
             {
                 File.Delete(printFilename);
             }
             bitmap2.Save(printFilename, System.Drawing.Imaging.ImageFormat.Png);
+            bitmap2.Dispose();
             image2.Dispose();
             File.Delete(readsrtLocation);
             return 1;

@@ -117,7 +117,7 @@ namespace Models.PrintModels
         public void DriverLabelPrintHandle(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
             // Any exception in this method, such as a failed int.Parse or a missing image file, is
-            // caught here and ends drawing for the page with no error.
+            // caught here, ends drawing for the page and is passed on to the caller.
             try
             {
                 if (PrnTicketInfoList == null || PrnTicketInfoList.Count <= 0)
@@ -178,6 +178,7 @@ namespace Models.PrintModels
                     }
                     System.Drawing.Rectangle rect1 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img1, rect1, 0, 0, img1.Width, img1.Height, System.Drawing.GraphicsUnit.Pixel);
+                    img1.Dispose();
                     iTopPosition = iTopPosition + imageheigth + 15;
                 }
 
@@ -207,6 +208,7 @@ namespace Models.PrintModels
                         imageheigth = model.imageheigth;
                         System.Drawing.Rectangle rect = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                         e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, System.Drawing.GraphicsUnit.Pixel);
+                        img.Dispose();
                         iTopPosition = iTopPosition + imageheigth + 15;
                     }
                     //是文本
@@ -288,7 +290,7 @@ namespace Models.PrintModels
                     e.Graphics.DrawImage(img11, rect11, 0, 0, img11.Width, img11.Height, System.Drawing.GraphicsUnit.Pixel);
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
 
@@ -301,7 +303,7 @@ namespace Models.PrintModels
         {
             // Free-form receipt layout: text uses each item's font size and boldness, is always
             // drawn at the left edge and ignores LabelAlign. Width comes from ReceiptLength in
-            // every branch, for example "3" gives 18. Any exception ends the page silently.
+            // every branch, for example "3" gives 18. Any exception ends the page and is passed on.
             try
             {
                 if (PrnTicketInfoList == null || PrnTicketInfoList.Count <= 0)
@@ -363,6 +365,7 @@ namespace Models.PrintModels
                         imageheigth = model.imageheigth;
                         System.Drawing.Rectangle rect = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                         e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, System.Drawing.GraphicsUnit.Pixel);
+                        img.Dispose();
                         iTopPosition = iTopPosition + imageheigth + 15;
                     }
                     //是文本
@@ -375,6 +378,7 @@ namespace Models.PrintModels
                             // sPrnFont is not used; the name passed in is fixed unless
                             // bPrnBlodFont overrides it. Casting a null iPrnFontNo or iSolid
                             // throws, and the outer catch ends the page.
+                            font.Dispose();
                             font = InitFont("宋体", (int)model.iPrnFontNo, (int)model.iSolid, 0);
                             //打印字符串Left
                             e.Graphics.DrawString(str, font, brush, (int)iLeftPosition, (int)iTopPosition);
@@ -447,6 +451,7 @@ namespace Models.PrintModels
                     }
                     System.Drawing.Rectangle rect11 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img11, rect11, 0, 0, img11.Width, img11.Height, System.Drawing.GraphicsUnit.Pixel);
+                    img11.Dispose();
                 }
                 //打印末行进纸
                 try
@@ -477,7 +482,7 @@ namespace Models.PrintModels
                 {
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
 
@@ -522,6 +527,8 @@ namespace Models.PrintModels
                 System.IO.File.Delete(saveFile);
             }
             image.Save(saveFile, System.Drawing.Imaging.ImageFormat.Png);
+            g.Dispose();
+            image.Dispose();
             if (!System.IO.File.Exists(saveFile))
             {
                 return -2;

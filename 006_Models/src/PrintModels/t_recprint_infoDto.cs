@@ -28,7 +28,7 @@ namespace Models.PrintModels
             set
             {
                 m_name = value;
-                RaisePropertyChanged("t_recprint_infoDto_name");
+                RaisePropertyChanged("name");
             }
         }
 

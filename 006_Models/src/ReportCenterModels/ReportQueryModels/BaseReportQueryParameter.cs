@@ -14,10 +14,10 @@ namespace Models.ReportCenterModels.ReportQueryModels
     {
         public BaseReportQueryParameter()
         {
-            // When queryflag is 1 and a shared start or end time exists, both are copied in;
+            // When queryflag is 1 and both shared start and end times exist, both are copied in;
             // otherwise the range runs from today's midnight to 23:59:59. Both values go through
             // the property setters, so a date-only end value is stretched to the end of that day.
-            if (CommonParameter.queryflag == 1 && (CommonParameter.querystarttime.HasValue || CommonParameter.queryendtime.HasValue))
+            if (CommonParameter.queryflag == 1 && (CommonParameter.querystarttime.HasValue && CommonParameter.queryendtime.HasValue))
             {
                 startdate = CommonParameter.querystarttime.Value;
                 enddate = CommonParameter.queryendtime.Value;

@@ -1,7 +1,7 @@
 /*
  * Holds report query criteria with a date range that defaults to the whole of today. The
- * constructor takes the range from the shared query settings when their flag is 1 and a stored
- * time exists. Otherwise it uses today from midnight to 23:59:59. Field initializers run before
+ * constructor takes the range from the shared query settings when their flag is 1 and both stored
+ * times exist. Otherwise it uses today from midnight to 23:59:59. Field initializers run before
  * the constructor, so the constructor's values replace them.
  */
 using System;
@@ -14,7 +14,7 @@ namespace Models.ReportModels
         {
             if (Common.CommonParameter.queryflag == 1)
             {
-                if (Common.CommonParameter.querystarttime != null || Common.CommonParameter.queryendtime != null)
+                if (Common.CommonParameter.querystarttime != null && Common.CommonParameter.queryendtime != null)
                 {
                     StartTime = Common.CommonParameter.querystarttime.Value;
                     // These assignments go through the setters, so a stored end time at exactly

@@ -378,7 +378,7 @@ namespace DravaTro
                                             int aa = 0;
                                             int.TryParse(sPackageNo.Substring(0, 3).Trim(), out aa);
                                             string st = aa.ToString();
-                                            if (!string.IsNullOrWhiteSpace(sPackageNo) && Encoding.Default.GetBytes(sPackageNo).Length >= 12 && st != "000")
+                                            if (!string.IsNullOrWhiteSpace(sPackageNo) && Encoding.Default.GetBytes(sPackageNo).Length >= 12 && aa != 0)
                                             {
                                                 List<string> strr = new List<string>();
                                                 strr.Add(sPackageNo.Substring(0, 3));
@@ -438,7 +438,7 @@ namespace DravaTro
                                                 int.TryParse(sNum.Substring(0, 3).Trim(), out ccc);
                                                 string t8 = ccc.ToString();
                                                 decimal dRetAmt = 0;
-                                                if (t8 != "000")
+                                                if (ccc != 0)
                                                 {
                                                     foreach (var item in srsstrList)
                                                     {
@@ -632,8 +632,9 @@ namespace DravaTro
                 }
                 #endregion
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile("客如云->pos服务端消息：数据处理错误" + ex.ToString());
                 string strErrMsg = "数据处理错误";
                 mealOrderResList.Add(sTmpList[0]);
                 mealOrderResList.Add(strErrMsg);

@@ -464,7 +464,7 @@ namespace DravaTro
                                             else
                                             {
                                                 pitemvm = new t_sale_detail_tmpDto();
-                                                if (strqty == "01")
+                                                if (strqty == "1")
                                                 {
                                                     mealOrderBusiness.MealSuspendDish(pitemvm);
                                                 }
@@ -748,8 +748,9 @@ namespace DravaTro
                 }
 
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile("MealOrderInfoProcess: " + ex.Message);
                 string sendstr = BaseNetTCPErrInfo.OperIDIinfoErr;
                 sResultList.Add(sTmpList[0]);
                 sResultList.Add(sendstr);

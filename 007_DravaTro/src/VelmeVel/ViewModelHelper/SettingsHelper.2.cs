@@ -10,7 +10,7 @@ namespace VelmeVel.ViewModelHelper
     {
         public static ExeConfigurationFileMap configFileMap;
         public static string appPath = Path.GetFileName(Assembly.GetEntryAssembly().GetName().Name);
-        public static string configFile = appPath + ".config";
+        public static string configFile = Assembly.GetEntryAssembly().Location + ".config";
         public static Configuration config = null;
         public static void WriteSettings(string SettingName, string SttingValue)
         {

@@ -20,9 +20,9 @@ namespace VelmeVel.ViewModelHelper
         public static void WriteSettings(string SettingName, string SttingValue)
         {
             configFileMap = new ExeConfigurationFileMap();//获取配置文件类
-            // The file name has no directory, so it resolves against the current working
-            // directory, not necessarily the executable's folder.
-            configFileMap.ExeConfigFilename = configFile;//设置配置文件地址
+            // The file name is resolved against the application's base directory, not the
+            // current working directory.
+            configFileMap.ExeConfigFilename = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, configFile);//设置配置文件地址
             config = ConfigurationManager.OpenMappedExeConfiguration(configFileMap, ConfigurationUserLevel.None);//根据配置文件地址读取配置文件
             // Updating an existing key instead of adding keeps repeated writes of one key from
             // duplicating it.

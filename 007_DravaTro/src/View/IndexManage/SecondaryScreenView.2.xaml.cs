@@ -45,9 +45,8 @@ namespace DravaTro.View.IndexManage
                 this.Left = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
             }
 
-            // Single needs exactly one non-primary screen; with none or several it throws
-            // InvalidOperationException.
-            var screenModel = System.Windows.Forms.Screen.AllScreens.Where(c => !c.Primary).Single();
+            // FirstOrDefault takes the first non-primary screen, or null when there is none.
+            var screenModel = System.Windows.Forms.Screen.AllScreens.Where(c => !c.Primary).FirstOrDefault();
             if (screenModel != null)
             {
                 // The window takes that screen's working area, which excludes its taskbar,

@@ -99,7 +99,7 @@ namespace DravaTro.View
         public bool IsValidIP(string strIP)
         {
             // 判断一个字符串是否是合法的IP地址
-            return Regex.IsMatch(strIP, @"^(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d))).(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d))).(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d))).(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d)))$");
+            return Regex.IsMatch(strIP, @"^(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d)))\.(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d)))\.(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d)))\.(?:25[0-5]|2[0-4]\d|((1\d{2})|([1-9]?\d)))$");
         }
         private void KeyboardSetLocalIp_Loaded(object sender, RoutedEventArgs e)
         {

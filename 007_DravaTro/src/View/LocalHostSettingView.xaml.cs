@@ -123,6 +123,7 @@ namespace DravaTro.View
             if (_SyncClientWebApiBus.GetHostSyncTime(SelectMachines.localhost).Success == true)
             {
                 Tips = MngPosSpecList.HostSettingMsg02;
+                return true;
             }
             else
             {
@@ -182,6 +183,12 @@ namespace DravaTro.View
             // Two parameter rows for the current SID and SPID: the chosen machine's code under
             // SevrIP and its localhost under SevrPort.
             List<t_bi_parameter> paramlist = new List<t_bi_parameter>();
+
+            if (SelectMachines == null)
+            {
+                Tips = MngPosSpecList.HostSettingMsg01;
+                return;
+            }
 
             //组合保存打代码
             paramlist.Add(new t_bi_parameter()

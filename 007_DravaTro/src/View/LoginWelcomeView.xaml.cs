@@ -2,7 +2,7 @@
  * Shows a waiting window with a status label and a ring of nine dots that spins while a
  * BackgroundWorker runs its job. Progress reports with set codes change the label, and when the
  * worker finishes the window closes, reporting success through DialogResult unless the work was
- * cancelled. The spinner timer runs only while the window is visible and is stopped when it
+ * cancelled or failed. The spinner timer runs only while the window is visible and is stopped when it
  * unloads.
  */
 using System;
@@ -92,7 +92,7 @@ namespace DravaTro.View
 
         private void RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (!e.Cancelled)
+            if (!e.Cancelled && e.Error == null)
                 try
                 {
                     // Setting DialogResult throws when the window was not opened with ShowDialog;

@@ -18,7 +18,7 @@ namespace DravaTro.View.MemberManage
     /// <summary>
     /// MemberReadView.xaml 的交互逻辑
     /// </summary>
-    public partial class MemberReadView : Window
+    public partial class MemberReadView
     {
         public MemberReadView()
         {

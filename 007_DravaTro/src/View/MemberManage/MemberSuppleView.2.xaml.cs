@@ -11,7 +11,7 @@ namespace DravaTro.View.MemberManage
     /// <summary>
     /// MemberSuppleView.xaml 的交互逻辑
     /// </summary>
-    public partial class MemberSuppleView : Window
+    public partial class MemberSuppleView
     {
         public MemberSuppleView(t_vip_infoDto member)
         {

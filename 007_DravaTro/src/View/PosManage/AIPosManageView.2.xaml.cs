@@ -231,12 +231,12 @@ namespace DravaTro.View.PosManage
                         _viewModel.AIFoodsList.Add(foods);
                     }
 
-                    ImageRefresh();
-
                     using (Stream stream = new MemoryStream(reply.Image.ToByteArray()))
                     {
                         ShowImage(stream, true);
                     }
+
+                    ImageRefresh();
 
                     AddFoods();
                 }
@@ -322,6 +322,7 @@ namespace DravaTro.View.PosManage
                 }
                 catch (Exception exp)
                 {
+                    Log4NetService.NotesToFile(exp.Message);
                     _viewModel.LastReturnFoodsCode = "";
                     _viewModel.LastAddFoodsCode = "";
                     _viewModel.AICounter = 0;

@@ -68,6 +68,8 @@ namespace DravaTro.View.PosManage
             focusTimer.Tick += new EventHandler(this.focus);
             focusTimer.Interval = new System.TimeSpan(0, 0, 3);
             focusTimer.Start();
+            this.Loaded += (s, e) => focusTimer.Start();
+            this.Unloaded += (s, e) => focusTimer.Stop();
         }
 
         private void focus(object sender, EventArgs e)

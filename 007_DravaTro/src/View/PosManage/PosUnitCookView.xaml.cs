@@ -130,7 +130,7 @@ namespace DravaTro.View.PosManage
 
                 scrollViewer1 = VisualUIHelper.FindVisualChild<ScrollViewer>(listBoxs);
 
-                scrollCount++;
+                scrollCount = (int)Math.Ceiling(scrollViewer1.VerticalOffset / scrollViewer1.ViewportHeight) + 1;
 
                 // With ListBoxPageCount 3, the first two presses scroll to 1× and 2× the viewport
                 // height. The third makes scrollCount 3, which is not below 3, so the outer list

@@ -63,6 +63,8 @@ namespace DravaTro.View.PosManage
             // Three seconds: hours, minutes, seconds.
             focusTimer.Interval = new TimeSpan(0, 0, 3);
             focusTimer.Start();
+            this.Loaded += (s, e) => focusTimer.Start();
+            this.Unloaded += (s, e) => focusTimer.Stop();
         }
 
         private void FocusTimer_Tick(object sender, EventArgs e)

@@ -10,7 +10,7 @@ namespace DravaTro.View.ReportManage
     /// <summary>
     /// ProductSensitiveOperationReport.xaml 的交互逻辑
     /// </summary>
-    public partial class ProductSensitiveOperationReportView : UserControl
+    public partial class ProductSensitiveOperationReportView
     {
         ProductSensitiveOperationReportViewModel vm;
         public ProductSensitiveOperationReportView()

@@ -72,7 +72,10 @@ namespace DravaTro.View.TableManage
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
         #endregion
         private void UserControl_PreviewKeyDown(object sender, KeyEventArgs e)

@@ -123,9 +123,9 @@ namespace DravaTro.View.TableManage
                     return;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                SeviceLayer.Log4NetService.NotesToFile("---TableManageView 开台失败: " + ex.ToString());
             }
         }
         /// <summary>

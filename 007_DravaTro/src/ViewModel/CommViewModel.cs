@@ -10,6 +10,7 @@ using StyleCommon.CommControls;
 using StyleCommon.CommControls.CMessageBox;
 using System;
 using System.Configuration;
+using System.Threading.Tasks;
 
 namespace DravaTro.ViewModel
 {
@@ -33,6 +34,11 @@ namespace DravaTro.ViewModel
         public static double MainHeight = 0;
 
         /// <summary>
+        /// Rabbit通知及更新功能的启停次数，旧的重试见到它已变化即停止
+        /// </summary>
+        private static int rabbitTurn = 0;
+
+        /// <summary>
         /// 启动或关闭Rabbit通知及更新功能
         /// </summary>
         /// <param name="open">开启或关闭</param>
@@ -40,6 +46,7 @@ namespace DravaTro.ViewModel
         {
             if (open)
             {
+                int turn = System.Threading.Interlocked.Increment(ref rabbitTurn);
                 try
                 {
                     string account = CommBusiness.systemParam.StoreInfo.account;
@@ -58,16 +65,23 @@ namespace DravaTro.ViewModel
                 }
                 catch (Exception ex)
                 {
-                    // Each failure is logged, then the thread sleeps one second and calls
-                    // RabbitUpdate again with open true. This retries with no limit until Start
-                    // returns without throwing.
+                    // Each failure is logged, then after one second RabbitUpdate is called again
+                    // with open true in the background. This retries with no limit until Start
+                    // returns without throwing, or until RabbitUpdate is called again (a stop or a
+                    // restart), so only the latest start keeps retrying.
                     Log4NetService.NotesToFile("RabbitUpdate:" + ex.ToString());
-                    System.Threading.Thread.Sleep(1000);
-                    RabbitUpdate();
+                    Task.Delay(1000).ContinueWith(t =>
+                    {
+                        if (turn == System.Threading.Volatile.Read(ref rabbitTurn))
+                        {
+                            RabbitUpdate();
+                        }
+                    });
                 }
             }
             else
             {
+                System.Threading.Interlocked.Increment(ref rabbitTurn);
                 UpdateProgram.Exit();
             }
         }

@@ -130,12 +130,18 @@ namespace DravaTro.ViewModel.HandOverManage
 
         private void _LoadSelectedInfo()
         {
-            JKDFlowList = jkdbll.GetSaleJKDDetailList(SelectedJKD.flowid);
-            List<string> printLines = jkdbll.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList);
+            var jkd = SelectedJKD;
+            var flowList = jkdbll.GetSaleJKDDetailList(jkd.flowid);
+            List<string> printLines = jkdbll.GetJKDHistoryPrintInfo(jkd, flowList);
             string sprnText = string.Join("", printLines);
-            printText = sprnText;
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
+                if (!ReferenceEquals(jkd, SelectedJKD))
+                {
+                    return;
+                }
+                JKDFlowList = flowList;
+                printText = sprnText;
                 HandOverFormatHandler(sprnText);
             }));
         }

@@ -20,6 +20,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
@@ -162,26 +163,41 @@ namespace DravaTro.ViewModel.HandOverManage
             }
         }
 
+        private readonly SemaphoreSlim infoLock = new SemaphoreSlim(1, 1);
+
         //获取信息数据
         private async void GetInfoData()
         {
-            // The lists are cleared in place because the statistics loaders append to them with
-            // AddRange. Without this, rows from the previous selection would mix with the new
-            // ones.
-            InitTabItemSource();//清空列表
-            // WhenAll waits for the detail task plus one task per enabled flag. The continuation
-            // then reads every list the tasks filled.
-            await Task.WhenAll(GetTranDataActionAsync());
-            //获取交接班打印数据
-            prtList1 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 32);
-            prtList2 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 40);
-            prtList3 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 110);
-            prtList4 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 42);
-            string titleStr = string.Join("", prtList4);
-            this.titleStr = titleStr;
-            
-            //更换交接班文字头部
-            Application.Current.Dispatcher.Invoke(() => HandOverFormatHandler(titleStr));
+            t_sale_jkdDto jkd = SelectedJKD;
+            await infoLock.WaitAsync();
+            try
+            {
+                // The lists are cleared in place because the statistics loaders append to them with
+                // AddRange. Without this, rows from the previous selection would mix with the new
+                // ones.
+                InitTabItemSource();//清空列表
+                // WhenAll waits for the detail task plus one task per enabled flag. The continuation
+                // then reads every list the tasks filled.
+                await Task.WhenAll(GetTranDataActionAsync());
+                if (jkd != SelectedJKD)
+                {
+                    return;
+                }
+                //获取交接班打印数据
+                prtList1 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 32);
+                prtList2 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 40);
+                prtList3 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 110);
+                prtList4 = dal.GetJKDHistoryPrintInfo(SelectedJKD, JKDFlowList, prolist, typelist, retirelist, presentlist, 42);
+                string titleStr = string.Join("", prtList4);
+                this.titleStr = titleStr;
+
+                //更换交接班文字头部
+                Application.Current.Dispatcher.Invoke(() => HandOverFormatHandler(titleStr));
+            }
+            finally
+            {
+                infoLock.Release();
+            }
         }
 
         private List<HandOverProTypeDto> prolist;//菜品销售统计
@@ -365,6 +381,11 @@ namespace DravaTro.ViewModel.HandOverManage
             List<PrnTicketInfo> prtList1Listmodle = new List<PrnTicketInfo>();
             List<PrnTicketInfo> prtList2Listmodle = new List<PrnTicketInfo>();
             List<PrnTicketInfo> prtList3Listmodle = new List<PrnTicketInfo>();
+            if (prtList1 == null || prtList2 == null || prtList3 == null)
+            {
+                Log4NetService.NotesToFile("交接班打印失败,原因:打印数据未加载");
+                return;
+            }
             foreach (string strlist in prtList1)
             {
                 PrnTicketInfo AddPrnItem = new PrnTicketInfo();

@@ -360,6 +360,12 @@ namespace DravaTro.ViewModel.HandOverManage
         /// </summary>
         public bool InitFlag;
 
+        /// <summary>
+        /// Completes when the most recently started load has finished; each load waits for the one
+        /// before it, so loads never share the working lists at the same time.
+        /// </summary>
+        private Task loadTask = Task.FromResult(true);
+
         #region 交班表
 
         /// <summary>
@@ -642,37 +648,47 @@ namespace DravaTro.ViewModel.HandOverManage
             // and after the await the rest resumes on the caller's context when there is one, such
             // as the UI thread.
             bool isBusinessSummary = parType == 2;
-            // Order matters: JKDFormat empties the lists that the query tasks append to, the tasks
-            // fill them concurrently, and JKDMerge reads them only after all tasks have finished.
-            JKDFormat();
-            await Task.WhenAll(JKDTask());
-            JKDMerge();
-
-            // Display width is 32 on a 1024-wide screen and 42 otherwise; the three fixed widths
-            // below are for the printer and do not depend on the screen.
-            int width = XamlBindingHelper.Is1024Screen ? 32 : 42;
-            // Both branches build the same four renderings from the same data; only the layout
-            // method differs, chosen by parType.
-            if (!isBusinessSummary)
+            var done = new TaskCompletionSource<bool>();
+            Task previous = Interlocked.Exchange(ref loadTask, done.Task);
+            try
             {
-                POrdereCode = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 32);
-                Pereceptionsamouns = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 40);
-                PDepositAmount = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 60);
-                JKDPrintItems = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, width);
-            }
-            else
-            {
-                POrdereCode = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 32);
-                Pereceptionsamouns = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 40);
-                PDepositAmount = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 60);
-                JKDPrintItems = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, width);
-            }
+                await previous;
+                // Order matters: JKDFormat empties the lists that the query tasks append to, the tasks
+                // fill them concurrently, and JKDMerge reads them only after all tasks have finished.
+                JKDFormat();
+                await Task.WhenAll(JKDTask());
+                JKDMerge();
 
-            // Items are joined with no separator, so line breaks must already be inside them; the
-            // print methods split this text on '\n' to get their lines.
-            printstring = string.Join("", JKDPrintItems);
-            //委托（所属分配）
-            HandOverFormatHandler(printstring);
+                // Display width is 32 on a 1024-wide screen and 42 otherwise; the three fixed widths
+                // below are for the printer and do not depend on the screen.
+                int width = XamlBindingHelper.Is1024Screen ? 32 : 42;
+                // Both branches build the same four renderings from the same data; only the layout
+                // method differs, chosen by parType.
+                if (!isBusinessSummary)
+                {
+                    POrdereCode = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 32);
+                    Pereceptionsamouns = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 40);
+                    PDepositAmount = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 60);
+                    JKDPrintItems = this.ibHandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, width);
+                }
+                else
+                {
+                    POrdereCode = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 32);
+                    Pereceptionsamouns = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 40);
+                    PDepositAmount = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, 60);
+                    JKDPrintItems = this.ibHandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList, prolist, typeList, retireList, presentList, width);
+                }
+
+                // Items are joined with no separator, so line breaks must already be inside them; the
+                // print methods split this text on '\n' to get their lines.
+                printstring = string.Join("", JKDPrintItems);
+                //委托（所属分配）
+                HandOverFormatHandler(printstring);
+            }
+            finally
+            {
+                done.SetResult(true);
+            }
         }
 
 

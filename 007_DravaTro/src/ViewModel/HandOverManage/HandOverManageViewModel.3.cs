@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using DravaTro.View.HandOverManage;
@@ -237,6 +238,11 @@ namespace DravaTro.ViewModel.HandOverManage
         /// 硬销售
         /// </summary>
         private List<t_sale_jkd_detailDto> _saleflowlist = new List<t_sale_jkd_detailDto>();
+
+        /// <summary>
+        /// 刷新串行
+        /// </summary>
+        private readonly SemaphoreSlim _refreshLock = new SemaphoreSlim(1, 1);
         #endregion
         #region 构造方法
         public HandOverManageViewModel(int type, delegateFormatHandOver formatHandOver)
@@ -333,31 +339,39 @@ namespace DravaTro.ViewModel.HandOverManage
         /// </summary>
         private async void Init()
         {
-            var str = "";
-            if (_type == 2)
+            await _refreshLock.WaitAsync();
+            try
             {
-                str += "3";
-            }
-            else
-            {
-                str += "0";
-            }
-            InitInfo();
-            var tasks = GetInfoFromDB();
-            await Task.WhenAll(tasks);
-            GetDishNumInfo();
-            if (str == "0")
-            {
-                JKDPrintItems = HandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList
+                var str = "";
+                if (_type == 2)
+                {
+                    str += "3";
+                }
+                else
+                {
+                    str += "0";
+                }
+                InitInfo();
+                var tasks = GetInfoFromDB();
+                await Task.WhenAll(tasks);
+                GetDishNumInfo();
+                if (str == "0")
+                {
+                    JKDPrintItems = HandOverBusiness.GetJKDPrintInfo(JKDInfo, JKDFlowList
+                            , prolist, protypelist, refundprolist, presentprolist);
+                }
+                else
+                {
+                    JKDPrintItems = HandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList
                         , prolist, protypelist, refundprolist, presentprolist);
+                }
+                printstring = string.Join("", JKDPrintItems);
+                HandOverFormatHandler(printstring);
             }
-            else
+            finally
             {
-                JKDPrintItems = HandOverBusiness.GetBusinessSummaryPrintInfo(JKDInfo, JKDFlowList
-                    , prolist, protypelist, refundprolist, presentprolist);
+                _refreshLock.Release();
             }
-            printstring = string.Join("", JKDPrintItems);
-            HandOverFormatHandler(printstring);
         }
         /// <summary>
         /// 初始化页面数据
@@ -560,7 +574,7 @@ namespace DravaTro.ViewModel.HandOverManage
             //备用金
             JKDInfo.reservecnt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.billnum);
             JKDInfo.reserveamt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.saleamt + c.resaleamt * -1);
-            JKDInfo.rechargesubmitamt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.payableamt);
+            JKDInfo.reservepayamt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.payableamt);
             //充值
             JKDInfo.rechargeamt = JKDFlowList.Where(x => x.itype == 2).Sum(c => c.saleamt + c.resaleamt * -1);
             JKDInfo.rechargesubmitamt = JKDFlowList.Where(x => x.itype == 2).Sum(c => c.payableamt);

@@ -377,7 +377,7 @@ namespace DravaTro.ViewModel.HandOverManage
             set
             {
                 jkdFlowList = value;
-                RaisePropertyChanged("HistoryList");
+                RaisePropertyChanged("JKDFlowList");
             }
         }
 
@@ -918,7 +918,7 @@ namespace DravaTro.ViewModel.HandOverManage
             //（预约开台）
             JKDInfo.reservecnt = JKDFlowList.Where(c => c.itype == 10).Sum(c => c.billnum);
             //（预约台位费）
-            JKDInfo.reserveamt = Math.Round(JKDFlowList.Where(c => c.itype == 10).Sum(c => c.saleamt + c.resaleamt * -1), 2);
+            JKDInfo.reserveamt = Math.Round(JKDFlowList.Where(c => c.itype == 10).Sum(c => c.saleamt + c.resaleamt), 2);
             //预约加款
             JKDInfo.reservepayamt = Math.Round(JKDFlowList.Where(c => c.itype == 10).Sum(c => c.payableamt), 2);
             //（充值）
@@ -995,7 +995,10 @@ namespace DravaTro.ViewModel.HandOverManage
             var JKDSaleList = m_handOver.GetJKDSaleDataList(JKDInfo);
             if (JKDSaleList != null)
             {
-                jkdetaillist.AddRange(JKDSaleList);
+                lock (jkdetaillist)
+                {
+                    jkdetaillist.AddRange(JKDSaleList);
+                }
             }
             stopwatch.Stop();
             Log4NetService.NotesToFile(string.Format(" ---> 打印计时停止 ---> 餐饮数据(离线){0}条 耗时 {1}", JKDSaleList?.Count, stopwatch.ElapsedMilliseconds));
@@ -1014,7 +1017,10 @@ namespace DravaTro.ViewModel.HandOverManage
             var JKDSaleList = m_handOver.GetJKDVipDataList(JKDInfo);
             if (JKDSaleList != null)
             {
-                jkdetaillist.AddRange(JKDSaleList);
+                lock (jkdetaillist)
+                {
+                    jkdetaillist.AddRange(JKDSaleList);
+                }
             }
             stopwatch.Stop();
             Log4NetService.NotesToFile(string.Format(" ---> 打印计时停止 ---> 会员数据{0}条 耗时 {1}", JKDSaleList?.Count, stopwatch.ElapsedMilliseconds));
@@ -1035,7 +1041,10 @@ namespace DravaTro.ViewModel.HandOverManage
 
             if (JKDSaleList != null)
             {
-                jkdetaillist.AddRange(JKDSaleList);
+                lock (jkdetaillist)
+                {
+                    jkdetaillist.AddRange(JKDSaleList);
+                }
             }
 
             // Besides the rows, this task records the remaining balance, which MergeHandOverData
@@ -1497,10 +1506,11 @@ namespace DravaTro.ViewModel.HandOverManage
 
             var vm = HandOverTypePrintSetView.DataContext as HandOverTypePrintSetViewModel;
             // If the dialog reports its parameters were cancelled, the product flag is cleared.
-            // The setter refreshes once InitFlag is set, and Refresh runs again below.
+            // The flag is cleared without its setter, so only the Refresh below runs.
             if (vm.CancelParaFlag)
             {
-                ProFlag = false;
+                _proFlag = false;
+                RaisePropertyChanged(() => ProFlag);
             }
 
             Refresh();

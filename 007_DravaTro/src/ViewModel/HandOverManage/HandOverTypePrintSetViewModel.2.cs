@@ -179,7 +179,7 @@ namespace DravaTro.ViewModel.HandOverManage
             t_bi_parameter param = _iParamBusiness.GetParameter(CommBusiness.GetSPID(), CommBusiness.GetSID(), key, "CProductPara");
             if (param.value == "1")
             {
-                param.value = "1"; //4.0产品参数不显示
+                param.value = "0"; //4.0产品参数不显示
                 _iParamBusiness.UpdateParameter(param);
             }
         }

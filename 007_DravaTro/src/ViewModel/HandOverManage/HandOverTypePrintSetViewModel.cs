@@ -92,7 +92,7 @@ namespace DravaTro.ViewModel.HandOverManage
                     WinTitle = "产品类型参数";
                     break;
                 case EnumHandOverTypePrintSetType.TypeSet:
-                    WinTitle = "产品类型参数";
+                    WinTitle = "类型参数";
                     break;
                 default:
                     break;

@@ -67,7 +67,7 @@ namespace DravaTro.ViewModel.IndexManage
             var menuDto = _bSysAuth.GetMenuDto(menuid);
             if (menuDto != null)
             {
-                WinTitle += "[" + menuDto.name.Trim();
+                WinTitle += "[" + menuDto.name.Trim() + "]";
             }
         }
 

@@ -241,10 +241,10 @@ namespace DravaTro.ViewModel.IndexManage
                             uploadLen += size;
                             NowValue = uploadLen;
 
-                            Tips = "已下载" + (uploadLen / 1024).ToString() + "K；下载进度" + (Math.Round((float)uploadLen / (float)length, 3) * 100).ToString() + "%";
+                            Tips = "已下载" + (uploadLen / 1024).ToString() + "K" + (length > 0 ? "；下载进度" + (Math.Round((float)uploadLen / (float)length, 3) * 100).ToString() + "%" : string.Empty);
                         }
 
-                        if (fs.Length >= length)
+                        if (length > 0 ? fs.Length >= length : fs.Length > 0)
                         {
                             isSucess = true;
 
@@ -267,6 +267,11 @@ namespace DravaTro.ViewModel.IndexManage
                         RefreshOutVisibility = Visibility.Visible;
                         RefreshInVisibility = Visibility.Collapsed;
                         LoopRefreshtFlag = false;
+                    }
+                    finally
+                    {
+                        stream.Close();
+                        response.Close();
                     }
                 }
             }
@@ -330,7 +335,15 @@ namespace DravaTro.ViewModel.IndexManage
                 {
                     try
                     {
-                        Directory.Delete(CacheDirectory, true);
+                        foreach (string dir in Directory.GetDirectories(CacheDirectory))
+                        {
+                            if (!string.Equals(dir.TrimEnd('\\'), UpdateCacheDirectory.TrimEnd('\\'), StringComparison.OrdinalIgnoreCase))
+                                Directory.Delete(dir, true);
+                        }
+                        foreach (string file in Directory.GetFiles(CacheDirectory))
+                        {
+                            File.Delete(file);
+                        }
                     }
                     catch
                     {

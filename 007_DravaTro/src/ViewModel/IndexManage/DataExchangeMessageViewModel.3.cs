@@ -221,9 +221,15 @@ namespace DravaTro.ViewModel.IndexManage
                         fs.Flush();
                         fs.Close();
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        Tips = "更新包下载失败!异常: ";
+                        Tips = "更新包下载失败!异常: " + ex.Message;
+                        Log4NetService.NotesToFile("更新包下载失败，异常：" + ex.ToString());
+                    }
+                    finally
+                    {
+                        netStream.Close();
+                        httpWebResponse.Close();
                     }
                 }
             }

@@ -235,6 +235,17 @@ namespace DravaTro.ViewModel.IndexManage
                             RefreshVisibility = Visibility.Collapsed;
                             isAutoUpdate = false;
                         }
+                        else
+                        {
+                            Log4NetService.NotesToFile("更新下载文件失败:" + fs.Length.ToString() + "/" + value.ToString());
+                            Tips = "更新失败";
+                            LoadProgressBarVisibility = Visibility.Collapsed;
+                            LoadBorderVisibility = Visibility.Visible;
+                            RefreshVisibility = Visibility.Visible;
+                            RefreshOutVisibility = Visibility.Visible;
+                            RefreshInVisibility = Visibility.Collapsed;
+                            isAutoUpdate = false;
+                        }
                         fs.Flush();
                         fs.Close();
                     }
@@ -248,6 +259,11 @@ namespace DravaTro.ViewModel.IndexManage
                         RefreshOutVisibility = Visibility.Visible;
                         RefreshInVisibility = Visibility.Collapsed;
                         isAutoUpdate = false;
+                    }
+                    finally
+                    {
+                        stream.Close();
+                        response.Close();
                     }
                 }
             }

@@ -248,7 +248,8 @@ namespace DravaTro.ViewModel.IndexManage
                 {
                     if (dataformal.Count > i)
                     {
-                        MoreVersionList.Add(dataformal[i]);
+                        sys_version_Model more = dataformal[i];
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() => MoreVersionList.Add(more)));
                     }
                 }
             }

@@ -31,6 +31,8 @@ namespace DravaTro.ViewModel.IndexManage
 
         private Printer_SignDto _CurrPrinter;
 
+        private bool _printerListLoaded;
+
         public ObservableCollection<Printer_SignDto> PrinterList
         {
             get { return _BindPrinterInfo; }
@@ -89,6 +91,7 @@ namespace DravaTro.ViewModel.IndexManage
             {
                 LabelPrinterList = (ObservableCollection<Printer_SignDto>)businessResult2.Data;
             }
+            _printerListLoaded = businessResult.Success && businessResult2.Success;
             int num = 1;
             if (PrinterList != null && PrinterList.Count() > 0)
             {
@@ -291,6 +294,11 @@ namespace DravaTro.ViewModel.IndexManage
         private void PrinterReConnect(object a)
         {
             LoadPrinterList();
+            if (!_printerListLoaded)
+            {
+                CMessageBox.ShowOK("打印机刷新失败！", "", 3);
+                return;
+            }
             CMessageBox.ShowOK("打印机刷新成功！", "", 3);
         }
     }
@@ -325,6 +333,7 @@ namespace DravaTro.ViewModel.IndexManage
 
         private void Ok()
         {
+            dt.Stop();
             _OkcloseAction();
         }
     }

@@ -20,6 +20,8 @@ namespace DravaTro.ViewModel.IndexManage
         #region 变量/属性/命令
         private IApiPrintBusiness apiPrintBusiness = new ApiPrintBusiness();
 
+        private bool _initSuccess;
+
         /// <summary>
         /// 打印机列表
         /// </summary>
@@ -98,6 +100,7 @@ namespace DravaTro.ViewModel.IndexManage
             BindPrinterList = new ObservableCollection<Printer_SignDto>();
             PrinterList = new ObservableCollection<Printer_SignDto>();
             var result = this.apiPrintBusiness.PrintGetList(false);
+            _initSuccess = result.Success;
             if (result.Success && result.Data != null)
                 PrinterList = (ObservableCollection<Printer_SignDto>)result.Data;
 
@@ -146,7 +149,10 @@ namespace DravaTro.ViewModel.IndexManage
         private void PrinterReConnect(object obj)
         {
             this.Init();
-            CMessageBox.ShowOK("操作成功", "", 3);
+            if (_initSuccess)
+                CMessageBox.ShowOK("操作成功", "", 3);
+            else
+                CMessageBox.ShowOK("操作失败", "", 3);
         }
     }
 }

@@ -93,7 +93,7 @@ namespace DravaTro.ViewModel.IndexManage
             string fullPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + GkA59OJvsfgOuPYa4bD.mls9OBvRtcApdD7DuI1("Âæsýʺ¡ÿÅÖñäι"), GkA59OJvsfgOuPYa4bD.mls9OBvRtcApdD7DuI1("¸×ÏÉÓù°Ô±§Ú½ÓëÅ"));
             if (File.Exists(fullPath))
             {
-                this.LoginLeftImgUrl = new BitmapImage(new Uri(fullPath, UriKind.Relative));
+                this.LoginLeftImgUrl = new BitmapImage(new Uri(fullPath, UriKind.Absolute));
             }
         }
 

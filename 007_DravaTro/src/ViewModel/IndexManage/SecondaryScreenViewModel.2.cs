@@ -249,7 +249,7 @@ namespace DravaTro.ViewModel.IndexManage
             CurrentTable = data.CurrentTable;
             SettleAmtInfo = data.SettleAmtInfo;
             var temp = data.DetailList.LastOrDefault();
-            if (temp != null)
+            if (temp != null && temp.ProductInfo.imageurl != null)
             {
                 var img = temp.ProductInfo.imageurl.ToString().Replace('/', '\\');
                 var VideoURi = Constants.DownImgURI + "\\" + img.ToString();

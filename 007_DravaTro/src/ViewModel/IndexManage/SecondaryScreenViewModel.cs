@@ -358,9 +358,9 @@ namespace DravaTro.ViewModel.IndexManage
                     iAutoCarouselInitialBit = 0;
                 }
                 var imageurl = CarouselMapImgList[iAutoCarouselInitialBit].ToString().Replace('/', '\\');
-                // Unlike the other two branches, this mode looks in an image subfolder, e.g. entry
-                // "a.jpg" resolves to BaseDirectory + "image/a.jpg".
-                var ImgUrl = AppDomain.CurrentDomain.BaseDirectory + "image/" + imageurl.ToString();
+                // As in the other two branches, entries resolve in the CarouselImg folder, where
+                // the settings screen stores the uploaded images.
+                var ImgUrl = AppDomain.CurrentDomain.BaseDirectory + "CarouselImg\\" + imageurl.ToString();
                 CurrentImg = new BitmapImage(new Uri(ImgUrl, UriKind.RelativeOrAbsolute));
 
             }

@@ -167,7 +167,8 @@ namespace DravaTro.ViewModel.IndexManage
                 {
                     if (version_test.Count > i)
                     {
-                        MoreVersionList.Add(version_test[i]);
+                        var moreVersion = version_test[i];
+                        Application.Current.Dispatcher.BeginInvoke(new Action(() => MoreVersionList.Add(moreVersion)));
                     }
                 }
             }
@@ -205,7 +206,7 @@ namespace DravaTro.ViewModel.IndexManage
                 try
                 {
                     int lastestTestversionlogvcode = Convert.ToInt32(lastestTestversionlog_minus.vcode.Replace(".", ""));
-                    int lastestversionlog_minusvcode = Convert.ToInt32(lastestversionlog_minus.vcode.Replace(".", ""));
+                    int lastestversionlog_minusvcode = lastestversionlog_minus == null ? int.MinValue : Convert.ToInt32(lastestversionlog_minus.vcode.Replace(".", ""));
                     if (lastestTestversionlogvcode > lastestversionlog_minusvcode)
                     {
                         LastestTestButtonVisibility = Visibility.Visible;

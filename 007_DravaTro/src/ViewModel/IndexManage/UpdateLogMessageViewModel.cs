@@ -240,7 +240,7 @@ namespace DravaTro.ViewModel.IndexManage
             {
                 if (allModel.Count > i)
                 {
-                    MoreVersionList.Add(allModel[i]);
+                    Application.Current.Dispatcher.Invoke(new Action(() => MoreVersionList.Add(allModel[i])));
                 }
             }
         }
@@ -273,7 +273,7 @@ namespace DravaTro.ViewModel.IndexManage
             try
             {
                 Int32 allvcode = Convert.ToInt32(lastTestModel.vcode.Replace(".", ""));
-                Int32 jdvcode = Convert.ToInt32((lastFormalModel.vcode.Replace(".", "")));
+                Int32 jdvcode = lastFormalModel == null ? 0 : Convert.ToInt32((lastFormalModel.vcode.Replace(".", "")));
                 if (allvcode > jdvcode)
                 {
                     this.LastestTestButtonVisibility = Visibility.Visible;

@@ -456,6 +456,7 @@ namespace DravaTro.ViewModel.LeaveManage
         /// </summary>
         private void SelectedProductType()
         {
+            SelectProductTypeLevel2 = null;
             SetBindProductTypeLevel2List(SelectProductType);
             RefreshProductList();
             SelectProductTypeTemp = SelectProductType;
@@ -627,6 +628,8 @@ namespace DravaTro.ViewModel.LeaveManage
             {
                 eachRowPageSize = (int)(height / 145);
                 eachListPageSize = (int)(width / 119);
+                _productListItemHeightOld = (height - (eachRowPageSize * 9) - 20) / eachRowPageSize;
+                _productListItemHeight2 = (height - 50 - (eachRowPageSize * 9) - 20) / eachRowPageSize;
             }
             else
             {
@@ -844,7 +847,7 @@ namespace DravaTro.ViewModel.LeaveManage
             {
                 return;
             }
-            SaveLeaveInfoParameter.leave.prolist = LeaveProductList.Where(j => j.qty >= 0).Select(i => new LeaveProductDto
+            SaveLeaveInfoParameter.leave.prolist = LeaveProductList.Where(j => j.qty > 0).Select(i => new LeaveProductDto
             {
                 productid = i.productid,
                 qty = (decimal)i.qty,

@@ -208,9 +208,9 @@ namespace DravaTro.ViewModel.LeaveManage
         int productPageSize = 16;
 
         /// <summary>
-        /// Tile heights computed in InitProductPageSize, and only when both configured grid values
-        /// are present. The first is the full height, used while the level-2 strip is hidden. The
-        /// second subtracts 50 before dividing by rows, for use while the strip is shown.
+        /// Tile heights set in InitProductPageSize. Without both configured grid values, both keep
+        /// the current tile height. The first is the full height, used while the level-2 strip is hidden. The
+        /// second, when configured, subtracts 50 before dividing by rows, for use while the strip is shown.
         /// </summary>
         double productListItemHeightOld;
         double productListItemHeightCopy;
@@ -340,7 +340,7 @@ namespace DravaTro.ViewModel.LeaveManage
 
             #region 员工
             UserList = BaseHelper.ToObservableCollection(UserBusiness.QueryUserList());
-            if (UserList != null)
+            if (UserList != null && UserList.Count > 0)
             {
                 // The first user becomes the default employee through saleid. SelectUser is not
                 // set here; salename is filled at save time from whatever SelectUser holds then.
@@ -475,9 +475,9 @@ namespace DravaTro.ViewModel.LeaveManage
         /// </summary>
         private void ProductTypeCommand()
         {
-            // Both calls start background work, and neither waits for the other. As a result, the
-            // product query does not wait for the level-2 reload to reset or choose
-            // SelectProductTypeLevel2.
+            // Both calls start background work, and neither waits for the other. The level-2
+            // selection is cleared first, so the product query uses the new level-1 type.
+            SelectProductTypeLevel2 = null;
             LoadProductTypeLevel2(SelectProductType);
             RefreshProductList();
             lastProductType = SelectProductType;
@@ -632,6 +632,8 @@ namespace DravaTro.ViewModel.LeaveManage
             {
                 productListClo = (int)(heightCopy / 145);
                 productListLow = (int)(widthCopy / 119);
+                productListItemHeightOld = XamlBindingHelper.ProductListItemHeight;
+                productListItemHeightCopy = XamlBindingHelper.ProductListItemHeight;
             }
             else
             {

@@ -115,6 +115,8 @@ namespace DravaTro.ViewModel.LeaveManage
                         }
 
                         SaveLeaveInfoParameter = new SaveLeaveParameter();
+                        SaveLeaveInfoParameter.leave.saleid = CommBusiness.systemParam.SysUserModel.userid;
+                        LeaveCount = 0;
                         ProductList.Clear();
                         CMessageBox.Show("预约信息保存成功", 3, "");
                     }
@@ -140,6 +142,7 @@ namespace DravaTro.ViewModel.LeaveManage
                         return;
                     }
                     ProductList.Remove(a);
+                    LeaveCount = ProductList.Sum(i => i.qty);
                 });
             }
         }
@@ -299,6 +302,11 @@ namespace DravaTro.ViewModel.LeaveManage
             {
                 return new RelayCommand(() =>
                 {
+                    if (LeaveDetailInfo == null)
+                    {
+                        return;
+                    }
+
                     if (LeaveDetailInfo.detailList.list.Where(i => i.IsSelected).Sum(i => i.displayqty) <= 0)
                     {
                         CMessageBox.Show("请勾选商品退单数量", 3, "");
@@ -686,6 +694,10 @@ namespace DravaTro.ViewModel.LeaveManage
                 if (value == 1)
                 {
                     QueryLeaveFlowCommand();
+                }
+                else if (value == 0 && SelectLeave != null)
+                {
+                    LeaveDetail(SelectLeave.billno, SelectLeave.opertype);
                 }
                 RaisePropertyChanged(() => LeaveDetailSelectIndex);
             }

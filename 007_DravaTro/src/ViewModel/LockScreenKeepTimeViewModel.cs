@@ -59,6 +59,7 @@ namespace DravaTro.ViewModel
 
         private void OkCommandFuc()
         {
+            timer.Stop();
             _OkcloseAction();
         }
       

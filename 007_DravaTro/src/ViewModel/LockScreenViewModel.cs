@@ -126,7 +126,7 @@ namespace DravaTro.ViewModel
 
             if (System.IO.File.Exists(loginimg))
             {
-                LoginLeftImgUrl = new BitmapImage(new Uri(loginimg, UriKind.Relative));
+                LoginLeftImgUrl = new BitmapImage(new Uri(loginimg, UriKind.Absolute));
             }
 
 

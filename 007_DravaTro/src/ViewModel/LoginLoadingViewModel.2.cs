@@ -189,8 +189,21 @@ namespace DravaTro.ViewModel
 
         private void Bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Completion branches on the same mode flag: login goes on to the main window, manual
-            // mode closes this window, first showing a restart message when _InitFlag is set.
+            // A failed download is reported; in manual mode it keeps this window open with the OK
+            // button shown so it can be run again. Otherwise completion branches on the same mode
+            // flag: login goes on to the main window, manual mode closes this window, first
+            // showing a restart message when _InitFlag is set.
+            if (e.Error != null)
+            {
+                SeviceLayer.Log4NetService.NotesToFile("服务器下载" + e.Error.Message);
+                CMessageBox.Show("数据下载失败，请重试", 3, "");
+                if (!_Logloading)
+                {
+                    NowValue = 0;
+                    LoadVisibility = Visibility.Visible;
+                    return;
+                }
+            }
             if (_Logloading)
             {
                 LoginFinish();
@@ -916,9 +929,9 @@ namespace DravaTro.ViewModel
                 if (dataList == null)
                 {
                     next = false;
-                    // A null page clears isMuchDel even after earlier pages were buffered, so the
-                    // batch write below runs only if the last request returned a list.
-                    isMuchDel = false;
+                    // A null page ends paging; isMuchDel stays set when earlier pages were
+                    // buffered, so those rows are still written below.
+                    isMuchDel = resultDownLoad.Count > 0;
                 }
                 else
                 {

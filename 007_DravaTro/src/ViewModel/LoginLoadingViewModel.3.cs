@@ -193,7 +193,7 @@ namespace DravaTro.ViewModel
             #region Temp
 
             CommBusiness.RequestSynDataTime = string.IsNullOrWhiteSpace(CommBusiness.RequestSynDataTime) ? "" : CommBusiness.RequestSynDataTime;
-            var lasttime = Convert.ToDateTime(CommBusiness.RequestSynDataTime);
+            var lasttime = string.IsNullOrWhiteSpace(CommBusiness.RequestSynDataTime) ? DateTime.Now : Convert.ToDateTime(CommBusiness.RequestSynDataTime);
             lasttime = lasttime.AddSeconds(-30);
 
             if (CommBusiness.GetLastLoginSPID() != CommBusiness.SPID.ToString())

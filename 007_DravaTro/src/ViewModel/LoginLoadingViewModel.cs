@@ -218,11 +218,21 @@ namespace DravaTro.ViewModel
         /// <param name="c"></param>
         private void BWLoading_RunWorkerCompleted(object a, RunWorkerCompletedEventArgs c)
         {
+            if (c.Error != null)
+            {
+                SeviceLayer.Log4NetService.NotesToFile("数据同步出错:" + c.Error.Message);
+                CMessageBox.Show("数据同步失败:" + c.Error.Message, (int)CMessageBoxButton.OK, "");
+                if (!logLoading)
+                {
+                    LoadVisibility = Visibility.Visible;
+                    return;
+                }
+            }
             //启动登录界面 启动
             if (logLoading)
             {
-                // The handler never looks at Cancelled or Error, so a cancelled, failed or
-                // finished pass takes the same exit; in login mode that always opens MainWindow.
+                // A failed pass is reported above; in login mode a failed, cancelled or finished
+                // pass then takes the same exit, which opens MainWindow on the local data.
                 LoginOK();
             }
             else

@@ -411,7 +411,7 @@ namespace DravaTro.ViewModel
             //路径不为空且文件存在时
             if (File.Exists(destFileName))
             {
-                LoginLeftImgUrl = new BitmapImage(new Uri(destFileName, UriKind.Relative));
+                LoginLeftImgUrl = new BitmapImage(new Uri(destFileName, UriKind.Absolute));
             }
         }
         #endregion
@@ -834,6 +834,7 @@ namespace DravaTro.ViewModel
 
             if (obj["data"] != null)
             {
+                LAST_LOGIN_SHORT_HASH.Clear();
                 #region 保存用户信息
                 //用户model
                 pUserModel = JsonConvert.DeserializeObject<sys_user>(coutent["user"].ToString());
@@ -1151,6 +1152,10 @@ namespace DravaTro.ViewModel
                 CMessageBox.Show("密码重置成功", 3, "");
                 LoginVisibility = System.Windows.Visibility.Visible;
                 ResetPwdVisibility = Visibility.Collapsed;
+            }
+            else
+            {
+                CMessageBox.Show(busunessResult.Message, 3, "");
             }
 
         }

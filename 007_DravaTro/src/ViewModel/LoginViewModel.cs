@@ -671,8 +671,8 @@ namespace DravaTro.ViewModel
                         if (_lastMethod == Constants.LAST_LOGIN_PHONE || Code.Length == 11)
                         {
                             object3 = _webService.MobileLoginSystem(Code, Password, string.Empty, string.Empty);
-                            var head2 = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
-                            if (head2["message"] != null && head2["message"].ToString().Contains(DataLang.LoginFail))
+                            var head2 = (string.IsNullOrWhiteSpace(object3) || object3 == DataLang.ConnectServerFail) ? null : (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
+                            if (head2 != null && head2["message"] != null && head2["message"].ToString().Contains(DataLang.LoginFail))
                             {
                                 //重试5次
                                 for (var i = 0; i < 5; i++)
@@ -928,7 +928,7 @@ namespace DravaTro.ViewModel
             {
                 CommBusiness.stoken = resultData["stoken"].ToString();
             }
-            if (json["user"] != null)
+            if (resultData["user"] != null)
             {
                 this._user = Newtonsoft.Json.JsonConvert.DeserializeObject<sys_user>(resultData["user"].ToString());      //登陆人员数据
                 if (CommBusiness.systemParam == null) { CommBusiness.systemParam = new SystemParam(); }
@@ -986,7 +986,7 @@ namespace DravaTro.ViewModel
                     }
                 }
 
-                this.tp_list.Add(new t_bi_parameter(0, 0, Constants.RabbitMQServerIP, json["odata"]["rabbitmqurl"]?.ToString(), ""));                    //返回Rabbitmq的ip
+                this.tp_list.Add(new t_bi_parameter(0, 0, Constants.RabbitMQServerIP, json["odata"]?["rabbitmqurl"]?.ToString(), ""));                    //返回Rabbitmq的ip
                 // 插入最后参数
                 if (resultData["product"] != null)
                 {
@@ -1201,8 +1201,18 @@ namespace DravaTro.ViewModel
                 LoginAfter(response);
 
                 Log4NetService.NotesToFile("退出登录返回数据");
-                var json = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(response);
-                if (json == null || json["success"] == null || json["success"].ToString() == Constants.SERVICE_SUCCESS)
+                JObject json = null;
+                var parsed = true;
+                try
+                {
+                    json = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(response);
+                }
+                catch (Exception ex)
+                {
+                    parsed = false;
+                    Log4NetService.NotesToFile("非标准Json数据:" + ex.ToString());
+                }
+                if (parsed && (json == null || json["success"] == null || json["success"].ToString() == Constants.SERVICE_SUCCESS))
                 {
                     break;
                 }

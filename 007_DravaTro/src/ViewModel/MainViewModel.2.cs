@@ -952,6 +952,8 @@ namespace DravaTro.ViewModel
         }
 
 
+        private int m_OnlineChecking;
+
         /// <summary>
         ///     线上请求后台线程方法
         /// </summary>
@@ -960,10 +962,16 @@ namespace DravaTro.ViewModel
         void OnlineWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             // Never leaves the loop by itself. Every three seconds it starts a connectivity check
-            // on a separate task and does not wait for the check to finish.
+            // on a separate task, unless the previous check is still running, and does not wait
+            // for the check to finish.
             while (true)
             {
-                Task.Run(() => CheckOnlineStatus());
+                if (Interlocked.CompareExchange(ref m_OnlineChecking, 1, 0) == 0)
+                    Task.Run(() =>
+                    {
+                        try { CheckOnlineStatus(); }
+                        finally { Interlocked.Exchange(ref m_OnlineChecking, 0); }
+                    });
 
 
                 // When the clear-data flag is set, a warning is shown and logged, the program
@@ -2050,7 +2058,7 @@ namespace DravaTro.ViewModel
 
             string sn = CommBusiness.systemParam.StoreInfo.account;
             string userCode = CommBusiness.systemParam.SysUserModel.code;
-            string pwd = CommBusiness.systemParam.SysUserModel.pwd;
+            string pwd = Uri.EscapeDataString(CommBusiness.systemParam.SysUserModel.pwd ?? "");
             // The store account, user code and stored password are appended as query values. The
             // address is opened with the shell's default handler, and then the terminal is
             // minimized.
@@ -2106,10 +2114,11 @@ namespace DravaTro.ViewModel
                 return;
             }
 
-            // Without a warning period, the timer ticks every lockTime seconds and LockScreen_Tick
+            // Without a warning period shorter than the lock time, the timer ticks every lockTime
+            // seconds and LockScreen_Tick
             // locks the screen if no use was detected. Each branch stops and replaces the old
             // timer, so only one lock timer runs at a time.
-            if (lockTime > 0 && remainingTime == 0)
+            if (lockTime > 0 && (remainingTime == 0 || remainingTime >= lockTime))
             {
                 if (m_LockScreenTimer != null) m_LockScreenTimer.Stop();
                 m_LockScreenTimer = new DispatcherTimer();

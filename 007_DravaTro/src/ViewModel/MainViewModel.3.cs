@@ -65,6 +65,7 @@ namespace DravaTro.ViewModel
         private bool _machineIsOpen;
         private int _status0Count;
         private int aTimer_wait;
+        private DateTime _lastTickDate = DateTime.Now.Date;
         private IDigitalScaleBusiness _DigitalScaleBusiness;
 
         /// <summary>
@@ -757,10 +758,12 @@ namespace DravaTro.ViewModel
             }
             DateTimeWeekText = a1;
 
-            if (DateTime.Now.ToString("HH:mm:ss").Contains("23:59:59"))
+            DateTime tickNow = DateTime.Now;
+            if (tickNow.ToString("HH:mm:ss").Contains("23:59:59") || tickNow.Date != _lastTickDate)
             {
                 CommBusiness.bHasAcrossDay = true;
             }
+            _lastTickDate = tickNow.Date;
             //联机脱机图标显示
             SetMainStatus();
             //获取0状态

@@ -2056,6 +2056,10 @@ namespace DravaTro.ViewModel
 					int.TryParse(ComBusinessLayer.BaseBusiness.CommBusiness.mSystemParam.ScreenlockTime, out Timeout);
 					int RemainingTime = 0;
 					int.TryParse(ComBusinessLayer.BaseBusiness.CommBusiness.mSystemParam.RemainingTime, out RemainingTime);
+					if (ComBusinessLayer.BaseBusiness.CommBusiness.mSystemParam.RemainingTimeType == "1")
+					{
+						RemainingTime = RemainingTime * 60;
+					}
 					var _view = new DravaTro.View.IndexManage.LockScreenKeepTimeView(RemainingTime);
 					bool? bRet = _view.ShowDialog();
 					if (bRet == false)

@@ -504,7 +504,7 @@ namespace DravaTro.ViewModel.MemberManage
                 // SelectPayway setter.
                 refreshView(PaywayList[0]);
             }
-            for (int i = 0; i < PaywayList.Count; i++)
+            for (int i = 0; i < (PaywayList?.Count ?? 0); i++)
             {
                 // The first seven methods become buttons and the rest go to the other list. For
                 // example, ten methods give seven buttons and three others, and the other button
@@ -799,6 +799,7 @@ namespace DravaTro.ViewModel.MemberManage
             catch(Exception e)
             {
                 Log4NetService.NotesToFile("获取会员的充值赠送金额错误 " + e.Message);
+                addMoneyTask = TaskAddMoneyTextChanged();
             }
             finally
             {

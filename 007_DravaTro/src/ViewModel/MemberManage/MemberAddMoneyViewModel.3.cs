@@ -375,6 +375,7 @@ namespace DravaTro.ViewModel.MemberManage
         private void InitPayway()
         {
             PaywayList = payBusiness.QueryMemberAddMoneyPaywayList();
+            if (PaywayList == null) PaywayList = new List<t_bi_paywayDto>();
             if (PaywayList != null && PaywayList.Count > 0)
                 SelectPaywayEvent(PaywayList[0]);
             for (int i = 0; i < PaywayList.Count; i++)
@@ -588,6 +589,7 @@ namespace DravaTro.ViewModel.MemberManage
             catch (Exception ex)
             {
                 Log4NetService.NotesToFile("UIDO3C4DJ判断线程错误:" + ex.Message);
+                task = GetSendMoneyTask();
             }
             finally
             {

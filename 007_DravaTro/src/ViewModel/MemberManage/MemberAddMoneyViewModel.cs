@@ -58,6 +58,11 @@ namespace DravaTro.ViewModel.MemberManage
         /// overlap.
         /// </summary>
         private Task allTask = null;
+        /// <summary>
+        /// The amount of the most recently requested bonus lookup; older lookups do not write
+        /// their results.
+        /// </summary>
+        private decimal latestGiveMoneyAmt;
 
         private t_vip_infoDto _Member;
         private string _InputAmtText;
@@ -343,7 +348,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void InitPayway()
         {
-            PaywayList = PayBusiness.QueryMemberAddMoneyPaywayList();
+            PaywayList = PayBusiness.QueryMemberAddMoneyPaywayList() ?? new List<t_bi_paywayDto>();
             if (PaywayList != null && PaywayList.Count > 0)
             {
                 SelectPaywayCmdHandle(PaywayList[0]);
@@ -641,12 +646,14 @@ namespace DravaTro.ViewModel.MemberManage
             // Runs in the background. Under the static mutex it waits for the previous lookup to
             // finish before starting the next, so lookups run one at a time. Errors while waiting
             // or starting are only logged.
+            latestGiveMoneyAmt = amt;
             Task.Run(() =>
             {
                 mutex.WaitOne();
                 try
                 {
-                    allTask?.Wait();
+                    try { allTask?.Wait(); }
+                    catch (AggregateException ex) { Log4NetService.NotesToFile("获取赠送金额出错：" + ex.Message); }
                     allTask = GetGiveMoneyTask(amt);
                 }
                 catch (Exception ex)
@@ -670,6 +677,10 @@ namespace DravaTro.ViewModel.MemberManage
             {
                 VipDefaultAddMoneySetDto giveSet = new VipDefaultAddMoneySetDto();
                 BusinessResult result = ApiMemberBusiness.GetGiveMoney(Member, amt);
+                if (amt != latestGiveMoneyAmt)
+                {
+                    return;
+                }
                 if (result.Success && result.Data != null)
                 {
                     giveSet = (VipDefaultAddMoneySetDto)result.Data;

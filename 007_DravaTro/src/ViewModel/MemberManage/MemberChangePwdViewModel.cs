@@ -138,7 +138,7 @@ namespace DravaTro.ViewModel.MemberManage
                 return -1;
             }
 
-            if (!string.IsNullOrWhiteSpace(OrgPassword)
+            if ((!string.IsNullOrWhiteSpace(OrgPassword) || !string.IsNullOrWhiteSpace(Member.password))
                 && OrgPassword != Member.password)
             {
                 CMessageBox.Show(ConstantMessages.OldPasswordError, 3, "");

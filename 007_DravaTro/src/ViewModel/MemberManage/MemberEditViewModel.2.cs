@@ -133,6 +133,10 @@ namespace DravaTro.ViewModel.MemberManage
             var resultModel = ApiMemberBusinessInstance.MemberUpdate(Member);
             if (!resultModel.Success)
             {
+                if (Member.birthdaytype == 1)
+                {
+                    Member.birthday = Member.birthdaylan;
+                }
                 CMessageBox.Show(resultModel.Message, 3);
                 return;
             }

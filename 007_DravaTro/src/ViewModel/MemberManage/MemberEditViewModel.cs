@@ -137,6 +137,10 @@ namespace DravaTro.ViewModel.MemberManage
             var res = memberBus.MemberUpdate(Member);
             if (!res.Success)
             {
+                if (Member.birthdaytype == 1)
+                {
+                    Member.birthday = Member.birthdaylan;
+                }
                 CMessageBox.Show(res.Message, 3, "");
                 return;
             }

@@ -226,7 +226,7 @@ namespace DravaTro.ViewModel.MemberManage
             {
                 SelectPayWayChanged(PaywayList[0]);
             }
-            for (int i = 0; i < PaywayList.Count; i++)
+            for (int i = 0; i < PaywayList?.Count; i++)
             {
                 if (BindPaywayList.Count >= 3)
                 {

@@ -382,8 +382,8 @@ namespace DravaTro.ViewModel.MemberManage
 
         #region 方法
         /// <summary>
-        /// Resets the title to the base dialog title, then appends an opening parenthesis and the
-        /// selected payment way's name when one is selected.
+        /// Resets the title to the base dialog title, then appends the selected payment way's name
+        /// in parentheses when one is selected.
         /// </summary>
         private void ChangePaywayName()
         {
@@ -391,7 +391,7 @@ namespace DravaTro.ViewModel.MemberManage
 
             if (SelectPayway != null)
             {
-                winTitle += "(" + SelectPayway.name;
+                winTitle += "(" + SelectPayway.name + ")";
             }
         }
 
@@ -410,7 +410,7 @@ namespace DravaTro.ViewModel.MemberManage
                 ChoosePayway(PaywayList[0]);
             }
             //绑定显示一个支付方式 
-            for (int i = 0; i < PaywayList.Count; i++)
+            for (int i = 0; PaywayList != null && i < PaywayList.Count; i++)
             {
                 if (BindPaywayList.Count >= 3)
                 {

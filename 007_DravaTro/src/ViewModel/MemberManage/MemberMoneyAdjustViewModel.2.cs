@@ -138,9 +138,9 @@ namespace DravaTro.ViewModel.MemberManage
             }
 
             // The same template builds both hint strings, one for cash and one for bonus money,
-            // from the original value, the direction word and the new value.
-            Tips = string.Format("会员卡原有{0}{1}{0}，会员卡调整后剩余{0}{2}", Member.capitalmoney, AdjustType, newmoney);
-            TipsGive = string.Format("会员卡原有{0}{1}{0}，会员卡调整后剩余{0}{2}", Member.givemoney, AdjustType, newgivemoney);
+            // from the original value, the direction word, the entered amount and the new value.
+            Tips = string.Format("会员卡原有{0}{1}{2}，会员卡调整后剩余{3}", Member.capitalmoney, AdjustType, len, newmoney);
+            TipsGive = string.Format("会员卡原有{0}{1}{2}，会员卡调整后剩余{3}", Member.givemoney, AdjustType, lenG, newgivemoney);
         }
 
         /// <summary>
@@ -159,9 +159,9 @@ namespace DravaTro.ViewModel.MemberManage
             decimal.TryParse(_InputMoneyText, out money);//增加或减少的资金
             decimal GiveMoney = 0;
             decimal.TryParse(_InputGiveMoneyText, out GiveMoney);//增加或减少的赠送资金
-            // The check is on the sum, so one amount may be zero. For example, 0 cash with 20
-            // bonus passes, but 0 with 0 is rejected.
-            if ((money + GiveMoney) <= decimal.Zero)
+            // Neither amount may be negative, and only the sum must be above zero, so one amount
+            // may be zero. For example, 0 cash with 20 bonus passes, but 0 with 0 is rejected.
+            if (money < decimal.Zero || GiveMoney < decimal.Zero || (money + GiveMoney) <= decimal.Zero)
             {
                 CMessageBox.Show("增加或减少的资金必须大于0", 3);
                 return;

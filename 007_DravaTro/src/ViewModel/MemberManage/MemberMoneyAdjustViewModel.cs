@@ -233,9 +233,10 @@ namespace DravaTro.ViewModel.MemberManage
             decimal givemoney;
             decimal.TryParse(this.InputGiveMoneyText, out givemoney);
 
-            // Only the sum is checked, so one box may be empty or zero. For example, principal 0
-            // with bonus 5 passes, while both empty gives 0 and is rejected.
-            if ((money + givemoney) <= 0)
+            // Neither amount may be negative, and only the sum must be above zero, so one box may be
+            // empty or zero. For example, principal 0 with bonus 5 passes, while both empty gives 0
+            // and is rejected.
+            if (money < 0 || givemoney < 0 || (money + givemoney) <= 0)
             {
                 CMessageBox.Show("请输入小于或者大于零的数字（本金+赠送金不能为零）!!!", 3, "");
                 return;

@@ -102,8 +102,9 @@ namespace DravaTro.ViewModel.MemberManage
                 AdjustType = "减少";
             }
 
-            // The hint holds the original points, the direction word and the resulting points.
-            Tips = string.Format("会员卡原有{0}积分，会员卡当前积分{1}{0}积分，会员卡新积分为{2}积分", Member.nowpoint, AdjustType, newpoint);
+            // The hint holds the original points, the direction word with the entered points, and
+            // the resulting points.
+            Tips = string.Format("会员卡原有{0}积分，会员卡当前积分{1}{3}积分，会员卡新积分为{2}积分", Member.nowpoint, AdjustType, newpoint, point);
         }
 
         /// <summary>

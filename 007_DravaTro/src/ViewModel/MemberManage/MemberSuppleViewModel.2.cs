@@ -96,9 +96,10 @@ namespace DravaTro.ViewModel.MemberManage
             {
                 _ReadCardNo = iCCardBusiness.ReadCard();
             }
-            catch
+            catch (System.Exception ex)
             {
-                
+                _ReadCardNo = "";
+                StyleCommon.CommControls.CMessageBox.CMessageBox.Show(ex.Message);
             }
             isExecute = false;
         }

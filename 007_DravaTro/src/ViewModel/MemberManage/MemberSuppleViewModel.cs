@@ -118,13 +118,17 @@ namespace DravaTro.ViewModel.MemberManage
                             return;
                         }
                         isReadCard = true;
-                        // Any exception from the reader is swallowed without a message; the
-                        // assignment is skipped, so ICCardNo keeps its earlier value.
+                        // Any exception from the reader clears ICCardNo and its message is shown
+                        // to the cashier.
                         try
                         {
                             ICCardNo = ICCBusiness.ReadCard();
                         }
-                        catch { }
+                        catch (System.Exception ex)
+                        {
+                            ICCardNo = "";
+                            CMessageBox.Show(ex.Message, CMessageBoxIcon.Warning, "");
+                        }
 
                         isReadCard = false;
                     });

@@ -166,6 +166,8 @@ namespace DravaTro.ViewModel.MemberManage
                     int ret = chkFavAmtValid(fav);
                     if (ret < 0)
                     {
+                        SelectVipFav.IsSelected = false;
+                        disableCouponQty = false;
                         return;
                     }
                 }
@@ -328,6 +330,10 @@ namespace DravaTro.ViewModel.MemberManage
                             if (SelectVipFav.qty > 0)
                             {
                                 SelectVipFav.IsSelected = true;
+                            }
+                            else
+                            {
+                                SelectVipFav.IsSelected = false;
                             }
                             return;
                         }

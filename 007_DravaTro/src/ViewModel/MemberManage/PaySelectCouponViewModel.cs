@@ -128,10 +128,12 @@ namespace DravaTro.ViewModel.MemberManage
                 flag = true;
                 if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
                 {
-                    // In MemberPay mode the check runs on a clone; if it fails, the method
-                    // returns before qty is set to 1.
+                    // In MemberPay mode the check runs on a clone; if it fails, the click is
+                    // undone and the method returns before qty is set to 1.
                     if(ValidVipFavAmt(SelectVipFav.DeepClone())<0)
                     {
+                        SelectVipFav.IsSelected = false;
+                        flag = false;
                         return;
                     }
                 }
@@ -653,7 +655,12 @@ namespace DravaTro.ViewModel.MemberManage
                 //4:修正充预存PayAmt  客户收款金额值
                 if (PayAmt > persetPayAmt)
                 {
-                    PayAmt = persetPayAmt;
+                    PayAmt = Math.Max(persetPayAmt, 0);
+                }
+                if (PayAmt <= 0)
+                {
+                    base.BaseOKClose();
+                    return;
                 }
 
                 // The check receives the full payment list, including non-member lines; a negative

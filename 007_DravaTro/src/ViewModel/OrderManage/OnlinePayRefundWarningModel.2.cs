@@ -24,6 +24,7 @@ namespace DravaTro.ViewModel.OrderManage
         {
             int keyNum = new Random().Next(1000,10000);
             radomText=keyNum.ToString();
+            paywayName = payname;
         }
         private string _paywayName="";
         public string paywayName

@@ -12,7 +12,7 @@ namespace DravaTro.ViewModel.OrderManage
 {
     public class OnlinePayRefundWarningModel : BaseViewModel
     {
-        public string paywayName { get => _paywayName; set { _paywayName = value; RaisePropertyChanged("intime"); } }
+        public string paywayName { get => _paywayName; set { _paywayName = value; RaisePropertyChanged("paywayName"); } }
         string _paywayName = "";
 
         public string radomText { get => _radomText; set { _radomText = value; RaisePropertyChanged("radomText"); } }
@@ -21,7 +21,7 @@ namespace DravaTro.ViewModel.OrderManage
         public string inputRadomText { get => _inputRadomText; set { _inputRadomText = value; RaisePropertyChanged("inputRadomText"); } }
         string _inputRadomText = "";
 
-        public bool ShowNumKeyboard { get => _showNumKeyboard; set { _showNumKeyboard = value; RaisePropertyChanged("showNumKeyboard"); } }
+        public bool ShowNumKeyboard { get => _showNumKeyboard; set { _showNumKeyboard = value; RaisePropertyChanged("ShowNumKeyboard"); } }
         bool _showNumKeyboard = false;
         
 

@@ -787,8 +787,8 @@ namespace DravaTro.ViewModel.OrderManage
                 CMessageBox.Show(Constants.TableInformationNotFound);
                 return;
             }
-            // An order already marked with the return operation type is skipped without a message.
-            if (SelectOrder.opertype == ReturnOrderOperType)
+            // An order already marked with the return or reversal operation type is skipped without a message.
+            if (SelectOrder.opertype == ReturnOrderOperType || SelectOrder.opertype == ReverseOrderOperType)
             {
                 return;
             }
@@ -894,10 +894,9 @@ namespace DravaTro.ViewModel.OrderManage
                 var success = BaseReverseOrder(ReturnOrderOperType);
                 if (success)
                 {
-                    // On success the original row's billflag is updated and the list is reloaded,
-                    // which reselects the first row.
+                    // On success the original row's billflag is updated; the list is reloaded
+                    // after the print steps, which reselects the first row.
                     salemasterbusiness.UpdateMasterBillflag(SelectOrder.saleid, (int)EnumBillflag.Partbillflag);
-                    Query();
                 }
                 if ((returnview.DataContext as OrderAllReturnViewModel).PrintFlag)
                 {
@@ -906,7 +905,8 @@ namespace DravaTro.ViewModel.OrderManage
                         // Printing runs on a background STA thread so the UI thread is not held.
                         // STA is the apartment WPF objects need, and IsBackground lets the
                         // application exit without waiting for it.
-                        Thread t = new Thread(new ThreadStart(BeginPrintOrderBill));
+                        object[] printObjs = new object[] { CurrentTable.tmp.DeepClone(), OrderDetail.prolist?.ToList(), OrderDetail.paylist?.ToList() };
+                        Thread t = new Thread(new ThreadStart(() => BeginPrintOrderBill(printObjs)));
                         t.SetApartmentState(ApartmentState.STA);
                         t.IsBackground = true;
                         t.Start();
@@ -946,6 +946,10 @@ namespace DravaTro.ViewModel.OrderManage
                         printService.SavePrintLog(CurrentTable, OrderDetail.prolist?.ToList().Where(c => c.qty < 0 && c.hangflag != 1).ToList());
                     }
                     catch { }
+                }
+                if (success)
+                {
+                    Query();
                 }
             }
 
@@ -989,10 +993,11 @@ namespace DravaTro.ViewModel.OrderManage
             // Earlier refunds against this bill are looked up by bill number, so the dialog can
             // see how much of each payment has already gone back.
             List<t_sale_paywayDto> retlist = salemasterbusiness.GetReturnPaywayList(SelectOrder.billno);
+            var dialogpaylist = OrderDetail.paylist?.Select(p => p.DeepClone()).ToObservableCollection();
             if (retlist != null && retlist.Count > 0)
             {
                 //判断已支付退款过的支付方式
-                foreach (var item in OrderDetail.paylist)
+                foreach (var item in dialogpaylist)
                 {
                     // Matched by payid: a payment with 30 refunded before gets 30 added to its
                     // rramt. Payments with no earlier refund are left as they are.
@@ -1007,7 +1012,7 @@ namespace DravaTro.ViewModel.OrderManage
             // The bill number is taken before the dialog so the money refund and the saved return
             // bill share it.
             string billno = CommBusiness.GetCurrentBillNo();
-            OrderPartReturnView view = new OrderPartReturnView(OrderDetail.prolist, OrderDetail.paylist);
+            OrderPartReturnView view = new OrderPartReturnView(OrderDetail.prolist, dialogpaylist);
             var result = view.ShowDialog(OwnerWindow);
             if (result == true)
             {
@@ -1341,8 +1346,8 @@ namespace DravaTro.ViewModel.OrderManage
                 tempprodetail.salesname = CommBusiness.systemParam.SysUserModel.name;
                 tempprodetail.operremark = remark;
                 tempprodetail.operamt = item.rramt;//对账用
-                tempprodetail.remark = AllReturnOrderRemark;//退单备注同步服务端
-                tempprodetail.operremark = AllReturnOrderRemark;//操作记录备注同步服务端
+                tempprodetail.remark = remark;//退单备注同步服务端
+                tempprodetail.operremark = remark;//操作记录备注同步服务端
                 tempprodetail.retonlyid = item.onlyid;
                 tempprodetail.onlyid = CommBusiness.GetPrimaryID();
                 tempprodetail.addpoint = 0m;
@@ -1397,12 +1402,12 @@ namespace DravaTro.ViewModel.OrderManage
                                     }
                                 }
                             }
-                            // CurrentTable.tmp is replaced by the new refund bill before
+                            // CurrentTable.tmp is replaced by a copy of the new refund bill before
                             // SavePrintLog, so the shared table holds it until the next detail
                             // load or reprint replaces it.
                             masterdto.prnretflag = 1;
                             proDetail?.ToList().ForEach(a => a.prnretflag = 1);
-                            CurrentTable.tmp = masterdto;
+                            CurrentTable.tmp = masterdto.DeepClone();
                             printService.SavePrintLog(CurrentTable, proDetail?.ToList().Where(c => c.qty < 0 && c.hangflag != 1).ToList());
                         }
                         catch { }
@@ -1524,8 +1529,12 @@ namespace DravaTro.ViewModel.OrderManage
         /// </summary>
         private void ReGetTicket()
         {
-            // Starts printing with no permission or selection check, using whatever
+            // Starts printing with no permission check once a detail is loaded, using whatever
             // CurrentTable.tmp and OrderDetail hold.
+            if (OrderDetail == null)
+            {
+                return;
+            }
             Thread t = new Thread(new ThreadStart(ReGetTicketPriter));
             t.SetApartmentState(ApartmentState.STA);
             t.IsBackground = true;
@@ -1538,9 +1547,13 @@ namespace DravaTro.ViewModel.OrderManage
         /// </summary>
         private void OrderReceipt()
         {
-            // Checks permission only; the print reads CurrentTable.tmp and OrderDetail as the last
-            // detail load left them.
+            // Checks permission and that a detail is loaded; the print reads CurrentTable.tmp and
+            // OrderDetail as the last detail load left them.
             if (!UserAuthManageHelper.CheckMenuAuth(PermissionHelper.KEY_ORDERRECEIPT_N, OwnerWindow))
+            {
+                return;
+            }
+            if (OrderDetail == null)
             {
                 return;
             }
@@ -1653,6 +1666,18 @@ namespace DravaTro.ViewModel.OrderManage
             // Prints from CurrentTable.tmp and the loaded items and payments as they are when the
             // thread runs; a failure is only logged.
             object[] objs = new object[] { CurrentTable.tmp, OrderDetail.prolist?.ToList(), OrderDetail.paylist?.ToList() };
+            BusinessResult printResult = PrnBusiness.PrintAllTicketInfo(null, (int)EnumMachType.MachType_Cash, null, null, objs);
+            if (!printResult.Success)
+            {
+                Log4NetService.NotesToFile(Constants.RefundedTicketPrintingFailed + printResult.Message);
+            }
+        }
+
+        /// <summary>
+        /// Prints the given bill, items and payments; a failure is only logged.
+        /// </summary>
+        private void BeginPrintOrderBill(object[] objs)
+        {
             BusinessResult printResult = PrnBusiness.PrintAllTicketInfo(null, (int)EnumMachType.MachType_Cash, null, null, objs);
             if (!printResult.Success)
             {

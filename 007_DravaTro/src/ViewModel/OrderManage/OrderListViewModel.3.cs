@@ -495,7 +495,7 @@ namespace DravaTro.ViewModel.OrderManage
         private void ReverseOrder()
         {
             if (SelectOrder == null) return;
-            if (SelectOrder.billtype == 1 && SelectOrder.billtype == 7)
+            if (SelectOrder.billtype == 1 || SelectOrder.billtype == 7)
             {
                 CMessageBox.Show("堂食单或者速点台单不允许反结！", 3);
                 return;
@@ -599,6 +599,8 @@ namespace DravaTro.ViewModel.OrderManage
             }
 
             if (!UserAuthManageHelper.CheckMenuAuth("订单部分退货 操作", OwnerWindow)) return;
+
+            SelectOrderDetail(SelectOrder.saleid);
 
             var listpaywaylist = saleMasterBusiness.GetReturnPaywayList(SelectOrder.billno);
             if (listpaywaylist != null && listpaywaylist.Count > 0)
@@ -725,6 +727,7 @@ namespace DravaTro.ViewModel.OrderManage
         /// </summary>
         private void PrintOrder()
         {
+            if (OrderDetail == null) return;
             if (!UserAuthManageHelper.CheckMenuAuth("订单补打小票 操作", OwnerWindow)) return;
 
             var BusData = new object[] { CurrentTable.tmp, OrderDetail.prolist?.ToList(), OrderDetail.paylist?.ToList() };
@@ -975,7 +978,7 @@ namespace DravaTro.ViewModel.OrderManage
                 detail.rrprice = -item.rrprice;
                 detail.rramt = -item.ramt;//所有菜品金额只记录菜品的
                 detail.cookaddamt = -item.cookaddamt;
-                detail.qty = -item.subqty;
+                detail.qty = -int.Parse(item.Displaysubqty);
                 detail.roundamt = -item.roundamt;
                 detail.spid = CommBusiness.SPID;
                 detail.billno = dto.billno;
@@ -987,8 +990,8 @@ namespace DravaTro.ViewModel.OrderManage
                 detail.salesname = CommBusiness.systemParam.SysUserModel.name;//操作员姓名
                 detail.operremark = remark;
                 detail.operamt = item.rramt;//退菜操作的金额为订单中的菜品实付
-                detail.remark = AllReturnOrderRemark;
-                detail.operremark = AllReturnOrderRemark;
+                detail.remark = remark;
+                detail.operremark = remark;
                 detaillist.Add(detail);
             }
             if (payBll.SavePayInfo(dto, detaillist, paylist))
@@ -1038,6 +1041,7 @@ namespace DravaTro.ViewModel.OrderManage
         /// </summary>
         private void OrderReceipt()
         {
+            if (OrderDetail == null) return;
             if (!UserAuthManageHelper.CheckMenuAuth("催单打印小票 操作", OwnerWindow)) return;
 
             var BusData = new object[] { CurrentTable.tmp, OrderDetail.prolist?.ToList(), OrderDetail.paylist?.ToList() };

@@ -548,8 +548,8 @@ namespace DravaTro.ViewModel.OrderManage
             var takeCode = m_SaleMasterBusiness.GetTakeCodeBySaleID(saleid);
             if (NetworkQueryFlag)
             {
-                // On failure the message is shown and OrderDetail keeps its previous value, which
-                // the code after this branch then uses.
+                // On failure the message is shown and OrderDetail is cleared, so the code after
+                // this branch does not reuse the previous order's detail.
                 var result = m_ApiOrderBusiness.GetOrderDetail(saleid);
                 if (result.Success)
                 {
@@ -558,6 +558,7 @@ namespace DravaTro.ViewModel.OrderManage
                 }
                 else
                 {
+                    OrderDetail = null;
                     CMessageBox.Show(result.Message, CMessageBoxIcon.Warning);
                     Log4NetService.NotesToFile(result.Message);
                 }
@@ -699,7 +700,7 @@ namespace DravaTro.ViewModel.OrderManage
                 return;
             }
 
-            if (string.IsNullOrWhiteSpace(SelectOrder.tableid))
+            if (string.IsNullOrWhiteSpace(SelectOrder.tableid) || OrderDetail == null)
             {
                 return;
             }
@@ -1030,10 +1031,10 @@ namespace DravaTro.ViewModel.OrderManage
                     var retSalesInfoResult = SaveReturnSalesInfo(returnDetails, returnPaylist, partReturnViewModel.Remark, wantReturnSaleID);
                     if (retSalesInfoResult)
                     {
-                        // The original bill becomes AllReturn when qty + subqty summed over all
-                        // its rows is zero, otherwise PartReturn.
+                        // The original bill becomes AllReturn when qty - subqty summed over its
+                        // positive-qty rows is zero, otherwise PartReturn.
                         m_SaleMasterBusiness.UpdateSalePaway(returnPaylist);
-                        if (OrderDetail.prolist.Sum(c => c.qty + c.subqty) == 0)
+                        if (OrderDetail.prolist.Where(c => c.qty > 0).Sum(c => c.qty - c.subqty) == 0)
                         {
                             m_SaleMasterBusiness.UpdateMasterBillflag(SelectOrder.saleid, (int)EnumBillFlag.AllReturn);
                         }
@@ -1544,7 +1545,7 @@ namespace DravaTro.ViewModel.OrderManage
                 CDXPVisibility = Visibility.Visible;
                 // BFTK shows while any positive-qty row still has qty - subqty non-zero, unless
                 // the record is Goback: qty 3 with subqty 1 leaves 2, so it shows.
-                if (OrderDetail.prolist.Where(c => c.qty > 0).Sum(c => c.qty - c.subqty) != 0 && SelectOrder.opertype != (int)EnumBillOperType.Goback)
+                if (OrderDetail != null && OrderDetail.prolist.Where(c => c.qty > 0).Sum(c => c.qty - c.subqty) != 0 && SelectOrder.opertype != (int)EnumBillOperType.Goback)
                 {
                     BFTKVisibility = Visibility.Visible;
                 }

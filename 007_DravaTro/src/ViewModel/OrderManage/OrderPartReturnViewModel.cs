@@ -275,7 +275,7 @@ namespace DravaTro.ViewModel.OrderManage
                 if (paywayitem != null)
                 {
                     paywayitem.payamt = amount;
-                    paywayitem.rramt = Math.Round(paywayitem.payamt * paywayitem.rramt, 2);
+                    paywayitem.rramt = Math.Round(paywayitem.payamt * paywayitem.rate, 2);
                     paywayitem.displayreturnrramt = amount.ToString();
                 }
                 else
@@ -333,9 +333,9 @@ namespace DravaTro.ViewModel.OrderManage
                 if (a.returnrramt > a.rramt - a.returnTotalamt)
                 {
                     CMessageBox.Show("退款金额不能大于支付金额！", 3, "");
-                    // After the warning the display is reset to the payment's rramt, formatted
-                    // with two decimals.
-                    a.displayreturnrramt = a.rramt.ToString("F2");
+                    // After the warning the display is reset to the payment's refundable remainder,
+                    // formatted with two decimals.
+                    a.displayreturnrramt = (a.rramt - a.returnTotalamt).ToString("F2");
                 }
             }
             // The rounding entry is left out, so the total is comparable with ProductReturnAmt,

@@ -1591,6 +1591,10 @@ namespace DravaTro.ViewModel.ParamSetManage
                     ProductTypeList = productbll.GetBindTypeList();
                 }
                 catch { }
+                MealBaseInfoList = MealBaseInfoList ?? new ObservableCollection<t_mealbase_infoDto>();
+                MealOrderInfoList = MealOrderInfoList ?? new ObservableCollection<t_mealorder_infoDto>();
+                RecommendedProductInfoList = RecommendedProductInfoList ?? new ObservableCollection<t_recommended_productDto>();
+                ShortMessageList = ShortMessageList ?? new ObservableCollection<t_short_messageDto>();
                 IfDataSourceIsNullInitAnEmptyData();
                 RefreshMealOrderInfo();
             }
@@ -1685,15 +1689,15 @@ namespace DravaTro.ViewModel.ParamSetManage
             // SecondaryScreenParameter is set only after tab 4 was opened, so its settings are
             // saved only then. The images are joined with commas, the separator
             // InitSecondaryScreenParameter splits on: ["a.jpg", "b.jpg"] becomes "a.jpg,b.jpg". An
-            // empty list leaves imgs as it was.
+            // empty list stores a null imgs.
             if (SecondaryScreenParameter != null)
             {
                 SecondaryScreenParameter.sid = CommBusiness.SID;
                 SecondaryScreenParameter.spid = CommBusiness.SPID;
-                if (CarouselMapImgList != null && CarouselMapImgList.Count > 0)
+                if (CarouselMapImgList != null)
                 {
                     string imgs = string.Join(",", CarouselMapImgList);
-                    SecondaryScreenParameter.imgs = imgs;
+                    SecondaryScreenParameter.imgs = CarouselMapImgList.Count > 0 ? imgs : null;
                 }
                 paramBll.UpdateSecondaryscreenParameter(SecondaryScreenParameter);
             }
@@ -1834,7 +1838,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                             + StringExtensions.SubStringByCharRight(item.unit, 4, " ")
                             + "0"
                             + StringExtensions.SubStringByCharRight("", 45, " ")
-                            + StringExtensions.SubStringByCharRight(spell.ToUpper(), 10, " ")
+                            + StringExtensions.SubStringByCharRight((spell ?? " ").ToUpper(), 10, " ")
                             + "\r\n";
                     }
                     CommBusiness.MealOrderSaveFile("PRODUCT.TXT", text);
@@ -2218,7 +2222,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             {
                 // Stored imgs is a comma-separated list, so "a.jpg,b.jpg" yields two entries. When
                 // imgs is null or no record exists, the existing CarouselMapImgList stays.
-                string[] sArray = SecondaryScreenParameter.imgs.Split(',');
+                string[] sArray = SecondaryScreenParameter.imgs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 CarouselMapImgList = sArray.ToObservableCollection();
             }
 

@@ -98,12 +98,17 @@ namespace DravaTro.ViewModel.ParamSetManage
                             ShortMessageList = productBusinessLayer.GetShortMessage()?.ToObservableCollection();
                             ProductTypeList = productBusinessLayer.GetBindTypeList();
                         }
-                        catch
+                        catch (Exception ex)
                         {
-
+                            Log4NetService.NotesToFile("加载餐牌数据异常：" + ex.Message);
+                            MealBaseInfoList = null;
+                            CMessageBox.Show("加载餐牌数据失败，请稍后重试", 3);
                         }
-                        InitMealInfoList();
-                        OrderOtherMealSort();
+                        if (MealBaseInfoList != null)
+                        {
+                            InitMealInfoList();
+                            OrderOtherMealSort();
+                        }
                     }
                 }
                 RaisePropertyChanged(() => TopTabSelectedIndex);
@@ -1347,10 +1352,15 @@ namespace DravaTro.ViewModel.ParamSetManage
                     string s = string.Join(",", CarouselMapImgList);
                     SecondaryScreenParameter.imgs = s;
                 }
+                else
+                {
+                    SecondaryScreenParameter.imgs = null;
+                }
                 paramBusinessLayer.UpdateSecondaryscreenParameter(SecondaryScreenParameter);
             }
 
             //保存餐牌集合
+            mealInfoSaveFailed = false;
             if (MealBaseInfoList != null)
             {
                 SaveMealInfoList();
@@ -1358,7 +1368,11 @@ namespace DravaTro.ViewModel.ParamSetManage
 
             //打开，关闭后台定时任务
             Messenger.Default.Send<string>("", Constants.EnablingNackgroundMsg);
-            if (IsOpenMealOrder())
+            if (mealInfoSaveFailed)
+            {
+                CMessageBox.Show("餐牌设置保存失败，请重试！", 3);
+            }
+            else if (IsOpenMealOrder())
             {
                 CMessageBox.ShowOK("保存成功！订单叫号参数已更新至服务器", "", 3);
             }
@@ -1407,6 +1421,11 @@ namespace DravaTro.ViewModel.ParamSetManage
             }
             return false;
         }
+
+        /// <summary>
+        /// 餐牌集合保存是否失败
+        /// </summary>
+        private bool mealInfoSaveFailed;
 
         /// <summary>
         /// 保存餐牌集合
@@ -1476,7 +1495,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                         string pinYinZiTou = "0";
                         if (dics != null && dics.Count() > 0)
                         {
-                            pinYinZiTou = dics[dto.id.ToString()];
+                            pinYinZiTou = dics[dto.productid.ToString()];
                         }
                         //单个菜品的写入文件
                         productCode += dto.code.SubStringByCharLeft(5) +
@@ -1606,6 +1625,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             }
             catch (Exception ex)
             {
+                mealInfoSaveFailed = true;
                 Log4NetService.NotesToFile(("生成配置文件异常：" + ex.Message));
             }
             OrderOtherMealSort();
@@ -1906,7 +1926,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             {
                 if (SecondaryScreenParameter.imgs != null)
                 {
-                    string[] strs = SecondaryScreenParameter.imgs.Split(',');
+                    string[] strs = SecondaryScreenParameter.imgs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     CarouselMapImgList = strs.ToObservableCollection();
                 }
             }

@@ -1469,8 +1469,9 @@ namespace DravaTro.ViewModel.ParamSetManage
         /// </summary>
         private void MealInit()
         {
-            // The null check makes this a one-time load for each view model. The empty catch means
-            // a failing fetch leaves the remaining lists as they were. SetMealDefaultInfo then
+            // The null check makes this a one-time load for each view model. A failing fetch is
+            // logged and leaves MealBaseInfoList null, so the load runs again on the next visit,
+            // and a fetch that returns null gives an empty list. SetMealDefaultInfo then
             // gives every empty table one blank row, and ReflashRecno numbers the rows from 1.
             if (MealBaseInfoList == null)
             {
@@ -1484,7 +1485,16 @@ namespace DravaTro.ViewModel.ParamSetManage
                     // written only after tab 6 has been opened.
                     ProductTypeList = productBusiness.GetBindTypeList();
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    Log4NetService.NotesToFile("菜品配置加载出错：" + ex.Message);
+                    MealBaseInfoList = null;
+                    return;
+                }
+                MealBaseInfoList = MealBaseInfoList ?? new ObservableCollection<t_mealbase_infoDto>();
+                MealOrderInfoList = MealOrderInfoList ?? new ObservableCollection<t_mealorder_infoDto>();
+                RecommendedProductInfoList = RecommendedProductInfoList ?? new ObservableCollection<t_recommended_productDto>();
+                ShortMessageList = ShortMessageList ?? new ObservableCollection<t_short_messageDto>();
                 SetMealDefaultInfo();
                 ReflashRecno();
             }
@@ -1630,11 +1640,11 @@ namespace DravaTro.ViewModel.ParamSetManage
 
                 // The image names are stored comma-joined. For example, the list "a.jpg", "b.png"
                 // becomes "a.jpg,b.png", and InitSecondaryScreenParameter splits it back on
-                // commas.
-                if (CarouselMapImgList != null && CarouselMapImgList.Count > 0)
+                // commas. An emptied list is stored as null, which the readers take as no images.
+                if (CarouselMapImgList != null)
                 {
                     var imgStr = string.Join(",", CarouselMapImgList);
-                    SecondaryScreenParameter.imgs = imgStr;
+                    SecondaryScreenParameter.imgs = CarouselMapImgList.Count > 0 ? imgStr : null;
                 }
 
                 _IParamBusiness.UpdateSecondaryscreenParameter(SecondaryScreenParameter);
@@ -2402,7 +2412,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             {
                 // When the stored imgs value is null, CarouselMapImgList keeps whatever it held
                 // before.
-                string[] imgs = SecondaryScreenParameter.imgs.Split(',');
+                string[] imgs = SecondaryScreenParameter.imgs.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 CarouselMapImgList = imgs.ToObservableCollection();
             }
 
@@ -2419,7 +2429,7 @@ namespace DravaTro.ViewModel.ParamSetManage
                 CPImgVisibility = Visibility.Visible;
             }
 
-            // The timer is created only on the first visit and takes the interval loaded then.
+            // The timer is created when none exists and takes the interval loaded then.
             // Later visits keep the running timer, and only TextChange rebuilds it with a new
             // interval.
             if (_carouselTimer == null)
@@ -2536,7 +2546,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             }
             // The old timer is stopped and replaced, so its Tick handler never fires again. The
             // new timer reads the interval now held by SecondaryScreenParameter.
-            _carouselTimer.Stop();
+            _carouselTimer?.Stop();
             _carouselTimer = new DispatcherTimer();
             _carouselTimer.Interval = TimeSpan.FromSeconds(SecondaryScreenParameter.interval);
             _carouselTimer.Tick += CarouselTimer_Tick;
@@ -2546,6 +2556,8 @@ namespace DravaTro.ViewModel.ParamSetManage
 
         private void GoBackCommandEvent()
         {
+            _carouselTimer?.Stop();
+            _carouselTimer = null;
             // warncheck is copied from the published CommBusiness parameters, so an unsaved change
             // on this screen does not reach the main view.
             Program.MainViewModel.warncheck = CommBusiness.orderDishesParam.warncheck;

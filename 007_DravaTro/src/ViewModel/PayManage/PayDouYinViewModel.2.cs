@@ -114,7 +114,10 @@ namespace DravaTro.ViewModel.PayManage
             }
 
             DouYinFavourableModel model = (DouYinFavourableModel)busRes.Data;
-            model.inputtext = inputCode;
+            if (model != null)
+            {
+                model.inputtext = inputCode;
+            }
             return CheckUse(model);
         }
         /// <summary>

@@ -194,7 +194,10 @@ namespace DravaTro.ViewModel.PayManage
             // The entered code is stored on the returned model, so the model carries the text that
             // was typed.
             DouYinFavourableModel _douYinFavourableModel = (DouYinFavourableModel)_result.Data;
-            _douYinFavourableModel.inputtext = code;
+            if (_douYinFavourableModel != null)
+            {
+                _douYinFavourableModel.inputtext = code;
+            }
 
             return Calc(_douYinFavourableModel);
         }

@@ -759,6 +759,7 @@ namespace DravaTro.ViewModel.PayManage
         {
             // Hides the popup first, then handles the click exactly like a main-panel button.
             ShowMorePopup = false;
+            popup = 0;
             ActionPay(obj);
         }
         /// <summary>
@@ -806,7 +807,7 @@ namespace DravaTro.ViewModel.PayManage
         private void ActionOK()
         {
             // isconfirm stops a second confirm while one is running. It is cleared after
-            // PayComDispose even if that throws, because the empty catch takes every exception.
+            // PayComDispose even if that throws, because the catch takes every exception.
             if (isconfirm)
             {
                 return;
@@ -837,9 +838,10 @@ namespace DravaTro.ViewModel.PayManage
             {
                 PayComDispose(SelectPayway);
             }
-            catch
+            catch (Exception ex)
             {
-
+                SeviceLayer.Log4NetService.NotesToFile("确认支付异常" + ex.ToString());
+                CMessageBox.Show(ex.Message);
             }
             isconfirm = false;
         }
@@ -1318,7 +1320,7 @@ namespace DravaTro.ViewModel.PayManage
                 return;
             }
             PosDiscountViewModel vm = (PosDiscountViewModel)view.DataContext;
-            SeviceLayer.Log4NetService.NotesToFile(string.Format("账单折扣{0}，新版账单级折扣原因{1}", vm.Discount, vm.Discount));
+            SeviceLayer.Log4NetService.NotesToFile(string.Format("账单折扣{0}，新版账单级折扣原因{1}", vm.Discount, vm.Reason));
             #region 计算折扣
             foreach (t_sale_detail_tmpDto detail in DetailList)
             {

@@ -383,8 +383,8 @@ namespace DravaTro.ViewModel.PayManage
         private void InitByMaster()
         {
             //查询支付方式
-            PaywayList = payBusiness.QueryPaywayList();
-            if (PaywayList != null)
+            PaywayList = payBusiness.QueryPaywayList() ?? new List<t_bi_paywayDto>();
+            if (PaywayList.Count > 0)
             {
                 InitPayButtons();
             }
@@ -576,9 +576,10 @@ namespace DravaTro.ViewModel.PayManage
             {
                 AddPayInfo(SelectPayway);
             }
-            catch
+            catch (Exception ex)
             {
-
+                SeviceLayer.Log4NetService.NotesToFile($"确定支付出错：{ex.ToString()}");
+                CMessageBox.Show(ex.Message, MessageBoxType.Information, "");
             }
 
             isPayDoing = false;
@@ -635,7 +636,7 @@ namespace DravaTro.ViewModel.PayManage
             }
 
             string payid = paywayDto.payid;
-            if (payid == Constants.PAY_CASH)
+            if (payid == Constants.PAY_VIP)
             {
                 bool vipFlag = false;
                 if (Member == null || ((BaseModel)Member).id == 0 || Member.nowmoney <= 0)
@@ -1298,7 +1299,12 @@ namespace DravaTro.ViewModel.PayManage
                 var changeMoney = item.payamt;
                 SeviceLayer.Log4NetService.NotesToFile($"{Master.billno}撤销:{item.payname}支付金额{changeMoney.ToString()}");
 
-                apiMemberBusiness.MemberPay(Master.billno, item.vipid, item.vipno, item.payid, item.payname, changeMoney * (-1));
+                var unResult = apiMemberBusiness.MemberPay(Master.billno, item.vipid, item.vipno, item.payid, item.payname, changeMoney * (-1));
+                if (!unResult.Success)
+                {
+                    CMessageBox.Show(unResult.Message, MessageBoxType.Information, "");
+                    return -1;
+                }
                 item.onlinepayokflag = 0;
             }
             if (payList.Count == 0)
@@ -1368,7 +1374,7 @@ namespace DravaTro.ViewModel.PayManage
                 SeviceLayer.Log4NetService.NotesToFile($"撤回付款出错：{ex.ToString()}");
             }
 
-            if (FastFoodFlag == 0 && PayType == EnumPayType.Pay && ComBusinessLayer.BaseBusiness.CommBusiness.cashRegisterParam.PayReserveVip == 2 && !Master.vipid.Equals(ReserveVipID))
+            if (FastFoodFlag == 0 && PayType == EnumPayType.Pay && ComBusinessLayer.BaseBusiness.CommBusiness.cashRegisterParam.PayReserveVip == 2 && !string.Equals(Master.vipid, ReserveVipID))
             {
                 System.Threading.Tasks.Task.Run(() =>
                 {

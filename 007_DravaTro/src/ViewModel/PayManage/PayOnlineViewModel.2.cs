@@ -855,7 +855,7 @@ namespace DravaTro.ViewModel.PayManage
             }
             else
             {
-                string msg = result.Message;
+                string msg = result != null ? result.Message : ConstantMessages.PaymentCheckCriticalServices;
                 CMessageBox.Show(msg, 2, "");
                 Log4NetService.NotesToFile(msg);
             }
@@ -998,7 +998,7 @@ namespace DravaTro.ViewModel.PayManage
             {
                 // A query that did not succeed shows its message but does not change
                 // queryErrorTimes.
-                msg = PayStatus.Message;
+                msg = PayStatus != null ? PayStatus.Message : ConstantMessages.PaymentCheckCriticalServices;
                 CMessageBox.Show(msg, 3, "");
                 Log4NetService.NotesToFile(msg);
             }

@@ -560,7 +560,7 @@ namespace DravaTro.ViewModel.PayManage
                         var payway = payBusiness.QueryPayway(newBarCode);
                         if (payway != null)
                         {
-                            ConvertResultToReturnPayway(payway, null);
+                            ConvertResultToReturnPayway(payway, queryResult2);
                             CMessageBox.ShowOK(ConstantMessages.PaySuccessfully, "", 1);
                             BaseOKClose();
                         }
@@ -604,7 +604,7 @@ namespace DravaTro.ViewModel.PayManage
                             var payway = payBusiness.QueryPayway(newBarCode);
                             if (payway != null)
                             {
-                                ConvertResultToReturnPayway(payway, null);
+                                ConvertResultToReturnPayway(payway, queryResult2);
                                 CMessageBox.ShowOK(ConstantMessages.PaySuccessfully, "", 1);
                                 BaseOKClose();
                             }
@@ -669,7 +669,7 @@ namespace DravaTro.ViewModel.PayManage
                             if (!resultCancel.Success)
                             {
                                 if (CommBusiness.PaymentPlat == EnumPaymentPlatForm.LESHUA
-                                && resultCancel.ErrorCode.Equals("OPP_SUCCESS"))
+                                && "OPP_SUCCESS".Equals(resultCancel.ErrorCode))
                                 {
                                     CMessageBox.ShowOK("对方已支付", "", 3);
                                     Log4NetService.NotesToFile("对方已支付");

@@ -159,24 +159,9 @@ namespace DravaTro.ViewModel.PayManage
 
         private void GetAmt()
         {
-            string str = (_amt * 100).ToString();
-            List<decimal> ls = new List<decimal>();
-            for (int j = str.Length - 1; j >= 0; j--)
-            {
-                string a = str.Substring(j);
-                decimal.TryParse(a, out decimal val);
-                if (val != 0)
-                {
-                    ls.Add(val / 100);
-                }
-            }
-            if (ls.Count == 0)
-            {
-                ls.Add(_amt);
-            }
-            FastRemoveZeroAmt1 = ls[0];
-            FastRemoveZeroAmt2 = ls.Count > 1 ? ls[1] : ls[0];
-            FastRemoveZeroAmt3 = ls.Count > 2 ? ls[2] : _fastRemoveZeroAmt2;
+            FastRemoveZeroAmt1 = _amt - decimal.Truncate(_amt);
+            FastRemoveZeroAmt2 = _amt - decimal.Truncate(_amt * 10) / 10;
+            FastRemoveZeroAmt3 = 0;
         }
 
 

@@ -118,6 +118,7 @@ namespace DravaTro.ViewModel.PayManage
             {
                 showPresentType = value;
                 this.RaisePropertyChanged(() => ShowPresentType);
+                this.RaisePropertyChanged(() => ShowPresentText);
             }
         }
 
@@ -226,7 +227,7 @@ namespace DravaTro.ViewModel.PayManage
                 //单品优惠时保存商品会员赠送商品活动需要检查赠送的商品数量是否一致
                 if (item.promMaster.billtype == (int)billTypeEnum.SingleItemDiscount || item.promMaster.billtype == (int)billTypeEnum.MemberGiveProduct)
                 {
-                    if (item.PresentList.Any(c => c.IsSelected))
+                    if (item.PresentList != null && item.PresentList.Any(c => c.IsSelected))
                     {
                         decimal selCount = item.PresentList.Where(c => c.IsSelected).Sum(p => p.giveqty);
                         if (selCount > item.totalGiveQty)

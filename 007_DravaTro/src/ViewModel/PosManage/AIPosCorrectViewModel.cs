@@ -732,13 +732,14 @@ namespace DravaTro.ViewModel.PosManage
                 // Sends the current page to QueryPluFeat and copies each returned AIFeatNum onto
                 // the bound product with the same productid. Products missing from the reply keep
                 // their value, and a failed call or null data changes nothing.
-                BusinessResult webApi = AIFoodBusiness.QueryPluFeat(BindProductList.ToList());
+                List<t_bi_productDto> productList = Application.Current.Dispatcher.Invoke(() => BindProductList.ToList());
+                BusinessResult webApi = AIFoodBusiness.QueryPluFeat(productList);
                 if (!webApi.Success)
                 {
                     return;
                 }
                 List<t_bi_productDto> t_Bi_Products = (List<t_bi_productDto>)webApi.Data;
-                foreach (t_bi_productDto item in BindProductList)
+                foreach (t_bi_productDto item in productList)
                 {
                     t_bi_productDto itemProduct = t_Bi_Products?.FirstOrDefault(a => a.productid == item.productid);
                     if (itemProduct != null)
@@ -782,7 +783,7 @@ namespace DravaTro.ViewModel.PosManage
             // Two checks come before learning: a product must be chosen, and its productid must
             // differ from the sale line's current product. Either failure shows a message and
             // keeps the dialog open.
-            if (SelectProduct == null)
+            if (SelectProduct == null || SelectProduct.productid == Constants.UpPageFlag || SelectProduct.productid == Constants.DownPageFlag)
             {
                 CMessageBox.Show("请选择商品", 3, "");
                 return;

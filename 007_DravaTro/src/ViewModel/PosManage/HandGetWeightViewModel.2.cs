@@ -174,6 +174,11 @@ namespace DravaTro.ViewModel.PosManage
         private bool is_Closed = false;
 
         /// <summary>
+        /// 称重读数同步对象
+        /// </summary>
+        private readonly object syncRoot = new object();
+
+        /// <summary>
         /// 称重单后台线程
         /// </summary>
         public BackgroundWorker bwAsyn = new BackgroundWorker();
@@ -289,32 +294,36 @@ namespace DravaTro.ViewModel.PosManage
                 //重新获取传递的值
                 t_bi_productDto TmpProductInfoGetV = ((WeightResult)(e.Argument)).SendElecPara;
 
-                end_Read_Success = false;
-                m_Weight = default(decimal);
+                decimal readWeight = default(decimal);
                 //此处进入称重获取读数的代码
                 if (CommBusiness.digitalScaleParam.ElecInitDLL == DigitalScaleTypeDLL.ZongHeng)
                 {
-                    m_Weight = digitalScaleBusiness.ElecGetWeightDll().ProductsWeight;
+                    readWeight = digitalScaleBusiness.ElecGetWeightDll().ProductsWeight;
 
                 }
                 else
                 {
-                    m_Weight = digitalScaleBusiness.getGlobalCurrWeight();
+                    readWeight = digitalScaleBusiness.getGlobalCurrWeight();
                 }
-                //规则：只有读取出来的重量数据与上一次稳定的读数一致时，才返回数据
-                if (m_Weight == m_digits)
+                lock (syncRoot)
                 {
-                    //当两次值是一样的时候，证明实在的
-                    end_Read_Success = true;
-                    CommBusiness.GlobalCurrStableWeight = m_Weight;
-                    if(CommBusiness.GlobalCurrStableWeight > 0) 
-                        CommBusiness.GlobalLastStableWeight = CommBusiness.GlobalCurrStableWeight;
+                    end_Read_Success = false;
+                    m_Weight = readWeight;
+                    //规则：只有读取出来的重量数据与上一次稳定的读数一致时，才返回数据
+                    if (m_Weight == m_digits)
+                    {
+                        //当两次值是一样的时候，证明实在的
+                        end_Read_Success = true;
+                        CommBusiness.GlobalCurrStableWeight = m_Weight;
+                        if(CommBusiness.GlobalCurrStableWeight > 0) 
+                            CommBusiness.GlobalLastStableWeight = CommBusiness.GlobalCurrStableWeight;
 
-                }
-                else
-                {
-                    m_digits = m_Weight;
-                    CommBusiness.GlobalCurrStableWeight = default(decimal);
+                    }
+                    else
+                    {
+                        m_digits = m_Weight;
+                        CommBusiness.GlobalCurrStableWeight = default(decimal);
+                    }
                 }
                 CurrWeightData.ProductsWeight = m_Weight;
 
@@ -380,15 +389,22 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void OkCommandExecute()
         {
-            if (end_Read_Success == true)
+            bool readSuccess;
+            decimal readWeight;
+            lock (syncRoot)
             {
-                Log4NetService.NotesToFile("最后选定的类型:" + m_Weight.ToString());
+                readSuccess = end_Read_Success;
+                readWeight = m_Weight;
+            }
+            if (readSuccess == true)
+            {
+                Log4NetService.NotesToFile("最后选定的类型:" + readWeight.ToString());
             }
             else
             {
-                Log4NetService.NotesToFile("非最终选定的数值:" + m_Weight.ToString());
+                Log4NetService.NotesToFile("非最终选定的数值:" + readWeight.ToString());
             }
-            if (end_Read_Success == true && m_Weight > decimal.Zero)
+            if (readSuccess == true && readWeight > decimal.Zero)
             {
                 end_Run_Double = true;
                 is_Closed = true;//关闭窗口

@@ -1,6 +1,6 @@
 /*
  * Shows a live scale reading and prices the item, with tare, zero and a confirm that needs a
- * stable weight. The constructor resets the static and CommBusiness weight values, picks the unit
+ * stable weight. The constructor resets the instance and CommBusiness weight values, picks the unit
  * price, initialises the scale and starts a BackgroundWorker at once. Bw_DoWork polls in a loop
  * and treats two equal consecutive readings as stable. On each pass it writes the weight, the line
  * total and the bill total into bound properties. OkWeightWork and CancelWeightWork end the loop
@@ -85,10 +85,10 @@ namespace DravaTro.ViewModel.PosManage
         private bool _IsForceExit = false;
         private bool _IsForceOK = false;
         /// <summary>
-        /// Previous reading, static so shared by all instances; set to 10000 in the constructor so
+        /// Previous reading, kept per instance; set to 10000 in the constructor so
         /// a first reading is not taken as stable unless it is exactly 10000.
         /// </summary>
-        private static decimal lastNetWeight;
+        private decimal lastNetWeight;
         /// <summary>
         /// Bill amount passed in plus the current line total, recomputed on every pass.
         /// </summary>
@@ -152,8 +152,9 @@ namespace DravaTro.ViewModel.PosManage
             _weightInstance.DllWeightInit();
             bwAsyn.WorkerSupportsCancellation = true;
             bwAsyn.DoWork += Bw_DoWork;
-            // Polling begins as soon as the view model is constructed; no completion handler is
-            // attached.
+            bwAsyn.RunWorkerCompleted += Bw_RunWorkerCompleted;
+            // Polling begins as soon as the view model is constructed; the completion handler
+            // logs an error that ends it.
             WeightResult LstResult = new WeightResult { SendElecPara = SelProduct, WeightRet = CurrWeightData };
             if (!bwAsyn.IsBusy)
             {
@@ -276,24 +277,24 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     WeightResult LstResult = e.Argument as WeightResult;
                     t_bi_productDto pdtPara = LstResult.SendElecPara;
-                    isStableWeight = false;
-                    curNetWeight = 0;
+                    bool passStable = false;
+                    decimal passWeight = 0;
                     if (CommBusiness.digitalScaleParam.ElecInitDLL == "1")
                     {
-                        curNetWeight = _weightInstance.ElecGetWeightDll().ProductsWeight;
+                        passWeight = _weightInstance.ElecGetWeightDll().ProductsWeight;
                     }
                     else
                     {
-                        curNetWeight = _weightInstance.getGlobalCurrWeight();
+                        passWeight = _weightInstance.getGlobalCurrWeight();
                     }
                     // Readings 0.250 then 0.250 make the second pass stable and store 0.250 as
                     // both current and last stable weight; a stable zero never replaces the last
                     // stable weight.
-                    if (curNetWeight == lastNetWeight)
+                    if (passWeight == lastNetWeight)
                     {
                         //不允许为0
-                        isStableWeight = true;
-                        CommBusiness.GlobalCurrStableWeight = curNetWeight;
+                        passStable = true;
+                        CommBusiness.GlobalCurrStableWeight = passWeight;
                         if (CommBusiness.GlobalCurrStableWeight > 0)
                         {
                             CommBusiness.GlobalLastStableWeight = CommBusiness.GlobalCurrStableWeight;
@@ -304,8 +305,13 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         // A changed reading becomes the new comparison value and clears the
                         // current stable weight, so the next pass must repeat it to be stable.
-                        lastNetWeight = curNetWeight;
+                        lastNetWeight = passWeight;
                         CommBusiness.GlobalCurrStableWeight = 0;
+                    }
+                    lock (_weightLock)
+                    {
+                        curNetWeight = passWeight;
+                        isStableWeight = passStable;
                     }
 
 
@@ -359,6 +365,13 @@ namespace DravaTro.ViewModel.PosManage
             }
 
         }
+        private void Bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            if (e.Error != null)
+            {
+                Log4NetService.NotesToFile("称重线程异常结束:" + e.Error.ToString());
+            }
+        }
         private void CancelWeightWork()
         {
             // Both flags are set before CancelAsync so the loop stops at its next check; any
@@ -381,18 +394,25 @@ namespace DravaTro.ViewModel.PosManage
         }
         private void OkWeightWork()
         {
-            // Logs the reading the worker last wrote, marked as stable or not.
-            if (isStableWeight)
+            bool okStable;
+            decimal okWeight;
+            lock (_weightLock)
             {
-                Log4NetService.NotesToFile("响应OK,返回4.....稳定重量为:" + curNetWeight.ToString("f3"));
+                okStable = isStableWeight;
+                okWeight = curNetWeight;
+            }
+            // Logs the reading the worker last wrote, marked as stable or not.
+            if (okStable)
+            {
+                Log4NetService.NotesToFile("响应OK,返回4.....稳定重量为:" + okWeight.ToString("f3"));
             }
             else
             {
-                Log4NetService.NotesToFile("响应OK,返回4.....重量为:" + curNetWeight.ToString("f3"));
+                Log4NetService.NotesToFile("响应OK,返回4.....重量为:" + okWeight.ToString("f3"));
             }
             // Closes only on a stable weight above zero; otherwise the click is just logged and
             // the dialog stays open while polling continues.
-            if (isStableWeight && (curNetWeight > 0))
+            if (okStable && (okWeight > 0))
             {
                 _IsForceExit = true;
                 _IsForceOK = true;
@@ -403,14 +423,15 @@ namespace DravaTro.ViewModel.PosManage
 
         #region   变量
         /// <summary>
-        /// _orgiUnitPrice and curNetWeight are static, so every instance shares them; the worker
-        /// writes curNetWeight and isStableWeight, and OkWeightWork reads them.
+        /// _orgiUnitPrice and curNetWeight belong to each instance; the worker writes curNetWeight
+        /// and isStableWeight under _weightLock, and OkWeightWork reads them under it.
         /// </summary>
-        static decimal _orgiUnitPrice = 0;
+        decimal _orgiUnitPrice = 0;
         string _orgiproductid = String.Empty;
         bool isStableWeight = false;
+        private readonly object _weightLock = new object();
 
-        private static decimal curNetWeight = 0;
+        private decimal curNetWeight = 0;
         #endregion
     }
 }

@@ -228,7 +228,9 @@ namespace DravaTro.ViewModel.PosManage
                     ProductInfo.unit = UnitList[0].name;
                 }
             }
-            if (TypeList?.Count > 0)
+            // The caller's category is kept when TypeList holds it; a blank one or one outside the
+            // list, such as a paging entry, falls back to the first category.
+            if (TypeList?.Count > 0 && !TypeList.Any(a => a.typeid == ProductInfo.typeid))
             {
                 ProductInfo.typeid = TypeList[0].typeid;
             }

@@ -171,7 +171,7 @@ namespace DravaTro.ViewModel.PosManage
                 str = string.Join(",", remarkResult.Where(c => c.IsSelected == true).Select(o => o.value).Distinct().ToArray());
             }
             //添加手动备注
-            if (!string.IsNullOrWhiteSpace(Remark) && !ReasonList.Any(a => a.value.Equals(Remark)))
+            if (!string.IsNullOrWhiteSpace(Remark) && !ReasonList.Any(a => a.IsSelected == true && a.value.Equals(Remark)))
             {
                 if (string.IsNullOrWhiteSpace(str))
                 {

@@ -59,13 +59,13 @@ namespace DravaTro.ViewModel.PosManage
                         });
                     productTypeLevel2Count = ProductTypeLevel2List.Count;
                     //计算页码数量
-                    var monthCell = productTypeLevel2PageSize - 1;
+                    var monthCell = productTypeLevel2PageSize - 2;
                     var yearCell = productTypeLevel2PageSize - 2;
                     var overCell = productTypeLevel2Count - monthCell;
-                    // The first page is counted as holding pageSize-1 entries and each later page
-                    // pageSize-2. For example, with a page size of 8 and 20 entries, overCell is
-                    // 13, Math.Ceiling(13/6) is 3, and the result is 4 pages. With 7 or fewer
-                    // entries, overCell is not positive and there is 1 page.
+                    // Every page is counted as holding pageSize-2 entries. For example, with a page
+                    // size of 8 and 20 entries, overCell is 14, Math.Ceiling(14/6) is 3, and the
+                    // result is 4 pages. With 6 or fewer entries, overCell is not positive and
+                    // there is 1 page.
                     productTypeLevel2PageCount = (overCell > 0 ? (int)Math.Ceiling(overCell/ (double)yearCell) : 0) + 1;
                     //显示页码数量
                     BindDate2Level5(1);

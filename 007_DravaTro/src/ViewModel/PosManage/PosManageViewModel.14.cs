@@ -158,6 +158,8 @@ namespace DravaTro.ViewModel.PosManage
         private int _CurrPageSize = 16;
         private int _ProductTotalNum;
         private int _ProductTotalPageNum;
+        private int _productLoadVersion;
+        private readonly object _productLoadLock = new object();
         #endregion
 
         #region 绑定对象
@@ -483,8 +485,13 @@ namespace DravaTro.ViewModel.PosManage
 
         private void LoadProductListData()
         {
+            int loadVersion = System.Threading.Interlocked.Increment(ref _productLoadVersion);
             Task.Run(() =>
             {
+                lock (_productLoadLock)
+                {
+                if (loadVersion != _productLoadVersion)
+                    return;
                 bool flag = true;
                 if (_IsQueryByProductTypeLevel2)
                 {
@@ -515,6 +522,7 @@ namespace DravaTro.ViewModel.PosManage
                     _ProductTotalNum = 0;
                 }
                 _ProductTotalPageNum = _ProductTotalNum / _CurrPageSize + (_ProductTotalNum % _CurrPageSize > 0 ? 1 : 0);
+                }
             });
         }
 
@@ -690,6 +698,10 @@ namespace DravaTro.ViewModel.PosManage
                     {
                         InputDataValueViewModel vm = inputView.DataContext as InputDataValueViewModel;
                         detailDto.qty = string.IsNullOrWhiteSpace(vm.CurrShowValue) ? 0 : Convert.ToDecimal(vm.CurrShowValue);
+                    }
+                    else
+                    {
+                        detailDto = null;
                     }
                 }
             }

@@ -65,11 +65,14 @@ namespace DravaTro.ViewModel.PosManage
             }
             //查找本次已加的相同菜品
             t_sale_detail_tmpDto sameDetail = DetailList.LastOrDefault(x => x.id == 0 && x.productid == detail.productid
-                && x.specid == detail.specid && string.IsNullOrWhiteSpace(x.combid));
-            if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && sameDetail != null)
+                && x.specid == detail.specid && string.IsNullOrWhiteSpace(x.combid)
+                && x.presentprice == 0 && x.discount == detail.discount && x.cooktext == detail.cooktext);
+            t_sale_detail_tmpDto showDetail = detail;
+            if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo?.curflag != 1 && sameDetail != null)
             {
                 sameDetail.qty += detail.qty;
                 CalcDetail(sameDetail);
+                showDetail = sameDetail;
             }
             else
             {
@@ -84,10 +87,10 @@ namespace DravaTro.ViewModel.PosManage
             kt2vhARL4n.Add(qehqq71UYr.NewLog(EnumOrderLogType.Add, CurrentTable.tmp, detail));
             CalcMasterTotal();
             //显示屏改变
-            UpDisplayDetail(detail, 0);
+            UpDisplayDetail(showDetail, 0);
             if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "1")
             {
-                eMwqDsmR2G.DisplayHandle(detail.rrprice.ToString(), DisplayInfoType.Price);
+                eMwqDsmR2G.DisplayHandle(showDetail.rrprice.ToString(), DisplayInfoType.Price);
             }
             else if (CommBusiness.displayCashboxParam.DisplayShowAmtType == "2")
             {
@@ -95,7 +98,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             else
             {
-                eMwqDsmR2G.DisplayHandle(detail.rramt.ToString(), DisplayInfoType.Total);
+                eMwqDsmR2G.DisplayHandle(showDetail.rramt.ToString(), DisplayInfoType.Total);
             }
             ActionDetailSwitchToNewChecked();
         }
@@ -605,7 +608,7 @@ namespace DravaTro.ViewModel.PosManage
                     if (DetailList[i].combid.Equals(_guid))
                     {
                         Log4NetService.NotesToFile(string.Format("删除子菜品：{0}，数量：{1:0#.###}，单价：{2:0#.00}，总价:{3:0#.00}元",
-                            DetailList[i].productname, DetailList[i].qty, a.rrprice, a.rramt));
+                            DetailList[i].productname, DetailList[i].qty, DetailList[i].rrprice, DetailList[i].rramt));
                         DetailList.Remove(DetailList[i]);
 
                     }

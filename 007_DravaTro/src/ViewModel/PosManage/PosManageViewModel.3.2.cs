@@ -287,7 +287,7 @@ namespace DravaTro.ViewModel.PosManage
                     
                     if (this.DetailList[i].combid.Equals(onlyid))
                     {
-                        Log4NetService.NotesToFile(string.Format("删除套菜内菜品,菜名:{0},数量:{1},单价:{2}->折扣后单价:{3}", this.DetailList[i].productname, this.DetailList[i].qty, detailDto.rrprice, detailDto.rramt));
+                        Log4NetService.NotesToFile(string.Format("删除套菜内菜品,菜名:{0},数量:{1},单价:{2}->折扣后单价:{3}", this.DetailList[i].productname, this.DetailList[i].qty, this.DetailList[i].rrprice, this.DetailList[i].rramt));
                         this.DetailList.Remove(this.DetailList[i]);
                     }
                 }
@@ -586,6 +586,7 @@ namespace DravaTro.ViewModel.PosManage
                         // A blank entry sets the quantity to 0. Any other entry is converted
                         // straight to a decimal.
                         CurrentDetail.qty = string.IsNullOrWhiteSpace(viewModel.CurrShowValue) ? 0 : Convert.ToDecimal(viewModel.CurrShowValue);
+                        this.CalcDetail(CurrentDetail);
                     }
                 }
             }

@@ -109,7 +109,7 @@ namespace DravaTro.ViewModel.PosManage
                 return;//下单的商品赠送不能操作
             }
 
-            if (CurrentDetail.hangflag != 1)
+            if (CurrentDetail.hangflag != 1 && CurrentDetail.callflag != 1)
             {
                 StyleCommon.CommControls.CMessageBox.CMessageBox.Show(ResourceHelper.GetString("IDS_Dish_pushupAfter"), (int)MessageType.MT_NORMAL, "");
 
@@ -119,6 +119,8 @@ namespace DravaTro.ViewModel.PosManage
             if (CurrentDetail.callflag == 1)
             {
                 CurrentDetail.callflag = 0;
+                CurrentDetail.hascallflag = 0;
+                CurrentDetail.hangflag = 1;
 
                 Log4NetService.NotesToFile("催起 商品：" + CurrentDetail.productcode + "," + CurrentDetail.productname + "," + CurrentDetail.qty);
             }

@@ -188,6 +188,7 @@ namespace DravaTro.ViewModel.PosManage
             // Work goes on deep copies so that a failed check or upload leaves the on-screen table
             // and dish list unchanged.
             List<t_sale_detail_tmpDto> detailList = DetailList.DeepClone();
+            List<t_sale_detail_tmpDto> newRows = detailList.Where(d => d.IsNewRow).ToList();
             // Ordering needs a saved table, shown by a non-blank tmp.saleid.
             if (table.tmp == null || string.IsNullOrWhiteSpace(table.tmp.saleid))
             {
@@ -211,14 +212,14 @@ namespace DravaTro.ViewModel.PosManage
                 //记录点菜多屏互动日志
                 Log4NetService.NotesToFile("联台-多屏获取PosManageViewModelf桌位输出桌名【" + table.name + "】");
                 //先复制一份数据，然后乘以联台人数，用于连台后打单
-                List<t_sale_detail_tmpDto> detailListTmp = detailList.DeepClone();
+                List<t_sale_detail_tmpDto> detailListTmp = newRows.DeepClone();
                 foreach (var temsDetail in detailListTmp)
                 {
                     // For example, qty 2 with uniontables 3 is checked as 6, the total across the
                     // joined tables.
                     temsDetail.qty = temsDetail.qty * this.uniontables;
                 }
-                if (!PosManageHelper.CheckProductWarn(detailListTmp.Where(d => d.IsNewRow).ToList(), true, true).Success)
+                if (!PosManageHelper.CheckProductWarn(detailListTmp, true, true).Success)
                 {
                     return;
                 }
@@ -237,7 +238,7 @@ namespace DravaTro.ViewModel.PosManage
                 //记录点菜多屏互动日志
                 Log4NetService.NotesToFile("多屏获取PosManageViewModelf桌位输出桌名【" + table.name + "】");
 
-                if (!PosManageHelper.CheckProductWarn(detailList.Where(d => d.IsNewRow).ToList(), true, true).Success)
+                if (!PosManageHelper.CheckProductWarn(newRows, true, true).Success)
                 {
                     return;
                 }
@@ -256,7 +257,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     try
                     {
-                        PosManageHelper.CheckProductWarn(detailList.Where(d => d.IsNewRow).ToList(), true);
+                        PosManageHelper.CheckProductWarn(newRows, true);
                     }
                     catch (Exception ex)
                     {
@@ -296,6 +297,7 @@ namespace DravaTro.ViewModel.PosManage
             // Unlike ActionOrder, this path does no empty, must-check or permission check and does
             // not call upSaleMasterTmp.
             List<t_sale_detail_tmpDto> detailList = DetailList.DeepClone();
+            List<t_sale_detail_tmpDto> newRows = detailList.Where(d => d.IsNewRow).ToList();
 
             if (detailList.Any(d => d.IsNewRow))
             {
@@ -311,7 +313,7 @@ namespace DravaTro.ViewModel.PosManage
             //记录点菜多屏互动日志
             Log4NetService.NotesToFile("多屏获取PosManageViewModelf桌位输出桌名【" + table.name + "】");
 
-            if (!PosManageHelper.CheckProductWarn(detailList.Where(d => d.IsNewRow).ToList(), true, true).Success)
+            if (!PosManageHelper.CheckProductWarn(newRows, true, true).Success)
             {
                 // Returns null when the stock warning check fails. Otherwise the numbered copy is
                 // returned at the end, so callers can tell the two outcomes apart.
@@ -322,7 +324,7 @@ namespace DravaTro.ViewModel.PosManage
             {
                 try
                 {
-                    PosManageHelper.CheckProductWarn(detailList.Where(d => d.IsNewRow).ToList(), true);
+                    PosManageHelper.CheckProductWarn(newRows, true);
                 }
                 catch (Exception ex)
                 {

@@ -195,9 +195,11 @@ namespace DravaTro.ViewModel.PosManage
             if (combDetailList == null || combDetailList.Count <= 0) return;
             foreach (var item in combDetailList)
             {
-                var comAfterDetail = rhMqE8RU4X.GetRefundDtail(item, item.qty, string.Empty, string.Empty);
+                var comQty = item.qty * qty / detail.qty;
+                var comAfterDetail = rhMqE8RU4X.GetRefundDtail(item, comQty, string.Empty, string.Empty);
                 comAfterDetail.combid = afterDetail.onlyid;
                 DetailListAdd(comAfterDetail);
+                item.subqty += comQty;
             }
         }
 

@@ -75,8 +75,8 @@ namespace DravaTro.ViewModel.PosManage
             // earlier actions.
             if (vm.Type >= 1 && vm.Type <= 4)
             {
-                // Any exception here is caught and ignored, so the detail changes made by the
-                // action above are kept.
+                // Any exception here is caught, logged and reported, and the detail changes made
+                // by the action above are kept.
                 try
                 {
                     #region 叫起菜、上菜、催菜
@@ -124,9 +124,10 @@ namespace DravaTro.ViewModel.PosManage
                     #endregion
 
                 }
-                catch
+                catch (Exception ex)
                 {
-
+                    Log4NetService.NotesToFile("叫起菜、上菜打印异常：" + ex.ToString());
+                    CMessageBox.Show("厨房单据打印失败", eMessageIcon.Attention, "");
                 }
             }
         }
@@ -313,14 +314,17 @@ namespace DravaTro.ViewModel.PosManage
         private void RefundCombSet(t_sale_detail_tmpDto model, decimal refundQty, t_sale_detail_tmpDto parentDetailModel)
         {
             // Children are found by combid equal to the original parent's onlyid. Each is refunded
-            // at its own full qty, not at refundQty. Each refund row's combid then points to the
-            // new refund parent, not the original.
+            // in proportion to refundQty over the parent's qty, and its subqty grows by that
+            // amount. Each refund row's combid then points to the new refund parent, not the
+            // original.
             List<t_sale_detail_tmpDto> combSetList = DetailList.FindAll(t => t.combid == model.onlyid);
             if (combSetList != null && combSetList.Count > 0)
             {
                 foreach (t_sale_detail_tmpDto detailModel in combSetList)
                 {
-                    t_sale_detail_tmpDto itemModel = cg5DH6lbGH.GetRefundDtail(detailModel, detailModel.qty, "", "");
+                    decimal childRefundQty = model.qty != 0 ? detailModel.qty * refundQty / model.qty : detailModel.qty;
+                    t_sale_detail_tmpDto itemModel = cg5DH6lbGH.GetRefundDtail(detailModel, childRefundQty, "", "");
+                    detailModel.subqty += childRefundQty;
                     itemModel.combid = parentDetailModel.onlyid;
                     DetailListAdd(itemModel);
                 }

@@ -32,7 +32,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void CashierCommand(int a,string ScannerCode ="",t_bi_paywayDto membergetpayway=null)
         {
-            if (!(CommBusiness.WhechatPayCheckSignSuccess))
+            if (a != 1 && !(CommBusiness.WhechatPayCheckSignSuccess))
             {
                 Log4NetService.NotesToFile("扫码支付不可用！微信支付、银联支付无法上传签到信息，请使用现金支付，并联系管理员更改设置！");
                 return;
@@ -100,6 +100,7 @@ namespace DravaTro.ViewModel.PosManage
             catch (Exception ex)
             {
                 Log4NetService.NotesToFile("保存DT异常" + ex.ToString());
+                CMessageBox.Show("保存支付异常：" + ex.Message);
             }
             CreateNewModel();
         }
@@ -273,6 +274,7 @@ namespace DravaTro.ViewModel.PosManage
             //保存
             R7ZqsjsLg4.SavePayInfo(master, DetailList.ToObservableCollection(), paywaylist);
             kt2vhARL4n.Add(qehqq71UYr.NewPayLog(master, paywaylist, EnumOrderLogType.PayOkLog));
+            List<t_sale_detail_tmpDto> printdetaillist = DetailList.ToList();
             PayOrderUpload();
 
             //修改当前餐台信息
@@ -280,7 +282,7 @@ namespace DravaTro.ViewModel.PosManage
 
 
             //打印
-            Print(master, DetailList, paywaylist);
+            Print(master, printdetaillist, paywaylist);
         }
         #endregion
 

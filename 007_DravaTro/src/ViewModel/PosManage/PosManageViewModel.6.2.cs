@@ -770,7 +770,10 @@ namespace DravaTro.ViewModel.PosManage
             // The member is applied, and the order repriced if the member changed, before the VIP
             // payway is looked up. If that payway is missing, the member stays attached to the
             // order.
-            MemberSale(member);
+            if (MemberSale(member) < 0)
+            {
+                return;
+            }
 
             var payway = VfRDoZgPYe.QueryPayway(Constants.PAY_VIP);
             if (payway == null)

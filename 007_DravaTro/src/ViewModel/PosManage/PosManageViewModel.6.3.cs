@@ -309,8 +309,9 @@ namespace DravaTro.ViewModel.PosManage
                     return null;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile("称重异常:" + ex.ToString());
                 return null;
             }
             return result;

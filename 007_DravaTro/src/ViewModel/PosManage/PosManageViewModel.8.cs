@@ -619,7 +619,8 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             // The member is logged in before the PAY_VIP payway is checked, so if that payway is
             // missing the member stays attached to the order.
-            MemberSale(vipinfo);
+            if (MemberSale(vipinfo) < 0)
+                return;
 
             //会员款支付
             var payway = payBusiness.QueryPayway(Constants.PAY_VIP);

@@ -88,6 +88,7 @@ namespace DravaTro.View
             if (_sysClient.GetHostSyncTime(SelectMachines.localhost).Success)
             {
                 Tips = JsonHelper.MSD4YJDLMAK2FISNI(-84);
+                return true;
             }
             else
             {

@@ -341,15 +341,14 @@ namespace DravaTro.View.PosManage
                         this.m_mypm.AIFoodsList.Add(item);
                         ++index;
                     }
-                    // The boxes are drawn before ShowImg runs GetRatio for this frame, so they are
-                    // scaled with the factors left by the previous frame.
-                    ShowImgAreasInCamera();
                     // The stream can be disposed right after ShowImg because
                     // BitmapCacheOption.OnLoad reads the whole image during EndInit.
                     using (Stream imgStream = new MemoryStream(reply.Image.ToByteArray()))
                     {
                         ShowImg(imgStream, true);
                     }
+                    // The boxes are drawn after ShowImg runs GetRatio, so they use this frame's factors.
+                    ShowImgAreasInCamera();
 
 
                     AddFoodToListView();
@@ -450,8 +449,9 @@ namespace DravaTro.View.PosManage
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Log4NetService.NotesToFile(ex.Message);
                     m_mypm.LastReturnFoodsCode = "";
                     m_mypm.LastAddFoodsCode = "";
                     m_mypm.AICounter = 0;

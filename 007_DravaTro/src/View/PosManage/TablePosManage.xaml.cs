@@ -64,6 +64,8 @@ namespace DravaTro.View.PosManage
             });
             focusTimer.Interval = new TimeSpan(0, 0, 3);
             focusTimer.Start();
+            this.Loaded += (s, e) => focusTimer.Start();
+            this.Unloaded += (s, e) => focusTimer.Stop();
         }
 
         #region 页面事件

@@ -31,6 +31,8 @@ namespace DravaTro.View.PosManage
             focusTimer.Tick += new EventHandler(aggressiveFocus);
             focusTimer.Interval = new TimeSpan(0, 0, 3);
             focusTimer.Start();
+            this.Loaded += (s, e) => focusTimer.Start();
+            this.Unloaded += (s, e) => focusTimer.Stop();
         }
 
         private void aggressiveFocus(object sender, EventArgs e)

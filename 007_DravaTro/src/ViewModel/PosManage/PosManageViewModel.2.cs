@@ -503,8 +503,12 @@ namespace DravaTro.ViewModel.PosManage
                     if (bRes == true)
                     {
                         InputDataValueViewModel tt = dataInput.DataContext as InputDataValueViewModel;
-                        // A blank result sets qty to 0. A cancelled dialog keeps the earlier qty.
+                        // A blank result sets qty to 0. A cancelled dialog adds nothing.
                         detailDto.qty = string.IsNullOrWhiteSpace(tt.CurrShowValue) ? 0 : Convert.ToDecimal(tt.CurrShowValue);
+                    }
+                    else
+                    {
+                        detailDto = null;
                     }
                 }
             }

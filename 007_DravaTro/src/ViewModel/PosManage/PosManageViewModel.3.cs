@@ -160,9 +160,9 @@ namespace DravaTro.ViewModel.PosManage
 
             // Picks the most recent line for the same product and spec that is not refunded,
             // already added or NotOk, and is not an auto set meal. The line must also match on
-            // changeprice, isdaycook and selflag, so lines with different price, day-cook or
-            // selection flags never merge.
-            t_sale_detail_tmpDto findNewDetailDto = DetailList.LastOrDefault(x => x.state != EnumOrderDishesServingStatus.Refund.ToInt() && x.state != EnumOrderDishesServingStatus.Added.ToInt() && x.productid == detail.productid && x.specid == detail.specid && x.state != EnumOrderDishesServingStatus.NotOk.ToInt() && (x.combflag != 1 || (x.combflag == 1 && x.combtype == 0)) && x.changeprice == detail.changeprice && x.isdaycook == detail.isdaycook && x.selflag == detail.selflag);
+            // changeprice, isdaycook, selflag and cooktext and must not be a gift, so lines with
+            // different price, day-cook, selection flags or cooking, and gift lines, never merge.
+            t_sale_detail_tmpDto findNewDetailDto = DetailList.LastOrDefault(x => x.state != EnumOrderDishesServingStatus.Refund.ToInt() && x.state != EnumOrderDishesServingStatus.Added.ToInt() && x.productid == detail.productid && x.specid == detail.specid && x.state != EnumOrderDishesServingStatus.NotOk.ToInt() && (x.combflag != 1 || (x.combflag == 1 && x.combtype == 0)) && x.changeprice == detail.changeprice && x.isdaycook == detail.isdaycook && x.selflag == detail.selflag && x.presentprice == 0 && (x.cooktext ?? "") == (detail.cooktext ?? ""));
             // Merging happens only when auto-add is on and the incoming dish is not a set meal,
             // not market-priced and not the temporary product. Otherwise the dish always becomes a
             // new line.

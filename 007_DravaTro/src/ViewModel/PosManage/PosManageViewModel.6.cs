@@ -494,7 +494,11 @@ namespace DravaTro.ViewModel.PosManage
                         CurrentTable.tmp.lastbilltype = 1;
                         printService.SavePrintLog(CurrentTable, DetailList.Where(it => it.printflag == 1).ToList());
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        Log4NetService.NotesToFile("叫起菜、上菜打印异常：" + ex.ToString());
+                        CMessageBox.Show("厨房单据打印失败", 3, "");
+                    }
                 }
             }
             catch (Exception exception)

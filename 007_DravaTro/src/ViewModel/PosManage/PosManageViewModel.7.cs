@@ -700,6 +700,7 @@ namespace DravaTro.ViewModel.PosManage
             catch (Exception e)
             {
                 Log4NetService.NotesToFile("手工指定菜式结帐异常:" + e.ToString());
+                CMessageBox.Show("保存支付异常：" + e.Message);
             }
 
             // The menu refresh runs on a thread-pool task through Task.Run, so this method

@@ -36,7 +36,7 @@ namespace DravaTro.ViewModel.PosManage
             var resObj = MustHelper.PayCheckMust(FastFoodFlag, CurrentTable, DetailList, 0);
             // A failed required-dish check only asks the user, and only for a table that is not
             // blank; answering OK goes on with the save.
-            if (!resObj.Success && ischeckmust && CurrentTable.tmp.tablestatus != EnumTableStatus.Free)
+            if (!resObj.Success && ischeckmust && CurrentTable.tmp?.tablestatus != EnumTableStatus.Free)
             {
                 if (CMessageBox.Show(DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-104300599 >> 3 ^ -12989089) + Environment.NewLine + resObj.Message, DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(94296504 ^ 94263094), StyleCommon.CommControls.CMessageBox.CMessageBoxButton.OKCancel) != StyleCommon.CommControls.CMessageBox.CMessageBoxResult.OK)
                 {

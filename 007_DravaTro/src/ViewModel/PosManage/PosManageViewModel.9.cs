@@ -209,10 +209,11 @@ namespace DravaTro.ViewModel.PosManage
                     returndetail = null;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-                // Any exception from the device or the dialogs is swallowed and reaches the caller
+                // Any exception from the device or the dialogs is logged and reaches the caller
                 // only as null.
+                Log4NetService.NotesToFile("称重异常:" + ex.ToString());
                 returndetail = null;
             }
             return returndetail;

@@ -568,13 +568,18 @@ namespace DravaTro.ViewModel.MemberManage
                     SelectVipFav.IsSelected = true;
                     if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
                     {
-                        // On a failed check the method returns without incrementing; CalcPayAmt
-                        // has already run inside ValidVipFavAmt.
+                        // On a failed check the method returns without incrementing, and an
+                        // entry with no quantity is deselected again; CalcPayAmt has already run
+                        // inside ValidVipFavAmt.
                         if (ValidVipFavAmt(SelectVipFav.DeepClone()) < 0)
                         {
                             if (SelectVipFav.qty > 0)
                             {
                                 SelectVipFav.IsSelected = true;
+                            }
+                            else
+                            {
+                                SelectVipFav.IsSelected = false;
                             }
                             return;
                         }

@@ -432,7 +432,12 @@ namespace DravaTro.ViewModel.MemberManage
 
                 if (PayAmt > canPayAmt)
                 {
-                    PayAmt = canPayAmt;
+                    PayAmt = Math.Max(canPayAmt, 0);
+                }
+                if (PayAmt <= 0)
+                {
+                    BaseOKClose();
+                    return;
                 }
                 if (Member.nowmoney - PayAmt < 0)
                 {

@@ -157,7 +157,7 @@ namespace DravaTro.ViewModel.MemberManage
             decimal.TryParse(this.InputMoneyText, out money);
             decimal givemoney = 0m;
             decimal.TryParse(this.InputGiveMoneyText, out givemoney);
-            if (money + givemoney <= 0)
+            if (money < 0 || givemoney < 0 || money + givemoney <= 0)
             {
                 CMessageBox.Show("调整金额不能为空！", 3);
                 return;

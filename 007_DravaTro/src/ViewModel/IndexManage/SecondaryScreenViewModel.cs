@@ -120,8 +120,8 @@ namespace DravaTro.ViewModel.IndexManage
         /// </summary>
         public int DetailWidth { get { return _DetailWidth; } set { _DetailWidth = value; RaisePropertyChanged(() => DetailWidth); } }
         /// <summary>
-        /// Holds the comma-split entries of SecondaryScreen.imgs; each entry is a path that the
-        /// carousel timer resolves under the application's base directory.
+        /// Holds the comma-split entries of SecondaryScreen.imgs; each entry is a file name that the
+        /// carousel timer resolves in the CarouselImg folder under the application's base directory.
         /// </summary>
         public ObservableCollection<string> CarouselMapImgList { get { return _CarouselMapImgList; } set { _CarouselMapImgList = value; RaisePropertyChanged(() => CarouselMapImgList); } }
         public ObservableCollection<string> ProductDetailImgList { get { return _ProductDetailImgList; } set { _ProductDetailImgList = value; RaisePropertyChanged(() => ProductDetailImgList); } }
@@ -324,9 +324,9 @@ namespace DravaTro.ViewModel.IndexManage
                         iAutoCarouselInitialBit = 0;
                     }
                     var imageurl = CarouselMapImgList[iAutoCarouselInitialBit].ToString().Replace('/', '\\');
-                    // Entries in this branch are resolved directly under the application's base
-                    // directory.
-                    var ImgUrl = AppDomain.CurrentDomain.BaseDirectory + "\\" + imageurl.ToString();
+                    // Entries in this branch are resolved in the CarouselImg folder under the
+                    // application's base directory.
+                    var ImgUrl = AppDomain.CurrentDomain.BaseDirectory + "CarouselImg\\" + imageurl.ToString();
                     CurrentImg = new BitmapImage(new Uri(ImgUrl, UriKind.RelativeOrAbsolute));
                 }
                 else
@@ -376,7 +376,7 @@ namespace DravaTro.ViewModel.IndexManage
                     iAutoCarouselInitialBit = 0;
                 }
                 var imageurl = CarouselMapImgList[iAutoCarouselInitialBit].ToString().Replace('/', '\\');
-                var ImgUrl = AppDomain.CurrentDomain.BaseDirectory + "\\" + imageurl.ToString();
+                var ImgUrl = AppDomain.CurrentDomain.BaseDirectory + "CarouselImg\\" + imageurl.ToString();
                 CurrentImg = new BitmapImage(new Uri(ImgUrl, UriKind.RelativeOrAbsolute));
             }
         }

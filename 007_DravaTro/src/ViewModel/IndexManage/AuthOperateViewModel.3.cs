@@ -128,7 +128,7 @@ namespace DravaTro.ViewModel.IndexManage
             sys_menuDto menuDto = _iSysAuthBusiness.GetMenuDto(menuid);
             if (menuDto != null)
             {
-                WinTitle = WinTitle + ";菜单(" + menuDto.name.Trim();
+                WinTitle = WinTitle + ";菜单(" + menuDto.name.Trim() + ")";
             }
         }
 

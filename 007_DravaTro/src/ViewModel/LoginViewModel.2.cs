@@ -1261,8 +1261,8 @@ namespace DravaTro.ViewModel
         private void ResetPwdCommandClick()
         {
             // Checks run in order: mobile, code, new password, then an exact, case-sensitive match
-            // with the confirmation. Only a successful AuthMsmCode shows a message and returns to
-            // the login form; a failed call leaves the reset form open with no message.
+            // with the confirmation. A successful AuthMsmCode shows a message and returns to the
+            // login form; a failed call shows its message and leaves the reset form open.
             if (string.IsNullOrWhiteSpace(Mobile))
             {
                 CMessageBox.Show("手机号码不能为空修改密码前请先绑定或输入手机号码!", 3);
@@ -1284,12 +1284,17 @@ namespace DravaTro.ViewModel
                 return;
             }
 
-            if (_loginBusiness.AuthMsmCode(Mobile, VCode, NewPwd).Success)
+            var resetResult = _loginBusiness.AuthMsmCode(Mobile, VCode, NewPwd);
+            if (resetResult.Success)
             {
                 CMessageBox.Show("修改成功!请使用新密码登录系统", 3);
                 //修改成功之后把界面跳转到登录界面
                 LoginVisibility = Visibility.Visible;
                 ResetPwdVisibility = Visibility.Collapsed;
+            }
+            else
+            {
+                CMessageBox.Show(resetResult.Message, 3);
             }
         }
 

@@ -623,8 +623,8 @@ namespace DravaTro.ViewModel
                             if (_lastMethod == Constants.LAST_LOGIN_PHONE || Code.Length == 11)
                             {
                                 object3 = _webService.MobileLoginSystem(Code, Password, requestModel.SelectMerchant.userid, requestModel.SelectMerchant.sid);
-                                var head3 = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
-                                if (head3["message"] != null && head3["message"].ToString().Contains(DataLang.LoginFail))
+                                var head3 = (string.IsNullOrWhiteSpace(object3) || object3 == DataLang.ConnectServerFail) ? null : (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
+                                if (head3 != null && head3["message"] != null && head3["message"].ToString().Contains(DataLang.LoginFail))
                                 {
                                     //重试5次
                                     for(var i = 0;i< 5;i++)
@@ -643,8 +643,8 @@ namespace DravaTro.ViewModel
                             else
                             {
                                 object3 = _webService.LoginSystem(ShowAccount, Code, Password, requestModel.SelectMerchant.sid);
-                                var head3 = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
-                                if (head3["message"] != null && head3["message"].ToString().Contains(DataLang.LoginFail))
+                                var head3 = (string.IsNullOrWhiteSpace(object3) || object3 == DataLang.ConnectServerFail) ? null : (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
+                                if (head3 != null && head3["message"] != null && head3["message"].ToString().Contains(DataLang.LoginFail))
                                 {
                                     //重试5次
                                     for (var i = 0; i < 5; i++)
@@ -691,8 +691,8 @@ namespace DravaTro.ViewModel
                         else
                         {
                             object3 = _webService.LoginSystem(ShowAccount, Code, Password, string.Empty);
-                            var head2 = (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
-                            if (head2["message"] != null && head2["message"].ToString().Contains(DataLang.LoginFail))
+                            var head2 = (string.IsNullOrWhiteSpace(object3) || object3 == DataLang.ConnectServerFail) ? null : (JObject)Newtonsoft.Json.JsonConvert.DeserializeObject(object3);
+                            if (head2 != null && head2["message"] != null && head2["message"].ToString().Contains(DataLang.LoginFail))
                             {
                                 //重试5次
                                 for (var i = 0; i < 5; i++)

@@ -1534,10 +1534,11 @@ namespace DravaTro.ViewModel.HandOverManage
 
             var vm = HandOverTypePrintSetView.DataContext as HandOverTypePrintSetViewModel;
             // A cancelled parameter set clears the category flag, which also turns off the
-            // category query.
+            // category query. The flag is cleared without its setter, so only the Refresh below runs.
             if (vm.CancelParaFlag)
             {
-                ProTypeFlag = false;
+                _proTypeFlag = false;
+                RaisePropertyChanged(() => ProTypeFlag);
             }
 
             Refresh();

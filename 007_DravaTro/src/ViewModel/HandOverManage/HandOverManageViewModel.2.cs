@@ -812,9 +812,9 @@ namespace DravaTro.ViewModel.HandOverManage
             // In these rows resaleamt already carries the negation.
             JKDInfo.payableamt = JKDFlowList.Where(x => x.itype == 1).Sum(x => x.payableamt);
             JKDInfo.reservecnt = JKDFlowList.Where(x => x.itype == 10).Sum(x => x.billnum);
-            // Because the grouped resaleamt is already negated, multiplying by -1 again adds the
-            // raw sum: saleamt 100 with raw resaleamt 30 gives 130.
-            JKDInfo.reserveamt = JKDFlowList.Where(x => x.itype == 10).Sum(x => x.saleamt + x.resaleamt * -1);
+            // The grouped resaleamt is already negated, so it is added as it is: saleamt 100 with
+            // raw resaleamt 30 gives 70.
+            JKDInfo.reserveamt = JKDFlowList.Where(x => x.itype == 10).Sum(x => x.saleamt + x.resaleamt);
             JKDInfo.reservepayamt = JKDFlowList.Where(x => x.itype == 10).Sum(x => x.payableamt);
             // Here the grouped value is added as it is, so saleamt 100 with raw resaleamt 30 gives
             // 70; vipcardamt below works the same way.

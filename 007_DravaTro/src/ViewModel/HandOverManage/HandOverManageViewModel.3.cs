@@ -573,7 +573,7 @@ namespace DravaTro.ViewModel.HandOverManage
             JKDInfo.payableamt = JKDFlowList.Where(x => x.itype == 1).Sum(c => c.payableamt);
             //备用金
             JKDInfo.reservecnt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.billnum);
-            JKDInfo.reserveamt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.saleamt + c.resaleamt * -1);
+            JKDInfo.reserveamt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.saleamt + c.resaleamt);
             JKDInfo.reservepayamt = JKDFlowList.Where(x => x.itype == 10).Sum(c => c.payableamt);
             //充值
             JKDInfo.rechargeamt = JKDFlowList.Where(x => x.itype == 2).Sum(c => c.saleamt + c.resaleamt * -1);

@@ -1019,9 +1019,9 @@ namespace DravaTro.ViewModel.LeaveManage
             {
                 return;
             }
-            // Lines with negative qty are dropped and lines with qty 0 are kept. Only the product,
+            // Lines with qty 0 or below are dropped. Only the product,
             // quantity, spec and rkflag of each line reach the service.
-            SaveLeaveInfoParameter.leave.prolist = LeaveProductList.Where(j => j.qty >= 0).Select(i => new LeaveProductDto()
+            SaveLeaveInfoParameter.leave.prolist = LeaveProductList.Where(j => j.qty > 0).Select(i => new LeaveProductDto()
             {
                 productid = i.productid,
                 qty = i.qty,

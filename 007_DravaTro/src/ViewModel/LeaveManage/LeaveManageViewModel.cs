@@ -238,11 +238,14 @@ namespace DravaTro.ViewModel.LeaveManage
             {
                 _leaveDetailSelectIndex = value;
                 // Opening the history tab reloads the history of the current SelectLeave; going
-                // back to 0 runs no query, so the detail shown is the one loaded the last time
-                // SelectLeave changed while index 0 was active.
+                // back to 0 reloads its detail.
                 if (value == 1)
                 {
                     QueryLeaveFlow();
+                }
+                else if (value == 0 && SelectLeave != null)
+                {
+                    QueryLeaveDetailInfo(SelectLeave.billno, SelectLeave.opertype);
                 }
                 RaisePropertyChanged(() => LeaveDetailSelectIndex);
             }
@@ -802,6 +805,8 @@ namespace DravaTro.ViewModel.LeaveManage
 
                 // A new parameter object empties the form for the next reservation.
                 SaveLeaveInfoParameter = new SaveLeaveParameter();
+                SaveLeaveInfoParameter.leave.saleid = CommBusiness.systemParam.SysUserModel.userid;
+                LeaveCount = 0;
                 ProductList.Clear();
                 CMessageBox.Show(ResourceHelper.GetString("ResevreCreateSuccess"));
             }
@@ -821,6 +826,7 @@ namespace DravaTro.ViewModel.LeaveManage
                 return;
             }
             ProductList.Remove(tmp);
+            LeaveCount = ProductList.Sum(i => i.qty);
         }
         /// <summary>
         /// Returns true only when mobile, name and billno are non-blank and ProductList has at
@@ -992,6 +998,10 @@ namespace DravaTro.ViewModel.LeaveManage
         {
             // Sums displayqty over the ticked rows; when nothing is ticked or every ticked row
             // shows zero, the user is asked to choose and nothing is sent.
+            if (LeaveDetailInfo == null)
+            {
+                return;
+            }
             var detailList = LeaveDetailInfo.detailList.list.Where(i => i.IsSelected).Sum(i => i.displayqty);
             if (detailList <= 0)
             {

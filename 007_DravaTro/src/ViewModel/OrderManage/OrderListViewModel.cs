@@ -863,16 +863,16 @@ namespace DravaTro.ViewModel.OrderManage
                 if (businessResult)
                 {
                     m_SaleMasterBusiness.UpdateMasterBillflag(SelectOrder.saleid, (int)EnumBillFlag.AllReturn);
-                    QueryOrderList();
                 }
 
                 // Both print steps depend only on the dialog's choices, not on the refund result;
-                // the ticket prints on a worker thread.
+                // the ticket prints on a worker thread from a copy taken before the list reloads.
                 if ((OrderAllReturnView.DataContext as OrderAllReturnViewModel).PrintFlag)
                 {
                     try
                     {
-                        Task.Run(() => PrintAllTicketInfoRetPrefix());
+                        var pars = new object[] { CurrentTable.tmp.DeepClone(), OrderDetail.prolist?.ToList(), OrderDetail.paylist?.ToList() };
+                        Task.Run(() => PrintAllTicketInfoRetPrefix(pars));
                     }
                     catch { }
                 }
@@ -926,7 +926,11 @@ namespace DravaTro.ViewModel.OrderManage
                     }
                     catch { }
                 }
-
+                // The list reloads after the print steps, because it reselects the first row.
+                if (businessResult)
+                {
+                    QueryOrderList();
+                }
             }
         }
 
@@ -1442,9 +1446,9 @@ namespace DravaTro.ViewModel.OrderManage
                             }
                             saveMaster.prnretflag = (int)PrintFlagLabel.RePrt;
                             returnDetails?.ToList().ForEach(i => i.prnretflag = 1);
-                            // CurrentTable.tmp now points at the return record; later selections
-                            // write their table fields into this same object.
-                            CurrentTable.tmp = saveMaster;
+                            // CurrentTable.tmp now points at a copy of the return record, so later
+                            // selections do not write into the record the ticket task prints.
+                            CurrentTable.tmp = saveMaster.DeepClone();
                             if (CommBusiness.systemParam.IsOnline && CurrentTable.tmp != null)
                             {
                                 //退菜只打厨打
@@ -1575,11 +1579,10 @@ namespace DravaTro.ViewModel.OrderManage
         /// <summary>
         /// 补打订单
         /// </summary>
-        private void PrintAllTicketInfoRetPrefix()
+        private void PrintAllTicketInfoRetPrefix(object[] pars)
         {
-            // Prints a checkout ticket from CurrentTable.tmp and the selected order's rows and
-            // payments; failure is only logged.
-            var pars = new object[] { CurrentTable.tmp, OrderDetail.prolist?.ToList(), OrderDetail.paylist?.ToList() };
+            // Prints a checkout ticket from the given bill, rows and payments; failure is only
+            // logged.
             BusinessResult ret = m_PrnModelBusiness.PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, pars);
             if (!ret.Success)
             {

@@ -2006,10 +2006,10 @@ namespace DravaTro.ViewModel
 				}
 				return;
 			}
-			else if (Timeout > 0 && RemainingTime == 0)
+			else if (Timeout > 0 && (RemainingTime == 0 || RemainingTime >= Timeout))
 			{
-				// With no warning period, the screen locks directly after Timeout seconds of the
-				// repeating timer.
+				// With no warning period shorter than Timeout, the screen locks directly after
+				// Timeout seconds of the repeating timer.
 				if (_lockScreenTimer != null)
 				{
 					_lockScreenTimer.Stop();

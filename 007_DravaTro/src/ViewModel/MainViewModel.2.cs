@@ -2143,11 +2143,12 @@ namespace DravaTro.ViewModel
         void LockScreenWithKeepTime_Tick(object sender, EventArgs e)
         {
             // Acts only when no input was detected and the window is not minimized. The dialog
-            // receives the parsed RemainingTime value, and only a false result locks the screen.
+            // receives RemainingTime in seconds, and only a false result locks the screen.
             if (!MouseCommandHelper.HaveUsedTo() && WindowState != WindowState.Minimized)
             {
                 int remainingTime;
                 int.TryParse(CommBusiness.mSystemParam.RemainingTime, out remainingTime);
+                if (CommBusiness.mSystemParam.RemainingTimeType == "1") remainingTime *= 60;
                 LockScreenKeepTimeView keepTimeView = new LockScreenKeepTimeView(remainingTime);
                 if (keepTimeView.ShowDialog() == false) ShowLockScreen();
             }

@@ -1385,8 +1385,9 @@ namespace DravaTro.ViewModel.PayManage
         /// <param name="obj"></param>
         private void ActionOtherPay(object obj)
         {
-            // Closes the popup before running the payway; the popup counter keeps its value.
+            // Closes the popup and resets the popup counter before running the payway.
             ShowMorePopup = false;
+            popup = 0;
             ActionPay(obj);
         }
 
@@ -1456,14 +1457,16 @@ namespace DravaTro.ViewModel.PayManage
                 CommBusiness.bprintfp = false;
             }
             onlyBtnPayFlag = true;
-            // Any exception from PayForCash is swallowed, so onlyBtnPayFlag is always cleared
-            // afterwards and the button stays usable.
+            // Any exception from PayForCash is logged and shown, so onlyBtnPayFlag is always
+            // cleared afterwards and the button stays usable.
             try
             {
                 PayForCash(SelectPayway);
             }
-            catch
+            catch (Exception ex)
             {
+                SeviceLayer.Log4NetService.NotesToFile("确认支付异常" + ex.ToString());
+                CMessageBox.Show(ex.Message);
             }
             onlyBtnPayFlag = false;
         }

@@ -2865,8 +2865,13 @@ namespace DravaTro.ViewModel.PayManage
                 SeviceLayer.Log4NetService.NotesToFile(Master.billno + " 手动撤销会员预存款 " + item.payname + " " + payamt2.ToString());
 
                 // The reversal is the same MemberPay call with the amount and capital part
-                // negated; the line is unflagged after the call.
-                memberBll.MemberPay(Master.billno, item.vipid, item.vipno, item.payid, item.payname, payamt2 * -1, "", item.vipsalecapitalmoney * -1);
+                // negated; the line is unflagged only when the call succeeds.
+                BusinessResult unresult = memberBll.MemberPay(Master.billno, item.vipid, item.vipno, item.payid, item.payname, payamt2 * -1, "", item.vipsalecapitalmoney * -1);
+                if (!unresult.Success)
+                {
+                    CMessageBox.Show(unresult.Message);
+                    continue;
+                }
                 item.onlinepayokflag = 0;
             }
 

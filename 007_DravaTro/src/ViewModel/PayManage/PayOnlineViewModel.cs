@@ -724,7 +724,7 @@ namespace DravaTro.ViewModel.PayManage
             else
             {
                 // A failed query only reports its message and changes no counter.
-                var msg = MRQueryStatus.Message;
+                var msg = MRQueryStatus != null ? MRQueryStatus.Message : ConstantMessages.PayWebExceptionTryQuery;
                 CMessageBox.Show(msg, 3);
                 Log4NetService.NotesToFile(msg);
             }
@@ -938,7 +938,7 @@ namespace DravaTro.ViewModel.PayManage
             }
             else
             {
-                var msg = MRQueryStatus.Message;
+                var msg = MRQueryStatus != null ? MRQueryStatus.Message : ConstantMessages.PayWebExceptionTryQuery;
                 CMessageBox.Show(msg, 2);
                 Log4NetService.NotesToFile(msg);
             }

@@ -660,7 +660,7 @@ namespace DravaTro.ViewModel.PayManage
                         var payway = iPayBusiness.QueryPayway(_payWayCode);
                         if (payway != null)
                         {
-                            SetRetrunValue(payway, null);
+                            SetRetrunValue(payway, MRQueryStatus);
                             CMessageBox.ShowOK(ConstantMessages.PaySuccessfully, "", 1);
                             BaseOKClose();
                             return;
@@ -703,7 +703,7 @@ namespace DravaTro.ViewModel.PayManage
                         var payway = iPayBusiness.QueryPayway(_payWayCode);
                         if (payway != null)
                         {
-                            SetRetrunValue(payway, null);
+                            SetRetrunValue(payway, MRQueryStatus);
                             CMessageBox.ShowOK(ConstantMessages.PaySuccessfully, "", 1);
                             BaseOKClose();
                             return;
@@ -787,7 +787,7 @@ namespace DravaTro.ViewModel.PayManage
                         // This path still closes through SetRetrunValue and BaseOKClose, passing
                         // the cancel result.
                         if (CommBusiness.PaymentPlat == EnumPaymentPlatForm.LeShua
-                            && _cancelResult.ErrorCode.Equals("48"))//订单已取消
+                            && "48".Equals(_cancelResult.ErrorCode))//订单已取消
                         {
                             CMessageBox.ShowOK("交易已取消", "", 3);
                             Log4NetService.NotesToFile("OnlinePayManage,查询支付状态，交易已取消");

@@ -932,9 +932,9 @@ namespace DravaTro.ViewModel.PayManage
                         var payWayConfigQuery = MyPayBusiness.QueryPayway(payWayCode);
                         if (payWayConfigQuery != null)
                         {
-                            // null is passed, so ReturnPayway carries the configured pay way
-                            // without the trade identifiers from this query.
-                            GoPaySuccess(payWayConfigQuery, null);
+                            // The query result is passed, so ReturnPayway carries the trade
+                            // identifiers from this query.
+                            GoPaySuccess(payWayConfigQuery, PayStatus);
                             CMessageBox.ShowOK(ConstantMessages.PaySuccessfully, "", CMessageBoxIcon.Information);
                             BaseOKClose();
                         }
@@ -979,7 +979,7 @@ namespace DravaTro.ViewModel.PayManage
                         var payWayConfigQuery = MyPayBusiness.QueryPayway(payWayCode);
                         if (payWayConfigQuery != null)
                         {
-                            GoPaySuccess(payWayConfigQuery, null);
+                            GoPaySuccess(payWayConfigQuery, PayStatus);
                             CMessageBox.ShowOK(ConstantMessages.PaySuccessfully, "", CMessageBoxIcon.Information);
                             BaseOKClose();
                         }

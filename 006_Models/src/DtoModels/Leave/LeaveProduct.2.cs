@@ -35,7 +35,7 @@ namespace Models.DtoModels.Leave
             {
                 _qty = value;
                 _Displayqty = (value - decqty).ToString();
-                displayqty = value;
+                displayqty = value - decqty;
                 this.RaisePropertyChanged("qty");
                 this.RaisePropertyChanged("Displayqty");
             }

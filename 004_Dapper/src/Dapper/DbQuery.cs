@@ -78,7 +78,7 @@ namespace Dapper
 
             if (groupBy.Length > 0)
             {
-                sql = " SELECT COUNT(*) FROM ( " + sql + " ) AS COUNTSET ";
+                sql = " SELECT COUNT(*) FROM ( SELECT " + select + " FROM " + tableName + where + groupBy + " ) AS COUNTSET ";
                 return sql;
             }
 
@@ -125,11 +125,11 @@ namespace Dapper
             {
                 if (_pages.PageCount == 0)
                 {
-                    Page = " SELECT  " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy + "limit @pageCount";
+                    Page = " SELECT  " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy + " limit " + _pages.PageCount;
                 }
                 else
                 {
-                    Page = string.Format(@"SELECT {0} FROM {1} {2} {3} {4} {5} {6} limit  @pageCount", select, tableName, withData, where, groupBy, having, orderBy, _pages.PageCount);
+                    Page = string.Format(@"SELECT {0} FROM {1} {2} {3} {4} {5} {6} limit  {7}", select, tableName, withData, where, groupBy, having, orderBy, _pages.PageCount);
                 }
 
             }
@@ -137,9 +137,9 @@ namespace Dapper
             {
                 if (orderBy == string.Empty)
                 {
-                    orderBy = " \t ";
+                    orderBy = " ORDER BY (SELECT NULL) ";
                 }
-                string sqlPage = string.Format(@" TOP (@pageIndex * @pageCount) ", this._pages.PageIndex, _pages.PageCount);
+                string sqlPage = string.Format(@" OFFSET {0} ROWS FETCH NEXT {1} ROWS ONLY ", this._pages.PageIndex, _pages.PageCount);
                 Page = " SELECT  " + select + " FROM " + tableName + withData + where + groupBy + having + orderBy + sqlPage;
             }
             else if (_pages.PageIndex > 0 && _context.DbContextType == DbContextType.Sqlite)
@@ -199,7 +199,7 @@ namespace Dapper
             var columnss = GetColumns().Where(s => !s.IsComplexType).ToList()
                 .Where(s => !colums.Contains(s.ColumnName) && !s.IsNotMapped && !s.IsIdentity).ToList();
             var insertNames = string.Join(",", columnss.Select(s => s.ColumnName));
-            var insertValues = string.Join(",", columnss.Select(s => "@" + s.ColumnName));
+            var insertValues = string.Join(",", columnss.Select(s => "@" + s.CsharpName));
 
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append(" INSERT INTO " + tableName + "(" + insertNames + ") VALUES (" + insertValues + "); ");
@@ -235,7 +235,7 @@ namespace Dapper
             var columnss = GetColumns().Where(s => !s.IsComplexType).ToList()
                 .Where(s => !colums.Contains(s.ColumnName) && !s.IsNotMapped && !s.IsIdentity).ToList();
             var insertNames = string.Join(",", columnss.Select(s => s.ColumnName));
-            var insertValues = string.Join(",", columnss.Select(s => "@" + s.ColumnName));
+            var insertValues = string.Join(",", columnss.Select(s => "@" + s.CsharpName));
 
             StringBuilder stringBuilder = new StringBuilder();
             stringBuilder.Append(" REPLACE INTO " + tableName + "(" + insertNames + ") VALUES (" + insertValues + "); ");
@@ -278,7 +278,7 @@ namespace Dapper
                 {
                     stringbuilder.Append('\'');
                 }
-                else if (s == '-' || s == '\\' || s == '*' || s == '@')
+                else if (_context.DbContextType != DbContextType.SqlServer && (s == '-' || s == '\\' || s == '*' || s == '@'))
                 {
                     stringbuilder.Append('\\');
                 }
@@ -886,7 +886,7 @@ namespace Dapper
         /// </summary>
         public IDbQuery<T> With(string lockname)
         {
-            this._withData = " WITH" + lockname;
+            this._withData = lockname;
             return this;
         }
         /// <summary>
@@ -1110,12 +1110,12 @@ namespace Dapper
                 if (version.CsharpType.IsValueType)
                 {
                     var timestamp = Convert.ToInt32((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
-                    _params.Add("@Row_Version" + version.CsharpName, timestamp);
+                    _params["@Row_Version" + version.CsharpName] = timestamp;
                 }
                 else
                 {
                     var rowvers = Guid.NewGuid().ToString("N");
-                    _params.Add("@Row_Version" + version.CsharpName, rowvers);
+                    _params["@Row_Version" + version.CsharpName] = rowvers;
                 }
             }
             sql += entityWhere;
@@ -1172,6 +1172,8 @@ namespace Dapper
             }
             var lon_table_name = tableName + "_temp";
             _context.BeginTransaction();
+            try
+            {
             //创建临时表
             var sSQL = "SELECT * into " + lon_table_name + " from  " + tableName + " where 1=2 ";
             var dtTemp = _context.ExecuteBool(sSQL);
@@ -1188,6 +1190,12 @@ namespace Dapper
                     _context.CommitTransaction();
                     return kojk;
                 }
+            }
+            }
+            catch
+            {
+                _context.RollbackTransaction();
+                throw;
             }
             _context.RollbackTransaction();
             return false;

@@ -288,6 +288,7 @@ namespace Models.PrintModels
                     }
                     System.Drawing.Rectangle rect11 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img11, rect11, 0, 0, img11.Width, img11.Height, System.Drawing.GraphicsUnit.Pixel);
+                    img11.Dispose();
                 }
             }
             catch { throw; }
@@ -336,6 +337,7 @@ namespace Models.PrintModels
                     }
                     System.Drawing.Rectangle rect1 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img1, rect1, 0, 0, img1.Width, img1.Height, System.Drawing.GraphicsUnit.Pixel);
+                    img1.Dispose();
                     iTopPosition = iTopPosition + imageheigth + 15;
                 }
 
@@ -404,6 +406,7 @@ namespace Models.PrintModels
                         // The barcode image is scaled into a fixed 180 x 60 box.
                         System.Drawing.Rectangle rectqrcode = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - 200) / 2), (int)iTopPosition, 180, 60);
                         e.Graphics.DrawImage(imgqrcode, rectqrcode, 0, 0, imgqrcode.Width, imgqrcode.Height, System.Drawing.GraphicsUnit.Pixel);
+                        iTopPosition = iTopPosition + 60;
                     }
                     catch
                     {
@@ -430,6 +433,7 @@ namespace Models.PrintModels
                     e.Graphics.DrawString(this.TicketQrcodeText, font, brush, (float)System.Convert.ToInt16((iLineWidth - 170) / 2), (int)iTopPosition);
                 }
 
+                imageheigth = 0;
                 //打印尾部图片
                 if (System.IO.File.Exists(this.EndLogoUrl) && this.ReceiptType == 1 && !string.IsNullOrWhiteSpace(this.EndLogoUrl))
                 {
@@ -460,9 +464,8 @@ namespace Models.PrintModels
                     // the feed lines.
                     if (int.Parse(this.FeedingEndLines) > 0)
                     {
-                        // imageheigth still holds the last logo or QR height drawn, or its
-                        // starting 100 if none was drawn. The offset moves past that height before
-                        // feeding.
+                        // imageheigth holds the end logo's height, or 0 if none was drawn. The
+                        // offset moves past that height before feeding.
                         iTopPosition += imageheigth;
                         iTopPosition += 5;
 
@@ -529,6 +532,8 @@ namespace Models.PrintModels
             image.Save(saveFile, System.Drawing.Imaging.ImageFormat.Png);
             g.Dispose();
             image.Dispose();
+            font.Dispose();
+            fontBrush.Dispose();
             if (!System.IO.File.Exists(saveFile))
             {
                 return -2;
@@ -549,6 +554,8 @@ namespace Models.PrintModels
             // Any older output file is deleted first, then the cropped bitmap is saved under the
             // .jpg path.
             bitmap.Save(filepathjpg, System.Drawing.Imaging.ImageFormat.Png);
+            g2.Dispose();
+            bitmap.Dispose();
             img.Dispose();
 
             // The temporary file is removed after the Image loaded from it is disposed, since that

@@ -277,6 +277,7 @@ namespace Models.PrintModels
                     e.Graphics.DrawString(TicketQrcodeText, _font, _brush, (float)Convert.ToInt16((_width - 170) / 2), (float)_top);
                 }
 
+                _imgheight = 0;
                 //打印单据底部logo
                 if (File.Exists(EndLogoUrl) && ReceiptType == 1 && !string.IsNullOrWhiteSpace(EndLogoUrl))
                 {
@@ -311,8 +312,8 @@ namespace Models.PrintModels
                 //打印单据底部空行打印
                 try
                 {
-                    // The start offset adds _imgheight, which still holds the height of the last
-                    // image drawn (100 if none), and each feed line then adds 19 units.
+                    // The start offset adds _imgheight, the end logo's height (0 if none), and
+                    // each feed line then adds 19 units.
                     if (int.Parse(FeedingEndLines) > 0)
                     {
                         _top = _top + _imgheight + 5;

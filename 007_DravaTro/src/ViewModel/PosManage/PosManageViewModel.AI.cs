@@ -57,7 +57,7 @@ namespace DravaTro.ViewModel.PosManage
             set
             {
                 _maxAiAppendSeqNo = value;
-                RaisePropertyChanged(nameof(_maxAiAppendSeqNo));
+                RaisePropertyChanged(nameof(MaxAiAppendSeqNo));
             }
         }
 
@@ -463,7 +463,7 @@ namespace DravaTro.ViewModel.PosManage
             Log4NetService.NotesToFile($"已点菜单条码{food.FoodsCode} 菜品码{food.FoodsName} 输入菜品AIMatchid{food.AiMatchID} AITargetId{food.TargetID}");
             var existD = DetailList.LastOrDefault(a => a.productid == product.productid && a.AiTargetID == food.TargetID && a.deleteid == 0);
             if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo.curflag != 1 &&
-                existD != null && existP == false)
+                existD != null && existP)
             {
                 
                 existD.qty += detail.qty;

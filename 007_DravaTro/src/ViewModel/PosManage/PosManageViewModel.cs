@@ -43,10 +43,11 @@ namespace DravaTro.ViewModel.PosManage
     {
         #region Model
         /// <summary>
-        /// Runs the endless refresh loop in RefreshProductWorker_DoWork; it is created and started
-        /// once, in the constructor.
+        /// Runs the refresh loop in RefreshProductWorker_DoWork until it is cancelled; it is created
+        /// and started once, in the constructor.
         /// </summary>
         private System.ComponentModel.BackgroundWorker refreshProductWorker;
+        private bool refreshProductStopped;
         public DelegateTableOrderSuccess TableOrderSuccessFunc;
         private Action goBackAction;
         public Action _actionTxtFocus;
@@ -332,7 +333,17 @@ namespace DravaTro.ViewModel.PosManage
 
         public PosManageViewModel(Action goback, tableMasterTmpDto _masterTmpDto = null, bool unionOrderFlag = false, List<t_sale_detail_tmpDto> newSaleDetailTmpDtos = null)
         {
-            goBackAction = goback;
+            goBackAction = () =>
+            {
+                // Only a table screen's view model is replaced on its next visit; the quick-sale
+                // and AI screens keep theirs, so their refresh goes on.
+                if (_masterTmpDto != null)
+                {
+                    refreshProductStopped = true;
+                    refreshProductWorker?.CancelAsync();
+                }
+                goback?.Invoke();
+            };
             UnionOrderFlag = unionOrderFlag;
             this.newSaleDetailTmpDtos = newSaleDetailTmpDtos;
             // Runs before any page sizing, so any order state it sets, such as FastFoodFlag, is
@@ -419,6 +430,10 @@ namespace DravaTro.ViewModel.PosManage
         private void RefreshProductWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             ((BackgroundWorker)sender).CancelAsync();
+            if (e.Error != null && !refreshProductStopped)
+            {
+                ((BackgroundWorker)sender).RunWorkerAsync();
+            }
         }
 
         /// <summary>
@@ -426,9 +441,10 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void RefreshProductWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            // The loop never exits on its own; an exception from RefreshProductData ends DoWork
-            // and stops all later refreshes.
-            while (true)
+            // The loop runs until cancellation is requested; an exception from RefreshProductData
+            // ends DoWork, and the completed handler starts the worker again.
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            while (!worker.CancellationPending)
             {
                 RefreshProductDateCounter++;
                 // With one-second sleeps, the counter reaches 10 after about ten passes, for
@@ -444,6 +460,7 @@ namespace DravaTro.ViewModel.PosManage
                 // seconds after the worker starts.
                 Thread.Sleep(1000);
             }
+            e.Cancel = true;
         }
 
         #region 商品大类
@@ -471,6 +488,10 @@ namespace DravaTro.ViewModel.PosManage
                 // Food-card ordering uses the narrower AI side panel and always four columns,
                 // whatever the stored setting.
                 ProTypeShowStyleCell = 4;
+                if (ProTypeShowStyleRow == 0)
+                {
+                    ProTypeShowStyleRow = 1;
+                }
             }
 
             // 先计算列再计算行
@@ -590,7 +611,7 @@ namespace DravaTro.ViewModel.PosManage
                     SelectProductType = model;
                 }
             }
-            int.TryParse(CommBusiness.orderDishesParam.ProTypeShowStyleCell, out int ProTypeShowStyleCell);
+            int ProTypeShowStyleCell = productTypeColumnCount;
             int.TryParse(CommBusiness.orderDishesParam.ProTypeShowStyleRow, out int ProTypeShowStyleRow);
             // 按列排
             if (ProTypeShowStyleCell != 0)

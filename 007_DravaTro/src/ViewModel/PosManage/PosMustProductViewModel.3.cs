@@ -103,7 +103,7 @@ namespace DravaTro.ViewModel.PosManage
                 else
                 {
                     var laravecount = 1 - numPoints > 0 ? 1 - numPoints : 0;
-                    item.mustviewDisplaydesc = "需点" + numPoints + "份，剩余" + laravecount + "份";
+                    item.mustviewDisplaydesc = "需点1份，" + "已点" + numPoints + "份，剩余" + laravecount + "份";
                 }
             }
         }

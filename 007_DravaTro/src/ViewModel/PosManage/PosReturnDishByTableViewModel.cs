@@ -232,6 +232,11 @@ namespace DravaTro.ViewModel.PosManage
             foreach (t_sale_detail_tmpDto dto in ReturnList)
             {
                 decimal val;
+                if (!Decimal.TryParse(dto.inputqty, out val))
+                {
+                    CMessageBox.Show(string.Format("TP942-【{0}】退菜数量{1}不是可用的退菜数量！", dto.productname, dto.inputqty), (int)CMessageBoxIcon.Information, "");
+                    return;
+                }
                 if (Decimal.TryParse(dto.inputqty, out val))
                 {
                     if (val <= 0)

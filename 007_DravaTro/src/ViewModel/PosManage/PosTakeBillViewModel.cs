@@ -239,7 +239,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // At least one sale must be checked; a sale that is only highlighted does not count
             // here.
-            if (!MasterList.Any(c => c.IsSelected==true))
+            if (MasterList == null || !MasterList.Any(c => c.IsSelected==true))
             {
                 CMessageBox.Show("没有选择要删除的挂单", "", CMessageBoxButton.OK);
                 return;
@@ -258,7 +258,8 @@ namespace DravaTro.ViewModel.PosManage
             // they do not show a deleted sale, and the search then reselects and rebinds the first
             // remaining sale.
             if (sumDeleted) {
-                SaleDetailList.Clear();
+                if (SaleDetailList != null)
+                    SaleDetailList.Clear();
                 ActionSearch();
             }
         }
@@ -272,11 +273,15 @@ namespace DravaTro.ViewModel.PosManage
             // With no sale highlighted, the detail list becomes null rather than empty.
             if (SelectedMaster == null) { SaleDetailList = null; return; }
             List<t_sale_detail> sale_detail = saledetailbus.GetSaleDetailList(SelectedMaster.saleid);
-            // If the lookup returns null, SaleDetailList keeps whatever it showed before.
+            // If the lookup returns null, SaleDetailList becomes null as well.
             if (sale_detail != null)
             {
                 List<t_sale_detail_tmpDto> dtolist = DtoMapper.Convert<List<t_sale_detail>, List<t_sale_detail_tmpDto>>(sale_detail);
                 SaleDetailList = dtolist.ToObservableCollection() as ObservableCollection<t_sale_detail_tmpDto>;
+            }
+            else
+            {
+                SaleDetailList = null;
             }
         }
 

@@ -634,7 +634,7 @@ namespace DravaTro.ViewModel.PosManage
                 editqtyflag = 1,
             });
 
-            UDRCookInfo = new t_product_cookDto();
+            UDRCookInfo = new t_product_cookDto { qty = 1 };
             return 1;
         }
 
@@ -715,7 +715,7 @@ namespace DravaTro.ViewModel.PosManage
         /// <returns></returns>
         private int CheckData()
         {
-            if (ProductSpecList.Count > 0 && SelectProductSpec == null)
+            if (ProductSpecList?.Count > 0 && SelectProductSpec == null)
             {
                 CMessageBox.Show("请选择品规", 3);
                 return -1;

@@ -691,7 +691,7 @@ namespace DravaTro.ViewModel.PosManage
                 qtyText = UDRCookInfo.qty.ToString()
             });
             // A fresh entry clears the input fields for the next flavour.
-            UDRCookInfo = new t_product_cookDto();
+            UDRCookInfo = new t_product_cookDto() { qty = 1, qtyText = "1" };
             return 1;
         }
         /// <summary>
@@ -762,7 +762,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private int CheckCook()
         {
-            if (ProductSpecList.Count > 0 && SelectProductSpec == null)
+            if (ProductSpecList?.Count > 0 && SelectProductSpec == null)
             {
                 CMessageBox.Show(Translate.请选择分量, 3);
                 return -1;
@@ -816,7 +816,7 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         void TableALLCancelAction()
         {
-            if (ProductSpecList.Count > 0 && SelectProductSpec == null)
+            if (ProductSpecList?.Count > 0 && SelectProductSpec == null)
             {
                 CMessageBox.Show(Translate.请选择分量, 3);
                 return;
@@ -921,17 +921,17 @@ namespace DravaTro.ViewModel.PosManage
             }
         }
         /// <summary>
-        /// Paging runs on a worker thread, and the page limits are checked inside the task.
+        /// Paging runs on the calling thread, and the page limits are checked in the page methods.
         /// </summary>
         private void CookGroupDownAction()
         {
             //下页
-            Task.Run(() => CookGroupNextPage());
+            CookGroupNextPage();
         }
         private void CookGroupUpAction()
         {
             //上页
-            Task.Run(() => CookGroupPrevPage());
+            CookGroupPrevPage();
         }
         void CookGroupNextPage()
         {

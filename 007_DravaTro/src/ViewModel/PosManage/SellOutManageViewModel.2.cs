@@ -676,6 +676,8 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void BindSelectedProductType()
         {
+            SelectProductTypeLevel2 = null;
+            this._oldProductTypeLevel2 = null;
             GetProductTypeLevel2(SelectProductType);
             this.RefreshProductList();
             this._oldProductType = this.SelectProductType;
@@ -996,16 +998,19 @@ namespace DravaTro.ViewModel.PosManage
                         detail.qty = detail.warnqty;
                         detail.selloutonlyid = detail.onlyid;
                         detail.id = detail.id;
-                        if (DetailList.Where(c => c.productid == detail.productid && c.specid == detail.specid).Count() <= 0)
+                        Application.Current.Dispatcher.Invoke((Action)(() =>
                         {
-                            DetailList.Add(detail);
-                        }
-                        else
-                        {
-                            t_sale_detail_tmpDto dtoModel = DetailList.Where(c => c.productid == detail.productid && c.specid == detail.specid).FirstOrDefault();
-                            dtoModel.warnqty = detail.qty;
-                            dtoModel.saleqty = detail.saleqty;
-                        }
+                            if (DetailList.Where(c => c.productid == detail.productid && c.specid == detail.specid).Count() <= 0)
+                            {
+                                DetailList.Add(detail);
+                            }
+                            else
+                            {
+                                t_sale_detail_tmpDto dtoModel = DetailList.Where(c => c.productid == detail.productid && c.specid == detail.specid).FirstOrDefault();
+                                dtoModel.warnqty = detail.qty;
+                                dtoModel.saleqty = detail.saleqty;
+                            }
+                        }));
                     }
                     Application.Current.Dispatcher.BeginInvoke((Action)(() =>
                     {
@@ -1298,6 +1303,10 @@ namespace DravaTro.ViewModel.PosManage
                 t_bi_productwarnDto product = BindProductList.FirstOrDefault(c => c.productid == CurrentDetail.productid && c.specid == CurrentDetail.specid);
                 if (!CurrentDetail.IsSelected)
                 {
+                    if (CurrentDetail.warnqty <= 0)
+                    {
+                        DetailList.Remove(CurrentDetail);
+                    }
                     if (product != null)
                     {
                         product.IsSelected = false;
@@ -1306,10 +1315,6 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    if (CurrentDetail.warnqty <= 0)
-                    {
-                        DetailList.Remove(CurrentDetail);
-                    }
                     CurrentDetail.IsSelected = true;
                     if (product != null)
                     {
@@ -1590,8 +1595,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 UpdateShowRight();
                 ProductWarnCount = DetailList.Count();
-                this._curProductPage = this.ProductWarnPageCount;
-                GetProductWarnList(this._curProductPage, true);
+                GetProductWarnList(this.ProductWarnPageCount, true);
             }
 
         }
@@ -1637,7 +1641,10 @@ namespace DravaTro.ViewModel.PosManage
                                 this.CurrentDetail = null;
                             }
                         }
-                        this.CurrentDetail = detail;
+                        else
+                        {
+                            this.CurrentDetail = detail;
+                        }
                     }
                 }
             }
@@ -1803,14 +1810,23 @@ namespace DravaTro.ViewModel.PosManage
             decimal qty = 0;
             if (!string.IsNullOrWhiteSpace(SellOutQty))
             {
-                qty = Convert.ToDecimal(SellOutQty);
+                if (!decimal.TryParse(SellOutQty, out qty))
+                {
+                    CMessageBox.Show("沽清数量格式不正确！", 3);
+                    return;
+                }
             }
             foreach (t_productwarn_detail_tmpDto detail in list)
             {
                 detail.warnqty = qty;
                 detail.saleqty = 0;
             }
-            _productWarnBus.ReplaceProductWarnListEntrance(list, true);
+            BusinessResult saveResult = _productWarnBus.ReplaceProductWarnListEntrance(list, true);
+            if (!saveResult.Success)
+            {
+                CMessageBox.Show(saveResult.Message, 3, "");
+                return;
+            }
             SynProductWarnData();
             GetProductWarnList(this.ProductWarnCurrentPage);
             CMessageBox.Show("保存并提交设置成功！", 3);

@@ -414,14 +414,14 @@ namespace DravaTro.ViewModel.PosManage
         /// </summary>
         private void ActionProductTypePageDown()
         {
-            // The page change runs on a pool thread, and the bound list is replaced from there.
+            // The page check runs on a pool thread, and the bound list is replaced on the UI thread.
             System.Threading.Tasks.Task.Run(() =>
             {
                 // Does nothing on the last page or when no page has been set.
                 if (this._typeCurrentPage > 0 && this._typeCurrentPage < this._typePageCount)
                 {
                     int upOrDownFlag = this._typeCurrentPage + 1;
-                    this.InitProductTypePage(upOrDownFlag);
+                    Application.Current.Dispatcher.Invoke(() => this.InitProductTypePage(upOrDownFlag));
                 }
             });
         }
@@ -439,7 +439,7 @@ namespace DravaTro.ViewModel.PosManage
                 if (this._typeCurrentPage > 1)
                 {
                     int upOrDownFlag = this._typeCurrentPage - 1;
-                    this.InitProductTypePage(upOrDownFlag);
+                    Application.Current.Dispatcher.Invoke(() => this.InitProductTypePage(upOrDownFlag));
                 }
             });
         }
@@ -1018,16 +1018,16 @@ namespace DravaTro.ViewModel.PosManage
 
                 if (this.CurrentDetail.IsSelected == false)
                 {
+                    if (this.CurrentDetail.warnqty <= 0)
+                    {
+                        this.DetailList.Remove(this.CurrentDetail);
+                    }
                     if (productwarnDto != null)
                         productwarnDto.IsSelected = false;
                     this.CurrentDetail.IsSelected = false;
                 }
                 else
                 {
-                    if (this.CurrentDetail.warnqty <= 0)
-                    {
-                        this.DetailList.Remove(this.CurrentDetail);
-                    }
                     this.CurrentDetail.IsSelected = true;
                     if (productwarnDto != null)
                         productwarnDto.IsSelected = true;
@@ -1226,8 +1226,8 @@ namespace DravaTro.ViewModel.PosManage
             ProductWarnSelCount = this.DetailList.Where(c => c.IsSelected == true).Count();
             // Passing isAll as true makes GetProductWarnListPage jump to the last page after
             // recounting, so the index given here is replaced.
-            this._productCurrentPage = this.ProductWarnPageCount;
-            GetProductWarnListPage(this._productCurrentPage, true);
+            int warnPage = this.ProductWarnPageCount;
+            GetProductWarnListPage(warnPage, true);
         }
         #endregion
 
@@ -1289,18 +1289,21 @@ namespace DravaTro.ViewModel.PosManage
                     item.selloutonlyid = item.onlyid;
                     // Uses the same productid/specid match rule as the grid, so a row with a blank
                     // specid absorbs any spec of that product.
-                    if (this.DetailList.Where(c => c.productid == item.productid && (c.specid == item.specid || string.IsNullOrWhiteSpace(c.specid))).Count() <= 0)
+                    Application.Current.Dispatcher.Invoke(() =>
                     {
+                        if (this.DetailList.Where(c => c.productid == item.productid && (c.specid == item.specid || string.IsNullOrWhiteSpace(c.specid))).Count() <= 0)
+                        {
 
-                        this.DetailList.Add(item);
-                    }
-                    else
-                    {
-                        var detailWarmQty = this.DetailList.Where(c => c.productid == item.productid && (c.specid == item.specid || string.IsNullOrWhiteSpace(c.specid))).FirstOrDefault();
-                        detailWarmQty.warnqty = item.qty;
-                        detailWarmQty.saleqty = item.saleqty;
-                        detailWarmQty.onlyid = item.onlyid;
-                    }
+                            this.DetailList.Add(item);
+                        }
+                        else
+                        {
+                            var detailWarmQty = this.DetailList.Where(c => c.productid == item.productid && (c.specid == item.specid || string.IsNullOrWhiteSpace(c.specid))).FirstOrDefault();
+                            detailWarmQty.warnqty = item.qty;
+                            detailWarmQty.saleqty = item.saleqty;
+                            detailWarmQty.onlyid = item.onlyid;
+                        }
+                    });
                 }
 
                 // BeginInvoke queues the UI update without blocking the pool thread.
@@ -1696,7 +1699,12 @@ namespace DravaTro.ViewModel.PosManage
             }
 
 
-            productWarnBusiness.ReplaceProductWarnListEntrance(list, true);
+            var resReplace = productWarnBusiness.ReplaceProductWarnListEntrance(list, true);
+            if (!resReplace.Success)
+            {
+                CMessageBox.Show(resReplace.Message, CMessageBoxImage.Information, "");
+                return;
+            }
 
             System.Threading.Thread.Sleep(200);
             // The pull from the cloud runs after the local write and before the reload, so the

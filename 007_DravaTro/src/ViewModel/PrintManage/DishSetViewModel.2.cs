@@ -259,7 +259,7 @@ namespace DravaTro.ViewModel.PrintManage
                         {
                             if (curProdTabAr != null && curProdTabAr.ToList().IndexOf(Convert.ToString(t.areaid)) >= 0)
                             {
-                                CurrPrintSign.areaname += t.name;
+                                CurrPrintSign.areaname += t.name + ",";
                             }
                         }
                     }
@@ -453,12 +453,12 @@ namespace DravaTro.ViewModel.PrintManage
             {
                 //打印机设置操作
                 CMessageBox.ShowOK("打印任务创建成功", "", 15);
+                BaseOKClose();
             }
             else
             {
                 CMessageBox.Show("打印任务创建失败：" + result.Message, 3);
             }
-            BaseOKClose();
         }
         #endregion
     }

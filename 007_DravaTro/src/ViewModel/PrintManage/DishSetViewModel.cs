@@ -336,8 +336,8 @@ namespace DravaTro.ViewModel.PrintManage
                 {
                     // Other values are treated as comma-joined IDs; an area is named when its
                     // areaid as a string is in the split array, e.g. "3,7," splits to "3", "7", ""
-                    // and matches areas 3 and 7. Names in this branch are appended with no
-                    // separator.
+                    // and matches areas 3 and 7. Names in this branch are each followed by a
+                    // comma.
                     string[] ad = areaids.Split(new char[] { ',' });
                     if (_areaList != null)
                     {
@@ -345,7 +345,7 @@ namespace DravaTro.ViewModel.PrintManage
                         {
                             if (ad?.ToList().IndexOf(Convert.ToString(item.areaid)) >= 0)
                             {
-                                CurrPrintSign.areaname += item.name;
+                                CurrPrintSign.areaname += item.name + ",";
                             }
                         }
                     }
@@ -651,19 +651,19 @@ namespace DravaTro.ViewModel.PrintManage
                 CMessageBox.Show("打印机名称不能为空", 3);
                 return;
             }
-            // The dialog closes with an OK result after either outcome; on failure the service
-            // message is shown first.
+            // The dialog closes with an OK result on success; on failure the service message is
+            // shown and the dialog stays open.
             var mbr = _ApiPrintBusiness.kitchenadd(CurrPrintSign, false);
             if (mbr.Success)
             {
                 
                 CMessageBox.ShowOK("操作成功");
+                BaseOKClose();
             }
             else
             {
                 CMessageBox.Show("操作失败," + mbr.Message, 3);
             }
-            BaseOKClose();
         }
     }
 }

@@ -292,16 +292,16 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     // The ids are matched against each area's areaid as strings. A trailing comma
-                    // in areaids only adds an empty entry that matches nothing. Matching names are
-                    // appended with no separator, so ids "3,5," for Hall and Patio give
-                    // "HallPatio".
+                    // in areaids only adds an empty entry that matches nothing. Each matching name
+                    // is followed by a comma, so ids "3,5," for Hall and Patio give
+                    // "Hall,Patio,".
                     var tmpareaidlist = tmpareaids.Split(',');
                     if (tableareaList != null)
                     {
                         foreach (var tableitem in tableareaList)
                         {
                             if (tmpareaidlist?.ToList().IndexOf(Convert.ToString(tableitem.areaid)) >= 0)
-                                CurrPrintSign.areaname += tableitem.name;
+                                CurrPrintSign.areaname += tableitem.name + ",";
                         }
                     }
                 }
@@ -543,16 +543,18 @@ namespace DravaTro.ViewModel.PrintManage
                 return;
             }
 
-            // The save result only chooses which message to show. The dialog closes with an OK
-            // result whether the save succeeded or failed, unlike delete, which stays open on
-            // failure.
+            // As with delete, the dialog closes with an OK result only when the save succeeds.
+            // On failure it stays open and shows the service message.
             var dishinfo = apiPrintBusiness.kitchenadd(CurrPrintSign, false);
             if (dishinfo.Success)
             {
                 CMessageBox.ShowOK("保存成功", "", 15);
             }
             else
+            {
                 CMessageBox.Show("保存失败！" + dishinfo.Message, 3);
+                return;
+            }
             BaseOKClose();
         }
     }

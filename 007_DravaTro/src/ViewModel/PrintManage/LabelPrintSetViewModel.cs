@@ -452,17 +452,17 @@ namespace DravaTro.ViewModel.PrintManage
 				CMessageBox.Show("请选择启用绑定的区域", 3);
 				return;
 			}
-			// The check follows printdish. "pos" accepts a stored productids value or a category
-			// string, and any other value accepts a stored productids value or a product string.
+			// The check follows printdish. "pos" accepts a stored productids value or a product
+			// string, and any other value accepts a stored productids value or a category string.
 			if (CurrPrintSign.printdish == "pos")
 			{
-				if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(text3))
+				if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(text2))
 				{
 					CMessageBox.Show("请选择菜品或类别", 3);
 					return;
 				}
 			}
-			else if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(text2))
+			else if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(text3))
 			{
 				CMessageBox.Show("请选择菜品", 3);
 				return;
@@ -476,14 +476,14 @@ namespace DravaTro.ViewModel.PrintManage
 			}
 			if (CurrPrintSign.printdish == "pos")
 			{
-				if (!string.IsNullOrWhiteSpace(text3))
+				if (!string.IsNullOrWhiteSpace(text2))
 				{
-					CurrPrintSign.productids = text3;
+					CurrPrintSign.productids = text2;
 				}
 			}
-			else if (!string.IsNullOrWhiteSpace(text2))
+			else if (!string.IsNullOrWhiteSpace(text3))
 			{
-				CurrPrintSign.productids = text2;
+				CurrPrintSign.productids = text3;
 			}
 			// Every save writes the same fixed flag set, with only gqorder and qhorder set to
 			// "true", whatever the record held before.
@@ -517,13 +517,13 @@ namespace DravaTro.ViewModel.PrintManage
 			if (businessResult.Success)
 			{
 				CMessageBox.ShowOK("保存成功");
+				// The dialog closes through BaseOKClose only when kitchenadd succeeds.
+				BaseOKClose();
 			}
 			else
 			{
 				CMessageBox.Show("保存数据失败," + businessResult.Message, 3);
 			}
-			// The dialog closes through BaseOKClose after either outcome of kitchenadd.
-			BaseOKClose();
 		}
 	}
 }

@@ -272,10 +272,11 @@ namespace DravaTro.ViewModel.PrintManage
             else
             {
                 CMessageBox.ShowOK("收银区域设置失败：" + tmpupdate.Message, "", 3);
+                return;
             }
 
-            // This close runs after either message, so the dialog closes with an OK result whether
-            // kitchenadd succeeded or failed.
+            // This close runs only after a successful save, so a failed kitchenadd leaves the
+            // dialog open.
             BaseOKClose();
         }
         #endregion

@@ -2885,14 +2885,19 @@ namespace DravaTro.ViewModel.PrintManage
             int jobCount = 0;
             // Reads the Windows spooler on this machine; GetPrintQueue throws when no queue has
             // that name.
-            LocalPrintServer printServer = new LocalPrintServer();
-            PrintQueue printQueue = printServer.GetPrintQueue(printerName);
-            // Refresh reloads the queue's properties, so the job count is read as of this call.
-            printQueue.Refresh();
-            if (printQueue.GetPrintJobInfoCollection() != null)
+            using (LocalPrintServer printServer = new LocalPrintServer())
+            using (PrintQueue printQueue = printServer.GetPrintQueue(printerName))
             {
-                // The job collection is fetched again here and its entries counted.
-                jobCount = printQueue.GetPrintJobInfoCollection().Count();
+                // Refresh reloads the queue's properties, so the job count is read as of this call.
+                printQueue.Refresh();
+                using (PrintJobInfoCollection jobs = printQueue.GetPrintJobInfoCollection())
+                {
+                    if (jobs != null)
+                    {
+                        // The job collection's entries are counted.
+                        jobCount = jobs.Count();
+                    }
+                }
             }
             return jobCount;
         }

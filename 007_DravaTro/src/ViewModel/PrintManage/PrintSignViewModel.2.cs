@@ -413,6 +413,7 @@ namespace DravaTro.ViewModel.PrintManage
             else
             {
                 CMessageBox.ShowOK("保存失败" + mResult.Message, "", 3);
+                return;
             }
 
             this.BaseOKClose();

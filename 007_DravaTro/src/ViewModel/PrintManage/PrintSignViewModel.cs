@@ -547,6 +547,18 @@ namespace DravaTro.ViewModel.PrintManage
                         }
                     }
                 }
+                // Kitchen templates are not listed on this machine, so stored ids missing from every
+                // bound list are kept as they were.
+                if (!HostCommBusiness.MainMachFlag() && CurrPrintSignList != null)
+                {
+                    foreach (Print_SignDto c in CurrPrintSignList.Where(s =>
+                        (BindPayPrintSignList == null || !BindPayPrintSignList.Any(p => p.dishid == s.dishid)) &&
+                        (BindPrintSignList == null || !BindPrintSignList.Any(p => p.dishid == s.dishid)) &&
+                        (BindLabelPrintSignList == null || !BindLabelPrintSignList.Any(p => p.dishid == s.dishid))))
+                    {
+                        dishids = dishids + c.dishid + ",";
+                    }
+                }
                 //去掉最后一个逗号
                 if (dishids.Length > 0)
                 {

@@ -342,10 +342,15 @@ namespace DravaTro.ViewModel.PrintManage
             else
             {
                 // For an edit, the selected record is used as is. With a null selection
-                // CurrPrinter keeps its previous value and the mapping block below is skipped.
+                // a blank record is created, as for an add.
                 if (SelPrinter != null)
                 {
                     CurrPrinter = SelPrinter;
+                }
+                else
+                {
+                    CurrPrinter = new Printer_SignDto();
+                    CurrPrinter.name = "";
                 }
             }
 

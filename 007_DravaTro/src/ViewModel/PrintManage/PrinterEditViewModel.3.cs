@@ -480,7 +480,7 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void RefreshVisibility()
         {
-            switch (this.CurrPrinter.pcprintflag)     //打印方式
+            switch (this.CurrPrinter == null ? null : this.CurrPrinter.pcprintflag)     //打印方式
             {
                 case "1-客户单":    //驱动驱动 
                     {
@@ -551,14 +551,14 @@ namespace DravaTro.ViewModel.PrintManage
                         //驱动类型
                         DriverNameVisibility = System.Windows.Visibility.Collapsed;
                         //IP
-                        PrintIPVisibility = System.Windows.Visibility.Collapsed;
+                        PrintIPVisibility = System.Windows.Visibility.Visible;
                         //打印机品牌
                         PrintBrandNameVisibility = System.Windows.Visibility.Visible;
 
                         //串口
-                        ComPortNoVisibility = System.Windows.Visibility.Visible;
+                        ComPortNoVisibility = System.Windows.Visibility.Collapsed;
                         //串口波特率
-                        ComBaudVisibility = System.Windows.Visibility.Visible;
+                        ComBaudVisibility = System.Windows.Visibility.Collapsed;
                         //并口地址
                         LPTVisibility = System.Windows.Visibility.Collapsed;
 
@@ -591,6 +591,36 @@ namespace DravaTro.ViewModel.PrintManage
                         ComBaudVisibility = System.Windows.Visibility.Collapsed;
                         //并口地址
                         LPTVisibility = System.Windows.Visibility.Visible;
+
+                        //门店
+                        MakeNoVisibility = System.Windows.Visibility.Collapsed;
+                        //SAAS门店简码
+                        CheckCodeVisibility = System.Windows.Visibility.Collapsed;
+
+                        // 打印机纸张宽度
+                        PaperTypeVisibility = System.Windows.Visibility.Visible;
+
+                        // 样板打印，打印份数，内容补行，禁止打印
+                        OtherVisibility = System.Windows.Visibility.Visible;
+                        break;
+                    }
+                case "4-客户单":    //串口 
+                    {
+                        //打印机名称
+                        PrinterNameVisibility = System.Windows.Visibility.Visible;
+                        //驱动类型
+                        DriverNameVisibility = System.Windows.Visibility.Collapsed;
+                        //IP
+                        PrintIPVisibility = System.Windows.Visibility.Collapsed;
+                        //打印机品牌
+                        PrintBrandNameVisibility = System.Windows.Visibility.Visible;
+
+                        //串口
+                        ComPortNoVisibility = System.Windows.Visibility.Visible;
+                        //串口波特率
+                        ComBaudVisibility = System.Windows.Visibility.Visible;
+                        //并口地址
+                        LPTVisibility = System.Windows.Visibility.Collapsed;
 
                         //门店
                         MakeNoVisibility = System.Windows.Visibility.Collapsed;
@@ -662,6 +692,7 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     CMessageBox.ShowOK("新建打印机失败！：" + data.Message, "", 3);
+                    return;
                 }
             }
             else
@@ -674,6 +705,7 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     CMessageBox.ShowOK("打印机修改失败！：" + data.Message, "", 3);
+                    return;
                 }
             }
 

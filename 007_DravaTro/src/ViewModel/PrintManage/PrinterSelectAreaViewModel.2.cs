@@ -61,7 +61,7 @@ namespace DravaTro.ViewModel.PrintManage
             string sarearange = CurrPrint_SignDto?.areaids;
             if (!string.IsNullOrWhiteSpace(sarearange))  //如果包含部分指定区域
             {
-                if (sarearange == "") //如果包含所有区域
+                if (sarearange == FastFood.DISHPRINTER003) //如果包含所有区域
                 {
                     if (BindTableAreaList != null)
                     {

@@ -830,7 +830,7 @@ namespace DravaTro.ViewModel.PrintManage
                 return new RelayCommand(() =>
                 {
 
-                    // Any exception ends the test silently with no message box. This includes a
+                    // Any exception ends the test with the test-failure message. This includes a
                     // non-numeric printflag and any failure inside the print layer.
                     try
                     {
@@ -994,7 +994,11 @@ namespace DravaTro.ViewModel.PrintManage
                             }
                         }
                     }
-                    catch { }
+                    catch (Exception ex)
+                    {
+                        Log4NetService.NotesToFile(Properties.Resources.PrinterTestError + ex.Message);
+                        CMessageBox.Show(Properties.Resources.PrinterTestError + ex.Message, 3, "");
+                    }
                 });
             }
         }

@@ -784,7 +784,7 @@ namespace DravaTro.ViewModel.PrintManage
                     }
                     if (CurrPrinter.width == "50" && CurrPrinter.height == "30")
                     {
-                        CurrPrinter.labelwidth = "30";
+                        CurrPrinter.labelwidth = "50";
                     }
                     if (CurrPrinter.width == "48" && CurrPrinter.height == "40")
                     {
@@ -796,7 +796,7 @@ namespace DravaTro.ViewModel.PrintManage
                     }
                     if (CurrPrinter.width == "48" && CurrPrinter.height == "8")
                     {
-                        CurrPrinter.labelwidth = "40";
+                        CurrPrinter.labelwidth = "70";
                     }
                 }
             }
@@ -1047,7 +1047,7 @@ namespace DravaTro.ViewModel.PrintManage
         /// <summary>
         /// Builds a four- or five-line test ticket from the current, unsaved values on CurrPrinter
         /// and sends it through AllPrnContent. Any exception, for example Convert.ToInt32 on a
-        /// non-numeric printflag, is swallowed and no message is shown.
+        /// non-numeric printflag, is caught and shown as a failed test.
         /// </summary>
         private void PrinterTest()
         {
@@ -1263,7 +1263,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
             catch
             {
-
+                CMessageBox.Show(PrintType == 2 ? "标签机测试失败" : "打印机测试失败", 3);
             }
 
         }
@@ -1461,14 +1461,14 @@ namespace DravaTro.ViewModel.PrintManage
             BusinessResult result = new BusinessResult(false, "");
             // Converts the view's width choice back to the stored width and sets labeltype 1 or 2
             // before the service call. For receipts only width is written. For example, pcwidth
-            // "76" stores width "58", "58" stores "50", and any unlisted value stores "80".
+            // "76" and "58" store width "58", "112" stores "112", and any unlisted value stores "80".
             if (PrintType == 1)
             {
                 CurrPrinter.labeltype = 1;
                 switch (CurrPrinter.pcwidth)
                 {
                     case "58":
-                        CurrPrinter.width = "50";
+                        CurrPrinter.width = "58";
                         break;
                     case "76":
                         CurrPrinter.width = "58";
@@ -1478,6 +1478,9 @@ namespace DravaTro.ViewModel.PrintManage
                         break;
                     case "40":
                         CurrPrinter.width = "40";
+                        break;
+                    case "112":
+                        CurrPrinter.width = "112";
                         break;
                     default:
                         CurrPrinter.width = "80";

@@ -576,7 +576,7 @@ namespace DravaTro.ViewModel.PrintManage
                     ticket1.iHeigtTimes = 0;
                     ticketlist.Add(ticket1);
                     ticket1 = new PrnTicketInfo();
-                    ticket1.sPrnLineStr = "打印时间:" + DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss");
+                    ticket1.sPrnLineStr = "打印时间:" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                     ticket1.iUnderLine = 0;
                     ticket1.iPrnFontNo = 10;
                     ticket1.iSolid = 1;
@@ -609,7 +609,10 @@ namespace DravaTro.ViewModel.PrintManage
                     }
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                CMessageBox.Show(LangMgr.GetText(LangModule.Manage, "LM00074") + ex.Message, 3);//打印机打印失败！
+            }
         }
         /// <summary>
         /// 打印机停用
@@ -647,6 +650,7 @@ namespace DravaTro.ViewModel.PrintManage
             {
                 // Toggles the printer: stopflag "1", empty or null enables it by saving "0", and
                 // any other value, "0" included, disables it by saving "1".
+                string oldflag = CurrPrinter.stopflag;
                 if (CurrPrinter.stopflag == "1" || string.IsNullOrEmpty(CurrPrinter.stopflag))
                 {
                     CurrPrinter.stopflag = "0";
@@ -662,6 +666,7 @@ namespace DravaTro.ViewModel.PrintManage
                     else
                     {
                         CMessageBox.Show(LangMgr.GetText(LangModule.Manage, "LM00318") + busResult.Message, 3);//门店打印机开启失败 
+                        CurrPrinter.stopflag = oldflag;
                         StartAndStopText = LangMgr.GetText(LangModule.SaleOut);
                     }
 
@@ -678,6 +683,7 @@ namespace DravaTro.ViewModel.PrintManage
                     else
                     {
                         CMessageBox.Show(LangMgr.GetText(LangModule.Manage, "LM00319") + busResult.Message, 3);//门店打印机停用失败
+                        CurrPrinter.stopflag = oldflag;
                         StartAndStopText = LangMgr.GetText(LangModule.Manage);
                     }
 

@@ -583,7 +583,7 @@ namespace DravaTro.ViewModel.PrintManage
         private void PrinterTestCommandMethod()
         {
             // Any exception, such as a non-numeric printflag or a failure inside the print call,
-            // is caught and the method ends without showing a message.
+            // is caught and the failure message is shown.
             try
             {
                 if (CurrPrinter != null)
@@ -757,6 +757,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
             catch
             {
+                CMessageBox.Show("打印失败。", 3, "");
             }
         }
         //停用打印机。

@@ -113,7 +113,7 @@ namespace DravaTro.ViewModel.RepostManage
             {
                 m_SelectDateType = value;
                 DateTime? newdate = null, enddate = null;
-                if (value == "")
+                if (value == "Today" || value == "")
                 {
                     //今日
                     newdate = DateTime.Today;

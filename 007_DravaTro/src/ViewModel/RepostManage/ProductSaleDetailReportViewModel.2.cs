@@ -35,7 +35,7 @@ namespace DravaTro.ViewModel.RepostManage
             set
             {
                 m_DateTypeList = value;
-                RaisePropertyChanged("m_DateTypeList");
+                RaisePropertyChanged(() => DateTypeList);
             }
         }
 

@@ -188,7 +188,11 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void ResetClick()
         {
-            QueryOrderParameter = new ProductSaleStatisticsReportQueryParameter();
+            QueryOrderParameter = new ProductSaleStatisticsReportQueryParameter()
+            {
+                pagesize = QueryOrderParameter.pagesize,
+                bsid = ComBusinessLayer.BaseBusiness.CommBusiness.systemParam.StoreInfo.id
+            };
         }
 
         /// <summary>

@@ -190,7 +190,10 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void ResetClick()
         {
-            QueryOrderParameter = new ProductSaleStatisticsReportQueryParameter();
+            var parameter = new ProductSaleStatisticsReportQueryParameter();
+            parameter.pagesize = QueryOrderParameter.pagesize;
+            parameter.bsid = ComBusinessLayer.BaseBusiness.CommBusiness.systemParam.StoreInfo.id;
+            QueryOrderParameter = parameter;
         }
 
         /// <summary>

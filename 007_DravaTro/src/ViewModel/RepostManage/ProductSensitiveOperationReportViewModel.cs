@@ -150,7 +150,7 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void ActionResetCommand()
         {
-            QueryOrderParameter = new ProductSensitiveOperationReportQueryParameter();
+            QueryOrderParameter = new ProductSensitiveOperationReportQueryParameter { bsid = CommBusiness.systemParam.StoreInfo.id, pagesize = QueryOrderParameter.pagesize };
         }
         /// <summary>
         /// 查询报表,点击查询按钮进行调用

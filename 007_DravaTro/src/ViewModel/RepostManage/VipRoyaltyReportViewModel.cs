@@ -196,7 +196,11 @@ namespace DravaTro.ViewModel.RepostManage
         }
         private void ResetQueryParameter()
         {
+            var pagesize = QueryOrderParameter.pagesize;
             QueryOrderParameter = new VipRoyaltyReportQueryParameter();
+            QueryOrderParameter.pagesize = pagesize;
+            QueryOrderParameter.salesid = CommBusiness.systemParam.SysUserModel.userid;
+            QueryOrderParameter.bsid = CommBusiness.systemParam.StoreInfo.id;
         }
         /// <summary>
         /// 订单查询改变

@@ -885,6 +885,7 @@ namespace DravaTro.ViewModel.Resevre
 
         private void LoadLevel2TypeList()
         {
+            SelectProductTypeLevel2 = null;
             ProductListLevel2(SelectProductType);
             RefreshProductList();
             typelevel1Select = SelectProductType;
@@ -1530,9 +1531,8 @@ namespace DravaTro.ViewModel.Resevre
                 tmpDto.saleid = detail.saleid;
                 tmpDto.onlyid = detail.onlyid;
                 detail.cooklist.Add(tmpDto);
-
-                CalcDetail(detail);
             }
+            CalcDetail(detail);
             //详单做法展示
             detail.cooktext = busSaleDetailTmp.GetCookDesc(detail.cooklist);
             //重算数据
@@ -2089,7 +2089,7 @@ namespace DravaTro.ViewModel.Resevre
 
             foreach (var combTmp in combdetailList)
             {
-                t_sale_detail_tmpDto combRefundTmp = busSaleDetailTmp.GetRefundDtail(combTmp, combTmp.qty, detailRefundDto.onlyid, "");
+                t_sale_detail_tmpDto combRefundTmp = busSaleDetailTmp.GetRefundDtail(combTmp, combTmp.qty * qty / detailDto.qty, detailRefundDto.onlyid, "");
 
                 DetailListAdd(combRefundTmp);
             }

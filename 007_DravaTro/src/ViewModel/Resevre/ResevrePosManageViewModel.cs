@@ -1075,17 +1075,20 @@ namespace DravaTro.ViewModel.Resevre
                     skipCount = productTypePageSize - 1 + (((pageIndex - 2) > 0) ? ((pageIndex - 2) * (productTypePageSize - 2)) : 0);
                 }
             }
-            BindProductTypeList = ProductTypeList.Skip(skipCount).Take(takeCount).ToObservableCollection();
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                BindProductTypeList = ProductTypeList.Skip(skipCount).Take(takeCount).ToObservableCollection();
+                if (pageIndex > 1)
+                {
+                    BindProductTypeList.Add(new t_bi_typeDto { typeid = Constants.UpPageFlag, name = Constants.UpPageName });
+                }
+                if (pageIndex < productTypePageCount)
+                {
+                    // The last page gets no next tile, which leaves one slot free there.
+                    BindProductTypeList.Add(new t_bi_typeDto { typeid = Constants.DownPageFlag, name = Constants.DownPageName });
+                }
+            });
             productTypePageIndex = pageIndex;
-            if (pageIndex > 1)
-            {
-                BindProductTypeList.Add(new t_bi_typeDto { typeid = Constants.UpPageFlag, name = Constants.UpPageName });
-            }
-            if (pageIndex < productTypePageCount)
-            {
-                // The last page gets no next tile, which leaves one slot free there.
-                BindProductTypeList.Add(new t_bi_typeDto { typeid = Constants.DownPageFlag, name = Constants.DownPageName });
-            }
             // Matching is by typeid, so if the remembered category is not on the new page,
             // SelectProductType is left unchanged.
             if (null != lastSelectProductType)
@@ -2924,7 +2927,7 @@ namespace DravaTro.ViewModel.Resevre
 
             // The parent is removed together with its contents and added back, and the new
             // contents are added under it with the parent's onlyid.
-            RemoveDetail(combDetailDto);
+            RemoveDetail(DetailList.FirstOrDefault(c => c.onlyid == combDetailDto.onlyid) ?? combDetailDto);
             DetailListAdd(combDetailDto);
             AddCombDetail(combDetailDto, returnCombDetailList);
             CalcMasterTotal();

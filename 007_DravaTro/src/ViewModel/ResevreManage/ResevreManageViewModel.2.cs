@@ -186,6 +186,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 // false, so no query runs then.
                 if (firstLoad)
                 {
+                    CurrentPage = 1;
                     QueryResevre();
                 }
                 RaisePropertyChanged("SelectStatus");
@@ -224,6 +225,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 // A null selection neither moves ArrivalTime nor queries.
                 if (firstLoad && value != null)
                 {
+                    CurrentPage = 1;
                     QueryResevre();
                 }
                 RaisePropertyChanged("SelectDateTime");
@@ -441,8 +443,13 @@ namespace DravaTro.ViewModel.ResevreManage
                 if (ResevreList != null && ResevreList.Count > 0)
                 {
                     // Selecting the first row loads its detail through the SelectResevre setter.
-                    // Only a non-empty page changes the selection.
+                    // An empty page clears the selection and the detail.
                     SelectResevre = ResevreList.FirstOrDefault();
+                }
+                else
+                {
+                    SelectResevre = null;
+                    ResevreModelDetail = null;
                 }
             }
         }
@@ -496,6 +503,7 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 item.DataDateTime = item.DataDateTime.AddDays(-1);
             }
+            CurrentPage = 1;
             ArrivalTime = SelectDateTime.DataDateTime;
             QueryResevre();
         }
@@ -507,6 +515,7 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 item.DataDateTime = item.DataDateTime.AddDays(1);
             }
+            CurrentPage = 1;
             ArrivalTime = SelectDateTime.DataDateTime;
             QueryResevre();
         }
@@ -624,6 +633,11 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 return;
             }
+            if (SelectResevre == null || ResevreModelDetail == null)
+            {
+                CMessageBox.Show(Constants.PLEASESELECTONE, 3);
+                return;
+            }
             ///校验桌台是否可用
             foreach (var item in ResevreModelDetail.reservetable)
             {
@@ -722,10 +736,13 @@ namespace DravaTro.ViewModel.ResevreManage
                 Log4NetService.NotesToFile(Constants.DOWNTABLE + table.name + Constants.TABLEOPEN);
                 // Dishes with id 0 go through the product warning check. A failed check returns,
                 // which skips the remaining tables, the join and the reservation update.
-                var productWarnList = ResevreModelDetail.reserveproduct.Where(c => c.id == 0).ToList();
-                var checkResult = PosManageHelper.CheckProductWarn(productWarnList, true, true);
-                if (!checkResult.Success)
-                    return;
+                if (ResevreModelDetail.reserveproduct != null)
+                {
+                    var productWarnList = ResevreModelDetail.reserveproduct.Where(c => c.id == 0).ToList();
+                    var checkResult = PosManageHelper.CheckProductWarn(productWarnList, true, true);
+                    if (!checkResult.Success)
+                        return;
+                }
             }
             //打开并台
             if (ResevreModelDetail.reservetable.Count > 0)

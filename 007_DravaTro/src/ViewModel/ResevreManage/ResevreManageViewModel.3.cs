@@ -145,6 +145,7 @@ namespace DravaTro.ViewModel.ResevreManage
             set
             {
                 selectStatus = value;
+                CurrentPage = 1;
                 if (allowQueryFlag)
                 {
                     QueryResevre();
@@ -159,6 +160,7 @@ namespace DravaTro.ViewModel.ResevreManage
             set
             {
                 strCond = value;
+                CurrentPage = 1;
                 RaisePropertyChanged("Cond");
             }
         }
@@ -169,6 +171,7 @@ namespace DravaTro.ViewModel.ResevreManage
             set
             {
                 selectDateTime = value;
+                CurrentPage = 1;
                 if (value != null)
                 {
                     ArrivalTime = value.DataDateTime;
@@ -365,6 +368,11 @@ namespace DravaTro.ViewModel.ResevreManage
                 {
                     SelectResevre = ResevreList.FirstOrDefault();
                 }
+                else
+                {
+                    SelectResevre = null;
+                    ResevreModelDetail = null;
+                }
             }
         }
 
@@ -414,6 +422,7 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 item.DataDateTime = item.DataDateTime.AddDays(-1);
             }
+            CurrentPage = 1;
             ArrivalTime = SelectDateTime.DataDateTime;
             QueryResevre();
         }
@@ -424,6 +433,7 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 item.DataDateTime = item.DataDateTime.AddDays(1);
             }
+            CurrentPage = 1;
             ArrivalTime = SelectDateTime.DataDateTime;
             QueryResevre();
         }
@@ -529,6 +539,11 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 return;
             }
+            if (ResevreModelDetail == null)
+            {
+                CMessageBox.Show("请选择要开台的预订记录");
+                return;
+            }
             foreach (var item in ResevreModelDetail.reservetable)
             {
                 var saleMasterTmpDto = saleOpe.GetSaleMasterTmpDtoByTableID(item.tableid);
@@ -570,7 +585,7 @@ namespace DravaTro.ViewModel.ResevreManage
                     return;
                 }
                 Log4NetService.NotesToFile("开台" + item.name + "结束");
-                if (!PosManageHelper.CheckProductWarn(ResevreModelDetail.reserveproduct.Where(c => c.id == 0).ToList()).Success)
+                if (ResevreModelDetail.reserveproduct != null && !PosManageHelper.CheckProductWarn(ResevreModelDetail.reserveproduct.Where(c => c.id == 0).ToList()).Success)
                 {
                     return;
                 }
@@ -581,7 +596,11 @@ namespace DravaTro.ViewModel.ResevreManage
                 var descTable = ResevreModelDetail.reservetable.Where(i => i.tableid != mainTable.tableid).ToList();
                 masterOpe.TableUnion(mainTable.tableid, descTable, new List<tableMasterTmpDto>());
             }
-            resevreInterface.OpenTable(ResevreModelDetail.billid);
+            BusinessResult openResult = resevreInterface.OpenTable(ResevreModelDetail.billid);
+            if (!openResult.Success)
+            {
+                CMessageBox.Show(openResult.Message);
+            }
             Messenger.Default.Send("", Constants.QueryResevreMsg);
             Program.MainViewModel.SelectIndex = 1;
             if (MsgBusiness.UpdateTableAction != null)

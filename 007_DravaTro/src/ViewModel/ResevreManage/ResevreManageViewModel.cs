@@ -154,9 +154,8 @@ namespace DravaTro.ViewModel.ResevreManage
         public string SelectStatus
         {
             get { return selectStatus; }
-            // Re-queries at once but keeps CurrentPage, so a new status is shown at the page
-            // number already in use.
-            set { selectStatus = value; if (isInitFinish) { QueryResevre(); } RaisePropertyChanged("SelectStatus"); }
+            // Re-queries at once from page 1, so a new status is shown from its first page.
+            set { selectStatus = value; if (isInitFinish) { CurrentPage = 1; QueryResevre(); } RaisePropertyChanged("SelectStatus"); }
         }
 
         public string Cond { get => cond; set { cond = value; RaisePropertyChanged("Cond"); } }
@@ -166,7 +165,7 @@ namespace DravaTro.ViewModel.ResevreManage
             get { return dateTimeselect; }
             // Copying the date into ArrivalTime finds this entry already selected, so the two
             // setters do not call each other again.
-            set { dateTimeselect = value; if (value != null) { ArrivalTime = value.DataDateTime; } if (isInitFinish && value != null) { QueryResevre(); } RaisePropertyChanged("SelectDateTime"); }
+            set { dateTimeselect = value; if (value != null) { ArrivalTime = value.DataDateTime; } if (isInitFinish && value != null) { CurrentPage = 1; QueryResevre(); } RaisePropertyChanged("SelectDateTime"); }
         }
 
         public int PageSize { get => pageSize; set { pageSize = value; } }
@@ -246,6 +245,7 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 item.DataDateTime = item.DataDateTime.AddDays(-1 * 1);
             }
+            CurrentPage = 1;
             ArrivalTime = SelectDateTime.DataDateTime;
             QueryResevre();
         });
@@ -260,6 +260,7 @@ namespace DravaTro.ViewModel.ResevreManage
             {
                 item.DataDateTime = item.DataDateTime.AddDays(1 * 1);
             }
+            CurrentPage = 1;
             ArrivalTime = SelectDateTime.DataDateTime;
             QueryResevre();
         });
@@ -353,6 +354,11 @@ namespace DravaTro.ViewModel.ResevreManage
         {
             if (!UserAuthManageHelper.CheckMenuAuth("ReserveManage/OpenTable", OwnerWindow))
             {
+                return;
+            }
+            if (ResevreModelDetail == null)
+            {
+                CMessageBox.Show("请选择预定单！", 3);
                 return;
             }
 
@@ -607,9 +613,14 @@ namespace DravaTro.ViewModel.ResevreManage
                 Pages = Convert.ToInt32(result.Data2);
                 if (ResevreList != null && ResevreList.Count > 0)
                 {
-                    // Selecting the first row fetches its detail. An empty page leaves the
-                    // previous selection and detail in place.
+                    // Selecting the first row fetches its detail. An empty page clears the
+                    // selection and detail.
                     SelectResevre = ResevreList.FirstOrDefault();
+                }
+                else
+                {
+                    SelectResevre = null;
+                    ResevreModelDetail = null;
                 }
             }
         }

@@ -176,7 +176,7 @@ namespace DravaTro.ViewModel.ResevreManage
             set
             {
                 _payWayList = value;
-                RaisePropertyChanged(() => UserList);
+                RaisePropertyChanged(() => PaywayList);
             }
         }
 
@@ -931,6 +931,10 @@ namespace DravaTro.ViewModel.ResevreManage
                     {
                         PayGetPayCodeViewModel viewModel = view.DataContext as PayGetPayCodeViewModel;
                         ResevreModel.auth_code = viewModel.InputCode;
+                    }
+                    else
+                    {
+                        return;
                     }
                 }
             }

@@ -1061,14 +1061,18 @@ namespace DravaTro.ViewModel.ResevreManage
                                 // 把获取到的条码存入预约信息方便反写时调用
                                 ResevreModel.auth_code = viewmodel.InputCode;
                             }
+                            else
+                            {
+                                return;
+                            }
                         }
                     }
                     // Init always leaves one item checked in each list, so these lookups find a
                     // value unless an edited reservation's stored value matched no radio item.
                     var targetSexItem = SexList.FirstOrDefault(i => i.IsChecked);
                     var targetTypeItem = ResevreTypeList.FirstOrDefault(i => i.IsChecked);
-                    ResevreModel.sex = targetSexItem.Value;
-                    ResevreModel.rtype = targetTypeItem.Value;
+                    ResevreModel.sex = targetSexItem?.Value ?? ResevreModel.sex;
+                    ResevreModel.rtype = targetTypeItem?.Value ?? ResevreModel.rtype;
                     // With no handler selected the name is saved as null; the handler id set for
                     // new reservations in Init is left as is.
                     ResevreModel.salename = SelectUser?.name;
@@ -1194,6 +1198,7 @@ namespace DravaTro.ViewModel.ResevreManage
         IHostTableMasterTmpBusiness _IHostTableMasterTmpBusiness = new HostTableMasterTmpBusiness();
 
         IApiDepositBusiness _IApiDepositBusiness = new ApiDepositBusiness();
+        volatile int _loadPageVersion;
         /// <summary>
         /// All table list loads come through here; the area filter is empty for "全部" (id 0) or when
         /// no area is selected, so those query every area.
@@ -1201,6 +1206,9 @@ namespace DravaTro.ViewModel.ResevreManage
         void LoadPageData(int nowPageIndex)
         {
             pageIndex = nowPageIndex;
+            int version = ++_loadPageVersion;
+            string inputCode = InputCode;
+            string status = SelectedTableStatus.ToString();
             string areaid = "";
             if (CurrentTableArea != null && CurrentTableArea.id != 0)
             {
@@ -1211,7 +1219,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 // The query runs on a worker thread using the current quick code, page size, page
                 // index and status filter; on failure or no data it returns and leaves the shown
                 // list unchanged.
-                var res = _IHostTableMasterTmpBusiness.GetTableInfoList(areaid, InputCode, nowPageCount, pageIndex, SelectedTableStatus.ToString(), 1);
+                var res = _IHostTableMasterTmpBusiness.GetTableInfoList(areaid, inputCode, nowPageCount, nowPageIndex, status, 1);
                 if (!res.Success || res.Data == null)
                 {
                     return;
@@ -1219,7 +1227,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 MasterTableListDto result = res.Data as MasterTableListDto;
                 // Totals and page count are only refreshed for page 1, so later pages rely on the
                 // figures from the last first-page load.
-                if (pageIndex == 1)
+                if (nowPageIndex == 1 && version == _loadPageVersion)
                 {
                     TableCount = 0;
                     TableCount = result.total;
@@ -1229,6 +1237,10 @@ namespace DravaTro.ViewModel.ResevreManage
                 //安全的
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    if (version != _loadPageVersion)
+                    {
+                        return;
+                    }
 
                     BindTableList.Clear();
                     BindTableList = result.tableMasterTmpList;
@@ -1243,7 +1255,7 @@ namespace DravaTro.ViewModel.ResevreManage
                 }));
                 // Status counts are taken from the page-1 result, and CalcStatus0Count is given
                 // the total table count from the same result.
-                if (pageIndex == 1)
+                if (nowPageIndex == 1 && version == _loadPageVersion)
                 {
                     TableStatusCountDto = result.tableStatusCountDto;
                     TableStatusCountDto.CalcStatus0Count(TableCount);

@@ -181,6 +181,8 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         private int tableCount = 0;
         private int tableAllPage = 0;
+        // Incremented for every load; only the newest load may show its results.
+        private int loadVersion = 0;
 
         /// <summary>
         /// Receives the chosen tables on confirm; a negative return keeps the dialog open.
@@ -452,12 +454,14 @@ namespace DravaTro.ViewModel.TableManage
             {
                 areaid = this.CurrentTableArea.areaid;
             }
+            string code = this.InputCode;
+            int version = System.Threading.Interlocked.Increment(ref this.loadVersion);
             Task.Run(() =>
             {
                 //清空当前数据
                 CurrentTable = null;
                 //获取当前数据源
-                BusinessResult bResult = HostBll.GetCanAddTables(areaid, this.InputCode, tablePageSize, tablePage, this.masterTable);
+                BusinessResult bResult = HostBll.GetCanAddTables(areaid, code, tablePageSize, page, this.masterTable);
                 // On failure or with no data, the old rows and counts stay as they are, and
                 // selections are not applied again.
                 if (!bResult.Success)
@@ -473,22 +477,27 @@ namespace DravaTro.ViewModel.TableManage
                 //需要展示的表台
                 var mdl = bResult.Data as MasterTableListDto;
 
-                if (this.tablePage == 1)
-                {
-                    this.tableCount = mdl.total;
-                    this.tableAllPage = mdl.pages;
-                }
-
                 //将表格实体模型上的应该列表数据拿过来赋值给this.BindTableList
                 //--需要等资源释放，再赋值(否则容易报异常)
                 Application.Current.Dispatcher.Invoke(() =>
                 {
+                    if (version != System.Threading.Volatile.Read(ref this.loadVersion))
+                    {
+                        return;
+                    }
+
+                    if (page == 1)
+                    {
+                        this.tableCount = mdl.total;
+                        this.tableAllPage = mdl.pages;
+                    }
+
                     this.BindTableList?.Clear();
                     this.BindTableList = mdl.tableMasterTmpList;
-                });
 
-                //更改选中状态
-                ExcutedSelect();
+                    //更改选中状态
+                    ExcutedSelect();
+                });
             });
         }
         #endregion

@@ -76,6 +76,8 @@ namespace DravaTro.ViewModel.TableManage
         private int _PageMaxIndex;
 
         private ObservableCollection<tableMasterTmpDto> _BindTableList = new ObservableCollection<tableMasterTmpDto>();
+
+        private int _TableQueryVersion;
         public ObservableCollection<t_table_areaDto> BindTableAreaList
         {
             get
@@ -329,6 +331,7 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         private void RefreshTableTableData()
         {
+            int version = System.Threading.Interlocked.Increment(ref _TableQueryVersion);
             string areaid = "";
             if (CurrentTableArea != null && CurrentTableArea.id != 0)
             {
@@ -347,6 +350,10 @@ namespace DravaTro.ViewModel.TableManage
                     return;
                 }
                 MasterTableListDto List = TableData.Data as MasterTableListDto;
+                if (version != System.Threading.Volatile.Read(ref _TableQueryVersion))
+                {
+                    return;
+                }
                 if (_PageDeskIndex == 1)
                 {
                     _Total = List.total;
@@ -355,6 +362,10 @@ namespace DravaTro.ViewModel.TableManage
                 }
                 Application.Current.Dispatcher.Invoke(() =>
                 {
+                    if (version != System.Threading.Volatile.Read(ref _TableQueryVersion))
+                    {
+                        return;
+                    }
                     BindTableList.Clear();
                     BindTableList = List.tableMasterTmpList;
                 });

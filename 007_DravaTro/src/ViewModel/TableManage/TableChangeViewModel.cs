@@ -11,6 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
@@ -73,6 +74,7 @@ namespace DravaTro.ViewModel.TableManage
         private int tablePage = 1;
         private int tablePageTotal = 0;
         private int PageTableSize = 21;
+        private int tableQueryVersion = 0;
 
         private OrderDetailDto OrderDetail = new OrderDetailDto();
 
@@ -452,15 +454,20 @@ namespace DravaTro.ViewModel.TableManage
             {
                 tmpCode = CurrentTableArea.areaid;
             }
+            var tmpPage = tablePage;
+            var tmpVersion = Interlocked.Increment(ref tableQueryVersion);
             Task.Run(() =>
             {
                 // The selection is cleared before each reload, so confirming needs a table picked
                 // from the new list.
-                CurrentTable = null;
+                if (tmpVersion == Volatile.Read(ref tableQueryVersion))
+                {
+                    CurrentTable = null;
+                }
                 // Passes area code, typed code, rows per page and page index; the trailing empty
                 // string and 0 are passed as they stand.
                 var businessResult = HostTableMasterTmpBusiness.GetTableInfoList(tmpCode, this.InputCode,
-                    PageTableSize, tablePage, "", 0);
+                    PageTableSize, tmpPage, "", 0);
                 // On a failed query or empty data the method returns quietly and the previously
                 // shown tables stay on screen.
                 if (!businessResult.Success)
@@ -472,9 +479,13 @@ namespace DravaTro.ViewModel.TableManage
                     return;
                 }
                 var tmpData = businessResult.Data as MasterTableListDto;
+                if (tmpVersion != Volatile.Read(ref tableQueryVersion))
+                {
+                    return;
+                }
                 // Only a first-page result refreshes the total count and the page count used by
                 // next-page paging.
-                if (tablePage == 1)
+                if (tmpPage == 1)
                 {
                     tablePageTotalLeft = tmpData.total;
                     tablePageTotal = 0;
@@ -484,6 +495,10 @@ namespace DravaTro.ViewModel.TableManage
                 // runs on a background task.
                 Application.Current.Dispatcher.Invoke(new Action(() =>
                 {
+                    if (tmpVersion != Volatile.Read(ref tableQueryVersion))
+                    {
+                        return;
+                    }
                     BindTableList.Clear();
                     BindTableList = tmpData.tableMasterTmpList;
                 }));

@@ -13,6 +13,7 @@ namespace DravaTro.ViewModel.TableManage
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
+    using System.Threading;
     using System.Threading.Tasks;
     using System.Windows;
     using System.Windows.Input;
@@ -117,6 +118,7 @@ namespace DravaTro.ViewModel.TableManage
 
         #region 餐台搜索
         private int PageNo = 1;
+        private int queryVersion = 0;
         private int defaultPageSize = 21;
         public ObservableCollection<tableMasterTmpDto> BindTableList
         {
@@ -330,6 +332,7 @@ namespace DravaTro.ViewModel.TableManage
                 if (CurrentTableArea.id != 0)
                 areaid = CurrentTableArea.areaid;
 
+            int version = Interlocked.Increment(ref queryVersion);
             Task.Run(() =>
             {
                 CurrentTable = null;
@@ -339,6 +342,8 @@ namespace DravaTro.ViewModel.TableManage
                 if (null == ret.Data)
                     return;
                 var lis = ret.Data as MasterTableListDto;
+                if (version != Volatile.Read(ref queryVersion))
+                    return;
                 if (PageNo == 1)
                 {
                     //总共
@@ -348,10 +353,12 @@ namespace DravaTro.ViewModel.TableManage
 
                 Application.Current.Dispatcher.Invoke(() =>
                 {
+                    if (version != Volatile.Read(ref queryVersion))
+                        return;
                     BindTableList.Clear();
                     BindTableList = lis.tableMasterTmpList;
+                    SetTableCheck();
                 });
-                SetTableCheck();
             });
         }
         void SetTableCheck()

@@ -22,6 +22,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
@@ -65,6 +66,8 @@ namespace DravaTro.ViewModel.TableManage
         private int _qPageCount = 21;
         private int _qTotalRecordCount;
         private int _qTotalPageCount;
+        //桌台查询序号, 只采用最近一次查询的结果
+        private int _queryVersion;
         private ObservableCollection<tableMasterTmpDto> _bindTableList = new ObservableCollection<tableMasterTmpDto>();
         private tableMasterTmpDto _currentTable;
         /// <summary>
@@ -408,12 +411,15 @@ namespace DravaTro.ViewModel.TableManage
             {
                 areaid = CurrentTableArea.areaid;
             }
+            int version = Interlocked.Increment(ref _queryVersion);
+            int qPageIndex = _qPageIndex;
+            string inputCode = InputCode;
             Task.Run(() =>
             {
                 // Clears the selection before the list is replaced; CheckIsUnion may set it again
                 // afterwards.
                 CurrentTable = null;
-                BusinessResult result = _hostTableMasterTmpBusiness.GetCanUniTables(areaid, InputCode, _qPageCount, _qPageIndex, _masterTable);
+                BusinessResult result = _hostTableMasterTmpBusiness.GetCanUniTables(areaid, inputCode, _qPageCount, qPageIndex, _masterTable);
                 // A failed query or empty data leaves the current list and the totals unchanged,
                 // and no message is shown.
                 if (!result.Success)
@@ -429,18 +435,28 @@ namespace DravaTro.ViewModel.TableManage
                 // Only page 1 updates the totals; every area or keyword change passes through
                 // RefreshTableList, which starts at page 1, so the totals follow the current
                 // filter.
-                if (_qPageIndex == 1)
-                {
-                    _qTotalRecordCount = masterListInfo.total;
-                    _qTotalPageCount = masterListInfo.pages;
-                }
                 // The bound collection is replaced on the UI thread because the view is bound to
                 // it.
+                bool applied = false;
                 Application.Current.Dispatcher.Invoke(() =>
                 {
+                    if (version != Volatile.Read(ref _queryVersion))
+                    {
+                        return;
+                    }
+                    if (qPageIndex == 1)
+                    {
+                        _qTotalRecordCount = masterListInfo.total;
+                        _qTotalPageCount = masterListInfo.pages;
+                    }
                     BindTableList?.Clear();
                     BindTableList = masterListInfo.tableMasterTmpList;
+                    applied = true;
                 });
+                if (!applied)
+                {
+                    return;
+                }
 
                 // Runs after Invoke returns, so it works on the newly bound list.
                 CheckIsUnion();

@@ -419,7 +419,7 @@ namespace DravaTro.ViewModel.TableManage
             // Splits methods into main tiles and an overflow list. Overflow starts only when there
             // are more than 16 methods: with 20, the first 15 go to BindPaywayList and the last 5
             // to BindOtherPaywayList. With exactly 16, all stay on the main tiles.
-            for (int i = 0; i < PaywayList.Count; i++)
+            for (int i = 0; i < (PaywayList?.Count ?? 0); i++)
             {
                 if (BindPaywayList.Count >= 15 && PaywayList.Count > 16)
                 {

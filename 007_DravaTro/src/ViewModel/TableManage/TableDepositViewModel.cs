@@ -408,7 +408,7 @@ namespace DravaTro.ViewModel.TableManage
             {
                 UpdateSelectionPayway(this.PaywayList[0]);
             }
-            for (int i = 0; i < PaywayList.Count; i++)
+            for (int i = 0; i < (PaywayList?.Count ?? 0); i++)
             {
                 // Once 15 buttons exist and there are more than 16 payways, the rest overflow. For
                 // example, 20 payways give 15 main and 5 overflow, plus the "other" button, making
@@ -746,13 +746,15 @@ namespace DravaTro.ViewModel.TableManage
         #region "订金单补打"
 
         /// <summary>
-        /// The command parameter is not read; SelectedItem is read inside the task, so the slip is
-        /// for whatever is selected when the task runs.
+        /// The command parameter is not read; SelectedItem is read before the task starts, so the
+        /// slip is for whatever is selected when the command runs.
         /// </summary>
         private void OnReprintDepositBill(object orderDeposit)
         {
+            var selectedDeposit = SelectedItem;
+            if (selectedDeposit == null) return;
             Task.Run(() => {
-                object[] obj = new object[] { SelectedItem };//传订金
+                object[] obj = new object[] { selectedDeposit };//传订金
                 // Same print call as after a new deposit, with the deposit passed as the only item
                 // in the object array.
                 var resPrint = prnBusiness.PrintAllTicketInfo(null, (int)PrintPrnType.TableDeposit, null, null, obj, 0);

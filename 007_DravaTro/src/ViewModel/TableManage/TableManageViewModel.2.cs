@@ -190,7 +190,7 @@ namespace DravaTro.ViewModel.TableManage{
                             // Tickets print only when miniverflag is 2 and the table id is
                             // non-blank and is neither the machine-desk nor the no-people
                             // constant.
-                            if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !String.IsNullOrWhiteSpace(dto.tmp.tableid) && dto.tmp.tableid != Constants.MachineDeskName && dto.tmp.tableid != Constants.NoPeopleMode)
+                            if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !String.IsNullOrWhiteSpace(dto.tmp.tableid) && dto.tmp.tableid != Constants.MachineDeskName && dto.tmp.tableid != Constants.NoPeopleMode && currentTable.tabledetaillist != null)
                             { 
                                     // Only package and product lines go on the ticket; with none
                                     // of them nothing is printed.
@@ -209,7 +209,7 @@ namespace DravaTro.ViewModel.TableManage{
                              }
                             // Member-card lines are sent to the label printer with the table's tmp
                             // record, and only when there is at least one.
-                            if (currentTable.tabledetaillist.Where(g => g.tmp.type == (int)EnumProductType.EnumMemberCard) != null)
+                            if (currentTable.tabledetaillist?.Where(g => g.tmp.type == (int)EnumProductType.EnumMemberCard) != null)
                             { 
                                 if(currentTable.tabledetaillist.Where(g => g.tmp.type == (int)EnumProductType.EnumMemberCard).Count()>0)
                                 { 
@@ -295,7 +295,7 @@ namespace DravaTro.ViewModel.TableManage{
 
                             // Same ticket conditions as the empty-table branch: miniverflag 2 and
                             // a real table id.
-                            if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !String.IsNullOrWhiteSpace(dto.tmp.tableid) && dto.tmp.tableid != Constants.MachineDeskName && dto.tmp.tableid != Constants.NoPeopleMode)
+                            if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !String.IsNullOrWhiteSpace(dto.tmp.tableid) && dto.tmp.tableid != Constants.MachineDeskName && dto.tmp.tableid != Constants.NoPeopleMode && currentTable.tabledetaillist != null)
                             {
                                 var currentLIst = currentTable.tabledetaillist.Where(g => g.tmp.type == (int)EnumProductType.
                                                                                            EnumPackage || g.tmp.type == (int)EnumProductType.EnumProduct).ToList();
@@ -311,7 +311,7 @@ namespace DravaTro.ViewModel.TableManage{
 
                             // Label printing happens only when the order holds at least one
                             // member-card line.
-                            if (currentTable.tabledetaillist.Where(g => g.tmp.type == (int)EnumProductType.EnumMemberCard) != null)
+                            if (currentTable.tabledetaillist?.Where(g => g.tmp.type == (int)EnumProductType.EnumMemberCard) != null)
                             { 
                                     if (currentTable.tabledetaillist.Where(g => g.tmp.type == (int)EnumProductType.EnumMemberCard).Count() > 0)
                                     { 
@@ -599,7 +599,10 @@ namespace DravaTro.ViewModel.TableManage{
 
             // Each tab gets an equal share after a 4-unit gap per tab. Example: (794 − 7 × 4) / 7
             // is about 109.
-            TableTypeItemWidth = (tablewidthright - (singherPageCount) * 4) / singherPageCount;
+            if (singherPageCount > 0)
+            {
+                TableTypeItemWidth = (tablewidthright - (singherPageCount) * 4) / singherPageCount;
+            }
             xGS4nJhjeb = singherPageCount;
             // When no tab fits, the stored page count falls back to 4.
             if (xGS4nJhjeb == 0)

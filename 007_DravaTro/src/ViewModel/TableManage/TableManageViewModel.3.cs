@@ -128,7 +128,7 @@ namespace DravaTro.ViewModel.TableManage
 
             // The lock check comes after the state checks, so a free or wrong-state table gets its
             // state message even when it is locked.
-            int iRet = TableOperationHelper.CheckIsLockTable(dto, (int)BaseType.PermissTableCancel);
+            int iRet = TableOperationHelper.CheckIsLockTable(dto, (int)BaseType.PermissTableClean);
             if (iRet < 0) return;
 
             // The prompt asks staff to confirm the guests have left before anything is sent.
@@ -424,6 +424,8 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         public void ActionUnionPay()
         {
+            if (!UserAuthManageHelper.CheckMenuAuth((int)BaseType.PermissTableSetBill, OwnerWindow)) return;
+
             if (iTM4o5SEvf) return;
             iTM4o5SEvf = true;
 

@@ -194,11 +194,13 @@ namespace DravaTro.ViewModel.TableManage
             // flagged BonusGift passes.
             if (detaillst == null || detaillst.Count() <= 0)
             {
+                LockUnTable();
                 return;
             }
             else if (detaillst.Any(a => a.Amt < 0 && a.GiftFlag.Trim() != GiftProductType.BonusGift))
             {
                 CMessageBox.Show(ConstantMessages.AmtErrorWarning, CMessageBoxButton.OK);
+                LockUnTable();
                 return;
             }
             //deepcoplyDetaillst保存未优惠前商品明细

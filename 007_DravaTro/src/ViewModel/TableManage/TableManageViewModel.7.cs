@@ -91,7 +91,7 @@ namespace DravaTro.ViewModel.TableManage
                     if (time == "0")
                     {
                         // This branch uses the same array layout as the IBG652 branch.
-                        object[] obj = new object[] { Master, DetailList, ColNewPw.ToList() };
+                        object[] obj = new object[] { Master, DetailList, ColNewPw?.ToList() };
                         var booleanResult = pvs4WgDoVQ.PrintAllTicketInfo(totalmergeprint: 0, pringtype: 1, kitchenPrintSetDto: null, printSendModels: null, objects: obj);
                         if (!booleanResult.Success)
                         {

@@ -146,6 +146,7 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         private Visibility m_TableClearVisibility = Visibility.Collapsed;
         private Task deltableWaitClearTask;
+        private readonly object m_DelTableWaitClearLock = new object();
         private Task upTabletmpDataTsak;
         private int m_UploadTickCount;
         private int m_HostMachineLoseStatusCount;
@@ -271,6 +272,10 @@ namespace DravaTro.ViewModel.TableManage
                 if (tt == null)
                 {
                     HostMachineLoseStatusCount++;
+                }
+                else
+                {
+                    HostMachineLoseStatusCount = 0;
                 }
                 if (HostMachineLoseStatusCount > 3)
                 {
@@ -492,6 +497,8 @@ namespace DravaTro.ViewModel.TableManage
                 list.Add(new t_bi_parameter(CommBusiness.SID, CommBusiness.SPID, Constants.TableShowClo, tableShowClo.ToString(), 9.ToString()));
                 list.Add(new t_bi_parameter(CommBusiness.SID, CommBusiness.SPID, Constants.TableShowCell, tableShowCell.ToString(), 9.ToString()));
                 ParameterManager.paramBusiness.UpdateParameter(list);
+                XamlBindingHelper.TableListItemWidth = (tableListWidth - (tableShowCell * 8) - 10) / tableShowCell;
+                XamlBindingHelper.TableListItemHeight = (tableListHeight - (tableShowClo * 8) - 20) / tableShowClo;
             }
             else
             {
@@ -1098,8 +1105,11 @@ namespace DravaTro.ViewModel.TableManage
         {
             try
             {
-                deltableWaitClearTask?.Wait();
-                deltableWaitClearTask = TableOperationHelper.TableWaitClear(BindTableList.ToList());
+                lock (m_DelTableWaitClearLock)
+                {
+                    deltableWaitClearTask?.Wait();
+                    deltableWaitClearTask = TableOperationHelper.TableWaitClear(BindTableList.ToList());
+                }
             }
             catch (Exception ex)
             {
@@ -1266,7 +1276,7 @@ namespace DravaTro.ViewModel.TableManage
 
         private void SelectTableAfterChanged(string tableId)
         {
-            var d = BindTableList.First(c => c.tableid.Equals(tableId));
+            var d = BindTableList.FirstOrDefault(c => c.tableid.Equals(tableId));
             if (d != null)
             {
                 CurrentTable = d;
@@ -1281,6 +1291,11 @@ namespace DravaTro.ViewModel.TableManage
         {
             if (!UserAuthManageHelper.CheckMenuAuth(AuthCodeEnums.TableReprint, this.OwnerWindow))
             {
+                return;
+            }
+            if (CurrentTable == null)
+            {
+                CMessageBox.Show(ConstantMessages.SelectTableWarning);
                 return;
             }
             var printid = CommBusiness.GetParameterValue(Constants.OrderSelectPrintId, "");

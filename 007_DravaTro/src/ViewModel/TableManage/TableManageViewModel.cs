@@ -416,6 +416,7 @@ namespace DravaTro.ViewModel.TableManage
 							if (!rfullTA.Success)
 							{
 								Log4NetService.NotesToFile(bk2mBtUx0aBcy3ftfuMm.DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(unchecked(287905469 - 399140844) ^ -111269987) + rfullTA.Message);
+								return;
 							}
 
 							List<t_sale_detail_tmpDto> listSaleProduct = new List<t_sale_detail_tmpDto>();
@@ -488,12 +489,13 @@ namespace DravaTro.ViewModel.TableManage
 									m.opername = ComBusinessLayer.BaseBusiness.CommBusiness.currentMealOrderUser.name;
 									m.opertime = DateTime.Now;
 								}
-								// Saves the master and its lines to the host; a failure is only
-								// logged, and printing below still runs.
+								// Saves the master and its lines to the host; a failure is
+								// logged and ends the handler, so nothing is printed.
 								BusinessResult rs = hostBusiness.upSaleMasterTmp(m, listSaleProduct, true);
 								if (!rs.Success)
 								{
 									Log4NetService.NotesToFile(bk2mBtUx0aBcy3ftfuMm.DjWsXrUxCNinFXWatqaM.By5UxyoTLDc(-1774263152 ^ -1774293520) + rs.Message);
+									return;
 								}
 
 								//开台打印小票(开台-点套餐打印小票)

@@ -308,7 +308,7 @@ namespace DravaTro.ViewModel.TableManage
                     pm.CurrentTable.tmp.servername = CommBusiness.systemParam.SysUserModel.name;
                     pm.CurrentTable.tmp.serverid = CommBusiness.systemParam.SysUserModel.userid.ToString();
                     pm.CurrentTable.tmp.personnum = CurrentTable.tmp.personnum;
-                    if (Member != null)
+                    if (Member != null && !string.IsNullOrWhiteSpace(CurrentTable.tmp.vipno))
                     {
                         pm.CurrentTable.tmp.vipid = Member.vipid;
                         pm.CurrentTable.tmp.vipname = Member.vipname;
@@ -424,7 +424,7 @@ namespace DravaTro.ViewModel.TableManage
                     PosMode.CurrentTable.tmp.servername = CommBusiness.systemParam.SysUserModel.name;
                     PosMode.CurrentTable.tmp.serverid = CommBusiness.systemParam.SysUserModel.userid.ToString();
                     PosMode.CurrentTable.tmp.personnum = CurrentTable.tmp.personnum;
-                    if (Member != null)
+                    if (Member != null && !string.IsNullOrWhiteSpace(CurrentTable.tmp.vipno))
                     {
                         PosMode.CurrentTable.tmp.vipid = Member.vipid;
                         PosMode.CurrentTable.tmp.vipname = Member.vipname;

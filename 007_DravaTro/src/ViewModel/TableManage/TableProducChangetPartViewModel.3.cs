@@ -271,6 +271,8 @@ namespace DravaTro.ViewModel.TableManage
             }
 
             // 分页数据初始化
+            if (outParm.detailList == null)
+                return;
             PageFooter.RowCount = outParm.detailList.Where(a => a.rbqty > 0 && !saleDetailTmpBusiness.IsCombDetail(a)).Count();
             // Counted with the same filter as Load, lines with rbqty above zero for which
             // IsCombDetail is false. When there are none, only totals are computed.
@@ -351,7 +353,7 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         private void OkCommandExecute()
         {
-            if (outParm.detailList == null || outParm.detailList.Count() <= 0)
+            if (outParm?.detailList == null || outParm.detailList.Count() <= 0)
             {
                 return;
             }
@@ -617,7 +619,7 @@ namespace DravaTro.ViewModel.TableManage
                 Task.Run(() => apiSaleMasterTmpBusiness.ChangeProduct(outParm.tableMaster, inParm.tableMaster, printList));
             }
             // 输出日志备份txt，防止开机意外删除数据导致无法核查信息
-            Log4NetService.NotesToFile(String.Format("{0}，【{1}】换菜至【{2}】【{3}】换【{4}】【{5}】", lsTempRealProductNum, outArg.tableMaster.tmp.tablename, outArg.tableMaster.tmp.saleid,inParm.tableMaster.tmp.tablename, inParm.tableMaster.tmp.saleid));
+            Log4NetService.NotesToFile(String.Format("{0}，【{1}】换菜至【{2}】【{3}】换【{4}】", lsTempRealProductNum, outArg.tableMaster.tmp.tablename, outArg.tableMaster.tmp.saleid,inParm.tableMaster.tmp.tablename, inParm.tableMaster.tmp.saleid));
 
 
             // 如果勾选了保存转桌打印标识 

@@ -271,6 +271,10 @@ namespace DravaTro.ViewModel.TableManage
                     detail.rbqty = detail.qty - detail.subqty;
                 }
             }
+            else
+            {
+                outParm.detailList = new List<t_sale_detail_tmpDto>();
+            }
 
             // 分页数据初始化
             PageFooter.RowCount = outParm.detailList.Where(a => a.rbqty > 0 && !saleDetailTmpBusiness.IsCombDetail(a)).Count();
@@ -356,7 +360,7 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         private void OkCommandExecute()
         {
-            if (outParm.detailList == null || outParm.detailList.Count() <= 0)
+            if (outParm?.detailList == null || outParm.detailList.Count() <= 0)
             {
                 return;
             }

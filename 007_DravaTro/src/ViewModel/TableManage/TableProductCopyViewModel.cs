@@ -28,6 +28,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 using DravaTro.ViewModelHelper;
 using DravaTro.View.TableManage;
@@ -202,6 +203,11 @@ namespace DravaTro.ViewModel.TableManage
         /// 桌台页码
         /// </summary>
         private int _TablePageCount = 1;
+
+        /// <summary>
+        /// Incremented for each table query; only the latest query may update the list and footer.
+        /// </summary>
+        private int _tableQueryVersion;
         /// <summary>
         /// 桌台输入编码
         /// </summary>
@@ -491,6 +497,7 @@ namespace DravaTro.ViewModel.TableManage
             // An empty area id means all areas; it is used for the synthetic entry with id 0 and
             // when no area is selected.
             string _chageareaid = "";
+            int queryVersion = Interlocked.Increment(ref _tableQueryVersion);
             if (CurrentTableArea != null && CurrentTableArea.id != 0)
             {
                 _chageareaid = CurrentTableArea.areaid;
@@ -503,7 +510,7 @@ namespace DravaTro.ViewModel.TableManage
                 CurrentTable = null;
                 BusinessResult result = HostTableMasterTmpBusiness.GetTableInfoList(_chageareaid, InputCode,
                     TablePageSize, _TablePageCount, _orderType);
-                if (!result.Success)
+                if (!result.Success || queryVersion != Volatile.Read(ref _tableQueryVersion))
                 {
                     return;
                 }
@@ -528,6 +535,7 @@ namespace DravaTro.ViewModel.TableManage
                 // instance before the new list from the result takes its place.
                 Application.Current.Dispatcher.Invoke(() =>
                 {
+                    if (queryVersion != Volatile.Read(ref _tableQueryVersion)) return;
                     BindTableList.Clear();
                     BindTableList = tableModel.tableMasterTmpList;
                 });

@@ -214,6 +214,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             if (list == null) return;
             if (list.Count == 0)
             {
+                MasterList.Clear();
                 StyleCommon.CommControls.CMessageBox.CMessageBox.ShowOK("所有外卖单已完结！", "", 3);
                 return;
             }

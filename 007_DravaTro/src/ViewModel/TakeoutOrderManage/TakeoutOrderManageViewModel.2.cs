@@ -597,6 +597,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
 
 
 
+            IsBind = false;
             Takeout = int.Parse(para);
 
             var map = CommBusiness.takeOutOrderBusiness.GetTakeOutStatus();
@@ -616,6 +617,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             Height = 0;
             OptionVisibility = System.Windows.Visibility.Visible;
 
+            IsBind = false;
             orderstatus = int.Parse(para);
             currentpage = 1;
             GetOrderToList();//表单过滤
@@ -773,6 +775,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             List<DBModels.t_sale_detail> _details = null;
             List<DBModels.t_sale_payway> _paylist = null;
             DBModels.t_sale_master Master = _ITakeOutBusiness.GetSaleMaster(m);
+            if (Master == null) { CMessageBox.Show("未找到本地销售记录！", 3, ""); return; }
             _details = _ITakeOutBusiness.GetSaleDetailList(m, Master);
             _paylist = _ITakeOutBusiness.GetSalePaywayList(m, Master.payment, Master.saleid);
             _ITakeOutBusiness.NewTakeOutFlowInfo(m, Master);
@@ -888,7 +891,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
                 return;
             }
 
-            TODisAgreeOrder("拒绝接单");
+            TODisAgreeOrder("取消");
         }
 
 
@@ -1083,6 +1086,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             currentpage = 1;
             OptionVisibility = System.Windows.Visibility.Collapsed;
             Height = 60;
+            IsBind = true;
             QueryFinishOrder();
         }
 

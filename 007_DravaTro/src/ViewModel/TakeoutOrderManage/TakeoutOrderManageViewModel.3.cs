@@ -385,6 +385,10 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             {
                 SelectOrder = BindTakeOutOrderMasterList.FirstOrDefault();
             }
+            else
+            {
+                SelectOrder = null;
+            }
             pages = (int)Math.Ceiling((decimal)list.Count() / (decimal)pagesize);
             total = list.Count();
             GetOrderCount();

@@ -693,11 +693,15 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
                         ScanOpitonVisibility = Visibility.Visible;
                     }
                     // The blacklist button is collapsed for an order that already has a blocktime
-                    // when phoneinput is "1"; otherwise this setter leaves the button's current
-                    // visibility as it is.
+                    // when phoneinput is "1", and shown again for other orders in that case;
+                    // otherwise this setter leaves the button's current visibility as it is.
                     if (!string.IsNullOrWhiteSpace(value.blocktime) && this.phoneinput == "1")
                     {
                         BlacklistAuthorityVisibitity = Visibility.Collapsed;
+                    }
+                    else if (this.phoneinput == "1")
+                    {
+                        BlacklistAuthorityVisibitity = Visibility.Visible;
                     }
                     // Reprint is offered only for status 2 orders.
                     if (value.orderstatus == 2)
@@ -1514,6 +1518,12 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             {
                 SelectOrder = BindTakeOutOrderMasterList.FirstOrDefault();
             }
+            else
+            {
+                SelectOrder = null;
+            }
+
+            finishedQueryFlag = false;
 
             // Dividing as decimals avoids integer truncation: 19 / 8 = 2.375, which rounds up to 3
             // pages.
@@ -2093,6 +2103,8 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
         {
             // The server pages the finished orders: ArrayData[0] holds the total count and
             // ArrayData[1] holds the rows of the requested page.
+            finishedQueryFlag = true;
+
             var result = CommBusiness.takeOutOrderBusiness.QueryFinishOrder(startdate, enddate, currentpage, pagesize);
 
             if (result.Success)
@@ -2101,6 +2113,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
                 // pages.
                 pages = (int)Math.Ceiling(Convert.ToDecimal((result.ArrayData as object[])[0]) / (decimal)pagesize);
                 BindTakeOutOrderMasterList = ((result.ArrayData as object[])[1] as List<t_takeout_order_master_ModelDto>).ToObservableCollection();
+                total = Convert.ToInt32((result.ArrayData as object[])[0]);
             }
         }
 

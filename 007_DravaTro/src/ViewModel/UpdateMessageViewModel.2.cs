@@ -165,6 +165,7 @@ namespace DravaTro.ViewModel
                 case "1天内": return DateTime.Now.Date.AddDays(1).ToString();
                 case "1周内": return DateTime.Now.Date.AddDays(7).ToString();
                 case "1个月内": return DateTime.Now.Date.AddMonths(1).ToString();
+                case "1年内": return DateTime.Now.Date.AddYears(1).ToString();
                 default: return "3000-01-01";
             }
         }

@@ -318,6 +318,8 @@ namespace DravaTro.ViewModel.VoiceCallManage
 
         private Task _voiceCallTask;
 
+        private readonly object _loadLock = new object();
+
         public VoiceCallManageViewModel()
         {
             InitPageSize();
@@ -438,20 +440,22 @@ namespace DravaTro.ViewModel.VoiceCallManage
 
         private void LoadSaleTakeList(int pageIndex)
         {
-            Task.Run( () =>
+            lock (_loadLock)
+            {
+            var previous = _voiceCallTask ?? Task.FromResult(0);
+            _voiceCallTask = previous.ContinueWith(_ =>
             {
                 try
                 {
 
-                    _voiceCallTask?.Wait();
-
-                    _voiceCallTask = this.LoadSaleTakeData(pageIndex);
+                    this.LoadSaleTakeData(pageIndex).Wait();
                 }
                 catch (Exception ex)
                 {
                     Log4NetService.NotesToFile("VoiceCallManage" + ex.Message);
                 }
-            });
+            }, TaskScheduler.Default);
+            }
         }
 
 

@@ -463,29 +463,28 @@ namespace DravaTro.ViewModel.VoiceCallManage
         }
 
         private Task _lastTask;
+        private readonly object _loadLocker = new object();
         private void LoadTakeList(int currentPage)
         {
 
-            // Returns at once. The outer task waits for the previous load to finish before
-            // starting the next, so quick paging or typing runs loads one after another.
-            // Exceptions are logged rather than thrown, including a failed previous load that
-            // surfaces through Wait.
-            Task.Run(new Action(
-             delegate
-             {
-                 try
-                 {
-                     if (_lastTask != null)
-                     {
-                         _lastTask.Wait();
-                     }
-                     _lastTask = LoadTakeListBase(currentPage);
-                 }
-                 catch (Exception ex)
-                 {
-                     SeviceLayer.Log4NetService.NotesToFile("分页获取叫号取菜集合失败：" + ex.Message);
-                 }
-             }));
+            // Returns at once. Each load is chained after the previous one, so quick paging or
+            // typing runs loads one after another in the order they were requested.
+            // Exceptions are logged rather than thrown.
+            lock (_loadLocker)
+            {
+                Task previous = _lastTask ?? Task.FromResult(0);
+                _lastTask = previous.ContinueWith(t =>
+                {
+                    try
+                    {
+                        LoadTakeListBase(currentPage).Wait();
+                    }
+                    catch (Exception ex)
+                    {
+                        SeviceLayer.Log4NetService.NotesToFile("分页获取叫号取菜集合失败：" + ex.Message);
+                    }
+                }, TaskScheduler.Default);
+            }
         }
 
         private Task LoadTakeListBase(int currentPage)
@@ -567,6 +566,7 @@ namespace DravaTro.ViewModel.VoiceCallManage
             CurrentTable.tmp.amt = SelectTake.amt;
             CurrentTable.tmp.dscamt = SelectTake.dscamt;
             //单据明细
+            t_sale_takeDto take = SelectTake;
 
             Task.Run(new Action(
             delegate
@@ -579,7 +579,7 @@ namespace DravaTro.ViewModel.VoiceCallManage
                     TakeDetailList?.Clear();
                 }), null);
 
-                BusinessResult result = _saleTakeBusiness.GetSaleTakeDetailList(SelectTake);
+                BusinessResult result = _saleTakeBusiness.GetSaleTakeDetailList(take);
                 if (!result.Success)
                 {
                     return;
@@ -602,6 +602,10 @@ namespace DravaTro.ViewModel.VoiceCallManage
                 // the lines and their counts from the same order.
                 Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                 {
+                    if (!ReferenceEquals(SelectTake, take))
+                    {
+                        return;
+                    }
                     TakeDetailList = list;
                     CurrentTable.tmp.rowcount = rowcount;
                     CurrentTable.tmp.qty = qty;

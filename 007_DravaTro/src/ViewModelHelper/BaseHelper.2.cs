@@ -56,8 +56,8 @@ namespace DravaTro.ViewModelHelper
         {
             //合并列表除去相同的后赋值
             List<T> reList = new List<T>();
-            list1.AddRange(list2);//将两个列表放到一个列表中
-            return list1.Union(list2).ToList();
+            reList.AddRange(list1);//将两个列表放到一个列表中
+            return reList.Union(list2).ToList();
         }
         #endregion
         #region | Picker |
@@ -97,8 +97,8 @@ namespace DravaTro.ViewModelHelper
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(obj); i++)
             {
                 child = VisualTreeHelper.GetChild(obj, i);
-                if ((child is T && ((T)child).Name == elementName)
-                    || string.IsNullOrEmpty(elementName))
+                if (child is T && (((T)child).Name == elementName
+                    || string.IsNullOrEmpty(elementName)))
                 {
                     return (T)child;
                 }

@@ -521,6 +521,7 @@ namespace DravaTro.ViewModelHelper
                 if ((memberInfo.capitalmoney - needCapitalMoney) >= tempgiverate)
                 {
                     ld_consmoney = needCapitalMoney + tempgiverate;//将本用金额与本用赠送金差额补用于本金
+                    ld_consgives = memberInfo.givemoney;
                     Log4NetService.NotesToFile(string.Format("消费后修改金额：实付款{0}本金{1}=剩余本金{2}-赠送金{3} + ", payamt, needCapitalMoney, tempgiverate, ld_consmoney));
                 }
                 else

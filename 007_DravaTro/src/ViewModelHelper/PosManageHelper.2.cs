@@ -407,7 +407,7 @@ namespace DravaTro.ViewModelHelper
                 detailDto.qty = qty;
                 detailList.Add(detailDto);
             }
-            return CheckProductWarn(detailList, true, false);
+            return CheckProductWarn(detailList, isShowLoading, false);
         }
 
         /// <summary>

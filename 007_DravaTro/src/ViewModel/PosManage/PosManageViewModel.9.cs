@@ -73,10 +73,15 @@ namespace DravaTro.ViewModel.PosManage
                         {
 
                             HandGetWeightViewModel handgetviewmodel = (HandGetWeightViewModel)getWeightView.DataContext;
-                            // The manual path subtracts the accumulated weight but never advances
-                            // AccuWeight. Example: stable weight 1.20 with AccuWeight 0.50 gives
-                            // qty 0.70, and AccuWeight stays 0.50.
+                            // The manual path subtracts the accumulated weight and, with WeightAdd
+                            // "1", advances AccuWeight. Example: stable weight 1.20 with AccuWeight
+                            // 0.50 gives qty 0.70, and AccuWeight becomes 1.20.
                             autogetDetail.qty = handgetviewmodel.CurrWeightData.ProductsStableWeight - AccuWeight;
+                            if (CommBusiness.digitalScaleParam.WeightAdd == "1")
+                            {
+                                AccuWeight = handgetviewmodel.CurrWeightData.ProductsStableWeight;
+                                CommBusiness.CommAccuWeight = AccuWeight;
+                            }
                             if (!string.IsNullOrWhiteSpace(CommBusiness.digitalScaleParam.WeightUnit))
                             {
                                 Log4NetService.NotesToFile("重量单位:" + CommBusiness.GlobalCurrWeightUnit + "     重量:" +
@@ -211,9 +216,10 @@ namespace DravaTro.ViewModel.PosManage
             }
             catch (Exception ex)
             {
-                // Any exception from the device or the dialogs is logged and reaches the caller
-                // only as null.
+                // Any exception from the device or the dialogs is logged and shown, and reaches
+                // the caller as null.
                 Log4NetService.NotesToFile("称重异常:" + ex.ToString());
+                CMessageBox.Show(ex.Message, 3, "");
                 returndetail = null;
             }
             return returndetail;

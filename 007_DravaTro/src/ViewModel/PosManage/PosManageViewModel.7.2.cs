@@ -234,8 +234,9 @@ namespace DravaTro.ViewModel.PosManage
         /// <returns></returns>
         private t_sale_detail_tmpDto HandleWeightProduct(t_bi_productDto proDto, bool firstFlag, t_sale_detail_tmpDto detail)
         {
-            // Any exception, from the scale or a dialog, yields null. So do a cancelled dialog and
-            // a scale that fails to initialise, so callers must treat null as "do not add".
+            // Any exception, from the scale or a dialog, is logged and shown and yields null. So do
+            // a cancelled dialog and a scale that fails to initialise, so callers must treat null
+            // as "do not add".
             try
             {
                 if (MBgDxeRCdt.InitElecDev())
@@ -253,7 +254,7 @@ namespace DravaTro.ViewModel.PosManage
                     var productDto = detail;
                     // WeightAuto "0" selects manual weighing. The dialog's stable weight minus the
                     // accumulated weight becomes qty, and price and discount are taken from the
-                    // dialog. The accumulated weight is not advanced in this branch.
+                    // dialog. With WeightAdd "1" AccuWeight advances to the stable weight.
                     if (CommBusiness.digitalScaleParam.WeightAuto == "0")
                     {
                         HandGetWeightView view;
@@ -264,6 +265,11 @@ namespace DravaTro.ViewModel.PosManage
                         {
                             var context = (HandGetWeightViewModel)view.DataContext;
                             productDto.qty = context.CurrWeightData.ProductsStableWeight - AccuWeight;
+                            if (CommBusiness.digitalScaleParam.WeightAdd == "1")
+                            {
+                                AccuWeight = context.CurrWeightData.ProductsStableWeight;
+                                CommBusiness.CommAccuWeight = AccuWeight;
+                            }
                             productDto.rrprice = context.CurrWeightData.ProductsPrice;
                             productDto.discount = context.CurrWeightData.discount;
                             return productDto;
@@ -354,8 +360,10 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 return null;
             }
-            catch
+            catch (Exception ex)
             {
+                Log4NetService.NotesToFile("称重异常:" + ex.ToString());
+                CMessageBox.Show(ex.Message, 3);
                 return null;
             }
         }

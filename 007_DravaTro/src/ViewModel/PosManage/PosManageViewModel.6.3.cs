@@ -209,6 +209,11 @@ namespace DravaTro.ViewModel.PosManage
                         {
                             var vm = (HandGetWeightViewModel)handGetWeightView.DataContext;
                             result.qty = (vm.CurrWeightData.ProductsStableWeight) - AccuWeight;
+                            if (CommBusiness.digitalScaleParam.WeightAdd == "2")
+                            {
+                                AccuWeight = vm.CurrWeightData.ProductsStableWeight;
+                                CommBusiness.CommAccuWeight = AccuWeight;
+                            }
                             result.rrprice = vm.CurrWeightData.ProductsPrice;
                             result.discount = vm.CurrWeightData.discount;
 
@@ -312,6 +317,7 @@ namespace DravaTro.ViewModel.PosManage
             catch (Exception ex)
             {
                 Log4NetService.NotesToFile("称重异常:" + ex.ToString());
+                CMessageBox.Show(ex.Message, 3);
                 return null;
             }
             return result;

@@ -193,11 +193,15 @@ namespace DravaTro.ViewModel.PosManage
         }
         /// <summary>
         /// Runs only if WorkWatch returns or throws, since its loop never breaks; it calls
-        /// CancelAsync on the worker that raised the event.
+        /// CancelAsync on the worker that raised the event and starts it again after an error.
         /// </summary>
         private void WorkWatchCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             ((BackgroundWorker)sender).CancelAsync();
+            if (e.Error != null)
+            {
+                ((BackgroundWorker)sender).RunWorkerAsync();
+            }
         }
 
         /// <summary>
@@ -248,6 +252,10 @@ namespace DravaTro.ViewModel.PosManage
             {
                 menuMenuClassWidth = XamlBindingHelper.AIPosManageViewLeftWidth - 10;
                 cell = 4;
+                if (row == 0)
+                {
+                    row = 1;
+                }
             }
 
             //判断是否存在初次进入界面否需要初始化标志

@@ -1470,8 +1470,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             UpdateShowRight();
             ProductWarnSelCount = DetailList.Where(c => c.IsSelected).Count();
-            this._curProductPage = this.ProductWarnPageCount;
-            GetProductWarnList(this._curProductPage, true);
+            GetProductWarnList(this.ProductWarnPageCount, true);
         }
 
         private void ActionSelectedProduct()

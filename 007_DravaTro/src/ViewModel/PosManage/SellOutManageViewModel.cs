@@ -1472,8 +1472,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 //全选后显示全部产品
                 ProductWarnCount = this.DetailList.Count;
-                this._productCurrentPage = this.ProductWarnPageCount;
-                GetProductWarnListPage(this._productCurrentPage, true);
+                GetProductWarnListPage(this.ProductWarnPageCount, true);
             }
         }
 

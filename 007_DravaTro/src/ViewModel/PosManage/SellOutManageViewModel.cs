@@ -1683,9 +1683,13 @@ namespace DravaTro.ViewModel.PosManage
             decimal currentQty = 0;
             if (!string.IsNullOrWhiteSpace(this.SellOutQty))
             {
-                // Convert.ToDecimal uses the current culture; text that is not a number throws a
-                // FormatException before anything is written.
-                currentQty = Convert.ToDecimal(this.SellOutQty);
+                // Parsed with the current culture; text that is not a number shows a message
+                // before anything is written.
+                if (!decimal.TryParse(this.SellOutQty, out currentQty))
+                {
+                    CMessageBox.Show("沽清数量格式不正确！", CMessageBoxImage.Information, "");
+                    return;
+                }
             }
 
 

@@ -198,6 +198,11 @@ namespace DravaTro.ViewModel.PosManage
             foreach (var item in ReturnList)
             {
                 decimal returnqty = new decimal();
+                if (!decimal.TryParse(item.inputqty, out returnqty))
+                {
+                    CMessageBox.Show("菜品[" + item.productname + "]退回数量[" + item.inputqty + "] 不正确", 3);
+                    return;
+                }
                 if (decimal.TryParse(item.inputqty, out returnqty))
                 {
                     if (returnqty <= decimal.Zero)

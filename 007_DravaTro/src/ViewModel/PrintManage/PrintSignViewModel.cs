@@ -582,9 +582,10 @@ namespace DravaTro.ViewModel.PrintManage
             else
             {
                 StyleCommon.CommControls.CMessageBox.CMessageBox.ShowOK("打印签字失败！"+br.Message);
+                return;
             }
-            // The dialog closes through BaseOKClose after the message box is dismissed, whether
-            // the save succeeded or not.
+            // The dialog closes through BaseOKClose after the message box is dismissed, only when
+            // the save succeeded.
             BaseOKClose();
         }
 

@@ -5,7 +5,7 @@
  * list's own copy-count text into the returned rows. PrintSignList only holds each query's rows
  * for a moment, while the three Bind lists and CurrPrintSignList keep their contents. OkCommand
  * joins the ticked dishids from all three lists into one comma-separated string, writes it to the
- * printer, saves through the print service, reports the result and closes.
+ * printer, saves through the print service, reports the result and closes on success.
  */
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
@@ -515,9 +515,10 @@ namespace DravaTro.ViewModel.PrintManage
             else
             {
                 CMessageBox.ShowOK("保存失败" + bs.Message, "", 3);
+                return;
             }
-            // The dialog closes through the OK path after either message, so a failed save is
-            // reported and the dialog still closes.
+            // The dialog closes through the OK path only after a successful save; a failed save
+            // is reported and the dialog stays open.
             this.BaseOKClose();
         }
     }

@@ -252,11 +252,9 @@ namespace DravaTro.ViewModel.PrintManage
                     }
                     else
                     {
-                        // A failed save also ends in BaseOKClose, so the dialog closes with an OK
-                        // result whether the save worked or not. The server's message is shown in
-                        // the same kind of box as a success message.
+                        // On failure the dialog stays open. The server's message is shown in the
+                        // same kind of box as a success message.
                         StyleCommon.CommControls.CMessageBox.CMessageBox.ShowOK("菜品设置保存失败!" + result.Message, "", 3);
-                        BaseOKClose();
                     }
                 }, false);
             }

@@ -162,6 +162,7 @@ namespace DravaTro.ViewModel.PrintManage
             else
             {
                 CMessageBox.ShowOK(StyleCommon.Resourses.Resx.StrRes.KitAddFail + ":" + resultinfo.Message, "", 3);
+                return;
             }
             this.BaseOKClose();
         }

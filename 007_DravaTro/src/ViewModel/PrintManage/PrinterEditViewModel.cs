@@ -544,7 +544,7 @@ namespace DravaTro.ViewModel.PrintManage
         /// </summary>
         private void RefreshVisibility()
         {
-            switch (CurrPrinter.pcprintflag)
+            switch (CurrPrinter == null ? null : CurrPrinter.pcprintflag)
             {
                 // USB shows the installed driver choice and hides the network, serial, parallel
                 // and cloud inputs.
@@ -730,7 +730,7 @@ namespace DravaTro.ViewModel.PrintManage
 
         /// <summary>
         /// Rebuilds the stored fields from the display choices, saves once through the API and
-        /// always closes afterwards. No input is validated, so whatever the form holds is sent.
+        /// closes after a successful save. No input is validated, so whatever the form holds is sent.
         /// </summary>
         private void OkCommandClick()
         {
@@ -815,6 +815,7 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     CMessageBox.ShowOK("打印机添加失败！" + b.Message, "", 3);
+                    return;
                 }
             }
             else
@@ -829,10 +830,11 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     CMessageBox.ShowOK("打印机修改失败！" + b.Message, "", 3);
+                    return;
                 }
             }
-            // Reached after either outcome, once the message box has been shown, so the dialog
-            // closes even when the service reports failure.
+            // Reached only after a successful save, once the message box has been shown; on
+            // failure the dialog stays open with the user's edits.
             BaseOKClose();
         }
 

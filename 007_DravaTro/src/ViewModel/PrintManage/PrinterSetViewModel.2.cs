@@ -622,7 +622,8 @@ namespace DravaTro.ViewModel.PrintManage
             if (CurrPrinter != null)
             {
                 // The flag is set on CurrPrinter, which is also the caller's object, before the
-                // call and stays "1" whatever ModiprintSet returns.
+                // call, and is put back if ModiprintSet fails.
+                string oldflag = CurrPrinter.stopflag;
                 CurrPrinter.stopflag = "1";
                 BusinessResult busResult = apiPrintBll.ModiprintSet(CurrPrinter);
                 if (busResult.Success)
@@ -632,6 +633,7 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     CMessageBox.Show(LangMgr.GetText(LangModule.Manage, "LM00319") + busResult.Message, 3);//门店打印机停用失败
+                    CurrPrinter.stopflag = oldflag;
                 }
             }
             else

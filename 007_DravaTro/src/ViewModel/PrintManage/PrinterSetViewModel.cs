@@ -766,7 +766,8 @@ namespace DravaTro.ViewModel.PrintManage
             if (CurrPrinter != null)
             {
                 // Written to the local record before the save, then the whole record goes to
-                // ModiprintSet.
+                // ModiprintSet; a failed save puts the old flag back.
+                string oldflag = CurrPrinter.stopflag;
                 CurrPrinter.stopflag = "0";
                 var result = apiprn.ModiprintSet(CurrPrinter, true, false);
                 if (result.Success == true)
@@ -776,6 +777,7 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     CMessageBox.Show("修改失败，原因:" + result.Message, 3,"");
+                    CurrPrinter.stopflag = oldflag;
                 }
             }
             else
@@ -795,6 +797,7 @@ namespace DravaTro.ViewModel.PrintManage
             {
                 // Acts as a toggle: "0" or empty enables the printer, and any other value, such as
                 // "1", disables it, so this one command handles both directions.
+                string oldflag = CurrPrinter.stopflag;
                 if (CurrPrinter.stopflag == "0" || string.IsNullOrEmpty(CurrPrinter.stopflag))
                 {
                     CurrPrinter.stopflag = "1";
@@ -809,6 +812,7 @@ namespace DravaTro.ViewModel.PrintManage
                     else
                     {
                         CMessageBox.Show("操作失败，原因:" + result.Message, 3, "");
+                        CurrPrinter.stopflag = oldflag;
                         StartAndStopText = "启用";
                     }
                 }
@@ -826,6 +830,7 @@ namespace DravaTro.ViewModel.PrintManage
                     else
                     {
                         CMessageBox.Show("操作失败，原因:" + result.Message, 3, "");
+                        CurrPrinter.stopflag = oldflag;
                         StartAndStopText = "停用";
                     }
                 }

@@ -438,7 +438,7 @@ namespace DravaTro.ViewModel.PrintManage
                 {
                     if (CurrPrinter != null)
                     {
-                        
+                        string oldflag = CurrPrinter.stopflag;
                         CurrPrinter.stopflag = "0";
                         BusinessResult tmpresult = apiprintbusiness.ModiprintSet(CurrPrinter, true, false);
                         if(tmpresult.Success == true)
@@ -448,6 +448,7 @@ namespace DravaTro.ViewModel.PrintManage
                         else
                         {
                             CMessageBox.Show("修改失败!"+tmpresult.Message);
+                            CurrPrinter.stopflag = oldflag;
                         }
 
                     }
@@ -471,6 +472,7 @@ namespace DravaTro.ViewModel.PrintManage
                 {
                     if (CurrPrinter != null)
                     {
+                        string oldflag = CurrPrinter.stopflag;
                         if (CurrPrinter.stopflag == "0" || string.IsNullOrEmpty(CurrPrinter.stopflag))
                         {
                             CurrPrinter.stopflag = "1";
@@ -483,6 +485,7 @@ namespace DravaTro.ViewModel.PrintManage
                             else
                             {
                                 CMessageBox.Show("启用失败!" + tmpresult.Message);
+                                CurrPrinter.stopflag = oldflag;
                                 StartAndStopText = "启用打印机";
                             }
                         }
@@ -498,6 +501,7 @@ namespace DravaTro.ViewModel.PrintManage
                             else
                             {
                                 CMessageBox.Show("停止失败!" + tmpresult.Message);
+                                CurrPrinter.stopflag = oldflag;
                                 StartAndStopText = "停用打印机";
                             }
                         }
@@ -618,7 +622,7 @@ namespace DravaTro.ViewModel.PrintManage
                             tmpPrnTicketList.Add(tmp_printTicketInfo);
 
                             tmp_printTicketInfo = new PrnTicketInfo();
-                            tmp_printTicketInfo.sPrnLineStr = "打印时间：" + DateTime.Now.ToString("yyyy-MM-dd hh:mm");
+                            tmp_printTicketInfo.sPrnLineStr = "打印时间：" + DateTime.Now.ToString("yyyy-MM-dd HH:mm");
                             tmp_printTicketInfo.iUnderLine = 0;
                             tmp_printTicketInfo.iPrnFontNo = 0x0A;
                             tmp_printTicketInfo.iSolid = 1;
@@ -642,8 +646,9 @@ namespace DravaTro.ViewModel.PrintManage
                             }
                         }
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        CMessageBox.Show("打印失败!" + ex.Message);
                     }
                 });
             }

@@ -751,6 +751,7 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     StyleCommon.CommControls.CMessageBox.CMessageBox.ShowOK("添加失败！，" + ret.Message, "", 3);
+                    return;
                 }
             }
             else
@@ -765,10 +766,11 @@ namespace DravaTro.ViewModel.PrintManage
                 else
                 {
                     StyleCommon.CommControls.CMessageBox.CMessageBox.ShowOK("修改失败！," + result.Message, "", 3);
+                    return;
                 }
             }
-            // Runs after either message, so the dialog closes through BaseOKClose even when the
-            // save failed. The user's edits are then kept only in CurrPrinter.
+            // Runs only after a successful save; on failure the dialog stays open with the
+            // user's edits.
             this.BaseOKClose();
         }
 

@@ -1826,8 +1826,8 @@ namespace DravaTro.ViewModel.Resevre
                 t_Sale_Cook_TmpDtoSL.saleid = detailDto.saleid;
                 t_Sale_Cook_TmpDtoSL.onlyid = detailDto.onlyid;
                 detailDto.cooklist.Add(t_Sale_Cook_TmpDtoSL);
-                CalcDetail(detailDto);
             }
+            CalcDetail(detailDto);
             // cooktext is rebuilt from the final list once all options have been added.
             detailDto.cooktext = saleDetailTmpBusiness.GetCookDesc(detailDto.cooklist);
             CalcMasterTotal();

@@ -2636,9 +2636,9 @@ namespace DravaTro.ViewModel.Resevre
             }
             foreach (t_sale_detail_tmpDto childDetail in combChildList)
             {
-                // Each content line is refunded for its whole qty, whatever quantity of the parent
-                // is being refunded.
-                t_sale_detail_tmpDto childRefundDetail = saleDetailTmpBusiness.GetRefundDtail(childDetail, childDetail.qty, refundDetail.onlyid, "");
+                // Each content line is refunded in proportion to the quantity of the parent being
+                // refunded.
+                t_sale_detail_tmpDto childRefundDetail = saleDetailTmpBusiness.GetRefundDtail(childDetail, childDetail.qty * qty / combDetailDto.qty, refundDetail.onlyid, "");
                 DetailListAdd(childRefundDetail);
             }
         }

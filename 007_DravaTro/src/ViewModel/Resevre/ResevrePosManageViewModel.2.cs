@@ -2652,7 +2652,7 @@ namespace DravaTro.ViewModel.Resevre
             var vm = (PosCombSelectViewModel)posCombSelectView.DataContext;
             combDetailListNew.AddRange(vm.ReturnCombDetailList);
 
-            DetailDeleteTask(combFatherDetail);
+            DetailDeleteTask(DetailList.FirstOrDefault(c => c.onlyid == combFatherDetail.onlyid) ?? combFatherDetail);
             DetailListAdd(combFatherDetail);
             AddCombDetail(combFatherDetail, combDetailListNew);
             //重算数据

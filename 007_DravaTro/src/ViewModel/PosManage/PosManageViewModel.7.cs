@@ -260,7 +260,7 @@ namespace DravaTro.ViewModel.PosManage
                 //修改套菜
 
                 //刷新套菜
-                this.DetailDelete(MainDetail);
+                this.DetailDelete(this.DetailList.FirstOrDefault(s => s.onlyid == MainDetail.onlyid) ?? MainDetail);
                 // The order of steps matters. The main row is deleted and re-added, then its
                 // contents are added, and only after that are totals recalculated, so the totals
                 // include the new contents. The selection then moves to the newest row.

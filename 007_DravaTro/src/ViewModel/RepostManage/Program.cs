@@ -262,10 +262,10 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void ActionResetCommand()
         {
-            // Replaces the whole parameter object with its defaults and raises change notification
-            // so the bound filters update; no query runs here, so the list keeps its previous rows
-            // until the next query.
-            QueryOrderParameter = new Models.ReportCenterModels.ReportQueryModels.ProductSensitiveOperationReportQueryParameter();
+            // Replaces the whole parameter object with its defaults, keeping the store and page
+            // size set by Init, and raises change notification so the bound filters update; no
+            // query runs here, so the list keeps its previous rows until the next query.
+            QueryOrderParameter = new Models.ReportCenterModels.ReportQueryModels.ProductSensitiveOperationReportQueryParameter { bsid = ComBusinessLayer.BaseBusiness.CommBusiness.systemParam.StoreInfo.id, pagesize = QueryOrderParameter.pagesize };
         }
 
         /// <summary>

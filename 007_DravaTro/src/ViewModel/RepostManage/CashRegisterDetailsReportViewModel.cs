@@ -188,7 +188,7 @@ namespace DravaTro.ViewModel.RepostManage
         }
         private void ExecuteResetCommand()
         {
-            QueryOrderParameter = new CashRegisterDetailsReportQueryParameter();
+            QueryOrderParameter = new CashRegisterDetailsReportQueryParameter { cashid = CommBusiness.systemParam.SysUserModel.userid, pagesize = QueryOrderParameter.pagesize };
         }
 
         private void ExecuteGetBackCommand()

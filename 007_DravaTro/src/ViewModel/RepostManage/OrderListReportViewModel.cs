@@ -175,7 +175,7 @@ namespace DravaTro.ViewModel.RepostManage
 
         private void ExecuteResetCommand()
         {
-            QueryOrderParameter = new QueryOrderParameter();
+            QueryOrderParameter = new QueryOrderParameter { cashid = CommBusiness.systemParam.SysUserModel.userid, pagesize = QueryOrderParameter.pagesize };
         }
 
         private void ExecuteGetBackCommand()

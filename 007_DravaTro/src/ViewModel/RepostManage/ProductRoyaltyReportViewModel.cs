@@ -299,10 +299,10 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void Reset()
         {
-            // The whole parameter is replaced, so store, salesperson, page and size all take the
-            // defaults of a new ProductRoyaltyReportQueryParameter; no query runs until the user
-            // asks.
-            QueryOrderParameter = new ProductRoyaltyReportQueryParameter();
+            // The whole parameter is replaced, so the filters and page take the defaults of a new
+            // ProductRoyaltyReportQueryParameter, while store and salesperson go back to what Init
+            // set and the page size is kept; no query runs until the user asks.
+            QueryOrderParameter = new ProductRoyaltyReportQueryParameter { salesid = CommBusiness.systemParam.SysUserModel.userid, bsid = CommBusiness.systemParam.StoreInfo.id, pagesize = QueryOrderParameter.pagesize };
         }
         /// <summary>
         /// 查询

@@ -337,10 +337,11 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void Reset()
         {
-            // The whole parameter is replaced, so cashier, salesperson, store, date type, page and
-            // size all return to the defaults of a new ProductSaleDetailReportQuerParameter;
-            // nothing is queried until the user asks.
-            QueryOrderParameter = new ProductSaleDetailReportQuerParameter();
+            // The whole parameter is replaced, so date type and page return to the defaults of a
+            // new ProductSaleDetailReportQuerParameter, while cashier, salesperson and store go
+            // back to what Init set and the page size is kept; nothing is queried until the user
+            // asks.
+            QueryOrderParameter = new ProductSaleDetailReportQuerParameter { cashid = CommBusiness.systemParam.SysUserModel.userid, salesid = CommBusiness.systemParam.SysUserModel.userid, bsid = CommBusiness.systemParam.StoreInfo.id, pagesize = QueryOrderParameter.pagesize };
         }
         /// <summary>
         /// 返回

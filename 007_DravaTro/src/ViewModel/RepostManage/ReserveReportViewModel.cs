@@ -281,8 +281,8 @@ namespace DravaTro.ViewModel.RepostManage
         private void ResetLoadedCommand()
         {
             // Swaps in a fresh parameter object rather than clearing fields; the store, cashier
-            // and page size set by Init are not copied over, and no query is run.
-            QueryOrderParameter = new ResevreReportQueryParameter();
+            // and page size are set again as Init set them, and no query is run.
+            QueryOrderParameter = new ResevreReportQueryParameter { cashid = CommBusiness.systemParam.SysUserModel.userid, bsid = CommBusiness.systemParam.StoreInfo.id, pagesize = QueryOrderParameter.pagesize };
         }
         private void QueryLoadedDataCommand()
         {

@@ -282,9 +282,10 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void ResetLoadedCommand()
         {
-            // Installs a fresh parameter object; the store, operator, machine and page size set by
-            // Init are not carried over, and nothing is queried until the user runs a query.
-            QueryOrderParameter = new ShiftRecordReportQueryParameter();
+            // Installs a fresh parameter object; the store, operator and page size are set again as
+            // Init set them, the machine is not carried over, and nothing is queried until the
+            // user runs a query.
+            QueryOrderParameter = new ShiftRecordReportQueryParameter { bsid = CommBusiness.systemParam.StoreInfo.id, operid = CommBusiness.systemParam.SysUserModel.userid, pagesize = QueryOrderParameter.pagesize };
         }
           private void QueryLoadedDataCommand()
         {

@@ -218,7 +218,7 @@ namespace DravaTro.ViewModel.RepostManage
         /// </summary>
         private void ResetOrderParameter()
         {
-            QueryOrderParameter = new ProductSaleDetailReportQuerParameter();
+            QueryOrderParameter = new ProductSaleDetailReportQuerParameter { cashid = CommBusiness.systemParam.SysUserModel.userid, salesid = CommBusiness.systemParam.SysUserModel.userid, bsid = CommBusiness.systemParam.StoreInfo.id, pagesize = QueryOrderParameter.pagesize };
         }
 
         /// <summary>

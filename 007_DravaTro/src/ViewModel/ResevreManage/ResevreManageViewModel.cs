@@ -158,7 +158,7 @@ namespace DravaTro.ViewModel.ResevreManage
             set { selectStatus = value; if (isInitFinish) { CurrentPage = 1; QueryResevre(); } RaisePropertyChanged("SelectStatus"); }
         }
 
-        public string Cond { get => cond; set { cond = value; RaisePropertyChanged("Cond"); } }
+        public string Cond { get => cond; set { cond = value; CurrentPage = 1; RaisePropertyChanged("Cond"); } }
 
         public DateTimeDto SelectDateTime
         {
@@ -499,7 +499,11 @@ namespace DravaTro.ViewModel.ResevreManage
             // After the reservation is marked opened and the change is broadcast, the main window
             // switches to the table tab, refreshes tables if a handler is registered, and shows
             // the table page.
-            m_CalberixBusiness.OpenTable(ResevreModelDetail.billid);
+            var openResult = m_CalberixBusiness.OpenTable(ResevreModelDetail.billid);
+            if (!openResult.Success)
+            {
+                CMessageBox.Show(openResult.Message, 3);
+            }
             Messenger.Default.Send<string>("", Constants.QueryResevreMsg);
             Program.MainViewModel.SelectIndex = 1;
             if (MsgBusiness.UpdateTableAction != null)

@@ -202,6 +202,7 @@ namespace DravaTro.ViewModel.ResevreManage
             set
             {
                 m_Cond = value;
+                CurrentPage = 1;
                 RaisePropertyChanged("Cond");
             }
         }
@@ -756,7 +757,11 @@ namespace DravaTro.ViewModel.ResevreManage
             // The reservation is marked as opened only after every table has opened. The screen
             // then notifies listeners, switches the main tab to index 1, runs the table refresh
             // hook if one is set, and shows the table page.
-            resevreBusiness.OpenTable(ResevreModelDetail.billid);
+            var openResult = resevreBusiness.OpenTable(ResevreModelDetail.billid);
+            if (!openResult.Success)
+            {
+                CMessageBox.Show(openResult.Message, 3);
+            }
             Messenger.Default.Send("", Constants.QueryResevreMsg);
             Program.MainViewModel.SelectIndex = 1;
             if (MsgBusiness.UpdateTableAction != null)

@@ -328,6 +328,8 @@ namespace DravaTro.ViewModel.ResevreManage
         /// </summary>
         private int _pageNumTable = 1;
 
+        private volatile int _loadTableVersion;
+
         private int _rtypevalHeight;
 
         public int rtypevalHeight
@@ -847,6 +849,10 @@ namespace DravaTro.ViewModel.ResevreManage
 
         private void LoadTableList()
         {
+            int version = ++_loadTableVersion;
+            int pageNum = _pageNumTable;
+            string inputCode = InputCode;
+            var status = SelectedTableStatus;
             string areaid = "";
             if (CurrentTableArea != null && CurrentTableArea.id != 0)
             {
@@ -855,7 +861,7 @@ namespace DravaTro.ViewModel.ResevreManage
 
             Task.Run(() =>
             {
-                var result = hostTableMasterTmpBusiness.GetTableInfoList(areaid, InputCode, _pageSizeTable, _pageNumTable, SelectedTableStatus);
+                var result = hostTableMasterTmpBusiness.GetTableInfoList(areaid, inputCode, _pageSizeTable, pageNum, status);
 
                 if (!result.Success)
                 {
@@ -871,7 +877,12 @@ namespace DravaTro.ViewModel.ResevreManage
 
                 var data = showModel.tableMasterTmpList;
 
-                if (_pageNumTable == 1)
+                if (version != _loadTableVersion)
+                {
+                    return;
+                }
+
+                if (pageNum == 1)
                 {
                     TableCount = 0;
                     TableCount = showModel.total;
@@ -882,6 +893,10 @@ namespace DravaTro.ViewModel.ResevreManage
 
                 App.Current.Dispatcher.Invoke(() =>
                 {
+                    if (version != _loadTableVersion)
+                    {
+                        return;
+                    }
                     BindTableList.Clear();
                     BindTableList = data;
                     foreach (var table in BindTableList)
@@ -943,8 +958,8 @@ namespace DravaTro.ViewModel.ResevreManage
 
             RadioButtonDto rtype = ResevreTypeList.FirstOrDefault(i => i.IsChecked);
 
-            ResevreModel.sex = sex.Value;
-            ResevreModel.rtype = rtype.Value;
+            ResevreModel.sex = sex?.Value ?? ResevreModel.sex;
+            ResevreModel.rtype = rtype?.Value ?? ResevreModel.rtype;
 
             ResevreModel.salename = SelectUser?.name;
 

@@ -437,7 +437,6 @@ namespace DravaTro.ViewModel.TableManage
                 // filter.
                 // The bound collection is replaced on the UI thread because the view is bound to
                 // it.
-                bool applied = false;
                 Application.Current.Dispatcher.Invoke(() =>
                 {
                     if (version != Volatile.Read(ref _queryVersion))
@@ -451,15 +450,10 @@ namespace DravaTro.ViewModel.TableManage
                     }
                     BindTableList?.Clear();
                     BindTableList = masterListInfo.tableMasterTmpList;
-                    applied = true;
+                    // Runs on the UI thread with the newly bound list, so clicks cannot change the
+                    // pending lists while it reads them.
+                    CheckIsUnion();
                 });
-                if (!applied)
-                {
-                    return;
-                }
-
-                // Runs after Invoke returns, so it works on the newly bound list.
-                CheckIsUnion();
             });
         }
         /// <summary>

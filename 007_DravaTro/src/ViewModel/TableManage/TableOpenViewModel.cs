@@ -379,7 +379,7 @@ namespace DravaTro.ViewModel.TableManage
                 // dialog is the one saved.
                 posManageVM.CurrentTable.tmp.personnum = CurrentTable.tmp.personnum;
 
-                if (Member != null)
+                if (Member != null && !string.IsNullOrWhiteSpace(CurrentTable.tmp.vipno))
                 {
                     posManageVM.CurrentTable.tmp.vipid = Member.vipid;
                     posManageVM.CurrentTable.tmp.vipname = Member.vipname;

@@ -2585,6 +2585,11 @@ namespace DravaTro.ViewModel.TableManage
         /// </summary>
         public void ActionUnionPay()
         {
+            if (!UserAuthManageHelper.CheckMenuAuth(Models.EnumConst.UserMenu_Button.结账.ToString(), OwnerWindow))
+            {
+                return;
+            }
+
             if (_makeFlag)
             {
                 return;

@@ -288,9 +288,6 @@ namespace DravaTro.ViewModel.TableManage
                         // returns at once and the loop keeps its one-second pace.
                         RefreshCurrentPage();
 
-                        // The miss counter resets only when a new, different non-null time
-                        // arrives. Repeated identical non-null times neither reset it nor increase
-                        // it.
                         _getHostLoseCount = 0;
 
                         HostMachineStatus = true;
@@ -300,12 +297,16 @@ namespace DravaTro.ViewModel.TableManage
 
                 if (syncDateTime == null)
                 {
-                    // Misses add up across passes until a changed sync time resets the counter.
+                    // Only consecutive misses count; any non-null time resets the counter.
                     _getHostLoseCount++;
+                }
+                else
+                {
+                    _getHostLoseCount = 0;
                 }
                 // Example: null on four passes in a row gives counts 1, 2, 3, 4. Only at 4 does
                 // the test pass, so the host is marked offline about four seconds after the last
-                // change. Every later null pass clears the table list again.
+                // reply. Every later null pass clears the table list again.
                 if (_getHostLoseCount > 3)
                 {
                     // BindTableList is bound to the view, so it is cleared on the UI thread and

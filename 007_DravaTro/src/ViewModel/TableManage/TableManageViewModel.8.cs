@@ -192,6 +192,7 @@ namespace DravaTro.ViewModel.TableManage
         /// another.
         /// </summary>
         private Task _tableTmpClearTask = null;
+        private readonly object _tableTmpClearLock = new object();
 
         /// <summary>
         /// Task from the most recent detail upload. Like the clear task, each new upload waits for
@@ -356,11 +357,14 @@ namespace DravaTro.ViewModel.TableManage
                         // Blocks this pool thread, not the UI thread, until the previous clear
                         // pass finishes. The next pass then works on a fresh snapshot of the
                         // tables.
-                        _tableTmpClearTask?.Wait();
+                        lock (_tableTmpClearLock)
+                        {
+                            _tableTmpClearTask?.Wait();
 
-                        // ToList takes a snapshot of the bound tables, so the clear pass is not
-                        // affected by later page reloads replacing BindTableList.
-                        _tableTmpClearTask = Task.Run(() => TableOperationHelper.TableWaitClear(BindTableList.ToList()));
+                            // ToList takes a snapshot of the bound tables, so the clear pass is not
+                            // affected by later page reloads replacing BindTableList.
+                            _tableTmpClearTask = Task.Run(() => TableOperationHelper.TableWaitClear(BindTableList.ToList()));
+                        }
                     }
                     catch (Exception ex)
                     {

@@ -1436,13 +1436,14 @@ namespace DravaTro.ViewModel.TableManage
                 updatePrmList.Add(new Models.DBModels.t_bi_parameter(ComBusinessLayer.BaseBusiness.CommBusiness.SID, ComBusinessLayer.BaseBusiness.CommBusiness.SPID, "TableShowClo", tmpRowNum.ToString(), "9"));
                 updatePrmList.Add(new Models.DBModels.t_bi_parameter(ComBusinessLayer.BaseBusiness.CommBusiness.SID, ComBusinessLayer.BaseBusiness.CommBusiness.SPID, "TableShowCell", tmpColNum.ToString(), "9"));
                 ComBusinessLayer.BaseBusiness.ParameterManager.paramBusiness.UpdateParameter(updatePrmList);
+                StyleCommon.CommControls.XamlBindingHelper.TableListItemWidth = (itemWidth - tmpColNum * 8 - 10) / tmpColNum;
+                StyleCommon.CommControls.XamlBindingHelper.TableListItemHeight = (itemHeight - tmpRowNum * 8 - 20) / tmpRowNum;
             }
             else
             {
 
-                // With configured counts, the cell size is derived instead. Example: a width of
-                // 1200 with 6 columns gives (1200 - 6 * 8 - 10) / 6, about 190.3 per cell. The
-                // auto-size branch leaves these cell sizes unchanged.
+                // With configured counts, the cell size is derived from them. Example: a width of
+                // 1200 with 6 columns gives (1200 - 6 * 8 - 10) / 6, about 190.3 per cell.
                 StyleCommon.CommControls.XamlBindingHelper.TableListItemWidth = (itemWidth - tmpColNum * 8 - 10) / tmpColNum;
                 StyleCommon.CommControls.XamlBindingHelper.TableListItemHeight = (itemHeight - tmpRowNum * 8 - 20) / tmpRowNum;
             }

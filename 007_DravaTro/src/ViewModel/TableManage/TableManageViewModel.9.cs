@@ -1366,6 +1366,10 @@ namespace DravaTro.ViewModel.TableManage
 
         public void ActionUnionPay()
         {
+            if (!UserAuthManageHelper.CheckMenuAuth(AuthCodeEnums.TableAccount, this.OwnerWindow))
+            {
+                return;
+            }
             if (doUploadFlag)
             {
                 return;

@@ -620,7 +620,7 @@ namespace DravaTro.ViewModel.TableManage
                 Task.Run(() => apiSaleMasterTmpBusiness.ChangeProduct(outParm.tableMaster, inParm.tableMaster, printList));
             }
             // 输出日志备份txt，防止开机意外删除数据导致无法核查信息
-            Log4NetService.NotesToFile(String.Format("{0}，【{1}】换菜至【{2}】【{3}】换【{4}】【{5}】", lsTempRealProductNum, outArg.tableMaster.tmp.tablename, outArg.tableMaster.tmp.saleid, inParm.tableMaster.tmp.tablename, inParm.tableMaster.tmp.saleid));
+            Log4NetService.NotesToFile(String.Format("{0}，【{1}】【{2}】换菜至【{3}】【{4}】", lsTempRealProductNum, outArg.tableMaster.tmp.tablename, outArg.tableMaster.tmp.saleid, inParm.tableMaster.tmp.tablename, inParm.tableMaster.tmp.saleid));
 
             // 如果勾选了保存转桌打印标识 
             if (this.PartChangePrintFlag == 1)

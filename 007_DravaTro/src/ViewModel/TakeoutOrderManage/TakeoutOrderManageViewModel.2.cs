@@ -675,6 +675,10 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             {
                 SelectOrder = BindTakeOutOrderMasterList.FirstOrDefault();
             }
+            else
+            {
+                SelectOrder = null;
+            }
             pages = (int)Math.Ceiling((decimal)tblList.Count() / (decimal)pagesize);
             total = tblList.Count();
             LoadStatusNums();
@@ -1101,6 +1105,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             {
                 pages = (int)Math.Ceiling(Convert.ToDecimal(((object[])_BusunessResult.ArrayData)[0]) / (decimal)pagesize);
                 BindTakeOutOrderMasterList = BaseHelper.ToObservableCollection((((object[])_BusunessResult.ArrayData)[1] as List<t_takeout_order_master_ModelDto>));
+                total = Convert.ToInt32(((object[])_BusunessResult.ArrayData)[0]);
             }
         }
 

@@ -729,6 +729,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             {
                 pages = (int)Math.Ceiling(Convert.ToDecimal(((object[])busunessResult.ArrayData)[0]) / (decimal)pagesize);
                 BindTakeOutOrderMasterList = (((object[])busunessResult.ArrayData)[1] as List<t_takeout_order_master_ModelDto>).ToObservableCollection();
+                total = Convert.ToInt32(((object[])busunessResult.ArrayData)[0]);
             }
         }
         private void Down()

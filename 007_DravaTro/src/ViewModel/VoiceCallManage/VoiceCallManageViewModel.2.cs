@@ -551,6 +551,8 @@ namespace DravaTro.ViewModel.VoiceCallManage
 
         private void LoadSaleDetialTask()
         {
+            var take = SelectTake;
+
             Application.Current.Dispatcher.BeginInvoke(
                                     new Action(
                                     () =>
@@ -560,7 +562,7 @@ namespace DravaTro.ViewModel.VoiceCallManage
                                  ));
 
 
-            var result = apiSaleTakeBiz.GetSaleTakeDetailList(SelectTake);
+            var result = apiSaleTakeBiz.GetSaleTakeDetailList(take);
 
             if (!result.Success)
             {
@@ -584,6 +586,11 @@ namespace DravaTro.ViewModel.VoiceCallManage
                                     new Action(
                                     () =>
                                     {
+                                        if (!ReferenceEquals(SelectTake, take))
+                                        {
+                                            return;
+                                        }
+
                                         this.TakeDetailList = list;
 
                                         this.CurrentTable.tmp.rowcount = i;

@@ -3,7 +3,7 @@
 
 The real head-office server commands the stores' machines and can't be had here. This plain HTTP
 server listens on 127.0.0.1 (port: --port, default 18081) and answers the paths that
-001_ComBusinessLayer/src/WebApiBusiness calls, in the reply shapes that code reads. Its data comes
+ComBusinessLayer/src/WebApiBusiness calls, in the reply shapes that code reads. Its data comes
 from seed.json beside it and from what the requests write: a login checks the seeded users, the
 table download pages through the seeded tables, an uploaded order is kept and can be read back
 through the order and report queries, members can be added, queried, recharged

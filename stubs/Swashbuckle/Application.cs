@@ -2,7 +2,7 @@
  * Stand-in for Swashbuckle.Core's configuration API (the package is not served): EnableSwagger
  * serves a Swagger 2.0 document of the Web API's actions at swagger/docs/{apiVersion}, and
  * EnableSwaggerUi serves a plain HTML list of those operations at swagger and swagger/ui/index.
- * Only the members that 003_BelvaVo calls.
+ * Only the members that BelvaVo calls.
  */
 using System;
 using System.Collections.Generic;

@@ -79,7 +79,7 @@ namespace ComBusinessLayer.BaseBusiness
                     amount = Truncate(amount);
                     break;
                 case EnumAmountHandleDetail.MoFen://抹分
-                    amount = (decimal)((int)(amount * 10) / 10M);
+                    amount = (int)(amount * 10) / 10M;
                     break;
                 case EnumAmountHandleDetail.MoToFiveJiao://抹零到5角
                     double xiaoshu = (double)(amount - Truncate(amount));

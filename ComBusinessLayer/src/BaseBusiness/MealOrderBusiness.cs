@@ -568,11 +568,11 @@ namespace ComBusinessLayer.BaseBusiness
                                         SeviceLayer.Log4NetService.NotesToFile("退菜-查询桌台详情信息失败：" + result2.Message);
                                         sMultibuff = "查询桌台详情信息失败";
                                     }
-                                    else if (((object[])result2.ArrayData)[1] != null)
+                                    else if (result2.ArrayData[1] != null)
                                     {
                                         foreach (t_sale_detail_tmpDto detail2 in currentDetailTmpSum)
                                         {
-                                            List<t_sale_detail_tmpDto> lstDetailTmp = ((object[])result2.ArrayData)[1] as List<t_sale_detail_tmpDto>;
+                                            List<t_sale_detail_tmpDto> lstDetailTmp = result2.ArrayData[1] as List<t_sale_detail_tmpDto>;
                                             if (lstDetailTmp != null && lstDetailTmp.Count() > 0)
                                             {
                                                 //排除同样菜品核对
@@ -680,9 +680,9 @@ namespace ComBusinessLayer.BaseBusiness
                                     SeviceLayer.Log4NetService.NotesToFile("查台-查询桌台详情信息失败：" + result.Message);
                                     sMultibuff = "查询桌台详情信息失败";
                                 }
-                                else if (((object[])result.ArrayData)[1] != null)
+                                else if (result.ArrayData[1] != null)
                                 {
-                                    List<t_sale_detail_tmpDto> lstDetailTmp = ((object[])result.ArrayData)[1] as List<t_sale_detail_tmpDto>;
+                                    List<t_sale_detail_tmpDto> lstDetailTmp = result.ArrayData[1] as List<t_sale_detail_tmpDto>;
                                     if (lstDetailTmp != null && lstDetailTmp.Count() > 0)
                                     {
                                         sMultibuff = sMultibuff + "菜品数：" + lstDetailTmp.Count.ToString() + "，合计：" + lstDetailTmp.Sum(c => c.rramt).ToString("0.00") + "\n";

@@ -429,7 +429,7 @@ namespace ComBusinessLayer.BaseBusiness
                 {
                     SQLiteParameter[] paras =
                     {
-                        new SQLiteParameter("@id", model.id == 0 ? (object)DBNull.Value : model.id), // a key not stored yet: AUTOINCREMENT numbers it
+                        new SQLiteParameter("@id", model.id == 0 ? DBNull.Value : model.id), // a key not stored yet: AUTOINCREMENT numbers it
                         new SQLiteParameter("@sid", model.sid),
                         new SQLiteParameter("@spid", model.spid),
                         new SQLiteParameter("@name", model.name),

@@ -278,7 +278,7 @@ namespace ComBusinessLayer.BaseBusiness
                 if ((CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains("1") && master.billtype == 1) ||
                     CommBusiness.voiceCallParamDto.SupportOrderTypes.Contains("3") && master.billtype == 3)
                 {
-                    ((ISaleTakeBusiness)new SaleTakeBusiness()).SetFastTakeCode(master);
+                    new SaleTakeBusiness().SetFastTakeCode(master);
                 }
             }
             #endregion
@@ -716,7 +716,7 @@ namespace ComBusinessLayer.BaseBusiness
 
             // The save is handed to HostTablePayTmpBusiness's InsertPayawyFornow, not this class's
             // method of the same name, with true as its final argument.
-            return ((IHostTablePayTmpBusiness)new HostTablePayTmpBusiness()).InsertPayawyFornow(master, fornowid, list, true);
+            return new HostTablePayTmpBusiness().InsertPayawyFornow(master, fornowid, list, true);
         }
 
         /// <summary>

@@ -494,7 +494,7 @@ namespace ComBusinessLayer.BaseBusiness
 				var allsendinfo = SendList.FindAll(c => c.Printer.id == printerID);
 
 				var cSendist = new List<print_send_infoDto>();
-				foreach (var send in allsendinfo) cSendist.Add((print_send_infoDto) send.DeepClone());
+				foreach (var send in allsendinfo) cSendist.Add(send.DeepClone());
 
 				SendList.RemoveAll(c => c.Printer.id == printerID);
 				return cSendist;
@@ -758,7 +758,7 @@ namespace ComBusinessLayer.BaseBusiness
 						send.PrnTicketInfoList = new List<PrnTicketInfo>();
 						send.PrnTicketInfoList = MakeCDDTicket(prnloglist, printer.width);
 
-						sendlist.Add((print_send_infoDto) send.DeepClone());
+						sendlist.Add(send.DeepClone());
 					}
 				}
 				else

@@ -526,7 +526,7 @@ namespace ComBusinessLayer.BaseBusiness
                 }
                 // Member pricing returns a price in slot 0 and a discount percentage in slot 1,
                 // and it may depend on totalAmt, the order total passed in.
-                object[] mprice = ((IMemberBusinss)new MemberBusinss()).GetMemberPrice(member, product, detail, totalAmt);
+                object[] mprice = new MemberBusinss().GetMemberPrice(member, product, detail, totalAmt);
                 if (mprice != null) {
                     _rrprice = (decimal)mprice[0];
                     _discount = (decimal)mprice[1];

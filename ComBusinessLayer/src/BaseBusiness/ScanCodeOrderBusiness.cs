@@ -47,12 +47,12 @@ namespace ComBusinessLayer.BaseBusiness
     /// Each collaborator is created directly by the field initializer and used only through its
     /// interface; nothing in this class ever replaces them.
     /// </summary>
-    private ISaleMasterTmpBusiness saleMasterTmpBusi = (ISaleMasterTmpBusiness) new SaleMasterTmpBusiness();
-    private ISaleMasterBusiness saleMasterBusi = (ISaleMasterBusiness) new SaleMasterBusiness();
-    private IApiSaleMasterTmpBusiness apiSaleMasterTmpBusi = (IApiSaleMasterTmpBusiness) new ApiSaleMasterTmpBusiness();
-    private IApiSaleDetailTmpBusiness apiSaleDetailTmpBusi = (IApiSaleDetailTmpBusiness) new ApiSaleDetailTmpBusiness();
-    private IProductWarnBusiness productWarnBusi = (IProductWarnBusiness) new ProductWarnBusiness();
-    private IApiProductWarnBusiness productWarnApiBusi = (IApiProductWarnBusiness) new ApiProductWarnBusiness();
+    private ISaleMasterTmpBusiness saleMasterTmpBusi = new SaleMasterTmpBusiness();
+    private ISaleMasterBusiness saleMasterBusi = new SaleMasterBusiness();
+    private IApiSaleMasterTmpBusiness apiSaleMasterTmpBusi = new ApiSaleMasterTmpBusiness();
+    private IApiSaleDetailTmpBusiness apiSaleDetailTmpBusi = new ApiSaleDetailTmpBusiness();
+    private IProductWarnBusiness productWarnBusi = new ProductWarnBusiness();
+    private IApiProductWarnBusiness productWarnApiBusi = new ApiProductWarnBusiness();
     /// <summary>
     /// Cache of cloud orders shared by the worker thread and the UI-facing methods. Update and
     /// GetUnFinishOrder insert at index 0, so the newest arrivals come first. GetAllScanOrderList
@@ -61,16 +61,16 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     private List<app_sale_masterDto> scanOrderList = new List<app_sale_masterDto>();
     private readonly object scanOrderLock = new object();
-    private IApiPrintBusiness apiPrintBusi = (IApiPrintBusiness) new ApiPrintBusiness();
-    private IPayBusiness payBusi = (IPayBusiness) new PayBusiness();
-    private ISaleDetailTmpBusiness saleDetailTmpBusi = (ISaleDetailTmpBusiness) new SaleDetailTmpBusiness();
-    private IHostTableMasterTmpBusiness hostTableMasterTmpBusi = (IHostTableMasterTmpBusiness) new HostTableMasterTmpBusiness();
-    private IHostProductWarnTmpBusiness hostProductWarnTmpBusi = (IHostProductWarnTmpBusiness) new HostProductWarnTmpBusiness();
-    private IHostTableDetailTmpBusiness hostTableDetailTmpBusi = (IHostTableDetailTmpBusiness) new HostTableDetailTmpBusiness();
-    private IPrintService printServiceBusi = (IPrintService) new PrintService();
-    private IPrnModelBusiness prnModelBusi = (IPrnModelBusiness) new PrnModelBusiness();
-    private ITableBusiness tableBusi = (ITableBusiness) new TableBusiness();
-    private IParamBusiness paramBusi = (IParamBusiness) new ParamBusiness();
+    private IApiPrintBusiness apiPrintBusi = new ApiPrintBusiness();
+    private IPayBusiness payBusi = new PayBusiness();
+    private ISaleDetailTmpBusiness saleDetailTmpBusi = new SaleDetailTmpBusiness();
+    private IHostTableMasterTmpBusiness hostTableMasterTmpBusi = new HostTableMasterTmpBusiness();
+    private IHostProductWarnTmpBusiness hostProductWarnTmpBusi = new HostProductWarnTmpBusiness();
+    private IHostTableDetailTmpBusiness hostTableDetailTmpBusi = new HostTableDetailTmpBusiness();
+    private IPrintService printServiceBusi = new PrintService();
+    private IPrnModelBusiness prnModelBusi = new PrnModelBusiness();
+    private ITableBusiness tableBusi = new TableBusiness();
+    private IParamBusiness paramBusi = new ParamBusiness();
     /// <summary>
     /// Starts true, and Init also falls back to true when SCAN_ORDER_AUTOGET is missing or blank,
     /// so automatic processing is on unless the parameter is set to something other than "1".
@@ -164,13 +164,13 @@ namespace ComBusinessLayer.BaseBusiness
       {
         // Runs on a separate task so the network calls for the cleanup do not hold up Init; an
         // exception inside it stays in the task and does not reach the caller.
-        Task.Factory.StartNew((Action) (() =>
+        Task.Factory.StartNew(() =>
        {
          // int.Parse throws here if the parameter is not a plain integer, and that exception ends
          // only this task.
          int num = int.Parse(blacklistInterval.value);
          this.AutomaticBlacklistRemoval(num);
-       }));
+       });
       }
       // The worker starts whatever the flags say, because it checks both flags again on every
       // pass.
@@ -214,18 +214,18 @@ namespace ComBusinessLayer.BaseBusiness
           // (failed) are left out, so a failed order is not retried automatically.
           List<app_sale_masterDto> list;
           lock (this.scanOrderLock)
-            list = this.scanOrderList.FindAll((Predicate<app_sale_masterDto>) (a =>
+            list = this.scanOrderList.FindAll(a =>
            {
               if (a.orderstatus == 1)
                 return a.autogenedflag == 0;
               return false;
-            }));
+            });
           if (list != null && list.Count<app_sale_masterDto>() > 0)
           {
             int num = 0;
             // Sorts by the createtime string with ordinal-style string ordering, which matches
             // time order only when every timestamp has the same fixed-width format.
-            foreach (app_sale_masterDto item in list.OrderBy<app_sale_masterDto, string>((Func<app_sale_masterDto, string>) (c => c.createtime)).ToList<app_sale_masterDto>())
+            foreach (app_sale_masterDto item in list.OrderBy<app_sale_masterDto, string>(c => c.createtime).ToList<app_sale_masterDto>())
             {
               // Copied into a local so the lambda below captures this exact item.
               app_sale_masterDto app = item;
@@ -258,12 +258,12 @@ namespace ComBusinessLayer.BaseBusiness
                   // current list is the one that gets updated.
                   app_sale_masterDto appSaleMasterDto;
                   lock (this.scanOrderLock)
-                    appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
+                    appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>(c =>
                    {
                      if (c.saleid == app.saleid)
                        return c.autogenedflag == 0;
                      return false;
-                   }));
+                   });
                   if (appSaleMasterDto != null)
                   {
                     if (flag)
@@ -437,12 +437,12 @@ namespace ComBusinessLayer.BaseBusiness
         BusinessResult businessResult = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_PAID");
         if (!businessResult.Success)
         {
-          Log4NetService.NotesToFile(string.Format("HavaPaidOrder<UpdateOrderStatus>: {0}", (object) businessResult.Message));
+          Log4NetService.NotesToFile(string.Format("HavaPaidOrder<UpdateOrderStatus>: {0}", businessResult.Message));
           return false;
         }
       }
       // A false result stops the method before anything is printed or orderstatus is changed.
-      if (!this.saleMasterBusi.SaveOrder(saleMaster, source, paywayList1, (Models.DBModels.t_takeout_flow) null, cookList1, 1))
+      if (!this.saleMasterBusi.SaveOrder(saleMaster, source, paywayList1, null, cookList1, 1))
       {
         Log4NetService.NotesToFile("HavaPaidOrder SaveNoPaymentOrder");
         return false;
@@ -515,7 +515,7 @@ namespace ComBusinessLayer.BaseBusiness
         Log4NetService.NotesToFile("HavaPaidOrder<PrintAllTicket1>");
         // The ticket printing runs on a thread-pool task. Exceptions thrown inside it are captured
         // by the task, so the empty catch here only covers starting it.
-        Task.Run((Action) (() =>
+        Task.Run(() =>
        {
         // Nothing is printed when the order has no payways; only a log line is written.
         if (paywayList1 != null && paywayList1.Count<Models.DBModels.t_sale_payway>() > 0)
@@ -528,23 +528,23 @@ namespace ComBusinessLayer.BaseBusiness
           {
             object[] objArray = new object[2]
             {
-              (object) tableMasterTmpDto.tmp,
-              (object) tmpDetailList
+              tableMasterTmpDto.tmp,
+              tmpDetailList
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
           }
           // Labels are built from a deep copy, so whatever PrintLabelInfo does to the items leaves
           // tmpDetailList unchanged for the receipt call below.
           List<t_sale_detail_tmpDto> labelList = ObjectCopierExtensions.DeepClone<List<t_sale_detail_tmpDto>>(tmpDetailList);
           // Rows with id 0 or below are left out, and so are the packing and delivery-fee
           // products, so they get no label.
-          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, labelList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid)).ToList<t_sale_detail_tmpDto>());
+          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, labelList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
           // The receipt print (type 2) also takes the payway list built at the top of this task.
-          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 2, null, null, new object[3]
+          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, new object[3]
           {
-            (object) tableMasterTmpDto.tmp,
-            (object) tmpDetailList,
-            (object) dtoList
+            tableMasterTmpDto.tmp,
+            tmpDetailList,
+            dtoList
           }, 0);
           if (businessResult.Success)
             return;
@@ -552,7 +552,7 @@ namespace ComBusinessLayer.BaseBusiness
         }
         else
           Log4NetService.NotesToFile("HavaPaidOrder PrintAllTicketInfo 无支付方式");
-       }));
+       });
       }
       catch
       {
@@ -560,18 +560,18 @@ namespace ComBusinessLayer.BaseBusiness
       List<t_productwarn_detail_tmpDto> _productwarndetaildtoList = new List<t_productwarn_detail_tmpDto>();
       // Stock warnings are checked only for rows with a positive id. The result is applied on a
       // separate task, and a failed check is logged without failing the order.
-      BusinessResult businessResult2 = this.productWarnBusi.JudgeOrderProductWarnDetail(tmpDetailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>(), false);
+      BusinessResult businessResult2 = this.productWarnBusi.JudgeOrderProductWarnDetail(tmpDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
       if (businessResult2.Success)
       {
         if (businessResult2.Data != null)
         {
           // The lambda reads businessResult2 after this method has returned, so the replacement
           // may finish later than the caller expects.
-          Task.Run((Action) (() =>
+          Task.Run(() =>
          {
           _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) businessResult2.Data;
           this.productWarnBusi.ReplaceProductWarnListEntrance(_productwarndetaildtoList.ToList<t_productwarn_detail_tmpDto>(), false);
-         }));
+         });
         }
       }
       else
@@ -697,10 +697,10 @@ namespace ComBusinessLayer.BaseBusiness
       {
         object[] objArray = new object[2]
         {
-          (object) tableMasterTmpDto.tmp,
-          (object) saleDetail
+          tableMasterTmpDto.tmp,
+          saleDetail
         };
-        this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
+        this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
       }
       // Orders never saved locally get no receipt reprint; the method returns quietly.
       if (!this.saleMasterBusi.IsExistRCOrder(appsaleMaster.billno))
@@ -710,9 +710,9 @@ namespace ComBusinessLayer.BaseBusiness
       prnSendModel.TicketRePrint = true;
       object[] objArray1 = new object[3]
       {
-        (object) tableMasterTmpDto.tmp,
-        (object) saleDetail,
-        (object) salePaywayInfo
+        tableMasterTmpDto.tmp,
+        saleDetail,
+        salePaywayInfo
       };
       BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, 2, null, null, objArray1, 0);
       if (businessResult.Success)
@@ -736,7 +736,7 @@ namespace ComBusinessLayer.BaseBusiness
       if (!detailListByTableid.Success)
       {
         Log4NetService.NotesToFile("NoPaymentOrder.GetDetailListByTableid " + detailListByTableid.Message);
-        return (tableMasterTmpDto) null;
+        return null;
       }
       tableMasterTmpDto tableMasterTmpDto = new tableMasterTmpDto();
       List<t_sale_detail_tmpDto> detailList = new List<t_sale_detail_tmpDto>();
@@ -755,7 +755,7 @@ namespace ComBusinessLayer.BaseBusiness
         if (!businessResult.Success)
         {
           Log4NetService.NotesToFile("[NoPaymentOrder] " + tableMasterTmpDto.tmp.tablename + " " + businessResult.Message);
-          return (tableMasterTmpDto) null;
+          return null;
         }
         tableMasterTmpDto.tmp.billtype = 3;
         if (appsaleMaster != null)
@@ -768,34 +768,34 @@ namespace ComBusinessLayer.BaseBusiness
         if (!businessResult1.Success)
         {
           Log4NetService.NotesToFile("UpdateOrderStatus " + businessResult1.Message);
-          return (tableMasterTmpDto) null;
+          return null;
         }
         try
         {
           if (CommBusiness.systemParam.IsOnline && tableMasterTmpDto.tmp != null)
             this.apiPrintBusi.SendCloudPrintTask(tableMasterTmpDto.tmp, detailList, false);
           // Both the print log and the tickets include only rows with a positive id.
-          this.printServiceBusi.SavePrintLog(tableMasterTmpDto, detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>(), false);
-          Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>().Count.ToString());
+          this.printServiceBusi.SavePrintLog(tableMasterTmpDto, detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
+          Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>().Count.ToString());
           // Kitchen ticket and labels are printed on a background task, under the same dine-in
           // table and miniverflag checks as in HavePaidOrder.
-          Task.Run((Action) (() =>
+          Task.Run(() =>
          {
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
           {
-           List<t_sale_detail_tmpDto> list = detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>();
+           List<t_sale_detail_tmpDto> list = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
            if (list != null && list.Count<t_sale_detail_tmpDto>() > 0)
            {
             object[] objArray = new object[2]
             {
-             (object) tableMasterTmpDto.tmp,
-             (object) list
+             tableMasterTmpDto.tmp,
+             list
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
            }
           }
-          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid)).ToList<t_sale_detail_tmpDto>());
-         }));
+          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
+         });
         }
         catch
         {
@@ -805,12 +805,12 @@ namespace ComBusinessLayer.BaseBusiness
       {
         // Existing rows come from index 1 of the lookup; a missing array or entry becomes an empty
         // list, so GetMaxSeqNo and AddRange always get a list.
-        List<t_sale_detail_tmpDto> _t_sale_detail_tmpDtoList = (detailListByTableid.ArrayData == null || ((object[]) detailListByTableid.ArrayData)[1] == null ? (List<t_sale_detail_tmpDto>) null : ((object[]) detailListByTableid.ArrayData)[1] as List<t_sale_detail_tmpDto>) ?? new List<t_sale_detail_tmpDto>();
+        List<t_sale_detail_tmpDto> _t_sale_detail_tmpDtoList = (detailListByTableid.ArrayData == null || detailListByTableid.ArrayData[1] == null ? null : detailListByTableid.ArrayData[1] as List<t_sale_detail_tmpDto>) ?? new List<t_sale_detail_tmpDto>();
         // Every new row gets the seq value from GetMaxSeqNo. The filters below that use seq >= max
         // then pick this round's rows (and any existing rows at or above that value) for printing.
         int max = this.saleDetailTmpBusi.GetMaxSeqNo(_t_sale_detail_tmpDtoList);
-        detailList.ForEach((Action<t_sale_detail_tmpDto>) (c => c.seq = max));
-        _t_sale_detail_tmpDtoList.AddRange((IEnumerable<t_sale_detail_tmpDto>) detailList);
+        detailList.ForEach(c => c.seq = max);
+        _t_sale_detail_tmpDtoList.AddRange(detailList);
         // MasterCalc recomputes the master from the full list of old and new rows, so the totals
         // cover the whole table and not only this order.
         this.saleMasterTmpBusi.MasterCalc(tableMasterTmpDto, _t_sale_detail_tmpDtoList, false);
@@ -827,13 +827,13 @@ namespace ComBusinessLayer.BaseBusiness
         if (!businessResult.Success)
         {
           Log4NetService.NotesToFile("NoPaymentOrder " + tableMasterTmpDto.tmp.tablename + " " + businessResult.Message);
-          return (tableMasterTmpDto) null;
+          return null;
         }
         BusinessResult businessResult1 = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_COOKED");
         if (!businessResult1.Success)
         {
           Log4NetService.NotesToFile("UpdateOrderStatus " + businessResult1.Message);
-          return (tableMasterTmpDto) null;
+          return null;
         }
         try
         {
@@ -841,32 +841,32 @@ namespace ComBusinessLayer.BaseBusiness
             this.apiPrintBusi.SendCloudPrintTask(tableMasterTmpDto.tmp, _t_sale_detail_tmpDtoList, false);
           // Only rows of this round are logged and printed, so items the table ordered earlier are
           // not sent to the kitchen again.
-          this.printServiceBusi.SavePrintLog(tableMasterTmpDto, _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.seq >= max)).ToList<t_sale_detail_tmpDto>(), false);
-          Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.seq >= max)).ToList<t_sale_detail_tmpDto>().Count.ToString());
-          Task.Run((Action) (() =>
+          this.printServiceBusi.SavePrintLog(tableMasterTmpDto, _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>(), false);
+          Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>().Count.ToString());
+          Task.Run(() =>
          {
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
           {
-           List<t_sale_detail_tmpDto> list = _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.seq >= max)).ToList<t_sale_detail_tmpDto>();
+           List<t_sale_detail_tmpDto> list = _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>();
            if (list != null && list.Count > 0)
            {
             object[] objArray = new object[2]
             {
-             (object) tableMasterTmpDto.tmp,
-             (object) list
+             tableMasterTmpDto.tmp,
+             list
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
            }
           }
           // Labels use the same round filter and also leave out the packing and delivery-fee
           // products.
-          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c =>
+          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c =>
          {
            if (c.id > 0 && c.seq >= max && c.productid != Constants.packproductid)
              return c.productid != Constants.psproductid;
            return false;
-         })).ToList<t_sale_detail_tmpDto>());
-         }));
+         }).ToList<t_sale_detail_tmpDto>());
+         });
         }
         catch
         {
@@ -880,16 +880,16 @@ namespace ComBusinessLayer.BaseBusiness
       List<t_productwarn_detail_tmpDto> _productwarndetaildtoList = new List<t_productwarn_detail_tmpDto>();
       // The stock warning check covers only this order's new rows with a positive id; a failure is
       // logged but the header is still returned.
-      BusinessResult businessResult3 = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>(), false);
+      BusinessResult businessResult3 = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
       if (businessResult3.Success)
       {
         if (businessResult3.Data != null)
         {
-          Task.Run((Action) (() =>
+          Task.Run(() =>
          {
           _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) businessResult3.Data;
           this.productWarnBusi.ReplaceProductWarnListEntrance(_productwarndetaildtoList.ToList<t_productwarn_detail_tmpDto>(), false);
-         }));
+         });
         }
       }
       else
@@ -931,7 +931,7 @@ namespace ComBusinessLayer.BaseBusiness
         tablemaster.tmp.saleid = appsaleMaster.saleid;
       }
       else
-        tablemaster.tmp = ((object[]) dbres.ArrayData)[0] as t_sale_master_tmpDto;
+        tablemaster.tmp = dbres.ArrayData[0] as t_sale_master_tmpDto;
       tablemaster.tmp.personnum = appsaleMaster.personnum;
       tablemaster.tmp.person = appsaleMaster.personnum;
       tablemaster.tmp.tablecode = appsaleMaster.tablecode;
@@ -1007,7 +1007,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (comb.cookList != null)
             {
               saleDetailTmpDto1.cooklist = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(comb.cookList);
-              saleDetailTmpDto1.cooklist.ForEach((Action<t_sale_cook_tmpDto>) (i => i.saleid = tablemaster.tmp.saleid));
+              saleDetailTmpDto1.cooklist.ForEach(i => i.saleid = tablemaster.tmp.saleid);
               saleDetailTmpDto1.cooktext = this.saleDetailTmpBusi.GetCookDesc(saleDetailTmpDto1.cooklist);
             }
             detailList.Add(saleDetailTmpDto1);
@@ -1044,7 +1044,7 @@ namespace ComBusinessLayer.BaseBusiness
         return;
       lock (this.scanOrderLock)
       {
-        if (this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c => c.saleid == sMaster.saleid)) == null)
+        if (this.scanOrderList.FirstOrDefault<app_sale_masterDto>(c => c.saleid == sMaster.saleid) == null)
         {
           // An order already saved locally is not cached again, so the worker cannot generate it a
           // second time.
@@ -1067,7 +1067,7 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public int getLocalBillCount(string billno)
     {
-      object obj = DbHelper.ExecuteScalar(string.Format("select COUNT(*) from t_sale_master where mallbillid='{0}' and sid='{1}'", (object) billno?.Replace("'", "''"), (object) CommBusiness.GetSID()));
+      object obj = DbHelper.ExecuteScalar(string.Format("select COUNT(*) from t_sale_master where mallbillid='{0}' and sid='{1}'", billno?.Replace("'", "''"), CommBusiness.GetSID()));
       if (obj != null)
         return Convert.ToInt32(obj);
       return 0;
@@ -1085,7 +1085,7 @@ namespace ComBusinessLayer.BaseBusiness
       // The cache size is taken before merging, so the sound plays only when at least one new
       // order was added.
       int count = this.scanOrderList.Count;
-      List<app_sale_masterDto> appSaleMasterDtoList = (List<app_sale_masterDto>) null;
+      List<app_sale_masterDto> appSaleMasterDtoList = null;
       try
       {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
@@ -1114,7 +1114,7 @@ namespace ComBusinessLayer.BaseBusiness
                     // autogenedflag, and does not overwrite them with the server copy.
                     lock (this.scanOrderLock)
                     {
-                      if (!this.scanOrderList.Any<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c => c.saleid == current.saleid)))
+                      if (!this.scanOrderList.Any<app_sale_masterDto>(c => c.saleid == current.saleid))
                         this.scanOrderList.Insert(0, current);
                     }
                   }
@@ -1133,7 +1133,7 @@ namespace ComBusinessLayer.BaseBusiness
         str = ex.Message;
         Log4NetService.NotesToFile("GetUnFinishOrder " + ex.ToString());
       }
-      return new BusinessResult(flag1, str, (object) appSaleMasterDtoList);
+      return new BusinessResult(flag1, str, appSaleMasterDtoList);
     }
 
     /// <summary>
@@ -1179,12 +1179,12 @@ namespace ComBusinessLayer.BaseBusiness
               // One new fornowid is given to all rows that do not have one yet. Rows that already
               // have a fornowid keep it and are not passed with this payment.
               string str = CommBusiness.GetVarcharPrimaryID();
-              List<t_sale_detail_tmpDto> list = dto.tmp.detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => string.IsNullOrWhiteSpace(c.fornowid))).ToList<t_sale_detail_tmpDto>() ?? new List<t_sale_detail_tmpDto>();
-              list.ForEach((Action<t_sale_detail_tmpDto>) (i => i.fornowid = str));
+              List<t_sale_detail_tmpDto> list = dto.tmp.detailList.Where<t_sale_detail_tmpDto>(c => string.IsNullOrWhiteSpace(c.fornowid)).ToList<t_sale_detail_tmpDto>() ?? new List<t_sale_detail_tmpDto>();
+              list.ForEach(i => i.fornowid = str);
               this.payBusi.SavePayawyFornow(dto.tmp, str, list, new ObservableCollection<t_sale_paywayDto>(dto.payways));
               // The table is moved to pre-paid after the payment has been recorded.
               this.hostTableMasterTmpBusi.TableToBePrePaid(dto);
-              Task.Run((Action) (() =>
+              Task.Run(() =>
              {
               // Kitchen printing (type 1) happens only when SCAN_ORDER_DADIFLAG is "1", and it
               // runs on a background task.
@@ -1192,16 +1192,16 @@ namespace ComBusinessLayer.BaseBusiness
               {
                object[] objArray = new object[3]
                {
-                (object) dto.tmp,
-                (object) dto.tmp.detailList,
-                (object) dto.payways
+                dto.tmp,
+                dto.tmp.detailList,
+                dto.payways
                };
-               BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 1, null, null, objArray, 0);
+               BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 1, null, null, objArray, 0);
                if (businessResult.Success)
                 return;
                Log4NetService.NotesToFile("开启扫码点单自动打单 打印厨打信息不成功：" + businessResult.Message);
               }
-             }));
+             });
             }
             else
             {
@@ -1221,13 +1221,13 @@ namespace ComBusinessLayer.BaseBusiness
                 // gives null add nothing.
                 List<Models.DBModels.t_sale_cook> detailCookList = DtoMapper.Convert<t_sale_cook_tmpDto, Models.DBModels.t_sale_cook>(detail.cooklist);
                 if (detailCookList != null)
-                  cookList.AddRange((IEnumerable<Models.DBModels.t_sale_cook>) detailCookList);
+                  cookList.AddRange(detailCookList);
               }
               // SaveOrder is called here with 2 as its last argument, where HavePaidOrder passes
               // 1. A failed save is logged and the bill is skipped, so its table is not cleared.
-              if (!this.saleMasterBusi.SaveOrder(saleMaster, source, list, (Models.DBModels.t_takeout_flow) null, cookList, 2))
+              if (!this.saleMasterBusi.SaveOrder(saleMaster, source, list, null, cookList, 2))
               {
-                Log4NetService.NotesToFile(string.Format("SaveOrder SaveSanCodePaySaleMaster：billno={0},saleid={1}", (object) saleMaster.billno, (object) saleMaster.saleid));
+                Log4NetService.NotesToFile(string.Format("SaveOrder SaveSanCodePaySaleMaster：billno={0},saleid={1}", saleMaster.billno, saleMaster.saleid));
                 continue;
               }
               else if (dto.payways.Count<t_sale_paywayDto>() > 0)
@@ -1235,11 +1235,11 @@ namespace ComBusinessLayer.BaseBusiness
                 Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单开始");
                 object[] objArray = new object[3]
                 {
-                  (object) dto.tmp,
-                  (object) dto.tmp.detailList,
-                  (object) dto.payways
+                  dto.tmp,
+                  dto.tmp.detailList,
+                  dto.payways
                 };
-                BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 2, null, null, objArray, 0);
+                BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, objArray, 0);
                 if (!businessResult.Success)
                   Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单 打印失败：" + businessResult.Message);
               }
@@ -1278,7 +1278,7 @@ namespace ComBusinessLayer.BaseBusiness
         flag = true;
         if (jobject["returnObject"]["orderList"] != null)
           tableMasterTmpDtoList = JsonConvert.DeserializeObject<List<tableMasterTmpDto>>(jobject["returnObject"]["orderList"].ToString());
-        return new BusinessResult(flag, "", (object) tableMasterTmpDtoList);
+        return new BusinessResult(flag, "", tableMasterTmpDtoList);
       }
       if (jobject != null && jobject["returnMsg"] != null)
       {
@@ -1325,7 +1325,7 @@ namespace ComBusinessLayer.BaseBusiness
           JObject jobject = (JObject) JsonConvert.DeserializeObject(str1, ClientSynBusiness.JsonSeriSetting);
           if (ClientSynBusiness.isSuccess(jobject))
           {
-            List<app_sale_masterDto> appSaleMasterDtoList = (List<app_sale_masterDto>) null;
+            List<app_sale_masterDto> appSaleMasterDtoList = null;
             if (jobject["returnObject"] != null && !string.IsNullOrWhiteSpace(jobject["returnObject"].ToString()))
             {
               if (jobject["returnObject"]["pageList"] != null && !string.IsNullOrWhiteSpace(jobject["returnObject"]["pageList"].ToString()))
@@ -1346,7 +1346,7 @@ namespace ComBusinessLayer.BaseBusiness
                 total = int32_1,
                 ScanOrderList = appSaleMasterDtoList
               };
-              return new BusinessResult(true, "", (object) scanOrderDto);
+              return new BusinessResult(true, "", scanOrderDto);
             }
           }
           else
@@ -1434,12 +1434,12 @@ namespace ComBusinessLayer.BaseBusiness
         // is left as it is.
         app_sale_masterDto appSaleMasterDto;
         lock (this.scanOrderLock)
-          appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
+          appSaleMasterDto = this.scanOrderList.FirstOrDefault<app_sale_masterDto>(c =>
          {
            if (c.saleid == appsaleMaster.saleid)
              return c.autogenedflag == 0;
            return false;
-         }));
+         });
         if (appSaleMasterDto != null)
         {
           if (flag)
@@ -1494,7 +1494,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
               if (jobject["returnObject"]["pageList"] != null && !string.IsNullOrWhiteSpace(jobject["returnObject"]["pageList"].ToString()))
                 blockOrderDtoList = JsonConvert.DeserializeObject<List<BlockOrderDto>>(jobject["returnObject"]["pageList"].ToString());
-              return new BusinessResult(true, "", (object) blockOrderDtoList);
+              return new BusinessResult(true, "", blockOrderDtoList);
             }
           }
           else
@@ -1590,12 +1590,12 @@ namespace ComBusinessLayer.BaseBusiness
     public int GetStatusNums(int status)
     {
       lock (this.scanOrderLock)
-        return this.scanOrderList.Where<app_sale_masterDto>((Func<app_sale_masterDto, bool>) (c =>
+        return this.scanOrderList.Where<app_sale_masterDto>(c =>
        {
          if (c.orderstatus == status)
            return c.autogenedflag == 0;
          return false;
-       })).Count<app_sale_masterDto>();
+       }).Count<app_sale_masterDto>();
     }
 
     public void RefreshScanOrder(Action action)
@@ -1654,12 +1654,12 @@ namespace ComBusinessLayer.BaseBusiness
         }
         // Unlike NoPaymentOrder, a null cast result at index 1 is not replaced with an empty list
         // here.
-        List<t_sale_detail_tmpDto> _t_sale_detail_tmpDtoList = detailListByTableid.ArrayData == null || ((object[]) detailListByTableid.ArrayData)[1] == null ? new List<t_sale_detail_tmpDto>() : ((object[]) detailListByTableid.ArrayData)[1] as List<t_sale_detail_tmpDto>;
+        List<t_sale_detail_tmpDto> _t_sale_detail_tmpDtoList = detailListByTableid.ArrayData == null || detailListByTableid.ArrayData[1] == null ? new List<t_sale_detail_tmpDto>() : detailListByTableid.ArrayData[1] as List<t_sale_detail_tmpDto>;
         // New rows share the value from GetMaxSeqNo, and MasterCalc then recomputes the master
         // over old and new rows together.
         int max = this.saleDetailTmpBusi.GetMaxSeqNo(_t_sale_detail_tmpDtoList);
-        detailList.ForEach((Action<t_sale_detail_tmpDto>) (c => c.seq = max));
-        _t_sale_detail_tmpDtoList.AddRange((IEnumerable<t_sale_detail_tmpDto>) detailList);
+        detailList.ForEach(c => c.seq = max);
+        _t_sale_detail_tmpDtoList.AddRange(detailList);
         this.saleMasterTmpBusi.MasterCalc(tablemaster, _t_sale_detail_tmpDtoList, false);
         tablemaster.tmp.printcpdflag = 1;
         tablemaster.tmp.printkdflag = 1;
@@ -1715,42 +1715,42 @@ namespace ComBusinessLayer.BaseBusiness
             this.apiPrintBusi.SendCloudPrintTask(tablemaster.tmp, detailList, false);
           // Print log, cloud print and tickets all cover only this order's rows with a positive
           // id, not the table's earlier rounds.
-          this.printServiceBusi.SavePrintLog(tablemaster, detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>(), false);
-          Log4NetService.NotesToFile("开启扫码点单自动点餐 FornowOrder SavePrintLog:detailList.Count=" + detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>().Count.ToString());
-          Task.Run((Action) (() =>
+          this.printServiceBusi.SavePrintLog(tablemaster, detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
+          Log4NetService.NotesToFile("开启扫码点单自动点餐 FornowOrder SavePrintLog:detailList.Count=" + detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>().Count.ToString());
+          Task.Run(() =>
          {
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tablemaster.tmp.tableid) && (tablemaster.tmp.tableid != Constants.TakeOutTable && tablemaster.tmp.tableid != Constants.UberTable))
           {
-           List<t_sale_detail_tmpDto> list = detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>();
+           List<t_sale_detail_tmpDto> list = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
            if (list != null && list.Count > 0)
            {
             object[] objArray = new object[2]
             {
-             (object) tablemaster.tmp,
-             (object) list
+             tablemaster.tmp,
+             list
             };
-            this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
            }
           }
-          this.prnModelBusi.PrintLabelInfo(tablemaster.tmp, detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid)).ToList<t_sale_detail_tmpDto>());
-         }));
+          this.prnModelBusi.PrintLabelInfo(tablemaster.tmp, detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
+         });
           // A second task prints the order with its payments (type 1) only when
           // SCAN_ORDER_DADIFLAG is "1", independently of the kitchen ticket task above.
-          Task.Run((Action) (() =>
+          Task.Run(() =>
          {
           if (CommBusiness.GetParameterValue("SCAN_ORDER_DADIFLAG", "") != "1")
            return;
           object[] objArray = new object[3]
           {
-           (object) tablemaster.tmp,
-           (object) detailList,
-           (object) paywayDtos.ToList<t_sale_paywayDto>()
+           tablemaster.tmp,
+           detailList,
+           paywayDtos.ToList<t_sale_paywayDto>()
           };
-          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo((PrnSendModel) null, 1, null, null, objArray, 0);
+          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 1, null, null, objArray, 0);
           if (businessResult.Success)
            return;
           Log4NetService.NotesToFile("开启扫码点单自动点餐 打印厨打信息不成功：" + businessResult.Message);
-         }));
+         });
         }
         catch
         {
@@ -1765,16 +1765,16 @@ namespace ComBusinessLayer.BaseBusiness
       List<t_productwarn_detail_tmpDto> _productwarndetaildtoList = new List<t_productwarn_detail_tmpDto>();
       // As in the other paths, a failed stock warning check is only logged; the method still
       // returns true.
-      BusinessResult businessResult4 = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>((Func<t_sale_detail_tmpDto, bool>) (c => c.id > 0)).ToList<t_sale_detail_tmpDto>(), false);
+      BusinessResult businessResult4 = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
       if (businessResult4.Success)
       {
         if (businessResult4.Data != null)
         {
-          Task.Run((Action) (() =>
+          Task.Run(() =>
          {
           _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) businessResult4.Data;
           this.productWarnBusi.ReplaceProductWarnListEntrance(_productwarndetaildtoList.ToList<t_productwarn_detail_tmpDto>(), false);
-         }));
+         });
         }
       }
       else

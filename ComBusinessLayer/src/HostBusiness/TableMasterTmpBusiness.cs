@@ -308,7 +308,7 @@ namespace ComBusinessLayer.HostBusiness
             // example, one line with hangflag 是 and callflag 否 gives 是, while a hung line that is
             // already called gives 否.
             tableMaster.tmp.hangflag = detailList.Any(c => c.hangflag == (int)The_BOOLEAN.是 && c.callflag != (int)The_BOOLEAN.是) ? (int)The_BOOLEAN.是 : (int)The_BOOLEAN.否;
-            ((BaseModel)tableMaster.tmp).updatetime = CommBusiness.GetNowMilliSecond();
+            tableMaster.tmp.updatetime = CommBusiness.GetNowMilliSecond();
 
             // Local save of the master and its lines; a failure here returns before the sync time,
             // the upload or any printing.
@@ -762,10 +762,10 @@ namespace ComBusinessLayer.HostBusiness
                         int _unitcount = prnDataTmpDtolist.Count();
                         foreach (var item in _details)
                         {
-                            item.qty = ((decimal)_unitcount) * item.qty;
-                            item.rramt = ((decimal)_unitcount) * item.rramt;
-                            item.ramt = ((decimal)_unitcount) * item.ramt;
-                            item.roundamt = ((decimal)_unitcount) * item.roundamt;
+                            item.qty = _unitcount * item.qty;
+                            item.rramt = _unitcount * item.rramt;
+                            item.ramt = _unitcount * item.ramt;
+                            item.roundamt = _unitcount * item.roundamt;
                         }
                     }
                     var newDto = new UpUnionPrnDto();
@@ -788,10 +788,10 @@ namespace ComBusinessLayer.HostBusiness
                         int _unitcount = prnDataTmpDtolist.Count();
                         foreach (var item in newDto.PrndetailList)
                         {
-                            item.qty = ((decimal)_unitcount) * item.qty;
-                            item.rramt = ((decimal)_unitcount) * item.rramt;
-                            item.ramt = ((decimal)_unitcount) * item.ramt;
-                            item.roundamt = ((decimal)_unitcount) * item.roundamt;
+                            item.qty = _unitcount * item.qty;
+                            item.rramt = _unitcount * item.rramt;
+                            item.ramt = _unitcount * item.ramt;
+                            item.roundamt = _unitcount * item.roundamt;
                         }
                     }
                     // A null master ends the method with failure and an empty message, even though
@@ -806,10 +806,10 @@ namespace ComBusinessLayer.HostBusiness
                         int _unitcount = prnDataTmpDtolist.Count();
                         // The master totals addamt, roundamt, payment and amt are multiplied by
                         // the entry count, so 2 entries turn an amt of 25 into 50.
-                        newDto.PrnMaster.tmp.addamt = ((decimal)_unitcount) * newDto.PrnMaster.tmp.addamt;
-                        newDto.PrnMaster.tmp.roundamt = ((decimal)_unitcount) * newDto.PrnMaster.tmp.roundamt;
-                        newDto.PrnMaster.tmp.payment = ((decimal)_unitcount) * newDto.PrnMaster.tmp.payment;
-                        newDto.PrnMaster.tmp.amt = ((decimal)_unitcount) * newDto.PrnMaster.tmp.amt;
+                        newDto.PrnMaster.tmp.addamt = _unitcount * newDto.PrnMaster.tmp.addamt;
+                        newDto.PrnMaster.tmp.roundamt = _unitcount * newDto.PrnMaster.tmp.roundamt;
+                        newDto.PrnMaster.tmp.payment = _unitcount * newDto.PrnMaster.tmp.payment;
+                        newDto.PrnMaster.tmp.amt = _unitcount * newDto.PrnMaster.tmp.amt;
                         newDto.PrnMaster.tmp.tablename = tnames;
                         newDto.PrnMaster.tmp.tablecode = tcodes;
                         // tableMaster here is the combined, scaled clone, not any DTO the caller

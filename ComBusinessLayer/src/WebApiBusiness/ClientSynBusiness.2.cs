@@ -136,7 +136,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // Every call except the RabbitMQ-status and data-update URLs first asks
                 // UpdateDataBusiness for the RabbitMQ status flag; a FALSE_STRING result stops the
                 // request with the server-status warning.
-                if (((IUpdateDataBusiness)new UpdateDataBusiness()).GetRabbitServerStatusFlag() == Constants.FALSE_STRING)
+                if (new UpdateDataBusiness().GetRabbitServerStatusFlag() == Constants.FALSE_STRING)
                 {
                     return JsonConvert.SerializeObject(new Dictionary<string, string>() { { Constants.Success, Constants.Failed },
                 { Constants.ErrorMsg,Constants.ServerStausWarning } });
@@ -282,7 +282,7 @@ namespace ComBusinessLayer.WebApiBusiness
             if (!string.IsNullOrWhiteSpace(resResult) && !string.IsNullOrWhiteSpace(servicename) && !string.IsNullOrWhiteSpace(requestType)
                 && isSeverDbTimeOut((JObject)JsonConvert.DeserializeObject(resResult, JsonSeriSetting)))
             {
-                ((IOnLineExceptionBusiness)new OnLineExceptionBusiness()).AddException(
+                new OnLineExceptionBusiness().AddException(
                     requestType, url, JsonConvert.SerializeObject(dicParam), servicename);
             }
             #endregion
@@ -495,7 +495,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     else
                     {
                         //打印日志
-                        Log4NetService.NotesToFile(url + Constants.ErrorMsg + ((JObject)obj)["msg"].ToString());
+                        Log4NetService.NotesToFile(url + Constants.ErrorMsg + obj["msg"].ToString());
                     }
                 }
 
@@ -936,7 +936,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         // A non-success reply gives the server's ErrorMsg as the message; if that
                         // field is missing, ToString throws and the catch returns the exception
                         // message instead.
-                        Msg = ((JObject)jBackObj)[Constants.ErrorMsg].ToString();
+                        Msg = jBackObj[Constants.ErrorMsg].ToString();
                     }
                 }
             }
@@ -1035,7 +1035,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     {
                         // A non-success reply reports the server's ErrorMsg; the QR code stays
                         // empty in every failure case.
-                        Msg = ((JObject)jBackObj)[Constants.ErrorMsg].ToString();
+                        Msg = jBackObj[Constants.ErrorMsg].ToString();
                     }
                 }
             }
@@ -1122,7 +1122,7 @@ namespace ComBusinessLayer.WebApiBusiness
                         // Unlike CheckSMSCode, the failure text is read from the Result field, not
                         // ErrorMsg; a missing Result throws and the catch reports the exception
                         // message.
-                        errMsg = ((JObject)obj)[Constants.Result].ToString();
+                        errMsg = obj[Constants.Result].ToString();
                     }
                 }
             }
@@ -1162,7 +1162,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     {
                         // Failure text comes from ErrorMsg; a missing field throws inside the try,
                         // and the exception message is returned instead.
-                        errMsg = ((JObject)obj)[Constants.ErrorMsg].ToString();
+                        errMsg = obj[Constants.ErrorMsg].ToString();
                     }
                 }
             }

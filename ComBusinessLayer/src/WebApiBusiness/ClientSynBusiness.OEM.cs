@@ -45,10 +45,10 @@ namespace ComBusinessLayer.WebApiBusiness
                             // Only a successful reply with a non-blank field is decoded into
                             // t_oem_ModelDto and passed to OEMService.UpdateOEM. Failures and
                             // errors leave the current OEM data unchanged, and errors are logged.
-                            var respjosn = joResult[StringStore.Get(1676312322 ^ 1676310294)] == null ? "" : ((object)joResult[StringStore.Get(434997628 ^ 434995560)]).ToString();
+                            var respjosn = joResult[StringStore.Get(1676312322 ^ 1676310294)] == null ? "" : joResult[StringStore.Get(434997628 ^ 434995560)].ToString();
                             if (!string.IsNullOrWhiteSpace(respjosn))
                             {
-                                t_oem_ModelDto oemobj = (t_oem_ModelDto)JsonConvert.DeserializeObject<t_oem_ModelDto>(respjosn);
+                                t_oem_ModelDto oemobj = JsonConvert.DeserializeObject<t_oem_ModelDto>(respjosn);
                                 if (OEMService.OEMID > 0)
                                 {
                                     OEMService.UpdateOEM(oemobj);

@@ -147,7 +147,7 @@ namespace DravaTro
                 ExitCALBERIX();
                 // Queued on the UI dispatcher, so it runs after work already pending there; this
                 // try only covers ExitCALBERIX and the queuing, not exceptions inside the delegate.
-                System.Windows.Application.Current.Dispatcher.BeginInvoke((Action)(() =>
+                System.Windows.Application.Current.Dispatcher.BeginInvoke(() =>
                 {
                     System.Environment.Exit(System.Environment.ExitCode);
                     //关闭进程
@@ -163,7 +163,7 @@ namespace DravaTro
                             }
                         }
                     }
-                }));
+                });
             }
             catch (Exception ex)
             {

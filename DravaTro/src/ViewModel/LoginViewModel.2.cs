@@ -840,7 +840,7 @@ namespace DravaTro.ViewModel
             ComBusinessLayer.BaseBusiness.CommBusiness.systemParam = new Models.DtoModels.SystemParam();
             // ArrayData must be an object array with the store at index 0 and the user at index 1;
             // any other shape makes these casts throw.
-            object[] arr = (object[])br.ArrayData;
+            object[] arr = br.ArrayData;
             _storeData = (Models.DBModels.sys_store)arr[0];
             _userData = (Models.DBModels.sys_user)arr[1];
 

@@ -272,7 +272,7 @@ namespace DravaTro.ViewModelHelper
             {
                 return 0;
             }
-            qty = (decimal)vipFavDto.qty;
+            qty = vipFavDto.qty;
             //单价高优先
             detailFilter = detailFilter.OrderByDescending(c => c.rrprice).ToList();
             foreach (var detail in detailFilter)

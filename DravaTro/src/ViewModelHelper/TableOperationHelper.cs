@@ -275,9 +275,9 @@ namespace DravaTro.ViewModelHelper
             // ArrayData holds two entries: index 0 is the list of joined headers and index 1 is
             // their unpaid dishes. The guest count is the sum over the headers, so tables of 4 and
             // 2 guests give 6.
-            List<t_sale_master_tmpDto> unionTableList = (List<t_sale_master_tmpDto>)((object[])tableResult.ArrayData)[0];
+            List<t_sale_master_tmpDto> unionTableList = (List<t_sale_master_tmpDto>)tableResult.ArrayData[0];
             int intPayNumber = unionTableList.Sum(c => c.personnum);
-            List<t_sale_detail_tmpDto> saleDetailTmpList = (List<t_sale_detail_tmpDto>)((object[])tableResult.ArrayData)[1];
+            List<t_sale_detail_tmpDto> saleDetailTmpList = (List<t_sale_detail_tmpDto>)tableResult.ArrayData[1];
             if (saleDetailTmpList.Count <= 0)
             {
                 CMessageBox.Show("获取合台未结账菜品信息失败", 3, "");

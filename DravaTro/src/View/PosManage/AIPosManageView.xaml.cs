@@ -594,10 +594,10 @@ namespace DravaTro.View.PosManage
         {
             return new AIPosition
             {
-                x = (int)((double)x / this._multiWidh),
-                y = (int)((double)y / this._multiHeight),
-                w = (int)((double)w / this._multiWidh),
-                h = (int)((double)h / this._multiHeight),
+                x = (int)(x / this._multiWidh),
+                y = (int)(y / this._multiHeight),
+                w = (int)(w / this._multiWidh),
+                h = (int)(h / this._multiHeight),
             };
         }
 

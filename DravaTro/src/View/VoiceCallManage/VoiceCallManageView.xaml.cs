@@ -20,8 +20,8 @@ namespace DravaTro.View.VoiceCallManage
         public VoiceCallManageView()
         {
             InitializeComponent();
-            this.keyboard.RegisterTextBox(this.txtInput as TextBox);
-            this.keyboard2.RegisterTextBox(this.txtInput2 as TextBox);
+            this.keyboard.RegisterTextBox(txtInput);
+            this.keyboard2.RegisterTextBox(txtInput2);
             
         }
         /// <summary>

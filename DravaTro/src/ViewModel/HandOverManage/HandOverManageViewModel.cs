@@ -678,9 +678,9 @@ namespace DravaTro.ViewModel.HandOverManage
             // ArrayData is read as an object array with six slots, in order: master record, flow
             // rows, by-product, by-category, refund and gift lists. A null slot leaves the
             // matching field unchanged.
-            if (((object[])HandviewResult.ArrayData)[0] != null)
+            if (HandviewResult.ArrayData[0] != null)
             {
-                t_sale_jkdDto Orderviewinfo = (t_sale_jkdDto)((object[])HandviewResult.ArrayData)[0];
+                t_sale_jkdDto Orderviewinfo = (t_sale_jkdDto)HandviewResult.ArrayData[0];
                 // A login time that is already set is kept; only an empty one is taken from the
                 // server record.
                 if (JKDInfo.logintime == null)
@@ -730,27 +730,27 @@ namespace DravaTro.ViewModel.HandOverManage
                 JKDInfo.salecapitalmoney = Orderviewinfo.salecapitalmoney;
             }
 
-            if (((object[])HandviewResult.ArrayData)[1] != null)
+            if (HandviewResult.ArrayData[1] != null)
             {
                 // Each later slot replaces the whole list, so the server decides the order of the
                 // rows, including the sort by amount.
-                JKDFlowList = ((object[])HandviewResult.ArrayData)[1] as List<t_sale_jkd_detailDto>;
+                JKDFlowList = HandviewResult.ArrayData[1] as List<t_sale_jkd_detailDto>;
             }
-            if (((object[])HandviewResult.ArrayData)[2] != null)
+            if (HandviewResult.ArrayData[2] != null)
             {
-                prolist = ((object[])HandviewResult.ArrayData)[2] as List<HandOverProTypeDto>;
+                prolist = HandviewResult.ArrayData[2] as List<HandOverProTypeDto>;
             }
-            if (((object[])HandviewResult.ArrayData)[3] != null)
+            if (HandviewResult.ArrayData[3] != null)
             {
-                protypelist = ((object[])HandviewResult.ArrayData)[3] as List<HandOverProTypeDto>;
+                protypelist = HandviewResult.ArrayData[3] as List<HandOverProTypeDto>;
             }
-            if (((object[])HandviewResult.ArrayData)[4] != null)
+            if (HandviewResult.ArrayData[4] != null)
             {
-                retirelist = ((object[])HandviewResult.ArrayData)[4] as List<HandOverProTypeDto>;
+                retirelist = HandviewResult.ArrayData[4] as List<HandOverProTypeDto>;
             }
-            if (((object[])HandviewResult.ArrayData)[5] != null)
+            if (HandviewResult.ArrayData[5] != null)
             {
-                presentlist = ((object[])HandviewResult.ArrayData)[5] as List<HandOverProTypeDto>;
+                presentlist = HandviewResult.ArrayData[5] as List<HandOverProTypeDto>;
             }
         }
 

@@ -226,7 +226,7 @@ namespace DravaTro.ViewModel.IndexManage
                             fs.Write(buffer, 0, num1);
                             downloadValue += num1;
                             NowValue = downloadValue;
-                            Tips = "正在执行下载中，已登录" + (downloadValue / 1024).ToString() + "KB" + (value > 0 ? "(" + (Math.Round(((float)downloadValue / (float)value), 3) * 100).ToString() + "%)" : string.Empty);
+                            Tips = "正在执行下载中，已登录" + (downloadValue / 1024).ToString() + "KB" + (value > 0 ? "(" + (Math.Round((downloadValue / (float)value), 3) * 100).ToString() + "%)" : string.Empty);
                         }
                         if (value > 0 ? fs.Length >= value : fs.Length > 0)
                         {

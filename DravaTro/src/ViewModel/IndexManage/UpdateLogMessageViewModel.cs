@@ -227,7 +227,7 @@ namespace DravaTro.ViewModel.IndexManage
             FormalVerLog = "";
             foreach (sys_version_Model m in allModel)
             {
-                String updateinfo = (CommBusiness.IsMiniVerion == "2") ? m.allupdateinfo : (String)m.jdupdateinfo;
+                String updateinfo = (CommBusiness.IsMiniVerion == "2") ? m.allupdateinfo : m.jdupdateinfo;
                 if (!String.IsNullOrWhiteSpace(updateinfo))
                 {
                     foreach (string v in updateinfo.Split(';'))
@@ -287,7 +287,7 @@ namespace DravaTro.ViewModel.IndexManage
             {
                 this.LastestTestButtonVisibility = Visibility.Collapsed;
             }
-            String updateinfo = (CommBusiness.IsMiniVerion == "2") ? lastTestModel.allupdateinfo : (String)lastTestModel.jdupdateinfo;
+            String updateinfo = (CommBusiness.IsMiniVerion == "2") ? lastTestModel.allupdateinfo : lastTestModel.jdupdateinfo;
             if (!String.IsNullOrWhiteSpace(updateinfo))
             {
                 foreach (string v in updateinfo.Split(';'))

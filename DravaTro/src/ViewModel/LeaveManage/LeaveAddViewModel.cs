@@ -275,7 +275,7 @@ namespace DravaTro.ViewModel.LeaveManage
         /// </summary>
         public bool LeavePrintFlag
         {
-            get { return (bool)leavePrintFlag; }
+            get { return leavePrintFlag; }
             set { leavePrintFlag = value; RaisePropertyChanged(() => LeavePrintFlag); }
         }
         ComBusinessLayer.IWebApiBusiness.ILeaveBusiness LeaveBusiness = new ComBusinessLayer.WebApiBusiness.LeaveBusiness();
@@ -688,7 +688,7 @@ namespace DravaTro.ViewModel.LeaveManage
                 // as they were.
                 return;
             }
-            object[] arrayData = (object[])result.ArrayData;
+            object[] arrayData = result.ArrayData;
             if (arrayData == null)
             {
                 return;

@@ -474,21 +474,21 @@ namespace DravaTro.ViewModel.MemberManage
             if (PageIndex == 1)
             {
                 pageFooter.RowCount = 0;
-                if (((object[])r.ArrayData)[0] != null)
+                if (r.ArrayData[0] != null)
                 {
-                    pageFooter.RowCount = Convert.ToInt32(((object[])r.ArrayData)[0]);
+                    pageFooter.RowCount = Convert.ToInt32(r.ArrayData[0]);
                 }
 
                 pageFooter.PageCount = 0;
-                if (((object[])r.ArrayData)[1] != null)
+                if (r.ArrayData[1] != null)
                 {
-                    pageFooter.PageCount = Convert.ToInt32(((object[])r.ArrayData)[1]);
+                    pageFooter.PageCount = Convert.ToInt32(r.ArrayData[1]);
                 }
             }
 
             // The list is replaced by the returned collection, so ticks and amounts on earlier
             // rows are dropped; totals are not recalculated here.
-            BillList = (ObservableCollection<VipBillSettleDetailModel>)((object[])r.ArrayData)[2];
+            BillList = (ObservableCollection<VipBillSettleDetailModel>)r.ArrayData[2];
 
             if(BillList.Count()>0)
             {

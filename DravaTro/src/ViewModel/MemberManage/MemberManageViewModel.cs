@@ -907,19 +907,19 @@ namespace DravaTro.ViewModel.MemberManage
                 VipSalePayDetailFooter.RowCount = 0;
                 // A null total leaves 0. With PageCount 0, PageDown never fires, because
                 // CurrentPage < 0 never holds.
-                if (((object[])res.ArrayData)[0] != null)
+                if (res.ArrayData[0] != null)
                 {
-                    VipSalePayDetailFooter.RowCount = Convert.ToInt32(((object[])res.ArrayData)[0]);
+                    VipSalePayDetailFooter.RowCount = Convert.ToInt32(res.ArrayData[0]);
                 }
                 VipSalePayDetailFooter.PageCount = 0;
-                if (((object[])res.ArrayData)[1] != null)
+                if (res.ArrayData[1] != null)
                 {
-                    VipSalePayDetailFooter.PageCount = Convert.ToInt32(((object[])res.ArrayData)[1]);
+                    VipSalePayDetailFooter.PageCount = Convert.ToInt32(res.ArrayData[1]);
                 }
             }
             // The page's rows replace the bound collection wholesale, so no rows from an earlier
             // page remain.
-            VipSalePayDetailList = (ObservableCollection<VipSalePayDetailReportModel>)((object[])res.ArrayData)[2];
+            VipSalePayDetailList = (ObservableCollection<VipSalePayDetailReportModel>)res.ArrayData[2];
         }
         /// <summary>
         /// 会员消费明细初始化
@@ -1020,18 +1020,18 @@ namespace DravaTro.ViewModel.MemberManage
             if (currPage == 1)
             {
                 VipSalePayDetailMoreFooter.RowCount = 0;
-                if (((object[])res.ArrayData)[0] != null)
+                if (res.ArrayData[0] != null)
                 {
-                    VipSalePayDetailMoreFooter.RowCount = Convert.ToInt32(((object[])res.ArrayData)[0]);
+                    VipSalePayDetailMoreFooter.RowCount = Convert.ToInt32(res.ArrayData[0]);
                 }
                 VipSalePayDetailMoreFooter.PageCount = 0;
-                if (((object[])res.ArrayData)[1] != null)
+                if (res.ArrayData[1] != null)
                 {
-                    VipSalePayDetailMoreFooter.PageCount = Convert.ToInt32(((object[])res.ArrayData)[1]);
+                    VipSalePayDetailMoreFooter.PageCount = Convert.ToInt32(res.ArrayData[1]);
                 }
             }
             // Replaces the bound detail records collection with this page's rows.
-            VipSalePayDetailMoreList = (ObservableCollection<VipSalePayDetailReportModel>)((object[])res.ArrayData)[2];
+            VipSalePayDetailMoreList = (ObservableCollection<VipSalePayDetailReportModel>)res.ArrayData[2];
         }
         /// <summary>
         /// 会员明细详情向上翻页
@@ -1799,18 +1799,18 @@ namespace DravaTro.ViewModel.MemberManage
             if (curr == 1)
             {
                 VipFavListFooter.RowCount = 0;
-                if (((object[])res.ArrayData)[0] != null)
+                if (res.ArrayData[0] != null)
                 {
-                    VipFavListFooter.RowCount = Convert.ToInt32(((object[])res.ArrayData)[0]);
+                    VipFavListFooter.RowCount = Convert.ToInt32(res.ArrayData[0]);
                 }
                 VipFavListFooter.PageCount = 0;
-                if (((object[])res.ArrayData)[1] != null)
+                if (res.ArrayData[1] != null)
                 {
-                    VipFavListFooter.PageCount = Convert.ToInt32(((object[])res.ArrayData)[1]);
+                    VipFavListFooter.PageCount = Convert.ToInt32(res.ArrayData[1]);
                 }
             }
             // The page's coupons replace the bound list wholesale.
-            VipFavList = (ObservableCollection<Models.ClientModels.VipFavourableDto>)((object[])res.ArrayData)[2];
+            VipFavList = (ObservableCollection<Models.ClientModels.VipFavourableDto>)res.ArrayData[2];
         }
         /// <summary>会员优惠劵说明</summary>
         private void VipFavShowDetail(object obj)
@@ -1955,18 +1955,18 @@ namespace DravaTro.ViewModel.MemberManage
             if (currPage == 1)
             {
                 VipSettleDetailFooter.RowCount = 0;
-                if (((object[])res.ArrayData)[0] != null)
+                if (res.ArrayData[0] != null)
                 {
-                    VipSettleDetailFooter.RowCount = Convert.ToInt32(((object[])res.ArrayData)[0]);
+                    VipSettleDetailFooter.RowCount = Convert.ToInt32(res.ArrayData[0]);
                 }
                 VipSettleDetailFooter.PageCount = 0;
-                if (((object[])res.ArrayData)[1] != null)
+                if (res.ArrayData[1] != null)
                 {
-                    VipSettleDetailFooter.PageCount = Convert.ToInt32(((object[])res.ArrayData)[1]);
+                    VipSettleDetailFooter.PageCount = Convert.ToInt32(res.ArrayData[1]);
                 }
             }
             // Replaces the bound settlement collection with this page's rows.
-            VipSettleDetailList = (ObservableCollection<VipBillSettleDetailModel>)((object[])res.ArrayData)[2];
+            VipSettleDetailList = (ObservableCollection<VipBillSettleDetailModel>)res.ArrayData[2];
         }
         /// <summary>
         /// 会员结账明细初始化命令

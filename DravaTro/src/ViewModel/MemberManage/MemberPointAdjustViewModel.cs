@@ -206,7 +206,7 @@ namespace DravaTro.ViewModel.MemberManage
             #endregion
             string pointtype = AdjustTypeList[0].IsChecked ? "add" : "minus";
             // No operator user is passed; the bill number is the one fetched in the constructor.
-            Models.DtoModels.BusinessResult ret = apiMemberBusiness.MemberChangePoint(pointtype, Member, (Models.DBModels.sys_user)null, point, BillNo, Remark);
+            Models.DtoModels.BusinessResult ret = apiMemberBusiness.MemberChangePoint(pointtype, Member, null, point, BillNo, Remark);
             if (!ret.Success)
             {
                 CMessageBox.Show(ret.Message, 3, "");

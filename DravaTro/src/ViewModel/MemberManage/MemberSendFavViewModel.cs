@@ -298,20 +298,20 @@ namespace DravaTro.ViewModel.MemberManage
             if (index == 1)
             {
                 FavListFooter.RowCount = 0;
-                if (((object[])result.ArrayData)[0] != null)
+                if (result.ArrayData[0] != null)
                 {
-                    FavListFooter.RowCount = Convert.ToInt32(((object[])result.ArrayData)[0]);
+                    FavListFooter.RowCount = Convert.ToInt32(result.ArrayData[0]);
                 }
                 FavListFooter.PageCount = 0;
-                if (((object[])result.ArrayData)[1] != null)
+                if (result.ArrayData[1] != null)
                 {
-                    FavListFooter.PageCount = Convert.ToInt32(((object[])result.ArrayData)[1]);
+                    FavListFooter.PageCount = Convert.ToInt32(result.ArrayData[1]);
                 }
             }
 
             // Each new page replaces FavList, so ticks and quantities on earlier pages are no
             // longer part of what OK sends.
-            FavList = (ObservableCollection<t_favourable_infoDto>)((object[])result.ArrayData)[2];
+            FavList = (ObservableCollection<t_favourable_infoDto>)result.ArrayData[2];
         }
     }
 }

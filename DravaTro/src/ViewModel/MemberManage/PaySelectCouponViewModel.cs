@@ -72,7 +72,7 @@ namespace DravaTro.ViewModel.MemberManage
                 num = Limitnum;
             }
             maxPayAmt = num;
-            this.PayAmtText = ((decimal)num).ToString("0.00");
+            this.PayAmtText = num.ToString("0.00");
         }
         private void CalcPayAmt()
         {
@@ -80,7 +80,7 @@ namespace DravaTro.ViewModel.MemberManage
             // are costed separately on a deep clone, so the real sale lines stay untouched.
             var pamt =  VipFavList.Where(c => c.favtype == (int)EnumFavourable.SendDiscount && c.IsSelected).ToList().Sum(c => c.faceamt * c.qty);
            pamt += CalcItemFavAmt(SaleDetailList.DeepClone());
-            FavPayAmt = (decimal)pamt;
+            FavPayAmt = pamt;
             // Example: maxPayAmt 100, a 20 coupon at qty 2 plus 15 of item discount gives
             // FavPayAmt 55 and PayAmtText "45.00". When the offers cover the whole maximum, the
             // text becomes empty, which Ok parses as zero.
@@ -210,7 +210,7 @@ namespace DravaTro.ViewModel.MemberManage
                 return;
             }
            
-            object[] myobj = result.ArrayData as object[];
+            object[] myobj = result.ArrayData;
             if (null == myobj)
             {
                 return;
@@ -682,10 +682,10 @@ namespace DravaTro.ViewModel.MemberManage
                 }
                 // The capital check's ArrayData supplies the final PayAmt at index 0,
                 // salecapitalmoney at index 1 and an optional sendcapitalmoney at index 2.
-                PayAmt = (decimal)(result.ArrayData as object[])[0];
-                salecapitalmoney = (decimal)(result.ArrayData as object[])[1];
-                if ((result.ArrayData as object[])[2] != null)
-                    sendcapitalmoney = (decimal)(result.ArrayData as object[])[2];
+                PayAmt = (decimal)result.ArrayData[0];
+                salecapitalmoney = (decimal)result.ArrayData[1];
+                if (result.ArrayData[2] != null)
+                    sendcapitalmoney = (decimal)result.ArrayData[2];
             }
             base.BaseOKClose();
         }

@@ -766,7 +766,7 @@ namespace DravaTro.ViewModel.PayManage
                 {
                     // This cast needs CurrentTable to be a t_table_infoDto at run time whenever
                     // the bill has a table id; otherwise it throws InvalidCastException.
-                    winTitle = "墩台 - " + ((t_table_infoDto)CurrentTable).name + @" - " + winTitle;
+                    winTitle = "墩台 - " + CurrentTable.name + @" - " + winTitle;
                 }
             }
             else
@@ -1131,7 +1131,7 @@ namespace DravaTro.ViewModel.PayManage
                         // declined to use the member already on the bill. With flag false the
                         // current member is used without reading.
                         bool flag = false;
-                        if (Member == null || ((BaseModel)Member).id == 0 || Member.nowmoney <= 0)
+                        if (Member == null || Member.id == 0 || Member.nowmoney <= 0)
                         {
                             flag = true;
                         }
@@ -1368,8 +1368,8 @@ namespace DravaTro.ViewModel.PayManage
                     t_sale_paywayDto workPayWay = SalePaywaylist.FirstOrDefault(c => c.payid.Equals(Constants.PAY_REMOVE));
                     if (workPayWay != null)
                     {
-                        ((BaseModel)workPayWay).operid = operateUser.userid;
-                        ((BaseModel)workPayWay).opername = operateUser.name;
+                        workPayWay.operid = operateUser.userid;
+                        workPayWay.opername = operateUser.name;
                     }
                 }
 
@@ -2419,12 +2419,12 @@ namespace DravaTro.ViewModel.PayManage
             {
                 return;
             }
-            payamt = (decimal)((object[])checkCaptcial.ArrayData)[0];
-            totalSaleCapitalMoney = (decimal)((object[])checkCaptcial.ArrayData)[1];
+            payamt = (decimal)checkCaptcial.ArrayData[0];
+            totalSaleCapitalMoney = (decimal)checkCaptcial.ArrayData[1];
 
-            if (((object[])checkCaptcial.ArrayData)[2] != null)
+            if (checkCaptcial.ArrayData[2] != null)
             {
-                totalGiveCapitalMoney = (decimal)((object[])checkCaptcial.ArrayData)[2];
+                totalGiveCapitalMoney = (decimal)checkCaptcial.ArrayData[2];
             }
 
             // 校验密码
@@ -2947,7 +2947,7 @@ namespace DravaTro.ViewModel.PayManage
                 return;
             }
 
-            if (Member == null || ((BaseModel)Member).id == 0)
+            if (Member == null || Member.id == 0)
             {
                 if (ReadMember() < 0)
                 {
@@ -2997,9 +2997,9 @@ namespace DravaTro.ViewModel.PayManage
                 return -1;
             }
 
-            if ((object[])bllResult.ArrayData != null)
+            if (bllResult.ArrayData != null)
             {
-                favourableList = ((ObservableCollection<VipFavourableDto>)((object[])bllResult.ArrayData)[2]).ToList();
+                favourableList = ((ObservableCollection<VipFavourableDto>)bllResult.ArrayData[2]).ToList();
             }
 
             if (favourableList == null || favourableList.Count <= 0)
@@ -3026,7 +3026,7 @@ namespace DravaTro.ViewModel.PayManage
 
                 // billcount caps coupons of one kind per bill, and 0 means no cap. Example:
                 // billcount 2 with 2 already used gives 2 + 1 > 2, so the coupon is refused.
-                if (item.billcount > 0 && (favSaleAmt + 1) > (decimal)item.billcount)
+                if (item.billcount > 0 && (favSaleAmt + 1) > item.billcount)
                 {
                     CMessageBox.Show($"优惠券[{item.name}]已达到单账单使用{item.billcount}张上限，无法继续使用此优惠券");
                     return -1;
@@ -3793,7 +3793,7 @@ namespace DravaTro.ViewModel.PayManage
             }
             // With no member, a card is read. With a member, confirming the prompt keeps that
             // member; any other answer reads a card, and only a failed read stops here.
-            if (Member == null || ((BaseModel)Member).id == 0)
+            if (Member == null || Member.id == 0)
             {
                 ReadMember();
             }

@@ -645,7 +645,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     return;
                 }
-                object[] arrays = (object[])businessResult.ArrayData;
+                object[] arrays = businessResult.ArrayData;
                 if (arrays == null)
                 {
                     return;

@@ -65,7 +65,7 @@ namespace DravaTro.ViewModel.PosManage
                                 object[] o = new object[] { table.tmp, detailList.Where(t => t.isPrint == 0 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList() };
                                 // Element 0 of o is the table record and element 1 is the detail
                                 // list; the other model arguments are passed as null.
-                                this.prnModelBusiness.PrintAllTicketInfo((PrnSendModel)null, 15, (t_printer_kitchen_setDto)null, (List<PrnTicketInfo>)null, o, 0);
+                                this.prnModelBusiness.PrintAllTicketInfo(null, 15, null, null, o, 0);
                             }
                         }
                     }
@@ -79,7 +79,7 @@ namespace DravaTro.ViewModel.PosManage
                             if (detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).Count() > 0)
                             {
                                 object[] o = new object[] { table.tmp, detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList()};
-                                this.prnModelBusiness.PrintAllTicketInfo((PrnSendModel)null, 15, (t_printer_kitchen_setDto)null, (List<PrnTicketInfo>)null, o, 0);
+                                this.prnModelBusiness.PrintAllTicketInfo(null, 15, null, null, o, 0);
                             }
                         }
                     }

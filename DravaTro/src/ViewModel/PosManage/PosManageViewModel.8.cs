@@ -514,7 +514,7 @@ namespace DravaTro.ViewModel.PosManage
             }
             // ArrayData must be an object array whose element at index 2 is a
             // List<t_bi_productDto>, otherwise the cast or the index throws here.
-            var list = (List<t_bi_productDto>)((object[])retBusinessResult.ArrayData)[2];
+            var list = (List<t_bi_productDto>)retBusinessResult.ArrayData[2];
 
             if (list == null || list.Count() <= 0)
             {

@@ -45,19 +45,19 @@ namespace DravaTro.ViewModel.PosManage
             if (productPageNum == 1)
             {
                 productTotalCount = 0;
-                if (((object[])bindresult.ArrayData)[0] != null)
+                if (bindresult.ArrayData[0] != null)
                 {
-                    productTotalCount = Convert.ToInt32(((object[])bindresult.ArrayData)[0]);
+                    productTotalCount = Convert.ToInt32(bindresult.ArrayData[0]);
                 }
 
                 productPageCount = 0;
-                if (((object[])bindresult.ArrayData)[1] != null)
+                if (bindresult.ArrayData[1] != null)
                 {
-                    productPageCount = Convert.ToInt32(((object[])bindresult.ArrayData)[1]);
+                    productPageCount = Convert.ToInt32(bindresult.ArrayData[1]);
                 }
             }
 
-            var BindList = (List<t_bi_productDto>)((object[])bindresult.ArrayData)[2];
+            var BindList = (List<t_bi_productDto>)bindresult.ArrayData[2];
             Application.Current.Dispatcher.Invoke(
                 new Action(
                     delegate

@@ -277,7 +277,7 @@ namespace DravaTro.ViewModel.PosManage
             if (sale_detail != null)
             {
                 List<t_sale_detail_tmpDto> dtolist = DtoMapper.Convert<List<t_sale_detail>, List<t_sale_detail_tmpDto>>(sale_detail);
-                SaleDetailList = dtolist.ToObservableCollection() as ObservableCollection<t_sale_detail_tmpDto>;
+                SaleDetailList = dtolist.ToObservableCollection();
             }
             else
             {

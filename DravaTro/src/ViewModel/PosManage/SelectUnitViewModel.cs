@@ -97,7 +97,7 @@ namespace DravaTro.ViewModel.PosManage
                 var result = _productWarnBusiness.GetProductWarnALL(false);
                 if (result.Success && result.Data != null)
                 {
-                    var productWarnList = ((ObservableCollection<t_sale_detail_tmpDto>)(object)result.Data)
+                    var productWarnList = ((ObservableCollection<t_sale_detail_tmpDto>)result.Data)
                         .GroupBy(q => new { q.productid, q.specid }).Select(e => new
                         {
                             e.Key.productid,

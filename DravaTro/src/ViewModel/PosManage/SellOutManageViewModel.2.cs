@@ -723,14 +723,14 @@ namespace DravaTro.ViewModel.PosManage
             {
                 this._oldProductTypeLevel2 = this.SelectProductTypeLevel2;
             }
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 this.BindProductTypeLevel2List = ProductTypeLevel2List.Skip((index - 1) * this._listTypeSize).Take(this._listTypeSize).ToObservableCollection();
                 if (index == 1 && this.BindProductTypeLevel2List.Count > 0)
                 {
                     SelectProductTypeLevel2 = BindProductTypeLevel2List[0];
                 }
-            }));
+            });
             this._curProductTypeLevel2Page = index;
             if (this._oldProductTypeLevel2 != null)
             {
@@ -895,22 +895,22 @@ namespace DravaTro.ViewModel.PosManage
             if (this._curProductPage == 1)
             {
                 this._productCount = 0;
-                if (((object[])result.ArrayData)[0] != null)
+                if (result.ArrayData[0] != null)
                 {
-                    this._productCount = Convert.ToInt32(((object[])result.ArrayData)[0]);
+                    this._productCount = Convert.ToInt32(result.ArrayData[0]);
                 }
                 this._pageCount = 0;
-                if (((object[])result.ArrayData)[1] != null)
+                if (result.ArrayData[1] != null)
                 {
-                    this._pageCount = Convert.ToInt32(((object[])result.ArrayData)[1]);
+                    this._pageCount = Convert.ToInt32(result.ArrayData[1]);
                 }
             }
-            Application.Current.Dispatcher.Invoke((Action)(() =>
+            Application.Current.Dispatcher.Invoke(() =>
             {
                 this.BindProductList.Clear();
-                if (((object[])result.ArrayData)[2] != null)
+                if (result.ArrayData[2] != null)
                 {
-                    this.BindProductList = ((List<t_bi_productwarnDto>)((object[])result.ArrayData)[2]).ToObservableCollection();
+                    this.BindProductList = ((List<t_bi_productwarnDto>)result.ArrayData[2]).ToObservableCollection();
                 }
                 if (DetailList != null)
                 {
@@ -922,7 +922,7 @@ namespace DravaTro.ViewModel.PosManage
                         }
                     }
                 }
-            }));
+            });
 
         }
 
@@ -998,7 +998,7 @@ namespace DravaTro.ViewModel.PosManage
                         detail.qty = detail.warnqty;
                         detail.selloutonlyid = detail.onlyid;
                         detail.id = detail.id;
-                        Application.Current.Dispatcher.Invoke((Action)(() =>
+                        Application.Current.Dispatcher.Invoke(() =>
                         {
                             if (DetailList.Where(c => c.productid == detail.productid && c.specid == detail.specid).Count() <= 0)
                             {
@@ -1010,9 +1010,9 @@ namespace DravaTro.ViewModel.PosManage
                                 dtoModel.warnqty = detail.qty;
                                 dtoModel.saleqty = detail.saleqty;
                             }
-                        }));
+                        });
                     }
-                    Application.Current.Dispatcher.BeginInvoke((Action)(() =>
+                    Application.Current.Dispatcher.BeginInvoke(() =>
                     {
                         //刷新总页数
                         ProductWarnCount = DetailList.Count();
@@ -1031,7 +1031,7 @@ namespace DravaTro.ViewModel.PosManage
                         }
                         ProductWarnSelCount = DetailList.Where(c => c.IsSelected).Count();
                         UpdateShowRight();
-                    }));
+                    });
                 }
             });
         }
@@ -1559,7 +1559,7 @@ namespace DravaTro.ViewModel.PosManage
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
                     t_bi_productwarnDto productDto = new t_bi_productwarnDto();
-                    productDto = (t_bi_productwarnDto)this._productBus.DataRowToModel<t_bi_productwarnDto>(dt.Rows[i]);
+                    productDto = this._productBus.DataRowToModel<t_bi_productwarnDto>(dt.Rows[i]);
                     //判断下该商品是否已加入，没有的话直接新增
                     t_sale_detail_tmpDto detail = _saleDetailTmpBus.NewSellOutSaleDetailTmpDto(productDto);
                     detail.warnqty = 0;

@@ -2086,7 +2086,7 @@ namespace DravaTro.ViewModel.PrintManage
                 return;
             }
 
-            var list = this.prnModelBus.GetPrintLogListByMasterOnlyID((long)CommBusiness.GetSID(), this.CurrprintTaskDto.masteronlyid);
+            var list = this.prnModelBus.GetPrintLogListByMasterOnlyID(CommBusiness.GetSID(), this.CurrprintTaskDto.masteronlyid);
 
             //重新渲染打印通包 dishid
             var pp = new t_printer_kitchen_setDto();
@@ -2200,7 +2200,7 @@ namespace DravaTro.ViewModel.PrintManage
             this.printTaskDtoList.Clear();
             var br = this.prnModelBus.GetBindPrintLogList(this.InputCode, printpono, billType, 15, pageIndex);
             this.PrintTaskListFooter.CurrentPage = pageIndex;
-            var arrayData = (object[])br.ArrayData;
+            var arrayData = br.ArrayData;
             if (arrayData == null)
             {
                 return;

@@ -356,7 +356,7 @@ namespace DravaTro.ViewModel.PrintManage
             }
 
             //加载商品
-            items = ((List<t_bi_productDto>)((object[])operateResult.ArrayData)[2])
+            items = ((List<t_bi_productDto>)operateResult.ArrayData[2])
                 .ToObservableCollection();
             if (items != null && items.Count() > 0)
             {
@@ -414,14 +414,14 @@ namespace DravaTro.ViewModel.PrintManage
             if (page == 1)
             {
                 this.PrintTaskListFooter.RowCount = 0;
-                if (((object[])operateResult.ArrayData)[0] != null)
+                if (operateResult.ArrayData[0] != null)
                 {
-                    this.PrintTaskListFooter.RowCount = Convert.ToInt32(((object[])operateResult.ArrayData)[0]);
+                    this.PrintTaskListFooter.RowCount = Convert.ToInt32(operateResult.ArrayData[0]);
                 }
                 this.PrintTaskListFooter.PageCount = 0;
-                if (((object[])operateResult.ArrayData)[1] != null)
+                if (operateResult.ArrayData[1] != null)
                 {
-                    this.PrintTaskListFooter.PageCount = Convert.ToInt32(((object[])operateResult.ArrayData)[1]);
+                    this.PrintTaskListFooter.PageCount = Convert.ToInt32(operateResult.ArrayData[1]);
                 }
             }
 

@@ -1421,7 +1421,7 @@ namespace DravaTro.ViewModel.Resevre
                 BusinessResult result = productBusiness.GetBindProductList(queryTypeDto, InputCode, productPageSize, productPageIndex, skipIndex, takeCont);
                 if (result.Success)
                 {
-                    if (null == (object[])result.ArrayData)
+                    if (null == result.ArrayData)
                     {
                         return;
                     }
@@ -1431,23 +1431,23 @@ namespace DravaTro.ViewModel.Resevre
                     if (productPageIndex == 1)
                     {
                         productTotalCount = 0;
-                        if (((object[])result.ArrayData)[0] != null)
+                        if (result.ArrayData[0] != null)
                         {
-                            productTotalCount = Convert.ToInt32(((object[])result.ArrayData)[0]);
+                            productTotalCount = Convert.ToInt32(result.ArrayData[0]);
                         }
                         productPageCount = 0;
-                        if (((object[])result.ArrayData)[1] != null)
+                        if (result.ArrayData[1] != null)
                         {
-                            productPageCount = Convert.ToInt32(((object[])result.ArrayData)[1]);
+                            productPageCount = Convert.ToInt32(result.ArrayData[1]);
                         }
                     }
                     Application.Current.Dispatcher.Invoke(() =>
                     {
                         // The grid is cleared first, so a null list at index 2 leaves it empty.
                         BindProductList.Clear();
-                        if (((object[])result.ArrayData)[2] != null)
+                        if (result.ArrayData[2] != null)
                         {
-                            BindProductList = ((List<t_bi_productDto>)((object[])result.ArrayData)[2]).ToObservableCollection();
+                            BindProductList = ((List<t_bi_productDto>)result.ArrayData[2]).ToObservableCollection();
                         }
                     });
                     // lastSelectProduct is set by ActionSelectedProduct whenever a dish is tapped.

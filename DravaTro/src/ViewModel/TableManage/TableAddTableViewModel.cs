@@ -104,7 +104,7 @@ namespace DravaTro.ViewModel.TableManage
             //查询所有包厢的数量
             tableTypeCount = this.TableAreaList.Count;
             //一共分了多少页
-            tableTypeAllPage = (int)(tableTypeCount / tableTypePageSize + (tableTypeCount % tableTypePageSize > 0 ? 1 : 0));
+            tableTypeAllPage = tableTypeCount / tableTypePageSize + (tableTypeCount % tableTypePageSize > 0 ? 1 : 0);
             #region 初始化桌台类型
             //获得页面数据
             ShowPageDataTableType(1);

@@ -666,17 +666,17 @@ namespace DravaTro.ViewModel.TableManage
             if (pageIndex == 1)
             {
                 this.FooterPageDto.RowCount = 0;
-                if (((object[])res.ArrayData)[0] != null)
+                if (res.ArrayData[0] != null)
                 {
-                    this.FooterPageDto.RowCount = Convert.ToInt32(((object[])res.ArrayData)[0]);
+                    this.FooterPageDto.RowCount = Convert.ToInt32(res.ArrayData[0]);
                 }
                 this.FooterPageDto.PageCount = 0;
-                if (((object[])res.ArrayData)[1] != null)
+                if (res.ArrayData[1] != null)
                 {
-                    this.FooterPageDto.PageCount = Convert.ToInt32(((object[])res.ArrayData)[1]);
+                    this.FooterPageDto.PageCount = Convert.ToInt32(res.ArrayData[1]);
                 }
             }
-            DepositList = (ObservableCollection<t_deposit_flowDto>)(((object[])res.ArrayData)[2]);
+            DepositList = (ObservableCollection<t_deposit_flowDto>)(res.ArrayData[2]);
         }
 
         /// <summary>

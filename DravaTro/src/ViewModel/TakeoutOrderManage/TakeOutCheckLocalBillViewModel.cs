@@ -299,7 +299,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
 
             // The result carries an object array whose element at index 1 holds the list of order
             // masters.
-            object[] Data = (object[])MasterResult.ArrayData;
+            object[] Data = MasterResult.ArrayData;
 
             List<t_takeout_order_master_ModelDto> List = (List<t_takeout_order_master_ModelDto>)Data[1];
 

@@ -676,7 +676,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
                 if (value != null)
                 {
                     var scandetails = value.detail.ToObservableCollection();
-                    ScandetailList = scandetails as ObservableCollection<app_sale_detailDto>;
+                    ScandetailList = scandetails;
 
                     #region ui设置
                     // A selected order opens the detail area at a height of 60, and a null
@@ -1527,7 +1527,7 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
 
             // Dividing as decimals avoids integer truncation: 19 / 8 = 2.375, which rounds up to 3
             // pages.
-            pages = (int)Math.Ceiling((decimal)result.Count() / (decimal)pagesize);
+            pages = (int)Math.Ceiling(result.Count() / (decimal)pagesize);
             total = result.Count();
 
             //页面的按钮，操作过后，主动重新计算各状态的单数
@@ -2111,9 +2111,9 @@ namespace DravaTro.ViewModel.TakeoutOrderManage
             {
                 // For example, 17 finished orders with a page size of 8 give ceiling(2.125) = 3
                 // pages.
-                pages = (int)Math.Ceiling(Convert.ToDecimal((result.ArrayData as object[])[0]) / (decimal)pagesize);
-                BindTakeOutOrderMasterList = ((result.ArrayData as object[])[1] as List<t_takeout_order_master_ModelDto>).ToObservableCollection();
-                total = Convert.ToInt32((result.ArrayData as object[])[0]);
+                pages = (int)Math.Ceiling(Convert.ToDecimal(result.ArrayData[0]) / pagesize);
+                BindTakeOutOrderMasterList = (result.ArrayData[1] as List<t_takeout_order_master_ModelDto>).ToObservableCollection();
+                total = Convert.ToInt32(result.ArrayData[0]);
             }
         }
 

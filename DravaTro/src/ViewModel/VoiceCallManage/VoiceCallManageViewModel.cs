@@ -514,24 +514,24 @@ namespace DravaTro.ViewModel.VoiceCallManage
                      if (currentPage == 1)
                      {
                          PageFooter.RowCount = 0;
-                         if (((Array)result.ArrayData).GetValue(0) != null)
+                         if (result.ArrayData.GetValue(0) != null)
                          {
-                             PageFooter.RowCount = Convert.ToInt32(((Array)result.ArrayData).GetValue(0));
+                             PageFooter.RowCount = Convert.ToInt32(result.ArrayData.GetValue(0));
                          }
                          PageFooter.PageCount = 0;
-                         if (((Array)result.ArrayData).GetValue(1) != null)
+                         if (result.ArrayData.GetValue(1) != null)
                          {
-                             PageFooter.PageCount = Convert.ToInt32(((Array)result.ArrayData).GetValue(1));
+                             PageFooter.PageCount = Convert.ToInt32(result.ArrayData.GetValue(1));
                          }
                      }
                      // The bound collection and the counts are set on the dispatcher because the
                      // view binds to them.
                      Application.Current.Dispatcher.BeginInvoke(new Action(delegate
                      {
-                         SaleTakeList = (ObservableCollection<t_sale_takeDto>)((Array)result.ArrayData).GetValue(2);
-                         Status1Count = (int) ((Array) result.ArrayData).GetValue(3);
-                         Status2Count = (int) ((Array) result.ArrayData).GetValue(4);
-                         Status3Count = (int) ((Array) result.ArrayData).GetValue(5);
+                         SaleTakeList = (ObservableCollection<t_sale_takeDto>)result.ArrayData.GetValue(2);
+                         Status1Count = (int)result.ArrayData.GetValue(3);
+                         Status2Count = (int)result.ArrayData.GetValue(4);
+                         Status3Count = (int)result.ArrayData.GetValue(5);
                          // When a search code narrows the page to exactly one order that is not
                          // yet collected, that order is selected automatically so it can be called
                          // at once.

@@ -176,7 +176,7 @@ namespace Models.PrintModels
                     {
                         imageheigth = 200;
                     }
-                    System.Drawing.Rectangle rect1 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                    System.Drawing.Rectangle rect1 = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img1, rect1, 0, 0, img1.Width, img1.Height, System.Drawing.GraphicsUnit.Pixel);
                     img1.Dispose();
                     iTopPosition = iTopPosition + imageheigth + 15;
@@ -206,7 +206,7 @@ namespace Models.PrintModels
                             imagewidth = iLineWidth;
                         }
                         imageheigth = model.imageheigth;
-                        System.Drawing.Rectangle rect = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                        System.Drawing.Rectangle rect = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                         e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, System.Drawing.GraphicsUnit.Pixel);
                         img.Dispose();
                         iTopPosition = iTopPosition + imageheigth + 15;
@@ -286,7 +286,7 @@ namespace Models.PrintModels
                     {
                         imageheigth = 200;
                     }
-                    System.Drawing.Rectangle rect11 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                    System.Drawing.Rectangle rect11 = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img11, rect11, 0, 0, img11.Width, img11.Height, System.Drawing.GraphicsUnit.Pixel);
                     img11.Dispose();
                 }
@@ -335,7 +335,7 @@ namespace Models.PrintModels
                     {
                         imageheigth = 200;
                     }
-                    System.Drawing.Rectangle rect1 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                    System.Drawing.Rectangle rect1 = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img1, rect1, 0, 0, img1.Width, img1.Height, System.Drawing.GraphicsUnit.Pixel);
                     img1.Dispose();
                     iTopPosition = iTopPosition + imageheigth + 15;
@@ -365,7 +365,7 @@ namespace Models.PrintModels
                             imagewidth = iLineWidth;
                         }
                         imageheigth = model.imageheigth;
-                        System.Drawing.Rectangle rect = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                        System.Drawing.Rectangle rect = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                         e.Graphics.DrawImage(img, rect, 0, 0, img.Width, img.Height, System.Drawing.GraphicsUnit.Pixel);
                         img.Dispose();
                         iTopPosition = iTopPosition + imageheigth + 15;
@@ -404,7 +404,7 @@ namespace Models.PrintModels
 
                         System.Drawing.Image imgqrcode = PrnMakeBarCode.GeneratorBar(sPrnBillNo);
                         // The barcode image is scaled into a fixed 180 x 60 box.
-                        System.Drawing.Rectangle rectqrcode = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - 200) / 2), (int)iTopPosition, 180, 60);
+                        System.Drawing.Rectangle rectqrcode = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - 200) / 2), (int)iTopPosition, 180, 60);
                         e.Graphics.DrawImage(imgqrcode, rectqrcode, 0, 0, imgqrcode.Width, imgqrcode.Height, System.Drawing.GraphicsUnit.Pixel);
                         iTopPosition = iTopPosition + 60;
                     }
@@ -425,12 +425,12 @@ namespace Models.PrintModels
                     System.Drawing.Image imgqrcode = System.Drawing.Image.FromFile(this.TicketQrcodeURI);
                     imagewidth = 108;
                     imageheigth = 108;
-                    System.Drawing.Rectangle rectqrcode = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                    System.Drawing.Rectangle rectqrcode = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(imgqrcode, rectqrcode, 0, 0, imgqrcode.Width, imgqrcode.Height, System.Drawing.GraphicsUnit.Pixel);
                     iTopPosition = iTopPosition + imageheigth + 10;
                     // The caption's x is (line width - 170) / 2, giving its own fixed horizontal
                     // placement apart from the image's centring.
-                    e.Graphics.DrawString(this.TicketQrcodeText, font, brush, (float)System.Convert.ToInt16((iLineWidth - 170) / 2), (int)iTopPosition);
+                    e.Graphics.DrawString(this.TicketQrcodeText, font, brush, System.Convert.ToInt16((iLineWidth - 170) / 2), (int)iTopPosition);
                 }
 
                 imageheigth = 0;
@@ -453,7 +453,7 @@ namespace Models.PrintModels
                     {
                         imageheigth = 200;
                     }
-                    System.Drawing.Rectangle rect11 = new System.Drawing.Rectangle((int)System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
+                    System.Drawing.Rectangle rect11 = new System.Drawing.Rectangle(System.Convert.ToInt16((iLineWidth - imagewidth) / 2), (int)iTopPosition, imagewidth, imageheigth);
                     e.Graphics.DrawImage(img11, rect11, 0, 0, img11.Width, img11.Height, System.Drawing.GraphicsUnit.Pixel);
                     img11.Dispose();
                 }
@@ -543,7 +543,7 @@ namespace Models.PrintModels
 
             // The crop height is the final offset plus 50. For example, three lines give 20 + 3 *
             // 23 = 89, so the crop is 400 x 139.
-            System.Drawing.Rectangle rect = new System.Drawing.Rectangle((int)0, (int)0, (int)(iLineWidth), (int)(iTopPosition + 50));
+            System.Drawing.Rectangle rect = new System.Drawing.Rectangle(0, 0, iLineWidth, (int)(iTopPosition + 50));
             System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(rect.Width, rect.Height);
             System.Drawing.Graphics g2 = System.Drawing.Graphics.FromImage(bitmap);
             g2.DrawImage(img, new System.Drawing.Rectangle(0, 0, rect.Width, rect.Height), rect, System.Drawing.GraphicsUnit.Pixel);

@@ -54,7 +54,7 @@ namespace StyleCommon.CommControls
 			// Only stored here; the countdown timer starts in Loaded, and only if the value is
 			// positive.
 			AutoCounter = seconds;
-			this.DataContext = (object)this;
+			this.DataContext = this;
 		}
 		public LoadingWait(Action actWork, string labelTextBoxText, object parameter = null, bool showClose = true, int seconds = 0)
 		{
@@ -89,7 +89,7 @@ namespace StyleCommon.CommControls
 			}
 			// Bindings to LabelTextBoxText, AutoCounterText and closeBtVisility resolve against
 			// this window.
-			this.DataContext = (object)this;
+			this.DataContext = this;
 		}
 		/// <summary>
 		/// Runs on a thread-pool thread, so the wrapped action must not touch UI elements directly.

@@ -448,7 +448,7 @@ namespace StyleCommon.CommControls.CMessageBox
             // A non-zero underlying enum value overrides the button-based style with its number
             // written as text. For example, a member whose value is 5 gives "5". A zero value
             // keeps the switch's choice.
-            if ((int)cMessageBoxImage != 0)
+            if (cMessageBoxImage != 0)
             {
                 Xmsgbox.ImgeStyle = ((int)cMessageBoxImage).ToString();
             }

@@ -24,7 +24,7 @@ namespace BelvaVo.Controller
         {
             Log4NetService.NotesToFile("/api/log/UploadLog");
 
-            if (((ComBusinessLayer.IBaseBusiness.IUpLogBusiness)new ComBusinessLayer.BaseBusiness.UpLogBusiness()).UpLoadDBLogALL() > 0)
+            if (new ComBusinessLayer.BaseBusiness.UpLogBusiness().UpLoadDBLogALL() > 0)
             {
                 return Json(new BusinessResult(true, ""));
             }

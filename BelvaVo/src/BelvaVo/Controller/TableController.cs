@@ -399,10 +399,10 @@ namespace BelvaVo.Controller
                         //获得菜品列表
                         list = GetSaleDetailList(parm.masterTmpDto);
                         tableMasterTmpDto dto = parm.masterTmpDto.DeepClone();
-                        dto.tmp.newtablecode = ((t_table_infoDto)parm.inTableDto).code;
-                        dto.tmp.newtablename = ((t_table_infoDto)parm.inTableDto).name;
-                        dto.tmp.tablecode = ((t_table_infoDto)dto).code;
-                        dto.tmp.tablename = ((t_table_infoDto)dto).name;
+                        dto.tmp.newtablecode = parm.inTableDto.code;
+                        dto.tmp.newtablename = parm.inTableDto.name;
+                        dto.tmp.tablecode = dto.code;
+                        dto.tmp.tablename = dto.name;
                         dto.tmp.prodchgflag = 6;
                         printServiceBussess.SavePrintLog(dto, list, false);
                     }

@@ -174,11 +174,11 @@ namespace DravaTro.Tests.Links
             UpSaleOrderBusiness.UpLoadSaleTake();
 
             var takes = new ApiSaleTakeBusiness();
-            var waiting = (ObservableCollection<t_sale_takeDto>)((object[])takes.GetSaleTakeList(1, master.takecode, 10, 1).ArrayData)?[2] ?? new ObservableCollection<t_sale_takeDto>();
+            var waiting = (ObservableCollection<t_sale_takeDto>)takes.GetSaleTakeList(1, master.takecode, 10, 1).ArrayData?[2] ?? new ObservableCollection<t_sale_takeDto>();
             var take = waiting.FirstOrDefault(t => t.saleid == saleid);
             if (take == null || !takes.UpdateSaleTakeStatus(take, 2).Success)
                 return master.takecode + "|not listed|";
-            var called = (ObservableCollection<t_sale_takeDto>)((object[])takes.GetSaleTakeList(2, master.takecode, 10, 1).ArrayData)[2];
+            var called = (ObservableCollection<t_sale_takeDto>)takes.GetSaleTakeList(2, master.takecode, 10, 1).ArrayData[2];
             return master.takecode + "|" + take.flowno + "|" + string.Join(",", called.Where(t => t.saleid == saleid).Select(t => t.flowno));
         }
 

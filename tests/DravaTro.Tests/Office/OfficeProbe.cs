@@ -140,7 +140,7 @@ namespace DravaTro.Tests.Office
             {
                 return new[] { "figures: " + figures.Message };
             }
-            var data = (object[])figures.ArrayData;
+            var data = figures.ArrayData;
             jkd.billnum = ((t_sale_jkdDto)data[0]).billnum;
             jkd.amt = ((t_sale_jkdDto)data[0]).amt;
             var flows = (List<t_sale_jkd_detailDto>)data[1];
@@ -173,7 +173,7 @@ namespace DravaTro.Tests.Office
             var api = new ApiMemberBusiness();
             var member = ((ObservableCollection<t_vip_infoDto>)api.GetListByCond(vipno).Data).First();
             var r = api.GetVipFavList(member.vipid, 10, 1);
-            var page = (object[])r.ArrayData;
+            var page = r.ArrayData;
             var favs = (ObservableCollection<VipFavourableDto>)page[2] ?? new ObservableCollection<VipFavourableDto>();
             return new[] { r.Success + " " + r.Message, page[0].ToString() }.Concat(favs.Select(f => f.fno + " " + f.name + " " + f.validend.Year)).ToArray();
         }

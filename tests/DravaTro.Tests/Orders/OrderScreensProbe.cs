@@ -157,8 +157,8 @@ namespace DravaTro.Tests.Orders
             {
                 return new[] { "failed " + result.Message };
             }
-            var model = (t_sale_jkdDto)((object[])result.ArrayData)[0];
-            var flows = (List<t_sale_jkd_detailDto>)((object[])result.ArrayData)[1];
+            var model = (t_sale_jkdDto)result.ArrayData[0];
+            var flows = (List<t_sale_jkd_detailDto>)result.ArrayData[1];
             return new[] { model.billnum + " " + model.amt.ToString("0.##") }
                 .Concat(flows.Select(f => f.payway + " " + f.billnum + " " + f.saleamt.ToString("0.##"))).ToArray();
         }

@@ -99,7 +99,7 @@ namespace DravaTro.Tests.Orders
             {
                 return new[] { "failed " + result.Message };
             }
-            var data = (object[])result.ArrayData;
+            var data = result.ArrayData;
             var figures = (t_sale_jkdDto)data[0];
             jkd.billnum = figures.billnum;
             jkd.amt = figures.amt;

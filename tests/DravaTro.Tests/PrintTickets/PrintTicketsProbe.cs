@@ -84,7 +84,7 @@ namespace DravaTro.Tests.PrintTickets
             var handOver = new HandOverBusiness();
             t_sale_jkdDto jkd = handOver.InitJKD();
             var result = new ApiHandOverBusiness().GetHandOverData(jkd, false, false, false, "1", "1", jkd.machno, jkd.operid, false);
-            var data = (object[])result.ArrayData ?? new object[6];
+            var data = result.ArrayData ?? new object[6];
             var flows = data[1] as List<t_sale_jkd_detailDto> ?? new List<t_sale_jkd_detailDto>();
             var none = new List<HandOverProTypeDto>();
             Func<int, List<PrnTicketInfo>> slip = width => handOver.GetJKDPrintInfo(jkd, flows, none, none, none, none, width)

@@ -88,8 +88,8 @@ namespace DravaTro.Tests.Screens2
             {
                 var first = page(1);
                 Assert.True(first.Success, first.Message);
-                int pages = Convert.ToInt32(((object[])first.ArrayData)[0]);
-                return Enumerable.Range(1, Math.Max(pages, 1)).SelectMany(n => ((IEnumerable)((object[])page(n).ArrayData)[2] ?? new object[0]).Cast<T>().Select(billno)).ToList();
+                int pages = Convert.ToInt32(first.ArrayData[0]);
+                return Enumerable.Range(1, Math.Max(pages, 1)).SelectMany(n => ((IEnumerable)page(n).ArrayData[2] ?? new object[0]).Cast<T>().Select(billno)).ToList();
             }
             Assert.Contains(recharge, Billnos<VipSalePayDetailReportModel>(n => members.GetVipSalePayDetailList(new QueryCriteriaModel(), pageSize, n), r => r.billno));
             Assert.Contains(recharge, Billnos<VipBillSettleDetailModel>(n => members.GetVipBillSettleDetailList(new QueryCriteriaModel(), pageSize, n, null), r => r.billno));

@@ -33,7 +33,7 @@ namespace DravaTro.Tests.Screens2
         static ObservableCollection<T> Rows<T>(BusinessResult result)
         {
             Assert.True(result.Success, result.Message);
-            return (ObservableCollection<T>)((object[])result.ArrayData)[2];
+            return (ObservableCollection<T>)result.ArrayData[2];
         }
 
         [Fact]

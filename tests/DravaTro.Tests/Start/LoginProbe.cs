@@ -112,7 +112,7 @@ namespace DravaTro.Tests.Start
             var result = local.OffLineLoginData(Constants.LOGIN_SYSTEM, account, code, pwd);
             if (!result.Success)
                 return "refused: " + result.Message;
-            var arr = (object[])result.ArrayData;
+            var arr = result.ArrayData;
             CommBusiness.systemParam = new SystemParam { StoreInfo = (sys_store)arr[0], SysUserModel = (sys_user)arr[1] };
             return local.GetHostMachine().localhost;
         }

@@ -144,8 +144,8 @@ namespace DravaTro.Tests.WebApi
 
             var jkd = new HandOverBusiness().InitJKD();
             var handover = new ApiHandOverBusiness().GetHandOverData(jkd, false, false, false, "1", "1", jkd.machno, jkd.operid, false);
-            var figures = (t_sale_jkdDto)((object[])handover.ArrayData)[0];
-            var cash = ((List<t_sale_jkd_detailDto>)((object[])handover.ArrayData)[1]).Single();
+            var figures = (t_sale_jkdDto)handover.ArrayData[0];
+            var cash = ((List<t_sale_jkd_detailDto>)handover.ArrayData[1]).Single();
 
             var stats = new ProductSaleStatisticsReportQueryParameter { startdate = DateTime.Today, enddate = DateTime.Today, productname = dish, currentpage = 1, pagesize = 100, bsid = -1 };
             var rows = (ObservableCollection<ProductSaleStatisticsReportDto>)new ApiReportBusiness().GetProductSaleStatisticsReportList(stats).Data;

@@ -1,4 +1,4 @@
-// Test helper: the business calls of the dialogs of issue 25 (temporary dish, remove small change,
+// Test helper: the business calls of three dialogs (temporary dish, remove small change,
 // take-out auto print) in their view models' order, run inside a ProgramFolderCopy (its own linelaberConfig.db)
 // with a logged-in store (merchant 1, store 2, cashier u1); each returns plain values for the test to check.
 using ComBusinessLayer.BaseBusiness;

@@ -7,7 +7,7 @@ using Models.DtoModels.ScanOrder;
 using System;
 using System.Linq;
 
-namespace DravaTro.Tests.Screens2
+namespace DravaTro.Tests.ScreenFields
 {
     public class ScanOrderProbe : MarshalByRefObject
     {

@@ -11,7 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace DravaTro.Tests.Screens2
+namespace DravaTro.Tests.ScreenFields
 {
     public class BoundFieldsProbe : MarshalByRefObject
     {

@@ -13,7 +13,7 @@ using Models.DtoModels;
 using Models.ReportModels;
 using Xunit;
 
-namespace DravaTro.Tests.Screens2
+namespace DravaTro.Tests.ScreenFields
 {
     /// <summary>The fields and tabs the reservation, settings, new-printer and member screens now bind, through the calls their
     /// view models make with what those controls set, against the head-office stand-in.</summary>

@@ -13,7 +13,7 @@ using Models.DtoModels.ScanOrder;
 using Models.ReportModels;
 using Xunit;
 
-namespace DravaTro.Tests.Screens2
+namespace DravaTro.Tests.ScreenFields
 {
     /// <summary>The member detail tabs, the reservation list and the scan orders refused or confirmed together, through the calls their
     /// view models make with what their controls set, against the head-office stand-in.</summary>

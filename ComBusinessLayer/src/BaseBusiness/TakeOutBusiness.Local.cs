@@ -49,7 +49,7 @@ namespace ComBusinessLayer.BaseBusiness
     }
 
     /// <summary>
-    /// The table id that take-out bills print under, "外卖" as TakeOutBusiness.3.2 sets it.
+    /// The table id that take-out bills print under, "外卖" as TakeOutBusiness.SavingAndAutoWorker.2 sets it.
     /// </summary>
     public static class t_table_info_Business
     {

@@ -217,14 +217,14 @@ namespace DravaTro.ViewModel.IndexManage
                     long downloadValue = 0;
                     Stream stream = response.GetResponseStream();
                     byte[] buffer = new byte[10000];
-                    int num1 = -1;
+                    int bytesRead = -1;
                     try
                     {
                         Tips = "正在执行下载...";
-                        while ((num1 = stream.Read(buffer, 0, buffer.Length)) > 0)
+                        while ((bytesRead = stream.Read(buffer, 0, buffer.Length)) > 0)
                         {
-                            fs.Write(buffer, 0, num1);
-                            downloadValue += num1;
+                            fs.Write(buffer, 0, bytesRead);
+                            downloadValue += bytesRead;
                             NowValue = downloadValue;
                             Tips = "正在执行下载中，已登录" + (downloadValue / 1024).ToString() + "KB" + (value > 0 ? "(" + (Math.Round((downloadValue / (float)value), 3) * 100).ToString() + "%)" : string.Empty);
                         }

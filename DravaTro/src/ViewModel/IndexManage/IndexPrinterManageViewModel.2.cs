@@ -81,17 +81,17 @@ namespace DravaTro.ViewModel.IndexManage
             BindPrinterList = new ObservableCollection<Printer_SignDto>();
             PrinterList = new ObservableCollection<Printer_SignDto>();
             LabelPrinterList = new ObservableCollection<Printer_SignDto>();
-            BusinessResult businessResult = apiPrintBusiness.PrintGetList(false);
-            if (businessResult.Success && businessResult.Data != null)
+            BusinessResult printerResult = apiPrintBusiness.PrintGetList(false);
+            if (printerResult.Success && printerResult.Data != null)
             {
-                PrinterList = (ObservableCollection<Printer_SignDto>)businessResult.Data;
+                PrinterList = (ObservableCollection<Printer_SignDto>)printerResult.Data;
             }
-            BusinessResult businessResult2 = apiPrintBusiness.PrintLabelGetList(false);
-            if (businessResult2.Success && businessResult2.Data != null)
+            BusinessResult labelPrinterResult = apiPrintBusiness.PrintLabelGetList(false);
+            if (labelPrinterResult.Success && labelPrinterResult.Data != null)
             {
-                LabelPrinterList = (ObservableCollection<Printer_SignDto>)businessResult2.Data;
+                LabelPrinterList = (ObservableCollection<Printer_SignDto>)labelPrinterResult.Data;
             }
-            _printerListLoaded = businessResult.Success && businessResult2.Success;
+            _printerListLoaded = printerResult.Success && labelPrinterResult.Success;
             int num = 1;
             if (PrinterList != null && PrinterList.Count() > 0)
             {
@@ -110,70 +110,70 @@ namespace DravaTro.ViewModel.IndexManage
                     }
                     if (labelType == 0)
                     {
-                        string text = "";
-                        string text1 = item.width + "*" + item.height + "mm";
+                        string typeText = "";
+                        string sizeText = item.width + "*" + item.height + "mm";
                         string printflag = item.printflag;
                         if (printflag == "1")
                         {
-                            text = "[收银]" + item.divername;
+                            typeText = "[收银]" + item.divername;
                         }
                         else if (printflag == "2")
                         {
-                            text = "收银:" + item.ip;
+                            typeText = "收银:" + item.ip;
                         }
                         else if (printflag == "3")
                         {
-                            text = "[餐厅]" + item.pono;
+                            typeText = "[餐厅]" + item.pono;
                         }
                         else if (printflag == "4")
                         {
-                            text = "[吧台]" + item.divername;
+                            typeText = "[吧台]" + item.divername;
                         }
                         else if (printflag == "5")
                         {
-                            text = "[前台]" + item.comno;
+                            typeText = "[前台]" + item.comno;
                         }
                         else if (printflag == "6")
                         {
-                            text = "[保密]" + item.comno;
+                            typeText = "[保密]" + item.comno;
                         }
 
-                        item.lineinfo1 = text;
-                        item.lineinfo2 = "[规格]" + text1;
+                        item.lineinfo1 = typeText;
+                        item.lineinfo2 = "[规格]" + sizeText;
                     }
                     else
                     {
-                        string text2 = "";
-                        string text3 = "";
-                        text3 = item.width + "mm";
+                        string typeText = "";
+                        string sizeText = "";
+                        sizeText = item.width + "mm";
                         string printflag = item.printflag;
                         if (printflag == "1")
                         {
-                            text2 = "[收银]" + item.divername;
+                            typeText = "[收银]" + item.divername;
                         }
                         else if (printflag == "2")
                         {
-                            text2 = "收银:" + item.ip;
+                            typeText = "收银:" + item.ip;
                         }
                         else if (printflag == "3")
                         {
-                            text2 = "[餐厅]" + item.pono;
+                            typeText = "[餐厅]" + item.pono;
                         }
                         else if (printflag == "4")
                         {
-                            text2 = "[吧台]" + item.divername;
+                            typeText = "[吧台]" + item.divername;
                         }
                         else if (printflag == "5")
                         {
-                            text2 = "[前台]" + item.comno;
+                            typeText = "[前台]" + item.comno;
                         }
                         else if (printflag == "6")
                         {
-                            text2 = "[保密]" + item.comno;
+                            typeText = "[保密]" + item.comno;
                         }
 
-                        item.lineinfo1 = text2;
-                        item.lineinfo2 = "[规格]" + text3;
+                        item.lineinfo1 = typeText;
+                        item.lineinfo2 = "[规格]" + sizeText;
                     }
                     BindPrinterList.Add(item);
                 }
@@ -195,69 +195,69 @@ namespace DravaTro.ViewModel.IndexManage
                     }
                     if (labelType == 0)
                     {
-                        string text4 = "";
-                        string text5 = item2.width + "*" + item2.height + "mm";
+                        string typeText = "";
+                        string sizeText = item2.width + "*" + item2.height + "mm";
                         string printflag = item2.printflag;
                         if (printflag == "1")
                         {
-                            text4 = "[收银]" + item2.divername;
+                            typeText = "[收银]" + item2.divername;
                         }
                         else if (printflag == "2")
                         {
-                            text4 = "收银:" + item2.ip;
+                            typeText = "收银:" + item2.ip;
                         }
                         else if (printflag == "3")
                         {
-                            text4 = "[餐厅]" + item2.pono;
+                            typeText = "[餐厅]" + item2.pono;
                         }
                         else if (printflag == "4")
                         {
-                            text4 = "[吧台]" + item2.divername;
+                            typeText = "[吧台]" + item2.divername;
                         }
                         else if (printflag == "5")
                         {
-                            text4 = "[前台]" + item2.comno;
+                            typeText = "[前台]" + item2.comno;
                         }
                         else if (printflag == "6")
                         {
-                            text4 = "[保密]" + item2.comno;
+                            typeText = "[保密]" + item2.comno;
                         }
 
-                        item2.lineinfo1 = text4;
-                        item2.lineinfo2 = "[规格]" + text5;
+                        item2.lineinfo1 = typeText;
+                        item2.lineinfo2 = "[规格]" + sizeText;
                     }
                     else
                     {
-                        string text6 = "";
-                        string text7 = "";
-                        text7 = item2.width + "mm";
+                        string typeText = "";
+                        string sizeText = "";
+                        sizeText = item2.width + "mm";
                         string printflag = item2.printflag;
                         if (printflag == "1")
                         {
-                            text6 = "[收银]" + item2.divername;
+                            typeText = "[收银]" + item2.divername;
                         }
                         else if (printflag == "2")
                         {
-                            text6 = "收银:" + item2.ip;
+                            typeText = "收银:" + item2.ip;
                         }
                         else if (printflag == "3")
                         {
-                            text6 = "[餐厅]" + item2.pono;
+                            typeText = "[餐厅]" + item2.pono;
                         }
                         else if (printflag == "4")
                         {
-                            text6 = "[吧台]" + item2.divername;
+                            typeText = "[吧台]" + item2.divername;
                         }
                         else if (printflag == "5")
                         {
-                            text6 = "[前台]" + item2.comno;
+                            typeText = "[前台]" + item2.comno;
                         }
                         else if (printflag == "6")
                         {
-                            text6 = "[保密]" + item2.comno;
+                            typeText = "[保密]" + item2.comno;
                         }
-                        item2.lineinfo1 = text6;
-                        item2.lineinfo2 = "[规格]" + text7;
+                        item2.lineinfo1 = typeText;
+                        item2.lineinfo2 = "[规格]" + sizeText;
                     }
                     BindPrinterList.Add(item2);
                 }
@@ -393,19 +393,19 @@ namespace DravaTro.ViewModel.IndexManage
 
             #region 获取登录窗口的的图片
             string baseDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            string str = string.Empty;
+            string leftImagePath = string.Empty;
             if (Screen.PrimaryScreen.Bounds.Width == 1024)
             {
                 LeftImgWeight = "LEFT_IMG_WEIGHT_1024";
-                str = System.IO.Path.Combine(baseDirectory + "IMAGE_FOLDER_1024", "LOGIN_LEFT_IMAGE_1024");
+                leftImagePath = System.IO.Path.Combine(baseDirectory + "IMAGE_FOLDER_1024", "LOGIN_LEFT_IMAGE_1024");
             }
             else
             {
-                str = System.IO.Path.Combine(baseDirectory + "IMAGE_FOLDER", "LOGIN_LEFT_IMAGE");
+                leftImagePath = System.IO.Path.Combine(baseDirectory + "IMAGE_FOLDER", "LOGIN_LEFT_IMAGE");
             }
-            if (File.Exists(str))
+            if (File.Exists(leftImagePath))
             {
-                LoginLeftImgUrl = new System.Windows.Media.Imaging.BitmapImage(new Uri(str, UriKind.Absolute));
+                LoginLeftImgUrl = new System.Windows.Media.Imaging.BitmapImage(new Uri(leftImagePath, UriKind.Absolute));
             }
             #endregion
             LoginWindowWeight = Screen.PrimaryScreen.Bounds.Width;

@@ -287,19 +287,19 @@ namespace DravaTro.ViewModel.PrintManage
 				{
 					CurrPrintSign.areaids = "";
 					CurrPrintSign.areaname = "";
-					string text = "";
-					string text2 = "";
+					string areaIds = "";
+					string areaNames = "";
 					// With nothing picked, both fields stay cleared to empty strings, which makes
 					// Save's area check fail unless every area counts as selected.
 					if (SelectTableAreaList.Count() > 0)
 					{
 						foreach (t_table_areaDto item in SelectTableAreaList)
 						{
-							text = text + item.areaid + ",";
-							text2 = text2 + item.name + ",";
+							areaIds = areaIds + item.areaid + ",";
+							areaNames = areaNames + item.name + ",";
 						}
-						CurrPrintSign.areaids = text;
-						CurrPrintSign.areaname = text2;
+						CurrPrintSign.areaids = areaIds;
+						CurrPrintSign.areaname = areaNames;
 					}
 				}
 			}
@@ -317,18 +317,18 @@ namespace DravaTro.ViewModel.PrintManage
 				if (!(dialogResult == false))
 				{
 					SelProdDishList = printerSelectProductViewModel.CurrProdDishList.Where((t_bi_productDto c) => c.IsSelected).ToObservableCollection();
-					string text = "";
+					string productIds = "";
 					CurrPrintSign.productids = "";
 					if (SelProdDishList?.Count() > 0)
 					{
 						foreach (t_bi_productDto item in SelProdDishList)
 						{
-							text = text + item.productid + ",";
+							productIds = productIds + item.productid + ",";
 						}
 					}
 					// Overwritten even when nothing was picked, so accepting an empty selection
 					// clears the previous IDs.
-					CurrPrintSign.productids = text;
+					CurrPrintSign.productids = productIds;
 				}
 			}
 			else
@@ -345,16 +345,16 @@ namespace DravaTro.ViewModel.PrintManage
 					// The whole SelectTypeList of the dialog is taken, not filtered by IsSelected
 					// as the product list is.
 					SelectTypeList = printerSelectTypeViewModel.SelectTypeList;
-					string text2 = "";
+					string typeIds = "";
 					CurrPrintSign.productids = "";
 					if (SelectTypeList.Count() > 0)
 					{
 						foreach (t_bi_typeDto item2 in SelectTypeList)
 						{
-							text2 = text2 + item2.typeid + ",";
+							typeIds = typeIds + item2.typeid + ",";
 						}
 					}
-					CurrPrintSign.productids = text2;
+					CurrPrintSign.productids = typeIds;
 				}
 			}
 		}
@@ -387,67 +387,67 @@ namespace DravaTro.ViewModel.PrintManage
 			bool allProductsSelected = false;
 			// "All" is decided by count alone, for example 5 areas in total and 5 picked gives
 			// true. Two null counts also compare equal, and so do two zero counts.
-			int? num = tableBusiness.QueryTableAndFastFoodAreaList()?.Count();
-			int? num2 = SelectTableAreaList?.Count();
-			if (num == num2)
+			int? fullCount = tableBusiness.QueryTableAndFastFoodAreaList()?.Count();
+			int? selectedAreaCount = SelectTableAreaList?.Count();
+			if (fullCount == selectedAreaCount)
 			{
 				allAreasSelected = true;
 			}
-			int? num3 = productBusiness.QueryProductTypeList()?.Count();
-			int? num4 = SelectTypeList?.Count();
-			if (num3 == num4)
+			int? typeCount = productBusiness.QueryProductTypeList()?.Count();
+			int? selectedTypeCount = SelectTypeList?.Count();
+			if (typeCount == selectedTypeCount)
 			{
 				allTypesSelected = true;
 			}
-			// num is reused here for the product row count; the area result is no longer needed.
-			num = productBusiness.GetAllProductData("")?.Rows.Count;
-			int? num5 = SelProdDishList?.Count();
-			if (num == num5)
+			// fullCount is reused here for the product row count; the area result is no longer needed.
+			fullCount = productBusiness.GetAllProductData("")?.Rows.Count;
+			int? selectedProductCount = SelProdDishList?.Count();
+			if (fullCount == selectedProductCount)
 			{
 				allProductsSelected = true;
 			}
-			string text = "";
-			string text2 = "";
-			string text3 = "";
+			string areaIds = "";
+			string productIds = "";
+			string typeIds = "";
 			// Each list becomes a comma-terminated string, such as "12,15," for two products.
 			if (SelectTableAreaList.Count() > 0)
 			{
 				foreach (t_table_areaDto item in SelectTableAreaList)
 				{
-					text = text + item.areaid + ",";
+					areaIds = areaIds + item.areaid + ",";
 				}
 			}
 			if (SelectTypeList.Count() > 0)
 			{
 				foreach (t_bi_typeDto item2 in SelectTypeList)
 				{
-					text3 = text3 + item2.typeid + ",";
+					typeIds = typeIds + item2.typeid + ",";
 				}
 			}
 			if (SelProdDishList.Count() > 0)
 			{
 				foreach (t_bi_productDto item3 in SelProdDishList)
 				{
-					text2 = text2 + item3.productid + ",";
+					productIds = productIds + item3.productid + ",";
 				}
 			}
 			// The "all" markers replace the ID strings built above, so a full selection is stored
 			// as "all" rather than as every ID.
 			if (allAreasSelected)
 			{
-				text = "all";
+				areaIds = "all";
 			}
 			if (allProductsSelected)
 			{
-				text2 = "all";
+				productIds = "all";
 			}
 			if (allTypesSelected)
 			{
-				text3 = "all";
+				typeIds = "all";
 			}
 			// Passing needs either an area value already on the record (from the constructor or
 			// SelectArea) or a fresh selection.
-			if (string.IsNullOrWhiteSpace(CurrPrintSign.areaids) && string.IsNullOrWhiteSpace(text))
+			if (string.IsNullOrWhiteSpace(CurrPrintSign.areaids) && string.IsNullOrWhiteSpace(areaIds))
 			{
 				CMessageBox.Show("请选择启用绑定的区域", 3);
 				return;
@@ -456,13 +456,13 @@ namespace DravaTro.ViewModel.PrintManage
 			// string, and any other value accepts a stored productids value or a category string.
 			if (CurrPrintSign.printdish == "pos")
 			{
-				if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(text2))
+				if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(productIds))
 				{
 					CMessageBox.Show("请选择菜品或类别", 3);
 					return;
 				}
 			}
-			else if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(text3))
+			else if (string.IsNullOrWhiteSpace(CurrPrintSign.productids) && string.IsNullOrWhiteSpace(typeIds))
 			{
 				CMessageBox.Show("请选择菜品", 3);
 				return;
@@ -470,20 +470,20 @@ namespace DravaTro.ViewModel.PrintManage
 			// Empty strings never overwrite stored IDs. An edit that leaves a picker unopened
 			// keeps the record's existing value, unless the counts happen to match and "all" is
 			// written.
-			if (!string.IsNullOrWhiteSpace(text))
+			if (!string.IsNullOrWhiteSpace(areaIds))
 			{
-				CurrPrintSign.areaids = text;
+				CurrPrintSign.areaids = areaIds;
 			}
 			if (CurrPrintSign.printdish == "pos")
 			{
-				if (!string.IsNullOrWhiteSpace(text2))
+				if (!string.IsNullOrWhiteSpace(productIds))
 				{
-					CurrPrintSign.productids = text2;
+					CurrPrintSign.productids = productIds;
 				}
 			}
-			else if (!string.IsNullOrWhiteSpace(text3))
+			else if (!string.IsNullOrWhiteSpace(typeIds))
 			{
-				CurrPrintSign.productids = text3;
+				CurrPrintSign.productids = typeIds;
 			}
 			// Every save writes the same fixed flag set, with only gqorder and qhorder set to
 			// "true", whatever the record held before.

@@ -73,8 +73,7 @@ namespace DravaTro.ViewModelHelper
             // and return {1,2,3}. For classes without an overridden Equals, only the same instance
             // counts as a repeat.
             list1 = list1.Concat(list2).ToList();
-            var listTemp = list1.Union(list2).ToList();
-            return listTemp;
+            return list1.Union(list2).ToList();
         }
 
         /// <summary>

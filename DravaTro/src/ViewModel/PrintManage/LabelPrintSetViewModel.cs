@@ -240,8 +240,7 @@ namespace DravaTro.ViewModel.PrintManage
 				{
 					foreach (t_table_areaDto item in areaList)
 					{
-						Print_SignDto currPrintSign = CurrPrintSign;
-						currPrintSign.areaname += item.name + ",";
+						CurrPrintSign.areaname += item.name + ",";
 					}
 				}
 			}

@@ -334,10 +334,10 @@ namespace DravaTro.ViewModel.IndexManage
         {
             ParamBus.UpdateParameter(new t_bi_parameter() { code = Constants.LastUpdateDateTime, value = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), sid = CommBusiness.SID });
             string file = AppDomain.CurrentDomain.BaseDirectory + "DataUpdate.dat";
-            Process p1 = new Process();
-            p1.StartInfo = new System.Diagnostics.ProcessStartInfo() { FileName = file, CreateNoWindow = true, WindowStyle = ProcessWindowStyle.Hidden };
-            p1.Start();
-            p1.WaitForExit();
+            Process updateProcess = new Process();
+            updateProcess.StartInfo = new System.Diagnostics.ProcessStartInfo() { FileName = file, CreateNoWindow = true, WindowStyle = ProcessWindowStyle.Hidden };
+            updateProcess.Start();
+            updateProcess.WaitForExit();
             Application.Current.Dispatcher.BeginInvoke(new Action(() => { System.Environment.Exit(System.Environment.ExitCode); }));
         }
 

@@ -23,11 +23,11 @@ namespace DravaTro.ViewModel.IndexManage
     {
         private ComBusinessLayer.IWebApiBusiness.IApiPrintBusiness apiPrintBusiness = new ComBusinessLayer.WebApiBusiness.ApiPrintBusiness();
 
-        private ObservableCollection<Printer_SignDto> _BindPrinterInfo;
-
         private ObservableCollection<Printer_SignDto> _PrinterList;
 
         private ObservableCollection<Printer_SignDto> _LabelPrinterList;
+
+        private ObservableCollection<Printer_SignDto> _BindPrinterList;
 
         private Printer_SignDto _CurrPrinter;
 
@@ -35,30 +35,30 @@ namespace DravaTro.ViewModel.IndexManage
 
         public ObservableCollection<Printer_SignDto> PrinterList
         {
-            get { return _BindPrinterInfo; }
+            get { return _PrinterList; }
             set
             {
-                _BindPrinterInfo = value;
+                _PrinterList = value;
                 RaisePropertyChanged(() => PrinterList);
             }
         }
 
         public ObservableCollection<Printer_SignDto> LabelPrinterList
         {
-            get { return _PrinterList; }
+            get { return _LabelPrinterList; }
             set
             {
-                _PrinterList = value;
+                _LabelPrinterList = value;
                 RaisePropertyChanged(() => LabelPrinterList);
             }
         }
 
         public ObservableCollection<Printer_SignDto> BindPrinterList
         {
-            get { return _LabelPrinterList; }
+            get { return _BindPrinterList; }
             set
             {
-                _LabelPrinterList = value;
+                _BindPrinterList = value;
                 RaisePropertyChanged(() => BindPrinterList);
             }
         }

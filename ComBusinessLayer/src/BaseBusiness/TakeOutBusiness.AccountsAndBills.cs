@@ -3,7 +3,7 @@
  * into local sale or refund bill rows. QueryAccount and RegisterAccount each send their fields as
  * one JSON string in a single form field named data. The reply carries its own data member as a
  * second JSON string, which is parsed again. Both methods write the returned uuid and signature
- * into GDjUpDNbmar and S0fUpuPxkPa, but only RegisterAccount saves them as stored parameters. A
+ * into takeOutUuid and takeOutSignature, but only RegisterAccount saves them as stored parameters. A
  * bill is built master first, because the detail and payway builders copy its billno, saleid, sid
  * and createtime. getLocalBillCount matches the mallbillid that both master builders copy from the
  * order's orderview.
@@ -98,11 +98,11 @@ namespace ComBusinessLayer.BaseBusiness
                             {
                                 if (retContentJObj["uuid"] != null)
                                 {
-                                    GDjUpDNbmar = retContentJObj["uuid"].ToString();
+                                    takeOutUuid = retContentJObj["uuid"].ToString();
                                 }
                                 if (retContentJObj["signature"] != null)
                                 {
-                                    S0fUpuPxkPa = retContentJObj["signature"].ToString();
+                                    takeOutSignature = retContentJObj["signature"].ToString();
                                 }
                             }
                         }
@@ -167,22 +167,22 @@ namespace ComBusinessLayer.BaseBusiness
                             // and that earlier value is what gets saved below.
                             if (data["uuid"] != null && !string.IsNullOrWhiteSpace(data["uuid"].ToString()))
                             {
-                                GDjUpDNbmar = data["uuid"].ToString();
+                                takeOutUuid = data["uuid"].ToString();
                             }
                             if (data["signature"] != null && !string.IsNullOrWhiteSpace(data["signature"].ToString()))
                             {
-                                S0fUpuPxkPa = data["signature"].ToString();
+                                takeOutSignature = data["signature"].ToString();
                             }
                             // Two rows are written under the current store keys: TakeOutID takes
-                            // GDjUpDNbmar and TakeOutPWD takes S0fUpuPxkPa, both marked
+                            // takeOutUuid and TakeOutPWD takes takeOutSignature, both marked
                             // SYS_PARAMETER.
                             List<t_bi_parameter> paramlist = new List<t_bi_parameter>();
 
-                            paramlist.Add(new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutID, GDjUpDNbmar, Constants.SYS_PARAMETER));
-                            paramlist.Add(new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutPWD, S0fUpuPxkPa, Constants.SYS_PARAMETER));
+                            paramlist.Add(new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutID, takeOutUuid, Constants.SYS_PARAMETER));
+                            paramlist.Add(new t_bi_parameter(CommBusiness.GetSID(), CommBusiness.GetSPID(), Constants.TakeOutPWD, takeOutSignature, Constants.SYS_PARAMETER));
                             // This runs whenever data was non-blank, even if neither credential
                             // changed.
-                            p5XUpt0ZLvP.UpdateParameter(paramlist);
+                            paramBusiness.UpdateParameter(paramlist);
                         }
                     }
                     else
@@ -272,7 +272,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // Each line's code is looked up as a barcode. Lines with no matching product are
                 // skipped, so the result can hold fewer rows than the order has lines.
-                t_bi_productDto product = L9qUpaJtfKu.QueryProductByBarcode(d.code);
+                t_bi_productDto product = productBusiness.QueryProductByBarcode(d.code);
                 if (product != null)
                 {
                     // Product id, name, type and unit come from the local product. Quantity,
@@ -333,7 +333,7 @@ namespace ComBusinessLayer.BaseBusiness
                         paycodecache = Constants.PAY_TAKEOUT_JDDJ;
                         break;
                 }
-                t_bi_paywayDto paywaymodel = f3xUpit04jX.QueryPayway(paycodecache);
+                t_bi_paywayDto paywaymodel = payBusiness.QueryPayway(paycodecache);
                 // Store keys come from CommBusiness.SID, SPID and MachNo rather than the getter
                 // calls used by the master builder.
                 payway.Add(new t_sale_payway()
@@ -414,7 +414,7 @@ namespace ComBusinessLayer.BaseBusiness
             foreach (var d in orderMaster.detail)
             {
                 // Lines with no matching product are skipped, as in the sale path.
-                t_bi_productDto product = L9qUpaJtfKu.QueryProductByBarcode(d.code);
+                t_bi_productDto product = productBusiness.QueryProductByBarcode(d.code);
                 if (product == null)
                 {
                     continue;
@@ -474,7 +474,7 @@ namespace ComBusinessLayer.BaseBusiness
                         paycodecache = Constants.PAY_TAKEOUT_JDDJ;
                         break;
                 }
-                t_bi_paywayDto paywaymodel = f3xUpit04jX.QueryPayway(paycodecache);
+                t_bi_paywayDto paywaymodel = payBusiness.QueryPayway(paycodecache);
                 // payamt and rramt both take the amount passed in, unchanged.
                 payway.Add(new t_sale_payway()
                 {

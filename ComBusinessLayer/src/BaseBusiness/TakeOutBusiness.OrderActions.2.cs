@@ -5,7 +5,7 @@
  * online and may print. GetOrderInfo, ConfirmOrder, RefundAgreeOrder and CancelOrder build the
  * same request: the takeout kind, the GetSID/GetPWD credentials and three order identifiers,
  * serialized to JSON and posted as one form field to Constants.TakeOutURI plus a per-action path.
- * Syn uses the same transport but refills the shared PfoUpKtFCtF list instead of returning a
+ * Syn uses the same transport but refills the shared takeOutOrderList list instead of returning a
  * result.
  */
 using ComBusinessLayer.WebApiBusiness;
@@ -209,7 +209,7 @@ namespace ComBusinessLayer.BaseBusiness
 
         public void Syn()
         {
-            // Without a SID no request is sent, and PfoUpKtFCtF keeps its current contents.
+            // Without a SID no request is sent, and takeOutOrderList keeps its current contents.
             if (string.IsNullOrWhiteSpace(GetSID()))
             {
                 return;
@@ -245,10 +245,10 @@ namespace ComBusinessLayer.BaseBusiness
                             // Clear empties the existing list object before the field is pointed
                             // at a newly deserialized list. Any other reference still holding the
                             // old list sees it emptied rather than refreshed.
-                            PfoUpKtFCtF.Clear();
+                            takeOutOrderList.Clear();
                             if (!string.IsNullOrWhiteSpace((robj[Token.GetStr(1)]).ToString()))
                             {
-                                PfoUpKtFCtF = JsonConvert.DeserializeObject<List<t_takeout_order_master_ModelDto>>((robj[Token.GetStr(1)]).ToString(), ClientSynBusiness.JsonSeriSetting);
+                                takeOutOrderList = JsonConvert.DeserializeObject<List<t_takeout_order_master_ModelDto>>((robj[Token.GetStr(1)]).ToString(), ClientSynBusiness.JsonSeriSetting);
 
                             }
                         }

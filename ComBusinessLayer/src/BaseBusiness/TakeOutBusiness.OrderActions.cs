@@ -6,7 +6,7 @@
  * and CancelOrder all build the same kind of request. Each sends a JSON object carrying the values
  * from GetSID and GetPWD, posted as the single form field jsonData, and reads the reply through
  * ClientSynBusiness.isSuccessOne. Only Syn writes shared state, by replacing the list held in
- * PfoUpKtFCtF, the one GetOrderList hands out and GetStatusNums counts.
+ * takeOutOrderList, the one GetOrderList hands out and GetStatusNums counts.
  */
 using System;
 using System.Collections.Generic;
@@ -244,13 +244,13 @@ namespace ComBusinessLayer.BaseBusiness
                             // data field. A failure reply or an exception leaves the previous
                             // orders in place, while a success with blank data leaves the list
                             // empty.
-                            PfoUpKtFCtF.Clear();
+                            takeOutOrderList.Clear();
                             if (!string.IsNullOrWhiteSpace(syncObject["data"].ToString()))
                             {
                                 // This assigns a new list object rather than filling the old one,
                                 // so any code still holding the old reference keeps the cleared
                                 // instance.
-                                PfoUpKtFCtF = JsonConvert.DeserializeObject<List<t_takeout_order_master_ModelDto>>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
+                                takeOutOrderList = JsonConvert.DeserializeObject<List<t_takeout_order_master_ModelDto>>(syncObject["data"].ToString(), ClientSynBusiness.JsonSeriSetting);
                             }
                         }
                     }

@@ -2,7 +2,7 @@
  * Keeps delivery-platform orders in step with server pushes, the back end and the local database.
  * A server push arrives as a JObject whose Data member holds an order master as JSON.
  * UpdateOrderStatus copies the status and timestamps onto the matching order already held in
- * PfoUpKtFCtF, and UpdateReturnOK adds returned orders to Uh0Up4qDZ5s with no duplicates. The
+ * takeOutOrderList, and UpdateReturnOK adds returned orders to returnedOrderList with no duplicates. The
  * back-end calls all follow one pattern: a dictionary carrying Sid and pwd is serialized into a
  * single jsonStr form field and sent through HttpUtils.request, then
  * ClientSynBusiness.isSuccessOne judges the reply before Data or Msg is read. These calls never
@@ -93,7 +93,7 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                 }
                 //查找是否已存在的订单
-                t_takeout_order_master_ModelDto existMaster = this.PfoUpKtFCtF.FirstOrDefault(t => t.orderid.Equals(takeoutMaster.orderid));
+                t_takeout_order_master_ModelDto existMaster = this.takeOutOrderList.FirstOrDefault(t => t.orderid.Equals(takeoutMaster.orderid));
                 // The lookup above matches orderid with Equals, so the match is exact and
                 // case-sensitive. When an order is found, only the status and the five event
                 // timestamps are copied; other fields of the held order, such as selection state,
@@ -381,9 +381,9 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // Duplicates are found by orderid alone, and the first stored copy wins. Later data
             // for the same order is not merged into it.
-            if (Uh0Up4qDZ5s.FirstOrDefault(item => item.orderid.Equals(order.orderid)) == null)
+            if (returnedOrderList.FirstOrDefault(item => item.orderid.Equals(order.orderid)) == null)
             {
-                Uh0Up4qDZ5s.Add(order);
+                returnedOrderList.Add(order);
                 return 1;
             }
             else
@@ -398,21 +398,21 @@ namespace ComBusinessLayer.BaseBusiness
         //获取配置
         public string GetJDDJFlag()
         {
-            // GetParameter is called only while MfjUp3q4Jae is blank. Once a value is cached
+            // GetParameter is called only while jddjMerchantFlag is blank. Once a value is cached
             // there, later calls return it directly.
-            if (string.IsNullOrWhiteSpace(MfjUp3q4Jae))//获取京东到家对接商户
+            if (string.IsNullOrWhiteSpace(jddjMerchantFlag))//获取京东到家对接商户
             {
-                t_bi_parameter t_Bi_Parameter = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutJDDJFlag, "");
+                t_bi_parameter t_Bi_Parameter = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutJDDJFlag, "");
                 if (t_Bi_Parameter != null)
                 {
-                    MfjUp3q4Jae = t_Bi_Parameter.value;
+                    jddjMerchantFlag = t_Bi_Parameter.value;
                 }
             }
             // A missing parameter row or a blank value becomes "0", and that value is cached too.
             // For example, with no parameter row the first call returns "0" and every later call
             // returns "0" without querying again.
-            MfjUp3q4Jae = string.IsNullOrWhiteSpace(MfjUp3q4Jae) ? "0" : MfjUp3q4Jae;
-            return MfjUp3q4Jae;
+            jddjMerchantFlag = string.IsNullOrWhiteSpace(jddjMerchantFlag) ? "0" : jddjMerchantFlag;
+            return jddjMerchantFlag;
         }
 
         public string GetJDDJTokenFlag()
@@ -493,9 +493,9 @@ namespace ComBusinessLayer.BaseBusiness
         /// <returns></returns>
         public t_bi_productDto GetTakeOutProduct(t_takeout_order_master_ModelDto orderMaster, t_takeout_order_detail_Model orderDetail)
         {
-            // Only the detail's code is used, looked up as a barcode through L9qUpaJtfKu. The
+            // Only the detail's code is used, looked up as a barcode through productBusiness. The
             // order master argument does not affect the result.
-            return L9qUpaJtfKu.QueryProductByBarcode(orderDetail.code);
+            return productBusiness.QueryProductByBarcode(orderDetail.code);
         }
         /// <summary>
         /// 配送

@@ -3,7 +3,7 @@
  * methods post one form field named param, holding JSON with the store credentials from GetSID and
  * GetPWD plus the order's ids, and on success return the server's copy of the order. Three
  * handlers take a pushed JObject whose model holds an order, find the matching entry in
- * PfoUpKtFCtF and update its fields in place. Reminder notices also play a sound chosen by
+ * takeOutOrderList and update its fields in place. Reminder notices also play a sound chosen by
  * takeout. Refund records are written by SaveReturnBill only after ReturnBill has checked that no
  * refund bill exists for the order view number and that a local bill does.
  */
@@ -201,7 +201,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (order != null && !string.IsNullOrWhiteSpace(order.orderid))
             {
                 // Orders are matched on orderid here, while ReturnBill matches on orderview.
-                t_takeout_order_master_ModelDto itemModel = PfoUpKtFCtF.FirstOrDefault(p => p.orderid == order.orderid);
+                t_takeout_order_master_ModelDto itemModel = takeOutOrderList.FirstOrDefault(p => p.orderid == order.orderid);
                 if (itemModel != null)
                 {
                     // Only status, refund time and cancel time are copied, and the listed object
@@ -270,7 +270,7 @@ namespace ComBusinessLayer.BaseBusiness
                 return;
             }
             // Matched on orderview, the same key the bill lookups below use.
-            t_takeout_order_master_ModelDto itemModel = PfoUpKtFCtF.FirstOrDefault(p => p.orderview == order.orderview);
+            t_takeout_order_master_ModelDto itemModel = takeOutOrderList.FirstOrDefault(p => p.orderview == order.orderview);
             if (itemModel != null)
             {
                 // A matched order is set to status 12 before the bill checks, so the list changes
@@ -328,7 +328,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 return;
             }
-            t_takeout_order_master_ModelDto itemModel = PfoUpKtFCtF.FirstOrDefault(p => p.orderview == order.orderview);
+            t_takeout_order_master_ModelDto itemModel = takeOutOrderList.FirstOrDefault(p => p.orderview == order.orderview);
             int billtype = 0;
             if (order.takeout == 1)
             {
@@ -398,9 +398,9 @@ namespace ComBusinessLayer.BaseBusiness
             // rramt 25.5 becomes -25.5.
             tflow.rramt = -tflow.rramt;
             List<t_sale_cook> saleCookList = GetSaleCook(orderMaster, detailList);
-            // All parts go to lwmUpVxj688.SaveOrder in one call with 0 as the last argument, and
+            // All parts go to saleMasterBusiness.SaveOrder in one call with 0 as the last argument, and
             // its bool is this method's result.
-            return lwmUpVxj688.SaveOrder(master, detailList, paywaylist, tflow, saleCookList, 0);
+            return saleMasterBusiness.SaveOrder(master, detailList, paywaylist, tflow, saleCookList, 0);
         }
 
         /// <summary>
@@ -424,7 +424,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             t_takeout_order_master_ModelDto order = JsonConvert.DeserializeObject<t_takeout_order_master_ModelDto>(cancelmodel, ClientSynBusiness.JsonSeriSetting);
             // The sound is picked from takeout before any lookup, so it plays even for an order
-            // missing from PfoUpKtFCtF; takeout values other than 1 and 2 play nothing.
+            // missing from takeOutOrderList; takeout values other than 1 and 2 play nothing.
             if (order != null && order.takeout == 1)
             {
                 PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.ELMReminderOrder);
@@ -437,7 +437,7 @@ namespace ComBusinessLayer.BaseBusiness
             // is skipped.
             if (order != null && !string.IsNullOrWhiteSpace(order.orderid))
             {
-                t_takeout_order_master_ModelDto itemModel = PfoUpKtFCtF.FirstOrDefault(p => p.orderid == order.orderid);
+                t_takeout_order_master_ModelDto itemModel = takeOutOrderList.FirstOrDefault(p => p.orderid == order.orderid);
                 if (itemModel != null)
                 {
                     // remindid is stored so a later ReplyReminderOrder call on this order can send

@@ -3,9 +3,9 @@
  * loop that auto-accepts pushed orders and records refunds. SaveBill checks every order line
  * against local products, then builds the bill master, lines, payments, delivery flow and kitchen
  * notes. It queues the receipt print, starts an upload task, checks stock warnings and stores the
- * bill through lwmUpVxj688.SaveOrder. Update takes push messages, drops duplicates and orders
- * already billed locally, and queues new ones in PfoUpKtFCtF. Init starts qNKUpOUmNf5, whose loop
- * polls PfoUpKtFCtF and Uh0Up4qDZ5s, lists shared between the push handler and the worker thread.
+ * bill through saleMasterBusiness.SaveOrder. Update takes push messages, drops duplicates and orders
+ * already billed locally, and queues new ones in takeOutOrderList. Init starts bgwOrderAutoGenOrder, whose loop
+ * polls takeOutOrderList and returnedOrderList, lists shared between the push handler and the worker thread.
  */
 using System;
 using System.Collections.Generic;
@@ -115,7 +115,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                 Log4NetService.NotesToFile("外卖单小票数据准备完成");
 
-                tXnUpffGwiv.SavePrintLog(printInfo, saleDetailListTmp);
+                printService.SavePrintLog(printInfo, saleDetailListTmp);
             }
             catch (Exception ex)
             {
@@ -140,7 +140,7 @@ namespace ComBusinessLayer.BaseBusiness
 
             // Only top-level lines, those with no parentsaleid, go to the warning check; for a
             // combo with two sub-items, only the combo line is checked.
-            var productWarnRslt = JIHUpWe0tOH.JudgeOrderProductWarnDetail(saleDetailListTmp.Where(ssm => ssm.parentsaleid == null).ToList());
+            var productWarnRslt = productWarnbusiness.JudgeOrderProductWarnDetail(saleDetailListTmp.Where(ssm => ssm.parentsaleid == null).ToList());
 
             if (productWarnRslt.Success)
             {
@@ -153,7 +153,7 @@ namespace ComBusinessLayer.BaseBusiness
                         productWarnList = productWarnRslt.Data as List<t_productwarn_detail_tmpDto>;
                         if (productWarnList != null && productWarnList.Count > 0)
                         {
-                            JIHUpWe0tOH.ReplaceProductWarnListEntrance(productWarnList);
+                            productWarnbusiness.ReplaceProductWarnListEntrance(productWarnList);
                         }
                     }));
                 }
@@ -161,13 +161,13 @@ namespace ComBusinessLayer.BaseBusiness
             else
             {
                 Log4NetService.NotesToFile("[预警判断异常]" + productWarnRslt.Message);
-                return lwmUpVxj688.SaveOrder(saleMaster, saleDetailList, saleSaleePayway, takeOutFlow, saleCook);
+                return saleMasterBusiness.SaveOrder(saleMaster, saleDetailList, saleSaleePayway, takeOutFlow, saleCook);
             }
 
             #endregion
 
             // The outcome of storing the bill and its records is the method's result.
-            return lwmUpVxj688.SaveOrder(saleMaster, saleDetailList, saleSaleePayway, takeOutFlow, saleCook);
+            return saleMasterBusiness.SaveOrder(saleMaster, saleDetailList, saleSaleePayway, takeOutFlow, saleCook);
         }
 
         /// <summary>
@@ -245,20 +245,20 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // The worker and its handlers are created once, so repeated calls never attach the
             // DoWork handler twice.
-            if (qNKUpOUmNf5 == null)
+            if (bgwOrderAutoGenOrder == null)
             {
                 Log4NetService.NotesToFile("启用外卖监听");
-                qNKUpOUmNf5 = new BackgroundWorker();
+                bgwOrderAutoGenOrder = new BackgroundWorker();
 
-                qNKUpOUmNf5.WorkerSupportsCancellation = true;
+                bgwOrderAutoGenOrder.WorkerSupportsCancellation = true;
 
-                qNKUpOUmNf5.DoWork += new DoWorkEventHandler(bgwOrderAutoGenOrder_DoWork);
-                qNKUpOUmNf5.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgwOrderAutoGenOrder_RunWorkerCompleted);
+                bgwOrderAutoGenOrder.DoWork += new DoWorkEventHandler(bgwOrderAutoGenOrder_DoWork);
+                bgwOrderAutoGenOrder.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bgwOrderAutoGenOrder_RunWorkerCompleted);
             }
 
-            if(qNKUpOUmNf5 != null && !qNKUpOUmNf5.IsBusy)
+            if(bgwOrderAutoGenOrder != null && !bgwOrderAutoGenOrder.IsBusy)
             {
-                qNKUpOUmNf5.RunWorkerAsync();
+                bgwOrderAutoGenOrder.RunWorkerAsync();
             }
         }
 
@@ -291,7 +291,7 @@ namespace ComBusinessLayer.BaseBusiness
                 // Duplicates are matched by orderid against the queue, and a repeated push is only
                 // logged.
                 t_takeout_order_master_ModelDto ors;
-                lock (PfoUpKtFCtF) ors = PfoUpKtFCtF.FirstOrDefault(otm => otm.orderid == data.orderid);
+                lock (takeOutOrderList) ors = takeOutOrderList.FirstOrDefault(otm => otm.orderid == data.orderid);
                 if (ors == null)/**判重**/
                 {
                     int gettype = 0;
@@ -326,7 +326,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                     // Inserting at index 0 keeps the newest order first in the list, while the
                     // worker re-sorts by createtime so it processes the oldest first.
-                    lock (PfoUpKtFCtF) PfoUpKtFCtF.Insert(0, data);
+                    lock (takeOutOrderList) takeOutOrderList.Insert(0, data);
                 }
                 else
                 {
@@ -357,10 +357,10 @@ namespace ComBusinessLayer.BaseBusiness
                 // Orders are auto-accepted only while GetOrderAutoGetFlag is on. A pending order
                 // is unconfirmed, has orderstatus 1 and autogenedflag 0; once tried, its flag
                 // becomes 1 or -1, so it is not picked again.
-                if (GetOrderAutoGetFlag() && PfoUpKtFCtF != null)
+                if (GetOrderAutoGetFlag() && takeOutOrderList != null)
                 {
                     List<t_takeout_order_master_ModelDto> orderList;
-                    lock (PfoUpKtFCtF) orderList = PfoUpKtFCtF.FindAll(otm => otm.orderconfirmtime == null && otm.orderstatus == 1 && otm.autogenedflag == 0);
+                    lock (takeOutOrderList) orderList = takeOutOrderList.FindAll(otm => otm.orderconfirmtime == null && otm.orderstatus == 1 && otm.autogenedflag == 0);
                     if (orderList != null && orderList.Count() > 0)
                     {
                         int n = 0;
@@ -382,7 +382,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 // triggers an upload and the list refresh when
                                 // RefreshOutOrderAction is set.
                                 t_takeout_order_master_ModelDto takeOurOrderReceived;
-                                lock (PfoUpKtFCtF) takeOurOrderReceived = PfoUpKtFCtF.FirstOrDefault(otm => (otm.orderid == ssm.orderid));
+                                lock (takeOutOrderList) takeOurOrderReceived = takeOutOrderList.FirstOrDefault(otm => (otm.orderid == ssm.orderid));
                                 if (takeOurOrderReceived != null)
                                 {
                                     if (flag > 0)
@@ -447,9 +447,9 @@ namespace ComBusinessLayer.BaseBusiness
 
                 // Refund candidates are confirmed orders with orderstatus 2 or 4 and autogenedflag
                 // 0.
-                if(Uh0Up4qDZ5s != null && Uh0Up4qDZ5s.Count() > 0)
+                if(returnedOrderList != null && returnedOrderList.Count() > 0)
                 {
-                    var orderList = Uh0Up4qDZ5s.FindAll(otm => otm.orderconfirmtime != null && (otm.orderstatus == 2 || otm.orderstatus == 4) && otm.autogenedflag == 0);
+                    var orderList = returnedOrderList.FindAll(otm => otm.orderconfirmtime != null && (otm.orderstatus == 2 || otm.orderstatus == 4) && otm.autogenedflag == 0);
                     if (orderList != null && orderList.Count() > 0)
                     {
                         int n = 0;

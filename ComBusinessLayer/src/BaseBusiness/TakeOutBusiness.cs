@@ -1,10 +1,10 @@
 /*
  * Keeps the store's takeout settings and orders for the point-of-sale client and calls the takeout
  * web service. The store id, password, per-platform open flags and the auto-accept and auto-print
- * flags are read lazily through p5XUpt0ZLvP.GetParameter, keyed by CommBusiness.GetSID(), and
+ * flags are read lazily through paramBusiness.GetParameter, keyed by CommBusiness.GetSID(), and
  * cached in fields, so each getter queries only until it holds a value. The two auto flags also
  * keep their parameter record, so the setters can write a new value back to it. Orders live in the
- * list PfoUpKtFCtF, which GetOrderList hands out, GetTestData refills and GetStatusNums counts.
+ * list takeOutOrderList, which GetOrderList hands out, GetTestData refills and GetStatusNums counts.
  * Every service call posts one form field, header, holding JSON with the store id and password;
  * ClientSynBusiness.isSuccessOne judges the reply, and its summary carries the error text.
  */
@@ -27,22 +27,16 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public partial class TakeOutBusiness : IWebApiBusiness.ITakeOutBusiness
     {
-        // The fields the sections of this class use under these names and that no section declares:
-        // the collaborators and the order lists (PfoUpKtFCtF for GetOrderList, Uh0Up4qDZ5s for the
-        // auto-accept worker qNKUpOUmNf5; Syn refills PfoUpKtFCtF), the account uuid and
-        // signature the service returns, and the cached JD merchant parameter.
-        private IParamBusiness p5XUpt0ZLvP = new ParamBusiness();
-        private IProductBusiness L9qUpaJtfKu = new ProductBusiness();
-        private IPayBusiness f3xUpit04jX = new PayBusiness();
-        private IProductWarnBusiness JIHUpWe0tOH = new ProductWarnBusiness();
-        private ISaleMasterBusiness lwmUpVxj688 = new SaleMasterBusiness();
-        private IPrintService tXnUpffGwiv = new PrintService();
-        private System.ComponentModel.BackgroundWorker qNKUpOUmNf5;
-        private List<t_takeout_order_master_ModelDto> PfoUpKtFCtF = new List<t_takeout_order_master_ModelDto>();
-        private List<t_takeout_order_master_ModelDto> Uh0Up4qDZ5s = new List<t_takeout_order_master_ModelDto>();
-        private string GDjUpDNbmar;
-        private string S0fUpuPxkPa;
-        private string MfjUp3q4Jae;
+        // The fields the sections of this class share: the order lists (takeOutOrderList for
+        // GetOrderList, returnedOrderList for the auto-accept worker bgwOrderAutoGenOrder; Syn refills
+        // takeOutOrderList), the account uuid and signature the service returns, and the cached JD
+        // merchant parameter.
+        private System.ComponentModel.BackgroundWorker bgwOrderAutoGenOrder;
+        private List<t_takeout_order_master_ModelDto> takeOutOrderList = new List<t_takeout_order_master_ModelDto>();
+        private List<t_takeout_order_master_ModelDto> returnedOrderList = new List<t_takeout_order_master_ModelDto>();
+        private string takeOutUuid;
+        private string takeOutSignature;
+        private string jddjMerchantFlag;
         /// <summary>
         /// 订单自动接收标记
         /// </summary>
@@ -110,7 +104,7 @@ namespace ComBusinessLayer.BaseBusiness
                 t_bi_parameter paramstate;
                 // The lookup is keyed by CommBusiness.GetSID() together with the flag's constant,
                 // not by this class's own GetSID.
-                paramstate = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutMeiTuanFlag);
+                paramstate = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutMeiTuanFlag);
                 // A missing parameter leaves the field blank, which the next step turns into "0".
                 if (paramstate != null)
                 {
@@ -139,7 +133,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (String.IsNullOrWhiteSpace(_ElmTakeOutFlag))
             {
                 t_bi_parameter paramstate;
-                paramstate = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutElmFlag);
+                paramstate = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutElmFlag);
                 if (paramstate != null)
                 {
                     this._ElmTakeOutFlag = paramstate.value;
@@ -162,7 +156,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (_TakeOutId == null)
             {
                 t_bi_parameter param;
-                param = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutID);
+                param = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutID);
                 if (param != null)
                 {
                     this._TakeOutId = param.value;
@@ -184,7 +178,7 @@ namespace ComBusinessLayer.BaseBusiness
             if (_TakeOutPwd == null)
             {
                 t_bi_parameter pwd;
-                pwd = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutPWD);
+                pwd = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutPWD);
                 if (pwd != null)
                 {
                     this._TakeOutPwd = pwd.value;
@@ -203,7 +197,7 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // Returns the list object itself, so GetTestData's refill and changes made through the
             // returned list are seen on both sides.
-            return PfoUpKtFCtF;
+            return takeOutOrderList;
         }
 
         /// <summary>
@@ -212,7 +206,7 @@ namespace ComBusinessLayer.BaseBusiness
         public void GetTestData()
         {
             //清空原有列表
-            PfoUpKtFCtF.Clear();
+            takeOutOrderList.Clear();
             //模拟最新数据看看加载效果
             for (int i = 1; i <= 20; i++)
             {
@@ -269,7 +263,7 @@ namespace ComBusinessLayer.BaseBusiness
                 tomaster.detail.Add(new t_takeout_order_detail_Model() { code = "dz", name = "大纸", qty = 2m, price = 5m, total = 10m });
                 // Appends to the list that GetOrderList returns, after the Clear above removed any
                 // earlier orders.
-                PfoUpKtFCtF.Add(tomaster);
+                takeOutOrderList.Add(tomaster);
             }
 
         }
@@ -287,11 +281,11 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // With the sample data, status 1 matches only i = 2 and gives 1; status 0 gives
                 // 15.
-                return PfoUpKtFCtF.Where(n => n.orderstatus == status && n.takeout > 0).Count();
+                return takeOutOrderList.Where(n => n.orderstatus == status && n.takeout > 0).Count();
             }
             else
             {
-                return PfoUpKtFCtF.Where(n => n.orderstatus == status && n.takeout == 0).Count();
+                return takeOutOrderList.Where(n => n.orderstatus == status && n.takeout == 0).Count();
             }
         }
         /// <summary>
@@ -326,7 +320,7 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 // The record is kept in ParamOrderAutoGetFlag so SetOrderAutoGetFlag can change
                 // and update the same record later.
-                ParamOrderAutoGetFlag = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutOrderAutoGetFlag, "1");
+                ParamOrderAutoGetFlag = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutOrderAutoGetFlag, "1");
                 if (ParamOrderAutoGetFlag != null)
                 {
                     this.OrderAutoGetFlag = ParamOrderAutoGetFlag.value;
@@ -347,7 +341,7 @@ namespace ComBusinessLayer.BaseBusiness
             // for SetOrderAutoPrintFlag.
             if (OrderAutoPrintFlag == null)
             {
-                ParamOrderAutoPrintFlag = p5XUpt0ZLvP.GetParameter(CommBusiness.GetSID(), Constants.TakeOutOrderAutoPrintFlag, "1");
+                ParamOrderAutoPrintFlag = paramBusiness.GetParameter(CommBusiness.GetSID(), Constants.TakeOutOrderAutoPrintFlag, "1");
                 if (ParamOrderAutoPrintFlag != null)
                 {
                     this.OrderAutoPrintFlag = ParamOrderAutoPrintFlag.value;
@@ -372,7 +366,7 @@ namespace ComBusinessLayer.BaseBusiness
             ParamOrderAutoGetFlag.value = flag;
             // The cached string and the record are changed before the record is handed to
             // UpdateParameter.
-            p5XUpt0ZLvP.UpdateParameter(ParamOrderAutoGetFlag);
+            paramBusiness.UpdateParameter(ParamOrderAutoGetFlag);
         }
 
         /// <summary>
@@ -385,7 +379,7 @@ namespace ComBusinessLayer.BaseBusiness
             // loaded ParamOrderAutoPrintFlag first.
             OrderAutoPrintFlag = flag;
             ParamOrderAutoPrintFlag.value = flag;
-            p5XUpt0ZLvP.UpdateParameter(ParamOrderAutoPrintFlag);
+            paramBusiness.UpdateParameter(ParamOrderAutoPrintFlag);
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the string class DjWsXrUxCNinFXWatqaM that PosManageViewModel.Join5.cs (brought over
+ * Stand-in for the string class DjWsXrUxCNinFXWatqaM that PosManageViewModel.OrderNoPrint.cs (brought over
  * from PosManageViewModel.5.cs) reads its captions, messages and rights id from, called with an
  * encoded number. The class and its table are not in the source tree and their texts stay hidden:
  * this stand-in decodes nothing. Each lookup answers a marker naming the number it was asked for,

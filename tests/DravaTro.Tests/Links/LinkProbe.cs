@@ -36,7 +36,7 @@ namespace DravaTro.Tests.Links
             return log.GetEvents().Select(e => e.RenderedMessage + " " + e.ExceptionObject).ToArray();
         }
 
-        /// <summary>PosManageViewModel.10: RegisterBill (RegisterOrder) of a counter bill with a line that carries a cooking
+        /// <summary>PosManageViewModel.RegisterBillAndFastCook: RegisterBill (RegisterOrder) of a counter bill with a line that carries a cooking
         /// request, the held bills (GetRegisterMasterList), then TakeBill into a new bill and the lines read back
         /// (GetSaleDetailList, GetSaleDetailCookList): "held|line:qty|cook".</summary>
         public string HoldAndRecall()

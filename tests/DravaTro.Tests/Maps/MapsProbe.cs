@@ -24,8 +24,8 @@ namespace DravaTro.Tests.Maps
             new DBModelHelper().CheckModelUpdate();
         }
 
-        /// <summary>A counter bill of fried rice with a package fee (PosManageViewModel.3 DetailPackage) and a tea is held
-        /// (PosManageViewModel.10 RegisterBill); the order list shows it (OrderListViewModel: QuerySaleMasterList, then
+        /// <summary>A counter bill of fried rice with a package fee (PosManageViewModel.DetailAddAndEdit DetailPackage) and a tea is held
+        /// (PosManageViewModel.RegisterBillAndFastCook RegisterBill); the order list shows it (OrderListViewModel: QuerySaleMasterList, then
         /// QueryMasterDetail of the row picked); then recalled onto the next bill (TakeBill: the held list, TakeBill, the
         /// lines and their cook rows read back and converted): "detail lines|detail cooks", "recalled lines with cooks".</summary>
         public string[] HoldPackageBill(string url)

@@ -1,5 +1,5 @@
 // Test helper: the bill numbers that counter sales and opened tables take, through the business calls in the order
-// PosManageViewModel (.7 PayHandle, the pay dialog, .8 ActionCommonAfterPay) and TableManageViewModel.8 /
+// PosManageViewModel (.Payment PayHandle, the pay dialog, .AfterPayMemberAndBarcode ActionCommonAfterPay) and TableManageViewModel.8 /
 // TableOpenViewModel make them, after a first start on the shipped seed (TableProbe's set-up); plain values back.
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.WebApiBusiness;

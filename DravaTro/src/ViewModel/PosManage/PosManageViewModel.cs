@@ -298,7 +298,7 @@ namespace DravaTro.ViewModel.PosManage
 
         private t_vip_infoDto vipInfo;
 
-        // backing fields of the screen properties in PosManageViewModel.11.cs
+        // backing fields of the screen properties in PosManageViewModel.PropertiesAndCommands.cs
         private bool stopRefreshProductFlag;
         private string fastFoodTableNo;
         private int detailOrderCheckedFlag;
@@ -312,12 +312,12 @@ namespace DravaTro.ViewModel.PosManage
         // set meals are checked for must-order items unless switched off (as in the other versions' default)
         private bool isCheckMust = true;
         private bool posMoreIsOpen;
-        // set while PosManageViewModel.2.cs refreshes the dish list, so a nested refresh is skipped
+        // set while PosManageViewModel.ProductAndTableSelection.cs refreshes the dish list, so a nested refresh is skipped
         private bool loadProductFlag;
         // whether PosManageViewModel.xaml.cs last held (true) or released the unsent rows
         private bool tableHangFlag;
 
-        // backing fields of the AI panel properties in PosManageViewModel.10.cs
+        // backing fields of the AI panel properties in PosManageViewModel.RegisterBillAndFastCook.cs
         private Visibility _aiShopListVisility;
         private Visibility _aiRedioVisility;
         private Visibility _aiDishProductVisility;

@@ -1,7 +1,7 @@
 /*
  * Members the built sections of PosManageViewModel call and that stand only in other versions of the
  * class: RefreshButtonContent as the reservation ordering view model has it (plain captions),
- * ActionDetailHurry from section 3.2 and LoadTableDetail from section 8.3, with their field names
+ * ActionDetailHurry from section DetailOperations.2 and LoadTableDetail from section 8.3, with their field names
  * mended to the built set's.
  */
 using System;

@@ -1,10 +1,11 @@
 /*
- * Members the order sections (.9 to .12, .xaml) call and no built section holds, brought over from
+ * Members the order sections (.WeighingAndMustProducts, .RegisterBillAndFastCook, .PropertiesAndCommands,
+ * .ProductRetreated, .xaml) call and no built section holds, brought over from
  * the sections left out: ActionOrderNoPrint (from .5, which reads its texts and its rights id from
  * hidden strings; the stand-in DjWsXrUxCNinFXWatqaM in stubs/HiddenStrings/PosStrings.cs answers
  * markers), with its fields under the names the built sections give them (orderLogList,
  * orderLogBusiness, saleDetailTmpBusiness, goBackAction, seq, the required-dish check with jydf 0
- * and the Free table state as .9 has them; the re-sequenced lines, the unprinted lines checked for
+ * and the Free table state as .WeighingAndMustProducts has them; the re-sequenced lines, the unprinted lines checked for
  * stock warnings and the log kinds as the built ActionOrder and OrderLogBusiness name them).
  */
 using System;

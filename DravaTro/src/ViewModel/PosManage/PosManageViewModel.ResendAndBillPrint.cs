@@ -1,8 +1,8 @@
 /*
- * Members the pay/print section (.8) and the order-command section (.10) call and no version of
+ * Members the pay/print section (.AfterPayMemberAndBarcode) and the order-command section (.RegisterBillAndFastCook) call and no version of
  * the class holds, written from their callers and the other versions: IsOrderedAutoCommit (the
  * table-ordered test the whole-order return makes before its OrderDetailWarning), ResendPrint
- * (the print-job resend and kitchen reprint of the other version's shortcut, PosManageViewModel.6.3)
+ * (the print-job resend and kitchen reprint of the other version's shortcut, PosManageViewModel.WeighingAndMustProducts.3)
  * and PrintCheckoutAccountBill (the customer bill through the local ticket printer).
  */
 using System.Collections.Generic;
@@ -33,7 +33,7 @@ namespace DravaTro.ViewModel.PosManage
         private void ResendPrint()
         {
             // The bill's print job is sent again, then every row goes to the kitchen printer once
-            // more, as the other version's shortcut (PosManageViewModel.6.3) does.
+            // more, as the other version's shortcut (PosManageViewModel.WeighingAndMustProducts.3) does.
             printTaskDto p = new printTaskDto();
             p.billno = CurrentTable.tmp.billno;
             p.jobcontent = CurrentTable.tmp.saleid;

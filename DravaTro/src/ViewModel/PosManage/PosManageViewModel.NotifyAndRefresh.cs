@@ -1,5 +1,5 @@
 /*
- * Members the add-dish and quantity sections (.3, .4) of PosManageViewModel call and that no
+ * Members the add-dish and quantity sections (.DetailAddAndEdit, .DetailOperations) of PosManageViewModel call and that no
  * version of the class holds, written from their callers: the display step after a line changes,
  * the pane notice after a dish is added, the line-count check after the totals and the reload of
  * the table after a split gift is saved.

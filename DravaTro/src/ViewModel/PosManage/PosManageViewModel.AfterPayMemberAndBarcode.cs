@@ -193,7 +193,7 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The print work runs on a thread-pool task so the till is not blocked. The checkout
             // ticket goes to the local ticket printer when PayoutPrinterState is "1", as the
-            // other version's Print (PosManageViewModel.5.3) prints it; a failure is logged.
+            // other version's Print (PosManageViewModel.AfterPayMemberAndBarcode.3) prints it; a failure is logged.
             Task.Run(() => {
                 if (CommBusiness.GetParameterValue("PayoutPrinterState", "") == "1")
                 {

@@ -1,8 +1,9 @@
 /*
- * Members the order sections (.9 to .12, .AI, .xaml) call and no built section holds, brought over
+ * Members the order sections (.WeighingAndMustProducts, .RegisterBillAndFastCook, .PropertiesAndCommands,
+ * .ProductRetreated, .AI, .xaml) call and no built section holds, brought over
  * from the other versions of this class: the switch to saved lines (from the reservation screen's
  * view model) and the AI pay switch (from .7.3; 0 stops and 1 resumes matching, as in the AI
- * section). Hurry and RefreshButtonContent stand in PosManageViewModel.Join.cs.
+ * section). Hurry and RefreshButtonContent stand in PosManageViewModel.ButtonContentAndHurry.cs.
  */
 using System.Linq;
 using ComBusinessLayer.AIBusiness;

@@ -1,7 +1,7 @@
 /*
  * Members the order sections call and no version of the class holds: ShowLastDetail, which the
- * add-dish path (.9) calls once a dish is in the order, and ActionOrderAndPay, the command of the
- * "order and pay" button (.11), which places a table's order (ActionOrder), then pays (ActionPay).
+ * add-dish path (.WeighingAndMustProducts) calls once a dish is in the order, and ActionOrderAndPay, the command of the
+ * "order and pay" button (.PropertiesAndCommands), which places a table's order (ActionOrder), then pays (ActionPay).
  */
 using System.Linq;
 using Models.DtoModels;

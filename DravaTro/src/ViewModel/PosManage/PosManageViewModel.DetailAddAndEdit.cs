@@ -346,11 +346,11 @@ namespace DravaTro.ViewModel.PosManage
 
                 // The sign of the line is kept and only its magnitude grows. Example: a line at -2
                 // with step 1 becomes |−2|+1 = 3, then -3.
-                var flag = CurrentDetail.qty >= 0 ? 1 : -1;
+                var sign = CurrentDetail.qty >= 0 ? 1 : -1;
 
                 var qty = Math.Abs(CurrentDetail.qty) + addsellqty.Value;
 
-                EditQty(CurrentDetail, qty * flag);
+                EditQty(CurrentDetail, qty * sign);
 
                 return;
             }
@@ -398,7 +398,7 @@ namespace DravaTro.ViewModel.PosManage
                     addsellqty = subunt;
                 }
 
-                var flag = CurrentDetail.qty >= 0 ? 1 : -1;
+                var sign = CurrentDetail.qty >= 0 ? 1 : -1;
 
                 var qty = Math.Abs(CurrentDetail.qty) - addsellqty.Value;
 
@@ -417,7 +417,7 @@ namespace DravaTro.ViewModel.PosManage
                 }
                 else
                 {
-                    EditQty(CurrentDetail, qty * flag);
+                    EditQty(CurrentDetail, qty * sign);
                 }
                 return;
 
@@ -607,10 +607,10 @@ namespace DravaTro.ViewModel.PosManage
         /// Shows the spec/cook dialog and applies the choice. It returns -1 when the dialog returns
         /// false and 1 otherwise, and ActionDetailAdd relies on the -1 to abort.
         /// </summary>
-        int RenewDetailUnitCook(t_sale_detail_tmpDto detailDto, int viewType1 = 0)
+        int RenewDetailUnitCook(t_sale_detail_tmpDto detailDto, int viewType = 0)
         {
             #region 弹出口味
-            PosUnitCookView posUnitCookView = new PosUnitCookView(detailDto, viewType1);
+            PosUnitCookView posUnitCookView = new PosUnitCookView(detailDto, viewType);
             if (posUnitCookView.ShowDialog(OwnerWindow) == false)
             {
                 return -1;
@@ -656,7 +656,7 @@ namespace DravaTro.ViewModel.PosManage
                     break;
                 case 2:
                     #region  此类做法修改
-                    if (viewType1 != 1)
+                    if (viewType != 1)
                         RefreshDetailCook(detailDto, posUnitViewModel.ReturnCookList);
 
                     RefreshDetailListCook(posUnitViewModel.ReturnCookList);
@@ -676,13 +676,13 @@ namespace DravaTro.ViewModel.PosManage
         /// <summary>
         /// 刷新单个菜品做法
         /// </summary>
-        void RefreshDetailCook(t_sale_detail_tmpDto detailDto, List<t_product_cookDto> cookDtoList, bool option1 = true)
+        void RefreshDetailCook(t_sale_detail_tmpDto detailDto, List<t_product_cookDto> cookDtoList, bool clearCooks = true)
         {
             if (detailDto.cooklist == null)
             {
                 detailDto.cooklist = new List<t_sale_cook_tmpDto>();
             }
-            else if (option1)
+            else if (clearCooks)
             {
                 detailDto.cooklist.Clear();
                 CalcDetail(detailDto);

@@ -177,7 +177,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 // The saved state is taken before the dialog: id above zero marks a line already
                 // stored, and that decides the save step at the end.
-                bool b = CurrentDetail.id > 0 ? true : false;
+                bool isSaved = CurrentDetail.id > 0 ? true : false;
 
                 PosDiscountView detailDiscountView = new PosDiscountView(CurrentDetail, false);
                 bool? result = detailDiscountView.ShowDialog(OwnerWindow);
@@ -202,10 +202,10 @@ namespace DravaTro.ViewModel.PosManage
                 // gets the same discount and reason.
                 if (CurrentDetail.subqty > 0)
                 {
-                    var temp = DetailList.FindAll(u => u.combid == CurrentDetail.onlyid)?.ToList();
-                    if (temp != null)
+                    var combChildren = DetailList.FindAll(u => u.combid == CurrentDetail.onlyid)?.ToList();
+                    if (combChildren != null)
                     {
-                        foreach (var tmpCombDetail in temp)
+                        foreach (var tmpCombDetail in combChildren)
                         {
                             saleDetailTmpBusiness.DetailDiscount(tmpCombDetail, discountModel.Discount, discountModel.Reason);
                         }
@@ -227,7 +227,7 @@ namespace DravaTro.ViewModel.PosManage
                 // Saving happens only when tableOrderedAutoCommit is 0 and the line was already
                 // saved; unsaved lines just keep the change in the list. A result above zero from
                 // SaveTableOrder shows the success message for 3.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && isSaved)
                 {
                     if (SaveTableOrder(false) > 0)
                     {
@@ -280,7 +280,7 @@ namespace DravaTro.ViewModel.PosManage
 
                 // The old price is kept only for the log line below.
                 var oldPrice = CurrentDetail.rrprice;
-                var b = CurrentDetail.id > 0 ? true : false;
+                var isSaved = CurrentDetail.id > 0 ? true : false;
                 PosEditPriceView detailEditPriceView = new PosEditPriceView(CurrentDetail);
                 bool? result = detailEditPriceView.ShowDialog(OwnerWindow);
                 // The cancel rule matches the discount dialog: only an explicit false stops the
@@ -314,10 +314,10 @@ namespace DravaTro.ViewModel.PosManage
                 // main line with two children sets each child to 30 as well.
                 if (CurrentDetail.subqty > 0)
                 {
-                    var temp = DetailList.FindAll(u => u.combid == CurrentDetail.onlyid)?.ToList();
-                    if (temp != null)
+                    var combChildren = DetailList.FindAll(u => u.combid == CurrentDetail.onlyid)?.ToList();
+                    if (combChildren != null)
                     {
-                        foreach (var tmpCombDetail in temp)
+                        foreach (var tmpCombDetail in combChildren)
                         {
                             tmpCombDetail.rrprice = priceModel.Price;
                             tmpCombDetail.sellprice = priceModel.Price;
@@ -342,7 +342,7 @@ namespace DravaTro.ViewModel.PosManage
                 #region 已保存的记录变价后保存
                 // The save rule is the same as for discount: tableOrderedAutoCommit 0 and a line
                 // that was already saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && isSaved)
                 {
                     if (SaveTableOrder(false) > 0)
                     {
@@ -401,7 +401,7 @@ namespace DravaTro.ViewModel.PosManage
                 // isAppoint marks the split case in which a new gift line was added, and it
                 // decides how the list is refreshed after saving.
                 var isAppoint = false;
-                var b = CurrentDetail.id > 0 ? true : false;
+                var isSaved = CurrentDetail.id > 0 ? true : false;
                 var strMessage = "";
 
                 // A presentprice of 0 means the line is not yet given away, so the action gives
@@ -491,7 +491,7 @@ namespace DravaTro.ViewModel.PosManage
                 PromotionsIntelligence(CurrentDetail, 7);
                 // Here the save runs when tableOrderedAutoCommit is 1 and the line was already
                 // saved.
-                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1" && b)
+                if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "1" && isSaved)
                 {
                     if (SaveTableOrder(false) > 0)
                     {
@@ -560,11 +560,11 @@ namespace DravaTro.ViewModel.PosManage
                 if (CurrentDetail.ProductInfo.weighflag == 1)
                 {
                     #region 修改商品
-                    var b = CurrentDetail.id > 0 ? true : false;
+                    var isSaved = CurrentDetail.id > 0 ? true : false;
 
                     // TempOrderedAutoCommit is checked only for saved lines, so a new line can be re-weighed
                     // without it.
-                    if (b)
+                    if (isSaved)
                     {
                         if (TempOrderedAutoCommit(CurrentDetail) < 0)
                         {
@@ -598,7 +598,7 @@ namespace DravaTro.ViewModel.PosManage
 
                     // The save rule matches discount and reprice: tableOrderedAutoCommit 0 and a
                     // line that was already saved.
-                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && b)
+                    if (CommBusiness.orderDishesParam.tableOrderedAutoCommit == "0" && isSaved)
                     {
                         if (SaveTableOrder(false) > 0)
                         {

@@ -500,10 +500,10 @@ namespace DravaTro.ViewModel.PosManage
         /// Searches bound products for the scanned text; a failed result or null ArrayData returns
         /// with no message.
         /// </summary>
-        private void BarcodeScan(string str)
+        private void BarcodeScan(string code)
         {
             //商品数量条码
-            BusinessResult retBusinessResult = productBusiness.GetBindProductList(null, str, 200, 1);
+            BusinessResult retBusinessResult = productBusiness.GetBindProductList(null, code, 200, 1);
             if (!retBusinessResult.Success)
             {
                 return;
@@ -519,7 +519,7 @@ namespace DravaTro.ViewModel.PosManage
             if (list == null || list.Count() <= 0)
             {
                 // No matching product beeps and shows the scanned code.
-                CMessageBox.BeepShow("条码" + str + "未找到商品");
+                CMessageBox.BeepShow("条码" + code + "未找到商品");
                 return;
 
             }

@@ -453,18 +453,18 @@ namespace DravaTro.ViewModel.PosManage
                                 apiPrintBusiness.SendCloudPrintTask(CurrentTable.tmp, DetailList, false);
                             }
                         }
-                        var buchuDetailList = new List<t_sale_detail_tmpDto>();
+                        var urgedDetailList = new List<t_sale_detail_tmpDto>();
                         // Rows flagged for rush get print flag 2 and their own print log on a copy
                         // with lastbilltype 1. The rush flag is then cleared so a later action
                         // does not print them again.
-                        buchuDetailList.AddRange(DetailList.FindAll(it => it.hasurgeflag == 1));
-                        if (buchuDetailList.Count > 0)
+                        urgedDetailList.AddRange(DetailList.FindAll(it => it.hasurgeflag == 1));
+                        if (urgedDetailList.Count > 0)
                         {
-                            prnModelBusiness.UpdateDetailPrnFlag(buchuDetailList, 2);
+                            prnModelBusiness.UpdateDetailPrnFlag(urgedDetailList, 2);
                             var CurrentTable_prn = ObjectCopierExtensions.DeepClone(CurrentTable);
                             CurrentTable_prn.tmp.lastbilltype = 1;
-                            printService.SavePrintLog(CurrentTable_prn, buchuDetailList);
-                            foreach (var detail in buchuDetailList)
+                            printService.SavePrintLog(CurrentTable_prn, urgedDetailList);
+                            foreach (var detail in urgedDetailList)
                             {
                                 detail.hasurgeflag = 0;
                             }
@@ -472,17 +472,17 @@ namespace DravaTro.ViewModel.PosManage
                             // just after it.
                             System.Threading.Thread.Sleep(50);
                         }
-                        var buchuDetailList2 = new List<t_sale_detail_tmpDto>();
+                        var calledDetailList = new List<t_sale_detail_tmpDto>();
                         // Call-up rows go through the same steps as rush rows, and their call flag
                         // is cleared afterwards.
-                        buchuDetailList2.AddRange(DetailList.FindAll(it => it.hascallflag == 1));
-                        if (buchuDetailList2.Count > 0)
+                        calledDetailList.AddRange(DetailList.FindAll(it => it.hascallflag == 1));
+                        if (calledDetailList.Count > 0)
                         {
-                            prnModelBusiness.UpdateDetailPrnFlag(buchuDetailList2, 2);
+                            prnModelBusiness.UpdateDetailPrnFlag(calledDetailList, 2);
                             var CurrentTable_prn = ObjectCopierExtensions.DeepClone(CurrentTable);
                             CurrentTable_prn.tmp.lastbilltype = 1;
-                            printService.SavePrintLog(CurrentTable_prn, buchuDetailList2);
-                            foreach (var detail in buchuDetailList2)
+                            printService.SavePrintLog(CurrentTable_prn, calledDetailList);
+                            foreach (var detail in calledDetailList)
                             {
                                 detail.hascallflag = 0;
                             }

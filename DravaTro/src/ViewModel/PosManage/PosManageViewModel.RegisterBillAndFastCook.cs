@@ -418,10 +418,10 @@ namespace DravaTro.ViewModel.PosManage
             this.cookTotalCount = FastCookList.Count();
 
             //计算总页数
-            var differ1 = this.cookPageSize - 1;
-            var differ2 = this.cookPageSize - 2;
-            double aa = this.cookTotalCount - differ1;
-            this.cookPageCount = (int)(aa <= 0 ? 0 : Math.Ceiling((double)aa / differ2)) + 1;
+            var firstPageSize = this.cookPageSize - 1;
+            var otherPageSize = this.cookPageSize - 2;
+            double countAfterFirstPage = this.cookTotalCount - firstPageSize;
+            this.cookPageCount = (int)(countAfterFirstPage <= 0 ? 0 : Math.Ceiling((double)countAfterFirstPage / otherPageSize)) + 1;
 
             ShowFastCookPage(1);
         }

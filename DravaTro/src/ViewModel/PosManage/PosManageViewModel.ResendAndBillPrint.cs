@@ -34,11 +34,11 @@ namespace DravaTro.ViewModel.PosManage
         {
             // The bill's print job is sent again, then every row goes to the kitchen printer once
             // more, as the other version's shortcut (PosManageViewModel.WeighingAndMustProducts.3) does.
-            printTaskDto p = new printTaskDto();
-            p.billno = CurrentTable.tmp.billno;
-            p.jobcontent = CurrentTable.tmp.saleid;
-            p.opertype = "2";
-            apiPrintBusiness.restPrint(p, false);
+            printTaskDto printTask = new printTaskDto();
+            printTask.billno = CurrentTable.tmp.billno;
+            printTask.jobcontent = CurrentTable.tmp.saleid;
+            printTask.opertype = "2";
+            apiPrintBusiness.restPrint(printTask, false);
 
             //厨打菜品
             List<t_sale_detail_tmpDto> saleitemList = DetailList.ToList();

@@ -497,13 +497,13 @@ namespace DravaTro.ViewModel.PosManage
             }
             // Finds the most recent line that matches in better, group, product, set, add-on text,
             // step value and name; only such a line can absorb the new quantity.
-            var detail2 = DetailList.LastOrDefault(p => p.better == detail.better && p.groupid == detail.groupid && p.productid == detail.productid && p.combid == detail.combid && p.addinfotext == detail.addinfotext && p.ProductInfo.stepvalue == detail.ProductInfo.stepvalue && p.productname == detail.productname);//合并增加plu限制
+            var matchingDetail = DetailList.LastOrDefault(p => p.better == detail.better && p.groupid == detail.groupid && p.productid == detail.productid && p.combid == detail.combid && p.addinfotext == detail.addinfotext && p.ProductInfo.stepvalue == detail.ProductInfo.stepvalue && p.productname == detail.productname);//合并增加plu限制
             // Merging needs AutoAddQty "1", a line that is not a set meal and
             // curflag not 1. The merged line is recalculated, but its price is not reloaded.
-            if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && detail2 != null)
+            if (CommBusiness.orderDishesParam.AutoAddQty == "1" && detail.combflag != 1 && detail.ProductInfo.curflag != 1 && matchingDetail != null)
             {
-                detail2.qty += detail.qty;
-                this.CalcDetail(detail2);
+                matchingDetail.qty += detail.qty;
+                this.CalcDetail(matchingDetail);
             }
             else
             {

@@ -103,42 +103,42 @@ namespace DravaTro.ViewModel.PosManage
             // skips it. Example: a plain dish (tpdishflag 0) with dscflag 0 is skipped. A set-meal
             // row (tpdishflag 1) bypasses the dscflag test but needs tpdscflag 1, and gift rows
             // and combo sub-rows are never discounted here.
-            foreach (t_sale_detail_tmpDto b in DetailList)
+            foreach (t_sale_detail_tmpDto detail in DetailList)
             {
                 // Product info is loaded on demand; if it is still null afterwards, the dscflag
                 // gate is not applied to that row.
-                if (b.ProductInfo == null)
+                if (detail.ProductInfo == null)
                 {
-                    b.ProductInfo = saleDetailTmpBusiness.GetDetailProductInfo(b);
+                    detail.ProductInfo = saleDetailTmpBusiness.GetDetailProductInfo(detail);
                 }
-                if (b.ProductInfo != null && b.ProductInfo.dscflag != 1 && b.tpdishflag != 1)
+                if (detail.ProductInfo != null && detail.ProductInfo.dscflag != 1 && detail.tpdishflag != 1)
                 {
-                    Log4NetService.NotesToFile("菜品：" + b.productname + ConstantMessages.GoodsNoDiscount);
+                    Log4NetService.NotesToFile("菜品：" + detail.productname + ConstantMessages.GoodsNoDiscount);
                     continue;
                 }
-                if (b.tpdishflag == 1 && b.tpdscflag != 1)
+                if (detail.tpdishflag == 1 && detail.tpdscflag != 1)
                 {
-                    Log4NetService.NotesToFile("套餐：" + b.productname + "不允许优惠！");
+                    Log4NetService.NotesToFile("套餐：" + detail.productname + "不允许优惠！");
                     continue;
                 }
-                if (b.presentflag == 1)
+                if (detail.presentflag == 1)
                 {
-                    Log4NetService.NotesToFile("赠菜明细：" + b.productname + ConstantMessages.PresentProdNoDiscount);
+                    Log4NetService.NotesToFile("赠菜明细：" + detail.productname + ConstantMessages.PresentProdNoDiscount);
                     continue;
                 }
-                if (saleDetailTmpBusiness.IsCombDetail(b))
+                if (saleDetailTmpBusiness.IsCombDetail(detail))
                 {
-                    Log4NetService.NotesToFile("组合菜肴子餐：" + b.productname + "不允许整单优惠！");
+                    Log4NetService.NotesToFile("组合菜肴子餐：" + detail.productname + "不允许整单优惠！");
                     continue;
                 }
 
-                saleDetailTmpBusiness.DetailDiscount(b, discountModel.Discount, discountModel.Reason);
+                saleDetailTmpBusiness.DetailDiscount(detail, discountModel.Discount, discountModel.Reason);
 
                 // A discounted row with subqty above zero also passes the same discount and reason
                 // to every row whose upid equals its onlyid.
-                if (b.subqty > 0)
+                if (detail.subqty > 0)
                 {
-                    var subDetail = DetailList.FindAll(t => t.upid == b.onlyid)?.ToList();
+                    var subDetail = DetailList.FindAll(t => t.upid == detail.onlyid)?.ToList();
                     if (subDetail != null)
                     {
                         foreach (var subb in subDetail)
@@ -220,8 +220,8 @@ namespace DravaTro.ViewModel.PosManage
                         }
                         else
                         {
-                            var yuan_cai = DetailList.FirstOrDefault(t => t.onlyid == CurrentDetail.returnonlyid);
-                            if (yuan_cai == null)
+                            var originalDetail = DetailList.FirstOrDefault(t => t.onlyid == CurrentDetail.returnonlyid);
+                            if (originalDetail == null)
                             {
                                 CMessageBox.Show("不能退还为0，补退时，必须用beginqty=已送出菜品的qty 查找原菜对应内容", CMessageBoxIcon.Warning);
                                 return;
@@ -240,9 +240,9 @@ namespace DravaTro.ViewModel.PosManage
                             // The row's negative qty lowers the original's returned count.
                             // Example: original subqty 3 and this row qty -2 give subqty 1; a sum
                             // below zero is clamped to 0.
-                            yuan_cai.subqty += CurrentDetail.qty;
+                            originalDetail.subqty += CurrentDetail.qty;
                             //有退应该只会发生检查明温，反向退菜，所以问题不大
-                            if (yuan_cai.subqty < 0) { yuan_cai.subqty = 0; }
+                            if (originalDetail.subqty < 0) { originalDetail.subqty = 0; }
                             // For a combo row, the other rows with oprtype 2 and zero paycash and
                             // paychange that share its onlyid as combid, or share its combgroupid,
                             // are reversed against their own originals in the same way and queued
@@ -256,17 +256,17 @@ namespace DravaTro.ViewModel.PosManage
                                   && (t.combid == CurrentDetail.onlyid || t.combgroupid == CurrentDetail.combgroupid))).ToList();
                                 if (要修改的?.Count > 0)
                                 {
-                                    foreach (Models.DtoModels.t_sale_detail_tmpDto currentDetail2 in 要修改的)
+                                    foreach (Models.DtoModels.t_sale_detail_tmpDto combReturnDetail in 要修改的)
                                     {
-                                        var yuan_cai2 = DetailList.FirstOrDefault(t => t.onlyid == currentDetail2.returnonlyid);
-                                        if (yuan_cai2 != null)
+                                        var combOriginalDetail = DetailList.FirstOrDefault(t => t.onlyid == combReturnDetail.returnonlyid);
+                                        if (combOriginalDetail != null)
                                         {
-                                            yuan_cai2.subqty += currentDetail2.qty;
+                                            combOriginalDetail.subqty += combReturnDetail.qty;
                                             //有退应该只会发生检查明温，反向退菜，所以问题不大
-                                            if (yuan_cai2.subqty < 0) { yuan_cai2.subqty = 0; }
-                                            Log4NetService.NotesToFile($"同时退组合对应的{currentDetail2.productname}x{currentDetail2.qty}");
+                                            if (combOriginalDetail.subqty < 0) { combOriginalDetail.subqty = 0; }
+                                            Log4NetService.NotesToFile($"同时退组合对应的{combReturnDetail.productname}x{combReturnDetail.qty}");
                                         }
-                                        CancelReturnDetailList.Add(currentDetail2);
+                                        CancelReturnDetailList.Add(combReturnDetail);
                                     }
                                 }
                             }
@@ -281,15 +281,15 @@ namespace DravaTro.ViewModel.PosManage
                                 // The stock warning check runs on a deep copy with the quantities
                                 // made positive, so the queued rows keep their negative qty. A
                                 // failed check returns before the commit and confirm steps.
-                                var tmp = CancelReturnDetailList.DeepClone();
-                                foreach (var item in tmp)
+                                var positiveQtyList = CancelReturnDetailList.DeepClone();
+                                foreach (var item in positiveQtyList)
                                 {
                                     if (item.qty < 0)
                                     {
                                         item.qty = 0 - item.qty;
                                     }
                                 }
-                                if (!PosManageHelper.CheckProductWarn(tmp?.ToList(), true, true).Success)
+                                if (!PosManageHelper.CheckProductWarn(positiveQtyList?.ToList(), true, true).Success)
                                 {
 
                                     return;

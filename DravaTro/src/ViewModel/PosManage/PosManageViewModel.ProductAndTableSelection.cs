@@ -502,9 +502,9 @@ namespace DravaTro.ViewModel.PosManage
                     var bRes = dataInput.ShowDialog();
                     if (bRes == true)
                     {
-                        InputDataValueViewModel tt = dataInput.DataContext as InputDataValueViewModel;
+                        InputDataValueViewModel inputViewModel = dataInput.DataContext as InputDataValueViewModel;
                         // A blank result sets qty to 0. A cancelled dialog adds nothing.
-                        detailDto.qty = string.IsNullOrWhiteSpace(tt.CurrShowValue) ? 0 : Convert.ToDecimal(tt.CurrShowValue);
+                        detailDto.qty = string.IsNullOrWhiteSpace(inputViewModel.CurrShowValue) ? 0 : Convert.ToDecimal(inputViewModel.CurrShowValue);
                     }
                     else
                     {

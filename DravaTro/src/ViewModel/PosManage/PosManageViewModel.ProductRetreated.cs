@@ -62,10 +62,10 @@ namespace DravaTro.ViewModel.PosManage
                                 // Print total is producedprintqty + taskprintqty + packetprintqty
                                 // + printqty. A line at 0+0+0+0 is dropped, while one with
                                 // printqty 1 and the rest 0 stays.
-                                object[] o = new object[] { table.tmp, detailList.Where(t => t.isPrint == 0 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList() };
-                                // Element 0 of o is the table record and element 1 is the detail
+                                object[] parameters = new object[] { table.tmp, detailList.Where(t => t.isPrint == 0 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList() };
+                                // Element 0 of parameters is the table record and element 1 is the detail
                                 // list; the other model arguments are passed as null.
-                                this.prnModelBusiness.PrintAllTicketInfo(null, 15, null, null, o, 0);
+                                this.prnModelBusiness.PrintAllTicketInfo(null, 15, null, null, parameters, 0);
                             }
                         }
                     }
@@ -78,8 +78,8 @@ namespace DravaTro.ViewModel.PosManage
                             // the list, so no print call is made when no line passes it.
                             if (detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).Count() > 0)
                             {
-                                object[] o = new object[] { table.tmp, detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList()};
-                                this.prnModelBusiness.PrintAllTicketInfo(null, 15, null, null, o, 0);
+                                object[] parameters = new object[] { table.tmp, detailList.Where(t => t.isPrint == 1 && t.added == -1 && (t.producedprintqty + t.taskprintqty + t.packetprintqty + t.printqty > 0)).ToList()};
+                                this.prnModelBusiness.PrintAllTicketInfo(null, 15, null, null, parameters, 0);
                             }
                         }
                     }

@@ -574,22 +574,22 @@ namespace DravaTro.ViewModel.PosManage
                 }
             }
             Log4NetService.NotesToFile("整单挂起");
-            foreach (t_sale_detail_tmpDto d in DetailList)
+            foreach (t_sale_detail_tmpDto detail in DetailList)
             {
                 // Only rows with id 0 change; their call and urge flags are cleared in both
                 // directions.
-                if (d.id == 0)
+                if (detail.id == 0)
                 {
                     if (this.tableHangFlag)
                     {
-                        d.hangflag = 0;
+                        detail.hangflag = 0;
                     }
                     else
                     {
-                        d.hangflag = 1;
+                        detail.hangflag = 1;
                     }
-                    d.callflag = 0;
-                    d.urgeflag = 0;
+                    detail.callflag = 0;
+                    detail.urgeflag = 0;
                 }
             }
             this.tableHangFlag = !this.tableHangFlag;//挂起的时候此变量为false,取消挂起该变量为true
@@ -614,18 +614,18 @@ namespace DravaTro.ViewModel.PosManage
                 return;
             }
             Log4NetService.NotesToFile("整单叫起");
-            foreach (t_sale_detail_tmpDto d in DetailList)
+            foreach (t_sale_detail_tmpDto detail in DetailList)
             {
                 // Each held row is released and marked as called: callflag 1, hascallflag 99 and
                 // updateSeqFlag 1, with lastcallflag, hangflag and urgeflag cleared.
-                if (d.id != 0 && d.hangflag == 1)
+                if (detail.id != 0 && detail.hangflag == 1)
                 {
-                    d.callflag = 1;
-                    d.lastcallflag = 0;
-                    d.hascallflag = 99;
-                    d.hangflag = 0;
-                    d.urgeflag = 0;
-                    d.updateSeqFlag = 1; // 挂起重复变成叫起标记为叫起
+                    detail.callflag = 1;
+                    detail.lastcallflag = 0;
+                    detail.hascallflag = 99;
+                    detail.hangflag = 0;
+                    detail.urgeflag = 0;
+                    detail.updateSeqFlag = 1; // 挂起重复变成叫起标记为叫起
                 }
             }
 

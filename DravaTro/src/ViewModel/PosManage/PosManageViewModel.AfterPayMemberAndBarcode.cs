@@ -536,8 +536,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     //选择商品
                     PosSelectProductView posSelectProductView = new PosSelectProductView(list);
-                    var res = posSelectProductView.ShowDialog();
-                    if (res == true)
+                    if (posSelectProductView.ShowDialog() == true)
                     {
                         PosSelectProductViewModel dataContext = posSelectProductView.DataContext as PosSelectProductViewModel;
                         ProductCommand(dataContext.SelectProduct, 1, false);
@@ -826,8 +825,7 @@ namespace DravaTro.ViewModel.PosManage
                 var cash = payBusiness.QueryPayway(Constants.PAY_CASH);
                 for (int i = 0; i < 5; i++)
                 {
-                    var w = cash.DeepClone();
-                    FastPayList.Add(w);
+                    FastPayList.Add(cash.DeepClone());
                 }
             }
 

@@ -499,8 +499,7 @@ namespace DravaTro.ViewModel.PosManage
                 {
                     // ReCheckProductNum validates the entry before the dialog accepts it.
                     var dataInput = new InputDataValueView(1, ReCheckProductNum, detailDto.ProductInfo.name);
-                    var bRes = dataInput.ShowDialog();
-                    if (bRes == true)
+                    if (dataInput.ShowDialog() == true)
                     {
                         InputDataValueViewModel inputViewModel = dataInput.DataContext as InputDataValueViewModel;
                         // A blank result sets qty to 0. A cancelled dialog adds nothing.

@@ -293,8 +293,7 @@ namespace DravaTro.ViewModel.PosManage
                 // && binds tighter than ||. Groups kept for the dialog are either mustrule 0 with
                 // num not above orderqty, or mustrule 1 with num at least orderqty. Example:
                 // mustrule 1, num 8 and orderqty 6 is kept, since 8 - 6 = 2 is not negative.
-                var condition = p.mustrule == 0 && p.num <= orderqty || p.mustrule == 1 && p.num - orderqty >= 0;
-                return condition;
+                return p.mustrule == 0 && p.num <= orderqty || p.mustrule == 1 && p.num - orderqty >= 0;
             });
             if (notMustList != null && notMustList.Count() > 0)
             {
@@ -364,8 +363,7 @@ namespace DravaTro.ViewModel.PosManage
                     }) ?? 0;
                 }
 
-                var condition = p.mustrule == 0 && p.num <= orderqty || p.mustrule == 1 && p.num - orderqty >= 0;
-                return condition;
+                return p.mustrule == 0 && p.num <= orderqty || p.mustrule == 1 && p.num - orderqty >= 0;
             });
             if (notMustList != null && notMustList.Count() > 0)
             {

@@ -144,23 +144,23 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public void Init()
     {
-      Models.DBModels.t_bi_parameter parameter = this.paramBusi.GetParameter(CommBusiness.SID, "SCAN_ORDER_AUTOGET", "");
+      Models.DBModels.t_bi_parameter scanOrderAutoGet = this.paramBusi.GetParameter(CommBusiness.SID, "SCAN_ORDER_AUTOGET", "");
       // Example: value "1" sets the flag to true, "0" sets it to false, and a blank value or a
       // missing row leaves it true.
-      if (parameter != null && !string.IsNullOrWhiteSpace(parameter.value))
-        this.ScanOrderAutoGetFlag = parameter.value == "1";
+      if (scanOrderAutoGet != null && !string.IsNullOrWhiteSpace(scanOrderAutoGet.value))
+        this.ScanOrderAutoGetFlag = scanOrderAutoGet.value == "1";
       else
         this.ScanOrderAutoGetFlag = true;
       // If this parameter is missing, OrderScanFlag keeps its current value, which is false on a
       // fresh instance.
-      Models.DBModels.t_bi_parameter parameter1 = this.paramBusi.GetParameter(CommBusiness.SID, "SCAN_ORDER_STATUS", "");
-      if (parameter1 != null)
-        this.OrderScanFlag = parameter1.value == "1";
+      Models.DBModels.t_bi_parameter scanOrderStatus = this.paramBusi.GetParameter(CommBusiness.SID, "SCAN_ORDER_STATUS", "");
+      if (scanOrderStatus != null)
+        this.OrderScanFlag = scanOrderStatus.value == "1";
       // Blacklist cleanup runs only when BLACKLIST_AUTOCLOSE is exactly "1" and BLACKLIST_INTERVAL
       // has a value; the interval is read as a whole number of days.
-      Models.DBModels.t_bi_parameter parameter2 = this.paramBusi.GetParameter(CommBusiness.SID, "BLACKLIST_AUTOCLOSE", "0");
+      Models.DBModels.t_bi_parameter blacklistAutoClose = this.paramBusi.GetParameter(CommBusiness.SID, "BLACKLIST_AUTOCLOSE", "0");
       Models.DBModels.t_bi_parameter blacklistInterval = this.paramBusi.GetParameter(CommBusiness.SID, "BLACKLIST_INTERVAL", "");
-      if (blacklistInterval != null && !string.IsNullOrWhiteSpace(blacklistInterval.value) && parameter2?.value == "1")
+      if (blacklistInterval != null && !string.IsNullOrWhiteSpace(blacklistInterval.value) && blacklistAutoClose?.value == "1")
       {
         // Runs on a separate task so the network calls for the cleanup do not hold up Init; an
         // exception inside it stays in the task and does not reach the caller.
@@ -212,20 +212,20 @@ namespace ComBusinessLayer.BaseBusiness
         {
           // Picks orders in status 1 that no one has tried yet. Entries marked 1 (done) or -1
           // (failed) are left out, so a failed order is not retried automatically.
-          List<app_sale_masterDto> list;
+          List<app_sale_masterDto> pendingOrders;
           lock (this.scanOrderLock)
-            list = this.scanOrderList.FindAll(a =>
+            pendingOrders = this.scanOrderList.FindAll(a =>
            {
               if (a.orderstatus == 1)
                 return a.autogenedflag == 0;
               return false;
             });
-          if (list != null && list.Count<app_sale_masterDto>() > 0)
+          if (pendingOrders != null && pendingOrders.Count<app_sale_masterDto>() > 0)
           {
-            int num = 0;
+            int processedCount = 0;
             // Sorts by the createtime string with ordinal-style string ordering, which matches
             // time order only when every timestamp has the same fixed-width format.
-            foreach (app_sale_masterDto item in list.OrderBy<app_sale_masterDto, string>(c => c.createtime).ToList<app_sale_masterDto>())
+            foreach (app_sale_masterDto item in pendingOrders.OrderBy<app_sale_masterDto, string>(c => c.createtime).ToList<app_sale_masterDto>())
             {
               // Copied into a local so the lambda below captures this exact item.
               app_sale_masterDto app = item;
@@ -238,8 +238,8 @@ namespace ComBusinessLayer.BaseBusiness
                   Log4NetService.NotesToFile("ProcessScanOrder\u3000待生成订单:" + app.billno);
                   // Counts only orders that have details; the sleep at the end uses this count to
                   // tell the last one.
-                  ++num;
-                  bool flag = false;
+                  ++processedCount;
+                  bool generated = false;
                   // Paid orders are held on the table through FornowOrder only when the
                   // scan-save-table flag is "0", the table is neither the take-out nor the Uber
                   // table, and miniverflag is not 1. In every other paid case they are saved as
@@ -247,12 +247,12 @@ namespace ComBusinessLayer.BaseBusiness
                   if (app.paystatus == 1)
                   {
                     if (CommBusiness.GetScanSaveTableFlag() == "0" && app.tableid != Constants.TakeOutTable && (app.tableid != Constants.UberTable && CommBusiness.systemParam.StoreInfo.miniverflag != 1))
-                      flag = this.FornowOrder(app);
+                      generated = this.FornowOrder(app);
                     else
-                      flag = this.HavePaidOrder(app);
+                      generated = this.HavePaidOrder(app);
                   }
                   else if (app.paystatus == 0 && this.NoPaymentOrder(app, EnumTableStatus.ToBePay) != null)
-                    flag = true;
+                    generated = true;
                   // Looks the order up again by saleid among the entries still marked 0. If
                   // GetAllScanOrderList has swapped the list in the meantime, the entry in the
                   // current list is the one that gets updated.
@@ -266,7 +266,7 @@ namespace ComBusinessLayer.BaseBusiness
                    });
                   if (appSaleMasterDto != null)
                   {
-                    if (flag)
+                    if (generated)
                     {
                       // Copies the status that the generation path wrote onto app (FornowOrder,
                       // HavePaidOrder and NoPaymentOrder set it to 2) onto the cached entry.
@@ -287,7 +287,7 @@ namespace ComBusinessLayer.BaseBusiness
                     Log4NetService.NotesToFile("ProcessScanOrder 生成订单中:" + app.billno + "未找到上位机订单" + app.billno);
                   // Waits one second between orders but not after the last one. Example: three
                   // pending orders get two pauses.
-                  if (num != list.Count)
+                  if (processedCount != pendingOrders.Count)
                     Thread.Sleep(1000);
                 }
               }
@@ -348,9 +348,9 @@ namespace ComBusinessLayer.BaseBusiness
         saleMaster.tablenobyinput = 2;
         saleMaster.takecode = appsaleMaster.takecode;
       }
-      List<Models.DBModels.t_sale_detail> source = new List<Models.DBModels.t_sale_detail>();
-      List<Models.DBModels.t_sale_cook> cookList1 = new List<Models.DBModels.t_sale_cook>();
-      List<Models.DBModels.t_sale_payway> paywayList1 = new List<Models.DBModels.t_sale_payway>();
+      List<Models.DBModels.t_sale_detail> saleDetails = new List<Models.DBModels.t_sale_detail>();
+      List<Models.DBModels.t_sale_cook> cookList = new List<Models.DBModels.t_sale_cook>();
+      List<Models.DBModels.t_sale_payway> paywayList = new List<Models.DBModels.t_sale_payway>();
       // Each cloud payment becomes a local payway at rate 1 with clienttype "0", tied to this
       // sale. The payment's own billno is stored in both wxclientid and voucher.
       foreach (app_sale_paywayDto payInfo in appsaleMaster.payInfos)
@@ -370,7 +370,7 @@ namespace ComBusinessLayer.BaseBusiness
         tSalePayway.terminalsn = payInfo.terminalsn;
         tSalePayway.wxclientid = payInfo.billno;
         tSalePayway.voucher = payInfo.billno;
-        paywayList1.Add(tSalePayway);
+        paywayList.Add(tSalePayway);
       }
       // Top-level items keep their own quantities. A missing discount becomes 100, which the code
       // uses as its default discount value.
@@ -390,7 +390,7 @@ namespace ComBusinessLayer.BaseBusiness
         tSaleDetail.opername = CommBusiness.systemParam.SysUserModel.name;
         tSaleDetail.createname = CommBusiness.systemParam.SysUserModel.name;
         tSaleDetail.createid = CommBusiness.systemParam.SysUserModel.userid.ToString();
-        source.Add(tSaleDetail);
+        saleDetails.Add(tSaleDetail);
         // Combo components are added as separate rows that point back to the combo via combid and
         // combproductid. Example: a component with qty 2 inside a combo ordered twice (qty 2) is
         // saved as 4.
@@ -398,51 +398,51 @@ namespace ComBusinessLayer.BaseBusiness
         {
           foreach (app_sale_detailDto comb in detail.combList)
           {
-            Models.DBModels.t_sale_detail tSaleDetail1 = DtoMapper.Convert<app_sale_detailDto, Models.DBModels.t_sale_detail>(comb);
+            Models.DBModels.t_sale_detail combDetail = DtoMapper.Convert<app_sale_detailDto, Models.DBModels.t_sale_detail>(comb);
             if (!comb.discount.HasValue)
-              tSaleDetail1.discount = new Decimal(100);
-            tSaleDetail1.saleid = saleMaster.saleid;
-            tSaleDetail1.billno = saleMaster.billno;
-            tSaleDetail1.productcode = comb.barcode;
-            tSaleDetail1.productname = comb.name;
-            tSaleDetail1.combid = detail.combid;
-            tSaleDetail1.combproductid = detail.productid;
-            tSaleDetail1.qty = tSaleDetail1.qty * detail.qty;
+              combDetail.discount = new Decimal(100);
+            combDetail.saleid = saleMaster.saleid;
+            combDetail.billno = saleMaster.billno;
+            combDetail.productcode = comb.barcode;
+            combDetail.productname = comb.name;
+            combDetail.combid = detail.combid;
+            combDetail.combproductid = detail.productid;
+            combDetail.qty = combDetail.qty * detail.qty;
             // Component cook options only feed the cook text; unlike the top-level ones, they are
-            // not added to cookList1 as cook rows.
-            List<t_sale_cook_tmpDto> tmpDtoList = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(comb.cookList);
-            tSaleDetail1.cooktext = this.saleDetailTmpBusi.GetCookDesc(tmpDtoList);
-            source.Add(tSaleDetail1);
+            // not added to cookList as cook rows.
+            List<t_sale_cook_tmpDto> combCookList = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(comb.cookList);
+            combDetail.cooktext = this.saleDetailTmpBusi.GetCookDesc(combCookList);
+            saleDetails.Add(combDetail);
           }
         }
         // Each top-level cook option gets the sale id and its own primary id before conversion,
         // and the combined description is written onto the detail row.
         if (detail.cookList != null)
         {
-          List<t_sale_cook_tmpDto> tmpDtoList1 = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(detail.cookList);
-          foreach (t_sale_cook_tmpDto cook in tmpDtoList1)
+          List<t_sale_cook_tmpDto> detailCookList = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(detail.cookList);
+          foreach (t_sale_cook_tmpDto cook in detailCookList)
           {
             cook.saleid = saleMaster.saleid;
             cook.cookonlyid = CommBusiness.GetPrimaryID();
             Models.DBModels.t_sale_cook tSaleCook = DtoMapper.Convert<t_sale_cook_tmpDto, Models.DBModels.t_sale_cook>(cook);
-            cookList1.Add(tSaleCook);
+            cookList.Add(tSaleCook);
           }
-          tSaleDetail.cooktext = this.saleDetailTmpBusi.GetCookDesc(tmpDtoList1);
+          tSaleDetail.cooktext = this.saleDetailTmpBusi.GetCookDesc(detailCookList);
         }
       }
       // Orders already in status 2 skip the remote update. This update runs before the local save,
       // so if SaveOrder then fails, the cloud order already reads ORDER_PAID.
       if (appsaleMaster.orderstatus != 2)
       {
-        BusinessResult businessResult = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_PAID");
-        if (!businessResult.Success)
+        BusinessResult statusResult = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_PAID");
+        if (!statusResult.Success)
         {
-          Log4NetService.NotesToFile(string.Format("HavaPaidOrder<UpdateOrderStatus>: {0}", businessResult.Message));
+          Log4NetService.NotesToFile(string.Format("HavaPaidOrder<UpdateOrderStatus>: {0}", statusResult.Message));
           return false;
         }
       }
       // A false result stops the method before anything is printed or orderstatus is changed.
-      if (!this.saleMasterBusi.SaveOrder(saleMaster, source, paywayList1, null, cookList1, 1))
+      if (!this.saleMasterBusi.SaveOrder(saleMaster, saleDetails, paywayList, null, cookList, 1))
       {
         Log4NetService.NotesToFile("HavaPaidOrder SaveNoPaymentOrder");
         return false;
@@ -453,25 +453,25 @@ namespace ComBusinessLayer.BaseBusiness
       // Status 2 is what the worker then copies onto the cached entry.
       appsaleMaster.orderstatus = 2;
       List<t_sale_detail_tmpDto> tmpDetailList = new List<t_sale_detail_tmpDto>();
-      List<t_sale_paywayDto> dtoList = new List<t_sale_paywayDto>();
+      List<t_sale_paywayDto> paywayDtoList = new List<t_sale_paywayDto>();
       tableMasterTmpDto tableMasterTmpDto = new tableMasterTmpDto();
       // Rebuilds the saved rows as temporary DTOs for the print paths; failures here are only
       // logged and do not change the result.
       try
       {
-        if (source != null)
+        if (saleDetails != null)
         {
-          foreach (Models.DBModels.t_sale_detail tSaleDetail in source)
+          foreach (Models.DBModels.t_sale_detail tSaleDetail in saleDetails)
             tmpDetailList.Add(DtoMapper.Convert<Models.DBModels.t_sale_detail, t_sale_detail_tmpDto>(tSaleDetail));
         }
         if (tmpDetailList != null)
         {
-          foreach (t_sale_detail_tmpDto t_sale_detail_tmpDto in tmpDetailList)
+          foreach (t_sale_detail_tmpDto row in tmpDetailList)
           {
             // All rows are flagged for printing and labels so the print log and ticket paths
             // include every item.
-            t_sale_detail_tmpDto.printflag = 1;
-            t_sale_detail_tmpDto.labelflag = 1;
+            row.printflag = 1;
+            row.labelflag = 1;
           }
         }
         if (saleMaster != null)
@@ -518,20 +518,20 @@ namespace ComBusinessLayer.BaseBusiness
         Task.Run(() =>
        {
         // Nothing is printed when the order has no payways; only a log line is written.
-        if (paywayList1 != null && paywayList1.Count<Models.DBModels.t_sale_payway>() > 0)
+        if (paywayList != null && paywayList.Count<Models.DBModels.t_sale_payway>() > 0)
         {
-          foreach (Models.DBModels.t_sale_payway tSalePayway in paywayList1)
-            dtoList.Add(DtoMapper.Convert<Models.DBModels.t_sale_payway, t_sale_paywayDto>(tSalePayway));
+          foreach (Models.DBModels.t_sale_payway tSalePayway in paywayList)
+            paywayDtoList.Add(DtoMapper.Convert<Models.DBModels.t_sale_payway, t_sale_paywayDto>(tSalePayway));
           // A kitchen ticket (type 15) is printed only when miniverflag is 2, the table is a real
           // dine-in table, and there are detail rows.
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable) && tmpDetailList != null && tmpDetailList.Count<t_sale_detail_tmpDto>() > 0)
           {
-            object[] objArray = new object[2]
+            object[] ticketArgs = new object[2]
             {
               tableMasterTmpDto.tmp,
               tmpDetailList
             };
-            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, ticketArgs, 0);
           }
           // Labels are built from a deep copy, so whatever PrintLabelInfo does to the items leaves
           // tmpDetailList unchanged for the receipt call below.
@@ -540,15 +540,15 @@ namespace ComBusinessLayer.BaseBusiness
           // products, so they get no label.
           this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, labelList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
           // The receipt print (type 2) also takes the payway list built at the top of this task.
-          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, new object[3]
+          BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, new object[3]
           {
             tableMasterTmpDto.tmp,
             tmpDetailList,
-            dtoList
+            paywayDtoList
           }, 0);
-          if (businessResult.Success)
+          if (printResult.Success)
             return;
-          Log4NetService.NotesToFile("HavaPaidOrder PrintAllTicketInfo Message:" + businessResult.Message);
+          Log4NetService.NotesToFile("HavaPaidOrder PrintAllTicketInfo Message:" + printResult.Message);
         }
         else
           Log4NetService.NotesToFile("HavaPaidOrder PrintAllTicketInfo 无支付方式");
@@ -560,23 +560,23 @@ namespace ComBusinessLayer.BaseBusiness
       List<t_productwarn_detail_tmpDto> _productwarndetaildtoList = new List<t_productwarn_detail_tmpDto>();
       // Stock warnings are checked only for rows with a positive id. The result is applied on a
       // separate task, and a failed check is logged without failing the order.
-      BusinessResult businessResult2 = this.productWarnBusi.JudgeOrderProductWarnDetail(tmpDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
-      if (businessResult2.Success)
+      BusinessResult warnResult = this.productWarnBusi.JudgeOrderProductWarnDetail(tmpDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
+      if (warnResult.Success)
       {
-        if (businessResult2.Data != null)
+        if (warnResult.Data != null)
         {
-          // The lambda reads businessResult2 after this method has returned, so the replacement
+          // The lambda reads warnResult after this method has returned, so the replacement
           // may finish later than the caller expects.
           Task.Run(() =>
          {
-          _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) businessResult2.Data;
+          _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) warnResult.Data;
           this.productWarnBusi.ReplaceProductWarnListEntrance(_productwarndetaildtoList.ToList<t_productwarn_detail_tmpDto>(), false);
          });
         }
       }
       else
       {
-        Log4NetService.NotesToFile("ProductWarnDetailEntrance " + businessResult2.Message);
+        Log4NetService.NotesToFile("ProductWarnDetailEntrance " + warnResult.Message);
         return true;
       }
       return true;
@@ -695,12 +695,12 @@ namespace ComBusinessLayer.BaseBusiness
       }
       else if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable) && saleDetail != null && saleDetail.Count<t_sale_detail_tmpDto>() > 0)
       {
-        object[] objArray = new object[2]
+        object[] ticketArgs = new object[2]
         {
           tableMasterTmpDto.tmp,
           saleDetail
         };
-        this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
+        this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, ticketArgs, 0);
       }
       // Orders never saved locally get no receipt reprint; the method returns quietly.
       if (!this.saleMasterBusi.IsExistRCOrder(appsaleMaster.billno))
@@ -708,16 +708,16 @@ namespace ComBusinessLayer.BaseBusiness
       PrnSendModel prnSendModel = new PrnSendModel();
       // TicketRePrint marks the receipt as a reprint to the print model.
       prnSendModel.TicketRePrint = true;
-      object[] objArray1 = new object[3]
+      object[] receiptArgs = new object[3]
       {
         tableMasterTmpDto.tmp,
         saleDetail,
         salePaywayInfo
       };
-      BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, 2, null, null, objArray1, 0);
-      if (businessResult.Success)
+      BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, 2, null, null, receiptArgs, 0);
+      if (printResult.Success)
         return;
-      Log4NetService.NotesToFile("PrintTicket message：" + businessResult.Message);
+      Log4NetService.NotesToFile("PrintTicket message：" + printResult.Message);
     }
 
     /// <summary>
@@ -751,10 +751,10 @@ namespace ComBusinessLayer.BaseBusiness
         // The table name is kept and written back after TableOpeFullOrderDishes, so the log lines
         // and tickets below show the name from the cloud order.
         string tablename = tableMasterTmpDto.tmp.tablename;
-        BusinessResult businessResult = this.hostTableMasterTmpBusi.TableOpeFullOrderDishes(tableMasterTmpDto, detailList, tablestatus, true);
-        if (!businessResult.Success)
+        BusinessResult openResult = this.hostTableMasterTmpBusi.TableOpeFullOrderDishes(tableMasterTmpDto, detailList, tablestatus, true);
+        if (!openResult.Success)
         {
-          Log4NetService.NotesToFile("[NoPaymentOrder] " + tableMasterTmpDto.tmp.tablename + " " + businessResult.Message);
+          Log4NetService.NotesToFile("[NoPaymentOrder] " + tableMasterTmpDto.tmp.tablename + " " + openResult.Message);
           return null;
         }
         tableMasterTmpDto.tmp.billtype = 3;
@@ -764,10 +764,10 @@ namespace ComBusinessLayer.BaseBusiness
         // A newly opened table reports ORDER_ACCEPTED, while the append branch below reports
         // ORDER_COOKED. A failure here returns null after the table has already been saved
         // locally.
-        BusinessResult businessResult1 = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_ACCEPTED");
-        if (!businessResult1.Success)
+        BusinessResult statusResult = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_ACCEPTED");
+        if (!statusResult.Success)
         {
-          Log4NetService.NotesToFile("UpdateOrderStatus " + businessResult1.Message);
+          Log4NetService.NotesToFile("UpdateOrderStatus " + statusResult.Message);
           return null;
         }
         try
@@ -783,15 +783,15 @@ namespace ComBusinessLayer.BaseBusiness
          {
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
           {
-           List<t_sale_detail_tmpDto> list = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
-           if (list != null && list.Count<t_sale_detail_tmpDto>() > 0)
+           List<t_sale_detail_tmpDto> printRows = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
+           if (printRows != null && printRows.Count<t_sale_detail_tmpDto>() > 0)
            {
-            object[] objArray = new object[2]
+            object[] ticketArgs = new object[2]
             {
              tableMasterTmpDto.tmp,
-             list
+             printRows
             };
-            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, ticketArgs, 0);
            }
           }
           this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
@@ -805,15 +805,15 @@ namespace ComBusinessLayer.BaseBusiness
       {
         // Existing rows come from index 1 of the lookup; a missing array or entry becomes an empty
         // list, so GetMaxSeqNo and AddRange always get a list.
-        List<t_sale_detail_tmpDto> _t_sale_detail_tmpDtoList = (detailListByTableid.ArrayData == null || detailListByTableid.ArrayData[1] == null ? null : detailListByTableid.ArrayData[1] as List<t_sale_detail_tmpDto>) ?? new List<t_sale_detail_tmpDto>();
+        List<t_sale_detail_tmpDto> tableDetailList = (detailListByTableid.ArrayData == null || detailListByTableid.ArrayData[1] == null ? null : detailListByTableid.ArrayData[1] as List<t_sale_detail_tmpDto>) ?? new List<t_sale_detail_tmpDto>();
         // Every new row gets the seq value from GetMaxSeqNo. The filters below that use seq >= max
         // then pick this round's rows (and any existing rows at or above that value) for printing.
-        int max = this.saleDetailTmpBusi.GetMaxSeqNo(_t_sale_detail_tmpDtoList);
+        int max = this.saleDetailTmpBusi.GetMaxSeqNo(tableDetailList);
         detailList.ForEach(c => c.seq = max);
-        _t_sale_detail_tmpDtoList.AddRange(detailList);
+        tableDetailList.AddRange(detailList);
         // MasterCalc recomputes the master from the full list of old and new rows, so the totals
         // cover the whole table and not only this order.
-        this.saleMasterTmpBusi.MasterCalc(tableMasterTmpDto, _t_sale_detail_tmpDtoList, false);
+        this.saleMasterTmpBusi.MasterCalc(tableMasterTmpDto, tableDetailList, false);
         // Both print flags are set on the master before it is saved, along with billtype 3 and the
         // meal type.
         tableMasterTmpDto.tmp.printcpdflag = 1;
@@ -823,44 +823,44 @@ namespace ComBusinessLayer.BaseBusiness
           tableMasterTmpDto.tmp.mealtype = appsaleMaster.mealtype;
         // On failure nothing has been reported to the cloud yet, so the method returns null and
         // the order stays pending remotely.
-        BusinessResult businessResult = this.hostTableMasterTmpBusi.upSaleMasterTmp(tableMasterTmpDto, _t_sale_detail_tmpDtoList, false);
-        if (!businessResult.Success)
+        BusinessResult saveResult = this.hostTableMasterTmpBusi.upSaleMasterTmp(tableMasterTmpDto, tableDetailList, false);
+        if (!saveResult.Success)
         {
-          Log4NetService.NotesToFile("NoPaymentOrder " + tableMasterTmpDto.tmp.tablename + " " + businessResult.Message);
+          Log4NetService.NotesToFile("NoPaymentOrder " + tableMasterTmpDto.tmp.tablename + " " + saveResult.Message);
           return null;
         }
-        BusinessResult businessResult1 = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_COOKED");
-        if (!businessResult1.Success)
+        BusinessResult statusResult = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_COOKED");
+        if (!statusResult.Success)
         {
-          Log4NetService.NotesToFile("UpdateOrderStatus " + businessResult1.Message);
+          Log4NetService.NotesToFile("UpdateOrderStatus " + statusResult.Message);
           return null;
         }
         try
         {
           if (CommBusiness.systemParam.IsOnline && tableMasterTmpDto.tmp != null)
-            this.apiPrintBusi.SendCloudPrintTask(tableMasterTmpDto.tmp, _t_sale_detail_tmpDtoList, false);
+            this.apiPrintBusi.SendCloudPrintTask(tableMasterTmpDto.tmp, tableDetailList, false);
           // Only rows of this round are logged and printed, so items the table ordered earlier are
           // not sent to the kitchen again.
-          this.printServiceBusi.SavePrintLog(tableMasterTmpDto, _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>(), false);
-          Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>().Count.ToString());
+          this.printServiceBusi.SavePrintLog(tableMasterTmpDto, tableDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>(), false);
+          Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + tableDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>().Count.ToString());
           Task.Run(() =>
          {
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
           {
-           List<t_sale_detail_tmpDto> list = _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>();
-           if (list != null && list.Count > 0)
+           List<t_sale_detail_tmpDto> printRows = tableDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>();
+           if (printRows != null && printRows.Count > 0)
            {
-            object[] objArray = new object[2]
+            object[] ticketArgs = new object[2]
             {
              tableMasterTmpDto.tmp,
-             list
+             printRows
             };
-            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, ticketArgs, 0);
            }
           }
           // Labels use the same round filter and also leave out the packing and delivery-fee
           // products.
-          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, _t_sale_detail_tmpDtoList.Where<t_sale_detail_tmpDto>(c =>
+          this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, tableDetailList.Where<t_sale_detail_tmpDto>(c =>
          {
            if (c.id > 0 && c.seq >= max && c.productid != Constants.packproductid)
              return c.productid != Constants.psproductid;
@@ -880,20 +880,20 @@ namespace ComBusinessLayer.BaseBusiness
       List<t_productwarn_detail_tmpDto> _productwarndetaildtoList = new List<t_productwarn_detail_tmpDto>();
       // The stock warning check covers only this order's new rows with a positive id; a failure is
       // logged but the header is still returned.
-      BusinessResult businessResult3 = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
-      if (businessResult3.Success)
+      BusinessResult warnResult = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
+      if (warnResult.Success)
       {
-        if (businessResult3.Data != null)
+        if (warnResult.Data != null)
         {
           Task.Run(() =>
          {
-          _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) businessResult3.Data;
+          _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) warnResult.Data;
           this.productWarnBusi.ReplaceProductWarnListEntrance(_productwarndetaildtoList.ToList<t_productwarn_detail_tmpDto>(), false);
          });
         }
       }
       else
-        Log4NetService.NotesToFile("ProductWarnDetailEntrance " + businessResult3.Message);
+        Log4NetService.NotesToFile("ProductWarnDetailEntrance " + warnResult.Message);
       // Tells the table view to refresh after either branch.
       if (MsgBusiness.UpdateTableAction != null)
         MsgBusiness.UpdateTableAction();
@@ -916,9 +916,9 @@ namespace ComBusinessLayer.BaseBusiness
       // fallback area id used in HavePaidOrder.
       tablemaster.person = appsaleMaster.personnum;
       tablemaster.tableid = appsaleMaster.tableid;
-      t_table_infoDto t_table_infoDto = this.tableBusi.QueryTable(tablemaster.tableid);
-      if (t_table_infoDto != null)
-        tablemaster.areaid = t_table_infoDto.areaid;
+      t_table_infoDto tableInfo = this.tableBusi.QueryTable(tablemaster.tableid);
+      if (tableInfo != null)
+        tablemaster.areaid = tableInfo.areaid;
       else
         tablemaster.areaid = "8096123452877821952";
       tablemaster.tmp.saleid = appsaleMaster.saleid;
@@ -994,33 +994,33 @@ namespace ComBusinessLayer.BaseBusiness
         {
           foreach (app_sale_detailDto comb in detail.combList)
           {
-            t_sale_detail_tmpDto saleDetailTmpDto1 = DtoMapper.Convert<app_sale_detailDto, t_sale_detail_tmpDto>(comb);
+            t_sale_detail_tmpDto combDetail = DtoMapper.Convert<app_sale_detailDto, t_sale_detail_tmpDto>(comb);
             if (!comb.discount.HasValue)
-              saleDetailTmpDto1.discount = new Decimal(100);
-            saleDetailTmpDto1.saleid = tablemaster.tmp.saleid;
-            saleDetailTmpDto1.productcode = comb.barcode;
-            saleDetailTmpDto1.productname = comb.name;
-            saleDetailTmpDto1.combid = detail.combid;
-            saleDetailTmpDto1.combproductid = detail.productid;
+              combDetail.discount = new Decimal(100);
+            combDetail.saleid = tablemaster.tmp.saleid;
+            combDetail.productcode = comb.barcode;
+            combDetail.productname = comb.name;
+            combDetail.combid = detail.combid;
+            combDetail.combproductid = detail.productid;
             // Example: component qty 1 in a combo of qty 3 becomes 3.
-            saleDetailTmpDto1.qty = saleDetailTmpDto1.qty * detail.qty;
+            combDetail.qty = combDetail.qty * detail.qty;
             if (comb.cookList != null)
             {
-              saleDetailTmpDto1.cooklist = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(comb.cookList);
-              saleDetailTmpDto1.cooklist.ForEach(i => i.saleid = tablemaster.tmp.saleid);
-              saleDetailTmpDto1.cooktext = this.saleDetailTmpBusi.GetCookDesc(saleDetailTmpDto1.cooklist);
+              combDetail.cooklist = DtoMapper.Convert<List<app_sale_cookDto>, List<t_sale_cook_tmpDto>>(comb.cookList);
+              combDetail.cooklist.ForEach(i => i.saleid = tablemaster.tmp.saleid);
+              combDetail.cooktext = this.saleDetailTmpBusi.GetCookDesc(combDetail.cooklist);
             }
-            detailList.Add(saleDetailTmpDto1);
+            detailList.Add(combDetail);
           }
         }
       }
       if (detailList == null)
         return;
       // Every row of this order is marked for kitchen printing and labels.
-      foreach (t_sale_detail_tmpDto t_sale_detail_tmpDto in detailList)
+      foreach (t_sale_detail_tmpDto row in detailList)
       {
-        t_sale_detail_tmpDto.printflag = 1;
-        t_sale_detail_tmpDto.labelflag = 1;
+        row.printflag = 1;
+        row.labelflag = 1;
       }
     }
 
@@ -1031,14 +1031,14 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public void Update(JObject obj)
     {
-      string str = "";
+      string orderJson = "";
       if (obj["returnObject"] != null && !string.IsNullOrWhiteSpace(obj["returnObject"].ToString()))
-        str = obj["returnObject"].ToString();
-      if (string.IsNullOrWhiteSpace(str))
+        orderJson = obj["returnObject"].ToString();
+      if (string.IsNullOrWhiteSpace(orderJson))
         return;
       // The sound plays before the duplicate checks, so a repeated push still plays it.
       PlayVoice.PlayWavFile(PlayVoice.CalleNoBillStatus.NewOrder);
-      app_sale_masterDto sMaster = JsonConvert.DeserializeObject<app_sale_masterDto>(str, ClientSynBusiness.JsonSeriSetting);
+      app_sale_masterDto sMaster = JsonConvert.DeserializeObject<app_sale_masterDto>(orderJson, ClientSynBusiness.JsonSeriSetting);
       // A message that does not parse to an order with a saleid is dropped.
       if (sMaster == null || string.IsNullOrWhiteSpace(sMaster.saleid))
         return;
@@ -1067,9 +1067,9 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public int getLocalBillCount(string billno)
     {
-      object obj = DbHelper.ExecuteScalar(string.Format("select COUNT(*) from t_sale_master where mallbillid='{0}' and sid='{1}'", billno?.Replace("'", "''"), CommBusiness.GetSID()));
-      if (obj != null)
-        return Convert.ToInt32(obj);
+      object billCount = DbHelper.ExecuteScalar(string.Format("select COUNT(*) from t_sale_master where mallbillid='{0}' and sid='{1}'", billno?.Replace("'", "''"), CommBusiness.GetSID()));
+      if (billCount != null)
+        return Convert.ToInt32(billCount);
       return 0;
     }
 
@@ -1080,8 +1080,8 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public BusinessResult GetUnFinishOrder()
     {
-      bool flag1 = false;
-      string str = "";
+      bool success = false;
+      string message = "";
       // The cache size is taken before merging, so the sound plays only when at least one new
       // order was added.
       int count = this.scanOrderList.Count;
@@ -1099,7 +1099,7 @@ namespace ComBusinessLayer.BaseBusiness
           JObject jobject = (JObject) JsonConvert.DeserializeObject(requestResult, ClientSynBusiness.JsonSeriSetting);
           if (ClientSynBusiness.isSuccess(jobject))
           {
-            flag1 = true;
+            success = true;
             if (jobject["returnObject"] != null && !string.IsNullOrWhiteSpace(jobject["returnObject"].ToString()) && jobject["returnObject"]["pageList"] != null && !string.IsNullOrWhiteSpace(jobject["returnObject"]["pageList"].ToString()))
             {
               appSaleMasterDtoList = JsonConvert.DeserializeObject<List<app_sale_masterDto>>(jobject["returnObject"]["pageList"].ToString());
@@ -1125,15 +1125,15 @@ namespace ComBusinessLayer.BaseBusiness
             }
           }
           else
-            str = jobject["returnMsg"].ToString();
+            message = jobject["returnMsg"].ToString();
         }
       }
       catch (Exception ex)
       {
-        str = ex.Message;
+        message = ex.Message;
         Log4NetService.NotesToFile("GetUnFinishOrder " + ex.ToString());
       }
-      return new BusinessResult(flag1, str, appSaleMasterDtoList);
+      return new BusinessResult(success, message, appSaleMasterDtoList);
     }
 
     /// <summary>
@@ -1156,18 +1156,18 @@ namespace ComBusinessLayer.BaseBusiness
           return;
         foreach (tableMasterTmpDto dto in dataList)
         {
-          int num;
+          int prePaid;
           if (dto.tmp != null)
           {
-            // num becomes 1 only when the master's tablestatus is PrePaid; masters already PrePaid are
+            // prePaid becomes 1 only when the master's tablestatus is PrePaid; masters already PrePaid are
             // skipped.
             EnumTableStatus? tablestatus = dto.tmp.tablestatus;
             EnumTableStatus enumTableStatus = EnumTableStatus.PrePaid;
-            num = tablestatus.GetValueOrDefault() == enumTableStatus & tablestatus.HasValue ? 1 : 0;
+            prePaid = tablestatus.GetValueOrDefault() == enumTableStatus & tablestatus.HasValue ? 1 : 0;
           }
           else
-            num = 0;
-          if (num == 0)
+            prePaid = 0;
+          if (prePaid == 0)
           {
             // The table ids and code are copied from the master so the table operations below find
             // the right table.
@@ -1178,10 +1178,10 @@ namespace ComBusinessLayer.BaseBusiness
             {
               // One new fornowid is given to all rows that do not have one yet. Rows that already
               // have a fornowid keep it and are not passed with this payment.
-              string str = CommBusiness.GetVarcharPrimaryID();
-              List<t_sale_detail_tmpDto> list = dto.tmp.detailList.Where<t_sale_detail_tmpDto>(c => string.IsNullOrWhiteSpace(c.fornowid)).ToList<t_sale_detail_tmpDto>() ?? new List<t_sale_detail_tmpDto>();
-              list.ForEach(i => i.fornowid = str);
-              this.payBusi.SavePayawyFornow(dto.tmp, str, list, new ObservableCollection<t_sale_paywayDto>(dto.payways));
+              string fornowId = CommBusiness.GetVarcharPrimaryID();
+              List<t_sale_detail_tmpDto> newRows = dto.tmp.detailList.Where<t_sale_detail_tmpDto>(c => string.IsNullOrWhiteSpace(c.fornowid)).ToList<t_sale_detail_tmpDto>() ?? new List<t_sale_detail_tmpDto>();
+              newRows.ForEach(i => i.fornowid = fornowId);
+              this.payBusi.SavePayawyFornow(dto.tmp, fornowId, newRows, new ObservableCollection<t_sale_paywayDto>(dto.payways));
               // The table is moved to pre-paid after the payment has been recorded.
               this.hostTableMasterTmpBusi.TableToBePrePaid(dto);
               Task.Run(() =>
@@ -1190,16 +1190,16 @@ namespace ComBusinessLayer.BaseBusiness
               // runs on a background task.
               if (CommBusiness.GetParameterValue("SCAN_ORDER_DADIFLAG", "") == "1")
               {
-               object[] objArray = new object[3]
+               object[] printArgs = new object[3]
                {
                 dto.tmp,
                 dto.tmp.detailList,
                 dto.payways
                };
-               BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 1, null, null, objArray, 0);
-               if (businessResult.Success)
+               BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, 1, null, null, printArgs, 0);
+               if (printResult.Success)
                 return;
-               Log4NetService.NotesToFile("开启扫码点单自动打单 打印厨打信息不成功：" + businessResult.Message);
+               Log4NetService.NotesToFile("开启扫码点单自动打单 打印厨打信息不成功：" + printResult.Message);
               }
              });
             }
@@ -1212,8 +1212,8 @@ namespace ComBusinessLayer.BaseBusiness
               saleMaster.billdate = DateTime.Now;
               saleMaster.tableno = dto.tmp.tablecode;
               dto.tmp.billno = saleMaster.billno;
-              List<Models.DBModels.t_sale_detail> source = DtoMapper.Convert<t_sale_detail_tmpDto, Models.DBModels.t_sale_detail>(dto.tmp.detailList);
-              List<Models.DBModels.t_sale_payway> list = DtoMapper.Convert<t_sale_paywayDto, Models.DBModels.t_sale_payway>(dto.payways);
+              List<Models.DBModels.t_sale_detail> saleDetails = DtoMapper.Convert<t_sale_detail_tmpDto, Models.DBModels.t_sale_detail>(dto.tmp.detailList);
+              List<Models.DBModels.t_sale_payway> paywayList = DtoMapper.Convert<t_sale_paywayDto, Models.DBModels.t_sale_payway>(dto.payways);
               List<Models.DBModels.t_sale_cook> cookList = new List<Models.DBModels.t_sale_cook>();
               foreach (t_sale_detail_tmpDto detail in dto.tmp.detailList)
               {
@@ -1225,7 +1225,7 @@ namespace ComBusinessLayer.BaseBusiness
               }
               // SaveOrder is called here with 2 as its last argument, where HavePaidOrder passes
               // 1. A failed save is logged and the bill is skipped, so its table is not cleared.
-              if (!this.saleMasterBusi.SaveOrder(saleMaster, source, list, null, cookList, 2))
+              if (!this.saleMasterBusi.SaveOrder(saleMaster, saleDetails, paywayList, null, cookList, 2))
               {
                 Log4NetService.NotesToFile(string.Format("SaveOrder SaveSanCodePaySaleMaster：billno={0},saleid={1}", saleMaster.billno, saleMaster.saleid));
                 continue;
@@ -1233,15 +1233,15 @@ namespace ComBusinessLayer.BaseBusiness
               else if (dto.payways.Count<t_sale_paywayDto>() > 0)
               {
                 Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单开始");
-                object[] objArray = new object[3]
+                object[] printArgs = new object[3]
                 {
                   dto.tmp,
                   dto.tmp.detailList,
                   dto.payways
                 };
-                BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, objArray, 0);
-                if (!businessResult.Success)
-                  Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单 打印失败：" + businessResult.Message);
+                BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, printArgs, 0);
+                if (!printResult.Success)
+                  Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单 打印失败：" + printResult.Message);
               }
               // Runs after every successful save in this branch.
               UpSaleOrderBusiness.Run();
@@ -1267,7 +1267,7 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public BusinessResult GetSanCodePaySaleMaster()
     {
-      bool flag = false;
+      bool success = false;
       List<tableMasterTmpDto> tableMasterTmpDtoList = new List<tableMasterTmpDto>();
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       dictionary.Add("sid", CommBusiness.GetSID().ToString());
@@ -1275,15 +1275,15 @@ namespace ComBusinessLayer.BaseBusiness
       JObject jobject = (JObject) JsonConvert.DeserializeObject(ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/isv/boh/api/app/fm/order/getOrderBySanCodePay", dictionary, 0), ClientSynBusiness.JsonSeriSetting);
       if (jobject != null && jobject["returnCode"].ToString() == "200" && jobject["returnObject"] != null)
       {
-        flag = true;
+        success = true;
         if (jobject["returnObject"]["orderList"] != null)
           tableMasterTmpDtoList = JsonConvert.DeserializeObject<List<tableMasterTmpDto>>(jobject["returnObject"]["orderList"].ToString());
-        return new BusinessResult(flag, "", tableMasterTmpDtoList);
+        return new BusinessResult(success, "", tableMasterTmpDtoList);
       }
       if (jobject != null && jobject["returnMsg"] != null)
       {
-        string str = jobject["returnMsg"].ToString();
-        return new BusinessResult(flag, str);
+        string message = jobject["returnMsg"].ToString();
+        return new BusinessResult(success, message);
       }
       // Reached when the reply has neither a success code nor a returnMsg; the result's state then
       // depends on BusinessResult's default constructor.
@@ -1303,7 +1303,7 @@ namespace ComBusinessLayer.BaseBusiness
       int pagesize,
       string mealtype)
     {
-      string str = "";
+      string message = "";
       try
       {
         Dictionary<string, string> dictionary = new Dictionary<string, string>();
@@ -1319,10 +1319,10 @@ namespace ComBusinessLayer.BaseBusiness
         dictionary.Add("pagesize", pagesize.ToString());
         dictionary.Add("sid", CommBusiness.GetSID().ToString());
         dictionary.Add("spid", CommBusiness.GetSPID().ToString());
-        string str1 = ClientSynBusiness.ZMHttpRequestLoading(Constants.SERVER_URL + "/isv/boh/api/sync/flow/scan/order/list", dictionary, "", 0);
-        if (!string.IsNullOrWhiteSpace(str1))
+        string requestResult = ClientSynBusiness.ZMHttpRequestLoading(Constants.SERVER_URL + "/isv/boh/api/sync/flow/scan/order/list", dictionary, "", 0);
+        if (!string.IsNullOrWhiteSpace(requestResult))
         {
-          JObject jobject = (JObject) JsonConvert.DeserializeObject(str1, ClientSynBusiness.JsonSeriSetting);
+          JObject jobject = (JObject) JsonConvert.DeserializeObject(requestResult, ClientSynBusiness.JsonSeriSetting);
           if (ClientSynBusiness.isSuccess(jobject))
           {
             List<app_sale_masterDto> appSaleMasterDtoList = null;
@@ -1338,12 +1338,12 @@ namespace ComBusinessLayer.BaseBusiness
               }
               // total and pages are read with int.Parse; a missing or non-numeric value throws and
               // is turned into a failure by the catch below.
-              int int32_1 = int.Parse(jobject["returnObject"]["total"].ToString());
-              int int32_2 = int.Parse(jobject["returnObject"]["pages"].ToString());
+              int total = int.Parse(jobject["returnObject"]["total"].ToString());
+              int pages = int.Parse(jobject["returnObject"]["pages"].ToString());
               ScanOrderDto scanOrderDto = new ScanOrderDto()
               {
-                pages = int32_2,
-                total = int32_1,
+                pages = pages,
+                total = total,
                 ScanOrderList = appSaleMasterDtoList
               };
               return new BusinessResult(true, "", scanOrderDto);
@@ -1351,9 +1351,9 @@ namespace ComBusinessLayer.BaseBusiness
           }
           else
           {
-            str = jobject["returnMsg"].ToString();
-            Log4NetService.NotesToFile("GetAllScanOrderList " + str);
-            return new BusinessResult(false, str);
+            message = jobject["returnMsg"].ToString();
+            Log4NetService.NotesToFile("GetAllScanOrderList " + message);
+            return new BusinessResult(false, message);
           }
         }
         // Reached when the reply is empty or has no returnObject.
@@ -1361,9 +1361,9 @@ namespace ComBusinessLayer.BaseBusiness
       }
       catch (Exception ex)
       {
-        str = ex.Message;
-        Log4NetService.NotesToFile("GetAllScanOrderList " + str);
-        return new BusinessResult(false, str);
+        message = ex.Message;
+        Log4NetService.NotesToFile("GetAllScanOrderList " + message);
+        return new BusinessResult(false, message);
       }
     }
 
@@ -1390,19 +1390,19 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public BusinessResult CancelOrder(string billno)
     {
-      bool flag = false;
+      bool success = false;
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       dictionary.Add("billno", billno);
       JObject jobject = (JObject) JsonConvert.DeserializeObject(ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/isv/boh/api/app/fm/order/cancel", dictionary, 0), ClientSynBusiness.JsonSeriSetting);
       if (jobject != null && jobject["returnCode"].ToString() == "200" && jobject["returnObject"] != null)
       {
-        flag = true;
-        return new BusinessResult(flag, "");
+        success = true;
+        return new BusinessResult(success, "");
       }
       if (jobject != null && jobject["returnMsg"] != null)
       {
-        string str = jobject["returnMsg"].ToString();
-        return new BusinessResult(flag, str);
+        string message = jobject["returnMsg"].ToString();
+        return new BusinessResult(success, message);
       }
       return new BusinessResult();
     }
@@ -1420,16 +1420,16 @@ namespace ComBusinessLayer.BaseBusiness
         if (appsaleMaster.detail == null)
           return new BusinessResult(false, "订单菜品信息为空");
         Log4NetService.NotesToFile("开启扫码点单自动点餐 ConfirmScanOrder" + appsaleMaster.billno);
-        bool flag = false;
+        bool generated = false;
         if (appsaleMaster.paystatus == 1)
         {
           if (CommBusiness.GetScanSaveTableFlag() == "0")
-            flag = this.FornowOrder(appsaleMaster);
+            generated = this.FornowOrder(appsaleMaster);
           else
-            flag = this.HavePaidOrder(appsaleMaster);
+            generated = this.HavePaidOrder(appsaleMaster);
         }
         else if (appsaleMaster.paystatus == 0 && this.NoPaymentOrder(appsaleMaster, EnumTableStatus.ToBePay) != null)
-          flag = true;
+          generated = true;
         // Only a cached entry still at autogenedflag 0 is updated; an entry already marked 1 or -1
         // is left as it is.
         app_sale_masterDto appSaleMasterDto;
@@ -1442,7 +1442,7 @@ namespace ComBusinessLayer.BaseBusiness
          });
         if (appSaleMasterDto != null)
         {
-          if (flag)
+          if (generated)
           {
             appSaleMasterDto.autogenedflag = 1;
             appSaleMasterDto.orderstatus = appsaleMaster.orderstatus;
@@ -1499,18 +1499,18 @@ namespace ComBusinessLayer.BaseBusiness
           }
           else
           {
-            string str2 = jobject["returnMsg"].ToString();
-            Log4NetService.NotesToFile("黑名单订单列表【GetBlockOrderList】 " + str2);
-            return new BusinessResult(false, str2);
+            string message = jobject["returnMsg"].ToString();
+            Log4NetService.NotesToFile("黑名单订单列表【GetBlockOrderList】 " + message);
+            return new BusinessResult(false, message);
           }
         }
         return new BusinessResult(false, "");
       }
       catch (Exception ex)
       {
-        string str = ex.Message;
-        Log4NetService.NotesToFile("黑名单订单列表【GetBlockOrderList】 " + str);
-        return new BusinessResult(false, str);
+        string message = ex.Message;
+        Log4NetService.NotesToFile("黑名单订单列表【GetBlockOrderList】 " + message);
+        return new BusinessResult(false, message);
       }
     }
 
@@ -1520,20 +1520,20 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public BusinessResult BlockByAppOrder(string openid, string billno)
     {
-      bool flag = false;
+      bool success = false;
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       dictionary.Add("openid", openid);
       dictionary.Add("billno", billno);
       JObject jobject = (JObject) JsonConvert.DeserializeObject(ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/isv/boh/api/sync/flow/scan/order/blacklist/create", dictionary, 0), ClientSynBusiness.JsonSeriSetting);
       if (jobject != null && jobject["returnCode"].ToString() == "200" && jobject["returnObject"] != null)
       {
-        flag = true;
-        return new BusinessResult(flag, "");
+        success = true;
+        return new BusinessResult(success, "");
       }
       if (jobject != null && jobject["returnMsg"] != null)
       {
-        string str = jobject["returnMsg"].ToString();
-        return new BusinessResult(flag, str);
+        string message = jobject["returnMsg"].ToString();
+        return new BusinessResult(success, message);
       }
       return new BusinessResult();
     }
@@ -1543,19 +1543,19 @@ namespace ComBusinessLayer.BaseBusiness
     /// </summary>
     public BusinessResult UnBlockByAppOrder(string openid)
     {
-      bool flag = false;
+      bool success = false;
       Dictionary<string, string> dictionary = new Dictionary<string, string>();
       dictionary.Add("openid", openid);
       JObject jobject = (JObject) JsonConvert.DeserializeObject(ClientSynBusiness.ZMHttpRequest(Constants.SERVER_URL + "/isv/boh/api/sync/flow/scan/order/blacklist/cancel", dictionary, 0), ClientSynBusiness.JsonSeriSetting);
       if (jobject != null && jobject["returnCode"].ToString() == "200" && jobject["returnObject"] != null)
       {
-        flag = true;
-        return new BusinessResult(flag, "");
+        success = true;
+        return new BusinessResult(success, "");
       }
       if (jobject != null && jobject["returnMsg"] != null)
       {
-        string str = jobject["returnMsg"].ToString();
-        return new BusinessResult(flag, str);
+        string message = jobject["returnMsg"].ToString();
+        return new BusinessResult(success, message);
       }
       return new BusinessResult();
     }
@@ -1623,9 +1623,9 @@ namespace ComBusinessLayer.BaseBusiness
       this.FillTableMaster(appsaleMaster, detailListByTableid, tablemaster, detailList);
       // One id groups all of this order's rows with the payment saved below, so the payment can be
       // matched to exactly these items.
-      string str = CommBusiness.GetVarcharPrimaryID();
-      foreach (t_sale_detail_tmpDto t_sale_detail_tmpDto in detailList)
-        t_sale_detail_tmpDto.fornowid = str;
+      string fornowId = CommBusiness.GetVarcharPrimaryID();
+      foreach (t_sale_detail_tmpDto row in detailList)
+        row.fornowid = fornowId;
       if (tablemaster.tmp.tablestatus == 0)
       {
         Log4NetService.NotesToFile("开启扫码点单自动点餐 桌次状态: " + tablemaster.tmp.tablename + "已清台,更新为已点菜");
@@ -1633,10 +1633,10 @@ namespace ComBusinessLayer.BaseBusiness
         string tablename = tablemaster.tmp.tablename;
         // A newly opened table is set to ToBePay; NoPaymentOrder instead uses the status its
         // caller passes.
-        BusinessResult businessResult = this.hostTableMasterTmpBusi.TableOpeFullOrderDishes(tablemaster, detailList, EnumTableStatus.ToBePay, true);
-        if (!businessResult.Success)
+        BusinessResult openResult = this.hostTableMasterTmpBusi.TableOpeFullOrderDishes(tablemaster, detailList, EnumTableStatus.ToBePay, true);
+        if (!openResult.Success)
         {
-          Log4NetService.NotesToFile("开启扫码点单自动点餐 [FornowOrder.TableOpeFullOrderDishes] " + tablemaster.tmp.tablename + " " + businessResult.Message);
+          Log4NetService.NotesToFile("开启扫码点单自动点餐 [FornowOrder.TableOpeFullOrderDishes] " + tablemaster.tmp.tablename + " " + openResult.Message);
           return false;
         }
         tablemaster.tmp.billtype = 3;
@@ -1654,22 +1654,22 @@ namespace ComBusinessLayer.BaseBusiness
         }
         // Unlike NoPaymentOrder, a null cast result at index 1 is not replaced with an empty list
         // here.
-        List<t_sale_detail_tmpDto> _t_sale_detail_tmpDtoList = detailListByTableid.ArrayData == null || detailListByTableid.ArrayData[1] == null ? new List<t_sale_detail_tmpDto>() : detailListByTableid.ArrayData[1] as List<t_sale_detail_tmpDto>;
+        List<t_sale_detail_tmpDto> tableDetailList = detailListByTableid.ArrayData == null || detailListByTableid.ArrayData[1] == null ? new List<t_sale_detail_tmpDto>() : detailListByTableid.ArrayData[1] as List<t_sale_detail_tmpDto>;
         // New rows share the value from GetMaxSeqNo, and MasterCalc then recomputes the master
         // over old and new rows together.
-        int max = this.saleDetailTmpBusi.GetMaxSeqNo(_t_sale_detail_tmpDtoList);
+        int max = this.saleDetailTmpBusi.GetMaxSeqNo(tableDetailList);
         detailList.ForEach(c => c.seq = max);
-        _t_sale_detail_tmpDtoList.AddRange(detailList);
-        this.saleMasterTmpBusi.MasterCalc(tablemaster, _t_sale_detail_tmpDtoList, false);
+        tableDetailList.AddRange(detailList);
+        this.saleMasterTmpBusi.MasterCalc(tablemaster, tableDetailList, false);
         tablemaster.tmp.printcpdflag = 1;
         tablemaster.tmp.printkdflag = 1;
         tablemaster.tmp.billtype = 3;
         if (appsaleMaster != null)
           tablemaster.tmp.mealtype = appsaleMaster.mealtype;
-        BusinessResult businessResult = this.hostTableMasterTmpBusi.upSaleMasterTmp(tablemaster, _t_sale_detail_tmpDtoList, false);
-        if (!businessResult.Success)
+        BusinessResult saveResult = this.hostTableMasterTmpBusi.upSaleMasterTmp(tablemaster, tableDetailList, false);
+        if (!saveResult.Success)
         {
-          Log4NetService.NotesToFile("开启扫码点单自动点餐 [FornowOrder.upSaleMasterTmp] " + tablemaster.tmp.tablename + " " + businessResult.Message);
+          Log4NetService.NotesToFile("开启扫码点单自动点餐 [FornowOrder.upSaleMasterTmp] " + tablemaster.tmp.tablename + " " + saveResult.Message);
           return false;
         }
       }
@@ -1700,13 +1700,13 @@ namespace ComBusinessLayer.BaseBusiness
       }
       // The payment is tied to this order's rows through the shared fornowid. Only when it is
       // saved is ORDER_COOKED sent to the cloud.
-      BusinessResult businessResult1 = this.payBusi.SavePayawyFornow(tablemaster.tmp, str, detailList, paywayDtos);
-      if (businessResult1.Success)
+      BusinessResult paymentResult = this.payBusi.SavePayawyFornow(tablemaster.tmp, fornowId, detailList, paywayDtos);
+      if (paymentResult.Success)
       {
-        BusinessResult businessResult2 = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_COOKED");
-        if (!businessResult2.Success)
+        BusinessResult statusResult = this.apiSaleMasterTmpBusi.UpdateOrderStatus(appsaleMaster.billno, "ORDER_COOKED");
+        if (!statusResult.Success)
         {
-          Log4NetService.NotesToFile("开启扫码点单自动点餐 UpdateOrderStatus " + businessResult2.Message);
+          Log4NetService.NotesToFile("开启扫码点单自动点餐 UpdateOrderStatus " + statusResult.Message);
           return false;
         }
         try
@@ -1721,15 +1721,15 @@ namespace ComBusinessLayer.BaseBusiness
          {
           if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tablemaster.tmp.tableid) && (tablemaster.tmp.tableid != Constants.TakeOutTable && tablemaster.tmp.tableid != Constants.UberTable))
           {
-           List<t_sale_detail_tmpDto> list = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
-           if (list != null && list.Count > 0)
+           List<t_sale_detail_tmpDto> printRows = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
+           if (printRows != null && printRows.Count > 0)
            {
-            object[] objArray = new object[2]
+            object[] printArgs = new object[2]
             {
              tablemaster.tmp,
-             list
+             printRows
             };
-            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, objArray, 0);
+            this.prnModelBusi.PrintAllTicketInfo(null, 15, null, null, printArgs, 0);
            }
           }
           this.prnModelBusi.PrintLabelInfo(tablemaster.tmp, detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
@@ -1740,16 +1740,16 @@ namespace ComBusinessLayer.BaseBusiness
          {
           if (CommBusiness.GetParameterValue("SCAN_ORDER_DADIFLAG", "") != "1")
            return;
-          object[] objArray = new object[3]
+          object[] printArgs = new object[3]
           {
            tablemaster.tmp,
            detailList,
            paywayDtos.ToList<t_sale_paywayDto>()
           };
-          BusinessResult businessResult = this.prnModelBusi.PrintAllTicketInfo(null, 1, null, null, objArray, 0);
-          if (businessResult.Success)
+          BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, 1, null, null, printArgs, 0);
+          if (printResult.Success)
            return;
-          Log4NetService.NotesToFile("开启扫码点单自动点餐 打印厨打信息不成功：" + businessResult.Message);
+          Log4NetService.NotesToFile("开启扫码点单自动点餐 打印厨打信息不成功：" + printResult.Message);
          });
         }
         catch
@@ -1758,27 +1758,27 @@ namespace ComBusinessLayer.BaseBusiness
       }
       else
       {
-        Log4NetService.NotesToFile("开启扫码点单自动点餐 FornowOrder SaveFornow: " + businessResult1.Success.ToString() + businessResult1.Message);
+        Log4NetService.NotesToFile("开启扫码点单自动点餐 FornowOrder SaveFornow: " + paymentResult.Success.ToString() + paymentResult.Message);
         return false;
       }
       Log4NetService.NotesToFile("开启扫码点单自动点餐 桌次状态:" + tablemaster.tmp.tablename + "点餐完,更新为待清台");
       List<t_productwarn_detail_tmpDto> _productwarndetaildtoList = new List<t_productwarn_detail_tmpDto>();
       // As in the other paths, a failed stock warning check is only logged; the method still
       // returns true.
-      BusinessResult businessResult4 = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
-      if (businessResult4.Success)
+      BusinessResult warnResult = this.productWarnBusi.JudgeOrderProductWarnDetail(detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>(), false);
+      if (warnResult.Success)
       {
-        if (businessResult4.Data != null)
+        if (warnResult.Data != null)
         {
           Task.Run(() =>
          {
-          _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) businessResult4.Data;
+          _productwarndetaildtoList = (List<t_productwarn_detail_tmpDto>) warnResult.Data;
           this.productWarnBusi.ReplaceProductWarnListEntrance(_productwarndetaildtoList.ToList<t_productwarn_detail_tmpDto>(), false);
          });
         }
       }
       else
-        Log4NetService.NotesToFile("开启扫码点单自动点餐 ProductWarnDetailEntrance " + businessResult4.Message);
+        Log4NetService.NotesToFile("开启扫码点单自动点餐 ProductWarnDetailEntrance " + warnResult.Message);
       // Refreshes the table view before reporting success.
       if (MsgBusiness.UpdateTableAction != null)
         MsgBusiness.UpdateTableAction();

@@ -513,9 +513,9 @@ namespace ComBusinessLayer.BaseBusiness
                     // key "S". Text without '+' is stored whole as the key.
                     if (key.Contains("+"))
                     {
-                        var list = key.Split('+');
-                        tModel.key = list[1];
-                        tModel.modifierskeyshow = list[0];
+                        var keyParts = key.Split('+');
+                        tModel.key = keyParts[1];
+                        tModel.modifierskeyshow = keyParts[0];
                     }else {
                         tModel.key= key;
                     }
@@ -549,12 +549,12 @@ namespace ComBusinessLayer.BaseBusiness
         public void UpdateVersionService(List<sys_version_serviceDto> list)
         {
             if (list == null || list.Count <= 0) return;
-            var list1 = new List<t_bi_parameter>();
+            var parameterRows = new List<t_bi_parameter>();
             foreach (var model in list)
             {
                 // Each version entry becomes a parameter row whose code is the version id and
                 // whose value is the status, under VersionServiceParaType.
-                list1.Add(new t_bi_parameter()
+                parameterRows.Add(new t_bi_parameter()
                 {
                     spid = CommBusiness.GetSPID(),
                     sid = CommBusiness.GetSID(),
@@ -567,7 +567,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
             // Saving goes through UpdateSetParameter, so the SID is stamped from CommBusiness and
             // any code in its skip list would be dropped.
-            UpdateSetParameter(list1);
+            UpdateSetParameter(parameterRows);
         }
 
         private List<t_bi_shortcutkey> GetDefaultPayShortKeyValue()
@@ -708,20 +708,20 @@ namespace ComBusinessLayer.BaseBusiness
             // An empty list returns before deleting anything, so this method cannot clear the
             // store's shortcuts. DeletePaywayShortCutKeyList does that.
             if (list == null || list.Count() <= 0) return;
-            var flag = DeletePaywayShortCutKeyList();
+            var deleted = DeletePaywayShortCutKeyList();
             // When the delete reports failure, nothing is written, which leaves the old rows in
             // place.
-            if (!flag) return;
+            if (!deleted) return;
             // The delete and the write are separate statements. If the write then fails, it is
             // only logged, and the store falls back to the global shortcuts.
-            var list1 = list.Convert<List<t_bi_shortcutkeyDto>, List<t_bi_shortcutkey>>();
-            foreach (var m in list1)
+            var shortcutKeys = list.Convert<List<t_bi_shortcutkeyDto>, List<t_bi_shortcutkey>>();
+            foreach (var m in shortcutKeys)
             {
                 m.spid = CommBusiness.GetSPID();
                 m.sid = CommBusiness.GetSID();
                 m.shortcutkeytype = Constants.SYS_PayKeyPARAMETER;
             }
-            UpdateShortcutkeyParameter(list1);
+            UpdateShortcutkeyParameter(shortcutKeys);
         }
         /// <summary>
         /// 获取可用的支付方式列表

@@ -20,7 +20,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public static decimal AmountHandle(decimal amount)
         {
-            int flag = amount >= 0 ? 1 : -1;
+            int sign = amount >= 0 ? 1 : -1;
             amount = Abs(amount);
             var sType = CommBusiness.cashRegisterParam.SmallChangeType;
             EnumAmountHandle enumType = EnumAmountHandle.NoHandle;
@@ -36,17 +36,17 @@ namespace ComBusinessLayer.BaseBusiness
                 return 0;
             }
 
-            var flag1 = CommBusiness.cashRegisterParam.SmallChangeFlag;
+            var smallChangeFlag = CommBusiness.cashRegisterParam.SmallChangeFlag;
             EnumAmountHandleDetail detailType = EnumAmountHandleDetail.NoHandle;
-            if (!string.IsNullOrWhiteSpace(flag1))
+            if (!string.IsNullOrWhiteSpace(smallChangeFlag))
             {
-                detailType = (EnumAmountHandleDetail)int.Parse(flag1);
+                detailType = (EnumAmountHandleDetail)int.Parse(smallChangeFlag);
             }
 
 
             // Keeps the unadjusted value for the final difference; a detail value matching no case
             // leaves amount unchanged, so the result is zero.
-            var temp = amount;
+            var unadjusted = amount;
             switch (detailType)
             {
                 case EnumAmountHandleDetail.RoundToJiao://四舍五入到角
@@ -118,26 +118,26 @@ namespace ComBusinessLayer.BaseBusiness
                 case EnumAmountHandleDetail.JinJiao://进到角
                     // Works in hundredths: 12.34 gives 1234, the remainder 4 lifts it to 1240, so
                     // the amount is 12.40 and the method returns -0.06.
-                    int tempStr = (int)(amount * 100);
-                    if (tempStr % 10 > 0)
+                    int centsUpToJiao = (int)(amount * 100);
+                    if (centsUpToJiao % 10 > 0)
                     {
-                        tempStr = tempStr - tempStr % 10 + 10;
+                        centsUpToJiao = centsUpToJiao - centsUpToJiao % 10 + 10;
                     }
-                    amount = (decimal)tempStr / 100;
+                    amount = (decimal)centsUpToJiao / 100;
                     break;
                 case EnumAmountHandleDetail.JinYuan://进到元
                     // Works in hundredths: 12.34 gives 1234, raised to 1300, that is 13.00;
                     // 12.04 gives 1204 and is also raised to 13.00.
-                    int tempStr1 = (int)(amount * 100);
-                    if (tempStr1 % 100 > 0)
+                    int centsUpToYuan = (int)(amount * 100);
+                    if (centsUpToYuan % 100 > 0)
                     {
-                        tempStr1 = tempStr1 - tempStr1 % 100 + 100;
+                        centsUpToYuan = centsUpToYuan - centsUpToYuan % 100 + 100;
                     }
-                    amount = (decimal)tempStr1 / 100;
+                    amount = (decimal)centsUpToYuan / 100;
                     break;
             }
 
-            return (temp - amount) * flag;
+            return (unadjusted - amount) * sign;
         }
         /// <summary>
         /// A positive value rounds half away from zero; a negative value is scaled, raised by half

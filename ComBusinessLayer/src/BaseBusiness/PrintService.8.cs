@@ -834,14 +834,14 @@ namespace ComBusinessLayer.BaseBusiness
 							printSolution.printway = 2;
 							var sendlist = GetSendList(printSolution, ndateloglist);
 
-							var text = "";
+							var bytesHex = "";
 							if (sendlist != null)
 								foreach (var s in sendlist)
 								{
 									var bytess = s.PrintBytes;
 									if (bytess != null)
 										foreach (var v in bytess)
-											text = text + v.ToString("X") + " ";
+											bytesHex = bytesHex + v.ToString("X") + " ";
 								}
 
 							var json = JsonConvert.SerializeObject(sendlist);

@@ -524,7 +524,7 @@ namespace ComBusinessLayer.BaseBusiness
             paywayDtoList.Add(DtoMapper.Convert<Models.DBModels.t_sale_payway, t_sale_paywayDto>(tSalePayway));
           // A kitchen ticket (type 15) is printed only when miniverflag is 2, the table is a real
           // dine-in table, and there are detail rows.
-          if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable) && tmpDetailList != null && tmpDetailList.Count<t_sale_detail_tmpDto>() > 0)
+          if (CommBusiness.systemParam.StoreInfo.miniverflag == (int)EnumSettingMiniverflag.前厅后厨双打 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable) && tmpDetailList != null && tmpDetailList.Count<t_sale_detail_tmpDto>() > 0)
           {
             object[] ticketArgs = new object[2]
             {
@@ -540,7 +540,7 @@ namespace ComBusinessLayer.BaseBusiness
           // products, so they get no label.
           this.prnModelBusi.PrintLabelInfo(tableMasterTmpDto.tmp, labelList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.productid != Constants.packproductid && c.productid != Constants.psproductid).ToList<t_sale_detail_tmpDto>());
           // The receipt print (type 2) also takes the payway list built at the top of this task.
-          BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, new object[3]
+          BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, new object[3]
           {
             tableMasterTmpDto.tmp,
             tmpDetailList,
@@ -693,7 +693,7 @@ namespace ComBusinessLayer.BaseBusiness
       {
         Log4NetService.NotesToFile("打印厨打时,如果桌次状态:待清台,则默认不打印厨打");
       }
-      else if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable) && saleDetail != null && saleDetail.Count<t_sale_detail_tmpDto>() > 0)
+      else if (CommBusiness.systemParam.StoreInfo.miniverflag == (int)EnumSettingMiniverflag.前厅后厨双打 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable) && saleDetail != null && saleDetail.Count<t_sale_detail_tmpDto>() > 0)
       {
         object[] ticketArgs = new object[2]
         {
@@ -714,7 +714,7 @@ namespace ComBusinessLayer.BaseBusiness
         saleDetail,
         salePaywayInfo
       };
-      BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, 2, null, null, receiptArgs, 0);
+      BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(prnSendModel, (int)EnumTicketType.Checkout, null, null, receiptArgs, 0);
       if (printResult.Success)
         return;
       Log4NetService.NotesToFile("PrintTicket message：" + printResult.Message);
@@ -744,7 +744,7 @@ namespace ComBusinessLayer.BaseBusiness
       // master.
       this.FillTableMaster(appsaleMaster, detailListByTableid, tableMasterTmpDto, detailList);
       // Status 0 means the table has no open order, so it is opened with this order's items.
-      if (tableMasterTmpDto.tmp.tablestatus == 0)
+      if (tableMasterTmpDto.tmp.tablestatus == EnumTableStatus.Free)
       {
         Log4NetService.NotesToFile("NoPaymentOrder 桌次状态:" + tableMasterTmpDto.tmp.tablename + "已清台,更新为已点菜");
         tableMasterTmpDto.tmp.machno = CommBusiness.MachNo;
@@ -781,7 +781,7 @@ namespace ComBusinessLayer.BaseBusiness
           // table and miniverflag checks as in HavePaidOrder.
           Task.Run(() =>
          {
-          if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
+          if (CommBusiness.systemParam.StoreInfo.miniverflag == (int)EnumSettingMiniverflag.前厅后厨双打 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
           {
            List<t_sale_detail_tmpDto> printRows = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
            if (printRows != null && printRows.Count<t_sale_detail_tmpDto>() > 0)
@@ -845,7 +845,7 @@ namespace ComBusinessLayer.BaseBusiness
           Log4NetService.NotesToFile("NoPaymentOrder SavePrintLog:detailList.Count=" + tableDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>().Count.ToString());
           Task.Run(() =>
          {
-          if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
+          if (CommBusiness.systemParam.StoreInfo.miniverflag == (int)EnumSettingMiniverflag.前厅后厨双打 && !string.IsNullOrWhiteSpace(tableMasterTmpDto.tmp.tableid) && (tableMasterTmpDto.tmp.tableid != Constants.TakeOutTable && tableMasterTmpDto.tmp.tableid != Constants.UberTable))
           {
            List<t_sale_detail_tmpDto> printRows = tableDetailList.Where<t_sale_detail_tmpDto>(c => c.id > 0 && c.seq >= max).ToList<t_sale_detail_tmpDto>();
            if (printRows != null && printRows.Count > 0)
@@ -1239,7 +1239,7 @@ namespace ComBusinessLayer.BaseBusiness
                   dto.tmp.detailList,
                   dto.payways
                 };
-                BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, 2, null, null, printArgs, 0);
+                BusinessResult printResult = this.prnModelBusi.PrintAllTicketInfo(null, (int)EnumTicketType.Checkout, null, null, printArgs, 0);
                 if (!printResult.Success)
                   Log4NetService.NotesToFile("扫码点单自动结账 自动打印结账单 打印失败：" + printResult.Message);
               }
@@ -1626,7 +1626,7 @@ namespace ComBusinessLayer.BaseBusiness
       string fornowId = CommBusiness.GetVarcharPrimaryID();
       foreach (t_sale_detail_tmpDto row in detailList)
         row.fornowid = fornowId;
-      if (tablemaster.tmp.tablestatus == 0)
+      if (tablemaster.tmp.tablestatus == EnumTableStatus.Free)
       {
         Log4NetService.NotesToFile("开启扫码点单自动点餐 桌次状态: " + tablemaster.tmp.tablename + "已清台,更新为已点菜");
         tablemaster.tmp.machno = CommBusiness.MachNo;
@@ -1719,7 +1719,7 @@ namespace ComBusinessLayer.BaseBusiness
           Log4NetService.NotesToFile("开启扫码点单自动点餐 FornowOrder SavePrintLog:detailList.Count=" + detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>().Count.ToString());
           Task.Run(() =>
          {
-          if (CommBusiness.systemParam.StoreInfo.miniverflag == 2 && !string.IsNullOrWhiteSpace(tablemaster.tmp.tableid) && (tablemaster.tmp.tableid != Constants.TakeOutTable && tablemaster.tmp.tableid != Constants.UberTable))
+          if (CommBusiness.systemParam.StoreInfo.miniverflag == (int)EnumSettingMiniverflag.前厅后厨双打 && !string.IsNullOrWhiteSpace(tablemaster.tmp.tableid) && (tablemaster.tmp.tableid != Constants.TakeOutTable && tablemaster.tmp.tableid != Constants.UberTable))
           {
            List<t_sale_detail_tmpDto> printRows = detailList.Where<t_sale_detail_tmpDto>(c => c.id > 0).ToList<t_sale_detail_tmpDto>();
            if (printRows != null && printRows.Count > 0)

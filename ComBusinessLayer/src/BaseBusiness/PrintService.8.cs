@@ -102,7 +102,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 			var InsertListLog = new List<t_print_logDto>();
 			List<t_printer_kitchen_setDto> printerlist1 = null;
-			var list1 = printerkitchenlist.Where(c => c.printstyle == 0 && c.stopflag == 1)?.ToList();
+			var list1 = printerkitchenlist.Where(c => c.printstyle == (int) EnumPrintModel.按菜打印 && c.stopflag == 1)?.ToList();
 			printerlist1 = list1;
 			if (printerlist1 != null && printerlist1 != null && printerlist1.Count() > 0)
 			{
@@ -138,7 +138,7 @@ namespace ComBusinessLayer.BaseBusiness
 							                           " 菜品TYPEID：" + detail.typeid);
 							if (detail.tpdishflag == 1)
 							{
-								if (printerdef.id.ToString() != detail.tpdishid && printerdef.printstyle != 0) continue;
+								if (printerdef.id.ToString() != detail.tpdishid && printerdef.printstyle != (int) EnumPrintModel.按菜打印) continue;
 								if (detail.printflag != 1) continue;
 
 								{

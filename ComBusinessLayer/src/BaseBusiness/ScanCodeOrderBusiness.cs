@@ -168,8 +168,7 @@ namespace ComBusinessLayer.BaseBusiness
        {
          // int.Parse throws here if the parameter is not a plain integer, and that exception ends
          // only this task.
-         int num = int.Parse(blacklistInterval.value);
-         this.AutomaticBlacklistRemoval(num);
+         this.AutomaticBlacklistRemoval(int.Parse(blacklistInterval.value));
        });
       }
       // The worker starts whatever the flags say, because it checks both flags again on every
@@ -328,8 +327,7 @@ namespace ComBusinessLayer.BaseBusiness
       // saved.
       saleMaster.billno = CommBusiness.GetCurrentBillNo();
       saleMaster.mallbillid = appsaleMaster.billno;
-      DateTime nowTime = CommBusiness.GetDateTimeNow();
-      saleMaster.billdate = nowTime;
+      saleMaster.billdate = CommBusiness.GetDateTimeNow();
       saleMaster.billtype = 3;
       saleMaster.payment = appsaleMaster.rramt;
       saleMaster.operid = CommBusiness.systemParam.SysUserModel.userid.ToString();
@@ -593,8 +591,7 @@ namespace ComBusinessLayer.BaseBusiness
       Models.DBModels.t_sale_master saleMaster = DtoMapper.Convert<app_sale_masterDto, Models.DBModels.t_sale_master>(appsaleMaster);
       saleMaster.billno = CommBusiness.GetCurrentBillNo();
       saleMaster.mallbillid = appsaleMaster.billno;
-      DateTime nowTime = CommBusiness.GetDateTimeNow();
-      saleMaster.billdate = nowTime;
+      saleMaster.billdate = CommBusiness.GetDateTimeNow();
       saleMaster.billtype = 3;
       saleMaster.payment = appsaleMaster.rramt;
       saleMaster.operid = CommBusiness.systemParam.SysUserModel.userid.ToString();

@@ -102,8 +102,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 			var InsertListLog = new List<t_print_logDto>();
 			List<t_printer_kitchen_setDto> printerlist1 = null;
-			var list1 = printerkitchenlist.Where(c => c.printstyle == (int) EnumPrintModel.按菜打印 && c.stopflag == 1)?.ToList();
-			printerlist1 = list1;
+			printerlist1 = printerkitchenlist.Where(c => c.printstyle == (int) EnumPrintModel.按菜打印 && c.stopflag == 1)?.ToList();
 			if (printerlist1 != null && printerlist1 != null && printerlist1.Count() > 0)
 			{
 				var newprinterlist = new List<t_printer_kitchen_setDto>();
@@ -248,8 +247,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 			List<t_printer_kitchen_setDto> printerlist = null;
 
-			var list = printerkitchenlist.Where(c => c.printstyle == 1 && c.stopflag == 1)?.ToList();
-			printerlist = list;
+			printerlist = printerkitchenlist.Where(c => c.printstyle == 1 && c.stopflag == 1)?.ToList();
 			var dishareadefininfolist1 = new List<t_area_typeunionDto>();
 			if (printerlist != null && printerlist != null && printerlist.Count() > 0)
 			{

@@ -25,7 +25,7 @@ namespace ComBusinessLayer.BaseBusiness
 		public List<print_send_infoDto> SendList;
 		public List<t_print_logDto> SuccessLogList;
 		private object lockprint = new object();
-		private object lockprint1 = new object();
+		private object successLogLock = new object();
 		private IPrnModelBusiness PrnModelBusiness = new PrnModelBusiness();
 
 		private ITableBusiness tableBusiness = new TableBusiness();
@@ -101,22 +101,22 @@ namespace ComBusinessLayer.BaseBusiness
 			}
 
 			var InsertListLog = new List<t_print_logDto>();
-			List<t_printer_kitchen_setDto> printerlist1 = null;
-			printerlist1 = printerkitchenlist.Where(c => c.printstyle == (int) EnumPrintModel.按菜打印 && c.stopflag == 1)?.ToList();
-			if (printerlist1 != null && printerlist1 != null && printerlist1.Count() > 0)
+			List<t_printer_kitchen_setDto> byDishPrinters = null;
+			byDishPrinters = printerkitchenlist.Where(c => c.printstyle == (int) EnumPrintModel.按菜打印 && c.stopflag == 1)?.ToList();
+			if (byDishPrinters != null && byDishPrinters != null && byDishPrinters.Count() > 0)
 			{
 				var newprinterlist = new List<t_printer_kitchen_setDto>();
 				var dishareadefininfolist = new List<t_area_typeunionDto>();
 				var grppinfor =
-					printerlist1.GroupBy(c => new {c.code, c.areatype}).Select(c => new {c.Key.code, c.Key.areatype});
+					byDishPrinters.GroupBy(c => new {c.code, c.areatype}).Select(c => new {c.Key.code, c.Key.areatype});
 				foreach (var pdefin in grppinfor)
-					newprinterlist.Add(printerlist1.Where(c => c.areatype == pdefin.areatype && c.code == pdefin.code)
+					newprinterlist.Add(byDishPrinters.Where(c => c.areatype == pdefin.areatype && c.code == pdefin.code)
 						.FirstOrDefault());
 
 				foreach (var printerdef in newprinterlist)
 				{
 					var strValue = "";
-					foreach (var info in printerlist1.Where(
+					foreach (var info in byDishPrinters.Where(
 						c => c.areatype == printerdef.areatype && c.code == printerdef.code)) strValue = strValue + info.typeid + ",";
 
 					printerdef.alltypeid = strValue;
@@ -512,7 +512,7 @@ namespace ComBusinessLayer.BaseBusiness
 			if (CommBusiness.ReturnDishPrintFlag != "1" && prnrepflag == 2) return EnumPrinterStatus.Normal;
 
 			var printer = new PrinterParam();
-			var printerinfo1 = new PrnSendModel();
+			var sendModel = new PrnSendModel();
 			switch (printerinfo.printflag)
 			{
 				case (int) EnumPrinterPort.COM:
@@ -541,9 +541,9 @@ namespace ComBusinessLayer.BaseBusiness
 			printer.PrnName = printerinfo.divername;
 			printer.PrnWordWidth = (printerinfo.width == 76 ? 40 : printerinfo.width == 80 ? 42 : 32).ToString();
 			printer.PrnBaud = printerinfo.baudname;
-			printerinfo1.PrnTicketNums = 1;
+			sendModel.PrnTicketNums = 1;
 
-			PrnModelBusiness.AllPrnContent(prninfolist, printer, printerinfo1);
+			PrnModelBusiness.AllPrnContent(prninfolist, printer, sendModel);
 
 			return EnumPrinterStatus.Normal;
 		}
@@ -555,7 +555,7 @@ namespace ComBusinessLayer.BaseBusiness
 		/// <returns></returns>
 		private bool Check(List<t_print_logDto> PrintLogList)
 		{
-			lock (lockprint1)
+			lock (successLogLock)
 			{
 				foreach (var p in PrintLogList)
 				{
@@ -899,7 +899,7 @@ namespace ComBusinessLayer.BaseBusiness
 
 		private void SaveSuccessLogList(List<t_print_logDto> PrintLogList)
 		{
-			lock (lockprint1)
+			lock (successLogLock)
 			{
 				SuccessLogList.AddRange(PrintLogList);
 			}

@@ -336,8 +336,8 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public void LoadParameter(object parm, string parmtype)
         {
-            string sqlf1 = @"select code as Name, value as PValue from t_bi_parameter where sid={0} and type='{1}' ";
-            DbHelper.ExecuteParamModel(string.Format(sqlf1, CommBusiness.SID, parmtype), parm);
+            string sqlFormat = @"select code as Name, value as PValue from t_bi_parameter where sid={0} and type='{1}' ";
+            DbHelper.ExecuteParamModel(string.Format(sqlFormat, CommBusiness.SID, parmtype), parm);
         }
         /// <summary>
         /// Unlike UpdatePrnParameter, this keeps each row's own type and spid but always writes the
@@ -412,8 +412,8 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public void LoadShortcutKeyParameter(object parm, string parmtype)
         {
-            string sqlf1 = @"select * from t_bi_shortcutkey where sid={0} and shortcutkeytype='{1}' ";
-            DbHelper.ExecuteShortcutkeyParamModel(string.Format(sqlf1, CommBusiness.SID, parmtype), parm);
+            string sqlFormat = @"select * from t_bi_shortcutkey where sid={0} and shortcutkeytype='{1}' ";
+            DbHelper.ExecuteShortcutkeyParamModel(string.Format(sqlFormat, CommBusiness.SID, parmtype), parm);
         }
 
         public void UpdateShortcutkeyParameter(List<t_bi_shortcutkey> list)

@@ -38,17 +38,17 @@ namespace StyleCommon.CommControls
         /// list的并集
         /// </summary>
         /// <typeparam name="T"></typeparam>
-        /// <param name="list1"></param>
-        /// <param name="list2"></param>
+        /// <param name="first"></param>
+        /// <param name="second"></param>
         /// <returns></returns>
-        public static List<T> ListmMrge<T>(List<T> list1, List<T> list2)
+        public static List<T> ListmMrge<T>(List<T> first, List<T> second)
         {
-            // A copy of list1 with list2 appended is taken before the union, so the caller's first
+            // A copy of first with second appended is taken before the union, so the caller's first
             // list is left as it is. Union then drops duplicates by default equality and keeps
             // first-seen order: [1,2] and [2,3] give [1,2,3].
-            list1 = list1.Concat(list2).ToList();
+            first = first.Concat(second).ToList();
 
-            var linq = list1.Union(list2).ToList();
+            var linq = first.Union(second).ToList();
             return linq;
         }
 

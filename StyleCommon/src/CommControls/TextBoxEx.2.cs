@@ -476,13 +476,13 @@ namespace StyleCommon.CommControls
 			// the replacement never happens later.
 			if (InitialReload && !GetReloadValue(this) && textChangedCount == 2)
 			{
-				TextChange[] array = new TextChange[e.Changes.Count];
-				e.Changes.CopyTo(array, 0);
-				if (array[0].AddedLength > 0)
+				TextChange[] changes = new TextChange[e.Changes.Count];
+				e.Changes.CopyTo(changes, 0);
+				if (changes[0].AddedLength > 0)
 				{
-					if (Text.Length > array[0].AddedLength)
+					if (Text.Length > changes[0].AddedLength)
 					{
-						Text = Text.Substring(array[0].Offset, array[0].AddedLength);
+						Text = Text.Substring(changes[0].Offset, changes[0].AddedLength);
 					}
 					SetReloadValue(this, value: true);
 				}
@@ -491,10 +491,10 @@ namespace StyleCommon.CommControls
 			// at the first entry of e.Changes and only at insertions, so deletions pass through.
 			if (IsNumeric || DecimalPlaces > 0)
 			{
-				TextChange[] array2 = new TextChange[e.Changes.Count];
-				e.Changes.CopyTo(array2, 0);
-				int num = array2[0].Offset;
-				if (array2[0].AddedLength > 0)
+				TextChange[] changes = new TextChange[e.Changes.Count];
+				e.Changes.CopyTo(changes, 0);
+				int changeOffset = changes[0].Offset;
+				if (changes[0].AddedLength > 0)
 				{
 					double parsed = 0d;
 					// Non-empty text that does not parse as a double and does not contain the
@@ -503,8 +503,8 @@ namespace StyleCommon.CommControls
 					// Remove(2, 1) restores "12" with the caret at 2.
 					if (!string.IsNullOrEmpty(Text) && !double.TryParse(Text, out parsed) && Text.IndexOf("Æķǰ'üöë+'Âýú9é÷*õÇÉïçȯ2,3ö!ÏÌÍÎÏèçúé-8&.ï± ·Ê-°") < 0)
 					{
-						Text = Text.Remove(num, array2[0].AddedLength);
-						Select(num, 0);
+						Text = Text.Remove(changeOffset, changes[0].AddedLength);
+						Select(changeOffset, 0);
 					}
 					else if (!ValidateNumericText())
 					{
@@ -513,8 +513,8 @@ namespace StyleCommon.CommControls
 						// no longer fits the rewritten Text.
 						try
 						{
-							Text = Text.Remove(num, array2[0].AddedLength);
-							Select(num, 0);
+							Text = Text.Remove(changeOffset, changes[0].AddedLength);
+							Select(changeOffset, 0);
 						}
 						catch
 						{

@@ -106,69 +106,69 @@ namespace StyleCommon.CommControls.TreeViewCheckBox
             {
                 if (item.children.Count > 0)
                 {
-                    foreach (var obj in item.children.ToList())
+                    foreach (var level1Item in item.children.ToList())
                     {
                         //级别1
-                        if (obj.IsChecked.Value)
+                        if (level1Item.IsChecked.Value)
                         {
                             // Each id is wrapped in commas on both sides, so checked ids 5 and 7
                             // give ",5,,7,"; a caller can test membership by searching for ",5,"
                             // without matching 15 or 57.
-                            selecttypeids += "," + obj.typeid + ",";
+                            selecttypeids += "," + level1Item.typeid + ",";
                             // Uses the first DTO with this typeid; a checked node with no matching
                             // row still adds its id to the string but adds nothing to the returned
                             // list.
-                            if (typelist.Where(c => c.typeid == obj.typeid).FirstOrDefault() != null)
+                            if (typelist.Where(c => c.typeid == level1Item.typeid).FirstOrDefault() != null)
                             {
-                                returntypelist.Add(typelist.Where(c => c.typeid == obj.typeid).FirstOrDefault());
+                                returntypelist.Add(typelist.Where(c => c.typeid == level1Item.typeid).FirstOrDefault());
                             }
                         }
                         // Children are visited whether or not the parent is checked, so a checked
                         // child under an unchecked parent is still collected, and a checked parent
                         // does not imply its children.
-                        if (obj.children.Count > 0)
+                        if (level1Item.children.Count > 0)
                         {
-                            foreach (var obj2 in obj.children.ToList())
+                            foreach (var level2Item in level1Item.children.ToList())
                             {
                                 //级别2
-                                if (obj2.IsChecked.Value)
+                                if (level2Item.IsChecked.Value)
                                 {
-                                    selecttypeids += "," + obj2.typeid + ",";
+                                    selecttypeids += "," + level2Item.typeid + ",";
 
-                                    if (typelist.Where(c => c.typeid == obj2.typeid).FirstOrDefault() != null)
+                                    if (typelist.Where(c => c.typeid == level2Item.typeid).FirstOrDefault() != null)
                                     {
-                                        returntypelist.Add(typelist.Where(c => c.typeid == obj2.typeid).FirstOrDefault());
+                                        returntypelist.Add(typelist.Where(c => c.typeid == level2Item.typeid).FirstOrDefault());
                                     }
                                 }
-                                if (obj2.children.Count > 0)
+                                if (level2Item.children.Count > 0)
                                 {
-                                    foreach (var obj3 in obj2.children.ToList())
+                                    foreach (var level3Item in level2Item.children.ToList())
                                     {
                                         //级别3
-                                        if (obj3.IsChecked.Value)
+                                        if (level3Item.IsChecked.Value)
                                         {
-                                            selecttypeids += "," + obj3.typeid + ",";
+                                            selecttypeids += "," + level3Item.typeid + ",";
 
-                                            if (typelist.Where(c => c.typeid == obj3.typeid).FirstOrDefault() != null)
+                                            if (typelist.Where(c => c.typeid == level3Item.typeid).FirstOrDefault() != null)
                                             {
-                                                returntypelist.Add(typelist.Where(c => c.typeid == obj3.typeid).FirstOrDefault());
+                                                returntypelist.Add(typelist.Where(c => c.typeid == level3Item.typeid).FirstOrDefault());
                                             }
                                         }
-                                        if (obj3.children.Count > 0)
+                                        if (level3Item.children.Count > 0)
                                         {
-                                            var list4 = obj3.children.ToList();
+                                            var level4Items = level3Item.children.ToList();
                                             //级别4
-                                            if (list4 != null)
+                                            if (level4Items != null)
                                             {
-                                                foreach (var obj4 in list4)
+                                                foreach (var level4Item in level4Items)
                                                 {
-                                                    if (obj4.IsChecked.Value)
+                                                    if (level4Item.IsChecked.Value)
                                                     {
-                                                        selecttypeids += "," + obj4.typeid + ",";
+                                                        selecttypeids += "," + level4Item.typeid + ",";
 
-                                                        if (typelist.Where(c => c.typeid == obj4.typeid).FirstOrDefault() != null)
+                                                        if (typelist.Where(c => c.typeid == level4Item.typeid).FirstOrDefault() != null)
                                                         {
-                                                            returntypelist.Add(typelist.Where(c => c.typeid == obj4.typeid).FirstOrDefault());
+                                                            returntypelist.Add(typelist.Where(c => c.typeid == level4Item.typeid).FirstOrDefault());
                                                         }
                                                     }
                                                 }

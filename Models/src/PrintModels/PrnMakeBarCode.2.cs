@@ -22,8 +22,7 @@ namespace Models.PrintModels
             barCodeWriter.Options.Width = heigthWidth;
             barCodeWriter.Options.Margin = 0;//白边  
             BitMatrix bitMatrix = barCodeWriter.Encode(msg);
-            Image image = barCodeWriter.Write(bitMatrix);
-            return image;
+            return barCodeWriter.Write(bitMatrix);
         }
         /// <summary>  
         /// 生成条形码  

@@ -1368,8 +1368,7 @@ namespace Dapper
             // Synchronous delete with the recorded conditions; with none, every row of the table
             // is removed.
             var commandText = BuildDeleteExpression();
-            var count = _context.Execute(commandText, _parameters, commandTimeout);
-            return count;
+            return _context.Execute(commandText, _parameters, commandTimeout);
         }
 
         /// <summary>
@@ -1393,8 +1392,7 @@ namespace Dapper
         {
             // Synchronous form of ExistsAsync over the same CASE WHEN EXISTS statement.
             var commandText = BuildIsExistsExpression();
-            var count = _context.ExecuteScalar<bool>(commandText, _parameters, commandTimeout, null,true);
-            return count;
+            return _context.ExecuteScalar<bool>(commandText, _parameters, commandTimeout, null,true);
         }
 
         /// <summary>

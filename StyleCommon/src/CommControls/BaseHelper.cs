@@ -48,8 +48,7 @@ namespace StyleCommon.CommControls
             // first-seen order: [1,2] and [2,3] give [1,2,3].
             first = first.Concat(second).ToList();
 
-            var linq = first.Union(second).ToList();
-            return linq;
+            return first.Union(second).ToList();
         }
 
         /// <summary>

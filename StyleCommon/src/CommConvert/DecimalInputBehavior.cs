@@ -31,8 +31,7 @@ namespace StyleCommon.CommConvert
         bool BindPropChanged(string s)
         {
             decimal d;
-            bool result = decimal.TryParse(s + "0", out d);
-            return result;
+            return decimal.TryParse(s + "0", out d);
         }
     }
 }

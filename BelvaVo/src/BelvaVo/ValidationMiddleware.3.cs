@@ -36,7 +36,7 @@ namespace BelvaVo
 
                     if (serverUrl != HostCommBusiness.LocalHostServerURL)
                     {
-                        context.Response.StatusCode = 400;
+                        context.Response.StatusCode = (int)System.Net.HttpStatusCode.BadRequest;
                         var invalidResult = new BusinessResult(false, "消息参数错误,拒绝转发.");
                         await context.Response.WriteAsync(JsonConvert.SerializeObject(invalidResult));
                         return;
@@ -57,7 +57,7 @@ namespace BelvaVo
 
                     if (jsonObject != null && jsonObject["ServerUrl"]?.ToString() != HostCommBusiness.LocalHostServerURL)
                     {
-                        context.Response.StatusCode = 400;
+                        context.Response.StatusCode = (int)System.Net.HttpStatusCode.BadRequest;
                         var invalidResult = new BusinessResult(false, "消息参数错误,拒绝转发.");
                         await context.Response.WriteAsync(JsonConvert.SerializeObject(invalidResult));
                         return;

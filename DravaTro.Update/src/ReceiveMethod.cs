@@ -348,12 +348,12 @@ namespace DravaTro.Update
         /// 查看表是否更新
         /// </summary>
         /// <param name="tableName">t_must_master</param>
-        /// <param name="flag">是否表要强制更新</param>
-        private static void CheckTableUpdate<T>(String tableName, bool flag = false)
+        /// <param name="forceUpdate">是否表要强制更新</param>
+        private static void CheckTableUpdate<T>(String tableName, bool forceUpdate = false)
         {
             // A forced call clears syncFlag, and nothing here sets it back. From then on, every
             // call, forced or not, collects all pages and writes them once at the end.
-            if (flag)
+            if (forceUpdate)
             {
                 syncFlag = false;
             }

@@ -106,9 +106,9 @@ namespace StyleCommon.CommControls
 
     public static void FocusFirstRow(this DataGrid grid)
     {
-      DataGridCell row0 = grid.GetCell(0, 0);
-      if (row0 != null)
-        row0.Focus();
+      DataGridCell firstCell = grid.GetCell(0, 0);
+      if (firstCell != null)
+        firstCell.Focus();
     }
 
     public static int GetActualRowCount(this DataGrid grid)

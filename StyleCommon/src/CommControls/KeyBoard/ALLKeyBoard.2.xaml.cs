@@ -94,11 +94,11 @@ namespace StyleCommon.CommControls.KeyBoard
 						int timestamp = Environment.TickCount;
 						// Builds a KeyDown for Return and raises it on the text box, so its Enter
 						// handlers run as they would for a real key. Any failure is swallowed.
-						var e1 = new KeyEventArgs(keyboardDevice, presentationSource, timestamp, Key.Return)
+						var returnKeyArgs = new KeyEventArgs(keyboardDevice, presentationSource, timestamp, Key.Return)
 						{
 							RoutedEvent = Keyboard.KeyDownEvent
 						};
-						m_TextBox.RaiseEvent(e1);
+						m_TextBox.RaiseEvent(returnKeyArgs);
 					}
 					catch
 					{

@@ -362,7 +362,7 @@ namespace Dapper
             builder.Append($"{(isReplace ? "REPLACE" : "INSERT")} INTO {toTableName} ({keys}) VALUES ({keystr})");
             var deserializer = GlobalSettings.EntityMapperProvider.GetDeserializer(typeof(T));
             List<T> entityList = entitys.ToList();
-            List<SQLiteParameter[]> list = new List<SQLiteParameter[]>();
+            List<SQLiteParameter[]> parameterSets = new List<SQLiteParameter[]>();
             // One parameter array per entity, all run with the same statement text; null values
             // become DBNull.Value, the ADO.NET marker for SQL NULL.
             foreach  (var item in entityList)
@@ -375,17 +375,17 @@ namespace Dapper
                     data[i] = new SQLiteParameter($"@{c.Key}", c.Value == null ? DBNull.Value : c.Value);
                     i++;
                 }
-                list.Add(data);
+                parameterSets.Add(data);
             }
-            string text = builder.Remove(builder.Length - 1, 0).ToString();
+            string sql = builder.Remove(builder.Length - 1, 0).ToString();
             // Inside an open transaction the list goes through ExecuteNoTransaction, otherwise
             // through Execute; the returned number is whatever the context reports for the whole
             // list.
             if (_context.isTransaction)
             {
-                return _context.ExecuteNoTransaction(text, list, commandTimeout, null);
+                return _context.ExecuteNoTransaction(sql, parameterSets, commandTimeout, null);
             }
-            return _context.Execute(text, list, commandTimeout, null);
+            return _context.Execute(sql, parameterSets, commandTimeout, null);
         }
 
         /// <summary>

@@ -1,6 +1,6 @@
 /*
  * STAND-IN, not the vendor's program. The AI food-recognition vendor's local program (started by
- * 001 OpenApiQuery / EvdarenGrpc with the arguments "<port> <authKey> <deviceId>" and then reached
+ * ComBusinessLayer's OpenApiQuery / EvdarenGrpc with the arguments "<port> <authKey> <deviceId>" and then reached
  * by gRPC on 127.0.0.1:<port>) cannot be had. This plain gRPC server answers the RPCs of the
  * EvdaRenAiFood service that the client calls. It holds no recognition engine, no camera and no
  * key: the version and device info describe this stand-in, and the device is never activated

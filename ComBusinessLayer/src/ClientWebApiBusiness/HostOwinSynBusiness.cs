@@ -1,10 +1,10 @@
 /*
- * How an extension machine talks to the host machine's LAN API (003): each call posts its string
+ * How an extension machine talks to the host machine's LAN API (BelvaVo): each call posts its string
  * pairs as a form to a full URL, together with ServerUrl, the host address ("http://ip:port/") that
  * the URL names, which the host's ValidationMiddleware compares with its own. The reply text comes
  * back as it is, also for a refused request (400 with a BusinessResult). Also the local IP address
  * and the Windows firewall check that MainViewModel runs after the host's API has started.
- * Missing from the first commit; written from its callers.
+ * Written from its callers.
  */
 using ComBusinessLayer.WebApiBusiness;
 using NetFwTypeLib;

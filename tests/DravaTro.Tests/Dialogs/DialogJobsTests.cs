@@ -6,7 +6,7 @@ namespace DravaTro.Tests.Dialogs
 {
     /// <summary>
     /// The jobs of the dialogs that could not be confirmed, and of the members that were empty, through the
-    /// 001 calls their view models and callers make (DialogsProbe).
+    /// ComBusinessLayer calls their view models and callers make (DialogsProbe).
     /// </summary>
     [Collection("HeadOffice")]
     public class DialogJobsTests

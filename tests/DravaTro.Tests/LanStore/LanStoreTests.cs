@@ -6,8 +6,8 @@ namespace DravaTro.Tests.LanStore
 {
     /// <summary>
     /// The head-office stand-in's shipped LAN store (account lan, miniverflag 2) from a fresh start on two registers,
-    /// each its own program folder: the first to log in is the store's host 01, whose login starts the LAN API (part
-    /// 003) at the address the office names; the second, another PC, is the extension 02, whose table screen works
+    /// each its own program folder: the first to log in is the store's host 01, whose login starts the LAN API
+    /// (BelvaVo) at the address the office names; the second, another PC, is the extension 02, whose table screen works
     /// through the host.
     /// </summary>
     [Collection("HeadOffice")]

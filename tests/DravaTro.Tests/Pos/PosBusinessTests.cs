@@ -4,7 +4,7 @@ using Xunit;
 namespace DravaTro.Tests.Pos
 {
     /// <summary>
-    /// The POS jobs' business paths through the 001 classes the POS view models call, on the local
+    /// The POS jobs' business paths through the ComBusinessLayer classes the POS view models call, on the local
     /// SQLite database of a program-folder copy.
     /// </summary>
     public class PosBusinessTests

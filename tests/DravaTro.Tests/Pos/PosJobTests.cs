@@ -5,7 +5,7 @@ using Xunit;
 namespace DravaTro.Tests.Pos
 {
     /// <summary>
-    /// More POS jobs through the 001 calls the POS view model and its dialogs make: search, weighed
+    /// More POS jobs through the ComBusinessLayer calls the POS view model and its dialogs make: search, weighed
     /// dishes, specs, set meals and the bill remark.
     /// </summary>
     [Collection("HeadOffice")]

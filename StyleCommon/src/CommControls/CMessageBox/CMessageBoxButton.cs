@@ -8,7 +8,7 @@ namespace StyleCommon.CommControls.CMessageBox
         OK,
         OKCancel,
         YesNO,
-        // the name most callers (007) use for YesNO
+        // the name most callers (DravaTro) use for YesNO
         YesNo = YesNO,
         YesNoCancel
     }

@@ -1,6 +1,6 @@
 /*
  * Names of the tables that a RefreshPricePromotion message makes ReceiveMethod download again.
- * Missing from the first commit; written from its caller.
+ * Written from its caller.
  */
 namespace DravaTro.Update
 {

@@ -1,6 +1,6 @@
 /*
- * The path under which the LAN API serves SignalR (TestHub). Missing from the first commit;
- * written from its one caller, the MapSignalR line of Startup.
+ * The path under which the LAN API serves SignalR (TestHub). Written from its one caller, the
+ * MapSignalR line of Startup.
  */
 namespace SeviceLayer
 {

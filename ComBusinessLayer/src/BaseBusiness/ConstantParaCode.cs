@@ -1,7 +1,7 @@
 /*
  * Codes and system flag of the t_bi_parameter rows that the hand-over print settings switch off
  * ("do not prompt again"), as the other copy of HandOverTypePrintSetViewModel spells them.
- * Missing from the first commit; written from its callers.
+ * Written from its callers.
  */
 namespace ComBusinessLayer.BaseBusiness
 {

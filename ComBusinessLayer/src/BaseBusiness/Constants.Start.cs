@@ -29,7 +29,7 @@ namespace ComBusinessLayer.BaseBusiness
 
     /// <summary>
     /// The main server that an OEM brand's back-office address names after its prefix mark (MainViewModel's
-    /// server login). Missing from the first commit; written from that caller: the configured SERVER_URL.
+    /// server login). Written from that caller: the configured SERVER_URL.
     /// </summary>
     public static class CPOS_255
     {

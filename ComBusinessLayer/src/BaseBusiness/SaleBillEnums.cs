@@ -1,7 +1,7 @@
 /*
  * Values of the sale bill's fields as the order list writes and tests them; the numbers are the
  * ones the order list's other copy (OrderListViewModel.3) and t_sale_masterDto's billtype note use.
- * Missing from the first commit; written from their callers, with only the members they use.
+ * Written from their callers, with only the members they use.
  */
 namespace ComBusinessLayer.BaseBusiness
 {

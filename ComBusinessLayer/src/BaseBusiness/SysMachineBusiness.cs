@@ -1,6 +1,6 @@
 /*
  * The store's terminals (sys_machine) for the hand-over print settings' machine picker, which
- * lists every terminal of this supplier and store. Missing from the first commit; written from
+ * lists every terminal of this supplier and store. Written from
  * its interface ISysMachineBusiness and its caller, HandOverTypePrintSetViewModel.
  */
 using System.Collections.Generic;

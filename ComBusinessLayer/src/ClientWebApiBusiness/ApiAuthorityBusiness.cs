@@ -1,7 +1,7 @@
 /*
  * The head office's check of a supervisor's card for one menu right (and, for the discount rights,
  * an amount), which the authorisation dialog (AuthOperateViewModel) asks while the register is
- * online. Missing from the first commit (only its interface stands); written from its caller with
+ * online. Written from its caller with
  * the one member it calls, on the path of the sibling authority calls (/api/authority/LoginSystem)
  * and in the request/reply pattern of the Api*Business classes: a form posted through
  * ClientSynBusiness, isSuccess on the reply, the authorising user in data, userMessage on refusal.

@@ -1,7 +1,7 @@
 /*
- * Routes of the host machine's LAN API (003 TableController, prefix api/table) that
+ * Routes of the host machine's LAN API (BelvaVo's TableController, prefix api/table) that
  * TableClientWebApiBusiness appends to HostCommBusiness.LocalHostServerURL ("http://ip:port/").
- * Missing from the first commit; written from its callers and the controller's routes.
+ * Written from its callers and the controller's routes.
  */
 namespace ComBusinessLayer.ClientWebApiBusiness
 {

@@ -1,7 +1,6 @@
 /*
  * The store's miniverflag under which orders also print at the front desk (vouchers, labels): 2,
- * the value TableMasterTmpBusiness.2 tests at the same place. Missing from the first commit;
- * written from its caller.
+ * the value TableMasterTmpBusiness.2 tests at the same place. Written from its caller.
  */
 namespace ComBusinessLayer.HostBusiness
 {

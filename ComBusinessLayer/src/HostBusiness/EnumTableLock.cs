@@ -1,6 +1,6 @@
 /*
  * A table master's lockflag as TableMasterTmpBusiness sets it: 0 unlocked, 1 locked (the flag that
- * the screens pass to TableLock). Missing from the first commit; written from its caller.
+ * the screens pass to TableLock). Written from its caller.
  */
 namespace ComBusinessLayer.HostBusiness
 {

@@ -1,6 +1,6 @@
 /*
  * A table master's upflag as TableMasterTmpBusiness sets it on saving: 0, not uploaded yet.
- * Missing from the first commit; written from its caller.
+ * Written from its caller.
  */
 namespace ComBusinessLayer.HostBusiness
 {

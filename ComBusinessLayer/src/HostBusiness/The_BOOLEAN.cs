@@ -1,6 +1,6 @@
 /*
  * Yes/no values of the dish flags (hangflag, callflag, urgeflag, ...) as TableMasterTmpBusiness
- * reads them: 1 yes, 0 no. Missing from the first commit; written from its caller.
+ * reads them: 1 yes, 0 no. Written from its caller.
  */
 namespace ComBusinessLayer.HostBusiness
 {

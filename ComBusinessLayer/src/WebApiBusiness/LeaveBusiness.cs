@@ -1,7 +1,7 @@
 /*
  * Goods lending (领用) through the head office: bill numbers, saving a lending or its return, the
  * list of lendings, one lending's detail and the lending flow. Written for ILeaveBusiness, whose
- * screens (LeaveManage) call it; the first commit holds no implementation. Each method posts a
+ * screens (LeaveManage) call it. Each method posts a
  * string dictionary through ClientSynBusiness under Constants.SERVER_URL, as the other Api*
  * businesses do, and reads data / message from the reply.
  */

@@ -1,6 +1,6 @@
 /*
  * Strongly typed access to Strings.resx: the texts that the views name as
- * DravaTro.Language.Strings.* (LoginSelectMerchantViewModel). Missing from the first commit.
+ * DravaTro.Language.Strings.* (LoginSelectMerchantViewModel).
  */
 namespace DravaTro.Language
 {

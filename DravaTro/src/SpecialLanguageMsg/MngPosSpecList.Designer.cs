@@ -1,7 +1,6 @@
 /*
  * Strongly typed access to MngPosSpecList.resx: the host-setting and input-prompt texts that
  * LocalHostSettingView and InputDataValueView name as DravaTro.SpecialLanguageMsg.MngPosSpecList.*.
- * Missing from the first commit.
  */
 namespace DravaTro.SpecialLanguageMsg
 {

@@ -1,7 +1,7 @@
 /*
- * Body key of the host's api/productwarn replace and delete actions (003 ProductWarnController):
- * the form field under which ProductWarnClientWebApiBusiness posts the warning list. Missing from
- * the first commit; written from its callers.
+ * Body key of the host's api/productwarn replace and delete actions (BelvaVo's ProductWarnController):
+ * the form field under which ProductWarnClientWebApiBusiness posts the warning list. Written from
+ * its callers.
  */
 namespace Models.DtoModels
 {

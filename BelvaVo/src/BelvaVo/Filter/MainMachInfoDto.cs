@@ -1,7 +1,6 @@
 /*
  * Body keys of the host's api/productwarn actions (ProductWarnController): the key under which
- * ProductWarnClientWebApiBusiness posts its warning-list query. Missing from the first commit;
- * written from its callers.
+ * ProductWarnClientWebApiBusiness posts its warning-list query. Written from its callers.
  */
 namespace BelvaVo.Filter
 {

@@ -1,7 +1,7 @@
 /*
  * Bill types of a table's sale master (tmp.billtype) for which moving the table also prints a
- * notice: delivery (7) and take-away (8), as TableController.2 spells them. Missing from the
- * first commit; written from its caller, TableController.
+ * notice: delivery (7) and take-away (8), as TableController.2 spells them. Written from its
+ * caller, TableController.
  */
 namespace Models.global
 {

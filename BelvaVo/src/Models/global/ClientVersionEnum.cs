@@ -1,7 +1,7 @@
 /*
  * The table status that api/table/GetTableInfoList lists when the request names none: 99, all
  * statuses, the default of the clients (TableClientWebApiBusiness, HostTableMasterTmpBusiness).
- * Missing from the first commit; written from its caller, TableController.
+ * Written from its caller, TableController.
  */
 namespace Models.global
 {

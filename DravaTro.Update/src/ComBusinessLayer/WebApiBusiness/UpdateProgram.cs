@@ -2,8 +2,8 @@
  * Takes the head office's messages for this store from RabbitMQ and hands each one to
  * ReceiveMethod.ReceiveData. Start connects to the broker whose address the login stored as the
  * parameter Constants.RabbitMQServerIP ("host", "host:port" or an amqp:// URI) and consumes the
- * store's queue; Exit closes the connection. Missing from the first commit; written from its
- * callers (007 CommViewModel.RabbitUpdate, ReceiveMethod). It sits in this assembly, beside
+ * store's queue; Exit closes the connection. Written from its
+ * callers (CommViewModel.RabbitUpdate, ReceiveMethod). It sits in this assembly, beside
  * ReceiveMethod, because ComBusinessLayer cannot reference DravaTro.Update without a cycle.
  */
 using ComBusinessLayer.BaseBusiness;

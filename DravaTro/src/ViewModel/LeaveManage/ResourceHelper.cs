@@ -1,7 +1,7 @@
 /*
- * The texts the reservation (留单) screen reads by key. Missing from the first commit, and no
- * resource in the tree holds these keys; each text is the one that the screen's other copy
- * (LeaveManageViewModel.2) shows at the same place.
+ * The texts the reservation (留单) screen reads by key. No resource in the tree holds these keys;
+ * each text is the one that the screen's other copy (LeaveManageViewModel.2) shows at the same
+ * place.
  */
 using System.Collections.Generic;
 

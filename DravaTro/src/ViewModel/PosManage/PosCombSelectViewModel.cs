@@ -3,7 +3,7 @@
  * product with their items (ProductBusiness.QueryProductCombGroupWithDtailList), the items ticked,
  * and on OK the ticked items in ReturnCombDetailList, which each caller adds to the bill as sale lines
  * (AddCombDetail / AddCombProducts take the set items).
- * Written from its callers: no copy of this class stands in the first commit.
+ * Written from its callers.
  */
 using ComBusinessLayer.BaseBusiness;
 using Models.DtoModels;

@@ -1,7 +1,7 @@
 /*
  * Holds the packaging fee of one sale line for the package dialog (PosDetailPackageView).
  * ReturnType tells the POS what was chosen: 1 sets the fee in Price, 2 cancels the line's fee.
- * Written from its callers: no copy of this class stands in the first commit.
+ * Written from its callers.
  */
 using Models.DtoModels;
 

@@ -1,7 +1,7 @@
 /*
  * Holds a gift (赠送) of one sale line for the present dialog (PosDetailPersentView): the quantity
  * given, which starts at the line's quantity, and the reason picked from the present reasons.
- * Written from its callers: no copy of this class stands in the first commit.
+ * Written from its callers.
  */
 using ComBusinessLayer.BaseBusiness;
 using Models.DtoModels;

@@ -3,7 +3,7 @@
  * table record with its lines, billDiscountFlag true). Discount is a percentage (100 = none) as
  * t_sale_detail_tmpDto.discount holds it; Reason is picked from the discount reasons. The POS
  * applies both through SaleDetailTmpBusiness.DetailDiscount after OK.
- * Written from its callers: no copy of this class stands in the first commit.
+ * Written from its callers.
  */
 using ComBusinessLayer.BaseBusiness;
 using Models.DtoModels;

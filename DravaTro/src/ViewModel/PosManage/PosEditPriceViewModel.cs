@@ -1,7 +1,7 @@
 /*
  * Holds the price of one sale line for the price dialog (PosEditPriceView). Price starts at the
  * line's selling price; OK closes the dialog and the POS reads the new price from Price.
- * Written from its callers: no copy of this class stands in the first commit.
+ * Written from its callers.
  */
 using Models.DtoModels;
 

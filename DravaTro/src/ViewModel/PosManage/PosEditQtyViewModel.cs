@@ -1,7 +1,7 @@
 /*
  * Holds the quantity of one sale line for the quantity dialog (PosEditQtyView). Qty starts at the
  * line's quantity; OK closes the dialog with the new quantity, which the POS reads back from Qty.
- * Written from its callers: no copy of this class stands in the first commit.
+ * Written from its callers.
  */
 using Models.DtoModels;
 

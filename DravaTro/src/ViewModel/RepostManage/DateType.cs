@@ -1,6 +1,6 @@
 /*
  * The date ranges the product sales reports offer; their names are the keys of the reports'
- * DateTypeList. Missing from the first commit; written from its callers, with only the members
+ * DateTypeList. Written from its callers, with only the members
  * they use.
  */
 namespace DravaTro.ViewModel.RepostManage

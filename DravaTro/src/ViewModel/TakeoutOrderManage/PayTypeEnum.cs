@@ -1,7 +1,7 @@
 /*
  * The sale-bill types under which the takeout import saves a platform's orders (TakeOutBusiness:
  * takeout 1 gives billtype 6, any other 5); the local-bill check counts an order's bills by them.
- * Missing from the first commit; written from its caller, TakeOutCheckLocalBillViewModel.
+ * Written from its caller, TakeOutCheckLocalBillViewModel.
  */
 namespace DravaTro.ViewModel.TakeoutOrderManage
 {

@@ -1,6 +1,6 @@
 /*
  * Status of a t_bi_reason_info row; a newly entered reason is saved as valid (1), as the reason
- * dialog's other copy writes it. Missing from the first commit; written from its caller,
+ * dialog's other copy writes it. Written from its caller,
  * TakeoutOrderReasonViewModel.
  */
 namespace DravaTro.ViewModel.TakeoutOrderManage

@@ -45,7 +45,7 @@ namespace ComBusinessLayer.HostBusiness
         /// <returns></returns>
         public BusinessResult GetMainMachProductWarnList(warnfindListDto warnfindListParam)
         {
-            bool flag = false;
+            bool success = false;
             string errorMessage = "";
             ObservableCollection<t_sale_detail_tmpDto> list = new ObservableCollection<t_sale_detail_tmpDto>();
 
@@ -91,17 +91,17 @@ namespace ComBusinessLayer.HostBusiness
                         
                         list.Add(product);
                     }
-                    flag = true;
+                    success = true;
                 }
                 else
                 {
-                    flag = false;
+                    success = false;
                 }
             }
             catch (Exception ex)
             {
                 NotesToFile("获取主机预警信息发生异常:" + ex.Message);
-                flag = false;
+                success = false;
                 errorMessage = ex.Message;
             }
 
@@ -111,7 +111,7 @@ namespace ComBusinessLayer.HostBusiness
 
 
             // The collection is returned even on failure, in which case it is empty.
-            return new BusinessResult(flag, errorMessage, list);
+            return new BusinessResult(success, errorMessage, list);
 
         }
 
@@ -122,14 +122,14 @@ namespace ComBusinessLayer.HostBusiness
         /// <returns></returns>
         public BusinessResult ReplaceMainMachProductWarnList(List<t_productwarn_detail_tmpDto> list)
         {
-            bool flag = false;
+            bool success = false;
             string errorMessage = "";
 
             // A null or empty list returns failure with an empty message, without touching the
             // database or starting an upload.
             if (null == list || list.Count <= 0)
             {
-                return new BusinessResult(flag, errorMessage);
+                return new BusinessResult(success, errorMessage);
             }
             // Shop ids and the active status the list reads (100) are stamped before matching, so
             // the spid/sid comparison below always uses the current shop, and the background
@@ -237,7 +237,7 @@ where productid=@productid and specid=@specid";
 
             // Success is reported once both batches return; a database exception in either batch
             // is not caught here and reaches the caller.
-            flag = true;
+            success = true;
             //主机强制提交
             if (systemParam.IsOnline)
             {
@@ -252,7 +252,7 @@ where productid=@productid and specid=@specid";
                     catch { }
                 });
             }
-            return new BusinessResult(flag, errorMessage);
+            return new BusinessResult(success, errorMessage);
         }
         /// <summary>
         /// 强制提交预警信息
@@ -265,20 +265,20 @@ where productid=@productid and specid=@specid";
             // Succeeds only when online and the API call succeeds. It checks the online flag again
             // because the flag may have changed after the task was scheduled. When offline, it
             // returns an explanatory message.
-            bool flag = false;
+            bool success = false;
             string errorMessage = "";
             if (systemParam.IsOnline)
             {
                 var resapi = apiProductWarnBusiness.updateWarnPro(list, false);
                 if (!resapi.Success)
                 {
-                    flag = false;
+                    success = false;
                     errorMessage = resapi.Message;
-                    return new BusinessResult(flag, errorMessage);
+                    return new BusinessResult(success, errorMessage);
                 }
                 else
                 {
-                    flag = true;
+                    success = true;
                 }
             }
             else
@@ -286,7 +286,7 @@ where productid=@productid and specid=@specid";
                 errorMessage = "主机不在线，请连接主机再操作。";
             }
 
-            return new BusinessResult(flag, errorMessage);
+            return new BusinessResult(success, errorMessage);
         }
         /// <summary>
         /// 同步预警信息
@@ -295,7 +295,7 @@ where productid=@productid and specid=@specid";
         public BusinessResult SynProductWarnData()
         {
 
-            bool flag = true;
+            bool success = true;
             string errorMessage = "";
 
             // Rows whose opertype is -1 are left out of the sync.
@@ -303,7 +303,7 @@ where productid=@productid and specid=@specid";
 
 
 
-            return new BusinessResult(flag, errorMessage);
+            return new BusinessResult(success, errorMessage);
         }
         /// <summary>
         /// 同步表信息[直接更新]
@@ -356,7 +356,7 @@ where productid=@productid and specid=@specid";
         BusinessResult SubmitMainMachDelProWarn(List<t_productwarn_detail_tmpDto> list, bool showLoading = false)
         {
             // Unlike the update submit, going offline returns failure with an empty message.
-            bool flag = false;
+            bool success = false;
             string errorMessage = "";
             //同步删除预警
 
@@ -365,18 +365,18 @@ where productid=@productid and specid=@specid";
                 var resapi = apiProductWarnBusiness.delWarnPro(list, false);
                 if (!resapi.Success)
                 {
-                    flag = false;
+                    success = false;
                     errorMessage = resapi.Message;
-                    return new BusinessResult(flag, errorMessage);
+                    return new BusinessResult(success, errorMessage);
                 }
                 else
                 {
-                    flag = true;
+                    success = true;
                 }
             }
 
 
-            return new BusinessResult(flag, errorMessage);
+            return new BusinessResult(success, errorMessage);
         }
 
         /// <summary>
@@ -386,14 +386,14 @@ where productid=@productid and specid=@specid";
         /// <returns></returns>
         public BusinessResult DeleteMainMachProductWarnList(List<t_productwarn_detail_tmpDto> list)
         {
-            bool flag = false;
+            bool success = false;
             string errorMessage = "";
 
             // A null or empty list returns failure and deletes nothing.
             if (null == list || list.Count <= 0)
             {
 
-                return new BusinessResult(flag, errorMessage);
+                return new BusinessResult(success, errorMessage);
             }
 
 
@@ -420,7 +420,7 @@ where productid=@productid and specid=@specid";
 
 
 
-            flag = true;
+            success = true;
 
             //主机强制提交
             if (systemParam.IsOnline)
@@ -438,7 +438,7 @@ where productid=@productid and specid=@specid";
                 });
             }
 
-            return new BusinessResult(flag, errorMessage);
+            return new BusinessResult(success, errorMessage);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace ComBusinessLayer.WebApiBusiness
         {
             // Becomes true as soon as the server reports success, even when no rows come back. It
             // is the first argument of the returned BusinessResult.
-            bool flag = false;
+            bool success = false;
             // Stays empty on success and on an empty response. Otherwise it holds the server's msg
             // text or an exception message.
             string msg = "";
@@ -88,7 +88,7 @@ namespace ComBusinessLayer.WebApiBusiness
                      paraDictionary,
                      "POST", 10);
 
-                // A null or whitespace response skips all parsing. flag stays false and msg stays
+                // A null or whitespace response skips all parsing. success stays false and msg stays
                 // empty, so the caller gets a failure with no text.
                 if (!string.IsNullOrWhiteSpace(result))
                 {
@@ -100,7 +100,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     // counts are read only on this branch.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         // Both tests are needed: JSON "body": null produces a non-null JValue
                         // whose ToString is empty, so only the second test rejects it. Without a
                         // usable body, the counts on the query object keep their previous values.
@@ -140,9 +140,9 @@ namespace ComBusinessLayer.WebApiBusiness
                 msg = ex.Message;
                 Log4NetService.NotesToFile("GetReserveReportList returntype exception:" + ex.ToString());
             }
-            // One BusinessResult carries the flag, the message and the list. The list is null
+            // One BusinessResult carries the success flag, the message and the list. The list is null
             // unless rows were parsed.
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -151,7 +151,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetProductSaleDetailReportList(ProductSaleDetailReportQuerParameter productSaleDetailReportQuerParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds item sale rows. It stays null under the same conditions as in the reservation
             // report.
@@ -190,7 +190,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     JObject rootObject = (JObject)JsonConvert.DeserializeObject(result, ClientSynBusiness.JsonSeriSetting);
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         // "body": null is rejected by the ToString test, as in the reservation
                         // report, and the counts then keep their previous values.
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
@@ -221,7 +221,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // the log file.
                 Log4NetService.NotesToFile("GetProductSaleDetailReportList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetProductSensitiveOperationReportList(ProductSensitiveOperationReportQueryParameter productSensitiveOperationReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds sensitive-operation rows. It is null on failure or when menus is empty.
             ObservableCollection<ProductSensitiveOperationReportDto> resultlist = null;
@@ -265,10 +265,10 @@ namespace ComBusinessLayer.WebApiBusiness
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject rootObject = (JObject)JsonConvert.DeserializeObject(result, ClientSynBusiness.JsonSeriSetting);
-                    // On a non-success envelope, msg is read from the root and flag stays false.
+                    // On a non-success envelope, msg is read from the root and success stays false.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
                             if (rootObject["body"]["menus"] != null && !String.IsNullOrWhiteSpace(rootObject["body"]["menus"].ToString()))
@@ -298,7 +298,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // ex.Message.
                 Log4NetService.NotesToFile("GetProductSensitiveOperationReportList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetProductSaleStatisticsReportList(ProductSaleStatisticsReportQueryParameter productSaleStatisticsReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds statistics rows. It stays null when the server returns no menus.
             ObservableCollection<ProductSaleStatisticsReportDto> resultlist = null;
@@ -341,7 +341,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     JObject rootObject = (JObject)JsonConvert.DeserializeObject(result, ClientSynBusiness.JsonSeriSetting);
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         // The counts below are read only when body is present and non-blank.
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
@@ -369,7 +369,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // Logged under this method's name, with ex.Message returned as msg.
                 Log4NetService.NotesToFile("GetProductSaleStatisticsReportList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetProductSalesRankingtList(ProductSaleStatisticsReportQueryParameter productSaleStatisticsReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds ranking rows. This list type differs from the statistics report even though
             // the parameter type is shared.
@@ -412,10 +412,10 @@ namespace ComBusinessLayer.WebApiBusiness
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject rootObject = (JObject)JsonConvert.DeserializeObject(result, ClientSynBusiness.JsonSeriSetting);
-                    // As in every method here, flag is set before the body is inspected.
+                    // As in every method here, success is set before the body is inspected.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
                             if (rootObject["body"]["menus"] != null && !String.IsNullOrWhiteSpace(rootObject["body"]["menus"].ToString()))
@@ -443,7 +443,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // search the log for GetProductSalesRankingList.
                 Log4NetService.NotesToFile("GetProductSalesRankingList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -452,7 +452,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetShiftRecordReportList(ShiftRecordReportQueryParameter shiftRecordReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds handover records. It stays null unless menus has data.
             ObservableCollection<ShiftRecordReportDto> resultlist = null;
@@ -484,7 +484,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     // A failed envelope gives msg from the server and leaves the list null.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
                             if (rootObject["body"]["menus"] != null && !String.IsNullOrWhiteSpace(rootObject["body"]["menus"].ToString()))
@@ -511,7 +511,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // Logged under this method's name.
                 Log4NetService.NotesToFile("GetShiftRecordReportList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -520,7 +520,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetCashRegisterDetailsReportList(CashRegisterDetailsReportQueryParameter cashRegisterDetailsReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds cash reconciliation rows. It is null unless menus holds data.
             ObservableCollection<CashRegisterDetailsReportDto> resultlist = null;
@@ -553,7 +553,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     // Rows and counts are read only when isSuccess accepts the envelope.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
                             if (rootObject["body"]["menus"] != null && !String.IsNullOrWhiteSpace(rootObject["body"]["menus"].ToString()))
@@ -580,7 +580,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // Logged under this method's name.
                 Log4NetService.NotesToFile("GetCashRegisterDetailsReportList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetProductRoyaltyList(ProductRoyaltyReportQueryParameter productRoyaltyReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds item commission rows. It stays null on failure or when menus is empty.
             ObservableCollection<ProductRoyaltyReportDto> resultlist = null;
@@ -623,7 +623,7 @@ namespace ComBusinessLayer.WebApiBusiness
                     // A non-success envelope returns the server's msg with a null list.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
                             if (rootObject["body"]["menus"] != null && !String.IsNullOrWhiteSpace(rootObject["body"]["menus"].ToString()))
@@ -649,7 +649,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 // Logged under this method's name.
                 Log4NetService.NotesToFile("GetProductRoyaltyList returntype exception:" + ex.ToString());
             }
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
         /// <summary>
@@ -658,7 +658,7 @@ namespace ComBusinessLayer.WebApiBusiness
         /// <returns></returns>
         public BusinessResult GetVipRoyaltyReportList(VipRoyaltyReportQueryParameter vipRoyaltyReportQueryParameter)
         {
-            bool flag = false;
+            bool success = false;
             string msg = "";
             // Holds member commission rows. It stays null unless menus has data.
             ObservableCollection<VipRoyaltyReportDto> resultlist = null;
@@ -689,11 +689,11 @@ namespace ComBusinessLayer.WebApiBusiness
                 if (!string.IsNullOrWhiteSpace(result))
                 {
                     JObject rootObject = (JObject)JsonConvert.DeserializeObject(result, ClientSynBusiness.JsonSeriSetting);
-                    // The branch logic matches the other reports: flag first, then body, menus and
+                    // The branch logic matches the other reports: success first, then body, menus and
                     // counts.
                     if (ClientSynBusiness.isSuccess(rootObject))
                     {
-                        flag = true;
+                        success = true;
                         if (rootObject["body"] != null && !String.IsNullOrWhiteSpace(rootObject["body"].ToString()))
                         {
                             if (rootObject["body"]["menus"] != null && !String.IsNullOrWhiteSpace(rootObject["body"]["menus"].ToString()))
@@ -721,7 +721,7 @@ namespace ComBusinessLayer.WebApiBusiness
                 Log4NetService.NotesToFile("GetVipRoyaltyReportList returntype exception:" + ex.ToString());
             }
             // The BusinessResult is built the same way as in the other reports.
-            return new BusinessResult(flag, msg, resultlist);
+            return new BusinessResult(success, msg, resultlist);
         }
 
 

@@ -129,9 +129,9 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // COUNT(1) always yields exactly one row, so the result is the match count within the
             // current SPID and SID. A result of 0 means the bill number is unused.
-            object obj = DbHelper.DbContext.Query<long>("SELECT COUNT(1) FROM t_sale_master WHERE SPID = @spid AND SID = @sid AND billno = @billno ",
+            object matchCount = DbHelper.DbContext.Query<long>("SELECT COUNT(1) FROM t_sale_master WHERE SPID = @spid AND SID = @sid AND billno = @billno ",
                 new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), billno }).FirstOrDefault();
-            if (obj != null && Convert.ToInt16(obj) > 0)
+            if (matchCount != null && Convert.ToInt16(matchCount) > 0)
                 return true;
             return false;
         }
@@ -140,10 +140,10 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // FirstOrDefault gives null when no order has this saleid, and the method turns that
             // into an empty string. A null takecode column also ends up as an empty string.
-            object obj = DbHelper.DbContext.Query<string>("SELECT takecode FROM t_sale_master WHERE SPID = @spid AND SID = @sid AND saleid = @saleid",
+            object takeCode = DbHelper.DbContext.Query<string>("SELECT takecode FROM t_sale_master WHERE SPID = @spid AND SID = @sid AND saleid = @saleid",
                 new { spid = CommBusiness.GetSPID(), sid = CommBusiness.GetSID(), saleid }).FirstOrDefault();
-            if (obj != null)
-                return obj.ToString();
+            if (takeCode != null)
+                return takeCode.ToString();
             return "";
         }
 
@@ -154,7 +154,7 @@ namespace ComBusinessLayer.BaseBusiness
         public List<UploadSaleBillDto> GetUpLoadSaleInfo(bool auto)
         {
             // Batch size for one upload round. At most 50 pending orders are returned per call.
-            int num = 50;
+            int batchSize = 50;
             // Only orders of the current SID that are not yet flagged as uploaded (upflag 0) are
             // candidates.
             string sql = "SELECT * FROM t_sale_master WHERE SID = " + CommBusiness.GetSID() + " AND upflag = 0 ";
@@ -167,7 +167,7 @@ namespace ComBusinessLayer.BaseBusiness
             }
 
             // Oldest orders go first, so a backlog drains in creation order.
-            sql += string.Format(" ORDER BY createtime LIMIT {0}", num);
+            sql += string.Format(" ORDER BY createtime LIMIT {0}", batchSize);
             var UploadList = DbHelper.ExecuteList<t_sale_master>(sql);
             // Returns null rather than an empty list when nothing is pending, so callers must
             // check for null.
@@ -224,18 +224,18 @@ namespace ComBusinessLayer.BaseBusiness
 
         public int GetMaxMasterBillNoCounter(int sid)
         {
-            int num = 0;
+            int maxCounter = 0;
             // Takes the last six characters of each billno from today's rows (by local date) with
             // status 1, opertype not 2 and takeouttype not 0, and selects the largest. For
             // suffixes such as 000045 and 000123 the text maximum is 000123, which converts to
             // 123. The text comparison matches the numeric order only while the suffixes are
             // fixed-width.
-            object obj = DbHelper.ExecuteScalar(string.Format("select max(substr(billno, -6)) from t_sale_master where sid={0} AND date(createtime) = date('{1}') "
+            object maxSuffix = DbHelper.ExecuteScalar(string.Format("select max(substr(billno, -6)) from t_sale_master where sid={0} AND date(createtime) = date('{1}') "
                 +" AND status = 1 AND opertype <>2 AND takeouttype <> 0", sid, DateTime.Now.ToString("yyyy-MM-dd")));
-            // num stays 0 only when the scalar comes back as null.
-            if (obj != null)
-                num = Convert.ToInt32(obj);
-            return num;
+            // maxCounter stays 0 only when the scalar comes back as null.
+            if (maxSuffix != null)
+                maxCounter = Convert.ToInt32(maxSuffix);
+            return maxCounter;
         }
                
         public List<t_sale_paywayDto> GetReturnPaywayList(string billno)
@@ -533,7 +533,7 @@ namespace ComBusinessLayer.BaseBusiness
             for (int i = 1; i <= 10; i++)
             {
                 // Copies the loop variable so each task captures its own task number.
-                int num = i;
+                int taskNo = i;
                 Task.Run(async () =>
                 {
                     List<t_sale_master> list = new List<t_sale_master>();
@@ -548,8 +548,8 @@ namespace ComBusinessLayer.BaseBusiness
                         // and different tasks never share rows.
                         t_sale_master saleMaster = new t_sale_master
                         {
-                            saleid = string.Format("TEST-{0:D2}-{1:D5}", num, j),
-                            billno = string.Format("TEST-{0:D2}", num),
+                            saleid = string.Format("TEST-{0:D2}-{1:D5}", taskNo, j),
+                            billno = string.Format("TEST-{0:D2}", taskNo),
                             spid = 0,
                             sid = 0,
                             billdate = CommBusiness.GetNowMilliSecond()
@@ -558,18 +558,18 @@ namespace ComBusinessLayer.BaseBusiness
                     }
 
                     int count = 0;
-                    string billno = string.Format("TEST-{0:D2}", num);
+                    string billno = string.Format("TEST-{0:D2}", taskNo);
                     // Each round replaces the task's whole set by billno through the list overload
                     // of TestSaveMaster, then logs the elapsed time.
                     while (true)
                     {
                         count++;
-                        Log4NetService.NotesToFile(string.Format("第{0}次新增账单-{1}-开始{2}/{3}", num,billno,count, ForCount));
+                        Log4NetService.NotesToFile(string.Format("第{0}次新增账单-{1}-开始{2}/{3}", taskNo,billno,count, ForCount));
                         Stopwatch stopwatch = new Stopwatch();
                         stopwatch.Start();
                         TestSaveMaster(list, billno, count.ToString());
                         stopwatch.Stop();
-                        Log4NetService.NotesToFile(string.Format("第{0}次新增账单-{1}-结束-【{2}/{3}】-【保存耗时{4}ms】", num, billno, count, ForCount, stopwatch.ElapsedMilliseconds));
+                        Log4NetService.NotesToFile(string.Format("第{0}次新增账单-{1}-结束-【{2}/{3}】-【保存耗时{4}ms】", taskNo, billno, count, ForCount, stopwatch.ElapsedMilliseconds));
                         Thread.Sleep(sleepTime);
                     }
 
@@ -906,10 +906,10 @@ namespace ComBusinessLayer.BaseBusiness
         public int GetRegisterBillCount()
         {
             // Counts suspended orders (status 2) in the current SPID and SID.
-            object obj = DbHelper.ExecuteScalar(string.Format(@" SELECT COALESCE(COUNT(*),0) FROM t_sale_master 
+            object registerCount = DbHelper.ExecuteScalar(string.Format(@" SELECT COALESCE(COUNT(*),0) FROM t_sale_master 
                                     WHERE SPID = {0} AND SID = {1} AND status = 2 ", CommBusiness.GetSPID(), CommBusiness.GetSID()));
-            if (obj != null)
-                return Convert.ToInt32(obj);
+            if (registerCount != null)
+                return Convert.ToInt32(registerCount);
             else
                 return 0;
         }
@@ -1086,18 +1086,18 @@ namespace ComBusinessLayer.BaseBusiness
         #region 批量结账
 
         /// <summary>
-        /// Sets subqty on each detail row by onlyid. num keeps only the last item's affected count,
+        /// Sets subqty on each detail row by onlyid. lastAffected keeps only the last item's affected count,
         /// so the result reflects the last row alone. For example, if the first two rows update and
         /// the last matches nothing, the result is false. An empty list also returns false.
         /// </summary>
         public bool UpdateSaleMasterDetailSubqty(List<t_sale_detail_tmpDto> detailList)
         {
-            int num = 0;
+            int lastAffected = 0;
             foreach (var i in detailList)
             {
-                num = DbHelper.DbContext.From<t_sale_detail>().Where(j => j.onlyid == i.onlyid).Set(j => j.subqty, i.subqty).Update();
+                lastAffected = DbHelper.DbContext.From<t_sale_detail>().Where(j => j.onlyid == i.onlyid).Set(j => j.subqty, i.subqty).Update();
             }
-            return num > 0;
+            return lastAffected > 0;
         }
 
         #endregion

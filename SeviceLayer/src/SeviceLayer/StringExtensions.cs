@@ -20,14 +20,14 @@ namespace SeviceLayer
 
         public static string SubStringByCharLeft(this string str, int len, string fill = " ")
         {
-            var text = Cut(str, len, false);
-            return text + Fill(fill, len - Width(text));
+            var part = Cut(str, len, false);
+            return part + Fill(fill, len - Width(part));
         }
 
         public static string SubStringByCharRight(this string str, int len, string fill = " ")
         {
-            var text = Cut(str, len, true);
-            return Fill(fill, len - Width(text)) + text;
+            var part = Cut(str, len, true);
+            return Fill(fill, len - Width(part)) + part;
         }
 
         /// <summary>
@@ -36,9 +36,9 @@ namespace SeviceLayer
         /// </summary>
         public static string SubStringByCharCenter(this string str, int len, string fill = " ", int type = 1)
         {
-            var text = Cut(str, len, false);
-            var free = len - Width(text);
-            return Fill(fill, free / 2) + text + Fill(fill, free - free / 2);
+            var part = Cut(str, len, false);
+            var free = len - Width(part);
+            return Fill(fill, free / 2) + part + Fill(fill, free - free / 2);
         }
 
         private static int Width(char c)

@@ -227,12 +227,12 @@ namespace SeviceLayer.DbService
                 // of type 'table' in sqlite_master. A count of 1 means the table is present.
                 string sql = "SELECT COUNT(*) FROM SQLITE_MASTER WHERE TYPE='table' AND NAME=@TABNAME";
                 con = getConnection();
-                object obj = con.ExecuteScalar(sql, new { TABNAME = sTableName });
-                if (obj != null)
+                object countValue = con.ExecuteScalar(sql, new { TABNAME = sTableName });
+                if (countValue != null)
                 {
                     // COUNT(*) comes back boxed as a 64-bit value. Parsing its text avoids a
                     // direct (int) cast, which would fail on a boxed Int64.
-                    count = int.Parse(obj.ToString());
+                    count = int.Parse(countValue.ToString());
                 }
                 if (count > 0)
                 {
@@ -455,7 +455,7 @@ namespace SeviceLayer.DbService
         {
             // Returns the scalar result as an int, with 0 standing for a real zero, for no row,
             // for a NULL result and for an error alike.
-            object obj = null;
+            object scalar = null;
 
             int res = 0;
 
@@ -467,7 +467,7 @@ namespace SeviceLayer.DbService
 
                 sqlstr.CommandText = Sqlstr;
 
-                obj = sqlstr.ExecuteScalar();
+                scalar = sqlstr.ExecuteScalar();
             }
             catch (System.Exception ex)
             {
@@ -479,11 +479,11 @@ namespace SeviceLayer.DbService
             // For example, SELECT MAX(x) on an empty table yields DBNull and returns 0, and a
             // boxed long 5 returns 5. This conversion sits outside the try, so a value beyond the
             // Int32 range raises OverflowException to the caller.
-            if (obj != null && obj != DBNull.Value)
+            if (scalar != null && scalar != DBNull.Value)
             {
-                if (obj.ToString().Length > 0)
+                if (scalar.ToString().Length > 0)
                 {
-                    res = Convert.ToInt32(obj);
+                    res = Convert.ToInt32(scalar);
                 }
             }
 
@@ -498,7 +498,7 @@ namespace SeviceLayer.DbService
         public static int execSqlIntOne(string Sqlstr)
         {
             // Behaves like execSqlInt except when no value comes back.
-            object obj = null;
+            object scalar = null;
 
             int res = 0;
 
@@ -510,7 +510,7 @@ namespace SeviceLayer.DbService
 
                 sqlstr.CommandText = Sqlstr;
 
-                obj = sqlstr.ExecuteScalar();
+                scalar = sqlstr.ExecuteScalar();
             }
             catch (System.Exception ex)
             {
@@ -519,17 +519,17 @@ namespace SeviceLayer.DbService
                 ShowMessageForm(ex.Message);
             }
 
-            if (obj != null && obj != DBNull.Value)
+            if (scalar != null && scalar != DBNull.Value)
             {
-                if (obj.ToString().Length > 0)
+                if (scalar.ToString().Length > 0)
                 {
-                    res = Convert.ToInt32(obj);
+                    res = Convert.ToInt32(scalar);
                 }
             }
             else
             {
                 // Null or DBNull returns 10000 instead of 0. That covers no row, a NULL aggregate,
-                // and an exception, which also leaves obj null. An empty-text result still gives
+                // and an exception, which also leaves scalar null. An empty-text result still gives
                 // 0.
                 res = 10000;
             }

@@ -283,9 +283,9 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 sb.Append(objDic.Key + "=" + objDic.Value + "&");
             }
-            string str = sb.ToString();
+            string pairText = sb.ToString();
             string appsecret = getAppsecret();
-            string sign = EncryptionUtils.Md5(str + "key=" + appsecret).ToUpper();
+            string sign = EncryptionUtils.Md5(pairText + "key=" + appsecret).ToUpper();
             return sign;
         }
         /// <summary>
@@ -302,14 +302,14 @@ namespace ComBusinessLayer.BaseBusiness
             {
                 sb.Append(objDic.Key + "=" + objDic.Value + "&");
             }
-            string str = sb.ToString();
+            string pairText = sb.ToString();
             string appsecret = paramBusiness.GetParameter(CommBusiness.SID, Constants.MYGAppsecret)?.value;
             if (string.IsNullOrWhiteSpace(appsecret))
             {
                 Log4NetService.NotesToFile("国光hash不可以为空，用上汤签名了！！！");
                 appsecret = getAppsecret();
             }
-            string sign = EncryptionUtils.Md5(str + "key=" + appsecret).ToUpper();
+            string sign = EncryptionUtils.Md5(pairText + "key=" + appsecret).ToUpper();
             return sign;
         }
 
@@ -1368,40 +1368,40 @@ namespace ComBusinessLayer.BaseBusiness
             // Null or blank names are returned as is. Otherwise the configured banned phrases and
             // every "&" and "=" are removed. Because the name ends up inside a signed field value,
             // "&" and "=" would otherwise read like extra key=value pairs in the sign string.
-            string str = productName;
-            if (string.IsNullOrWhiteSpace(str))
+            string cleanedName = productName;
+            if (string.IsNullOrWhiteSpace(cleanedName))
             {
-                return str;
+                return cleanedName;
             }
-            if (str.IndexOf(Constants.LeShuaBanZiDingZhi) >= 0)
+            if (cleanedName.IndexOf(Constants.LeShuaBanZiDingZhi) >= 0)
             {
-                str = str.Replace(Constants.LeShuaBanZiDingZhi, "");
+                cleanedName = cleanedName.Replace(Constants.LeShuaBanZiDingZhi, "");
             }
-            if (str.IndexOf(Constants.LeShuaZhiTiaoShengChan) >= 0)
+            if (cleanedName.IndexOf(Constants.LeShuaZhiTiaoShengChan) >= 0)
             {
-                str = str.Replace(Constants.LeShuaZhiTiaoShengChan, "");
+                cleanedName = cleanedName.Replace(Constants.LeShuaZhiTiaoShengChan, "");
             }
-            if (str.IndexOf(Constants.LeShuaBianZiDingZhi) >= 0)
+            if (cleanedName.IndexOf(Constants.LeShuaBianZiDingZhi) >= 0)
             {
-                str = str.Replace(Constants.LeShuaBianZiDingZhi, "");
+                cleanedName = cleanedName.Replace(Constants.LeShuaBianZiDingZhi, "");
             }
-            if (str.IndexOf(Constants.LeShuaBanZhiTiaoShengChan) >= 0)
+            if (cleanedName.IndexOf(Constants.LeShuaBanZhiTiaoShengChan) >= 0)
             {
-                str = str.Replace(Constants.LeShuaBanZhiTiaoShengChan, "");
+                cleanedName = cleanedName.Replace(Constants.LeShuaBanZhiTiaoShengChan, "");
             }
-            if (str.IndexOf(Constants.LeShuaBianZiZhiTiaoShengChan) >= 0)
+            if (cleanedName.IndexOf(Constants.LeShuaBianZiZhiTiaoShengChan) >= 0)
             {
-                str = str.Replace(Constants.LeShuaBianZiZhiTiaoShengChan, "");
+                cleanedName = cleanedName.Replace(Constants.LeShuaBianZiZhiTiaoShengChan, "");
             }
-            if (str.IndexOf("&") >= 0)
+            if (cleanedName.IndexOf("&") >= 0)
             {
-                str = str.Replace("&", "");
+                cleanedName = cleanedName.Replace("&", "");
             }
-            if (str.IndexOf("=") >= 0)
+            if (cleanedName.IndexOf("=") >= 0)
             {
-                str = str.Replace("=", "");
+                cleanedName = cleanedName.Replace("=", "");
             }
-            return str;
+            return cleanedName;
         }
 
 

@@ -57,7 +57,7 @@ namespace ComBusinessLayer.BaseBusiness
 
             // Starts false and becomes true only after the commit. The count check can turn it
             // back to false, while the outer catch leaves it unchanged.
-            bool flag = false;
+            bool success = false;
             // spid and sid from the master are formatted into the SQL text, while saleid is bound.
             // For example, spid 1 and sid 2 give "... where spid=1 and sid=2 and
             // saleid=@delsaleid". Deleting first makes each save a full replacement: items dropped
@@ -294,7 +294,7 @@ namespace ComBusinessLayer.BaseBusiness
 
                             Log4NetService.NotesToFile(master.billno + "订单明细保存成功");
 
-                            flag = true;
+                            success = true;
                         }
                         catch(Exception ex)
                         {
@@ -303,7 +303,7 @@ namespace ComBusinessLayer.BaseBusiness
                             // still runs.
                             trans.Rollback();
 
-                            flag = false;
+                            success = false;
                             Log4NetService.NotesToFile("订单明细保存，事物处理失败：" + ex.ToString());
                         }
                       
@@ -314,21 +314,21 @@ namespace ComBusinessLayer.BaseBusiness
 
 
                 //验证明细订单数是否正确
-                int num = GetSaleDetailCount(master.saleid);
+                int savedCount = GetSaleDetailCount(master.saleid);
                 // GetSaleDetailCount counts rows in t_sale_detail joined to t_sale_master, using
                 // spid and sid from CommBusiness rather than the master. With 3 items in the list
-                // and a count of 3, the elapsed time is logged and flag is unchanged. With a count
-                // of 2, the mismatch is logged and flag becomes false. The check also runs after a
-                // rollback; a match then still leaves flag false.
-                if(num != detailList.Count())
+                // and a count of 3, the elapsed time is logged and success is unchanged. With a count
+                // of 2, the mismatch is logged and success becomes false. The check also runs after a
+                // rollback; a match then still leaves success false.
+                if(savedCount != detailList.Count())
                 {
 
                     // Logs the bill number, then the counted rows and the list size joined by "~",
                     // e.g. "2~3".
-                    Log4NetService.NotesToFile(master.billno + "订单明细保存数量不一致" + num.ToString() + "~" + detailList.Count());
+                    Log4NetService.NotesToFile(master.billno + "订单明细保存数量不一致" + savedCount.ToString() + "~" + detailList.Count());
                     // Returns false even when the commit succeeded; the committed rows are
                     // not removed.
-                    flag = false;
+                    success = false;
                 }
                 else
                 {
@@ -343,14 +343,14 @@ namespace ComBusinessLayer.BaseBusiness
             catch (Exception ex)
             {
                 // Catches failures from getConnection, BeginTransaction or the count query and
-                // only logs them. If the count query throws after a commit, flag is still true and
+                // only logs them. If the count query throws after a commit, success is still true and
                 // true is returned.
                 Log4NetService.NotesToFile("订单明细保存失败" + ex.ToString());
             }
 
             // True only when the transaction committed and the count check either matched or never
             // completed.
-            return flag;
+            return success;
         }
 
         /// <summary>
@@ -385,19 +385,19 @@ namespace ComBusinessLayer.BaseBusiness
             // saleid stays a bound parameter.
             deSql = string.Format(deSql, CommBusiness.GetSPID(), CommBusiness.GetSID());
 
-            object num;
+            object detailCount;
             var conn = DbHelper.getConnection();
             using (var cmd = new System.Data.SQLite.SQLiteCommand(deSql, conn))
             {
                 cmd.Parameters.AddWithValue("@saleid", saleid);
                 // COUNT(*) always yields one row, so the scalar is 0 when nothing matches.
                 // Convert.ToInt32 narrows SQLite's 64-bit integer to int.
-                num = cmd.ExecuteScalar();
+                detailCount = cmd.ExecuteScalar();
             }
             // A null scalar is also reported as 0.
-            if (num != null)
+            if (detailCount != null)
             {
-                return Convert.ToInt32(num);
+                return Convert.ToInt32(detailCount);
             }
             else
             {
@@ -420,7 +420,7 @@ namespace ComBusinessLayer.BaseBusiness
             Stopwatch sw = new Stopwatch();
             sw.Start();
 
-            bool flag = false;
+            bool success = false;
             // Same delete-first replacement as InsertDetail, on t_sale_cook and scoped by the
             // master's spid and sid. An empty cookList therefore just clears the order's stored
             // options and returns true.
@@ -490,15 +490,15 @@ namespace ComBusinessLayer.BaseBusiness
                             trans.Commit();
 
                             Log4NetService.NotesToFile(master.billno + "品项组合保存成功");
-                            flag = true;
+                            success = true;
                         }
                         catch(Exception ex)
                         {
-                            // The rollback restores the deleted options, and flag stays false. The
+                            // The rollback restores the deleted options, and success stays false. The
                             // exception ends here, so the timing log below still runs.
                             trans.Rollback();
 
-                            flag = false;
+                            success = false;
                             Log4NetService.NotesToFile("品项组合，事物处理失败：" + ex.ToString());
                         }
                      
@@ -512,13 +512,13 @@ namespace ComBusinessLayer.BaseBusiness
             catch (Exception ex)
             {
                 // Catches failures from getConnection, BeginTransaction or the timing log and only
-                // logs them; flag keeps the value it had at that moment.
+                // logs them; success keeps the value it had at that moment.
                 Log4NetService.NotesToFile("品项组合保存失败：" + ex.ToString());
 
             }
             
 
-            return flag;
+            return success;
         }
 
         /// <summary>

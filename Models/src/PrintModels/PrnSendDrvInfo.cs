@@ -311,7 +311,7 @@ namespace Models.PrintModels
                 {
                     return;
                 }
-                string str = "";
+                string lineText = "";
                 double iLeftPosition = 0;
                 double iTopPosition = 0;
 
@@ -373,9 +373,9 @@ namespace Models.PrintModels
                     //是文本
                     else
                     {
-                        str = model.sPrnLineStr;
+                        lineText = model.sPrnLineStr;
                         // Blank lines are skipped entirely and add no vertical space.
-                        if (!string.IsNullOrWhiteSpace(str))
+                        if (!string.IsNullOrWhiteSpace(lineText))
                         {
                             // sPrnFont is not used; the name passed in is fixed unless
                             // bPrnBlodFont overrides it. Casting a null iPrnFontNo or iSolid
@@ -383,7 +383,7 @@ namespace Models.PrintModels
                             font.Dispose();
                             font = InitFont("宋体", (int)model.iPrnFontNo, (int)model.iSolid, 0);
                             //打印字符串Left
-                            e.Graphics.DrawString(str, font, brush, (int)iLeftPosition, (int)iTopPosition);
+                            e.Graphics.DrawString(lineText, font, brush, (int)iLeftPosition, (int)iTopPosition);
                             // Line advance is the font size plus 10, so a size-9 line moves the
                             // offset down 19.
                             iTopPosition = iTopPosition + ((int)model.iPrnFontNo) + 10;
@@ -473,9 +473,9 @@ namespace Models.PrintModels
                         // default "5", five marks are printed.
                         for (int iLine = 0; iLine < int.Parse(this.FeedingEndLines); iLine++)
                         {
-                            str = "# ";
+                            lineText = "# ";
                             font = InitFont("宋体", 9, 0, 0);
-                            e.Graphics.DrawString(str, font, brush, (int)iLeftPosition, (int)iTopPosition);
+                            e.Graphics.DrawString(lineText, font, brush, (int)iLeftPosition, (int)iTopPosition);
                             iTopPosition = iTopPosition + 19;
                             iLeftPosition = 0;
                         }
@@ -503,7 +503,7 @@ namespace Models.PrintModels
             string localPath = System.AppDomain.CurrentDomain.BaseDirectory + "img";
             // The final output path: the img folder, then "img", then filename, then ".jpg".
             string filepathjpg = localPath + "\\img" + filename + ".jpg";
-            string str = "";
+            string lineText = "";
             double iTopPosition = 20;
             double iLeftPosition = 5;
             int iLineWidth = 400;
@@ -516,10 +516,10 @@ namespace Models.PrintModels
             // Logos are not drawn; logo items add their usually empty text and still take a row.
             foreach (PrnTicketInfo model in PrnTicketInfoList)
             {
-                str = model.sPrnLineStr;
+                lineText = model.sPrnLineStr;
                 // The first line starts at x = 5, and the left offset is reset to 0 for every line
                 // after it. Each line moves the offset down 23.
-                g.DrawString(str, font, fontBrush, (int)iLeftPosition, (int)iTopPosition);
+                g.DrawString(lineText, font, fontBrush, (int)iLeftPosition, (int)iTopPosition);
                 iTopPosition = iTopPosition + 23;
                 iLeftPosition = 0;
             }

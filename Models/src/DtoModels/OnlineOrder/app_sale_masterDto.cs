@@ -167,31 +167,31 @@ namespace Models.DtoModels.OnlineOrder
             {
                 // Starts empty, so any code without a case below, including 5, shows as an
                 // empty label.
-                var str = string.Empty;
+                var label = string.Empty;
                 // For example, orderstatus 10 yields the restaurant-rejected label, while
                 // orderstatus 3 yields the completed label.
                 switch (orderstatus)
                 {
                     case 0:
-                        str = "待接单";
+                        label = "待接单";
                         break;
                     case 1:
-                        str = "已接单";
+                        label = "已接单";
                         break;
                     case 2:
-                        str = "已出单";
+                        label = "已出单";
                         break;
                     case 3:
-                        str = "已完成";
+                        label = "已完成";
                         break;
                     case 10:
-                        str = "餐厅拒绝接单";
+                        label = "餐厅拒绝接单";
                         break;
                     case 11:
-                        str = "用户取消";
+                        label = "用户取消";
                         break;
                 }
-                return str;
+                return label;
             }
             set
             {
@@ -205,22 +205,22 @@ namespace Models.DtoModels.OnlineOrder
         {
             get
             {
-                var str = string.Empty;
+                var label = string.Empty;
                 // Codes 1, 2 and 3 map to the packed, delivery and dine-in labels; 0 or any other
                 // value gives an empty string.
                 switch (mealtype)
                 {
                     case 1:
-                        str = "打包";
+                        label = "打包";
                         break;
                     case 2:
-                        str = "外卖";
+                        label = "外卖";
                         break;
                     case 3:
-                        str = "堂食";
+                        label = "堂食";
                         break;
                 }
-                return str;
+                return label;
             }
         }
 

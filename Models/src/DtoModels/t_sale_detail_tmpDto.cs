@@ -372,22 +372,22 @@ namespace Models.DtoModels
                 // Starts from productname and appends specname in parentheses when specname is not
                 // null, empty or whitespace, e.g. "Tea" and "Large" give "Tea(Large)". A null
                 // productname with a spec gives "(Large)", and with no spec the result stays null.
-                string text=productname;
+                string displayName=productname;
                 if (!string.IsNullOrWhiteSpace(specname))
                 {
-                    text = text + "("+ specname+")";
+                    displayName = displayName + "("+ specname+")";
                 }
                 if (combflag == 1)
                 {
-                    text = "" + text;
+                    displayName = "" + displayName;
                 }
                 // Only a douyinflag of exactly 10 puts the fixed bracketed tag in front of the
                 // name; any other value leaves it unchanged.
                 if (douyinflag == 10)
                 {
-                    text =  "【抖】" + text;
+                    displayName =  "【抖】" + displayName;
                 }
-                return text;
+                return displayName;
             }            
         }
         

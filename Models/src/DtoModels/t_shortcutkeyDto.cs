@@ -307,176 +307,176 @@ namespace Models.DtoModels
         /// </summary>
         public string KeyToStringConvert(Key key)
         {
-            string str = string.Empty;
+            string keyLabel = string.Empty;
             // The switch compares numeric values, so a Key alias parsed from another name, such as
             // CapsLock for Capital, lands on the same case.
             switch (key)
             {
                 case Key.Divide:
-                    str = "除号/";
+                    keyLabel = "除号/";
                     break;
                 case Key.Multiply:
-                    str = "乘号*";
+                    keyLabel = "乘号*";
                     break;
                 case Key.Subtract:
-                    str = "减号-";
+                    keyLabel = "减号-";
                     break;
                 // The numpad operator keys carry a descriptive prefix so they stay distinct from
                 // the main-keyboard OemPlus and OemMinus, which show only "+" and "-"; Decimal and
                 // OemPeriod are split the same way.
                 case Key.Add:
-                    str = "加号+";
+                    keyLabel = "加号+";
                     break;
                 case Key.NumPad7:
-                    str = "小键盘7";
+                    keyLabel = "小键盘7";
                     break;
                 case Key.NumPad8:
-                    str = "小键盘8";
+                    keyLabel = "小键盘8";
                     break;
                 case Key.NumPad9:
-                    str = "小键盘9";
+                    keyLabel = "小键盘9";
                     break;
                 case Key.NumPad4:
-                    str = "小键盘4";
+                    keyLabel = "小键盘4";
                     break;
                 case Key.NumPad5:
-                    str = "小键盘5";
+                    keyLabel = "小键盘5";
                     break;
                 case Key.NumPad6:
-                    str = "小键盘6";
+                    keyLabel = "小键盘6";
                     break;
                 case Key.NumPad1:
-                    str = "小键盘1";
+                    keyLabel = "小键盘1";
                     break;
                 case Key.NumPad2:
-                    str = "小键盘2";
+                    keyLabel = "小键盘2";
                     break;
                 case Key.NumPad3:
-                    str = "小键盘3";
+                    keyLabel = "小键盘3";
                     break;
                 case Key.NumPad0:
-                    str = "小键盘0";
+                    keyLabel = "小键盘0";
                     break;
                 case Key.Decimal:
-                    str = "小数点.";
+                    keyLabel = "小数点.";
                     break;
                 case Key.Up:
-                    str = "方向键↑";
+                    keyLabel = "方向键↑";
                     break;
                 case Key.Down:
-                    str = "方向键↓";
+                    keyLabel = "方向键↓";
                     break;
                 case Key.Left:
-                    str = "方向键←";
+                    keyLabel = "方向键←";
                     break;
                 case Key.Right:
-                    str = "方向键→";
+                    keyLabel = "方向键→";
                     break;
                 case Key.Oem5:
                     // A verbatim string, so the backslash is taken literally.
-                    str = @"\";
+                    keyLabel = @"\";
                     break;
                 case Key.OemPlus:
-                    str = "+";
+                    keyLabel = "+";
                     break;
                 case Key.OemMinus:
-                    str = "-";
+                    keyLabel = "-";
                     break;
                 case Key.D0:
-                    str = "0";
+                    keyLabel = "0";
                     break;
                 case Key.D9:
-                    str = "9";
+                    keyLabel = "9";
                     break;
                 case Key.D8:
-                    str = "8";
+                    keyLabel = "8";
                     break;
                 case Key.D7:
-                    str = "7";
+                    keyLabel = "7";
                     break;
                 case Key.D6:
-                    str = "6";
+                    keyLabel = "6";
                     break;
                 case Key.D5:
-                    str = "5";
+                    keyLabel = "5";
                     break;
                 case Key.D4:
-                    str = "4";
+                    keyLabel = "4";
                     break;
                 case Key.D3:
-                    str = "3";
+                    keyLabel = "3";
                     break;
                 case Key.D2:
-                    str = "2";
+                    keyLabel = "2";
                     break;
                 case Key.D1:
-                    str = "1";
+                    keyLabel = "1";
                     break;
                 case Key.Oem3:
-                    str = "`";
+                    keyLabel = "`";
                     break;
                 case Key.Oem4:
-                    str = "[";
+                    keyLabel = "[";
                     break;
                 case Key.Oem6:
-                    str = "]";
+                    keyLabel = "]";
                     break;
                 case Key.Oem1:
-                    str = ";";
+                    keyLabel = ";";
                     break;
                 case Key.Oem7:
-                    str = "'";
+                    keyLabel = "'";
                     break;
                 case Key.OemComma:
-                    str = ",";
+                    keyLabel = ",";
                     break;
                 case Key.OemPeriod:
-                    str = ".";
+                    keyLabel = ".";
                     break;
                 case Key.Oem2:
-                    str = "/";
+                    keyLabel = "/";
                     break;
                 case Key.Tab:
-                    str = "Tab";
+                    keyLabel = "Tab";
                     break;
                 case Key.Capital:
-                    str = "大写";
+                    keyLabel = "大写";
                     break;
                 case Key.LeftShift:
-                    str = "左Shift";
+                    keyLabel = "左Shift";
                     break;
                 case Key.LeftCtrl:
-                    str = "左Ctrl";
+                    keyLabel = "左Ctrl";
                     break;
                 case Key.LWin:
                 case Key.RWin:
-                    str = "Win键";
+                    keyLabel = "Win键";
                     break;
                 case Key.LeftAlt:
-                    str = "左Alt";
+                    keyLabel = "左Alt";
                     break;
                 case Key.RightAlt:
-                    str = "右Alt";
+                    keyLabel = "右Alt";
                     break;
                 case Key.Apps:
-                    str = "菜单";
+                    keyLabel = "菜单";
                     break;
                 case Key.RightCtrl:
-                    str = "右Ctrl";
+                    keyLabel = "右Ctrl";
                     break;
                 case Key.RightShift:
-                    str = "右Shift";
+                    keyLabel = "右Shift";
                     break;
                 case Key.Space:
-                    str = "空格";
+                    keyLabel = "空格";
                     break;
                 default:
                     // Letters and function keys land here; for example, Key.A gives "A" and
                     // Key.F12 gives "F12".
-                    str = key.ToString();
+                    keyLabel = key.ToString();
                     break;
             }
-            return str;
+            return keyLabel;
         }
 
     }

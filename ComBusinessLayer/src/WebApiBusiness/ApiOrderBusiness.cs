@@ -227,8 +227,8 @@ namespace ComBusinessLayer.WebApiBusiness
             else if (json != null && json["RetMsg"] != null)
             {
                 // A reply that fails the check but carries RetMsg returns that text with failure.
-                string str = json["RetMsg"].ToString();
-                return new BusinessResult(blIsSucceed, str);
+                string retMsg = json["RetMsg"].ToString();
+                return new BusinessResult(blIsSucceed, retMsg);
             }
             // Returned when there is no reply object, or when the reply fails the check and has no
             // RetMsg; the BusinessResult comes from its parameterless constructor.
@@ -259,8 +259,8 @@ namespace ComBusinessLayer.WebApiBusiness
             }
             else if (json != null && json["RetMsg"] != null)
             {
-                string str = json["RetMsg"].ToString();
-                return new BusinessResult(blIsSucceed, str);
+                string retMsg = json["RetMsg"].ToString();
+                return new BusinessResult(blIsSucceed, retMsg);
             }
             return new BusinessResult();
         }

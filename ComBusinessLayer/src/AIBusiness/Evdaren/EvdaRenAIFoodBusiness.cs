@@ -388,14 +388,14 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
             string findFileName = CommBusiness.systemParam.StoreInfo.account.Trim() + "_" + CommBusiness.systemParam.StoreInfo.code + "_";
             string ftpPath = "/StudyData/" + CommBusiness.systemParam.StoreInfo.account.Trim();
             FTPService ftpService = new FTPService(Constants.UpLoadFtpServerURI, Constants.UpLoadUser, Constants.UpLoadPwd);
-            var array = ftpService.GetFileList(ftpPath);
+            var remoteFiles = ftpService.GetFileList(ftpPath);
             // A null listing means the remote directory could not be read; an empty listing still
             // returns 1.
-            if (array == null)
+            if (remoteFiles == null)
             {
                 return -1;
             }
-            foreach (var item in array)
+            foreach (var item in remoteFiles)
             {
                 if (item.Trim().StartsWith(findFileName))
                 {
@@ -421,12 +421,12 @@ namespace ComBusinessLayer.AIBusiness.Evdaren
         {
             DirectoryInfo dirInfo = new DirectoryInfo(StudyDir);
             // Only files ending in "_V1.dat", the suffix UpLoadStudyData writes, are picked up.
-            var array = dirInfo.GetFiles(@"*_V1.dat");
-            if (array == null)
+            var studyFiles = dirInfo.GetFiles(@"*_V1.dat");
+            if (studyFiles == null)
             {
                 return 0;
             }
-            foreach (var item in array)
+            foreach (var item in studyFiles)
             {
                 // Each result from ImportStudyData is discarded, so 1 is returned whatever the
                 // outcome of each single import.

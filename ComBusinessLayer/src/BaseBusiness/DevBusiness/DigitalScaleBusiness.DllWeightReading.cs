@@ -367,15 +367,15 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // GetString decodes the whole buffer, including any trailing
                             // placeholder bytes the driver did not overwrite.
                             allValue = Encoding.Default.GetString(allvaluebyte);
-                            string str = allValue.Substring(1, 6);
-                            string t = allValue.Substring(0, 1);
+                            string weightText = allValue.Substring(1, 6);
+                            string statusFlag = allValue.Substring(0, 1);
                             Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
 
                             // The first character is a status flag, and "=" is the one treated as
                             // a stable reading, whose digits become the successful weight.
-                            if(t == "=")
+                            if(statusFlag == "=")
                             {
-                                if (decimal.TryParse(str, out weight))
+                                if (decimal.TryParse(weightText, out weight))
                                 {
                                     WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
                                     WeightDataTarget.WeightSuccess = true;
@@ -386,7 +386,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // Any other flag with a buffer that differs from the placeholder
                                 // is reported as an unstable weight. A buffer still equal to the
                                 // placeholder updates nothing.
-                                if (decimal.TryParse(str, out weight))
+                                if (decimal.TryParse(weightText, out weight))
                                 {
                                     WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
                                     WeightDataTarget.WeightSuccess = false;
@@ -828,17 +828,17 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             // Characters 1 to 6 hold the number and character 0 holds the status
                             // flag. Decoded text shorter than seven characters makes Substring
                             // throw, which the catch turns into a zero reading.
-                            string str = allValue.Substring(1, 6);
-                            string t = allValue.Substring(0, 1);
+                            string weightText = allValue.Substring(1, 6);
+                            string statusFlag = allValue.Substring(0, 1);
 
                             Log4NetService.NotesToFile3("「重量」" + allValue, ElecParam.ElecComLog);
 
                             // The "=" flag marks a stable reading. Any other flag with changed
                             // text gives an unstable weight, and unchanged placeholder text
                             // updates nothing.
-                            if(t=="=")
+                            if(statusFlag=="=")
                             {
-                                if (decimal.TryParse(str, out weight))
+                                if (decimal.TryParse(weightText, out weight))
                                 {
                                     WeightDataTarget.ProductsWeight = Math.Round(weight, 3);
                                     WeightDataTarget.WeightSuccess = true;
@@ -847,7 +847,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             }
                             else if(allValue != "0.        0E")
                             {
-                                if (decimal.TryParse(str, out weight))
+                                if (decimal.TryParse(weightText, out weight))
                                 {
                                     // The weight is shown but not marked successful, so callers
                                     // can display it while waiting for the stable flag.

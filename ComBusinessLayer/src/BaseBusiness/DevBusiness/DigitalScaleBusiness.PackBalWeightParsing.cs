@@ -691,11 +691,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         // buffers return 0 and wait.
                         if (this.pendingData.Length >= 20)
                         {
-                            // Characters 4 and 5 hold a length byte num, and a full frame needs
-                            // 2*num+6 characters. For example, num 0x07 needs 20 characters and
-                            // num 0x0F needs 36.
-                            int num = Int32.Parse(this.pendingData.Substring(4, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
-                            if (this.pendingData.Length >= (2 * num + 6))
+                            // Characters 4 and 5 hold the length byte, and a full frame needs
+                            // 2*lengthByte+6 characters. For example, lengthByte 0x07 needs 20 characters and
+                            // lengthByte 0x0F needs 36.
+                            int lengthByte = Int32.Parse(this.pendingData.Substring(4, 2), System.Globalization.NumberStyles.AllowHexSpecifier);
+                            if (this.pendingData.Length >= (2 * lengthByte + 6))
                             {
                                 // Characters 6 and 7 select the frame type: "00" is the short
                                 // seven-byte form and "10" is the long fifteen-byte form.
@@ -735,7 +735,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 // The long frame checksums the fifteen bytes at characters 4 to 33
                                 // against the byte at 34 and 35. The weight sits at the same
                                 // offsets as in the short form.
-                                if (this.pendingData.Substring(6, 2) == "10" && this.pendingData.Length >= (2 * num + 6))
+                                if (this.pendingData.Substring(6, 2) == "10" && this.pendingData.Length >= (2 * lengthByte + 6))
                                 {
                                     byte[] bytes ={
               GetHexValue(this.pendingData.Substring(4, 2)),

@@ -100,12 +100,12 @@ namespace Dapper
             {
                 return string.Empty;
             }
-            var text = new StringBuilder();
+            var builder = new StringBuilder();
             foreach (var item in _items)
             {
-                text.Append(item.Build(parameter)).Append(' ');
+                builder.Append(item.Build(parameter)).Append(' ');
             }
-            return text.ToString().Trim();
+            return builder.ToString().Trim();
         }
 
         public override bool HasValue(object parameter)

@@ -1137,10 +1137,10 @@ namespace Dapper
                 // the name is bound as a parameter.
                 string sql = "SELECT COUNT(*)  FROM sqlite_master  where type='table'  AND name = @name";
                 var parameters = new Dictionary<string, object>() { { "name", sTableName } };
-                object obj = _context.ExecuteScalar<int>(sql, parameters, null, null, true);
-                if (obj != null)
+                object countValue = _context.ExecuteScalar<int>(sql, parameters, null, null, true);
+                if (countValue != null)
                 {
-                    iCount = int.Parse(obj.ToString());
+                    iCount = int.Parse(countValue.ToString());
                 }
                 if (iCount > 0)
                 {

@@ -25,13 +25,13 @@ namespace SeviceLayer.ServiceHelper
         {
             long yuan = (long)Math.Truncate(amount);
             int cents = (int)((amount - yuan) * 100);
-            string text = Words(yuan);
+            string yuanWords = Words(yuan);
             if (cents == 0)
             {
-                return text + "圆整";
+                return yuanWords + "圆整";
             }
             string fraction = Digits[cents / 10] + (cents % 10 == 0 ? "" : Digits[cents % 10]);
-            return text + "." + fraction;
+            return yuanWords + "." + fraction;
         }
 
         private static string Words(long value)

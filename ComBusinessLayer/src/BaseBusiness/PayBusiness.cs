@@ -450,7 +450,7 @@ namespace ComBusinessLayer.BaseBusiness
             var sw = new Stopwatch();
             sw.Start();
 
-            bool flag = false;
+            bool success = false;
             // 删除
             string sql = @" DELETE FROM t_sale_payway WHERE spid = @spid AND sid=@sid AND saleid = @saleid";
             // 插入
@@ -538,12 +538,12 @@ namespace ComBusinessLayer.BaseBusiness
                             // committed.
                             tran.Commit();
                             Log4NetService.NotesToFile(master.billno + "，支付插入成功");
-                            flag = true;
+                            success = true;
                         }
                         catch (Exception ex)
                         {
                             tran.Rollback();
-                            flag = false;
+                            success = false;
                             Log4NetService.NotesToFile(master.billno + " " + ex.ToString());
                         }
                     }
@@ -554,11 +554,11 @@ namespace ComBusinessLayer.BaseBusiness
             catch (Exception ex)
             {
                 // The outer catch covers failures before the transaction exists, such as opening
-                // the connection or beginning the transaction. flag then stays false.
+                // the connection or beginning the transaction. success then stays false.
                 Log4NetService.NotesToFile("@ReplacepaywaylistNew@" + ex.ToString());
             }
 
-            return flag;
+            return success;
         }
         #region 挂单分支（暂不用）
 

@@ -264,14 +264,14 @@ namespace ComBusinessLayer.BaseBusiness
                     }
                     else
                     {
-                        string text = sSendCmd;
+                        string cmdText = sSendCmd;
                         // A command string containing an uppercase "X" is first run through ToHex
                         // before StrToToHexByte turns it into bytes.
-                        if (text.IndexOf("X") != -1)
+                        if (cmdText.IndexOf("X") != -1)
                         {
-                            text = Models.HelperModel.BaseTextHelper.ToHex(sSendCmd);
+                            cmdText = Models.HelperModel.BaseTextHelper.ToHex(sSendCmd);
                         }
-                        byte[] cmd = PrinterCmdUtilsHelper.StrToToHexByte(text);
+                        byte[] cmd = PrinterCmdUtilsHelper.StrToToHexByte(cmdText);
                         PrinterCmdUtilsHelper.sendCmdToPrint(sPrintName, cmd, Encoding.GetEncoding("GB2312"));
                     }
                 });

@@ -375,7 +375,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 n++;
                                 // AutoGenOrder returns a positive value on success, and -2 marks a
                                 // case where the platform's current order is fetched again.
-                                var flag = AutoGenOrder(ssm);
+                                var genResult = AutoGenOrder(ssm);
 
                                 // The queued entry is found again by orderid and updated. On
                                 // success it takes the status and confirm time from ssm, then
@@ -385,7 +385,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 lock (takeOutOrderList) takeOurOrderReceived = takeOutOrderList.FirstOrDefault(otm => (otm.orderid == ssm.orderid));
                                 if (takeOurOrderReceived != null)
                                 {
-                                    if (flag > 0)
+                                    if (genResult > 0)
                                     {
                                         takeOurOrderReceived.autogenedflag = 1;
                                         takeOurOrderReceived.orderstatus = ssm.orderstatus;
@@ -402,7 +402,7 @@ namespace ComBusinessLayer.BaseBusiness
                                         // On -2 the platform's current order is fetched, and if
                                         // its status is no longer 1 it is copied over the queued
                                         // entry so the list shows the platform state.
-                                        if (flag == -2)
+                                        if (genResult == -2)
                                         {
                                             Models.ClientModels.BusunessResult bsResult = GetOrderInfo(ssm);
                                             if (bsResult.Success)

@@ -151,10 +151,10 @@ namespace ComBusinessLayer.WebApiBusiness
             {
                 sb.Append(objDic.Key + "=" + objDic.Value + "&");
             }
-            string str = sb.ToString();
+            string pairText = sb.ToString();
             var terminalkey = GetTerminalkey();
 
-            return EncryptionUtils.Md5(str + "terminalKey=" + terminalkey).ToUpper();
+            return EncryptionUtils.Md5(pairText + "terminalKey=" + terminalkey).ToUpper();
         }
 
         /// <summary>

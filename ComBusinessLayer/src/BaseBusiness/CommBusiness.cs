@@ -637,16 +637,16 @@ namespace ComBusinessLayer.BaseBusiness
             // clock tick do not repeat the sequence the way a time-seeded Random can.
             Random random = new Random(BitConverter.ToInt32(bytes, 0));
 
-            string str = DeviceConsts.DefaultRandomString;
-            string s = null;
+            string charset = DeviceConsts.DefaultRandomString;
+            string randomText = null;
 
             // Each character is picked independently from DeviceConsts.DefaultRandomString. A
-            // length of 0 or less returns null, because s starts as null and the loop never runs.
+            // length of 0 or less returns null, because randomText starts as null and the loop never runs.
             for (int i = 0; i < length; i++)
             {
-                s += str.Substring(random.Next(0, str.Length), 1);
+                randomText += charset.Substring(random.Next(0, charset.Length), 1);
             }
-            return s;
+            return randomText;
         }
 
         public static string GetLastLoginAccount()

@@ -285,12 +285,12 @@ namespace ComBusinessLayer.BaseBusiness
             var param = new { spid = jkdDto.spid, sid = jkdDto.sid, logouttime = jkdDto.logouttimeFormat };
 
             // sum over no rows returns NULL, which arrives as null and leaves the result at 0.
-            var obj = DbHelper.DbContext.Query<decimal?>("select sum(depositamt) from t_sale_jkd_detail where useflag = 1 and uf_logid is null " +
+            var depositSum = DbHelper.DbContext.Query<decimal?>("select sum(depositamt) from t_sale_jkd_detail where useflag = 1 and uf_logid is null " +
                 "and spid = @spid and sid = @sid and createtime <= @logouttime and upflag = 1 and paystatus in (0,1) and depositamt > 0 ", param).FirstOrDefault();
             
-            if (obj != null)
+            if (depositSum != null)
             {
-                depositremamt = Convert.ToDecimal(obj);
+                depositremamt = Convert.ToDecimal(depositSum);
             }
 
             return depositremamt;

@@ -64,8 +64,8 @@ namespace ComBusinessLayer.BaseBusiness
         {
             // Removes every row with this bill number, so two entries on one bill both go; the
             // method returns true if at least one row was deleted.
-            var obj = DbHelper.DbContext.From<t_money_detail_pc>().Where(o => o.billno == billno).Delete();
-            return obj > 0;
+            var deletedCount = DbHelper.DbContext.From<t_money_detail_pc>().Where(o => o.billno == billno).Delete();
+            return deletedCount > 0;
         }
     }
 }

@@ -1378,9 +1378,9 @@ namespace DravaTro.ViewModel.HandOverManage
             }
             // The body array is ordered 32, 40, 60 columns and is passed to PrintAllTicketInfo
             // together with the screen-width lines.
-            var strArray = new Object[] { billBodyPramObj, billBodyInfoObj, billBodyPayObj };
+            var billBodies = new Object[] { billBodyPramObj, billBodyInfoObj, billBodyPayObj };
             //多张小票打印
-            var result = m_PrnModelBusiness.PrintAllTicketInfo(null, 10, null, lineModelList, strArray,0);
+            var result = m_PrnModelBusiness.PrintAllTicketInfo(null, 10, null, lineModelList, billBodies,0);
             // This runs on a background task with no dialog, so a failed print is only written to
             // the log.
             if (!result.Success)//打印不成功，写入日志
@@ -1462,9 +1462,9 @@ namespace DravaTro.ViewModel.HandOverManage
             }
             // Same body order as Prin: 32, 40, then 60 columns. Unlike Prin, the result of
             // PrintAllTicketInfo is not read.
-            var strArray = new Object[] { billBodyPramObj, billBodyInfoObj, billBodyPayObj };
+            var billBodies = new Object[] { billBodyPramObj, billBodyInfoObj, billBodyPayObj };
             //多张小票打印
-            m_PrnModelBusiness.PrintAllTicketInfo(null, 10, null, lineModelList, strArray,0);
+            m_PrnModelBusiness.PrintAllTicketInfo(null, 10, null, lineModelList, billBodies,0);
         }
 
         /// <summary>

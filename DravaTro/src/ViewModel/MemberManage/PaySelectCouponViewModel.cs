@@ -63,16 +63,16 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void FormatMaxPayAmt()
         {
-           decimal num=  saleMasterDto.ShowDueinamt;
+           decimal maxAmt=  saleMasterDto.ShowDueinamt;
            // A limit of zero or less leaves the amount uncapped. Example: due 150 with limit 100
            // gives 100.00; due 80 with limit 100 stays 80.00.
            decimal Limitnum= MemberManageHelper.memberBusiness.GetVIPSaleLimitAmount(Member, saleMasterDto.Showamt);
-            if (Limitnum>0 && num > Limitnum )
+            if (Limitnum>0 && maxAmt > Limitnum )
             {
-                num = Limitnum;
+                maxAmt = Limitnum;
             }
-            maxPayAmt = num;
-            this.PayAmtText = num.ToString("0.00");
+            maxPayAmt = maxAmt;
+            this.PayAmtText = maxAmt.ToString("0.00");
         }
         private void CalcPayAmt()
         {
@@ -120,12 +120,12 @@ namespace DravaTro.ViewModel.MemberManage
             // The click toggles first; the checks below may then force the entry back to selected.
             SelectVipFav.IsSelected = !SelectVipFav.IsSelected;
 
-            // flag is true only when this click newly selected an unused offer; while it stays
+            // newlySelected is true only when this click newly selected an unused offer; while it stays
             // true, AddQty does nothing until a later selection click resets it.
-            flag = false;
+            newlySelected = false;
             if (SelectVipFav.IsSelected && SelectVipFav.qty==0 && SelectVipFav.count > 0)
             {
-                flag = true;
+                newlySelected = true;
                 if (enumPaySelectCouponType == EnumPaySelectCouponType.MemberPay)
                 {
                     // In MemberPay mode the check runs on a clone; if it fails, the click is
@@ -133,7 +133,7 @@ namespace DravaTro.ViewModel.MemberManage
                     if(ValidVipFavAmt(SelectVipFav.DeepClone())<0)
                     {
                         SelectVipFav.IsSelected = false;
-                        flag = false;
+                        newlySelected = false;
                         return;
                     }
                 }
@@ -161,15 +161,15 @@ namespace DravaTro.ViewModel.MemberManage
         /// </summary>
         private void UpPage()
         {
-            int num;
+            int page;
             if (null == FavListFooter)
             {
                 return;
             }
             if (FavListFooter.CurrentPage > 1)
             {
-                num = FavListFooter.CurrentPage - 1;
-                loadFavListPage(num);
+                page = FavListFooter.CurrentPage - 1;
+                loadFavListPage(page);
             }
         }
         /// <summary>
@@ -181,7 +181,7 @@ namespace DravaTro.ViewModel.MemberManage
         }
         private void DownPage()
         {
-            int num;
+            int page;
             if (null==FavListFooter)
             {
                 return;
@@ -190,8 +190,8 @@ namespace DravaTro.ViewModel.MemberManage
             // up to 200 offers already fetched.
             if (FavListFooter.CurrentPage < FavListFooter.PageCount)
             {
-                num = FavListFooter.CurrentPage + 1;
-                loadFavListPage(num);
+                page = FavListFooter.CurrentPage + 1;
+                loadFavListPage(page);
             }
         }
         private void loadVipPayList()
@@ -478,7 +478,7 @@ namespace DravaTro.ViewModel.MemberManage
         /// <summary>
         /// 选择优惠券 减金额 加数量 限制
         /// </summary>
-        bool flag=false;
+        bool newlySelected=false;
 
         #region
         /// <summary>
@@ -553,9 +553,9 @@ namespace DravaTro.ViewModel.MemberManage
                 return;
             }
             SelectVipFav = (VipFavourableDto)obj;
-            // Blocked while flag is set, that is, right after a click that newly selected an
+            // Blocked while newlySelected is set, that is, right after a click that newly selected an
             // unused offer.
-            if (flag)
+            if (newlySelected)
             {
                 return;
             }

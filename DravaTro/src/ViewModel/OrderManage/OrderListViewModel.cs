@@ -710,18 +710,18 @@ namespace DravaTro.ViewModel.OrderManage
             // checked before PAY_KuaiShou.
             if (OrderDetail.prolist.Any(c => c.douyinflag == 1))
             {
-                string text = "微信";
+                string platformName = "微信";
                 if (OrderDetail.paylist.Any(c => c.payid == ComBusinessLayer.BaseBusiness.Constants.PAY_MeiTuanTuanGou))
                 {
-                    text = "美团";
+                    platformName = "美团";
                 }
                 else if (OrderDetail.paylist.Any(c => c.payid == ComBusinessLayer.BaseBusiness.Constants.PAY_KuaiShou))
                 {
-                    text = "快手";
+                    platformName = "快手";
                 }
 
 
-                if (CMessageBox.Show("该订单在抖音已" + text + "核销，本地同步反结账将即时上传订单数据至抖音，是否继续？", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("该订单在抖音已" + platformName + "核销，本地同步反结账将即时上传订单数据至抖音，是否继续？", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                 {
                     return;
                 }
@@ -813,16 +813,16 @@ namespace DravaTro.ViewModel.OrderManage
             // prompt shows even to users who are then refused.
             if (OrderDetail.prolist.Any(c => c.douyinflag == 1))
             {
-                string text = "微信";
+                string platformName = "微信";
                 if (OrderDetail.paylist.Any(c => c.payid == ComBusinessLayer.BaseBusiness.Constants.PAY_MeiTuanTuanGou))
                 {
-                    text = "美团";
+                    platformName = "美团";
                 }
                 else if (OrderDetail.paylist.Any(c => c.payid == ComBusinessLayer.BaseBusiness.Constants.PAY_KuaiShou))
                 {
-                    text = "快手";
+                    platformName = "快手";
                 }
-                if (CMessageBox.Show("该订单在抖音已" + text + "核销，本地退款将同步退款表，是否继续？", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
+                if (CMessageBox.Show("该订单在抖音已" + platformName + "核销，本地退款将同步退款表，是否继续？", CMessageBoxButton.YesNO) != CMessageBoxResult.Yes)
                 {
                     return;
                 }

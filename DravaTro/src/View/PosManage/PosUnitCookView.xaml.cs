@@ -69,7 +69,7 @@ namespace DravaTro.View.PosManage
             // The outer offset is taken as the index of the top group, as with item-based
             // scrolling: offset 3 picks the fourth group's container.
             int indey = (int)scrollViewer.VerticalOffset;
-            bool flag = false;
+            bool innerListScrolled = false;
             ListBox listBoxs = VisualUIHelper.FindVisualChild<ListBox>((ListBoxItem)listboxCookGroup.ItemContainerGenerator.ContainerFromIndex(indey));//通过view层的List可视化树找到ListBox
 
             t_cook_groupDto t_Cook_GroupDto1 = (t_cook_groupDto)listBoxs.DataContext;
@@ -86,12 +86,12 @@ namespace DravaTro.View.PosManage
                 {
                     var viewPortHeight1 = scrollViewer1.ViewportHeight;//由自定义控件来决定的
                     scrollViewer1.ScrollToVerticalOffset(offset1 - viewPortHeight1);
-                    flag = true;
+                    innerListScrolled = true;
                 }
             }
 
 
-            if (!flag)
+            if (!innerListScrolled)
             {
                 var viewPortHeight = scrollViewer.ViewportHeight;//由自定义控件来决定的
                 // Moves the outer list up one viewport, e.g. offset 5 with viewport height 3 goes
@@ -120,7 +120,7 @@ namespace DravaTro.View.PosManage
             ScrollViewer scrollViewer = null;
             scrollViewer = VisualUIHelper.FindVisualChild<ScrollViewer>(listboxCookGroup);//通过view层的List可视化树找到ScrollViewer
             int indey = (int)scrollViewer.VerticalOffset;
-            bool flag = false;
+            bool innerListScrolled = false;
             ListBox listBoxs = VisualUIHelper.FindVisualChild<ListBox>((ListBoxItem)listboxCookGroup.ItemContainerGenerator.ContainerFromIndex(indey));//通过view层的List可视化树找到ListBox
 
             t_cook_groupDto t_Cook_GroupDto1 = (t_cook_groupDto)listBoxs.DataContext;
@@ -138,12 +138,12 @@ namespace DravaTro.View.PosManage
                 if (scrollCount < t_Cook_GroupDto1.ListBoxPageCount)
                 {
                     scrollViewer1.ScrollToVerticalOffset(scrollCount * scrollViewer1.ViewportHeight);
-                    flag = true;
+                    innerListScrolled = true;
                 }
             }
 
 
-            if (!flag)
+            if (!innerListScrolled)
             {
                 // Reset so the next group's inner list starts paging from its first page.
                 scrollCount = 0;

@@ -21,8 +21,8 @@ namespace StyleCommon.CommConvert
         void PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             var tb = AssociatedObject;
-            string text = tb.Text.Remove(tb.SelectionStart, tb.SelectionLength).Insert(tb.SelectionStart, e.Text);
-            if (!BindPropChanged(text))
+            string newText = tb.Text.Remove(tb.SelectionStart, tb.SelectionLength).Insert(tb.SelectionStart, e.Text);
+            if (!BindPropChanged(newText))
             {
                 e.Handled = true;
             }

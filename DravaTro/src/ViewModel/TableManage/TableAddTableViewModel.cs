@@ -81,10 +81,10 @@ namespace DravaTro.ViewModel.TableManage
             // after taking 4 off per item. For example, 702/112 gives 6, so each item is
             // (702-24)/6 = 113.
             double allWidth = 702;
-            int num = (int)(allWidth / 112);
-            this.TableTypeItemWidth = (allWidth - num * 4) / num;
+            int itemsPerRow = (int)(allWidth / 112);
+            this.TableTypeItemWidth = (allWidth - itemsPerRow * 4) / itemsPerRow;
             //根据TableTypeItemWidth计算出一行最多有多少列
-            this.tableTypePageSize = num;
+            this.tableTypePageSize = itemsPerRow;
         }
         /// <summary>
         /// 刷新区域名称列表

@@ -163,28 +163,28 @@ namespace DravaTro.ViewModel.PosManage
         public string GetRemark()
         {
             //添加选中的备注原因
-            string str = "";
+            string remarkText = "";
             var remarkResult = ReasonList.Where(c => c.IsSelected == true)?.ToList();
             if (remarkResult != null && remarkResult.Count() > 0)
             {
                 // Distinct keeps a value once when two ticked entries share it, in list order.
-                str = string.Join(",", remarkResult.Where(c => c.IsSelected == true).Select(o => o.value).Distinct().ToArray());
+                remarkText = string.Join(",", remarkResult.Where(c => c.IsSelected == true).Select(o => o.value).Distinct().ToArray());
             }
             //添加手动备注
             if (!string.IsNullOrWhiteSpace(Remark) && !ReasonList.Any(a => a.IsSelected == true && a.value.Equals(Remark)))
             {
-                if (string.IsNullOrWhiteSpace(str))
+                if (string.IsNullOrWhiteSpace(remarkText))
                 {
-                    str = Remark;
+                    remarkText = Remark;
                 }
                 else
                 {
                     // Example: ticked A and B with typed text "C" gives "A,B,C".
-                    str = str + "," + Remark;
+                    remarkText = remarkText + "," + Remark;
                 }
             }
             // Returns an empty string when nothing is ticked and there is no typed text.
-            return str;
+            return remarkText;
         }
         /// <summary>
         /// 选择事件

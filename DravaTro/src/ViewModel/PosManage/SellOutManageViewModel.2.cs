@@ -1842,7 +1842,7 @@ namespace DravaTro.ViewModel.PosManage
         private void SynData<T>(string url, bool is_all = false)
         {
             int current = 0;
-            bool flag = true;
+            bool hasMorePages = true;
             List<T> tableList = new List<T>();
             do
             {
@@ -1850,14 +1850,14 @@ namespace DravaTro.ViewModel.PosManage
                 List<T> result = _updateDataBusiness.CheckTableDown<T>(false, url, current);
                 if (result == null)
                 {
-                    flag = false;
+                    hasMorePages = false;
                 }
                 else
                 {
-                    flag = result.Count >= 5000;
+                    hasMorePages = result.Count >= 5000;
                     tableList.AddRange(result);
                 }
-            } while (flag);
+            } while (hasMorePages);
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
 

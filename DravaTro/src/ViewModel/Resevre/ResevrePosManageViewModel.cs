@@ -2588,7 +2588,7 @@ namespace DravaTro.ViewModel.Resevre
             // The dialog supplies the quantity to refund and the reason.
             decimal qty = returnDishViewModel.Qty;
             string _reason = returnDishViewModel.Reason;
-            bool flag = returnDishViewModel.PrintFlag;
+            bool printFlag = returnDishViewModel.PrintFlag;
             // A refund adds a new refund line instead of changing the saved one, and then the
             // order is saved.
             DetailRefund(CurrentDetail, qty, _reason);

@@ -1978,7 +1978,7 @@ namespace DravaTro.ViewModel
 		}
 
 		//自动锁屏消息
-		private void SetupAutoLock(string str = "")
+		private void SetupAutoLock(string message = "")
 		{
 			// Rereads both settings each time the lock is armed. A type of "1" means minutes, so
 			// the value is multiplied by 60, and any other type means seconds. Unparsable text

@@ -1126,22 +1126,22 @@ namespace DravaTro.ViewModel.PayManage
             {
                 case Constants.PAY_VIP:
                     {
-                        // Card payment. flag becomes true when a card must be read first: there is
+                        // Card payment. mustReadCard becomes true when a card must be read first: there is
                         // no member yet, the member id is 0, the balance is empty, or the cashier
-                        // declined to use the member already on the bill. With flag false the
+                        // declined to use the member already on the bill. With mustReadCard false the
                         // current member is used without reading.
-                        bool flag = false;
+                        bool mustReadCard = false;
                         if (Member == null || Member.id == 0 || Member.nowmoney <= 0)
                         {
-                            flag = true;
+                            mustReadCard = true;
                         }
                         else if (CMessageBox.Show("读卡成功，需储值会员卡操作吗？", CMessageBoxButton.OKCancel) != CMessageBoxResult.OK)
                         {
-                            flag = true;
+                            mustReadCard = true;
                         }
                         // Refunds go to MemberPayCall; normal payments open the combined
                         // card-and-coupon dialog even when the member has no coupons.
-                        if (!flag || ReadMember() > 0)
+                        if (!mustReadCard || ReadMember() > 0)
                         {
                             if (refundMode)
                             {

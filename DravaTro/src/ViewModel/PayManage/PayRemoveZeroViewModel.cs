@@ -327,11 +327,11 @@ namespace DravaTro.ViewModel.PayManage
             var list = new System.Collections.Generic.List<decimal>();
             for (int i = strAmt.Length - 1; i >= 0; i--)
             {
-                var str = strAmt.Substring(i);
+                var suffix = strAmt.Substring(i);
                 decimal tempAmt = 0;
                 // A suffix made only of zeros or a decimal point, or one that fails to parse,
                 // leaves tempAmt at 0 and is skipped, so 100.00 yields only 100.
-                decimal.TryParse(str, out tempAmt);
+                decimal.TryParse(suffix, out tempAmt);
                 if (tempAmt!=0)
                 {
                     list.Add(tempAmt / 100);

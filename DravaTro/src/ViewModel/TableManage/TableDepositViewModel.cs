@@ -599,8 +599,8 @@ namespace DravaTro.ViewModel.TableManage
                 // failures are only logged.
                 Task.Run(() => {
 
-                    object[] obj = new object[] { newDepositList };//传订金
-                    var resPrint = prnBusiness.PrintAllTicketInfo(null, (int)PrintPrnType.TableDeposit, null, null, obj,0);
+                    object[] printData = new object[] { newDepositList };//传订金
+                    var resPrint = prnBusiness.PrintAllTicketInfo(null, (int)PrintPrnType.TableDeposit, null, null, printData,0);
                     if (!resPrint.Success)
                     {
                         Log4NetService.NotesToFile(ConstantMessages.PrintError + resPrint.Message);
@@ -754,10 +754,10 @@ namespace DravaTro.ViewModel.TableManage
             var selectedDeposit = SelectedItem;
             if (selectedDeposit == null) return;
             Task.Run(() => {
-                object[] obj = new object[] { selectedDeposit };//传订金
+                object[] printData = new object[] { selectedDeposit };//传订金
                 // Same print call as after a new deposit, with the deposit passed as the only item
                 // in the object array.
-                var resPrint = prnBusiness.PrintAllTicketInfo(null, (int)PrintPrnType.TableDeposit, null, null, obj, 0);
+                var resPrint = prnBusiness.PrintAllTicketInfo(null, (int)PrintPrnType.TableDeposit, null, null, printData, 0);
                 if (!resPrint.Success)
                 {
                     Log4NetService.NotesToFile(ConstantMessages.PrintError + resPrint.Message);

@@ -217,9 +217,9 @@ namespace DravaTro.Update
 
         public static void TextOrder()
         {
-            String text = System.IO.File.ReadAllText("e://OrderRes.txt");
+            String orderJson = System.IO.File.ReadAllText("e://OrderRes.txt");
 
-            SaveOnlineOrder((JObject)JsonConvert.DeserializeObject(text));
+            SaveOnlineOrder((JObject)JsonConvert.DeserializeObject(orderJson));
         }
 
         /// <summary>

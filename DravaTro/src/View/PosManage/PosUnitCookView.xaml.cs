@@ -55,13 +55,13 @@ namespace DravaTro.View.PosManage
 
             if (_viewModel.GroupNaviFlag)
             {
-                ScrollViewer scrollViewer1 = null;
-                scrollViewer1 = VisualUIHelper.FindVisualChild<ScrollViewer>(lbCookDetailNew);
+                ScrollViewer detailScrollViewer = null;
+                detailScrollViewer = VisualUIHelper.FindVisualChild<ScrollViewer>(lbCookDetailNew);
                 // The int cast drops any fraction before a full viewport height is subtracted; a
                 // negative target leaves the list at its top.
-                var offset1 = (int)scrollViewer1.VerticalOffset;
-                var viewPortHeight1 = scrollViewer1.ViewportHeight;//由自定义控件来决定的
-                scrollViewer1.ScrollToVerticalOffset(offset1 - viewPortHeight1);
+                var detailOffset = (int)detailScrollViewer.VerticalOffset;
+                var detailViewportHeight = detailScrollViewer.ViewportHeight;//由自定义控件来决定的
+                detailScrollViewer.ScrollToVerticalOffset(detailOffset - detailViewportHeight);
                 return;
             }
             ScrollViewer scrollViewer = null;
@@ -72,20 +72,20 @@ namespace DravaTro.View.PosManage
             bool innerListScrolled = false;
             ListBox listBoxs = VisualUIHelper.FindVisualChild<ListBox>((ListBoxItem)listboxCookGroup.ItemContainerGenerator.ContainerFromIndex(indey));//通过view层的List可视化树找到ListBox
 
-            t_cook_groupDto t_Cook_GroupDto1 = (t_cook_groupDto)listBoxs.DataContext;
-            if (t_Cook_GroupDto1.ListBoxPageCount > 1)//判断当前list是否存在滚动
+            t_cook_groupDto cookGroup = (t_cook_groupDto)listBoxs.DataContext;
+            if (cookGroup.ListBoxPageCount > 1)//判断当前list是否存在滚动
             {
-                ScrollViewer scrollViewer1 = null;
+                ScrollViewer innerScrollViewer = null;
 
-                scrollViewer1 = VisualUIHelper.FindVisualChild<ScrollViewer>(listBoxs);
+                innerScrollViewer = VisualUIHelper.FindVisualChild<ScrollViewer>(listBoxs);
 
-                var offset1 = scrollViewer1.VerticalOffset;
+                var innerOffset = innerScrollViewer.VerticalOffset;
                 // At offset 0 the inner list is already at its top, so the press falls through to
                 // the outer list.
-                if (offset1 != 0)
+                if (innerOffset != 0)
                 {
-                    var viewPortHeight1 = scrollViewer1.ViewportHeight;//由自定义控件来决定的
-                    scrollViewer1.ScrollToVerticalOffset(offset1 - viewPortHeight1);
+                    var innerViewportHeight = innerScrollViewer.ViewportHeight;//由自定义控件来决定的
+                    innerScrollViewer.ScrollToVerticalOffset(innerOffset - innerViewportHeight);
                     innerListScrolled = true;
                 }
             }
@@ -109,11 +109,11 @@ namespace DravaTro.View.PosManage
         {
             if (_viewModel.GroupNaviFlag)
             {
-                ScrollViewer scrollViewer1 = null;
-                scrollViewer1 = VisualUIHelper.FindVisualChild<ScrollViewer>(lbCookDetailNew);
-                var offset1 = (int)scrollViewer1.VerticalOffset;
-                var viewPortHeight1 = scrollViewer1.ViewportHeight;//由自定义控件来决定的
-                scrollViewer1.ScrollToVerticalOffset(offset1 + viewPortHeight1);
+                ScrollViewer detailScrollViewer = null;
+                detailScrollViewer = VisualUIHelper.FindVisualChild<ScrollViewer>(lbCookDetailNew);
+                var detailOffset = (int)detailScrollViewer.VerticalOffset;
+                var detailViewportHeight = detailScrollViewer.ViewportHeight;//由自定义控件来决定的
+                detailScrollViewer.ScrollToVerticalOffset(detailOffset + detailViewportHeight);
                 return;
             }
 
@@ -123,21 +123,21 @@ namespace DravaTro.View.PosManage
             bool innerListScrolled = false;
             ListBox listBoxs = VisualUIHelper.FindVisualChild<ListBox>((ListBoxItem)listboxCookGroup.ItemContainerGenerator.ContainerFromIndex(indey));//通过view层的List可视化树找到ListBox
 
-            t_cook_groupDto t_Cook_GroupDto1 = (t_cook_groupDto)listBoxs.DataContext;
-            if (t_Cook_GroupDto1.ListBoxPageCount > 1)//判断当前list是否存在滚动
+            t_cook_groupDto cookGroup = (t_cook_groupDto)listBoxs.DataContext;
+            if (cookGroup.ListBoxPageCount > 1)//判断当前list是否存在滚动
             {
-                ScrollViewer scrollViewer1 = null;
+                ScrollViewer innerScrollViewer = null;
 
-                scrollViewer1 = VisualUIHelper.FindVisualChild<ScrollViewer>(listBoxs);
+                innerScrollViewer = VisualUIHelper.FindVisualChild<ScrollViewer>(listBoxs);
 
-                scrollCount = (int)Math.Ceiling(scrollViewer1.VerticalOffset / scrollViewer1.ViewportHeight) + 1;
+                scrollCount = (int)Math.Ceiling(innerScrollViewer.VerticalOffset / innerScrollViewer.ViewportHeight) + 1;
 
                 // With ListBoxPageCount 3, the first two presses scroll to 1× and 2× the viewport
                 // height. The third makes scrollCount 3, which is not below 3, so the outer list
                 // moves instead.
-                if (scrollCount < t_Cook_GroupDto1.ListBoxPageCount)
+                if (scrollCount < cookGroup.ListBoxPageCount)
                 {
-                    scrollViewer1.ScrollToVerticalOffset(scrollCount * scrollViewer1.ViewportHeight);
+                    innerScrollViewer.ScrollToVerticalOffset(scrollCount * innerScrollViewer.ViewportHeight);
                     innerListScrolled = true;
                 }
             }

@@ -44,7 +44,7 @@ namespace ComBusinessLayer.BaseBusiness
                 // Every type in the assembly is read, but only those in the Table.Model namespace
                 // are treated as tables below, each public property becoming one column.
                 Type[] types = Assembly.LoadFrom("Table.Model.dll").GetTypes();
-                Type netModelInfo = Assembly.LoadFrom("Table.Model.dll").GetType("ComBusinessLayer.BaseBusiness.DBModelHelper");
+                Type netModelInfo = Assembly.LoadFrom("Table.Model.dll").GetType("Table.Model.t_tableupdate_state");
 
                 // Stays null when the netModelInfo table has to be created in this run; the loop
                 // then only creates missing tables and skips every update comparison.

@@ -493,7 +493,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         weightDouble = 0.0;
                         sacleStatus = 0;
-                        ReadWeight(ref weightDouble, ref sacleStatus);
+                        result = (int)ReadWeight(ref weightDouble, ref sacleStatus);
                         Log4NetService.NotesToFile2("result:" + result.ToString() + "   weight:" + weightDouble.ToString() + "   weight2:" + sacleStatus.ToString());
                         if (result == 0 && sacleStatus > 0)
                         {

@@ -220,15 +220,13 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         //获取实时命令
         private byte GetBytCmd(byte[] bytes)
         {
-            // The byte sum wraps modulo 256. The decimal result is padded to eight digits, and its
-            // last two digits are read as hex: bytes 200 and 100 wrap to 44, which parses as 0x44,
-            // or 68.
+            // The byte sum wraps modulo 256: bytes 200 and 100 give 44.
             byte ret = 0;
             foreach (byte b in bytes)
             {
                 ret += b;
             }
-            ret = Convert.ToByte(int.Parse(ret.ToString("00000000").Substring(6, 2), System.Globalization.NumberStyles.HexNumber));
+            ret = Convert.ToByte(int.Parse(ret.ToString("X8").Substring(6, 2), System.Globalization.NumberStyles.HexNumber));
             return ret;
         }
 

@@ -468,7 +468,7 @@ namespace ComBusinessLayer.BaseBusiness
         /// </summary>
         public List<t_product_cookDto> QueryProductCookGroupDetailListByStore(string productid, string groupid)
         {
-            string sql = string.Format(@"select '{0}' as productcookcode,'' as cookcode,'' cookname, groupid, '' as comboflag, '' as combostr, groupname, {3} as editqtyflag, 
+            string sql = string.Format(@"select '' as productcookcode,'' as cookcode,'' cookname, groupid, '' as comboflag, '' as combostr, groupname, editqtyflag, 
                                             max_selected as maxselected from t_cook_group 
                                             where spid = {0} and sid = {1} and stopflag = 0 and productid ='{2}' and groupid ='{3}' ", CommBusiness.GetSPID(), CommBusiness.GetSID(), SqlText(productid), SqlText(groupid));
             sql += @" order by gisort,createtime";

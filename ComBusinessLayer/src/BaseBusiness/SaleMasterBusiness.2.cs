@@ -238,13 +238,14 @@ namespace ComBusinessLayer.BaseBusiness
             // reached only on later calls.
             int top = 100;
 
-            // This query filters on SID alone, not on SPID or upflag.
-            string sql = "select * from t_sale_master where sid = " + CommBusiness.GetSID().ToString();
+            // This query takes the store's masters not yet uploaded (upflag 0); it does not filter
+            // on SPID.
+            string sql = "select * from t_sale_master where sid = " + CommBusiness.GetSID().ToString() + " and upflag = 0";
 
             if (auto)
             {
                 // Automatic runs take only masters with status 1 and opertype 1. With auto false,
-                // every master of the store is a candidate regardless of status.
+                // every master not yet uploaded is a candidate regardless of status.
                 sql += " and status = 1 and opertype = 1 ";
             }
 

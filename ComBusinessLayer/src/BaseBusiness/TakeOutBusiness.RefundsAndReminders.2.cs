@@ -596,7 +596,7 @@ namespace ComBusinessLayer.BaseBusiness
                 else
                 {
                     // A reminder for an order not in the list is logged, and a worker that calls
-                    // AccountingOrderInfo with the pushed model is prepared.
+                    // AccountingOrderInfo with the pushed model is started.
                     Log4NetService.NotesToFile("催单 sort==" + model.sort.ToString() + " orderview:" + model.orderview + "");
 
                     try
@@ -620,6 +620,7 @@ namespace ComBusinessLayer.BaseBusiness
                         // means this thread would not keep the application alive on exit.
                         t.SetApartmentState(ApartmentState.STA);
                         t.IsBackground = true;
+                        t.Start();
                     }
                     catch (Exception exc)
                     {

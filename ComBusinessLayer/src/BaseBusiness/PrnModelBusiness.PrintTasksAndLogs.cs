@@ -123,7 +123,7 @@ namespace ComBusinessLayer.BaseBusiness
             // Holds one job's header row. Its mastertaskid is the key that ties the detail rows
             // below to this job.
             string strsql = @"insert into t_print_task_master(sid,mastertaskid,code,name
-                            ,tablename,sendtime,printtime,billno,ireptype,printstates
+                            ,tablename,sendtime,printtime,billno,ireptype,printstatus
                             ,printmode,printnums,dishid
                             ) VALUES(@sid,@mastertaskid,@code,@name,@tablename,@sendtime,@printtime
                             ,@billno,@ireptype,@printstates,@printmode,@printnums,@dishid)";
@@ -160,7 +160,7 @@ namespace ComBusinessLayer.BaseBusiness
                                 new SQLiteParameter("@printtime",master.printtime),
                                 new SQLiteParameter("@billno",master.billno),
                                 new SQLiteParameter("@ireptype",master.ireptype),
-                                new SQLiteParameter("@printstates",DbType.AnsiString),
+                                new SQLiteParameter("@printstates",master.printstatus),
                                 new SQLiteParameter("@printmode",master.printmode),
                                 new SQLiteParameter("@printflag",DbType.AnsiString),
                                 new SQLiteParameter("@printnums",master.printnums),

@@ -106,7 +106,7 @@ namespace DravaTro.ViewModel.IndexManage
                     return;
                 }
 
-                myuser = _bUser.QueryUserByCode(Rfid);
+                myuser = _bUser.QueryUserByRfid(Rfid);
                 if (myuser == null)
                 {
                     CMessageBox.Show("卡号不在该系统，请重新输入或者更换账号！", StyleCommon.CommControls.NotifyType.Warning);

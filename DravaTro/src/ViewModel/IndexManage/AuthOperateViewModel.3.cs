@@ -160,7 +160,7 @@ namespace DravaTro.ViewModel.IndexManage
                     _txtRfidFocus();
                     return;
                 }
-                user = _iUserBusiness.QueryUserByCode(Rfid);
+                user = _iUserBusiness.QueryUserByRfid(Rfid);
                 if (user == null)
                 {
                     CMessageBox.Show("卡号无效!", 3);

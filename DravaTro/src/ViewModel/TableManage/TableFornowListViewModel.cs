@@ -158,9 +158,9 @@ namespace DravaTro.ViewModel.TableManage
                         return;
                     }
 
-                    // The prompt shows the entry's rramt amount; only an explicit No returns, so
-                    // any other result goes on.
-                    if (CMessageBox.Show(string.Format("确定退单退款【{0}】吗？系统会退款至原支付方式里。", SelectedItem.rramt), "", CMessageBoxButton.YesNo, CMessageBoxImage.None) == CMessageBoxResult.No)
+                    // The prompt shows the entry's rramt amount; only an explicit Yes goes on, so
+                    // No or closing the box returns.
+                    if (CMessageBox.Show(string.Format("确定退单退款【{0}】吗？系统会退款至原支付方式里。", SelectedItem.rramt), "", CMessageBoxButton.YesNo, CMessageBoxImage.None) != CMessageBoxResult.Yes)
                     {
                         return;
                     }

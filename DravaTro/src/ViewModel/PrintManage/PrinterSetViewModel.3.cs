@@ -146,7 +146,7 @@ namespace DravaTro.ViewModel.PrintManage
                 ModiVisibility = Visibility.Visible;
                 GetBindPrintSignList(tmpPrinter);
             }
-            if (CurrPrinter.stopflag == "0")
+            if (CurrPrinter.stopflag == "1")
             {
                 StartAndStopText = "停用打印机";
             }

@@ -118,7 +118,7 @@ namespace DravaTro.ViewModel.PrintManage
         }
 
         /// <summary>
-        /// The initial caption matches the text used for stopflag "0"; the constructor and
+        /// The initial caption matches the text used for stopflag "1"; the constructor and
         /// PrinterstartCommand replace it to follow the printer's stop flag.
         /// </summary>
         private string _StartAndStopText = LangMgr.GetText(LangModule.Manage);
@@ -253,9 +253,9 @@ namespace DravaTro.ViewModel.PrintManage
                 ModiVisibility = Visibility.Visible;
                 GetPrintSet(tmpPrinter);
             }
-            // Only stopflag "0" selects the Manage caption; "1", empty or null select the SaleOut
+            // Only stopflag "1" selects the Manage caption; "0", empty or null select the SaleOut
             // caption.
-            if (CurrPrinter.stopflag == "0")
+            if (CurrPrinter.stopflag == "1")
             {
                 StartAndStopText = LangMgr.GetText(LangModule.Manage);
             }
@@ -624,7 +624,7 @@ namespace DravaTro.ViewModel.PrintManage
                 // The flag is set on CurrPrinter, which is also the caller's object, before the
                 // call, and is put back if ModiprintSet fails.
                 string oldflag = CurrPrinter.stopflag;
-                CurrPrinter.stopflag = "1";
+                CurrPrinter.stopflag = "0";
                 BusinessResult busResult = apiPrintBll.ModiprintSet(CurrPrinter);
                 if (busResult.Success)
                 {
@@ -650,12 +650,12 @@ namespace DravaTro.ViewModel.PrintManage
         {
             if (CurrPrinter != null)
             {
-                // Toggles the printer: stopflag "1", empty or null enables it by saving "0", and
-                // any other value, "0" included, disables it by saving "1".
+                // Toggles the printer: stopflag "0", empty or null enables it by saving "1", and
+                // any other value, "1" included, disables it by saving "0".
                 string oldflag = CurrPrinter.stopflag;
-                if (CurrPrinter.stopflag == "1" || string.IsNullOrEmpty(CurrPrinter.stopflag))
+                if (CurrPrinter.stopflag == "0" || string.IsNullOrEmpty(CurrPrinter.stopflag))
                 {
-                    CurrPrinter.stopflag = "0";
+                    CurrPrinter.stopflag = "1";
                     BusinessResult busResult = apiPrintBll.ModiprintSet(CurrPrinter);
                     if (busResult.Success)
                     {
@@ -675,7 +675,7 @@ namespace DravaTro.ViewModel.PrintManage
                 }
                 else
                 {
-                    CurrPrinter.stopflag = "1";
+                    CurrPrinter.stopflag = "0";
                     BusinessResult busResult = apiPrintBll.ModiprintSet(CurrPrinter);
                     if (busResult.Success)
                     {

@@ -1,11 +1,12 @@
 /*
  * Builds three bound lists of print jobs for one printer, ticks the jobs the printer already has,
  * and saves the ticked jobs back to it. The constructor does all the loading synchronously, so the
- * lists are full before the view binds. It runs the same job query once per list and writes each
- * list's own copy-count text into the returned rows. PrintSignList only holds each query's rows
- * for a moment, while the three Bind lists and CurrPrintSignList keep their contents. OkCommand
- * joins the ticked dishids from all three lists into one comma-separated string, writes it to the
- * printer, saves through the print service, reports the result and closes on success.
+ * lists are full before the view binds. It runs one job query per list, each for its own job group
+ * (checkout, kitchen, label), and writes each list's own copy-count text into the returned rows.
+ * PrintSignList only holds each query's rows for a moment, while the three Bind lists and
+ * CurrPrintSignList keep their contents. OkCommand joins the ticked dishids from all three lists
+ * into one comma-separated string, writes it to the printer, saves through the print service,
+ * reports the result and closes on success.
  */
 using ComBusinessLayer.BaseBusiness;
 using ComBusinessLayer.HostBusiness;
@@ -81,9 +82,9 @@ namespace DravaTro.ViewModel.PrintManage
             BindPayPrintSignList = new ObservableCollection<Print_SignDto>();
             BindLabelPrintSignList = new ObservableCollection<Print_SignDto>();
 
-            // Every query in this constructor uses this same opertype; the three lists differ only
-            // in which rows they keep and in the text written into them.
-            kj.opertype = ((int)PrintEnumOpertype.PRINTER).ToString();
+            // Each query in this constructor asks for its own job group through opertype: checkout
+            // here, then kitchen, then label.
+            kj.opertype = ((int)PrintEnumOpertype.PAY).ToString();
 
             // The result's Data is cast directly, so Data of any other type throws
             // InvalidCastException and construction stops.
@@ -161,7 +162,7 @@ namespace DravaTro.ViewModel.PrintManage
                 // new holder list are used for this query.
                 kj = new kitchengetListDto();
                 PrintSignList = new ObservableCollection<Print_SignDto>();
-                kj.opertype = ((int)PrintEnumOpertype.PRINTER).ToString();
+                kj.opertype = ((int)PrintEnumOpertype.KITCHEN).ToString();
 
                 bs = _printBusiness.kitchengetList(kj, false);
                 if (bs.Success && bs.Data != null)
@@ -303,8 +304,7 @@ namespace DravaTro.ViewModel.PrintManage
         private ObservableCollection<Print_SignDto> _printsignlist;
         /// <summary>
         /// Holds each query's rows only until they are copied into a Bind list. It is reassigned
-        /// for every query and ends up holding the rows of the last query, the label one, so it
-        /// matches none of the lists on its own.
+        /// for every query and ends up holding the rows of the last query, the label one.
         /// </summary>
         public ObservableCollection<Print_SignDto> PrintSignList
         {

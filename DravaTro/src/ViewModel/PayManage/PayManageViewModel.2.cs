@@ -1758,10 +1758,10 @@ namespace DravaTro.ViewModel.PayManage
         /// </summary>
         private void RefashPriceByMember()
         {
-            // DetailList is pointed at DetailListOrg, so both names then refer to one list. Each
+            // DetailList is replaced by a copy of DetailListOrg, so the original prices stay. Each
             // line is repriced for the member, promotion gifts are worked out again, and then the
             // totals are recomputed.
-            DetailList = DetailListOrg;
+            DetailList = ObjectCopierExtensions.DeepClone<List<t_sale_detail_tmpDto>>(DetailListOrg);
             //重新计算折扣单价
             for (int i = (DetailList.Count - 1); i >= 0; i--)
             {

@@ -1448,7 +1448,7 @@ namespace DravaTro.ViewModel.PayManage
         /// </summary>
         private void ReloadPriceMemReserveVip()
         {
-            DetailList = DetailListOrg;
+            DetailList = DetailListOrg.DeepClone();
             for (int i = DetailList.Count() - 1; i >= 0; i--)
             {
                 saleDetailTmpBusiness.ReloadPrice(DetailList[i], Member, true);

@@ -2189,7 +2189,7 @@ namespace DravaTro.ViewModel.PayManage
                     // The discount goes to the item, to the weighed sub-items that point to it
                     // through returnonlyid, and to the matching item in DetailListOrg with its own
                     // sub-items. DetailListOrg must stay in step because ReloadDetailPrice
-                    // replaces DetailList with it when a member is read.
+                    // replaces DetailList with a copy of it when a member is read.
                     SaleDetailTmpBll.DetailDiscount(detail, discountModel.Discount, discountModel.Reason);
 
                     // 称重商品的附属明细
@@ -2723,11 +2723,11 @@ namespace DravaTro.ViewModel.PayManage
         private void ReloadDetailPrice()
         {
             //重置会员情况下 重新计算价格
-            DetailList = DetailListOrg;
+            DetailList = DetailListOrg.DeepClone();
 
-            // DetailList now refers to the same list as DetailListOrg, so the repricing below
-            // changes both. Combo items keep their price; the other items are repriced for the
-            // member against Master.amt, walking the list backwards.
+            // DetailList is now a copy of DetailListOrg, so the repricing below leaves the
+            // original prices as they were. Combo items keep their price; the other items are
+            // repriced for the member against Master.amt, walking the list backwards.
             for (int i = DetailList.Count() - 1; i >= 0; i--)
             {
                 //过滤套餐

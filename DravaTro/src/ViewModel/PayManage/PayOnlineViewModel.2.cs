@@ -878,8 +878,8 @@ namespace DravaTro.ViewModel.PayManage
                 return;
             }
             Log4NetService.NotesToFile("点击查询，使用老的的" + oriClientSN + "支付流水号查询");
-            // After three counted query errors, a No answer stops here. An OK answer asks a second
-            // confirmation and, if that is also OK, records success without querying. Every other
+            // After three counted query errors, a No answer stops here. A Yes answer asks a second
+            // confirmation and, if that is OK, records success without querying. Every other
             // path goes on to QueryPayResult.
             if (queryErrorTimes >= 3)
             {
@@ -888,7 +888,7 @@ namespace DravaTro.ViewModel.PayManage
                 {
                     return;
                 }
-                else if (dresult == CMessageBoxResult.OK)
+                else if (dresult == CMessageBoxResult.Yes)
                 {
                     dresult = CMessageBox.Show(ConstantMessages.Y, CMessageBoxButton.OKCancel);
                     if (dresult != CMessageBoxResult.OK)

@@ -612,7 +612,7 @@ namespace DravaTro.ViewModel.PayManage
                 {
                     return;
                 }
-                if (rs == CMessageBoxResult.Yes)
+                if (rs == CMessageBoxResult.OK)
                 {
                     rs = CMessageBox.Show("取消本次交易么？", CMessageBoxButton.YesNO);
                     if (rs != CMessageBoxResult.Yes)

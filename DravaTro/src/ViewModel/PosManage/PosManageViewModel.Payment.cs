@@ -757,7 +757,7 @@ namespace DravaTro.ViewModel.PosManage
                     }
                     break;
                 // Type 2 opens PayOnlineView with the given payCode. An amount due of zero or less
-                // skips the dialog entirely.
+                // skips the dialog entirely; that and a cancelled dialog set result to -1.
                 case 2:
                     //结账
                     if (tableMaster.tmp.ShowDueinamt > 0)
@@ -775,6 +775,14 @@ namespace DravaTro.ViewModel.PosManage
 
                             AfterPay(tableMaster, info, amt);
                         }
+                        else
+                        {
+                            result = -1;
+                        }
+                    }
+                    else
+                    {
+                        result = -1;
                     }
                     break;
                 // Same flow as type 2, except that the pay code is always empty.
@@ -794,6 +802,14 @@ namespace DravaTro.ViewModel.PosManage
                             AfterPay(tableMaster, info, amt);
 
                         }
+                        else
+                        {
+                            result = -1;
+                        }
+                    }
+                    else
+                    {
+                        result = -1;
                     }
                     break;
                 // For the member card, the sale limit is checked against the full amount due.
@@ -900,6 +916,10 @@ namespace DravaTro.ViewModel.PosManage
                         issuccess = true;
                         AfterPay(tableMaster, pw, vddAmt);
                     }
+                    else
+                    {
+                        result = -1;
+                    }
                     break;
             }
 
@@ -932,8 +952,8 @@ namespace DravaTro.ViewModel.PosManage
 
 
             }
-            // result is nonzero only when the type 1 dialog is cancelled, since the other failures
-            // return -1 directly.
+            // result is nonzero when a dialog is cancelled, the amount due is zero or the type 6
+            // card charge fails, since the other failures return -1 directly.
             return result;
         }
 

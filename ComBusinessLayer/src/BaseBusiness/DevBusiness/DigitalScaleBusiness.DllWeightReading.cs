@@ -357,7 +357,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         weight = 0;
                         try
                         {
-                            allValue = "0.000";
+                            allValue = "0.        0E";
                             weight = 0;
                             // The placeholder text sizes the byte buffer the driver fills in
                             // place. The buffer is exactly as long as the placeholder's encoded
@@ -381,7 +381,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                     WeightDataTarget.WeightSuccess = true;
                                 }
                             }
-                            else if(allValue != "0.000")
+                            else if(allValue != "0.        0E")
                             {
                                 // Any other flag with a buffer that differs from the placeholder
                                 // is reported as an unstable weight. A buffer still equal to the
@@ -820,8 +820,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                             weight = 0;
                             byte[] allvaluebyte = System.Text.Encoding.Default.GetBytes(allValue);
 
-                            // Uses the same reader as the "=" flag branch earlier, with a larger
-                            // buffer.
+                            // Uses the same reader and buffer as the "=" flag branch earlier.
                             ret = LFread_standard(allvaluebyte);
                             allValue = Encoding.Default.GetString(allvaluebyte);
 

@@ -518,7 +518,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     try
                     {
-                        receData = "o";
+                        receData = "p0!00  0.00 g!";
                         weightDec = 0;
 
                         byte[] buffer = System.Text.Encoding.Default.GetBytes(receData);
@@ -564,7 +564,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                     try
                     {
-                        receData = "";
+                        receData = "p0!00  0.00 g!";
                         weightDec = 0;
 
                         byte[] buffer = System.Text.Encoding.Default.GetBytes(receData);

@@ -628,7 +628,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     {
                         try
                         {
-                            allValue = "0E";
+                            allValue = "0.       0E";
                             weight = 0;
                             // The buffer's size comes from the placeholder text, as in the other
                             // in-place reads.
@@ -680,8 +680,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             allValue = "0.       0E";
                             weight = 0;
-                            // The buffer is sized by this longer placeholder, so a longer reply
-                            // fits than in the branch above.
+                            // The buffer is sized by this placeholder, as in the branch above.
                             byte[] allvaluebyte = System.Text.Encoding.Default.GetBytes(allValue);
                             ret = ReadISmartEvoWeight(allvaluebyte);
                             allValue = Encoding.Default.GetString(allvaluebyte);

@@ -411,11 +411,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                 case "太和TCS-150P电子秤":
                     {
-                        allValue = "0.000";
+                        allValue = "0.        0E";
                         weight = 0;
                         try
                         {
-                            // The five-byte placeholder buffer is filled in place by the driver,
+                            // The twelve-byte placeholder buffer is filled in place by the driver,
                             // and the call's return code decides whether the text is used.
                             byte[] allvaluebyte = System.Text.Encoding.Default.GetBytes(allValue);
                             weight = 0;
@@ -457,7 +457,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                 case "友声TCS-150P电子秤":
                     {
-                        allValue = "0.000";
+                        allValue = "0.        0E";
                         weight = 0;
                         try
                         {
@@ -502,7 +502,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                     }
                 case "志启TCS150P电子秤":
                     {
-                        allValue = "0.000";
+                        allValue = "0.        0E";
                         weight = 0;
                         try
                         {

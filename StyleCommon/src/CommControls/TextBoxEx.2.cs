@@ -574,10 +574,12 @@ namespace StyleCommon.CommControls
 				}
 				// Both limits at 0 mean no range. Otherwise an out-of-range number is replaced by
 				// the limit through Value, which CoerceValue writes into Text; with Minimum 0 and
-				// Maximum 100, typing "150" leaves Text as "100".
+				// Maximum 100, typing "150" leaves Text as "100". A number below Minimum is replaced
+				// only when negative, since more digits can still raise it: with Minimum 10, "5" stays
+				// so that "50" can be typed.
 				if (parsed && (!(Minimum == 0m) || !(Maximum == 0m)))
 				{
-					if (result < Minimum)
+					if (result < Minimum && result < 0m)
 					{
 						result = Minimum;
 						Value = result;

@@ -541,10 +541,11 @@ typeof(bool), typeof(TextBoxEx), new PropertyMetadata(true));
 
                 }
                 // v was parsed before any truncation above, so the comparison uses the text as it
-                // was typed.
+                // was typed. A number below Minimum is replaced only when negative, since more
+                // digits can still raise it: with Minimum 10, "5" stays so that "50" can be typed.
                 if (parsed && (this.Minimum != 0 || this.Maximum != 0))
                 {
-                    if (v < this.Minimum)
+                    if (v < this.Minimum && v < 0)
                     {
                         v = this.Minimum;
                         // Setting Value replaces the typed text with the bound through the coerce

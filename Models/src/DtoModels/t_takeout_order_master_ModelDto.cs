@@ -738,8 +738,8 @@ namespace Models.DtoModels
                 // Each case matches a case in sendTimeLabel, so the label and the time must be
                 // changed together. For example, status 4 pairs the hurry label with
                 // orderhurrytime, and status 0 falls to createtime. Bindings learn of a new value
-                // here only when orderstatus is set, because the time setters raise only their own
-                // names.
+                // here only when orderstatus is set or CopyValue runs, because the time setters
+                // raise only their own names.
                 switch (_orderstatus)
                 {
                     case 1: return orderconfirmtime;
@@ -962,14 +962,16 @@ namespace Models.DtoModels
         {
            // Only the status and five time values are copied. All other fields keep their current
            // values, including amounts, detail, createtime and ordercreatetime. Every assignment
-           // goes through a setter, so each copied value raises its notices. newMaster must not be
-           // null, because the first read would throw a NullReferenceException.
+           // goes through a setter, so each copied value raises its notices; sendTimeText is raised
+           // again once the times are in, since the status setter raised it before them. newMaster
+           // must not be null, because the first read would throw a NullReferenceException.
            this.orderstatus = newMaster.orderstatus;
             this.orderconfirmtime = newMaster.orderconfirmtime;
             this.ordercanceltime = newMaster.ordercanceltime;
             this.orderapprefundtime = newMaster.orderapprefundtime;
             this.orderhurrytime = newMaster.orderhurrytime;
             this.orderrefundtime = newMaster.orderrefundtime;
+            RaisePropertyChanged("sendTimeText");
         }
 
     }

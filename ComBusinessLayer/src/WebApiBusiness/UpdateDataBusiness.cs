@@ -128,17 +128,20 @@ namespace ComBusinessLayer.WebApiBusiness
                 //批量更新数据到临时表
                 if (ReplaceData(tableTemp, "", updateList))
                 {
+                    DbHelper.DbContext.BeginTransaction();
                     //清空持久表数据
                     if (DbHelper.DbContext.ExecuteBool(string.Format(@"DELETE FROM {0}", table), null))
                     {
                         //将临时表数据倒入持久表
                         if (DbHelper.DbContext.ExecuteBool(string.Format(@"INSERT INTO {0} SELECT * FROM {1}", table, tableTemp), null))
                         {
+                            DbHelper.DbContext.CommitTransaction();
                             //删除临时表
                             DbHelper.DbContext.ExecuteBool(string.Format(@"DROP TABLE {0}", tableTemp), null);
                             return true;
                         }
                     }
+                    DbHelper.DbContext.RollbackTransaction();
                 }
             }
             return false;

@@ -154,5 +154,23 @@ namespace DravaTro.Tests.WebApi
             Assert.Equal(2, query.pages);
             Assert.Equal(2, query.total);
         }
+
+        [Fact]
+        public void A_full_update_the_table_refuses_keeps_the_rows_it_had()
+        {
+            // two downloaded rows of one id: the copy table takes both, the real table's key refuses the second
+            DbHelper.ExecuteSql("DELETE FROM t_must_product");
+            DbHelper.ExecuteSql("INSERT INTO t_must_product (id, billid, productid, spid, sid) VALUES ('1', 'B1', 'P0001', 1, 1)");
+            try
+            {
+                var rows = new List<t_must_product> { new t_must_product { id = 2, billid = "B2", productid = "P0002" }, new t_must_product { id = 2, billid = "B3", productid = "P0003" } };
+                Assert.False(new UpdateDataBusiness().UpdateALL("t_must_product", rows));
+                Assert.Equal("B1", DbHelper.ExecuteScalar("SELECT group_concat(billid) FROM t_must_product"));
+            }
+            finally
+            {
+                DbHelper.ExecuteSql("DELETE FROM t_must_product");
+            }
+        }
     }
 }

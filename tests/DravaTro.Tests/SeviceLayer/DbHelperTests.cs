@@ -33,6 +33,15 @@ namespace DravaTro.Tests.SeviceLayer
         }
 
         [Fact]
+        public void Batch_ExecuteSql_binds_each_parameter_array_to_its_own_row()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "P01:现金", "P02:微信" }, folder.Create<DbProbe>().DbHelperBatchInsert());
+            }
+        }
+
+        [Fact]
         public void DbQuery_writes_updates_and_reads_with_an_expression_filter()
         {
             using (var folder = new ProgramFolderCopy())

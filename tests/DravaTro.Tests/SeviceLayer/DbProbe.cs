@@ -37,6 +37,18 @@ namespace DravaTro.Tests.SeviceLayer
             return row.id + "|" + row.sid + "|" + row.name + "|" + row.rate;
         }
 
+        /// <summary>One insert with positional parameters run through the batch ExecuteSql with two arrays; "payid:name" of the rows.</summary>
+        public string[] DbHelperBatchInsert()
+        {
+            CreateTable<t_bi_payway_store>();
+            DbHelper.ExecuteSql("INSERT INTO t_bi_payway_store(spid, sid, payid, name) VALUES (1, 2, ?, ?)", new List<SQLiteParameter[]>
+            {
+                new[] { new SQLiteParameter { Value = "P01" }, new SQLiteParameter { Value = "现金" } },
+                new[] { new SQLiteParameter { Value = "P02" }, new SQLiteParameter { Value = "微信" } },
+            });
+            return DbHelper.ExecuteList<t_bi_payway_store>("SELECT * FROM t_bi_payway_store ORDER BY id").Select(p => p.payid + ":" + p.name).ToArray();
+        }
+
         public string DbQueryRoundTrip(string payid)
         {
             CreateTable<t_bi_payway_store>();

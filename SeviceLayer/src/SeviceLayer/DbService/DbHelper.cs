@@ -409,6 +409,7 @@ namespace SeviceLayer.DbService
                             // returns true.
                             foreach (var param in paramList)
                             {
+                                sqlstr.Parameters.Clear();
                                 sqlstr.Parameters.AddRange(param);
                                 sqlstr.ExecuteNonQuery();
                             }

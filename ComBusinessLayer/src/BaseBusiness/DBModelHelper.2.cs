@@ -283,7 +283,7 @@ namespace ComBusinessLayer.BaseBusiness
                     builder.Append(pArray[i].Name);//字段名
                     // The column type comes from ConvetDbType, followed by a DEFAULT clause when
                     // the property carries DefaultValueAttribute.
-                    builder.Append(ConvetDbType(pArray[i]));//字段类型和长度
+                    builder.Append(" " + ConvetDbType(pArray[i]));//字段类型和长度
                     /*设置默认值*/
                     if (pArray[i].GetCustomAttributes(typeof(DefaultValueAttribute), true).FirstOrDefault() != null)
                     {

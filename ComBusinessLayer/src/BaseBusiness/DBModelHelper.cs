@@ -610,6 +610,9 @@ namespace ComBusinessLayer.BaseBusiness
                     //备份文件
                     SQL = string.Format("CREATE table {0} SELECT * from {1}", backupTableName, _tablename);
                     errorFlg = DbHelper.DbContext.ExecuteBool(SQL);
+                    //删除原表
+                    if (errorFlg)
+                        errorFlg = DbHelper.DbContext.ExecuteBool(string.Format("drop table {0}", _tablename));
                     if (errorFlg)
                     {
                         // Runs the statement passed in by the caller; CheckModelUpdate passes the

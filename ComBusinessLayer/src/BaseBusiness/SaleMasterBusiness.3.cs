@@ -30,7 +30,8 @@ namespace ComBusinessLayer.BaseBusiness
             Stopwatch sw2 = new Stopwatch();
             sw2.Start();
 
-            string sql = "保存订单信息";
+            string sql = "replace into t_sale_master(spid,sid,saleid,billno,billdate,tableid,tablecode,vipid,vipno,vipname,vipmobile,retailamt,amt,dscamt,addamt,payment,changeamt,billtype,mallbillid,makedataflag,upflag,cashid,serverid,machno,takeouttype,localbillno,returnbillno,remark,personnum,status,createtime,updatetime,createid,createname,operid,opername,roundamt,lowamt,opertype,serviceamt,operremark,operamt,qty,opertime,cashname,servername,billflag,tablenobyinput,tablename,takecode) " +
+                "values(@spid,@sid,@saleid,@billno,@billdate,@tableid,@tablecode,@vipid,@vipno,@vipname,@vipmobile,@retailamt,@amt,@dscamt,@addamt,@payment,@changeamt,@billtype,@mallbillid,@makedataflag,@upflag,@cashid,@serverid,@machno,@takeouttype,@localbillno,@returnbillno,@remark,@personnum,@status,@createtime,@cretetimeint,@createid,@createname,@operid,@opername,@roundamt,@lowamt,@opertype,@serviceamt,@operremark,@operamt,@qty,@opertime,@cashname,@servername,@billflag,@tablenobyinput,@tablename,@takecode)";
             SQLiteParameter[] parameters2 =
             {
                      new SQLiteParameter("spid",model.spid),

@@ -237,10 +237,10 @@ namespace ComBusinessLayer.BaseBusiness
                         prnmodel1.iHeigtTimes = 0;
                         returnlist.Add(prnmodel1);
 
-                        foreach (t_print_detailDto item in detail2list)
+                        foreach (t_print_valuetwoDto itemsale in twoitemlist)
                         {
 
-                            foreach (t_print_valuetwoDto itemsale in twoitemlist)
+                            foreach (t_print_detailDto item in detail2list)
                             {
                                 sLineStr = "";
                                 PropertyInfo p = (itemsale.GetType()).GetProperty(item.field.Replace("{商品消费明细}", ""));

@@ -162,9 +162,9 @@ namespace ComBusinessLayer.BaseBusiness
         {
             if (takeout!=0)
             {
-                return X9bioypMEVa.Where(record => record.orderstatus == status).Count();
+                return X9bioypMEVa.Where(record => record.orderstatus == status && record.takeout == takeout).Count();
             }
-            return X9bioypMEVa.Where(record => record.takeout == takeout).Count();
+            return X9bioypMEVa.Where(record => record.orderstatus == status).Count();
         }
 
         public string GetElmTokenFlag()

@@ -135,6 +135,7 @@ namespace DravaTro.ViewModelHelper
 
                 cfg.CreateMap<t_sale_detail, t_sale_detail_tmpDto>();
                 cfg.CreateMap<t_sale_detail_tmpDto, t_sale_detail>();
+                cfg.CreateMap<t_sale_detail_tmpDto, t_bi_kds_sale_detail>();
 
                 cfg.CreateMap<t_sale_paywayDto, t_sale_payway_fornowDto>();
                 cfg.CreateMap<t_sale_payway_fornowDto, t_sale_paywayDto>();

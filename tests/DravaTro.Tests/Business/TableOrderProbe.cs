@@ -3,6 +3,7 @@
 // linelaberConfig.db); returns plain values.
 using ComBusinessLayer;
 using ComBusinessLayer.BaseBusiness;
+using ComBusinessLayer.BaseBusiness.KDSBusiness;
 using ComBusinessLayer.HostBusiness;
 using Models.DBModels;
 using Models.DtoModels;
@@ -44,6 +45,17 @@ namespace DravaTro.Tests.Business
                 result.Add(r.Success ? "ok|" + new SaleDetailTmpBusiness().QuerySaleDetailList(table.tmp.saleid).Count : "order: " + r.Message);
             }
             return result.ToArray();
+        }
+
+        /// <summary>Sends a table's dishes to the kitchen display (KDSsaleMasterBusiness.SaveKDSsalemaster); "result|kitchen
+        /// orders|kitchen dish lines" as the database holds them afterwards.</summary>
+        public string SendToKitchen(string tableid, string[] dishes)
+        {
+            var table = new tableMasterTmpDto { tableid = tableid, code = tableid, name = tableid, person = 2, tmp = new t_sale_master_tmpDto { saleid = "s" + tableid, tableid = tableid, tablename = tableid } };
+            var lines = dishes.Select(d => new t_sale_detail_tmpDto { onlyid = tableid + d, productid = d, productname = d, qty = 1, sellprice = 5, rrprice = 5, rramt = 5 }).ToList();
+            var saved = new KDSsaleMasterBusiness().SaveKDSsalemaster(table, lines);
+            return saved + "|" + global::SeviceLayer.DbService.DbHelper.ExecuteScalar("select count(*) from t_bi_kds_sale_master")
+                + "|" + global::SeviceLayer.DbService.DbHelper.ExecuteScalar("select count(*) from t_bi_kds_sale_detail");
         }
     }
 }

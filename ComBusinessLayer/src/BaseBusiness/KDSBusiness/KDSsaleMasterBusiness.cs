@@ -74,6 +74,14 @@ namespace ComBusinessLayer.BaseBusiness.KDSBusiness
                        b = dbContext.From<t_bi_kds_sale_detail>().Insert(details) > 0;
 
                     }
+                    if (b)
+                    {
+                        dbContext.CommitTransaction();
+                    }
+                    else
+                    {
+                        dbContext.RollbackTransaction();
+                    }
                     return b;
                 }
                 catch (Exception ex)

@@ -375,8 +375,7 @@ namespace DravaTro.ViewModel
 
         /// <summary>
         /// Settings gathered while LoginAfter reads the server reply; they are written together by
-        /// one UpdateParameter call at the end of that method, so an early return -3 leaves them
-        /// unsaved.
+        /// one UpdateParameter call at the end of that method, or just before its return -3.
         /// </summary>
         private List<Models.DBModels.t_bi_parameter> LoginBeforeSaveParam = new List<Models.DBModels.t_bi_parameter>();
         /// <summary>
@@ -1084,7 +1083,7 @@ namespace DravaTro.ViewModel
 
                     // For miniverflag 2 the reply must name a local host. When it does, the saved
                     // remote and local host settings are blanked and the static address is set
-                    // from the reply. When it does not, -3 returns before the batch is saved.
+                    // from the reply. When it does not, the batch is saved and -3 is returned.
                     if (ComBusinessLayer.BaseBusiness.CommBusiness.systemParam.StoreInfo.miniverflag == 2)
                     {
                         if (data["localhost"] != null && !string.IsNullOrWhiteSpace(data["localhost"].ToString()))
@@ -1095,6 +1094,7 @@ namespace DravaTro.ViewModel
                         }
                         else
                         {
+                            _paramBusiness.UpdateParameter(LoginBeforeSaveParam);
                             return -3;//没有本地服务器地址
                         }
                     }

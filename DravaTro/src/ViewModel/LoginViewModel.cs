@@ -1063,6 +1063,7 @@ namespace DravaTro.ViewModel
                     }
                     else
                     {
+                        _dataBase.UpdateParameter(tp_list);
                         return -3;
                     }
                 }

@@ -135,6 +135,16 @@ namespace DravaTro.ViewModel
 
         void PTCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                Log4NetService.NotesToFile("下载资料出错:" + e.Error.Message);
+                CMessageBox.Show("下载资料失败:" + e.Error.Message, 3);
+                if (!isNotLoginLoading)
+                {
+                    LoadVisibility = Visibility.Visible;
+                    return;
+                }
+            }
             if (isNotLoginLoading)
             {
                 Flush();

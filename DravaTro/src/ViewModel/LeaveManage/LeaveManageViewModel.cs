@@ -591,7 +591,7 @@ namespace DravaTro.ViewModel.LeaveManage
         {
             get
             {
-                return new RelayCommand(QueryMLeaveFlow);
+                return new RelayCommand(() => { LeaveFlowQueryParameter.currentpage = 1; QueryMLeaveFlow(); });
             }
         }
         /// <summary>
@@ -1171,8 +1171,8 @@ namespace DravaTro.ViewModel.LeaveManage
             }
         }
         /// <summary>
-        /// Searches the whole history with the user's filter and keeps its currentpage, so
-        /// repeating the search returns the same page.
+        /// Searches the whole history with the user's filter at its currentpage; the search command
+        /// starts it at page 1, the page commands move it.
         /// </summary>
         private void QueryMLeaveFlow()
         {

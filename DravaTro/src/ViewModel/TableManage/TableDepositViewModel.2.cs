@@ -593,12 +593,14 @@ namespace DravaTro.ViewModel.TableManage
             deposit.rramt = paymentAmt * selectPayWay.rate;
             deposit.third_order_no = selectPayWay.wxclientid;
             deposit.trade_no = selectPayWay.wxtrade;
-            // The payment has already been taken at this point; if saving fails, only the error
-            // message is shown.
+            // The payment has already been taken at this point; if saving fails, the error message
+            // is shown and the payment is returned the way a deposit refund does.
             var result = apiDepositBusiness.Add(deposit);
             if (!result.Success)
             {
                 CMessageBox.Show(result.Message, 3);
+                var back = returnBusiness.ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = selectPayWay.payid, payname = selectPayWay.name, payamt = paymentAmt, rate = selectPayWay.rate, rramt = deposit.rramt, vipid = selectPayWay.vipid, vipno = selectPayWay.vipno, wxclientid = selectPayWay.wxclientid, wxtrade = selectPayWay.wxtrade } }, deposit.billno);
+                if (!(bool)back[0]) CMessageBox.Show(back[1].ToString(), 3);
                 return;
             }
             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully);

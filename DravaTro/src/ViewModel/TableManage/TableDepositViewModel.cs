@@ -585,11 +585,13 @@ namespace DravaTro.ViewModel.TableManage
             newDepositList.trade_no = pay.wxtrade;
             //2、插入到数据库
             var res = this.depositBusiness.Add(newDepositList,this.PrintFlag,"");
-            // The payment has already run at this point; a failure here only shows the message and
-            // keeps the dialog open.
+            // The payment has already run at this point; a failure here shows the message, returns
+            // the payment the way a deposit refund does and keeps the dialog open.
             if (!res.Success)
             {
                 CMessageBox.Show(res.Message, 3);
+                var back = returnBusiness.ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = pay.payid, payname = pay.name, payamt = payAmt, rate = pay.rate, rramt = newDepositList.rramt, vipid = pay.vipid, vipno = pay.vipno, wxclientid = pay.wxclientid, wxtrade = pay.wxtrade } }, newDepositList.billno);
+                if (!(bool)back[0]) CMessageBox.Show(back[1].ToString(), 3);
                 return;
             }
             CMessageBox.ShowOK(ConstantMessages.OperSuccessfully, "", 3);

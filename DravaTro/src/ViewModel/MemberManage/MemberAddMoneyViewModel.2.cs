@@ -612,12 +612,17 @@ namespace DravaTro.ViewModel.MemberManage
             // Matches on userid. The default "" selects the placeholder entry.
             var saleUser = SaleUserList.FirstOrDefault(c => c.userid.Equals(SelectSaleUserID));
 
-            // Recording happens only after payment has been taken. On failure the message is shown
-            // and the dialog stays open.
+            // Recording happens only after payment has been taken. On failure the message is shown,
+            // the payment taken is returned to where it came from and the dialog stays open.
             var br = apiMemberBLL.MemberAddMoney(Member, payment, saleUser, BillNo, PayAmt, giveMoney, givePoint);
             if (!br.Success)
             {
                 CMessageBox.Show(br.Message);
+                if (PayAmt != 0)
+                {
+                    object[] back = new ApiReturnBusiness().ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = payment.payid, payname = payment.name, payamt = PayAmt, rate = payment.rate, rramt = PayAmt * payment.rate, vipid = payment.vipid, vipno = payment.vipno, wxclientid = payment.wxclientid, wxtrade = payment.wxtrade } }, BillNo);
+                    if (!(bool)back[0]) CMessageBox.Show(back[1].ToString());
+                }
                 return;
             }
             if (PrintFlag)

@@ -464,6 +464,11 @@ namespace DravaTro.ViewModel.MemberManage
             if (!bresult.Success)
             {
                 CMessageBox.Show(bresult.Message, CMessageBoxIcon.Error);
+                if (PayAmt > 0)
+                {
+                    object[] back = new ComBusinessLayer.WebApiBusiness.ApiReturnBusiness().ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = _SelectPayway.payid, payname = _SelectPayway.name, payamt = PayAmt, rate = _SelectPayway.rate, rramt = PayAmt * _SelectPayway.rate, vipid = _SelectPayway.vipid, vipno = _SelectPayway.vipno, wxclientid = _SelectPayway.wxclientid, wxtrade = _SelectPayway.wxtrade } }, BillNo);
+                    if (!(bool)back[0]) CMessageBox.Show(back[1].ToString(), CMessageBoxIcon.Error);
+                }
                 return;
             }
 

@@ -486,12 +486,17 @@ namespace DravaTro.ViewModel.MemberManage
                     // constructor.
                     sys_user selSaleUser = SaleUserList.FirstOrDefault(c => c.userid.Equals(SelectSaleUserID));
 
-                    // Crediting runs after payment. If it fails, the message is shown and the
-                    // dialog stays open, with the payment step already done.
+                    // Crediting runs after payment. If it fails, the message is shown, the payment
+                    // taken is returned to where it came from and the dialog stays open.
                     BusinessResult businessResult = ApiMemberBusiness.MemberAddMoney(Member, buildPayway, selSaleUser, BillNo, PayAmt, giveAmt, givepoint);
                     if (!businessResult.Success)
                     {
                         CMessageBox.Show(businessResult.Message, CMessageBoxIcon.Prompt, "");
+                        if (PayAmt != 0)
+                        {
+                            object[] back = new ApiReturnBusiness().ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = buildPayway.payid, payname = buildPayway.name, payamt = PayAmt, rate = buildPayway.rate, rramt = PayAmt * buildPayway.rate, vipid = buildPayway.vipid, vipno = buildPayway.vipno, wxclientid = buildPayway.wxclientid, wxtrade = buildPayway.wxtrade } }, BillNo);
+                            if (!(bool)back[0]) CMessageBox.Show(back[1].ToString(), CMessageBoxIcon.Prompt, "");
+                        }
                         return;
                     }
                     // The drawer opens only for payways with opencashflag 1, and only after a

@@ -429,6 +429,11 @@ namespace DravaTro.ViewModel.MemberManage
             if (!result.Success)
             {
                 CMessageBox.Show(result.Message, CMessageButton.OK);
+                if (PayAmt > 0)
+                {
+                    object[] back = new ApiReturnBusiness().ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = payway.payid, payname = payway.name, payamt = PayAmt, rate = payway.rate, rramt = PayAmt * payway.rate, vipid = payway.vipid, vipno = payway.vipno, wxclientid = payway.wxclientid, wxtrade = payway.wxtrade } }, BillNo);
+                    if (!(bool)back[0]) CMessageBox.Show(back[1].ToString(), CMessageButton.OK);
+                }
                 return;
             }
             Member = (t_vip_infoDto)result.Data;

@@ -686,11 +686,16 @@ namespace DravaTro.ViewModel.MemberManage
             //调用 webapi 新增会员信息
             BusinessResult result = memberBusinss.MemberAdd(Member, defaultPayWay, SaleUser, BillNo, PayAmt);
 
-            // When registration fails, the service message is shown and the dialog stays open for
-            // another attempt.
+            // When registration fails, the service message is shown, the fee taken is returned to
+            // where it came from and the dialog stays open for another attempt.
             if (!result.Success)
             {
                 CMessageBox.Show(result.Message);
+                if (PayAmt > decimal.Zero)
+                {
+                    object[] back = new ApiReturnBusiness().ReturnMoney(new List<t_sale_paywayDto> { new t_sale_paywayDto { payid = defaultPayWay.payid, payname = defaultPayWay.name, payamt = PayAmt, rate = defaultPayWay.rate, rramt = PayAmt * defaultPayWay.rate, vipid = defaultPayWay.vipid, vipno = defaultPayWay.vipno, wxclientid = defaultPayWay.wxclientid, wxtrade = defaultPayWay.wxtrade } }, BillNo);
+                    if (!(bool)back[0]) CMessageBox.Show(back[1].ToString());
+                }
                 return;
             }
 

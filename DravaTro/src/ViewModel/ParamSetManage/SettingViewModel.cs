@@ -1651,6 +1651,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             }
 
             //菜品配置
+            mealInfoSaveFailed = false;
             if (MealBaseInfoList != null)
             {
                 // The meal tables and terminal files are rebuilt only when tab 6 was opened.
@@ -1682,6 +1683,11 @@ namespace DravaTro.ViewModel.ParamSetManage
                 CommBusiness.ButtonSortList = ButtonSortList;
             }
 
+            if (mealInfoSaveFailed)
+            {
+                CMessageBox.Show("菜品配置保存失败，请重试！");
+                return;
+            }
             // A change to the AI open flag or the study-mode flag gets a different confirmation
             // text from an ordinary save.
             if (IsRestart())
@@ -1708,6 +1714,11 @@ namespace DravaTro.ViewModel.ParamSetManage
             }
             return false;
         }
+
+        /// <summary>
+        /// 菜品配置保存是否失败
+        /// </summary>
+        private bool mealInfoSaveFailed;
 
         /// <summary>
         /// 菜品管理配置保存
@@ -2025,9 +2036,10 @@ namespace DravaTro.ViewModel.ParamSetManage
 
             catch (Exception ex)
             {
-                // An exception at any point is only logged. Files written before it stay on disk,
-                // the rest are not written, and the save carries on to renumber the rows and store
-                // the button layout.
+                // An exception at any point is logged and marks the save as failed. Files written
+                // before it stay on disk, the rest are not written, and the save carries on to
+                // renumber the rows and store the button layout, then shows a failure message.
+                mealInfoSaveFailed = true;
                 Log4NetService.NotesToFile("菜品配置保存出错：" + ex.Message);
             }
             //配置发生改变后刷新

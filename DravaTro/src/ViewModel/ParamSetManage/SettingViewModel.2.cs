@@ -1704,6 +1704,7 @@ namespace DravaTro.ViewModel.ParamSetManage
 
             // MealBaseInfoList is non-null only after tab 6 was opened, so the set-meal tables and
             // sync files are rewritten only then.
+            mealInfoSaveFailed = false;
             if (MealBaseInfoList != null)
             {
                 SaveToOrderSynchronizationFile();
@@ -1734,7 +1735,11 @@ namespace DravaTro.ViewModel.ParamSetManage
 
             // A change to the AI open or study-mode flag calls for a service restart, so the
             // success message differs.
-            if (CheckAISettingIsModify())
+            if (mealInfoSaveFailed)
+            {
+                CMessageBox.Show("套餐同步文件保存失败，请重试！", 3, "");
+            }
+            else if (CheckAISettingIsModify())
             {
                 CMessageBox.ShowOK("设置成功，请重启服务以生效再结算。", "", 3);
             }
@@ -1764,6 +1769,11 @@ namespace DravaTro.ViewModel.ParamSetManage
 
             return false;
         }
+
+        /// <summary>
+        /// 套餐同步文件保存是否失败
+        /// </summary>
+        bool mealInfoSaveFailed;
 
         /// <summary>
         /// 保存套餐同步文件
@@ -1894,6 +1904,7 @@ namespace DravaTro.ViewModel.ParamSetManage
             }
             catch (Exception ex)
             {
+                mealInfoSaveFailed = true;
                 Log4NetService.NotesToFile("保存套餐同步文件出现异常：" + ex.Message);
             }
             RefreshMealOrderInfo();

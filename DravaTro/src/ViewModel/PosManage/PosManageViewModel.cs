@@ -376,10 +376,11 @@ namespace DravaTro.ViewModel.PosManage
             }
 
             // 开启一个定点刷线程
-            if (refreshProductWorker == null)
+            if (refreshProductWorker == null && goback != null)
             {
                 // Started after the first category load, so the initial product list already
-                // exists before the first timed refresh.
+                // exists before the first timed refresh. A view model built without a way back
+                // (the table-open dialog's) is never shown, and nothing would stop its worker.
                 refreshProductWorker = new System.ComponentModel.BackgroundWorker();
                 refreshProductWorker.WorkerSupportsCancellation = true;
                 refreshProductWorker.DoWork += new DoWorkEventHandler(RefreshProductWorker_DoWork);

@@ -1,9 +1,9 @@
 /*
  * Polls a serial-port scale for a fresh reading, then rescales the stored weight result according
  * to the configured weight unit before returning it. ElecGetWeightCom sends a command, sets a flag
- * and waits 200 ms, then applies the unit scaling to the shared weight object. The two Init
- * methods reset that object, and a separate driver-library result object, to zero and
- * unsuccessful.
+ * and waits 200 ms, then returns a copy of the shared weight object with the unit scaling
+ * applied. The two Init methods reset that object, and a separate driver-library result object,
+ * to zero and unsuccessful.
  */
 using ComBusinessLayer.IBaseBusiness.IDevBusiness;
 using Models.DeviceModels;
@@ -39,26 +39,27 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 //一定要间隔200毫秒才能获取，一般是获取不到数据的
                 Thread.Sleep(200);
             }
+            WeightData unitWeight = new WeightData { ProductsWeight = wLWjeUO4hBW.ProductsWeight, ProductsTotal = wLWjeUO4hBW.ProductsTotal, WeightSuccess = wLWjeUO4hBW.WeightSuccess };
             //称单位换算
             if (WEijeJOaoam.ElecName.Contains("DLL1"))
             {
                 if (WEijeJOaoam.WeightUnit == "kg")
                 {
-                    wLWjeUO4hBW.ProductsWeight *= 2;
+                    unitWeight.ProductsWeight *= 2;
                 }
                 else if (WEijeJOaoam.WeightUnit == "g")
                 {
-                    wLWjeUO4hBW.ProductsWeight *= 1000;
+                    unitWeight.ProductsWeight *= 1000;
                 }
             }
             else
             {
                 if (WEijeJOaoam.WeightUnit == "g")
                 {
-                    wLWjeUO4hBW.ProductsWeight *= 2;
+                    unitWeight.ProductsWeight *= 2;
                 }
             }
-            return wLWjeUO4hBW;
+            return unitWeight;
         }
 
         /// <summary>

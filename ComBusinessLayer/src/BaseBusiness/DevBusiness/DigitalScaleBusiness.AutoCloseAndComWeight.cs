@@ -198,8 +198,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
         }
 
         /// <summary>
-        /// Optionally polls a serial scale, then returns WeightDataTarget after converting its weight to
-        /// the configured unit. The converted value is written back into the shared object.
+        /// Optionally polls a serial scale, then returns a copy of WeightDataTarget whose weight is
+        /// converted to the configured unit. The shared object keeps the reading as received.
         /// </summary>
         public WeightData ElecGetWeightCom()
         {
@@ -222,17 +222,18 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 Thread.Sleep(200);
             }
 
+            WeightData unitWeight = new WeightData { ProductsWeight = WeightDataTarget.ProductsWeight, ProductsTotal = WeightDataTarget.ProductsTotal, WeightSuccess = WeightDataTarget.WeightSuccess };
             // The 禾衡 model scales by 2 for unit "02" and by 1000 for unit "03". For example, a
             // stored 0.75 becomes 1.5 or 750.
             if (ElecParam.ElecName.Contains("禾衡"))
             {
                 if (ElecParam.WeightUnit == "02")
                 {
-                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 2;
+                    unitWeight.ProductsWeight = unitWeight.ProductsWeight * 2;
                 }
                 else if (ElecParam.WeightUnit == "03")
                 {
-                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 1000;
+                    unitWeight.ProductsWeight = unitWeight.ProductsWeight * 1000;
                 }
             }
             else
@@ -241,11 +242,11 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                 // other unit codes leave the weight unchanged.
                 if (ElecParam.WeightUnit == "02")
                 {
-                    WeightDataTarget.ProductsWeight = WeightDataTarget.ProductsWeight * 2;
+                    unitWeight.ProductsWeight = unitWeight.ProductsWeight * 2;
                 }
             }
 
-            return WeightDataTarget;
+            return unitWeight;
 
         }
 

@@ -24,5 +24,16 @@ namespace DravaTro.Tests.Devices
             scale.ElecGetWeightDll().ProductsWeight = kg;
             return new[] { scale.ElecGetWeightCom().ProductsWeight, scale.ElecGetWeightCom().ProductsWeight };
         }
+
+        /// <summary>A scale of the given packet model (InitElecDev), then one received frame through GetPackBalWeight: its
+        /// result flag and weight.</summary>
+        public decimal[] PackFrame(string elecName, string frame)
+        {
+            var scale = new DigitalScaleBusiness(new DigitalScaleParamDto { ElecName = elecName });
+            scale.InitElecDev();
+            decimal weight;
+            int e = scale.GetPackBalWeight(frame, out weight);
+            return new[] { e, weight };
+        }
     }
 }

@@ -15,5 +15,18 @@ namespace DravaTro.Tests.Devices
                 Assert.Equal(new[] { 2.5m, 2.5m }, folder.Create<DevicesProbe>().ComWeightTwice("台秤", "02", 1.25m));
             }
         }
+
+        [Fact]
+        public void A_751912V_frame_gives_its_weight_with_its_sign()
+        {
+            // "HD", ten characters, the sign byte (20 space, 2D minus), the weight's seven characters "001.250" in hex
+            string frame = "HD0000000000{0}3030312E32353000000000";
+            using (var folder = new ProgramFolderCopy())
+            {
+                var probe = folder.Create<DevicesProbe>();
+                Assert.Equal(new[] { 1m, 1.25m }, probe.PackFrame("751912V", string.Format(frame, "20")));
+                Assert.Equal(new[] { 1m, -1.25m }, probe.PackFrame("751912V", string.Format(frame, "2D")));
+            }
+        }
     }
 }

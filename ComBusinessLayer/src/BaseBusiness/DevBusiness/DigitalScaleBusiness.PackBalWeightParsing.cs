@@ -626,7 +626,8 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
 
                                         string kk = System.Text.Encoding.Default.GetString(bytes);
 
-                                        if (this.pendingData.Substring(i+12, 2) == "-")
+                                        // The pair before the digits is the sign: "2D" (a minus) makes the weight negative.
+                                        if (this.pendingData.Substring(i+12, 2) != "2D")
                                         {
                                             unit = "kg";
                                         }

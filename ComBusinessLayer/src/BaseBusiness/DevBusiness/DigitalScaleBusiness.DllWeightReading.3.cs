@@ -616,7 +616,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         receData = "p0!00  0.00 g!";
                         weightDec = 0;
 
-                        byte[] buffer = System.Text.Encoding.Default.GetBytes(receData);
+                        byte[] buffer = System.Text.Encoding.Default.GetBytes(receData.PadRight(18));
 
                         result = ReadACS373Weight(buffer, 18);
 

@@ -723,7 +723,7 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                         {
                             allValue = "0.       0E";
                             weight = 0;
-                            byte[] allvaluebyte = System.Text.Encoding.Default.GetBytes(allValue);
+                            byte[] allvaluebyte = System.Text.Encoding.Default.GetBytes(allValue.PadRight(18));
                             // The driver receives a length together with the buffer. Parsing then
                             // follows the same status-digit, return-code and "kg" rules as the
                             // other branches that accept code 240.

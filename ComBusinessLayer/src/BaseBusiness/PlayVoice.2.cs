@@ -110,16 +110,16 @@ namespace ComBusinessLayer.BaseBusiness
                 Log4NetService.NotesToFile("需要播放的值:" + svalue);
                 try
                 {
-                    // With a dot, e.g. "12.50": left "12", right "50", zeros and dots stripped
-                    // from the right, giving "12点5元". A dot with nothing after it leaves svalue
-                    // unchanged.
+                    // With a dot, e.g. "12.50": left "12", right "50", trailing zeros and dots
+                    // stripped from the right, giving "12点5元" ("12.05" gives "12点05元"). A dot
+                    // with nothing after it leaves svalue unchanged.
                     if (idian >= 0)
                     {
                         dianLeft = svalue.Substring(0, idian);
                         dianRight = svalue.Substring(idian + 1);
                         if (!string.IsNullOrWhiteSpace(dianRight))
                         {
-                            svalue = dianLeft + "点" + dianRight.Replace("0", "").Replace(".", "").ToString() + "元";
+                            svalue = dianLeft + "点" + dianRight.TrimEnd('0').Replace(".", "").ToString() + "元";
                         }
                     }
                     else if (svalue.IndexOf("角") >= 0)
@@ -432,7 +432,7 @@ namespace ComBusinessLayer.BaseBusiness
                     dianRight = svalue.Substring(idian + 1);
                     if (!string.IsNullOrWhiteSpace(dianRight))
                     {
-                        svalue = dianLeft + "点" + dianRight.Replace("0", "").Replace(".", "").ToString() + "元";
+                        svalue = dianLeft + "点" + dianRight.TrimEnd('0').Replace(".", "").ToString() + "元";
                     }
                 }
                 else if (svalue.IndexOf("角") >= 0)
@@ -460,7 +460,7 @@ namespace ComBusinessLayer.BaseBusiness
                     dianRight = svaluenew.Substring(idian + 1);
                     if (!string.IsNullOrWhiteSpace(dianRight))
                     {
-                        svaluenew = dianLeft + "点" + dianRight.Replace("0", "").Replace(".", "").ToString() + "元";
+                        svaluenew = dianLeft + "点" + dianRight.TrimEnd('0').Replace(".", "").ToString() + "元";
                     }
                 }
                 else if (svaluenew.IndexOf("角") >= 0)

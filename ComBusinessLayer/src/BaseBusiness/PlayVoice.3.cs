@@ -691,11 +691,11 @@ namespace ComBusinessLayer.BaseBusiness
             string voiceText = "";
             if (regxType == 1)
             {
-                voiceText = payName + ',' + "您尾号" + mplaytotal.ToString("0000") + "元";
+                voiceText = payName + ',' + "您尾号" + mplaytotal.ToString("f2") + "元";
             }            
             else
             {
-                voiceText = payName + "成功" + ',' + "您尾号" + mplaytotal.ToString("0000") + "元";
+                voiceText = payName + "成功" + ',' + "您尾号" + mplaytotal.ToString("0.##") + "元";
             }
 
             if (iCalleNoType == "dcpay")//储值卡支付

@@ -161,7 +161,7 @@ where productid=@productid and specid=@specid";
             foreach (t_productwarn_detail_tmpDto detail in list)
             {
                 //先判断是否存在数据
-                if (exitslist.Where(c => (c.specid == detail.specid || string.IsNullOrEmpty(c.specid)) && c.productid == detail.productid && c.spid == detail.spid && c.sid == detail.sid).FirstOrDefault() != null)
+                if (exitslist.Where(c => (c.specid == detail.specid || string.IsNullOrEmpty(c.specid) && string.IsNullOrEmpty(detail.specid)) && c.productid == detail.productid && c.spid == detail.spid && c.sid == detail.sid).FirstOrDefault() != null)
                 {
                     updateProductWarns.Add(detail);
                 }

@@ -36,5 +36,21 @@ namespace DravaTro.Tests.HostBiz
             return new[] { saved[0], deleted.Success + " " + read.Success }
                 .Concat(((IEnumerable<t_sale_detail_tmpDto>)read.Data).Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0"))).ToArray();
         }
+
+        /// <summary>The sold-out screen's save on the main machine (SellOutProbe's set-up) of each line in turn, then its list.</summary>
+        public string[] SaveInTurn(params t_sale_detail_tmpDto[] lines)
+        {
+            new SellOutProbe();
+            var warns = new ProductWarnBusiness();
+            foreach (var line in lines)
+            {
+                line.spid = CommBusiness.GetSPID(); line.sid = CommBusiness.GetSID(); line.IsSelected = true;
+                var one = warns.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { line });
+                one[0].warnqty = line.warnqty;
+                warns.ReplaceProductWarnListEntrance(one, true);
+            }
+            var read = warns.GetProductWarnListEntrance(new warnfindListDto { is_page = "0", page = "0", pagesize = "0", productid = "", specid = "" });
+            return ((IEnumerable<t_sale_detail_tmpDto>)read.Data).OrderBy(w => w.specid).Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0")).ToArray();
+        }
     }
 }

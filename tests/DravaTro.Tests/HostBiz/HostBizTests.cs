@@ -24,5 +24,16 @@ namespace DravaTro.Tests.HostBiz
                 Assert.Equal(new[] { "True True True", "True True", "P1 S1 3" }, folder.Create<HostBizProbe>().DeleteOne());
             }
         }
+
+        [Fact]
+        public void A_spec_limit_saved_beside_a_limit_without_spec_is_kept()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "P1  5", "P1 S1 3" }, folder.Create<HostBizProbe>().SaveInTurn(
+                    new Models.DtoModels.t_sale_detail_tmpDto { productid = "P1", warnqty = 5 },
+                    new Models.DtoModels.t_sale_detail_tmpDto { productid = "P1", specid = "S1", warnqty = 3 }));
+            }
+        }
     }
 }

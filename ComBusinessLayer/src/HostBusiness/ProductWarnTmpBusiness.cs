@@ -149,9 +149,9 @@ namespace ComBusinessLayer.HostBusiness
             string insertsql = @"INSERT INTO [t_product_warn] ([sid], [spid], [onlyid], [productid],[specid],[warnqty],[saleqty], [leftqty], [pagetotalamt], [status], [createtime],[updatetime],[opertime],[createid],[createname],[operid],[opername]) 
 	                            VALUES (@sid, @spid,@onlyid,@productid,@specid,@warnqty,@saleqty,@leftqty,@pagetotalamt,@status,@createtime,@updatetime,@opertime,@createid,@createname,@operid,@opername)";
 
-            // Rows are matched by productid and specid only.
+            // Rows are matched by productid and specid only; a row without spec reads as UNSPEC.
             string updatesql = @"update t_product_warn set warnqty=@warnqty,saleqty=@saleqty,leftqty=@leftqty,status=@status,updatetime=@updatetime
-where productid=@productid and specid=@specid";
+where productid=@productid and ifnull(nullif(specid,''),'UNSPEC')=@specid";
 
             List<t_productwarn_detail_tmpDto> addProductWarns = new List<t_productwarn_detail_tmpDto>();//新增
 
@@ -397,7 +397,7 @@ where productid=@productid and specid=@specid";
             }
 
 
-            string deletesql = @"delete from t_product_warn where productid=@productid and specid=@specid";
+            string deletesql = @"delete from t_product_warn where productid=@productid and ifnull(nullif(specid,''),'UNSPEC')=@specid";
 
             List<SQLiteParameter[]> inserts = new List<SQLiteParameter[]>();
             inserts = new List<SQLiteParameter[]>();

@@ -52,5 +52,15 @@ namespace DravaTro.Tests.HostBiz
             var read = warns.GetProductWarnListEntrance(new warnfindListDto { is_page = "0", page = "0", pagesize = "0", productid = "", specid = "" });
             return ((IEnumerable<t_sale_detail_tmpDto>)read.Data).OrderBy(w => w.specid).Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0")).ToArray();
         }
+
+        /// <summary>SaveInTurn, then the delete button on the last line and the list again.</summary>
+        public string[] SaveInTurnThenDelete(params t_sale_detail_tmpDto[] lines)
+        {
+            string[] saved = SaveInTurn(lines);
+            var warns = new ProductWarnBusiness();
+            warns.DeleteProductWarnListEntrance(warns.ChangeProductWarnDetail(new List<t_sale_detail_tmpDto> { lines.Last() }), true);
+            var read = warns.GetProductWarnListEntrance(new warnfindListDto { is_page = "0", page = "0", pagesize = "0", productid = "", specid = "" });
+            return saved.Concat(new[] { "deleted" }).Concat(((IEnumerable<t_sale_detail_tmpDto>)read.Data).Select(w => w.productid + " " + w.specid + " " + w.warnqty.ToString("0"))).ToArray();
+        }
     }
 }

@@ -35,5 +35,16 @@ namespace DravaTro.Tests.HostBiz
                     new Models.DtoModels.t_sale_detail_tmpDto { productid = "P1", specid = "S1", warnqty = 3 }));
             }
         }
+
+        [Fact]
+        public void A_limit_without_spec_is_changed_and_deleted()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { "P1  3", "deleted" }, folder.Create<HostBizProbe>().SaveInTurnThenDelete(
+                    new Models.DtoModels.t_sale_detail_tmpDto { productid = "P1", warnqty = 5 },
+                    new Models.DtoModels.t_sale_detail_tmpDto { productid = "P1", warnqty = 3 }));
+            }
+        }
     }
 }

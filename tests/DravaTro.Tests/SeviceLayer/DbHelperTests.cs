@@ -24,6 +24,15 @@ namespace DravaTro.Tests.SeviceLayer
         }
 
         [Fact]
+        public void Label_connection_asked_for_after_the_main_one_opens_the_label_database()
+        {
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal("lableConfig.db|linelaberConfig.db", folder.Create<DbProbe>().LabelAfterMainConnection());
+            }
+        }
+
+        [Fact]
         public void Row_written_through_DbHelper_reads_back()
         {
             using (var folder = new ProgramFolderCopy())

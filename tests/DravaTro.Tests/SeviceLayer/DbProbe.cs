@@ -25,6 +25,13 @@ namespace DravaTro.Tests.SeviceLayer
                 .Select(c => c.name + " " + c.type + " " + c.pk).ToArray();
         }
 
+        /// <summary>The label database's connection asked for after the main one, then the main one again: their files.</summary>
+        public string LabelAfterMainConnection()
+        {
+            DbHelper.getConnection();
+            return System.IO.Path.GetFileName(DbHelper.getLableConnection().FileName) + "|" + System.IO.Path.GetFileName(DbHelper.getConnection().FileName);
+        }
+
         public string DbHelperRoundTrip()
         {
             CreateTable<t_bi_payway_store>();

@@ -1,6 +1,6 @@
 /*
- * Gives static access to the application's SQLite configuration databases through one shared
- * connection field. Every query method refreshes that field through getConnection before use.
+ * Gives static access to the application's SQLite configuration databases through a shared
+ * connection field for each. Every query method refreshes the main one through getConnection before use.
  * Reads go through Dapper or SQLiteDataAdapter, and results are mapped onto objects by reflection:
  * DataSetToList and DataRowToModel match columns to properties, while ConvertToParamModel and
  * ConvertToshortcutkeyParamModel treat each row as a name/value pair and set the matching property
@@ -34,11 +34,12 @@ namespace SeviceLayer.DbService
     public class DbHelper
     {
         /// <summary>
-        /// The single connection reused by every method. getConnection and getLableConnection both
-        /// assign and reopen this field, so whichever call first creates it decides which database
-        /// file is used. That choice holds until Dispose sets the field back to null.
+        /// The single connection to linelaberConfig.db reused by every method; getConnection creates
+        /// and reopens it until Dispose sets the field back to null.
         /// </summary>
         private static SQLiteConnection con;
+        /// <summary>The connection to lableConfig.db, kept by getLableConnection.</summary>
+        private static SQLiteConnection lableCon;
         /// <summary>
         /// Created lazily by the DbContext property and wrapping the shared connection from
         /// getConnection.
@@ -145,23 +146,21 @@ namespace SeviceLayer.DbService
                 // Path.Combine and GetFullPath give an absolute path to lableConfig.db. Unlike
                 // getconStr, this string does not turn on foreign keys.
                 string connectionStr = string.Format(@"Data Source={0};Version=3", Path.GetFullPath(Path.Combine(baseDirectory, "lableConfig.db")));
-                // This connection string is only used when con is null. If getConnection already
-                // created con, that connection is returned instead, and the same holds the other
-                // way round.
-                if (con == null)
+                // This connection string is only used when lableCon is null.
+                if (lableCon == null)
                 {
-                    con = new SQLiteConnection(connectionStr);
-                    con.Open();
+                    lableCon = new SQLiteConnection(connectionStr);
+                    lableCon.Open();
                 }
-                if (con.State == ConnectionState.Closed)
+                if (lableCon.State == ConnectionState.Closed)
                 {
-                    con.Open();
+                    lableCon.Open();
                 }
-                if (con.State != ConnectionState.Open)
+                if (lableCon.State != ConnectionState.Open)
                 {
-                    con.Open();
+                    lableCon.Open();
                 }
-                return con;
+                return lableCon;
             }
             catch (System.Exception ex)
             {
@@ -203,8 +202,8 @@ namespace SeviceLayer.DbService
             if (con != null)
             {
                 con.Dispose();
-                // Clearing the field makes the next getConnection or getLableConnection build a
-                // fresh connection from its own string.
+                // Clearing the field makes the next getConnection build a fresh connection from its
+                // string.
                 con = null;
             }
         }

@@ -139,11 +139,11 @@ namespace ComBusinessLayer.BaseBusiness
                                                             string dbType = ConvetDbType(info);
                                                             string defaultValue = string.Empty;
                                                             // When the property has a DefaultValueAttribute, the
-                                                            // text of its value is turned into a DEFAULT clause
-                                                            // that is passed on to AddColumn.
+                                                            // text of its value is passed on to AddColumn, which
+                                                            // adds the DEFAULT keyword.
                                                             if (info.GetCustomAttributes(typeof(DefaultValueAttribute), true).FirstOrDefault() is DefaultValueAttribute defaultValueAttribute)
                                                             {
-                                                                defaultValue = " DEFAULT " + defaultValueAttribute.Value?.ToString();
+                                                                defaultValue = defaultValueAttribute.Value?.ToString();
                                                             }
                                                             // AddColumn stamps the tracking row with
                                                             // updateDateTime after each successful ALTER, so

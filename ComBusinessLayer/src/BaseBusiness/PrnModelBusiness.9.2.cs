@@ -102,13 +102,11 @@ namespace ComBusinessLayer.BaseBusiness
                             isNomarl = false;
                         }
                     }
-                    // 只有其中一个打印出单，其它的组合明细都不打印
+                    // Every merged row already contains "#", so each combid group clears the flag
+                    // and the loop goes on to the next group.
                     if (!isNomarl)
                     {
-                        // Every merged row already contains "#", so the first combid group always
-                        // clears the flag. As a result, only that group is written and the loop
-                        // exits.
-                        break;
+                        continue;
                     }
                 }
             }
@@ -183,11 +181,10 @@ namespace ComBusinessLayer.BaseBusiness
                             isNomarl = false;
                         }
                     }
-                    // 只有其中一个打印出单，其它的组合明细都不打印
+                    // Goes on to the next combid group, as in the receipt method.
                     if (!isNomarl)
                     {
-                        // Stops after the first combid group, as in the receipt method.
-                        break;
+                        continue;
                     }
                 }
             }

@@ -970,7 +970,7 @@ namespace ComBusinessLayer.WebApiBusiness
             try
             {
                 Dictionary<string, string> dictRequest = new Dictionary<string, string>();
-                dictRequest.Add("starttime", type);
+                dictRequest.Add("type", type);
                 string serverAddress = Constants.SERVER_URL + "/printdefpc/queryPrintdefpc";
                 string strJsonResult = "";
                 if (!isShowLoading)

@@ -25,14 +25,16 @@ namespace DravaTro.Tests.Devices
             return new[] { scale.ElecGetWeightCom().ProductsWeight, scale.ElecGetWeightCom().ProductsWeight };
         }
 
-        /// <summary>A scale of the given packet model (InitElecDev), then one received frame through GetPackBalWeight: its
-        /// result flag and weight.</summary>
-        public decimal[] PackFrame(string elecName, string frame)
+        /// <summary>A scale of the given packet model (InitElecDev), then the received chunks in order through
+        /// GetPackBalWeight: the last call's result flag and weight.</summary>
+        public decimal[] PackFrame(string elecName, params string[] chunks)
         {
             var scale = new DigitalScaleBusiness(new DigitalScaleParamDto { ElecName = elecName });
             scale.InitElecDev();
-            decimal weight;
-            int e = scale.GetPackBalWeight(frame, out weight);
+            decimal weight = 0;
+            int e = 0;
+            foreach (string chunk in chunks)
+                e = scale.GetPackBalWeight(chunk, out weight);
             return new[] { e, weight };
         }
     }

@@ -28,5 +28,16 @@ namespace DravaTro.Tests.Devices
                 Assert.Equal(new[] { 1m, -1.25m }, probe.PackFrame("751912V", string.Format(frame, "2D")));
             }
         }
+
+        [Fact]
+        public void A_KSI_500_frame_whose_start_arrives_alone_gives_its_weight()
+        {
+            // the "ST" chunk, then the rest: "wn", 18 characters, the unit pair (00 kg), "001.250" in hex, padding
+            string rest = "wn000000000000000000" + "00" + "3030312E323530" + new string('0', 30);
+            using (var folder = new ProgramFolderCopy())
+            {
+                Assert.Equal(new[] { 1m, 1.25m }, folder.Create<DevicesProbe>().PackFrame("KSI_500", "ST,GS,", rest));
+            }
+        }
     }
 }

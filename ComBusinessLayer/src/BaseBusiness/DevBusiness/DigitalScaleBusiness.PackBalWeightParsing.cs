@@ -494,9 +494,9 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
                                 }
                             }
                         }
-                        // After the switch logic, a chunk containing "ST" empties the buffer, even
-                        // if no frame was decided on this call.
-                        if (recestr.Contains("ST"))
+                        // After the switch logic, a chunk containing "ST" empties the buffer only
+                        // when a frame was decided on this call, so a frame start waits for its rest.
+                        if (recestr.Contains("ST") && e == 1)
                         {
                             this.pendingData = "";
                         }

@@ -264,15 +264,15 @@ namespace ComBusinessLayer.BaseBusiness
             for (int i = 0; i < pArray.Length; i++)
             {
                 // A property named autoid in any letter case becomes an integer column, except in
-                // the listed tables. It is a PRIMARY KEY AUTOINCREMENT column only when it carries
-                // IdentityAttribute. In the listed tables, autoid goes through ConvetDbType like
-                // any other property.
+                // the listed tables. It is a PRIMARY KEY AUTOINCREMENT column (IDENTITY on SQL
+                // Server) only when it carries IdentityAttribute. In the listed tables, autoid goes
+                // through ConvetDbType like any other property.
                 if (pArray[i].Name.ToLower() == "autoid" && tableName != "t_dish_sub" && tableName != "t_dish_practice"
                    && tableName != "t_combination_sub" && tableName != "t_combination" && tableName != "t_dish_category" && tableName != "t_setmealgroup" && tableName != "t_setmealgroupsub")
                 {//autoid为主键自增字段
                     builder.Append(pArray[i].Name);
                     if (pArray[i].GetCustomAttributes(typeof(IdentityAttribute), true).FirstOrDefault() != null)
-                        builder.Append(" integer PRIMARY KEY AUTOINCREMENT,");
+                        builder.Append(DbHelper.DbContext.DbContextType == DbContextType.SqlServer ? " [int] IDENTITY(1,1) PRIMARY KEY," : " integer PRIMARY KEY AUTOINCREMENT,");
                     else
                     {
                         builder.Append(" integer,");
@@ -578,7 +578,7 @@ namespace ComBusinessLayer.BaseBusiness
                         dbType = "[float]";
                         break;
                     case "System.Single":
-                        dbType = "[Single]";
+                        dbType = "[real]";
                         break;
                     case "System.DateTime":
                         dbType = "[datetime]";

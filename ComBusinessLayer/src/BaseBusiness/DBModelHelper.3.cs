@@ -166,7 +166,7 @@ namespace ComBusinessLayer.BaseBusiness
                     columns.Append(item.Name);
                     if (item.GetCustomAttributes(typeof(Model.Attributes.IdentityAttribute), true).FirstOrDefault() != null)
                     {
-                        columns.Append(" integer PRIMARY KEY AUTOINCREMENT");
+                        columns.Append(DbHelper.DbContext.DbContextType == DbContextType.SQLite ? " integer PRIMARY KEY AUTOINCREMENT" : " integer IDENTITY(1,1) PRIMARY KEY");
                     }
                     else
                     {

@@ -963,10 +963,11 @@ namespace DravaTro.ViewModel.PayManage
             }
 
             //查询现有支付方式
-            if (!TempPayFlag && Master.tablestatus == EnumTableStatus.PrePaid)
+            if (!TempPayFlag && Master.tablestatus == EnumTableStatus.PrePaid && !SalePaywaylist.Any(c => c.fornowflag == 1))
             {
                 // Only a real pay (not temp pay) of a table already in EnumTableStatus.PrePaid reloads
-                // the lines saved by an earlier temp settlement.
+                // the lines saved by an earlier temp settlement, and only when they are not in the
+                // list already (a recalculation that keeps the lines).
                 BusinessResult resultFornow = HostTablePayTmpBll.GetSalePayFornowList(Master.saleid, true);
                 if (resultFornow.Success && resultFornow.Data != null)
                 {
@@ -2828,8 +2829,9 @@ namespace DravaTro.ViewModel.PayManage
         int RefundOnlinePay()
         {
             // All seven reversals run regardless of each other's results; each returns 1 when it
-            // reversed something and 0 otherwise. The bill number is shown once if anything was
-            // reversed, and the method always returns 1.
+            // reversed something and 0 otherwise, the card reversal -1 when one of its lines
+            // failed. The bill number is shown once if anything was reversed, and the method
+            // returns -1 after a failed card reversal, else 1.
             int vipMemberRefundFlag = RefundMemberPay();
             int favourRefundFlag = RefundFavourablePay();
             int elleNiaRefundFlag = RefundElleNiaPay();
@@ -2838,12 +2840,12 @@ namespace DravaTro.ViewModel.PayManage
             int overRefundFlag = RefundOverPay();
             int kuaiShouRefundFlag = RefundKuaiShouPay();
 
-            if (vipMemberRefundFlag + favourRefundFlag + elleNiaRefundFlag + douYinRefundFlag
+            if (Math.Max(vipMemberRefundFlag, 0) + favourRefundFlag + elleNiaRefundFlag + douYinRefundFlag
                 + meiTuanRefundFlag + overRefundFlag + kuaiShouRefundFlag > 0)
             {
                 CMessageBox.Show(Master.billno + " 在线支付方式已执行冲正！");
             }
-            return 1;
+            return vipMemberRefundFlag < 0 ? -1 : 1;
         }
 
         /// <summary>
@@ -2859,6 +2861,7 @@ namespace DravaTro.ViewModel.PayManage
             && c.fornowflag != 1
             && string.IsNullOrWhiteSpace(c.depositonlyid));
 
+            bool refundFailed = false;
             foreach (var item in onlinevipSaleMoney)
             {
                 decimal payamt2 = item.payamt;
@@ -2870,9 +2873,15 @@ namespace DravaTro.ViewModel.PayManage
                 if (!unresult.Success)
                 {
                     CMessageBox.Show(unresult.Message);
+                    refundFailed = true;
                     continue;
                 }
                 item.onlinepayokflag = 0;
+            }
+
+            if (refundFailed)
+            {
+                return -1;
             }
 
             if (onlinevipSaleMoney.Count == 0)
@@ -2891,8 +2900,12 @@ namespace DravaTro.ViewModel.PayManage
             SeviceLayer.Log4NetService.NotesToFile(Master.billno + " 取消支付");
             try
             {
-                // Reversal errors are only logged, so the dialog still closes.
-                RefundOnlinePay();
+                // A failed card reversal keeps the dialog open, its line still marked as charged;
+                // other reversal errors are only logged, so the dialog still closes.
+                if (RefundOnlinePay() < 0)
+                {
+                    return;
+                }
             }
             catch (Exception ex)
             {

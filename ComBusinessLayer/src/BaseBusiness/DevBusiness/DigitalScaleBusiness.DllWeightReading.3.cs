@@ -821,27 +821,30 @@ namespace ComBusinessLayer.BaseBusiness.DevBusiness
             {
                 Log4NetService.NotesToFile2("获取成功重量为：" + RealTimeInfo.ProductsWeight.ToString());
             }
+            // The unit is converted on a copy, so the kilogram reading kept for the next call is
+            // never converted twice.
+            WeightData unitWeight = new WeightData { ProductsWeight = RealTimeInfo.ProductsWeight, ProductsTotal = RealTimeInfo.ProductsTotal, WeightSuccess = RealTimeInfo.WeightSuccess };
             //电子秤单位为斤
             if (ElecBasicConfigInfo.ElecName.Contains("JIN"))
             {
                 if (ElecBasicConfigInfo.WeightUnit == "jin")
                 {
-                    RealTimeInfo.ProductsWeight = RealTimeInfo.ProductsWeight * 2;
+                    unitWeight.ProductsWeight = unitWeight.ProductsWeight * 2;
                 }
                 else if (ElecBasicConfigInfo.WeightUnit == "g")
                 {
-                    RealTimeInfo.ProductsWeight = RealTimeInfo.ProductsWeight * 1000;
+                    unitWeight.ProductsWeight = unitWeight.ProductsWeight * 1000;
                 }
             }
             else
             {
                 if (ElecBasicConfigInfo.WeightUnit == "jin")
                 {
-                    RealTimeInfo.ProductsWeight = RealTimeInfo.ProductsWeight * 2;
+                    unitWeight.ProductsWeight = unitWeight.ProductsWeight * 2;
                 }
             }
 
-            return RealTimeInfo;
+            return unitWeight;
         }
     }
 }

@@ -861,6 +861,12 @@ namespace DravaTro.ViewModel.PosManage
                         if (limitamt > this.Member.capitalmoney)
                         {
                             CMessageBox.Show(string.Format("会员卡电子余额(不可用于充值)支付金额最大{0}，电子余额(不可用于充值)不足{1}!", limitamt, this.Member.capitalmoney), 3);
+                            // The favourable rows applied above are returned, as after a failed
+                            // card charge below.
+                            foreach (t_sale_paywayDto payway in paywaylist.Where(c => c.payid == Constants.PAY_FAVOURABLE))
+                            {
+                                apiCouponBusiness.UnVerify(payway.vipid, tableMaster.tmp.billno);
+                            }
                             return -1;
                         }
                     }

@@ -147,7 +147,7 @@ namespace DravaTro.ViewModel.PrintManage
 
         private void OK()
         {
-            this.CurrPrintSign.opertype = StyleCommon.Resourses.Resx.StrRes.LabPaid;
+            this.CurrPrintSign.opertype = "3";
             if (string.IsNullOrWhiteSpace(this.CurrPrintSign.name))
             {
                 CMessageBox.Show(StyleCommon.Resourses.Resx.StrRes.TempNameEmpty, 3, "");

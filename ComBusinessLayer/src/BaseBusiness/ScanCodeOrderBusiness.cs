@@ -1178,8 +1178,14 @@ namespace ComBusinessLayer.BaseBusiness
               string fornowId = CommBusiness.GetVarcharPrimaryID();
               List<t_sale_detail_tmpDto> newRows = dto.tmp.detailList.Where<t_sale_detail_tmpDto>(c => string.IsNullOrWhiteSpace(c.fornowid)).ToList<t_sale_detail_tmpDto>() ?? new List<t_sale_detail_tmpDto>();
               newRows.ForEach(i => i.fornowid = fornowId);
-              this.payBusi.SavePayawyFornow(dto.tmp, fornowId, newRows, new ObservableCollection<t_sale_paywayDto>(dto.payways));
-              // The table is moved to pre-paid after the payment has been recorded.
+              BusinessResult fornowResult = this.payBusi.SavePayawyFornow(dto.tmp, fornowId, newRows, new ObservableCollection<t_sale_paywayDto>(dto.payways));
+              // The table is moved to pre-paid after the payment has been recorded; a failed save
+              // is logged and the table is skipped.
+              if (!fornowResult.Success)
+              {
+                Log4NetService.NotesToFile("SavePayawyFornow SaveSanCodePaySaleMaster：" + fornowResult.Message);
+                continue;
+              }
               this.hostTableMasterTmpBusi.TableToBePrePaid(dto);
               Task.Run(() =>
              {

@@ -183,6 +183,11 @@ namespace DravaTro.ViewModel.TableManage{
                           }
                         //保存然后收银
                         bool flag = wsX40L0gq4.upSaleMasterTmp(currentTable.tablemaster, currentTable.tabledetaillist, true).Success;
+                        // A failed save ends checkout before anything is printed.
+                        if (!flag)
+                        {
+                            return;
+                        }
   
                         // Bills of type 7 or 8 skip all ticket and label printing.
                         if (dto.tmp.billtype != 7 && dto.tmp.billtype != 8)
@@ -286,8 +291,12 @@ namespace DravaTro.ViewModel.TableManage{
                             currentTable.tablemaster.opername = CommBusiness.currentMealOrderUser.name;
                             currentTable.tablemaster.opertime = DateTime.Now;
                         }
-                        // The save result does not gate the printing that follows.
+                        // A failed save ends checkout before anything is printed.
                         bool flag = wsX40L0gq4.upSaleMasterTmp(currentTable.tablemaster, currentTable.tabledetaillist, true).Success;
+                        if (!flag)
+                        {
+                            return;
+                        }
                   
 
                         if (dto.tmp.billtype != 7 && dto.tmp.billtype != 8)
